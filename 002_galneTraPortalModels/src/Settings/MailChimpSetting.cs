@@ -1,0 +1,18 @@
+/*
+ * Holds a key and one newsletter list per language, English and French, grouped under the emailing
+ * settings.
+ */
+using galneTra.Platform.Models.Settings;
+using galneTra.Platform.Models.Settings.Definition;
+
+namespace galneTra.Portal.Models.Settings
+{
+    [Setting(SettingGroup = typeof(EmailingSetting))]
+    public record MailChimpSetting
+    {
+        public string? Key { get; set; }
+        public string? NewsletterListEng { get; set; }
+        public string? NewsletterListFr { get; set; }
+    }
+
+}

@@ -1,0 +1,258 @@
+using galneTra.Academics.Reporting.Shared.Components;
+using galneTra.Academics.ViewModels.Reports;
+using galneTra.Platform.API;
+using galneTra.Platform.Files;
+using galneTra.Platform.Models.Security.Identity;
+using galneTra.Platform.Standard;
+using galneTra.Platform.Standard.Constructs.Types;
+using galneTra.Platform.Standard.Culture;
+using galneTra.Platform.Standard.Extensions;
+using galneTra.Platform.Standard.Models;
+using galneTra.Platform.Standard.Models.Definition.Shared;
+using galneTra.Platform.Standard.Models.Entities;
+using galneTra.Platform.Standard.Models.FileSystems;
+using galneTra.Platform.Standard.Models.Shared;
+using galneTra.Platform.Standard.Models.Shared.Enums;
+using galneTra.Platform.ViewModels.Organizations.Campaigns;
+using Microsoft.AspNetCore.Http;
+using Microsoft.AspNetCore.Mvc;
+using Microsoft.Extensions.Logging;
+using Microsoft.Extensions.Primitives;
+using QuestPDF.Fluent;
+using Resources = galneTra.Academics.ViewModels.Resources;
+
+namespace galneTra.Academics.Reporting.Shared.Definition;
+
+/// <summary>
+/// Base for reports that render through a TBuilder and negotiate the output format; subclasses
+/// override the Supported* lists to advertise entities, countries, formats and options.
+/// </summary>
+public abstract class ReportBase<TBuilder> : BaseAPI<Account, TBuilder>, IReport where TBuilder : class, IPdfBuilder
+{
+    protected readonly IHttpContextAccessor _httpContextAccessor;
+
+    protected ReportBase(Factory factory) : base(factory) =>
+        _httpContextAccessor = factory.New<IHttpContextAccessor>();
+
+    public virtual string Number { get; set; }
+    public virtual string Name { get; }
+    public virtual string Description { get; }
+    public virtual EntityKind[] SupportedEntities => [];
+    public virtual Country[] SupportedCountries => [];
+    public virtual FileFormat[] SupportedFormats => [FileFormat.Pdf, FileFormat.Image];
+    public virtual string[] SupportedModels => [Resources.R.Default];
+    public virtual KeyValue<string, string>[] SupportedOptions =>
+    [
+        new(Resources.R.Portait_Mode, "use_portait"),
+        new(Resources.R.Show_School_Logo, "show_school_logo"),
+        new(Resources.R.Show_Student_Photo, "show_student_photo"),
+        new(Resources.R.Show_Background_Graphics, "show_background_graphics"),
+        new(Resources.R.Show_Footer, "show_footer"),
+        new(Resources.R.Show_Qr_Code, "show_qrcode"),
+        new(Resources.R.Show_Rank, "show_rank")
+    ];
+
+    /// <summary>
+    /// Returns an empty array, never null, when logoId is null or not positive, the entry or
+    /// storage is missing, or any load step throws, so callers can treat empty as "no logo".
+    /// </summary>
+    protected async Task<byte[]> GetFile(long? logoId, CancellationToken token)
+    {
+        var bytes = Array.Empty<byte>();
+
+        if (logoId is > 0)
+        {
+            try
+            {
+                var logo = await _repository
+                    .Of<FileEntry>(true)
+                    .FirstOrDefaultAsync(e => e.Id == (long)logoId, token);
+
+                // Storage is resolved optionally; without a registered IFilesStorage the logo is
+                // simply skipped.
+                if (logo is not null && _factory.NewOrDefault<IFilesStorage>() is { } storage)
+                {
+                    await using var stream = await storage.Get(logo.Partition, logo.Number, token);
+
+                    if (stream is not null)
+                    {
+                        using var ms = new MemoryStream();
+
+                        await stream.CopyToAsync(ms, token);
+                        bytes = ms.ToArray();
+                    }
+                }
+            }
+            catch
+            {
+                // ignored
+            }
+        }
+
+        return bytes;
+    }
+
+    /// <summary>
+    /// PDF requests get a single file stream, everything else gets every page as an image in a
+    /// multipart result. When lastModified is given, ETag and Last-Modified are set and a matching
+    /// conditional request gets 304 with no body. Any failure is logged and turned into an error
+    /// result.
+    /// </summary>
+    protected IActionResult Negotiate(IPdfBuilder builder, DateTimeOffset? lastModified = null)
+    {
+        try
+        {
+            var request = _httpContextAccessor.HttpContext?.Request;
+            var format = GetFormat(request);
+
+            if (format == FileFormat.Pdf)
+            {
+                // The same stream is read for the ETag and then returned, so the fallback copy
+                // path leaves it at its end when it is not a MemoryStream.
+                var stream = builder.Stream();
+
+                if (lastModified.HasValue)
+                {
+                    // we need bytes only to compute ETag
+                    var bytes = stream as MemoryStream is { } ms ? ms.ToArray() : ReadAllBytes(stream);
+                    var etag = ComputeETag(bytes);
+
+                    SetCachingHeaders(request, etag, lastModified.Value);
+
+                    if (IsNotModified(request, etag, lastModified.Value))
+                    {
+                        return new StatusCodeResult(StatusCodes.Status304NotModified);
+                    }
+                }
+
+                return new FileStreamResult(stream, format.GetMediaType())
+                {
+                    FileDownloadName = $@"{builder.Name}.pdf"
+                };
+            }
+
+            // Pages are materialised once so the first page can be hashed and the same list sent.
+            var pages = builder.GenerateImages().ToList();
+
+            // build the ETag from the first page bytes
+            if (lastModified.HasValue && pages.Count > 0)
+            {
+                var etag = ComputeETag(pages[0]);
+
+                SetCachingHeaders(request, etag, lastModified.Value);
+
+                if (IsNotModified(request, etag, lastModified.Value))
+                {
+                    return new StatusCodeResult(StatusCodes.Status304NotModified);
+                }
+            }
+
+            return new MultipartResult(pages, format);
+        }
+        catch (Exception ex)
+        {
+            _logger.LogError(ex, @"Error generating report {ReportNumber}", Number);
+
+            return this.Error(Resources.R.An_error_occurred_while_generating_the_report_);
+        }
+    }
+
+    /// <summary>
+    /// Precedence: a "format" query value parsed case-insensitively, then an Accept value exactly
+    /// equal to the PDF media type, then images. Without a request, images are the default.
+    /// </summary>
+    private FileFormat GetFormat(HttpRequest? request)
+    {
+        if (request is null)
+        {
+            return FileFormat.Image;
+        }
+
+        var formatQuery = request.Query["format"].ToString();
+
+        if (!string.IsNullOrEmpty(formatQuery) &&
+            Enum.TryParse(formatQuery, true, out FileFormat parsedFormat))
+        {
+            return parsedFormat;
+        }
+
+        if (request.Headers.Accept.Any(acceptValue => acceptValue == FileFormat.Pdf.GetMediaType()))
+        {
+            return FileFormat.Pdf;
+        }
+
+        return FileFormat.Image;
+    }
+
+    private static byte[] ReadAllBytes(Stream stream)
+    {
+        using var ms = new MemoryStream();
+
+        stream.CopyTo(ms);
+        return ms.ToArray();
+    }
+
+    // simple deterministic etag: sha256 of bytes, base64 string
+    private static string ComputeETag(byte[] bytes)
+    {
+        // The quotes are part of the header value, so the string matched against If-None-Match is
+        // the quoted form.
+        var hash = System.Security.Cryptography.SHA256.HashData(bytes);
+
+        return "\"" + Convert.ToBase64String(hash) + "\"";
+    }
+
+    // if upstream gave us a `*` or matching ETag, return true
+    private static bool IsNotModified(HttpRequest? request, string etag, DateTimeOffset lastModified)
+    {
+        if (request is null)
+        {
+            return false;
+        }
+
+        // All If-None-Match values are joined into one string and searched for the quoted tag, so
+        // a list of several tags still matches.
+        var ifNoneMatch = request.Headers.IfNoneMatch.ToString();
+
+        if (!string.IsNullOrEmpty(ifNoneMatch))
+        {
+            // `*` or contains our etag
+            if (ifNoneMatch == @"*" || ifNoneMatch.Contains(etag, StringComparison.Ordinal))
+            {
+                return true;
+            }
+        }
+
+        // If-Modified-Since is only checked when If-None-Match did not match; it must be in RFC
+        // 1123 ("R") form, and any parse failure counts as modified.
+        var ifModifiedSince = request.Headers.IfModifiedSince.ToString();
+
+        return !string.IsNullOrEmpty(ifModifiedSince) &&
+            System.DateTimeOffset.TryParseExact(
+                ifModifiedSince, @"R", System.Globalization.CultureInfo.InvariantCulture,
+                System.Globalization.DateTimeStyles.None, out var since) &&
+            since >= lastModified;
+    }
+
+    /// <summary>
+    /// Headers are written before the 304 check so a 304 response carries them too.
+    /// </summary>
+    private static void SetCachingHeaders(HttpRequest? request, string etag, DateTimeOffset lastModified)
+    {
+        var response = request?.HttpContext.Response;
+
+        if (response is null)
+        {
+            return;
+        }
+
+        response.Headers.ETag = new StringValues(etag);
+
+        // no-cache lets clients store the report but forces revalidation, which is what makes the
+        // ETag and Last-Modified checks take effect.
+        response.Headers.CacheControl = new StringValues(@"no-cache");
+
+        response.Headers.LastModified = new StringValues(
+            lastModified.ToString(@"R", System.Globalization.CultureInfo.InvariantCulture));
+    }
+}

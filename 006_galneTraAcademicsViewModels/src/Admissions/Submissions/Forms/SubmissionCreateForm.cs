@@ -1,0 +1,38 @@
+using System.ComponentModel.DataAnnotations;
+using System.Text;
+using galneTra.Academics.ViewModels.Admissions.Forms;
+using galneTra.Platform.Standard.Interfaces.Services;
+
+namespace galneTra.Academics.ViewModels.Admissions.Submissions.Forms;
+
+/// <summary>
+/// Required form to create new admission submission.
+/// </summary>
+public record SubmissionCreateForm : AdmissionUpdateForm
+{
+    #region PO. String conversion
+    /// <summary>
+    /// The text holds only members reached through AdmissionUpdateForm and Model, for example
+    /// "SubmissionCreateForm { }" when those write none.
+    /// </summary>
+    public override string ToString()
+    {
+        StringBuilder builder = new();
+        builder.Append($"{nameof(SubmissionCreateForm)}");
+        builder.Append(" { ");
+        
+        if (PrintMembers(builder))
+        {
+            builder.Append(' ');
+        }
+        
+        builder.Append('}');
+        return builder.ToString();
+    }
+    /// <summary>
+    /// Delegates to AdmissionUpdateForm, not SubmissionUpdateForm, so members printed there also
+    /// appear here.
+    /// </summary>
+    protected override bool PrintMembers(StringBuilder builder) => base.PrintMembers(builder);
+    #endregion
+}

@@ -1,0 +1,15 @@
+using galneTra.Platform.Standard.Models.Identifier;
+using System.Collections.ObjectModel;
+
+namespace galneTra.Academics.ViewModels.Hr;
+
+public record PaycheckCreateForm : PaycheckUpdateForm
+{
+    public Id StaffId { get; set; }
+    public Id? PaymentId { get; set; }
+    /// <summary>
+    /// Hides the base Salaries property; each declaration level keeps its own collection,
+    /// initialized empty, never null.
+    /// </summary>
+    public new ObservableCollection<SalaryCreateForm> Salaries { get; set; } = [];
+}

@@ -1,0 +1,93 @@
+using System.Runtime.CompilerServices;
+using galneTra.Platform.API;
+using galneTra.Platform.Models.Communication;
+using galneTra.Platform.Models.Finance.Payments;
+using galneTra.Platform.Models.Finance.Settings;
+using galneTra.Platform.Standard;
+using galneTra.Platform.Standard.Constructs.Types;
+using galneTra.Platform.Standard.Culture;
+using galneTra.Platform.Standard.Extensions;
+using galneTra.Platform.Standard.Models;
+using galneTra.Platform.Standard.Models.Identifier;
+using galneTra.Platform.Standard.Models.Shared;
+using galneTra.Platform.ViewModels.Finance;
+using Microsoft.AspNetCore.JsonPatch;
+using Microsoft.AspNetCore.Mvc;
+using Microsoft.EntityFrameworkCore;
+
+namespace galneTra.Platform.Finance;
+
+public class BankAccountController(Factory factory) : ApiController<BankAccount, BankAccountModel, BankAccountCreateForm,
+    BankAccountUpdateForm, BankAccountController>(factory) {
+    public new Task<IActionResult> Add(BankAccountCreateForm form, CancellationToken token) {
+        return AddAsync(form, async entry => {
+            // FirstAsync throws if no country has the form's CountryId, so creation stops before
+            // anything is written.
+            var country = await factory.Db.Set<Country>().FirstAsync(v => v.Id == entry.CountryId, token);
+            var financialYear = await factory.Db.Set<FinancialYear>().FirstOrDefaultAsync(v => v.IsCurrent, token);
+            var pageNumber = await factory.Db.Set<AccountBook>().Where(v => v.CountryId == entry.CountryId)
+                .MaxAsync(v => v.PageNumber, token);
+            List<Operation> operations = [new() {
+                Entity = factory.Entity<FinancialYear>(),
+                Type = OperationType.Creation,
+                Remark = $"Bank account {entry.Name}, Owned by {country.Code}"
+            }];
+            List<AccountBook> accountBooks = [
+                new() {
+                    Country = country,
+                    FinancialYear = financialYear ?? new FinancialYear(),
+                    Operation = operations[0],
+                    Statement = string.Format(Lang.The_commencement_balance_of__0__on__1__for_the_Bank_A_C_No___2___,
+                        entry.InitialAmount, entry.CreatedOn, country.LanguageOne),
+                    Remark = entry.Remark,
+                    PageNumber = ++pageNumber
+                }
+            ];
+
+            // When no financial year is marked current, the account gets Id 0 as its year.
+            return await factory.Create(entry, v => { v.FinancialYearId = financialYear?.Id ?? new Id(0); },
+                accountBooks, operations, token);
+        }, entry => factory.Create(entry, token));
+    }
+
+    public async Task<IActionResult> Update(Id organizationId, [FromBody] JsonPatchDocument<BankAccountUpdateForm>
+        patchDocument, CancellationToken token) {
+        return await UpdateAsync(organizationId, patchDocument,
+            async (entry, form) => {
+                // An empty name is rejected with a message that names the Name field. Any other
+                // patched values are accepted without checks.
+                if (entry.Name.IsEmpty())
+                    return Result(string.Format(Lang.Add__0__cannot_be_empty_, nameof(form.Name)));
+
+                return Ok;
+            });
+    }
+
+    public new Task<BankAccountModel> Get(Id organizationId, CancellationToken token) {
+        return GetAsync(organizationId, query => {
+            return query.Include(v => v.Approbation);
+        }, token: token);
+    }
+
+    public new async IAsyncEnumerable<BankAccountModel> Query(
+        [FromQuery] SearchFilter searchFilter, [EnumeratorCancellation] CancellationToken token) {
+        // Results are sorted by name only, so accounts that share a name come back in no set
+        // order.
+        await foreach (var model in base.Query<BankAccountModel>(searchFilter, null,
+                           query => query.OrderBy(v => v.Name)).WithCancellation(token))
+            yield return model;
+    }
+
+    public async IAsyncEnumerable<KeyValue<string, string>> Banks([FromQuery] SearchFilter searchFilter,
+        [FromQueryCase("type")] string type, [EnumeratorCancellation] CancellationToken token) {
+        await foreach (var account in Query(searchFilter, token: token)) {
+            // Each account needs its own country lookup, so there is one database query per listed
+            // account.
+            var country = await factory.Db.Set<Country>().FirstAsync(v => v.Id == account.CountryId, token);
+            // The label is the account's MaskName for the requested type, and the value gives the
+            // number and country.
+            yield return new KeyValue<string, string>(account.MaskName(type),
+                $"Account number {account.AccountNumber}, in {country.DisplayName(type)}.");
+        }
+    }
+}

@@ -1,0 +1,54 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics.CodeAnalysis;
+using System.Runtime.CompilerServices;
+using System.Threading;
+using System.Threading.Tasks;
+
+using galneTra.Academics.ViewModels;
+using galneTra.Platform.API;
+using galneTra.Platform.Models.Calendar;
+using galneTra.Platform.ViewModels.Scheduling.DateSpans;
+using galneTra.Platform.ViewModels.Scheduling.DateSpans.Forms;
+using galneTra.Platform.Standard.Constructs.Types;
+using galneTra.Platform.Standard.Models.Identifier;
+
+using Microsoft.AspNetCore.Mvc;
+
+namespace galneTra.Academics.Scheduling;
+
+public partial
+class DateSpanController
+	: ApiController
+		<
+			DateSpan, DateSpanModel, DateSpanCreateForm, DateSpanUpdateForm,
+			DateSpanController
+		>
+{
+private readonly SchedulesService _schedules;
+
+public
+DateSpanController( SchedulesService schedules, Factory factory )
+	: base( factory ) =>
+	_schedules = schedules;
+
+public
+Task<IActionResult> Add
+( DateSpanCreateForm form, CancellationToken token ) =>
+	AddAsync
+	( form, entry => ProcessEntry( form, entry, token ) );
+
+public async
+IAsyncEnumerable<DateSpanModel> Query
+( [FromQuery] QueryFilter queryFilter,
+	[EnumeratorCancellation] CancellationToken token )
+{
+	IActionResult result =
+		await EnsureCanRead( queryFilter.SchoolId );
+
+	await foreach( DateSpan entry in
+		_schedules.Holidays( queryFilter, token ) )
+		yield return
+			Map<DateSpan, DateSpanModel>( entry );
+}
+}

@@ -1,0 +1,286 @@
+using System.Runtime.CompilerServices;
+using Microsoft.AspNetCore.Mvc;
+using Microsoft.EntityFrameworkCore;
+using galneTra.Academics.Calendar;
+using galneTra.Academics.Models;
+using galneTra.Academics.Models.Schedules;
+using galneTra.Academics.ViewModels.Scheduling;
+using galneTra.Academics.ViewModels.Scheduling.Schedules;
+using galneTra.Academics.ViewModels.Scheduling.Schedules.Forms;
+using galneTra.Data.Standard.Extensions;
+using galneTra.Platform.API;
+using galneTra.Platform.Models.Hr;
+using galneTra.Platform.Standard.Constructs.Types;
+using galneTra.Platform.Standard.Constructs.Validations;
+using galneTra.Platform.Standard.Exceptions;
+using galneTra.Platform.Standard.Extensions;
+using galneTra.Platform.Standard.Models.Definition.Shared;
+using galneTra.Platform.Standard.Models.Entities;
+using galneTra.Platform.Standard.Models.FileSystems;
+using galneTra.Platform.Standard.Models.Identifier;
+using galneTra.Platform.ViewModels.Hr.Staffs;
+using Staff = galneTra.Platform.Models.Hr.Staff;
+
+namespace galneTra.Academics.Scheduling;
+
+public class ScheduleController(
+    Factory                        factory,
+    AcademicService                academics,
+    SchedulesService               schedules
+) : ApiController<Schedule, ScheduleModel, ScheduleCreateForm, ScheduleUpdateForm, ScheduleController>(factory)
+{
+    private readonly AcademicService _academics = academics;
+    private readonly SchedulesService _schedules = schedules;
+
+    public Task<IActionResult> Add(ScheduleCreateForm form, CancellationToken token)
+    {
+        return AddAsync(
+            form,
+            async schedule => {
+                // The folder's children are loaded so GenerateFiles can see the entries the folder
+                // already holds.
+                var entry = await _repository.Of<FileEntry>().Include(e => e.Children).FirstAsync(schedule.FolderId, token);
+                await schedule.GenerateFiles(_repository, entry!, _academics.Root, token);
+                
+                var current = schedule.RRule.StartOn;
+                // One copy is inserted per week from StartOn until EndsOn is reached. A null
+                // StartOn compares against the current UTC time. Without an EndsOn the loop never
+                // runs, so no copies are made.
+                while (schedule.RRule.EndsOn.HasValue && schedule.RRule.EndsOn.Value > (current ?? DateTime.UtcNow))
+                {
+                    var passive = new Schedule
+                    {
+                        Name = schedule.Name,
+                        ActivityId = schedule.ActivityId,
+                        DisciplineId = schedule.DisciplineId,
+                        Venue = schedule.Venue,
+                        Notes = schedule.Notes,
+                        RRule = schedule.RRule
+                    };
+                    passive.RRule.StartOn = current;
+                    // The id joins the parent's creation strategy with the copy's start day as
+                    // yyyyMMdd, so a copy starting 6 Jan 2025 gets "<strategy>-20250106".
+                    passive.RRule.Id = schedule.RRule.CreateStrategy + "-" + passive.RRule.StartOn?.ToString("yyyyMMdd");
+                    // Each copy is written as a single standalone occurrence: no creation
+                    // strategy, no update strategy and no end.
+                    passive.RRule.CreateStrategy = 0;
+                    passive.RRule.UpdateStrategy = UpdateStrategy.None;
+                    passive.RRule.EndStrategy = EndStrategy.Never;
+                    await _repository.InsertAsync(passive, token);
+                    // This advances one week. If StartOn is null, current stays null and the loop
+                    // keeps comparing EndsOn to the moving clock.
+                    current = passive.RRule.StartOn?.AddWeeks(1);
+                }
+                return null!;
+            }
+        );
+    }
+
+    public async Task<ScheduleEvent> Event(Id scheduleId, [FromRoute] DateTimeOffset scheduleDay, CancellationToken token)
+    {
+        var schedule = await _academics.Of<Schedule>().Include(e => e.Activity).Include(e => e.Discipline).FirstAsync((long)scheduleId, token);
+        // Only the calendar day of scheduleDay is used; its time of day is dropped.
+        return await schedule.EnsureCanRead().ToScheduleEvent(_academics, scheduleDay.Date, token);
+    }
+
+    public Task<ScheduleModel> Get(Id id)
+    {
+        return GetAsync(id,
+            e => e.Include(v => v.Discipline)
+                .Include(v => v.Activity)
+                .Include(v => v.Teacher)
+                .Include(v => v.Supervisors)
+                .Include(v => v.Graders)
+                .Include(v => v.Folder!)
+                    .ThenInclude(v => v.Children)
+        );
+    }
+
+    public async Task<IActionResult> Delete(Id id, DateTimeOffset? date, CancellationToken token)
+    {
+        // The schedule is tracked because RRule may be changed and saved below.
+        var result = await _repository.WithTracking()
+            .Include(e => e.Activity)
+            .FirstAsync(id, token);
+        await EnsureCanWrite(result);
+
+        // Without a date, the whole series is deleted.
+        if (date.NotEmpty())
+        {
+            var occurrences = result.RRule.Occurrences(null).ToArray();
+            // This branch applies when no occurrence falls before the cut date, so cutting means
+            // moving the start forward rather than the end back.
+            if (occurrences.All(e => e.Date >= date.GetValueOrDefault().Date))
+            {
+                // The new start is the first occurrence strictly after the cut day. With weekly
+                // occurrences on 6, 13 and 20 Jan and a cut on the 6th, the start moves to the
+                // 13th.
+                result.RRule.StartOn = occurrences.FirstOrDefault(e => e > date.GetValueOrDefault().Date);
+                // The whole schedule is deleted when nothing valid remains: no later occurrence, a
+                // start past the end, a sentinel value, or a start on the same day as the end.
+                if (!result.RRule.StartOn.HasValue
+                    || (result.RRule.EndsOn < result.RRule.StartOn)
+                    || result.RRule.StartOn == DateTimeOffset.MinValue
+                    || result.RRule.StartOn == DateTimeOffset.MaxValue
+                    || result.RRule.StartOn.GetValueOrDefault().Date == result.RRule.EndsOn.GetValueOrDefault().Date)
+                return await _repository.DeleteAsync(result.Id, token);
+                return await _repository.Update(result)
+                    .Set(e => e.RRule.StartOn)
+                    .SaveAsync(token);
+            }
+            // Otherwise the series ends at the last occurrence strictly before the cut. With the
+            // same 6, 13 and 20 Jan occurrences and a cut on the 15th, EndsOn becomes the 13th.
+            result.RRule.EndsOn = occurrences.Reverse().FirstOrDefault(e => e < date.GetValueOrDefault());
+            // If the new end is missing, a sentinel value, or earlier than the start, no
+            // occurrence survives and the schedule is deleted.
+            if (!result.RRule.EndsOn.HasValue
+                || (result.RRule.EndsOn < result.RRule.StartOn)
+                || result.RRule.EndsOn == DateTimeOffset.MinValue
+                || result.RRule.EndsOn == DateTimeOffset.MaxValue)
+                return await _repository.DeleteAsync(result.Id, token);
+            return await _repository.Update(result)
+                .Set(e => e.RRule.EndsOn)
+                .SaveAsync(token);
+        }
+
+        return await _repository.DeleteAsync(result.Id, token);
+    }
+
+    public IAsyncEnumerable<ScheduleEvent> Query(Id ownerId, DateTimeOffset scheduleDate, EntityKind scheduleOwner, CancellationToken token)
+        => _schedules.ByDaily(ownerId, scheduleDate, scheduleOwner, token);
+
+    [HttpPut]
+    public async Task<IActionResult> Teacher(Id scheduleId, Id staffId, CancellationToken token)
+    {
+        var schedule = await _schedules.Of<Schedule>().Include(e => e.Activity).FirstAsync(scheduleId, token);
+        // The organization comes from the schedule itself, and permission is checked against it
+        // before any staff lookup.
+        var orgId = await _repository.Db().GetOrganizationId(schedule, token);
+        await EnsureCanWrite(orgId);
+        // The teacher must belong to the schedule's organization. Otherwise the lookup finds no
+        // staff member.
+        var teacher = await _repository.Of<Staff>()
+            .Where(e => e.OrganizationId == orgId)
+            .FirstAsync(staffId, token);
+        schedule.Teacher = teacher;
+        await _repository.Update(schedule).Set(e => e.Teacher).SaveAsync(token);
+        return RepositoryOk;
+    }
+
+    public async IAsyncEnumerable<StaffModel> Supervisors(Id scheduleId, [EnumeratorCancellation] CancellationToken token)
+    {
+        var schedule = await _repository.WithTracking().Include(e => e.Supervisors)
+            .Include(e => e.Activity).ThenInclude(e => e!.School)
+            .FirstAsync(scheduleId, token);
+        var orgId = await _repository.Db().GetOrganizationId(schedule, token);
+        // The read check runs before the first item is yielded, so an unauthorized caller receives
+        // no items.
+        await EnsureCanRead(orgId);
+        foreach (var item in schedule.Supervisors)
+        {
+            yield return item.Map<StaffModel>();
+        }
+    }
+
+    [HttpPut]
+    [ActionName("Supervisors")]
+    public async Task<IActionResult> AddSupervisors(Id scheduleId, [FromQuery] Id[] ids, CancellationToken token)
+    {
+        var schedule = await _repository.Of<Schedule>(true).WithTracking()
+            .Include(e => e.Supervisors)
+            .Include(e => e.Activity).ThenInclude(e => e!.School)
+            .FirstAsync(scheduleId, token);
+        var organizationId = await _repository.Db().GetOrganizationId(schedule, token);
+        await EnsureCanWrite(organizationId);
+        // Staff are matched only within the schedule's organization. Unknown ids and ids from
+        // other organizations are ignored without error.
+        var staffList = ids.Select(e => (long)e).ToList();
+        var staffs = await _repository.Of<Staff>(true)
+            .Where(e => staffList.Contains(e.Id) && e.OrganizationId == organizationId)
+            .ToListAsync(token);
+        foreach (var staff in staffs)
+        {
+            // This skips staff who are already supervisors, so repeated ids or repeated calls add
+            // no duplicate link.
+            if (schedule.Supervisors.All(e => e.Id != staff.Id))
+            {
+                schedule.Supervisors.Add(staff);
+            }
+        }
+        return await _repository.UpdateAsync(schedule, token);
+    }
+
+    [HttpDelete]
+    [ActionName("Supervisors")]
+    public async Task<IActionResult> RemoveSupervisors(Id scheduleId, [FromQuery] Id[] ids, CancellationToken token)
+    {
+        var repository = _repository.Of<Schedule>(false).WithTracking();
+        var schedule = await repository.Include(e => e.Supervisors)
+            .Include(e => e.Activity).ThenInclude(e => e!.School)
+            .FirstAsync(scheduleId, token);
+        var organizationId = await _repository.Db().GetOrganizationId(schedule, token);
+        await EnsureCanWrite(organizationId);
+        var idList = ids.Select(e => (long)e).ToList();
+        var staffs = await _repository.Of<Staff>(true)
+            .Where(e => idList.Contains(e.Id) && e.OrganizationId == organizationId)
+            .ToListAsync(token);
+        foreach (var staff in staffs)
+        {
+            var item = schedule.Supervisors.FirstOrDefault(e => e.Id == staff.Id);
+            if (item is not null)
+            {
+                // The staff row is marked unchanged so that removing it from the collection
+                // changes only the link, not the staff record.
+                repository.Db().Entry(item).State = EntityState.Unchanged;
+                schedule.Supervisors.Remove(staff);
+            }
+        }
+        // The collection is flagged as modified so the update writes the removed links.
+        repository.Db().Entry(schedule).Collection(e => e.Supervisors).IsModified = true;
+        // Any loaded graders are kept unchanged so this update does not touch them.
+        foreach(var item in schedule.Graders)
+        {
+            repository.Db().Entry(item).State = EntityState.Unchanged;
+        }
+        return await repository.UpdateAsync(schedule, token);
+    }
+
+    public async IAsyncEnumerable<StaffModel> Graders(Id scheduleId, [EnumeratorCancellation] CancellationToken token)
+    {
+        var schedule = await _repository.WithTracking().Include(e => e.Graders).Include(e => e.Supervisors)
+            .Include(e => e.Activity).ThenInclude(e => e!.School)
+            .FirstAsync(scheduleId, token);
+        var orgId = await _repository.Db().GetOrganizationId(schedule, token);
+        // The read check runs before the first item is yielded, so an unauthorized caller receives
+        // no items.
+        await EnsureCanRead(orgId);
+        foreach (var item in schedule.Graders)
+        {
+            yield return item.Map<StaffModel>();
+        }
+    }
+
+    [HttpPut]
+    [ActionName("Graders")]
+    public async Task<IActionResult> AddGraders(Id scheduleId, [FromQuery] Id[] ids, CancellationToken token)
+    {
+        var schedule = await _repository.Of<Schedule>(true).WithTracking().Include(e => e.Graders).Include(e => e.Supervisors)
+            .Include(e => e.Activity).ThenInclude(e => e!.School)
+            .FirstAsync(scheduleId, token);
+        var organizationId = await _repository.Db().GetOrganizationId(schedule, token);
+        await EnsureCanWrite(schedule);
+        var idList = ids.Select(e => (long)e).ToList();
+        var staffs = await _repository.Of<Staff>(true)
+            .Where(e => idList.Contains(e.Id) && e.OrganizationId == organizationId)
+            .ToListAsync(token);
+        foreach (var staff in staffs)
+        {
+            // This skips staff who are already graders, so repeated ids add no duplicate link.
+            if (schedule.Graders.All(e => e.Id != staff.Id))
+            {
+                schedule.Graders.Add(staff);
+            }
+        }
+        return await _repository.UpdateAsync(schedule, token);
+    }
+}

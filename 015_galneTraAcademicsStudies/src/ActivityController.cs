@@ -1,0 +1,248 @@
+using System;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Runtime.CompilerServices;
+using Microsoft.AspNetCore.Mvc;
+using Microsoft.AspNetCore.JsonPatch;
+using Microsoft.EntityFrameworkCore;
+using galneTra.Platform.API;
+using galneTra.Platform.Standard.Extensions;
+using galneTra.Platform.Standard.Constructs.Types;
+using galneTra.Platform.Standard.Models;
+using galneTra.Platform.Standard.Models.Identifier;
+using galneTra.Platform.Standard;
+using galneTra.Platform.Standard.Constructs.Types.Comparisons;
+using galneTra.Academics.ViewModels;
+using galneTra.Academics.ViewModels.Resources;
+using galneTra.Academics.ViewModels.Studies.Activities.Forms;
+using galneTra.Academics.Models.Campus;
+using galneTra.Academics.ViewModels.Campus.Rooms;
+using static galneTra.Platform.Standard.Lang;
+using galneTra.Academics.ViewModels.Studies.Activities;
+using galneTra.Academics.Models.Studies;
+using galneTra.Academics.Models.Schedules;
+using galneTra.Academics.Models.Presence;
+using galneTra.Academics.Studies.Fakes;
+using System.Collections.Generic;
+
+namespace galneTra.Academics.Studies
+{
+    public class ActivityController : ApiController<Activity, ActivityModel, ActivityController>
+    {
+        #region Constructors
+
+        public ActivityController(Factory factory) : base(factory) { }
+
+        #endregion
+
+        #region Methods
+
+        public Task<IActionResult> Add(ActivityCreateForm form, CancellationToken token) => AddAsync(form, async a =>
+        {
+            if (form.Name.IsEmpty())
+            {
+                return Error(R.Activity_name_can_not_be_empty, null);
+            }
+
+            // Names are unique across all activities, including soft-deleted ones, unless the
+            // repository filters them.
+            var exist = await _repository.Of<Activity>().AnyAsync(e => e.Name == form.Name, token);
+            if (exist)
+            {
+                return Error(R.Activity_with_same_name_exist_, null);
+            }
+
+            // An empty description falls back to the name. For example, name "Lab" with no
+            // description is stored with description "Lab".
+            if (form.Description.IsEmpty())
+            {
+                a.Description = form.Name;
+            }
+
+            return Ok();
+        });
+
+        public Task<ActivityModel> Get(Id id, CancellationToken token) => GetAsync<ActivityModel>(id);
+
+        public Task<IActionResult> Update(Id id, [FromBody] JsonPatchDocument<ActivityUpdateForm> patchDocument, CancellationToken token)
+            => UpdateAsync(id, patchDocument, async (entry, form) =>
+            {
+                if (entry.Name.IsEmpty())
+                {
+                    return Error(R.Room_name_can_not_be_empty, null);
+                }
+
+                // The entry's own row is excluded, so saving an unchanged name is not a duplicate.
+                var exist = await _repository.Of<Activity>().AnyAsync(e => e.Id != entry.Id && e.Name == entry.Name, token);
+                if (exist)
+                {
+                    return Error(R.Activity_with_same_name_exist_, null);
+                }
+
+                // This runs after the patch is applied, so a patch that clears the description
+                // resets it to the name.
+                if (entry.Description.IsEmpty())
+                {
+                    entry.Description = entry.Name;
+                }
+
+                return await OkAsync();
+            })
+        ;
+
+        public Task<IActionResult> Delete(Id id) => DeleteAsync(id, async entry =>
+        {
+            // Only references without a DeletedOn value block deletion, so soft-deleted schedules,
+            // disciplines and classes do not count.
+            var hasRef = entry.Schedules.Any(a => !a.DeletedOn.HasValue)
+                 || entry.Disciplines.Any(a => !a.DeletedOn.HasValue)
+                 || entry.Classes.Any(a => !a.DeletedOn.HasValue)
+                 ;
+
+            if (hasRef)
+            {
+                return Error(Depending_objects_should_be_deleted_before_deleting_an_activity, null);
+            }
+
+            return await OkAsync();
+        });
+
+        public async Task<IActionResult> Add(Id id, Id roomId, CancellationToken token)
+        {
+            var room = await _repository.Of<Room>().FirstOrDefaultAsync(a => a.Id == roomId, token);
+            if (room == null)
+            {
+                return Error(R.Could_not_find_a_room_with_provided_id, null);
+            }
+
+            // An activity keeps at most one room link here. A second room replaces the existing
+            // link's room instead of adding another row. FirstAsync throws when the activity id
+            // does not exist.
+            var activity = await _repository.Of<Activity>().Include(a => a.Rooms).FirstAsync(a => a.Id == id, token);
+            var activityRoom = activity.Rooms.FirstOrDefault();
+            if (activityRoom != null)
+            {
+                activityRoom.Room = room;
+            }
+            else
+            {
+                activity.Rooms.Clear();
+                activity.Rooms.Add(new ActivityRoom { Room = room });
+            }
+
+            return await OkAsync();
+        }
+
+        public async Task<IActionResult> Delete(Id id, Id roomId, CancellationToken token)
+        {
+            var room = await _repository.Of<Room>().FirstOrDefaultAsync(a => a.Id == roomId, token);
+            if (room == null)
+            {
+                return Error(R.Could_not_find_a_room_with_provided_id, null);
+            }
+
+            var activity = await _repository.Of<Activity>().Include(a => a.Rooms).FirstAsync(a => a.Id == id, token);
+            // Unlinking a room that is not linked still returns Ok, so the call can be repeated.
+            var activityRoom = activity.Rooms.FirstOrDefault(ar => ar.Room.Id == room.Id);
+            if (activityRoom != null)
+            {
+                // The link is taken out of the collection and also stamped with a UTC deletion
+                // time.
+                activity.Rooms.Remove(activityRoom);
+                activityRoom.DeletedOn = DateTime.UtcNow;
+            }
+
+            return await OkAsync();
+        }
+
+        public async IAsyncEnumerable<ActivityModel> Query([FromQuery] QueryFilter queryFilter,
+            [FromQueryCase("excludeAttendanceTaken")] bool excludeAttendanceTaken, [FromQueryCase("excludeGraded")] bool excludeGraded, [FromQueryCase("excludeNonGraded")] bool excludeNonGraded,
+            [FromQueryCase("excludeStaffRequired")] bool excludeStaffRequired, [FromQueryCase("excludeRoomRequired")] bool excludeRoomRequired, [FromQueryCase("excludeNonRoomActivities")] bool excludeNonRoomActivities,
+            [EnumeratorCancellation] CancellationToken token = default
+        )
+        {
+            // The six predicates follow the order graded, partly graded, non-graded, staff, room
+            // and all. Graded activities can also drop those that already have recorded
+            // attendance.
+            await foreach (var entry in _repository.Of<Activity>(queryFilter.FromCache == "false")
+               .Include(e => e.AttendanceAssignments.Where(aa => aa.DeletedOn == null)).ThenInclude(e => e.Assignment).ThenInclude(e => e.Attendance)
+               .Query(queryFilter, token
+                , a => a.Threshold >= 100 && (excludeAttendanceTaken ? a.AttendanceAssignments.All(aa => aa.Assignment.Attendance == null) : true)
+                , a => a.Threshold >= 75 && a.Threshold < 100
+                , a => a.Threshold < 75
+
+                , a => a.HasStaffRequirement == true
+                , a => a.HasRoomRequirement == true
+
+                , a => true
+                )
+            )
+            {
+                // An activity matches a room filter only if it requires a room and has that room
+                // linked. A missing or zero RoomId applies no room filter.
+                if (queryFilter.RoomId > 0 && (!entry.HasRoomRequirement || !entry.Rooms.Any(ar => ar.Room.Id == queryFilter.RoomId!.Value)))
+                {
+                    continue;
+                }
+
+                // Threshold bands: 100 and above counts as graded, below 75 as non-graded. Values
+                // from 75 to 99 are kept by both grading flags.
+                if (excludeGraded && entry.Threshold >= 100)
+                {
+                    continue;
+                }
+
+                if (excludeNonGraded && entry.Threshold < 75)
+                {
+                    continue;
+                }
+
+                if (excludeStaffRequired && entry.HasStaffRequirement == true)
+                {
+                    continue;
+                }
+
+                if (excludeRoomRequired && entry.HasRoomRequirement == true)
+                {
+                    continue;
+                }
+
+                // An activity whose HasRoomRequirement is null is not removed by this check or by
+                // the room-required check, because both compare with true or false.
+                if (excludeNonRoomActivities && entry.HasRoomRequirement == false)
+                {
+                    continue;
+                }
+
+                yield return this._mapper.Map<ActivityModel>(entry);
+            }
+        }
+
+        public async IAsyncEnumerable<RoomModel> Rooms(Id activityId, [EnumeratorCancellation] CancellationToken token)
+        {
+            // The rooms are yielded from the loaded activity. A missing activity throws before any
+            // room is returned.
+            var activity = await _repository.Of<Activity>().Include(a => a.Rooms).FirstAsync(a => a.Id == activityId, token);
+
+            foreach (var ar in activity.Rooms)
+            {
+                yield return _mapper.Map<RoomModel>(ar.Room);
+            }
+        }
+
+        public async IAsyncEnumerable<ActivityModel> Seed(Id schoolId, [EnumeratorCancellation] CancellationToken token)
+        {
+            foreach (var a in _factory.New<StudyFaker>().RandomActivities(schoolId))
+            {
+                yield return _mapper.Map<ActivityModel>(a);
+            }
+
+            // Gives the iterator an await so it can be declared async. The activities are
+            // generated in memory and not saved.
+            await Task.CompletedTask;
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,210 @@
+using galneTra.Academics.Admissions;
+using galneTra.Academics.Issuing;
+using galneTra.Academics.Models.Admissions;
+using galneTra.Academics.Models.Incomes;
+using galneTra.Academics.Models.Schools;
+using galneTra.Academics.Studies.Enrollments;
+using galneTra.Academics.Studies.Fakes;
+using galneTra.Academics.ViewModels;
+using galneTra.Academics.ViewModels.Admissions.Applicants.Forms;
+using galneTra.Academics.ViewModels.Admissions.EntranceRules;
+using galneTra.Academics.ViewModels.Branches.Tracks;
+using galneTra.Academics.ViewModels.Branches.Tracks.Forms;
+using galneTra.Academics.ViewModels.Incomes.Costing.Prices.Forms;
+using galneTra.Academics.ViewModels.Schools.Enums;
+using galneTra.Academics.ViewModels.Schools.Enums.Educations;
+using galneTra.Academics.ViewModels.Schools.Institutions.Accounting;
+using galneTra.Academics.ViewModels.Studies.Schools.Programs.Records.Forms;
+using galneTra.Academics.ViewModels.Studies.Schools.Seasons.Forms;
+using galneTra.Platform.API;
+using galneTra.Platform.Standard.Constructs.Types;
+using galneTra.Platform.Standard.Extensions;
+using galneTra.Platform.Standard.Models.Identifier;
+using Microsoft.AspNetCore.JsonPatch;
+using Microsoft.AspNetCore.Mvc;
+using Microsoft.EntityFrameworkCore;
+using static galneTra.Academics.ViewModels.Resources.R;
+using System.Runtime.CompilerServices;
+using galneTra.Academics.Models.Groups;
+using galneTra.Academics.ViewModels.Schools.Educations.NumberSettings;
+
+
+namespace galneTra.Academics.Studies.Branches;
+public class TrackController : ApiController<Track, TrackModel, TrackCreateForm, TrackUpdateForm, TrackController>
+{
+    private readonly AdmissionsService _admissions;
+    private readonly StudyFaker _studyFaker;
+
+    public TrackController(Factory factory,
+                           StudyFaker studyFaker,
+                           AdmissionsService admissions) : base(factory)
+    {
+        _studyFaker = studyFaker;
+        _admissions = admissions;
+
+    }
+
+    /// <summary>
+    /// Adds a track based on the specified form.
+    /// </summary>
+    /// <param name="form">The form containing the track details.</param>
+    /// <param name="token">The cancellation token.</param>
+    /// <returns>An <see cref="IActionResult"/> indicating the result of the operation.</returns>
+    public Task<IActionResult> Add(TrackCreateForm form, CancellationToken token) => AddAsync(form,
+        async entry =>
+        {
+            // Track names must be unique within a school; the same name may exist in other
+            // schools.
+            var exist = await _repository.AnyAsync(e => e.SchoolId == entry.SchoolId && e.Name == entry.Name,
+                token);
+            return exist
+                ? Error(Track_with_same_name_and_cycle_exist)
+                : default!;
+        }
+        );
+
+    public Task<IActionResult> Update(Id id, [FromBody] JsonPatchDocument<TrackUpdateForm> patchDocument, CancellationToken token) => UpdateAsync(id, patchDocument, async (entry, v) =>
+    {
+        // The track being patched is excluded by its id, so saving it with its unchanged name is
+        // not reported as a duplicate.
+        var exist = await _repository.AnyAsync(e => e.SchoolId == entry.SchoolId && e.Id != entry.Id && e.Name == entry.Name, token);
+        return exist
+            ? Error(Track_with_same_name_and_cycle_exist)
+            : Ok;
+    });
+
+    public Task<IActionResult> Delete(Id id, CancellationToken token) => DeleteAsync(id, async entry =>
+    {
+        return default!;
+    });
+
+    public Task<TrackModel> Get(Id id, CancellationToken token) => GetAsync<TrackModel>(id,
+     e => e.Include(v => v.EducationSystem)
+    );
+
+    public Task<IActionResult> NextNumber(CancellationToken token) => NextNumberAsync();
+
+    /// <summary>
+    /// Queries the tracks based on the provided query filter.
+    /// </summary>
+    /// <param name="queryFilter">The query filter used to filter the results.</param>
+    /// <param name="token">An optional cancellation token.</param>
+    /// <returns>A collection of track models.</returns> 
+    public async IAsyncEnumerable<TrackModel> Query([FromQuery] QueryFilter queryFilter, [EnumeratorCancellation] CancellationToken token)
+    {
+        var query = from v in _repository.Query<Track>(v => v.EducationSystem)
+                    where queryFilter.SchoolId!.Value == v.SchoolId
+                    select v;
+
+        // The total is counted before paging, so it reflects the whole filtered set of the school
+        // and not just the returned page.
+        queryFilter.Pagination.Total = await query.CountAsync(token);
+        var result = query.Paginate(queryFilter.Pagination);
+        foreach (var item in await result.ToListAsync(cancellationToken: token))
+            yield return item.Adapt<TrackModel>();
+    }
+
+    public async Task<int> Count(Id schoolId, CancellationToken token)
+    {
+        var result = await _repository.Query<Track>()
+            .Where(v => v.SchoolId == schoolId).CountAsync(token);
+        return result;
+    }
+
+    /// <summary>
+    /// Gets eligible tracks for a student.
+    /// </summary>
+    public async IAsyncEnumerable<TrackModel> EligibleTracks(Id studentId, [EnumeratorCancellation] CancellationToken token)
+    {
+        var student = await _repository.FindAsync<Student>(studentId, v => v.Career!, token);
+        var enrollments = await _repository.FindManyAsync<Enrollment>(v => v.StudentId == student!.Id, v => v.Track!, token);
+
+        var tracks = await _repository.Query<Track>()
+            .Where(v => v.SchoolId == student!.SchoolId)
+            .ToListAsync(cancellationToken: token);
+
+        var careerName = NormalizeStr(student?.Career?.Name);
+        // A set makes the enrolled-track check a constant-time lookup for each track, and several
+        // enrollments in one track collapse to one entry.
+        var enrollmentTrackIds = new HashSet<Id>(enrollments.Select(e => e.TrackId));
+
+        var eligible = tracks.Where(t =>
+        {
+            // Tracks the student is already enrolled in are never offered again.
+            if (enrollmentTrackIds.Contains(t.Id))
+                return false;
+
+            // A track is eligible only when its normalized name matches the normalized name of the
+            // student's career, so a student without a career matches only tracks whose names
+            // normalize the same way as a missing name.
+            if (NormalizeStr(t.Name) != careerName)
+                return false;
+
+            return true;
+        });
+
+        foreach (var track in eligible)
+        {
+            yield return track.Adapt<TrackModel>();
+        }
+    }
+
+    public async IAsyncEnumerable<EntranceRuleModel> TrackRules(Id schoolId, [EnumeratorCancellation] CancellationToken token)
+    {
+        var query = from v in _repository.Query<EntranceRule>(v => v.Track!)
+                    where v.Track!.SchoolId == schoolId && v.Track!.EducationSystem!.Category == ViewModels.Schools.Enums.EducationCategory.HigherEducation
+                    select v;
+        // The rules are loaded in full before the first one is yielded.
+        foreach (var item in await query.ToListAsync(cancellationToken: token))
+            yield return item.Adapt<EntranceRuleModel>();
+    }
+
+    public async Task<int> GroupsCount(Id id, CancellationToken token)
+    {
+        // Counts the groups attached to this track, whatever their school.
+        var count = await _repository.CountAsync<Group>(v => v.TrackId == id, token);
+        return count;
+    }
+
+    public async IAsyncEnumerable<string> Diplomas(Id schoolId, [EnumeratorCancellation] CancellationToken token)
+    {
+        var category = EducationCategory.HigherEducation | EducationCategory.VocationalTraining;
+        // The combined mask passes a track only when every flag of its own category lies inside
+        // Higher Education or Vocational Training; by the rules of HasFlag, a category value of
+        // zero also passes.
+        var tracks = await _repository.FindManyAsync<Track>(v => v.SchoolId == schoolId && category.HasFlag(v.EducationSystem!.Category), e => e.EducationSystem!, token);
+        string[] diplomaTitles = [.. tracks.Select(v =>
+            {
+                var eduSys = v.EducationSystem!;
+                // A track counts as the education system's own course when its name equals the
+                // name rebuilt from that system's acronym.
+                var car = v.Name == _transform.TransformToName(_transform.Acronym(eduSys.Name!)!) ;
+                // Vocational own-course tracks get only the system name plus a trailing space;
+                // every other track gets "{system name} en {track name}", so a track "Y" under
+                // system "X" gives "X en Y".
+                return $"{(eduSys.Name!)} {(car && eduSys.Category == EducationCategory.VocationalTraining ? "" : $"en {v.Name}")}";
+            })];
+
+        foreach (var title in diplomaTitles)
+            yield return title;
+    }
+
+    public async Task<Dictionary<string, int>> Levels(Id id, CancellationToken token)
+    {
+        var track = await _repository.FindAsync<Track>(id, v => v.EducationSystem, token);
+        var levels = await _repository.Query<EducationLevel>().Where(v => v.EducationSystemId == track!.EducationSystemId).Select(v => new
+        {
+            v.Name,
+            v.Order
+        }).ToDictionaryAsync(v => v.Name!, v => v.Order, token);
+        // The result lists level names ordered by their level order.
+        var result = levels.OrderBy(v => v.Value).Select((v, i) => new
+        {
+            v.Key,
+            v.Value
+        }).ToDictionary(v => v.Key, v => v.Value);
+        return result;
+    }
+
+    public Task<IActionResult> NumberExist(Id number, CancellationToken token) => NumberExistAsync(number!);
+}

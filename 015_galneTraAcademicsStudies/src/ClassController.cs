@@ -1,0 +1,32 @@
+using galneTra.Academics.Models.Studies;
+using galneTra.Academics.ViewModels;
+using galneTra.Academics.ViewModels.Studies.Classes;
+using galneTra.Academics.ViewModels.Studies.Classes.Forms;
+using galneTra.Platform.API;
+using galneTra.Platform.Standard.Constructs.Types;
+using galneTra.Platform.Standard.Models.Identifier;
+using Microsoft.AspNetCore.Mvc;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace galneTra.Academics.Studies;
+
+public class ClassController(Factory factory) : ApiController<Class, ClassModel, ClassController>(factory)
+{
+    /// <summary>
+    /// The id is converted to a nullable long for DeleteAsync.
+    /// </summary>
+    public Task<IActionResult> Delete(Id id, CancellationToken token) => DeleteAsync((long?)id);
+    public Task<ClassModel> Get(Id id, CancellationToken token) => GetAsync<ClassModel>((long)id);
+    public async Task<IActionResult> Get(Id disciplineId, Id activityId, CancellationToken token)
+    {
+        // The two ids are passed as a pair in this order, so swapping disciplineId and activityId
+        // would look up a different class.
+        var entry = await Crud().GetAsync(token, disciplineId, activityId);
+        // The entity is mapped to ClassModel so the response carries the view model rather than
+        // the stored entity.
+        var mdl = Automap<ClassModel>(entry);
+
+        return Ok(mdl);
+    }
+}

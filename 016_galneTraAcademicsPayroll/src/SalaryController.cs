@@ -1,0 +1,155 @@
+/*
+ * Handles salary requests for staff members. Add checks a new salary before it is stored: the
+ * percentage must be from 0 to 100, a name must be given, and a group salary may not push the
+ * group's share of income past 100%. Advancement and Due both create last month's paychecks for
+ * every staff member of a school through PayrollService, then add up repository totals.
+ * Advancement turns that sum into a percentage and Due returns the amount itself. Frequency
+ * returns a staff member's pay period.
+ */
+using System.Linq.Expressions;
+using galneTra.Academics.Payroll;
+using galneTra.Data.Standard;
+using galneTra.Platform.API;
+using galneTra.Platform.Geo.Standard;
+using galneTra.Platform.ViewModels.Hr.Paychecks;
+using galneTra.Platform.ViewModels.Hr.Paychecks.Forms;
+using galneTra.Platform.ViewModels.Hr.Salaries;
+using galneTra.Platform.ViewModels.Hr.Salaries.Forms;
+using galneTra.Platform.Models.Groups;
+using galneTra.Platform.Models.Hr;
+using galneTra.Platform.Standard.Constructs;
+using galneTra.Platform.Standard.Extensions;
+using galneTra.Platform.Standard.Models;
+using galneTra.Platform.Standard.Models.Indentifier;
+using Microsoft.AspNetCore.Mvc;
+using Microsoft.EntityFrameworkCore;
+
+namespace galneTra.Academics.Payroll;
+
+public class SalaryController(Factory factory, PayrollService payroll) : ApiController<Salary, SalaryModel, SalaryController>(factory)
+{
+    readonly PayrollService _payroll = payroll;
+
+    public Task<IActionResult> Add(CreateSalaryForm form, CancellationToken token) => AddAsync(form, async entry =>
+    {
+        // Loads the staff member first, because the description built below uses the staff
+        // member's account name.
+        Staff staff = await _repository.Of<Staff>(true).FirstAsync(entry.StaffId, token);
+
+        if (entry.Percentage < 0 || entry.Percentage > 100) return Error(Lang.Percentage_must_be_between_0_and_100); //Bad request
+        if (entry.Name.IsEmpty()) return Error(Lang.Name + " " + Lang.Is_required.ToLower()); //Bad request
+
+        // For group salaries, the group must exist and the active group salaries, including this
+        // one, may total at most 100%. For example, existing salaries of 60 plus a new one of 50
+        // give 110, which is refused. A new one of 40 gives exactly 100, which is accepted.
+        if(entry.SalaryType == Platform.Models.Economat.Enums.SalaryType.Group)
+        {
+            _ = await _repository.Of<Group>(true).FirstAsync(entry.GroupId, token);
+
+            var query = _repository.Where(j => j.DeletedOn == null && j.GroupId == entry.GroupId && j.SalaryType == Platform.Models.Economat.Enums.SalaryType.Group);
+            // The sum is taken only when the group already has salaries; if there are none,
+            // nothing is checked.
+            bool any = await query.AnyAsync(token);
+            if(any){
+                var sum = await query.SumAsync(j=>j.Percentage, token);
+                double? total = entry.Percentage + sum;
+
+                if(total > 100) {
+                    return Error(Lang.Sum_collected_superior_to_100__of_group_income);
+                }
+            }
+            
+        }
+        else{
+            // Only group salaries keep a group id.
+            entry.GroupId = null; //Must be null
+        }
+
+        // A negative hourly pay is set to zero rather than rejected.
+        if (entry.HourPay < 0)
+            entry.HourPay = Money.Zero;
+
+        entry.Description = string.Format(Lang.Add__0__for__1_, entry.Name.Sentencize(), staff.Account!.FullName);
+
+        return Ok();
+    });
+
+    public Task<IActionResult> Delete(Id id, CancellationToken token) => DeleteAsync(id);
+
+    public Task<SalaryModel> Get(Id id, CancellationToken token) => GetAsync<SalaryModel>(id);
+
+
+    /// <summary>
+    /// Returns 100 × (amount gathered ÷ sum of Price). For example, 250 out of 1000 gives 25.
+    /// </summary>
+    public async Task<double> Advancement(Id schoolId, CancellationToken token)
+    {
+        Money price = await _repository.SumAsync(j => j.AmountPaid, token);
+        List<Staff> staffs = await _repository.Of<Staff>(true).Where(j => j.SchoolId == schoolId).ToListAsync(token);
+
+        foreach(var staff in staffs)
+        {
+            var form = new CreatePaycheckForm
+            {
+                Year = DateTime.Now.Year,
+                Month = (byte)(DateTime.Now.Month > 1 ? DateTime.Now.Month - 1 : 1),
+                StaffId = staff.Id,
+                IncludeBonuses = true,
+                IncludeFines = true
+            };
+
+            var result = await _payroll.CreateAsync(form, token);
+
+            // Staff members whose paycheck could not be created add nothing to the total.
+            if(result.IsError)
+                continue;
+
+            // Re-sums Total after each paycheck that was created and adds it to the running
+            // amount.
+            Money due = await _repository.SumAsync(j => j.Total, token);
+
+            price += due;
+        }
+
+        return (double)(100 * (price / await SumAsync(j => j.Price, token)));
+    }
+    /// <summary>
+    /// Uses the same loop as Advancement but returns the gathered amount instead of a percentage.
+    /// </summary>
+    public async Task<Money> Due(Id schoolId, CancellationToken token)
+    {
+        Money price = await _repository.SumAsync(j => j.AmountPaid, token);
+        List<Staff> staffs = await _repository.Of<Staff>(true).Where(j => j.SchoolId == schoolId).ToListAsync(token);
+
+
+        foreach(var staff in staffs)
+        {
+            var form = new CreatePaycheckForm
+            {
+                Year = DateTime.Now.Year,
+                Month = (byte)(DateTime.Now.Month > 1 ? DateTime.Now.Month - 1 : 1),
+                StaffId = staff.Id,
+                IncludeBonuses = true,
+                IncludeFines = true
+            };
+
+            var result = await _payroll.CreateAsync(form, token);
+
+            if(result.IsError)
+                continue;
+
+            Money due = await _repository.SumAsync(j=>j.Total, token);
+
+            price += due;
+        }
+
+        return price;
+    }
+
+    public async Task<Platform.Standard.Models.Definition.Dates.TimeInterval> Frequency(Id staffId, CancellationToken token)
+    {
+        var staff = await _repository.Of<Staff>().FirstAsync(staffId, token);
+
+        return staff.Period;
+    }
+}

@@ -1,0 +1,7 @@
+using galneTra.Platform.Models.FileSystems;
+
+namespace galneTra.Data.Documents;
+
+public class DocumentsService
+{
+}

@@ -1,0 +1,193 @@
+using System;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.ChangeTracking;
+using galneTra.Academics.ViewModels;
+using galneTra.Platform.API;
+using galneTra.Platform.Models.Finance.Payments;
+using galneTra.Platform.Standard.Models;
+using galneTra.Platform.Standard.Extensions;
+using galneTra.Platform.Standard.Constructs.Types;
+
+namespace galneTra.Academics.Finance;
+
+public partial class FinanceService(Factory factory)
+	: BaseAPI<Payment, FinanceService>(factory)
+{
+	#region Invoices
+	public IQueryable<Invoice> Invoices(params Action<QueryFilter>[] queryFilterFuncs)
+	{
+		// Each callback mutates the same filter in array order, so a later callback overwrites
+		// fields set by an earlier one; with no callbacks the default filter is used.
+		var queryFilter = new QueryFilter();
+		foreach (var func in queryFilterFuncs)
+			func(queryFilter);
+
+		return Invoices(queryFilter);
+	}
+
+	/// <summary>
+	/// The callbacks' return values are ignored; TProp only lets property-assigning lambdas be
+	/// passed.
+	/// </summary>
+	public IQueryable<Invoice> Invoices<TProp>(params Func<QueryFilter, TProp>[] queryFilterFuncs)
+	{
+		var queryFilter = new QueryFilter();
+		foreach (var func in queryFilterFuncs)
+			func(queryFilter);
+
+		return Invoices(queryFilter);
+	}
+	#endregion
+
+	#region Payments
+	/// <summary>
+	/// The staff book argument is null here, so only the filter decides which payments are
+	/// returned.
+	/// </summary>
+	public IQueryable<Payment> Payments<TProp>(params Func<QueryFilter, TProp>[] queryFilterFuncs)
+	{
+		var queryFilter = new QueryFilter();
+		foreach (var func in queryFilterFuncs)
+			func(queryFilter);
+
+		return Payments(queryFilter, null);
+	}
+
+	public IQueryable<Payment> Payments(SearchFilter searchFilter, Action<QueryFilter> queryFilterFunc)
+		=> Payments([
+				 new(e =>
+				 {
+					 // Range, paging and search are all copied from the search filter into one
+					 // fresh QueryFilter.
+					 e.During(searchFilter.StartOn, searchFilter.EndsOn);
+					 e.Skip = searchFilter.Skip;
+					 e.Take = searchFilter.Take;
+					 e.Search = searchFilter.Search;
+
+					 // Runs after the search fields are set, so the callback can override the
+					 // range, paging or search; a null callback throws here.
+					 queryFilterFunc(e);
+				 }),
+			]);
+
+	public IQueryable<Payment> Payments(SearchFilter searchFilter)
+			=> Payments([
+					new(e =>
+					{
+						e.During(searchFilter.StartOn, searchFilter.EndsOn);
+						e.Skip = searchFilter.Skip;
+						e.Take = searchFilter.Take;
+						e.Search = searchFilter.Search;
+					}),
+			]);
+
+	public IQueryable<Payment> Payments(params Action<QueryFilter>[] queryFilterFuncs)
+	{
+		var queryFilter = new QueryFilter();
+		foreach (var func in queryFilterFuncs)
+			func(queryFilter);
+
+		return Payments(queryFilter, null);
+	}
+	#endregion
+
+	#region Totals
+	public async Task<ObservableHashSet<Payment>> Payments(long invoiceId, long? accountBookId, long? staffAccountBookId, CancellationToken token)
+	{
+		// Filters by the caller's student book and the staff book together; payments of the
+		// invoice itself and of any child invoice (ParentId) are included, newest first.
+		var payments = await Payments(
+				new()
+				{
+					AccountBookId = accountBookId,
+				}, staffAccountBookId)
+			.Where(e => e.InvoiceId == invoiceId || e.Invoice.ParentId == invoiceId)
+			.OrderByDescending(e => e.CreatedOn)
+			.ToHashSetAsync(token);
+
+		return payments.ToObservableHashSet();
+	}
+	#endregion
+
+	public async Task<(
+		(long Id, long? AccountBookId, string Name, (long OrganizationId, Platform.Standard.Culture.Country Country, Platform.Standard.Culture.Currency Currency)) Student,
+		(long Id, long? AccountBookId, (long Id, long? AccountBookId) Organization) Staff)>
+		GetStudentContext(long? studentId, CancellationToken token)
+	{
+		var accountId = _account.Id;
+
+		var student = await _repository.Of<Models.Schools.Student>(true)
+			.Where(e => e.Id == studentId)
+			.Select(e => new
+			{
+				e.Id,
+				e.AccountBookId,
+				Name = e.Account.FirstName + " " + e.Account.LastName,
+				School = new 
+				{ 
+					e.School.OrganizationId,
+					Organization = new
+					{
+						Id = e.School.OrganizationId,
+						Setting = new 
+						{
+							Culture = new 
+							{
+								Country = (Platform.Standard.Culture.Country?)e.School.Organization.Setting.Culture.Country,
+								Currency = (Platform.Standard.Culture.Currency?)e.School.Organization.Setting.Culture.Currency,
+							}
+						}
+					}
+				}
+			})
+			.FirstOrDefaultAsync(token);
+
+		// Only the staff record of the current account within the student's organization is taken;
+		// if the student was not found, reading its organization throws.
+		var staff = await _repository.Of<Platform.Models.Hr.Staff>(true)
+			.Where(e => e.AccountId == accountId
+					&& e.OrganizationId == student.School.OrganizationId)
+			.Select(e => new
+			{
+				e.Id,
+				e.AccountBookId,
+				Organization = new
+				{
+					Id = e.OrganizationId,
+					e.Organization.AccountBookId,
+				}
+			})
+			.FirstOrDefaultAsync(token);
+
+		// Access is checked against the student's book in its organization; without read rights
+		// the whole context is refused.
+		var canReadBook = await _authz.CanRead<Platform.Models.Finance.Payments.AccountBook>(student.School.OrganizationId,
+				student.AccountBookId, token);
+
+		if (!canReadBook)
+			throw new UnauthorizedAccessException();
+
+		// A missing country or currency becomes the enum default; a missing staff record throws
+		// when read.
+		return (
+				Student: (
+					student.Id,
+					student.AccountBookId,
+					student.Name,
+					(
+						student.School.OrganizationId,
+						student.School.Organization.Setting.Culture.Country.GetValueOrDefault(),
+						student.School.Organization.Setting.Culture.Currency.GetValueOrDefault()
+					)),
+				Staff: (
+					staff.Id,
+					staff.AccountBookId,
+					(
+						staff.Organization.Id,
+						staff.Organization.AccountBookId
+					)));
+	}
+}

@@ -1,0 +1,104 @@
+using galneTra.Communication.Standard.Models;
+using galneTra.Communication.Standard.ViewModels.Chats;
+using galneTra.Communication.Standard.ViewModels.Chats.Forms;
+using galneTra.Platform.API;
+using galneTra.Platform.Models.Organizations;
+using galneTra.Platform.Models.Security.Authorization;
+using galneTra.Platform.Models.Security.Identity;
+using galneTra.Platform.Standard.Constructs.Types;
+using galneTra.Platform.Standard.Extensions;
+using galneTra.Platform.Standard.Models.Entities;
+using galneTra.Platform.Standard.Models.Identifier;
+using galneTra.Platform.Standard.Models.Processing;
+using galneTra.Platform.ViewModels.Security.Memberships.Forms;
+using galneTra.Security.Standard;
+using Microsoft.AspNetCore.Mvc;
+
+namespace galneTra.Communication.Chats;
+
+public class ChatController(Factory factory) : ApiController<Chat, ChatModel, ChatCreateForm, ChatUpdateForm, ChatController>(factory)
+{
+    public Task<IActionResult> Add([FromBody] ChatCreateForm form, CancellationToken token) => AddAsync(form,
+        // [1] check that the user can read the parent entity given in the form
+        // [2] create the membership of the chat and the chat itself
+        // [3] determine the Organization of the parent entity
+        // [4] add the chat membership as sub group of the parent entity permission
+        // [5] grant the chat membership rights on the chat and link the chat to the parent entity
+        //[1]
+        async entry =>
+        {
+            // Entity and EntityId must both be set before the parent lookup and the read check.
+            if (form.Membership.Entity.IsEmpty()) return Error("Entity is required");
+            if (form.Membership.EntityId.IsEmpty()) return Error("EntityId is required");
+
+            var parentEntity = await _repository.FirstOrDefaultAsync(form.Membership.Entity, form.Membership.EntityId, token);
+            await _authz.EnsureCanRead(parentEntity, token);
+            //[2]
+            var membership = await _memberships.Create(new MembershipCreateForm
+            {
+                Entity = form.Membership.Entity,
+                EntityId = form.Membership.EntityId,
+                Action = EntityAction.READ,
+            }, token);
+            entry.MembershipId = membership.Id;
+            // The navigation is cleared so that only MembershipId links the chat to the membership
+            // created above when the chat is saved.
+            entry.Membership = null!;
+            return await _repository.AddAsync(entry, token);
+        },
+        //[3]
+        async entry =>
+        {
+            // The parent is loaded again here because the second stage does not receive the entity
+            // read in the first.
+            var parentEntity = await _repository.FirstOrDefaultAsync(form.Membership.Entity, form.Membership.EntityId, token);
+            var def = parentEntity.Define();
+            // A parent whose kind has no GetOrganization definition falls back to organization id
+            // 1; a defined lookup that yields null makes the second stage return null.
+            var groupId = (def?.GetOrganization is null) ? 1 : await def.GetOrganization(parentEntity, _repository.Db(), token);
+
+            if (groupId is null) return null;
+            var parentMembershipId = await _memberships.MembershipId<Organization>(groupId, token);
+            //[4]
+            var permission = await _authz.Create(new()
+            {
+                GrantorId = parentMembershipId,
+                EntityKind = ((IHaveId)parentEntity).Kind(),
+                EntityId = ((IHaveId)parentEntity).Id,
+                Action = EntityAction.READ,
+            }, token);
+            await _memberships.AddSubGroup(entry.MembershipId, permission.MembershipId, token);
+            //[5]
+            await _authz.Grant(new()
+            {
+                GrantorId = parentMembershipId,
+                MembershipId = entry.MembershipId,
+                EntityId = entry.Id,
+                EntityKind = ((IHaveId)entry).Kind(),
+                Action = EntityAction.READ,
+            }, token).Throw();
+            // The chat membership receives DELETE as well as READ on the chat; both grants throw
+            // on failure, so ChatId is only written once both succeed.
+            await _authz.Grant(new()
+            {
+                GrantorId = parentMembershipId,
+                MembershipId = entry.MembershipId,
+                EntityId = entry.Id,
+                EntityKind = ((IHaveId)entry).Kind(),
+                Action = EntityAction.DELETE,
+            }, token).Throw();
+
+            // ChatId is set through the change tracker by name, so any parent entity with a ChatId
+            // property can carry the chat without a shared type.
+            _repository.Db().Entry(parentEntity)
+                .Property("ChatId").CurrentValue = entry.Id;
+            // Marking the property modified makes SaveChangesAsync write ChatId even if the
+            // tracker would not detect the change itself.
+            _repository.Db().Entry(parentEntity)
+                .Property("ChatId").IsModified = true;
+            await _repository.Db().SaveChangesAsync(token);
+
+            return CreatedAt(new Id(entry.Id), Map<ChatModel>(entry));
+        }
+   );
+}

@@ -1,0 +1,51 @@
+using System.Windows;
+using System.Windows.Controls;
+using CommunityToolkit.Mvvm.ComponentModel;
+using galneTra.Academics.ViewModels.Resources;
+using galneTra.Academics.ViewModels.Schools.Settings;
+using galneTra.Academics.WPF.Shared.Controls.Validation;
+using galneTra.Academics.WPF.Shared.Controls.Views;
+using galneTra.Academics.WPF.Shared.Extensions;
+using galneTra.Academics.WPF.Shared.Logging;
+using galneTra.App.Sdk.Communication;
+using galneTra.App.Sdk.Shared;
+using galneTra.Platform.Standard.Models;
+using galneTra.Platform.ViewModels.Graduations;
+using MaterialDesignThemes.Wpf;
+using R = galneTra.Academics.ViewModels.Resources.R;
+
+namespace galneTra.UI.Desktop.Platform.Settings;
+
+[ObservableObject]
+public partial class GeneralView : UserControl, galneTra.Platform.Standard.Models.Definition.Shared.IRefresh
+{
+	/// <summary>
+	/// Guards the first load so that Refresh runs only the first time the view becomes visible.
+	/// </summary>
+	private bool _isLoaded;
+
+	[ObservableProperty] private galneTra.Academics.ViewModels.Schools.Settings.EnrollmentSettingModel _schoolSetting;
+
+
+	public GeneralView()
+	{
+		InitializeComponent();
+		WpfLogger.TrackPageView<GeneralView>(this);
+		// The view binds to itself, so XAML bindings resolve against SchoolSetting and the
+		// generated observable properties.
+		DataContext = this;
+
+		IsVisibleChanged += (_, args) =>
+		{
+			// Hidden transitions and later re-shows are ignored; the flag is set before Refresh,
+			// so a re-entrant visibility change cannot load twice.
+			if(_isLoaded || args.NewValue is false)
+			{
+				return;
+			}
+		
+			_isLoaded = true;
+			Refresh();
+		};
+	}
+}

@@ -1,0 +1,59 @@
+using galneTra.Platform.Standard;
+using galneTra.Platform.Standard.Models.Processing;
+using galneTra.Platform.ViewModels.Shared.Operations;
+using galneTra.Platform.ViewModels.Shared.Operations.Forms;
+using galneTra.UI.Desktop.Shared.Resources;
+using System;
+using System.Globalization;
+using System.Windows.Markup;
+
+namespace galneTra.UI.Desktop.Shared.Extensions.Convertors;
+
+public class OperationToColorConverter : MarkupExtension, IValueConverter
+{
+    public object Convert(object value, Type targetType, object? parameter, CultureInfo culture)
+    {
+        var operation = value as OperationModel;
+
+        // Maps a state to a colour for the action-specific cases below; an awaiting operation
+        // whose EndsOn has passed (local time) shows gray instead of orange.
+        SolidColorBrush SolidColorBrush(ActionState state) => state switch
+        {
+            ActionState.Awaiting when (operation?.EndsOn is not null && operation.EndsOn < DateTime.Now) => new SolidColorBrush(Colors.DarkGray),
+            ActionState.Awaiting => new SolidColorBrush(Colors.DarkOrange),
+            ActionState.Wait => new SolidColorBrush(Colors.DarkOrange),
+            ActionState.Suspend => new SolidColorBrush(Colors.Green),
+            ActionState.Success => new SolidColorBrush(Colors.DarkGreen),
+            ActionState.Reject => new SolidColorBrush(Colors.DarkGreen),
+            ActionState.Consublated => new SolidColorBrush(Colors.Gray),
+            ActionState.Error => new SolidColorBrush(Colors.DarkGray),
+            ActionState.Conflict => new SolidColorBrush(Colors.DarkGray),
+            ActionState.Cancel => new SolidColorBrush(Colors.DarkRed),
+            _ => new SolidColorBrush(Colors.DarkRed),
+        };
+
+        // A successful activate, create or destroy gets its own colour (green, gray, red); any
+        // other state or action uses the state map. A value that is not an OperationModel is dark
+        // gray.
+        return operation is not null ? operation.Action switch
+        {
+            EntityAction.activate => operation.State == ActionState.Success
+                                            ? new SolidColorBrush(Colors.DarkGreen)
+                                            : SolidColorBrush(operation.State),
+            EntityAction.create => operation.State == ActionState.Success
+                                            ? new SolidColorBrush(Colors.Gray)
+                                            : SolidColorBrush(operation.State),
+            EntityAction.destroy => operation.State == ActionState.Success
+                                            ? new SolidColorBrush(Colors.DarkRed)
+                                            : SolidColorBrush(operation.State),
+            _ => SolidColorBrush(operation.State),
+        } : (new SolidColorBrush(Colors.DarkGray));
+    }
+
+    public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+    {
+        throw new NotImplementedException();
+    }
+
+    public override object ProvideValue(IServiceProvider serviceProvider) => this;
+}

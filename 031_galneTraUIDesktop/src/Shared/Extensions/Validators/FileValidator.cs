@@ -1,0 +1,31 @@
+using System.Globalization;
+using System.IO;
+using System.Windows.Controls;
+using galneTra.Academics.ViewModels.Resources;
+using galneTra.Academics.WPF.Shared;
+using galneTra.Platform.Standard.Extensions;
+
+namespace galneTra.UI.Desktop.Shared.Extensions.Validators;
+
+internal class FileValidator : ValidationRule
+{
+    /// <summary>
+    /// The bound value is ignored; only this field is checked, and it is never assigned here.
+    /// </summary>
+    public readonly string FilePath;
+
+    public override ValidationResult Validate(object value, CultureInfo cultureInfo)
+    {
+        if (FilePath.IsEmpty())
+        {
+            return new ValidationResult(false, R.Choose_a_document);
+        }
+        // The file must exist and also pass the document-type check.
+        if (!File.Exists(FilePath) || !FileHelper.IsDocumentFile(FilePath))
+        {
+            return new ValidationResult(false, R.Invalid_path);
+        }
+
+        return new ValidationResult(true, null);
+    }
+}

@@ -1,0 +1,23 @@
+using System;
+using System.Globalization;
+using System.Windows.Controls;
+using galneTra.Academics.ViewModels.Resources;
+
+namespace galneTra.UI.Desktop.Shared.Extensions.Validators;
+
+/// <summary>
+/// Always fails with the "choose" message; the date and time properties are not read.
+/// </summary>
+internal class SalleValidator : ValidationRule
+{
+    public DateTime StartOn { get; set; }
+    public DateTime EndsOn { get; set; }
+    public TimeSpan FromTime { get; set; }
+    public TimeSpan ToTime { get; set; }
+
+
+    public override ValidationResult Validate(object value, CultureInfo cultureInfo)
+    {
+        return new ValidationResult(false, $"{R.choose}");
+    }
+}

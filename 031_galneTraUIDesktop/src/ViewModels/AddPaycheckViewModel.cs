@@ -1,0 +1,14 @@
+/*
+ * Has no members beyond a parameterless constructor that does nothing.
+ */
+namespace galneTra.UI.Desktop.ViewModels
+{
+    public class AddPaycheckViewModel
+    {
+        public AddPaycheckViewModel()
+        {
+
+        }
+    }
+
+}

@@ -1,0 +1,178 @@
+using System.Globalization;
+using System.Runtime.CompilerServices;
+using galneTra.Data.Standard;
+using galneTra.Platform.API;
+using galneTra.Platform.Models.Analytics;
+using galneTra.Platform.Standard;
+using galneTra.Platform.Standard.Constructs;
+using galneTra.Platform.Standard.Extensions;
+using galneTra.Platform.Standard.Models.Indentifier;
+using galneTra.Platform.Standard.Models.Validation;
+using galneTra.Platform.Standard.Objects.Databases;
+using galneTra.Platform.ViewModels.Analytics.Dashboards;
+using Microsoft.AspNetCore.Mvc;
+
+namespace galneTra.Academics.Dashboards;
+
+public class DashboardController : ApiController<Dashboard, DashboardModel, DashboardController>
+{
+    private readonly Repository<Dashboard> _dashboards;
+    private readonly Repository<Widget> _widgets;
+
+    public DashboardController(Repository<Widget> widgets, Repository<Dashboard> dashboards, Factory factory) : base(factory)
+    {
+        _widgets = widgets;
+        _dashboards = dashboards;
+    }
+    
+    public async Task<IActionResult> Create([FromBody] Widget entry, [FromRoute] Id? dashboardId = null, CancellationToken token = default)
+    {
+        var temp    = await _dashboards.FirstOrDefaultAsync(dashboardId, token);
+        var dashboard = temp ?? await _dashboards.FirstOrDefaultAsync(d => d.Name == null, token);
+
+        if (dashboard == null)
+        {
+            dashboard           = new Dashboard();
+            dashboard.Id        = await _idGenerator.Next<Dashboard>(token);
+        }
+        
+        await _dashboards.AddAsync(dashboard, token);
+        
+        var widget = new Widget
+        {
+            Id          = entry.Id,
+            DashboardId = dashboard.Id!,
+            Name        = CultureInfo.CurrentCulture.TextInfo.ToTitleCase(entry.Name ?? string.Empty),
+            Resource    = CultureInfo.CurrentCulture.TextInfo.ToTitleCase(entry.Resource ?? string.Empty),
+            Type        = entry.Type,
+            X           = entry.X,
+            Y           = entry.Y,
+            W           = entry.W,
+            H           = entry.H,
+            MaxH        = entry.MaxH,
+            MaxW        = entry.MaxW,
+            MinH        = entry.MinH,
+            MinW        = entry.MinW,
+            IsDraggable = entry.IsDraggable,
+            IsResizable = entry.IsResizable
+        };
+        
+        var item = await _widgets.FirstOrDefaultAsync(p => p.Id == widget.Id, token);
+        
+        if (item == null)
+        {
+            await _widgets.AddAsync(widget, token);
+        }
+        else
+        {
+            item.Name           = !widget.Name.IsEmpty()     ? widget.Name     : item.Name;
+            item.Resource       = !widget.Resource.IsEmpty() ? widget.Resource : item.Resource;
+            item.X              = widget.X;
+            item.Y              = widget.Y;
+            item.W              = widget.W        ?? item.W;
+            item.H              = widget.H        ?? item.H;
+            item.MaxH           = widget.MaxH     ?? item.MaxH;
+            item.MaxW           = widget.MaxW     ?? item.MaxW;
+            item.MinH           = widget.MinH     ?? item.MinH;
+            item.MinW           = widget.MinW     ?? item.MinW;
+            item.IsDraggable    = widget.IsDraggable ?? item.IsDraggable;
+            item.IsResizable    = widget.IsResizable ?? item.IsResizable;
+            await _widgets.UpdateAsync(item, token);
+        }
+        
+        return  Created(string.Empty, item ?? widget);
+    }
+    
+    public async Task<IActionResult> CreateAll([FromBody] List<Widget> items, CancellationToken token)
+    {
+        var added   = new List<Widget>();
+        var updated = new List<Widget>();
+        
+        foreach (var widget in items.Select(ToWidget))
+        {
+            var item = await _widgets.FirstOrDefaultAsync(p => p.Id == widget.Id, token);
+            
+            if (item == null)
+            {
+                await _widgets.AddAsync(widget, token);
+            }
+            else
+            {
+                item.Name           = widget.Name.IsEmpty()     ? item.Name     : widget.Name;
+                item.Resource       = widget.Resource.IsEmpty() ? item.Resource : widget.Resource;
+                item.X              = widget.X;
+                item.Y              = widget.Y;
+                item.W              = widget.W        ?? item.W;
+                item.H              = widget.H        ?? item.H;
+                item.MaxH           = widget.MaxH     ?? item.MaxH;
+                item.MaxW           = widget.MaxW     ?? item.MaxW;
+                item.MinH           = widget.MinH     ?? item.MinH;
+                item.MinW           = widget.MinW     ?? item.MinW;
+                item.IsDraggable    = widget.IsDraggable ?? item.IsDraggable;
+                item.IsResizable    = widget.IsResizable ?? item.IsResizable;
+                _widgets.Update(item);
+
+                updated.Add(widget);
+            }
+        }
+
+        await _widgets.SaveAsync(token);
+        
+        return Created(string.Empty, updated ?? added);
+    }
+    
+    [HttpDelete]
+    public async Task<IActionResult> Delete([FromRoute] Id dashboardId, [FromRoute] Id widgetId, CancellationToken token)
+    {
+        var widget = await _widgets.FirstOrDefaultAsync(p => p.Id == widgetId, token);
+
+        if (widget == null)
+        {
+            return BadRequest();
+        }
+
+        await _widgets.DeleteAsync(widget, token);
+
+        return Created(string.Empty, widget);
+    }
+
+    private Widget ToWidget(Widget entry)
+    {
+        return new Widget
+        {
+            Id          = entry.Id,
+            DashboardId = _account.Id,
+            Name        = CultureInfo.CurrentCulture.TextInfo.ToTitleCase(entry.Name ?? string.Empty),
+            Resource    = CultureInfo.CurrentCulture.TextInfo.ToTitleCase(entry.Resource ?? string.Empty),
+            Type        = entry.Type,
+            X           = entry.X,
+            Y           = entry.Y,
+            W           = entry.W,
+            H           = entry.H,
+            MaxH        = entry.MaxH,
+            MaxW        = entry.MaxW,
+            MinH        = entry.MinH,
+            MinW        = entry.MinW,
+            IsDraggable = entry.IsDraggable,
+            IsResizable = entry.IsResizable
+        };
+    }
+
+    public async IAsyncEnumerable<Widget> Get(Id? dashboardId, [EnumeratorCancellation] CancellationToken token)
+    {
+        var temp      = await _dashboards.FirstOrDefaultAsync(dashboardId, token);
+        var dashboard = temp ?? await _dashboards.FirstOrDefaultAsync(d => d.Name == null, token);
+
+        if (dashboard == null)
+        {
+            yield break;
+        }
+
+        var widgets = await _widgets.GetAsync(w => w.DashboardId == dashboard.Id, token);
+
+        foreach (var widget in widgets)
+        {
+            yield return widget;
+        }
+    }
+}

@@ -1,0 +1,233 @@
+namespace galneTra.Security.Authorization.Authz;
+
+public class PermissionController(Factory factory) : GenericController(factory) {
+	IAuthzService _authz => _factory.New<IAuthzService>();
+	IAccountService _accounts => _factory.New<IAccountService>();
+	Repository<Permission> _repository => _factory.New<Repository<Permission>>();
+	IMembershipService _memberships => _factory.New<IMembershipService>();
+
+	public async Task<IActionResult> Update(
+		[FromQueryCase(nameof(teamId))] Id? teamId, [FromQueryCase(nameof(staffId))] Id? staffId, [FromQueryCase(nameof(entity))] string entity,
+		[FromQueryCase(nameof(entityId))] Id? entityId, [FromQuery] EntityAction action, CancellationToken token) {
+		var memberships = await _accounts.Memberships(teamId, staffId, token);
+
+		foreach (var v in memberships) {
+			try {
+				await _authz.Permissions(new() {
+					MembershipId = v.Id,
+					Entity = (EntityKind)entity,
+					EntityId = entityId,
+					Action = action
+				}, token);
+			} catch (Exception) {
+			}
+		}
+		return Ok();
+	}
+
+	[Produces<PermissionModel>]
+	public async Task<IActionResult> Get([FromQueryCase(nameof(teamId))] Id? teamId, [FromQueryCase(nameof(staffId))] Id? staffId, string entity,
+		[FromQueryCase(nameof(entityId))] Id? entityId, CancellationToken token) {
+		var memberships = await _accounts.Memberships(teamId, staffId, token);
+		var membershipId = memberships?.FirstOrDefault()?.Id ?? _auth.Id;
+		Log.Debug("membershipId = {membershipId}", membershipId);
+		var kind = (EntityKind)entity;
+
+		var privileges = await _authz.Permissions(new() {
+			MembershipId = membershipId,
+			Entity = kind,
+			EntityId = entityId
+		}, token);
+		privileges = [.. privileges.OrderByDescending(e => e.Action)];
+
+		var organizationId = _context.ActiveOrganizationId ?? default;
+		var organizationName = await _memberships.OrganizationName(null, token);
+
+		if (await MakeModel(privileges, organizationId, organizationName, (long)membershipId, kind, (long?)entityId, token) is { } result) {
+			return Ok(result);
+		}
+
+		throw new ForbiddenException(Lang.no_permission_expose_resource);
+	}
+
+	public async IAsyncEnumerable<ModuleSpace> Modules([FromQueryCase(nameof(staffId))] Id? staffId, [FromQueryCase(nameof(teamId))] Id? teamId,
+		[EnumeratorCancellation] CancellationToken token) {
+		Staff? staff = staffId != null ? await _repository.FirstOrDefaultAsync<Staff>(staffId, token) : null;
+		Organization? organization = staff != null ? await _repository.Of<Organization>(true).Include(e => e.BelongsToOrganization)
+			.FirstOrDefaultAsync(e => e.Id == staff.OrganizationId, token) : null;
+		var isRootOrganization = organization is { BelongsToOrganizationId : null };
+
+		if (teamId.NotEmpty()) {
+			var team = await _repository.Of<Team>(true).Where(e => e.Id == teamId).Select(e => new {
+					e.Name,
+					e.MembershipId,
+					e.Description
+				}).FirstOrDefaultAsync(token)
+				?? throw new ForbiddenException(Lang.no_privileges_team);
+
+			var privileges = await _authz.Permissions(new() {
+				MembershipId = team.MembershipId
+			}, token);
+
+			var list = privileges.Where(e => (e.Scope & PermissionScope.Module) == PermissionScope.Module &&
+			                                 _authz.Spaces().Any(space => string.Equals((string)space.Entity, e.Entity.ToString(), StringComparison.OrdinalIgnoreCase))
+			                                 && (isRootOrganization || e.Entity != (EntityKind)"PlatformModule"))
+				.OrderByDescending(e => e.Action).ToList();
+
+			foreach (var v in list) {
+				var permission = Map<PermissionModel>(v);
+				permission.OrganizationId = organization?.Id;
+				permission.Membership = permission.Membership with {
+					TeamId = teamId
+				};
+
+				yield return (v.Entity, permission);
+			}
+		}
+	}
+
+	public async IAsyncEnumerable<PermissionModel> Query([FromQuery] SearchFilter queryFilter, [FromQueryCase(nameof(module))] string module,
+		[EnumeratorCancellation] CancellationToken token) {
+		Organization? organization = null;
+		if (queryFilter.MembershipId.NotEmpty()) {
+			var staff = await _repository.FirstOrDefaultAsync<Staff>(e => e.MembershipId == queryFilter.MembershipId, token);
+			organization = staff != null ? await _repository.Of<Organization>(true).Include(e => e.BelongsToOrganization)
+				.FirstOrDefaultAsync(e => e.Id == staff.OrganizationId, token) : null;
+		} else if (queryFilter.TeamId != null) {
+			var team = await _repository.Of<Team>().Include(e => e.Membership).FirstOrDefaultAsync(e => e.Id == queryFilter.TeamId, token)
+				?? throw new NotFoundException(Lang.no_data);
+			organization = await _repository.FirstOrDefaultAsync<Organization>(team.OrganizationId, token);
+			queryFilter.MembershipId = team.MembershipId;
+		} else if (queryFilter.StaffId != null) {
+			var staff = await _repository.FirstOrDefaultAsync<Staff>(queryFilter.StaffId, token);
+			queryFilter.MembershipId = staff?.MembershipId ?? 0;
+			organization = staff != null ? await _repository.Of<Organization>(true).Include(e => e.BelongsToOrganization)
+				.FirstOrDefaultAsync(e => e.Id == staff.OrganizationId, token) : null;
+		}
+
+		var organizationId = organization?.Id ?? _context.ActiveOrganizationId ?? default;
+		var appModule = _authz.Spaces().FirstOrDefault(e => string.Equals((string)e.Entity, module, StringComparison.InvariantCultureIgnoreCase))
+		                ?? throw new ForbiddenException(Lang.no_permission_expose_resource);
+		var privileges = _repository.Of<Permission>().Where(e =>
+			e.MembershipId == queryFilter.MembershipId && (e.OrganizationId == organizationId ||
+			                                               (appModule.Entity == (EntityKind)"PlatformModule" && (
+				                                               e.Entity.Define().Scope.HasFlag(PermissionScope.Root) ||
+				                                               e.Entity.Define().Scope.HasFlag(PermissionScope.Platform)))) &&
+			                                               e.Entity.Define().Scope.HasFlag(PermissionScope.Module));
+
+		if (await _repository.Of<Membership>().Include(e => e.SubGroups).Where(e => e.Id == queryFilter.MembershipId)
+			.Select(e => e.SubGroups).AnyAsync(e => e != null && e.Any(v => v.Id == queryFilter.MembershipId), token)) {
+			yield return new() {
+				Entity = appModule.Entity
+			};
+			yield break;
+		}
+
+		yield return await MakeModel(await privileges.ToListAsync(token), organizationId, organization?.Name ?? _context.ActiveOrganizationName,
+			queryFilter.MembershipId, appModule.Entity, null, token);
+	}
+
+	private async Task<PermissionModel?> MakeModel(List<Permission> privileges, long organizationId, string organizationName, long membershipId, EntityKind entity,
+		long? entityId, CancellationToken token) {
+		if (await Cached("MakeModel", membershipId, async () => {
+			    var v = await _repository.Of<Team>(true).Where(e => e.MembershipId == membershipId).Select(e => new { e.Id, e.Name, e.Description })
+				    .FirstOrDefaultAsync(token);
+			    return v == null ? null : new {
+				    Id = (long)v.Id,
+				    v.Name,
+				    v.Description
+			    };
+		    }) is { } team) {
+			privileges = [.. privileges.OrderByDescending(e => e.Action)];
+			var result = new PermissionModel {
+				Id = team.Id,
+				Description = team.Description,
+				OrganizationId = organizationId,
+				Membership = new() {
+					Name = team.Name
+				}
+			};
+
+			var list = privileges.Where(e => entity == e.Entity);
+
+			foreach (var entityPermissions in list.GroupBy(e => e.Entity)) {
+				result.Children ??= [];
+				var entityPrivilege = entityPermissions.FirstOrDefault(e => !e.EntityId.HasValue) ?? new() {
+					Entity = entityPermissions.Key
+				};
+				var child = Map<PermissionModel>(entityPrivilege);
+				child.OrganizationId = organizationId;
+				child.Membership = result.Membership with {
+					TeamId = team.Id
+				};
+				child.Name = entityPermissions.Key.GetName().Pluralize();
+				if (child.Action > 0) {
+					child.Description = string.Format(Lang.can__1__all__2__in__3_, team.Name, child.Action.Description().ToLower(), child.Name.ToLower(),
+						organizationName);
+				}
+
+				var relevants = entityPermissions.Where(e => e.EntityId.HasValue && (int)e.Action > (int)entityPrivilege.Action).ToList();
+				
+				if (relevants.Any()) {
+					child.Children = [];
+					foreach (var entityPermission in relevants) {
+						var entityRoutePrivilege = Map<PermissionModel>(entityPermission);
+						entityRoutePrivilege.OrganizationId = organizationId;
+						entityRoutePrivilege.Membership = child.Membership with {
+							TeamId = team.Id
+						};
+
+						var entityDef = await _repository.FirstOrDefaultAsync(entityPermission.Entity, entityPermission.EntityId, token).NoThrow();
+						var (itemName, _) = await entityDef.Describe(EntityAction.Unknown, ActionState.Affirmative, _repository.Db(), token);
+						entityRoutePrivilege.Name = itemName;
+
+						entityRoutePrivilege.Description = string.Format(Lang.can__1___2____3__in__4_, team.Name, entityRoutePrivilege.Action.Description().ToLower(),
+							entity.GetName().ToLower(), entityRoutePrivilege.Name, organizationName);
+
+						entityRoutePrivilege.AllowedActions = child.Action switch {
+							EntityAction.Unknown => [EntityAction.Unknown, EntityAction.View, EntityAction.Deny],
+							EntityAction.View => [EntityAction.View, EntityAction.Deny],
+							_ => [child.Action]
+						};
+						child.Children.Add(entityRoutePrivilege);
+					}
+
+					if (entityId.NotEmpty() && child.Action == EntityAction.Unknown) {
+						child.Entity = null;
+					}
+				} else if (entityId.NotEmpty() && entityPrivilege.Action < EntityAction.Deny) {
+					var entityRecord = await _repository.FirstOrDefaultAsync(entity, entityId, token).NoThrow();
+					var (itemName, _) = await entityRecord.Describe(EntityAction.Unknown, ActionState.Affirmative, _repository.Db(), token);
+
+					child.Children = [
+						new() {
+							Name = itemName,
+							Description = child.Action <= 0
+								? string.Format(Lang.has_no_permission_for__1____2_, team.Name, entity.GetName().ToLower(), itemName)
+								: string.Format(Lang.can__1___2____3__in__4_, team.Name, child.Action.Description().ToLower(), entity.GetName().ToLower(), itemName,
+									organizationName),
+							Entity = entity,
+							EntityId = entityId,
+							Action = child.Action,
+							AllowedActions = child.Action switch {
+								EntityAction.Unknown => [EntityAction.Unknown, EntityAction.View, EntityAction.Deny],
+								EntityAction.View => [EntityAction.View, EntityAction.Deny],
+								_ => [child.Action]
+							},
+							Membership = child.Membership with {
+								TeamId = team.Id
+							}
+						}
+					];
+				}
+
+				child.AllowedActions = [child.Action];
+				result.Children.Add(child);
+			}
+
+			return result.Children?.Any() == true ? result : null;
+		}
+
+		return null;
+	}
+}

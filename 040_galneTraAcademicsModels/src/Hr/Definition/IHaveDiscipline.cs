@@ -1,0 +1,9 @@
+namespace galneTra.Academics.Models.Hr.Definition;
+
+/// <summary>
+/// Read-only discipline key contract.
+/// </summary>
+public interface IHaveDiscipline<TKey>
+{
+	TKey DisciplineId { get; }
+}

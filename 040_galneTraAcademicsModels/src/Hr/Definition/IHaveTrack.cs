@@ -1,0 +1,6 @@
+namespace galneTra.Academics.Models.Hr.Definition;
+
+public interface IHaveTrack<TKey>
+{
+	TKey TrackId { get; }
+}

@@ -1,0 +1,19 @@
+using galneTra.Platform.Models.Communication.Socials;
+using galneTra.Platform.Standard.Models;
+using galneTra.Platform.ViewModels.Communication.Deliveries;
+using galneTra.Platform.ViewModels.Communication.FeedBacks;
+
+namespace galneTra.Platform.Models.Communication;
+
+/// <summary>
+/// Registers maps that go both ways between the entities and their view models and forms, using
+/// member names.
+/// </summary>
+public class ModelMapper : ModelMap
+{
+	public ModelMapper()
+	{
+		Map<FeedBack, FeedBackModel, FeedBackCreateForm, FeedBackUpdateForm>();
+        Map<DeliveryItem, DeliveryItemModel, DeliveryItemCreateForm, DeliveryItemUpdateForm>();
+	}
+}

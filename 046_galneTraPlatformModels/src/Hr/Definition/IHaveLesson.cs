@@ -1,0 +1,13 @@
+/*
+ * Exposes a read-only lesson key whose type the implementer chooses.
+ */
+using galneTra.Platform.Standard.Models.Definition.Entities;
+using galneTra.Platform.Standard.Models.Indentifier;
+using Microsoft.AspNetCore.Http;
+
+
+namespace galneTra.Platform.Models.Hr.Definition;
+public interface IHaveLesson<TKey>
+{
+    TKey LessonId { get; }
+}

@@ -1,0 +1,200 @@
+/*
+ * Maps a staff member as an Entity Framework Core entity that belongs to one school and one
+ * account, with an optional supervisor, approval and current job position. Configure wires the
+ * navigations into the model. Schedules taught, privileges, marks and assiduities are one-to-many
+ * links. The current job position is a one-to-one link keyed from the job position's side.
+ * Supervising and Grading are two many-to-many links to schedules, each stored in its own join
+ * table. Account and JobPosition are auto-included, so every staff query loads them without an
+ * explicit Include.
+ */
+using galneTra.Platform.Standard.Models;
+using galneTra.Platform.Standard.Models.Definition.Shared;
+using galneTra.Platform.Models.Examinations;
+using galneTra.Platform.Models.Schedules;
+using galneTra.Platform.Models.Schools;
+using galneTra.Platform.Models.Security.Authorization;
+using galneTra.Platform.Models.Security.Authorization.Definition;
+using galneTra.Platform.Models.Security.Identity;
+using galneTra.Platform.Models.Security.Identity.Definition;
+using galneTra.Platform.Models.Social;
+using galneTra.Platform.Models.Studies;
+using Microsoft.EntityFrameworkCore.Metadata.Builders;
+
+
+
+namespace galneTra.Platform.Models.Hr
+{
+	public class Staff : RootEntity<Staff>, IUserEntity<Account>, IApprovable, IHaveNumber, IHaveSchool
+	{
+		#region Attributes
+
+		public long SchoolId { get; set; }
+
+
+		/// <summary>
+		/// Null when the staff member has no supervisor; the self-reference is set up in Configure
+		/// with no inverse collection.
+		/// </summary>
+		public long? SupervisorId { get; set; }
+
+		public long? JobPositionId { get; set; }
+
+		/// <summary>
+		/// Null until an approval is attached; the link has no inverse collection, so several staff
+		/// rows may share one approval.
+		/// </summary>
+		public long? ApprovalId { get; set; }
+
+		public long AccountId { get; set; }
+
+
+		public string Number { get; set; }
+
+
+		#endregion
+
+		#region Navigations
+
+		public virtual School School { get; set; }
+
+		public virtual Staff Supervisor { get; set; }
+
+		public virtual Approval Approval { get; set; }
+
+		public virtual Availability Availability { get; set; }
+
+		public virtual Account Account { get; set; }
+
+		public virtual JobPosition JobPosition { get; set; }
+
+
+		#endregion
+
+		#region Collections
+
+		public virtual ICollection<Discipline> Disciplines { get; set; } = new HashSet<Discipline>();
+
+		public virtual ICollection<Schedule> Schedules { get; set; } = new HashSet<Schedule>();
+
+		/// <summary>
+		/// Supervising and Grading both hold schedules, but each is stored in a join table named
+		/// after the property, apart from Schedules, which follows the schedule's Teacher link.
+		/// </summary>
+		public virtual ICollection<Schedule> Supervising { get; set; } = new HashSet<Schedule>();
+
+		public virtual ICollection<Schedule> Grading { get; set; } = new HashSet<Schedule>();
+
+		/// <summary>
+		/// Past job positions are linked through a shadow key named ExperiencesStaffId, which keeps
+		/// this relationship on a different column from the StaffId used for the current job
+		/// position.
+		/// </summary>
+		public virtual ICollection<JobPosition> Experiences { get; set; } = new HashSet<JobPosition>();
+
+		public virtual ICollection<Activity> Activities { get; set; } = new HashSet<Activity>();
+
+		public virtual ICollection<Approval> Approvals { get; set; } = new HashSet<Approval>();
+
+		public virtual ICollection<Rating> Ratings { get; set; } = new HashSet<Rating>();
+
+		public virtual ICollection<Assiduity> Assiduities { get; set; } = new HashSet<Assiduity>();
+
+		public virtual ICollection<Mark> Marks { get; set; } = new HashSet<Mark>();
+
+		public virtual ICollection<Salary> Salaries { get; set; } = new HashSet<Salary>();
+
+		public virtual ICollection<Paycheck> Paychecks { get; set; } = new HashSet<Paycheck>();
+
+		public virtual ICollection<Privilege> Privileges { get; set; } = new HashSet<Privilege>();
+
+
+		#endregion
+
+		public override void Configure(EntityTypeBuilder<Staff> builder)
+		{
+			#region Supervisor
+
+			// WithMany without an argument leaves Approval and Supervisor without inverse
+			// collections; EF Core conventions match them to ApprovalId and SupervisorId.
+			builder.HasOne(e => e.Approval)
+				.WithMany();
+
+			builder.HasOne(e => e.Supervisor)
+				.WithMany();
+
+			#endregion
+   
+			#region Approver
+
+			// This list differs from the single Approval above: it is the many-to-many link where
+			// the staff member acts as an approver.
+			builder.HasMany(e => e.Approvals)
+				.WithMany(e => e.Approvers);
+
+			#endregion
+   
+			#region Teacher
+
+			builder.HasMany(e => e.Schedules)
+				.WithOne(e => e.Teacher);
+
+			#endregion
+
+			#region Staff Path
+
+			builder.HasMany(e => e.Privileges)
+				.WithOne(e => e.Staff);
+
+            #endregion
+
+            #region JobPosition
+
+            // The one-to-one key sits on JobPosition.StaffId, so the job position is the dependent
+            // side of this link.
+            builder.HasOne(e => e.JobPosition)
+				.WithOne(e => e.Staff)
+				.HasForeignKey<JobPosition>(e => e.StaffId);
+
+			// IsRequired(false) makes the shadow key nullable, so a job position need not belong
+			// to anyone's experiences.
+			builder.HasMany(e => e.Experiences)
+				.WithOne()
+                .HasForeignKey(nameof(Experiences) + "StaffId")
+				.IsRequired(false);
+
+			#endregion
+
+			#region Supervising
+
+            builder.HasMany(e => e.Supervising)
+				.WithMany(e => e.Supervisors)
+                .UsingEntity(e => e.ToTable(nameof(Supervising)));
+
+            #endregion
+   
+			#region Grading
+
+			builder.HasMany(e => e.Grading)
+				.WithMany(e => e.Graders)
+				.UsingEntity(e => e.ToTable(nameof(Grading)));
+   
+			#endregion
+   
+			#region FinalMark
+
+            builder.HasMany(e => e.Marks)
+				.WithOne(e => e.Staff);
+
+            #endregion
+
+            // Auto-inclusion applies to every Staff query; a query that must skip it has to call
+            // IgnoreAutoIncludes.
+            builder.Navigation(e => e.Account)
+				.AutoInclude();
+
+
+            builder.Navigation(e => e.JobPosition)
+				.AutoInclude();
+        }
+	}
+}

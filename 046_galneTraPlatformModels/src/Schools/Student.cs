@@ -1,0 +1,37 @@
+/*
+ * Maps a student that belongs to an account and a school and is marked approvable and auditable.
+ * It takes its displayed name from its account.
+ */
+using galneTra.Platform.Standard.Models;
+using galneTra.Platform.Standard.Models.Definition.Entities;
+using galneTra.Platform.Standard.Security.Definition;
+using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Metadata.Builders;
+using galneTra.Platform.Models.Documents;
+using galneTra.Platform.Models.FileSystems;
+using galneTra.Platform.Models.Schools;
+using galneTra.Platform.Models.Security.Identity;
+using galneTra.Platform.Models.Security.Identity.Definition;
+using galneTra.Platform.Standard.Models.Definition.Attributes;
+using galneTra.Platform.Standard.Models.Definition.Security;
+using galneTra.Platform.Standard.Models.Definition.Shared;
+
+namespace galneTra.Platform.Models.Schools;
+
+[Approvable]
+[Auditable]
+public partial class Student : RootEntity<Student>, IHaveAccount, IHaveSchool
+{
+    /// <summary>
+    /// This is null when no account is attached; the auto-include below makes queried students
+    /// carry their account.
+    /// </summary>
+    public string FullName => Account?.FullName;
+
+    public override void Configure(EntityTypeBuilder<Student> builder)
+    {
+        // Deleting a student makes the database take no cascading action on its marks.
+        builder.HasMany(e => e.Marks).WithOne(e => e.Student).OnDelete(DeleteBehavior.NoAction);
+        builder.Navigation(e => e.Account).AutoInclude();
+    }
+}

@@ -1,0 +1,10 @@
+/*
+ * Requires an id and an Approval navigation, as Staff and Education provide.
+ */
+using galneTra.Platform.Standard.Models.Definition.Entities;
+namespace galneTra.Platform.Models.Security.Authorization.Definition;
+
+public interface IApprovable : IHaveId
+{
+    Approval Approval { get; set; }
+}

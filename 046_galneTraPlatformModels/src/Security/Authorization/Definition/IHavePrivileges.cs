@@ -1,0 +1,11 @@
+/*
+ * Gives a record a settable collection of the Privilege entries it holds.
+ */
+using galneTra.Platform.Models.Security.Authorization.ReadModels;
+
+namespace galneTra.Platform.Models.Security.Authorization.Definition;
+
+public interface IHavePrivileges
+{
+    ICollection<Privilege> Privileges { get; set; }
+}

@@ -1,0 +1,41 @@
+/*
+ * A social feed post written by an account. It has a text body, an optional discipline and an
+ * optional attached file. Comments and likes point back to it through their PostId. Configure
+ * pairs the likes with Like.Post and makes the attached document an optional one-to-one link.
+ */
+using galneTra.Platform.Models.FileSystems;
+using galneTra.Platform.Models.Security.Identity;
+using galneTra.Platform.Models.Security.Identity.Definition;
+using galneTra.Platform.Standard.Models;
+using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Metadata.Builders;
+using System.ComponentModel.DataAnnotations.Schema;
+
+namespace galneTra.Platform.Models.Social;
+
+public class Post : RootEntity<Post>, IUserEntity<Account>
+{
+    public long AccountId { get; set; }
+    public long? DocumentId { get; set; }
+    public string? Discipline { get; set; }
+    public string? Body { get; set; }
+
+    public virtual FileEntry? Document { get; set; }
+    public virtual Account? Account { get; set; }
+    public virtual ICollection<Comment> Comments { get; set; } = new HashSet<Comment>();
+    public virtual ICollection<Like> Likes { get; set; } = new HashSet<Like>();
+
+    public override void Configure(EntityTypeBuilder<Post> builder)
+    {
+        // Pairs Post.Likes with Like.Post so EF Core builds one relationship on Like.PostId, not a
+        // second one.
+        builder.HasMany(e => e.Likes)
+            .WithOne(e => e.Post!);
+
+        // The document link has no navigation back from FileEntry and is optional, so a post with
+        // no attachment is valid.
+        builder.HasOne(e => e.Document)
+            .WithOne()
+            .IsRequired(false);
+    }
+}

@@ -1,0 +1,20 @@
+using galneTra.Platform.Models.Sharing;
+
+namespace galneTra.Platform.Models.Social;
+
+/// <summary>
+/// Represents a specific rating (of an unspecified type)
+/// </summary>
+public class Rating : RootEntity<Rating>
+{
+
+    /// <summary>
+    /// Gets or sets the stars.
+    /// </summary>
+    public int Stars { get; set; }
+
+    /// <summary>
+    /// Gets or sets the comment.
+    /// </summary>
+    public string Comment { get; set; }
+}

@@ -1,0 +1,14 @@
+using Microsoft.EntityFrameworkCore;
+using galneTra.Data;
+using galneTra.Platform.Standard.Constructs.Types;
+
+namespace galneTra.App.Modules;
+
+/// <summary>
+/// Concrete context type over the shared Db model; it adds nothing beyond passing options and
+/// factory.
+/// </summary>
+public class SqliteDb : Db
+{
+    public SqliteDb(DbContextOptions o, Factory factory) : base(o, factory) { }
+}

@@ -1,0 +1,6 @@
+namespace galneTra.Platform.MissionControl;
+
+// Placeholder.
+public class MissionControl
+{
+}

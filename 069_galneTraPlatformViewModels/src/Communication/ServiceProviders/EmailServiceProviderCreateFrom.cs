@@ -1,0 +1,62 @@
+using galneTra.Platform.ViewModels.Communication.Shared;
+
+using Swashbuckle.AspNetCore.Annotations;
+
+using _ValidationMessageResources_ = galneTra.Platform.ViewModels.Resources.ValidationMessages;
+
+namespace galneTra.Platform.ViewModels.Communication.ServiceProviders;
+
+/// <summary>
+/// Represents the body for the <c>POST</c> request.
+/// </summary>
+[SwaggerSchema(Title = "Email service provider creation form", Required = new[] { nameof(OrganizationId), nameof(Name), nameof(EmailProvider), nameof(IsEnabled), nameof(Rating) })]
+public record EmailServiceProviderCreateFrom : EmailServiceProviderUpdateFrom
+{
+    /// <summary>
+    /// Gets or sets a unique identifier associated with the organization.
+    /// </summary>
+    /// <remarks>
+    /// This property is <b><u>required</u></b>.
+    /// </remarks>
+    [CustomValidation(NotNull = true, CanBeEmpty = false, CanBeWhiteSpace = false, RegularExpression = ValidationConstant.NumericRegexPattern, MaxLength = 3, ErrorMessageResourceType = typeof(_ValidationMessageResources_), ErrorMessageResourceName = nameof(_ValidationMessageResources_.Length))]
+    [SwaggerSchema("The unique identifier for the organization", nameof(OrganizationId))]
+    public long OrganizationId { get; set; }
+
+    /// <summary>
+    /// Gets or sets the email provider.
+    /// </summary>
+    /// <remarks>
+    /// <ul>
+    /// <li>
+    ///    <c>ExchangeEmailProvider</c>
+    /// </li>
+    /// <li>
+    ///    <c>GmailGoogleWorkspaceEmailProvider</c>
+    /// </li>
+    /// <li>
+    ///    <c>MicrosoftOutlookMicrosoft365EmailProvider</c>
+    /// </li>
+    /// <li>
+    ///    <c>OracleEmailProvider</c>
+    /// </li>
+    /// <li>
+    ///    <c>SendGridEmailProvider</c>
+    /// </li>
+    /// <li>
+    ///    <c>TitanEmailProvider</c>
+    /// </li>
+    /// <li>
+    ///    <c>YahooMailEmailProvider</c>
+    /// </li>
+    /// <li>
+    ///    <c>ZimbraEmailProvider</c>
+    /// </li>
+    /// <li>
+    ///    <c>ZohoMailEmailProvider</c>
+    /// </li>
+    /// </ul>
+    /// </remarks>
+    [CustomValidation(NotNull = true, CanBeEmpty = false, CanBeWhiteSpace = false, RegularExpression = ValidationConstant.DefaultRegexPattern, MaxLength = 50, ErrorMessageResourceType = typeof(_ValidationMessageResources_), ErrorMessageResourceName = nameof(_ValidationMessageResources_.Length))]
+    [SwaggerSchema("The email provider", nameof(EmailProvider))]
+    public KnownEmailProvider EmailProvider { get; set; }
+}

@@ -1,0 +1,10 @@
+namespace galneTra.Platform.ViewModels.Communication.ServiceProviders;
+
+
+/// <summary>
+/// No members beyond those of Model.
+/// </summary>
+public record ServiceProviderModel : Model
+{
+    protected override Type EqualityContract => typeof(ServiceProviderModel);
+}

@@ -1,0 +1,13 @@
+using galneTra.Platform.Standard.Extensions.Linq;
+using galneTra.Platform.ViewModels.PlatformMappers;
+
+namespace galneTra.Platform.ViewModels.Security.Accounts.Forms
+{
+    /// <summary>
+    /// Adds no members of its own, so its shape always matches the create form it inherits.
+    /// </summary>
+    public record BiometricInfoModel : BiometricInfoCreateForm
+    {
+
+    }
+}

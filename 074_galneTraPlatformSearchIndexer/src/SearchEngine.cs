@@ -1,0 +1,21 @@
+using System;
+using System.Threading.Tasks;
+using System.Collections.Generic;
+
+namespace galneTra.Platform.Search.Indexer;
+
+public class SearchEngine
+{
+    /// <summary>
+    /// Completes at once without storing the entry.
+    /// </summary>
+    public Task Index(object entry) => Task.CompletedTask;
+
+    /// <summary>
+    /// Items are indexed one at a time, in order; null items throws.
+    /// </summary>
+    public async Task Index(IEnumerable<object> items)
+    {
+        foreach (var h in items) await Index(h);
+    }
+}

@@ -1,0 +1,11 @@
+namespace galneTra.Platform.Standard.Models.Definition;
+
+using Shared;
+
+public interface IHaveEntityModel
+{
+    /// <summary>
+    /// Entity projection used for search results.
+    /// </summary>
+    SearchModel SearchModel { get; }
+}

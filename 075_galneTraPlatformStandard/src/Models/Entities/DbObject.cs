@@ -1,0 +1,6 @@
+namespace galneTra.Platform.Standard.Models.Entities;
+
+/// <summary>
+/// Persisted object keyed by EntityKind.
+/// </summary>
+public class DbObject : PersistedObject<EntityKind>;

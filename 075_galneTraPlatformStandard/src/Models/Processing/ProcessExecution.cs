@@ -1,0 +1,100 @@
+using System.Diagnostics;
+
+namespace galneTra.Platform.Standard.Models.Processing
+{
+    public static class ProcessExecution
+    {
+        /// <summary>
+        /// Overwrites the shell, window and redirect flags on the caller's ProcessStartInfo,
+        /// because redirected streams need UseShellExecute false.
+        /// </summary>
+        public static Task<ProcessExecutionResult> Run(
+            ProcessStartInfo processInfo,
+            CancellationToken cToken = default)
+        {
+            processInfo.UseShellExecute       = false;
+            processInfo.CreateNoWindow        = true;
+            processInfo.RedirectStandardOutput = true;
+            processInfo.RedirectStandardError  = true;
+
+            var process = new Process { EnableRaisingEvents = true, StartInfo = processInfo };
+
+            var tcs            = new TaskCompletionSource<ProcessExecutionResult>();
+            var standardOutup  = new List<string>();
+            var standardError  = new List<string>();
+            var stdOutRT       = new TaskCompletionSource<string[]>();
+            // A null Data value marks the end of the stream. The collected lines are copied into
+            // an array once, at that point.
+            process.OutputDataReceived += (_, args) =>
+            {
+                if (args.Data is not null) standardOutup.Add(args.Data);
+                else                       stdOutRT.SetResult([..standardOutup]);
+            };
+            var stdErrRT = new TaskCompletionSource<string[]>();
+            process.ErrorDataReceived += (_, args) =>
+            {
+                if (args.Data is not null) standardError.Add(args.Data);
+                else                       stdErrRT.SetResult([..standardError]);
+            };
+            // Exited can fire before both streams have closed. .Result then blocks this event
+            // thread until the stream tasks complete.
+            process.Exited += (_, _) => tcs.TrySetResult(new(process, stdOutRT.Task.Result, stdErrRT.Task.Result));
+
+            // The registration is disposed when Run returns, so cancellation only takes effect
+            // while starting, not while the process runs afterwards.
+            using var ctReg = cToken.Register(() =>
+            {
+                tcs.TrySetCanceled();
+                try { if (!process.HasExited) process.Kill(); } catch (InvalidOperationException) { }
+            });
+
+            // A token that is already cancelled throws here, before any process is started.
+            cToken.ThrowIfCancellationRequested();
+
+            if (!process.Start())
+                tcs.TrySetException(new InvalidOperationException("Failed to start the process."));
+
+            // Reading must begin after Start. Without it, no data events fire and the stream tasks
+            // never complete.
+            process.BeginOutputReadLine();
+            process.BeginErrorReadLine();
+
+            return tcs.Task;
+        }
+
+        public static Task<ProcessExecutionResult> Run(string processPath, string args, CancellationToken cToken = default)
+            => Run(new ProcessStartInfo(processPath, args), cToken);
+
+        public static Task<ProcessExecutionResult> Run(FileInfo processPath, string args, CancellationToken cToken = default)
+            => Run(new ProcessStartInfo(processPath.FullName, args), cToken);
+    }
+
+    public sealed class ProcessExecutionResult : IDisposable
+    {
+        private readonly Process _process;
+        /// <summary>
+        /// Reading ExitTime and StartTime requires the process to have exited. The Exited handler
+        /// guarantees this.
+        /// </summary>
+        internal ProcessExecutionResult(Process process, string[] standardOutput, string[] standardError)
+        {
+            _process        = process;
+            PID             = _process.Id;
+            ExecutionTime   = _process.ExitTime - _process.StartTime;
+            StandardOutput  = standardOutput;
+            StandardError   = standardError;
+        }
+
+        public int PID { get; }
+        public TimeSpan ExecutionTime { get; }
+        public string[] StandardOutput { get; }
+        public string[] StandardError { get; }
+
+        /// <summary>
+        /// Gives callers access to the Process before the result is disposed.
+        /// </summary>
+        public T? ReadProcessInfo<T>(Func<Process, T?> selector) => selector(_process);
+
+        public void Dispose() => _process?.Dispose();
+    }
+}

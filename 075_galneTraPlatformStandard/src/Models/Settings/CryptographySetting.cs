@@ -1,0 +1,15 @@
+using galneTra.Platform.Standard.Models.Settings.Definition;
+
+namespace galneTra.Platform.Standard.Models.Settings;
+
+[Setting]
+public record CryptographySetting
+{
+	/// <summary>
+	/// This fixed public key is compiled in; only the private key and its password come from
+	/// configuration.
+	/// </summary>
+	public const    string PublicKey            = @"MIIBCgKCAQEA38w6hVBO0XlBSzVsV1Ycp26IEmSj3x2JkfwN/Em1drUskHXkGeXSY8oo21J76ogjrb/djjadoGTnykY3LIV/qjQFx+0kZHlzXOI727JtvLxK/66VJE2NQt0HQwC/UjjBaGUt0lq259i621bFCx6oz/MGBWaC0NcxFZqut+xWzpJbt1pRpRBRqHyxIiGfWnTXV6CqqD/k+6xJw79pzyM3nu9vfdPyOlQ+ioqcFzUlmv8yRla60LKX3F2mQH1PiuUJ3IeidfwJMrGlhv5t5IEvUuKiohpj2I8ZqafYhGZUKkzbWa60l0BTOF/rJslWt0qiRMo9z1T2O0JrcaC2Q1MB1QIDAQAB";
+	public string?  PrivateKey         { get; set; }
+	public string?  PrivateKeyPassword { get; set; }
+} // CryptographySetting

@@ -1,0 +1,7 @@
+namespace galneTra.Platform.Standard;
+
+// For: IStringLocalizer<SharedResource>
+public class SharedResource
+{
+    // This class is a marker for resource localization.
+}

@@ -1,0 +1,61 @@
+using System.Collections.Generic;
+using System.IO;
+using Microsoft.AspNetCore.Mvc;
+using galneTra.Platform.Models.Security.DataProtection;
+using galneTra.Security.Standard.DataProtection;
+using System.Linq;
+
+namespace galneTra.Data.Standard.Definitions;
+
+/// <summary>
+/// Every operation succeeds without side effects and answers with an empty result, so callers
+/// receive no file or body.
+/// </summary>
+public class NoopDbBackupCreator : IDbBackupCreator
+{
+    public Task<IActionResult> Create(BackupPolicy policy, CancellationToken token)
+    {
+        var ar = new EmptyResult();
+        // The cast makes FromResult produce Task<IActionResult> instead of Task<EmptyResult>,
+        // which the interface signature requires.
+        var ior = ar as IActionResult;
+        return Task.FromResult(ior);
+    }
+
+    public Task<IActionResult> Restore(DateTimeOffset dateTime, CancellationToken token)
+    {
+        var ar = new EmptyResult();
+        var ior = ar as IActionResult;
+        return Task.FromResult(ior);
+    }
+
+    public Task<IActionResult> Restore(DateTimeOffset dateTime, Stream fileStream, CancellationToken token)
+    {
+        var ar = new EmptyResult();
+        var ior = ar as IActionResult;
+        return Task.FromResult(ior);
+    }
+
+    public Task<IActionResult> Delete(DateTimeOffset dateTime, CancellationToken token)
+    {
+        var ar = new EmptyResult();
+        var ior = ar as IActionResult;
+        return Task.FromResult(ior);
+    }
+
+    public Task<IActionResult> Download(DateTimeOffset dateTime, CancellationToken token)
+    {
+        var ar = new EmptyResult();
+        var ior = ar as IActionResult;
+        return Task.FromResult(ior);
+    }
+
+    /// <summary>
+    /// Lists no backups; enumeration completes immediately.
+    /// </summary>
+    public IAsyncEnumerable<DateTimeOffset> Backups(CancellationToken token)
+    {
+        var aec = AsyncEnumerable.Empty<DateTimeOffset>();
+        return aec;
+    }
+}
