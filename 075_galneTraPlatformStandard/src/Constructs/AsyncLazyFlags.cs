@@ -1,7 +1,6 @@
 /*
  * Combinable option flags: None is zero, and both options set together give 3.
  */
-using galneTra.Platform.Standard.Definition;
 
 using Microsoft.AspNetCore.JsonPatch.Operations;
 

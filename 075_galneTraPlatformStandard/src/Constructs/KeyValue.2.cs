@@ -3,7 +3,7 @@
  * and to KeyValuePair, plus deconstruction, so it can be built from (key, value) literals and
  * passed to dictionary APIs.
  */
-using galneTra.Platform.Standard.Models.Definition.Entities;
+using galneTra.Platform.Standard.Models.Entities;
 using galneTra.Platform.Standard.Models.Indentifier;
 using System.Collections.Generic;
 using System.Text;
@@ -79,7 +79,7 @@ namespace galneTra.Platform.Standard.Constructs
         protected virtual bool PrintMembers(StringBuilder builder)
         {
             _ = builder.Append("Id = ");
-            _ = builder.Append(Id);
+            _ = builder.Append(Id.ToString());
             _ = builder.Append(", Key = ");
             _ = builder.Append(Key);
             _ = builder.Append(", Value = ");

@@ -66,7 +66,7 @@ namespace galneTra.Platform.Standard.Constructs
         protected virtual bool PrintMembers(StringBuilder builder)
         {
             _ = builder.Append("Key = ");
-            _ = builder.Append(Key);
+            _ = builder.Append(Key.ToString());
             _ = builder.Append(", Value = ");
             _ = builder.Append(Value);
             return true;

@@ -3,6 +3,7 @@
  * extended to show them.
  */
 using galneTra.Platform.Standard.Models.Definition.Shared;
+using galneTra.Platform.Standard.Models.Processing;
 using System;
 using System.Text;
 
@@ -18,6 +19,8 @@ namespace galneTra.Platform.Standard.Constructs
         public KeyValue(string key, int value) : base(key, value)
         {
         }
+
+        public EntityAction Action { get; set; }
 
         public bool CanRead { get; set; }
 

@@ -5,7 +5,6 @@
  * decide whether Rent may build a new object or must wait. Cancelling the constructor's token
  * disposes the pool; after that Rent throws and Return disposes whatever it is given.
  */
-using galneTra.Platform.Standard.Definition;
 
 using Humanizer;
 

@@ -4,7 +4,6 @@
  * disposal removes that callback. Disposing the hub clears every channel, after which Publish,
  * named Subscribe and Unsubscribe throw ObjectDisposedException.
  */
-using galneTra.Platform.Standard.Definition;
 
 using Newtonsoft.Json;
 

@@ -7,20 +7,20 @@ public class CultureAttribute : Attribute
   /// <summary>
   /// Argument order differs from assignment order: alpha2 and alpha3 come before ietfLanguageTag.
   /// </summary>
-  public CultureAttribute(string englishShortName, string englishLongName, string frenchShortName, string frenchLongName, string capitalName, string numericCode, string alpha2, string alpha3, string ietfLanguageTag, Currency currency, CultureRegion region)
+  public CultureAttribute(string name, string nativeName, string hebrewName, string frenchName, string capital, string countryCode, string isoCode, string isoAlpha3, string macLanguage, Currency currency, CultureRegion cultureRegion)
   {
-    EnglishShortName = englishShortName;
-    EnglishLongName = englishLongName;
-    FrenchShortName = frenchShortName;
-    FrenchLongName = frenchLongName;
-    CapitalName = capitalName;
+    EnglishShortName = name;
+    EnglishLongName = nativeName;
+    FrenchShortName = hebrewName;
+    FrenchLongName = frenchName;
+    CapitalName = capital;
     // Numeric code is kept as a string, so leading zeros survive.
-    NumericCode = numericCode;
-    IetfLanguageTag = ietfLanguageTag;
-    Alpha2 = alpha2;
-    Alpha3 = alpha3;
+    NumericCode = countryCode;
+    IetfLanguageTag = macLanguage;
+    Alpha2 = isoCode;
+    Alpha3 = isoAlpha3;
     Currency = currency;
-    Region = region;
+    Region = cultureRegion;
   }
   #endregion
   #region Properties

@@ -41,9 +41,9 @@ public static class CultureExtensions
                               return string.Equals(culture2?.IetfLanguageTag, culture.Name, StringComparison.CurrentCultureIgnoreCase);
                           });
 
-        // Unknown is the default when nothing matches, so an unlisted culture such as "de-DE"
+        // Default is what FirstOrDefault gives when nothing matches, so an unlisted culture such as "de-DE"
         // resolves to USA.
-        if (country == Country.Unknown)
+        if (country == Country.Default)
             country = Country.USA; // Most used culture.
 
         return country;
@@ -92,7 +92,7 @@ public static class CultureExtensions
         {
             // Unknown maps to the current UI culture, and a tag the runtime rejects drops to the
             // catch below.
-            return country == Country.Unknown ? CultureInfo.CurrentUICulture : new CultureInfo(country.Get<CultureAttribute>()?.IetfLanguageTag ?? Lang.Culture.Name);
+            return country == Country.Default ? CultureInfo.CurrentUICulture : new CultureInfo(country.Get<CultureAttribute>()?.IetfLanguageTag ?? Lang.Culture.Name);
         }
         catch
         {

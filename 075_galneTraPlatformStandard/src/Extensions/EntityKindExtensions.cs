@@ -64,5 +64,5 @@ public static class EntityKindExtensions
     /// parts.
     /// </summary>
     public static bool Has(this EntityKind entityKind, PermissionScope scope)
-        => entityKind.Define().Scope.HasFlag(scope);
+        => entityKind.Define().Scope?.HasFlag(scope) == true;
 }

@@ -1,6 +1,5 @@
 using System.Collections.Concurrent;
 using System.Text.Json;
-using galneTra.Platform.Standard.Collections;
 
 namespace galneTra.Platform.Standard.Extensions;
 
@@ -21,7 +20,7 @@ public static class EnumerableExtensions
                                   {
                                       bool b = await predicate(e);
                                       if (b) list.Add(e);
-                                  }, cancellationToken: token)
+                                  }, token: token)
                     .Throw();
 
         return list;

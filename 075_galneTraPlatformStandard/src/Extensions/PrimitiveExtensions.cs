@@ -255,7 +255,24 @@ public static class PrimitiveExtensions
         }
     }
 
-    public static bool PrimitiveEquals(Type propertyInfoType, object? val1, object? val2)
+    /// <summary>
+    /// Parses text into a number type with the given culture's formats; bad text throws.
+    /// </summary>
+    public static T As<T>(this string value, CultureInfo? culture) where T : IParsable<T> => T.Parse(value, culture);
+
+    /// <summary>
+    /// Formats a primitive with the given culture, as its text round-trips through As.
+    /// </summary>
+    public static string? SerializePrimitive(this object value, CultureInfo culture) => value is IFormattable formattable ? formattable.ToString(null, culture) : value.ToString();
+
+    public static long? ToLong(this object? value) => value switch
+    {
+        null => null,
+        long number => number,
+        _ => long.TryParse(Convert.ToString(value, CultureInfo.InvariantCulture), NumberStyles.Integer, CultureInfo.InvariantCulture, out var number) ? number : null
+    };
+
+    public static bool PrimitiveEquals(this Type propertyInfoType, object? val1, object? val2)
     {
         // Unwrap nullable if needed
         var type = propertyInfoType.Unwrap();

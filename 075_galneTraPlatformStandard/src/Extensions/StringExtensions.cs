@@ -217,6 +217,9 @@ public static class StringExtensions
     /// output. If the input is empty, the method returns the input unchanged.</remarks>
     /// <returns>A string in snake_case format, where words are separated by underscores and all letters are lowercase. Returns
     /// the original string if <paramref name="input"/> is empty.</returns>
+    public static string FirstCharToUpperInvariant(this string input)
+        => string.IsNullOrEmpty(input) ? input : char.ToUpperInvariant(input[0]) + input[1..];
+
     public static string ToSnakeCase(this string input)
     {
         if (input.IsEmpty())

@@ -26,7 +26,7 @@ public static class ValueConverters
     ///// </summary>
     public static ValueConverter<object?, string?> DbObjectConverter =>
         new(
-            v => v == null ? null : new DbObject().Serialize(v),
+            v => v == null ? null : System.Text.Json.JsonSerializer.Serialize<object>(new DbObject().Serialize(v)),
             v => string.IsNullOrWhiteSpace(v) ? null : new DbObject().FromString<DbObject>(v, default));
 
     #endregion DbObject Converter and Comparer

@@ -1,6 +1,6 @@
+using System.Globalization;
 using galneTra.Platform.Standard.Constructs.Algo;
 using galneTra.Platform.Standard.Constructs.Data;
-using galneTra.Platform.Standard.Constructs.Net.Http;
 using galneTra.Platform.Standard.Extensions;
 using galneTra.Platform.Standard.Models;
 using galneTra.Platform.Standard.Models.Definition.Dates;
@@ -77,6 +77,22 @@ namespace galneTra.Platform.Standard.Http {
                 return urlBuilder.Uri;
             }
         }
+        /// <summary>
+        /// Adds one escaped query pair; a null value adds nothing, and a dotted caller expression
+        /// keeps only its last member, so e.SchoolId is sent as SchoolId.
+        /// </summary>
+        public HttpRequestContext WithQuery(string name, object? value) {
+            if (value is null) return this;
+            var text = value switch {
+                DateTimeOffset d => d.Iso(),
+                bool b => b ? "true" : "false",
+                Enum e => e.ToString(),
+                IFormattable f => f.ToString(null, CultureInfo.InvariantCulture),
+                _ => value.ToString()
+            };
+            _params.Add((Uri.EscapeDataString(name[(name.LastIndexOf('.') + 1)..]), Uri.EscapeDataString(text ?? string.Empty)));
+            return this;
+        }
         public HttpRequestContext WithControllerName(string name) {
             _controllerName = name;
             return this;
@@ -149,7 +165,7 @@ namespace galneTra.Platform.Standard.Http {
                 }
                 else WithQuery(Key, Value);
             }
-            var (_, format) = searchFilter.Filters.FirstOrDefault(e => e.Key == nameof(searchFilter.Format));
+            var (_, format) = searchFilter.Filters.FirstOrDefault(e => e.Name == "Format");
             if (format is FileFormat f) {
                 WithHeader("Accept", f.GetMediaType());
             }
@@ -170,27 +186,27 @@ namespace galneTra.Platform.Standard.Http {
         /// The query key is the caller's argument expression, so With(userId) sends "userId=...",
         /// while With(x.Name) would send "x.Name" as the key.
         /// </summary>
-        public HttpRequestContext With(string value, [CydeNiargumentExpression(nameof(value))] string? name = null) {
+        public HttpRequestContext With(string value, [CallerArgumentExpression(nameof(value))] string? name = null) {
             return WithQuery(name!, value);
         }
-        public HttpRequestContext With(Id? value, [CydeNiargumentExpression(nameof(value))] string? name = null) {
+        public HttpRequestContext With(Id? value, [CallerArgumentExpression(nameof(value))] string? name = null) {
             return WithQuery(name!, value);
         }
-        public HttpRequestContext With(Id value, [CydeNiargumentExpression(nameof(value))] string? name = null) {
+        public HttpRequestContext With(Id value, [CallerArgumentExpression(nameof(value))] string? name = null) {
             return WithQuery(name!, value);
         }
-        public HttpRequestContext With(int? value, [CydeNiargumentExpression(nameof(value))] string? name = null) {
+        public HttpRequestContext With(int? value, [CallerArgumentExpression(nameof(value))] string? name = null) {
             return WithQuery(name!, value?.ToString());
         }
-        public HttpRequestContext With(bool? value, [CydeNiargumentExpression(nameof(value))] string? name = null) {
+        public HttpRequestContext With(bool? value, [CallerArgumentExpression(nameof(value))] string? name = null) {
             return WithQuery(name!, value?.ToString());
         }
-        public HttpRequestContext With(DateTimeOffset? value, [CydeNiargumentExpression(nameof(value))] string? name = null) {
+        public HttpRequestContext With(DateTimeOffset? value, [CallerArgumentExpression(nameof(value))] string? name = null) {
             // A null or MinValue date adds nothing, so an unset date is never sent.
             if (value != null && value != DateTimeOffset.MinValue) WithQuery(name!, value.Value.Iso());
             return this;
         }
-        public HttpRequestContext With(Enum value, [CydeNiargumentExpression(nameof(value))] string? name = null) {
+        public HttpRequestContext With(Enum value, [CallerArgumentExpression(nameof(value))] string? name = null) {
             return WithQuery(name!, value);
         }
         public HttpRequestContext WithPaging(int? skip, int? take) {

@@ -352,7 +352,7 @@ public class Error : Exception, IActionResult, IHaveId
         return new Error(message) { Status = HttpStatusCode.BadRequest };
     }
 
-    public static void ThrowIfNull([NotNull] object? argument, [CydeNiargumentExpression(nameof(argument))] string? paramName = null)
+    public static void ThrowIfNull([NotNull] object? argument, [CallerArgumentExpression(nameof(argument))] string? paramName = null)
     {
         if (argument is null)
         {

@@ -2,14 +2,9 @@ using Newtonsoft.Json;
 
 namespace galneTra.Platform.Standard.Models
 {
-	using Application.Constructs.Security;
-	using Application.Resources.Languages.Localisation;
 	using Constructs.Algo;
-	using Definition.Properties;
 	using Definition.Shared;
 	using Entities;
-	using ExceptionHandling;
-	using Handling.Exceptions.Api;
 	using Identifier;
 	using Microsoft.AspNetCore.JsonPatch;
 	using Newtonsoft.Json;

@@ -1,5 +1,4 @@
 using System.Linq.Expressions;
-using galneTra.Platform.Standard.Models.Queryable;
 using Newtonsoft.Json;
 
 namespace galneTra.Platform.Standard.Models;

@@ -1,6 +1,5 @@
 using System.Text;
 using galneTra.Platform.Standard.Models.Identifier;
-using galneTra.Platform.Standard.Models.Schemas.Definition;
 using Microsoft.AspNetCore.Mvc;
 using M = Microsoft.AspNetCore.Mvc.FromQueryAttribute;
 

@@ -143,9 +143,9 @@ public record QueryFilterBase
     /// <param name="name">The name of the filter. This parameter must not be null.</param>
     /// <returns>The current instance of the <see cref="QueryFilterBase"/> class.</returns>
     /// <exception cref="ArgumentNullException"><paramref name="name"/> is <c>null</c>.</exception>
-    public QueryFilterBase Set(object? value, [System.Runtime.CompilerServices.CydeNiargumentExpression("value")] string? name = null)
+    public QueryFilterBase Set(object? value, [System.Runtime.CompilerServices.CallerArgumentExpression("value")] string? name = null)
     {
-        // With CydeNiargumentExpression, Set(ClassId) stores under "ClassId"; a call such as
+        // With CallerArgumentExpression, Set(ClassId) stores under "ClassId"; a call such as
         // Set(x.Y) stores under "x.Y", so pass the name explicitly there.
         ArgumentNullException.ThrowIfNull(name);
 

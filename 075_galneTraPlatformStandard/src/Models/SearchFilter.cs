@@ -6,7 +6,6 @@ using galneTra.Platform.Standard.Models.Definition.Shared;
 using galneTra.Platform.Standard.Models.Entities;
 using galneTra.Platform.Standard.Models.Identifier;
 using galneTra.Platform.Standard.Models.Processing;
-using galneTra.Platform.Standard.Models.Schemas.Definition;
 using galneTra.Platform.Standard.Models.Shared.Enums;
 
 namespace galneTra.Platform.Standard.Models;

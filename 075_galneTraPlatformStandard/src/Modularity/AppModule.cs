@@ -29,6 +29,11 @@ public abstract class AppModule : IAppModule
 
     public virtual string Author { get; }
 
+    /// <summary>
+    /// The application's root provider, set when the modules are configured.
+    /// </summary>
+    public IServiceProvider ServiceProvider { get; internal set; }
+
     public virtual void ConfigureServices(IServiceCollection services)
     {
 

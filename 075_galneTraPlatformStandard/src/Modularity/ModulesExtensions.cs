@@ -94,6 +94,13 @@ public static class ModulesExtensions
         return services;
     }
 
+    /// <summary>
+    /// The collection itself and the instances registered so far: the arguments a module's
+    /// constructor and ConfigureServices may take besides what the provider resolves.
+    /// </summary>
+    public static object[] GetActivatedServices(this IServiceCollection services)
+        => [services, .. services.Where(e => !e.IsKeyedService && e.ImplementationInstance != null).Select(e => e.ImplementationInstance!)];
+
     public static async void UseModules(this IApplicationBuilder app)
     {
         var logger = app.ApplicationServices.GetRequiredService<ILogger<AppModule>>();
@@ -101,6 +108,7 @@ public static class ModulesExtensions
         // Modules are resolved back from the real container by type and re-sorted, so dependencies
         // come first.
         var modules = TopologicalSort(servicesModules.Select(e => e.GetType()).ToList()).Select(t => app.ApplicationServices.GetRequiredService(t)).ToList();
+        foreach (var appModule in modules.OfType<AppModule>()) appModule.ServiceProvider = app.ApplicationServices;
 
         // Configure endpoints for all modules (routes)
         app.UseEndpoints(async builder =>

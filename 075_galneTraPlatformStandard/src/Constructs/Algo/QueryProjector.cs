@@ -265,7 +265,7 @@ public sealed class QueryProjector : IQueryProjector
       // property are ignored.
       foreach (KeyValuePair<string, QueryNode> childNode in node.Children)
       {
-        if (properties.TryGetValue(childNode.Key, out ProjectedProperty? projectedProp))
+        if (properties.TryGetValue(childNode.Key, out ProjectedProperty projectedProp))
         {
           await WriteObjectPropertyAsync(writer, source, childNode.Key, projectedProp, node, options,
             cycles, ct).ConfigureAwait(false);

@@ -1,4 +1,3 @@
-using galneTra.Platform.Standard.Constructs.Interface;
 using Microsoft.Extensions.DependencyInjection;
 using System;
 using System.Threading.Tasks;

@@ -1,6 +1,5 @@
 using Cronos;
 using galneTra.Platform.Standard.Culture;
-using galneTra.Platform.Standard.Exceptions;
 using galneTra.Platform.Standard.Extensions;
 using galneTra.Platform.Standard.Models.Definition.Entities;
 using galneTra.Platform.Standard.Models.Identifier;

@@ -1,4 +1,3 @@
-using galneTra.Platform.Standard.Exceptions;
 using galneTra.Platform.Standard.Models.Definition.Shared;
 
 namespace galneTra.Platform.Standard.Models.Dashboards;

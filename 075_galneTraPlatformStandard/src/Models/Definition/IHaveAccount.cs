@@ -10,3 +10,7 @@ public interface IHaveAccount<TKey>
     [JsonIgnore]
     TKey? AccountId { get; set; }
 }
+
+public interface IHaveAccount : IHaveAccount<long>
+{
+}

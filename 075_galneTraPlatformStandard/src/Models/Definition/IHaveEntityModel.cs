@@ -1,6 +1,6 @@
 namespace galneTra.Platform.Standard.Models.Definition;
 
-using Shared;
+using Models.Shared;
 
 public interface IHaveEntityModel
 {

@@ -1,7 +1,5 @@
 using galneTra.Platform.Standard.Extensions;
 using galneTra.Platform.Standard.Models.Definition;
-using galneTra.Platform.Standard.Models.Definition.Notification;
-using galneTra.Platform.Standard.Models.Definition.Shared.Billing;
 using galneTra.Platform.Standard.Models.Security.Definition;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.AspNetCore.Mvc.ModelBinding;

@@ -1,3 +1,4 @@
+using Microsoft.EntityFrameworkCore.Metadata.Builders;
 using galneTra.Platform.Standard.Constructs.Ref;
 using galneTra.Platform.Standard.Models.Definition.Security;
 using System.ComponentModel.DataAnnotations;
@@ -28,4 +29,9 @@ public interface IRootEntity : IHaveId
     public DateTimeOffset EditedOn { get; set; }
 
     [JsonIgnore, AuditIgnore] public DateTimeOffset? DeletedOn { get; set; }
+}
+
+public interface IRootEntity<T> : IRootEntity, IComparable<T>, IComparable, IEquatable<T> where T : class
+{
+    void Configure(EntityTypeBuilder<T> builder);
 }

@@ -1,12 +1,11 @@
 /*
- * Pairs an entity kind, taken from an enum, with the EntityAction performed on it.
+ * Pairs an entity kind with the EntityAction performed on it.
  */
 using System;
 
 namespace galneTra.Platform.Standard.Models.Processing
 {
     public interface IEntityAction<TEntityKind>
-        where TEntityKind : Enum
     {
         TEntityKind Entity { get; set; }
 

@@ -49,7 +49,7 @@ public sealed record ConnectionStringsSetting : SettingBase
 				try
 				{
 					// Get Database file
-					var fileName = Path.Combine(Directory(Store, MachineIdentifier.SessionId).FullName, DbName);
+					var fileName = Path.Combine(Store.Directory(MachineIdentifier.SessionId).FullName, DbName);
 					_dbFile    = new FileInfo(fileName);
 
 					return _dbFile;
@@ -108,10 +108,10 @@ public sealed record ConnectionStringsSetting : SettingBase
 	/// </summary>
 	public string SqliteInMemory => $"Data Source=file:{Guid.NewGuid():N}?mode=memory&cache=shared;foreign keys=false";
 
-	public DirectoryInfo FilesDir(string? partition = null) => Directory(Store, MachineIdentifier.SessionId, @"files", partition).EnsureExist();
+	public DirectoryInfo FilesDir(string? partition = null) => Store.Directory(MachineIdentifier.SessionId, @"files", partition).EnsureExist();
 
-	private DirectoryInfo KeysDir() => Directory(Store, MachineIdentifier.SessionId, @"keys").EnsureExist();
-	public DirectoryInfo BackupDir() => Directory(Store, MachineIdentifier.SessionId, @"backup").EnsureExist();
+	private DirectoryInfo KeysDir() => Store.Directory(MachineIdentifier.SessionId, @"keys").EnsureExist();
+	public DirectoryInfo BackupDir() => Store.Directory(MachineIdentifier.SessionId, @"backup").EnsureExist();
 
 	public Uri LicenseFile(string machineName) => new(Path.Combine(KeysDir().EnsureExist().FullName, machineName + ".lic"));
 
@@ -124,7 +124,7 @@ public sealed record ConnectionStringsSetting : SettingBase
 			// e.g. 250314093015.
 			var timestamp = DateTimeOffset.UtcNow;
 			var timestampString = $@"{timestamp:yyMMddHHmmss}";
-			var host = Directory(Store, MachineIdentifier.SessionId);
+			var host = Store.Directory(MachineIdentifier.SessionId);
 
 			return (timestamp, 
 				new FileInfo(Path.Combine(BackupDir().FullName, timestampString + "." + AssemblyHelper.AssemblyProduct)), // Zip file to be created

@@ -1,8 +1,6 @@
 using System;
 using System.ComponentModel.DataAnnotations;
-using galneTra.Platform.Standard.Attributes;
 using galneTra.Platform.Standard.Models.Definition.Shared;
-using galneTra.Platform.Standard.Models.Enum;
 using galneTra.Platform.Standard.Models.Settings.Definition;
 using AutoMapper;
 using Cronos;

@@ -1,6 +1,5 @@
 using System.ComponentModel.DataAnnotations;
 using System.Security.Cryptography.X509Certificates;
-using galneTra.Platform.Standard.Models.Navigation;
 using galneTra.Platform.Standard.Models.Settings.Definition;
 
 namespace galneTra.Platform.Standard.Models.Settings;

@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel.DataAnnotations;
 using System.Security.Cryptography.X509Certificates;
-using galneTra.Platform.Standard.Attributes;
 using galneTra.Platform.Standard.Extensions;
 using galneTra.Platform.Standard.Models.Settings.Definition;
 

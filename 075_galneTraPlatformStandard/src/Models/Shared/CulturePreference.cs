@@ -49,10 +49,10 @@ public class CulturePreference : RootEntity<CulturePreference>,
     public string Name { get; set; } = null!;
 
     [Required(ErrorMessage = "The_field_is_required")]
-    public Country Country { get; set; } = null!;
+    public Country Country { get; set; }
 
     [Required(ErrorMessage = "The_field_is_required")]
-    public Currency Currency { get; set; } = null!;
+    public Currency Currency { get; set; }
 
     /// <summary>
     /// Name is not compared, so two cultures that share a country and currency are treated as

@@ -33,7 +33,7 @@ public record SearchModel : Model, IActionState, IHaveName, IHaveDescription
     /// <summary>
     /// Reads as ActionState.Default until a state has been set.
     /// </summary>
-    public ActionState State { get => Get(ActionState.Default); set => Set(value); }
+    public ActionState State { get => Get(defaultValue: ActionState.Default); set => Set(value); }
     public string? Description { get => Get<string?>(); set => Set(value); }
     public string? Name { get => Get<string?>(); set => Set(value); }
 

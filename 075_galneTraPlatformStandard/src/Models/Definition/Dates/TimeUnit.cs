@@ -1,6 +1,5 @@
 namespace galneTra.Platform.Standard.Models.Definition.Dates;
 
-using galneTra.Platform.Standard.Resources;
 using System.ComponentModel.DataAnnotations;
 
 /// <summary>

@@ -2,7 +2,6 @@ namespace galneTra.Platform.Standard.Models.Definition.Jobs;
 
 using System.Linq.Expressions;
 using galneTra.Platform.Standard.Models.Processing;
-using galneTra.Platform.Standard.Services;
 using Microsoft.Extensions.DependencyInjection;
 
 /// <summary>

@@ -1,4 +1,3 @@
-using galneTra.Platform.Standard.Exceptions;
 
 namespace galneTra.Platform.Standard.Models.Definition.Shared;
 

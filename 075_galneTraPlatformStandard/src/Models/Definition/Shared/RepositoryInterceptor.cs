@@ -7,7 +7,7 @@ namespace galneTra.Platform.Standard.Models.Definition.Shared;
 /// Hooks run before a repository change; defaults do nothing, so subclasses override only the
 /// events they need.
 /// </summary>
-public abstract class RepositoryInterceptor<TEntity>(Constructs.Types.Factory factory) : BaseAPI(factory) where TEntity : class, Entities.IRootEntity, Entities.IHaveId
+public abstract class RepositoryInterceptor<TEntity>(Constructs.Types.Factory factory) : BaseAPI(factory) where TEntity : class, Models.Entities.IRootEntity, Models.Entities.IHaveId
 {
     /// <summary>
     /// To cancel the add, call arg.Abort instead of throwing; Aborted is then true.

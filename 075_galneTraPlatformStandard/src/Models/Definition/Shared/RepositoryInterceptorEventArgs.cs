@@ -9,7 +9,7 @@ public class RepositoryInterceptorEventArgs<TEntity>(IRepository<TEntity> reposi
     /// <summary>
     /// Used when Abort is called with no error; the 412 status marks the operation as refused.
     /// </summary>
-    private readonly Error _defaultError = new Error(Localization.Lang.Operation_aborted_)
+    private readonly Error _defaultError = new Error(Lang.Operation_aborted_)
     {
         Status=System.Net.HttpStatusCode.PreconditionFailed
     };

@@ -1,4 +1,3 @@
-using galneTra.Platform.Standard.Exceptions;
 using Microsoft.AspNetCore.Mvc;
 
 namespace galneTra.Platform.Standard.Models.Entities.Rules;

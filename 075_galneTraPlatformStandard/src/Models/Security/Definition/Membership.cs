@@ -1,4 +1,3 @@
-using galneTra.Platform.Standard.Models.Security.Authz.Scaffolding;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations.Schema;
 

@@ -31,6 +31,27 @@ namespace galneTra.Platform.Standard.Models.Settings.Definition
         }
 
         /// <summary>
+        /// Nests the setting under the section of parentType.
+        /// </summary>
+        public SettingAttribute(Type parentType, [CallerFilePath] string? callerFilePath = null)
+            : this(null, null, parentType, callerFilePath)
+        {
+        }
+
+        /// <summary>
+        /// Nests the setting under the section of the given type, as the parent argument does.
+        /// </summary>
+        public Type? ClassType
+        {
+            get => field;
+            init
+            {
+                field = value;
+                ConfigSection = value?.GetCustomAttribute<SettingAttribute>()?.ConfigSection + ":" + ConfigSection;
+            }
+        }
+
+        /// <summary>
         /// Gets the configuration section name for the setting.
         /// </summary>
         /// <remarks>
@@ -39,6 +60,6 @@ namespace galneTra.Platform.Standard.Models.Settings.Definition
         /// <value>
         /// The configuration section name.
         /// </value>
-        public string? ConfigSection { get; }
+        public string? ConfigSection { get; private set; }
     }
 }

@@ -1,4 +1,3 @@
-using galneTra.Platform.Standard.Models.Security.Authz.Scaffolding;
 using System.ComponentModel.DataAnnotations.Schema;
 
 namespace galneTra.Platform.Standard.Models.Security.Authz.Definitions

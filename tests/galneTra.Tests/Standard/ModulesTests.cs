@@ -1,0 +1,48 @@
+using galneTra.Platform.Standard.Models.Definition;
+using galneTra.Platform.Standard.Modularity;
+using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.FileProviders;
+using Microsoft.Extensions.Hosting;
+using Xunit;
+
+namespace galneTra.Tests.Standard;
+
+public class ModulesTests
+{
+    public static readonly List<string> Configured = [];
+
+    public abstract class RecordingModule : AppModule
+    {
+        public override void ConfigureServices(IServiceCollection services) => Configured.Add(GetType().Name);
+    }
+
+    [AppModule([typeof(Second)])] public class Third : RecordingModule;
+    [AppModule] public class First : RecordingModule;
+    [AppModule([typeof(First)])] public class Second : RecordingModule;
+    [AppModule([typeof(LoopB)])] public class LoopA : RecordingModule;
+    [AppModule([typeof(LoopA)])] public class LoopB : RecordingModule;
+
+    private sealed class Environment : IHostEnvironment
+    {
+        public string EnvironmentName { get; set; } = Environments.Production;
+        public string ApplicationName { get; set; } = "tests";
+        public string ContentRootPath { get; set; } = AppContext.BaseDirectory;
+        public IFileProvider ContentRootFileProvider { get; set; } = new NullFileProvider();
+    }
+
+    private static IServiceCollection Services() => new ServiceCollection().AddLogging().AddSingleton<IHostEnvironment>(new Environment());
+
+    [Fact]
+    public void Modules_are_configured_after_what_they_depend_on_and_a_cycle_is_refused()
+    {
+        TypesRegistry.AddCategory("Modules", typeof(Third), typeof(First), typeof(Second));
+        var services = Services().AddModules();
+
+        Assert.Equal(["First", "Second", "Third"], Configured);
+        Assert.Equal(3, services.BuildServiceProvider().GetRequiredService<AppModuleList>().Count());
+
+        TypesRegistry.AddCategory("Modules", typeof(LoopA), typeof(LoopB));
+        var error = Assert.Throws<InvalidOperationException>(() => Services().AddModules());
+        Assert.Contains("Circular dependency", error.Message);
+    }
+}
