@@ -6847,5 +6847,23 @@ namespace galneTra.Platform.Standard {
                 return ResourceManager.GetString("Zone", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Error setting {1}: could not find entity with id {2}..
+        /// </summary>
+        public static string Error_setting__1__Could_not_find_entity_with_id__2_ {
+            get {
+                return ResourceManager.GetString("Error_setting__1__Could_not_find_entity_with_id__2_", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Error setting {1}: entry is null for id {2}..
+        /// </summary>
+        public static string Error_setting__1__Entry_is_null_for_id__2_ {
+            get {
+                return ResourceManager.GetString("Error_setting__1__Entry_is_null_for_id__2_", resourceCulture);
+            }
+        }
     }
 }

@@ -106,6 +106,12 @@ namespace galneTra.Platform.Standard.Constructs.Types
         private readonly Lazy<IServiceScope> _lazyScope;
         private readonly IServiceProvider _serviceProvider;
 
+        public Factory(IServiceProvider serviceProvider) : base(() => serviceProvider.GetRequiredService<T>())
+        {
+            _serviceProvider = serviceProvider;
+            _lazyScope = new Lazy<IServiceScope>(serviceProvider.GetRequiredService<IServiceScopeFactory>().CreateScope);
+        }
+
         public T New()
         {
             return _serviceProvider.GetRequiredService<T>();

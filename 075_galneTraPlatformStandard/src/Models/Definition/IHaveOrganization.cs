@@ -13,3 +13,7 @@ public interface IHaveOrganization<out TKey>
     /// </summary>
     TKey OrganizationId { get; }
 }
+
+public interface IHaveOrganization : IHaveOrganization<long>
+{
+}

@@ -123,6 +123,7 @@ namespace galneTra.Platform.Standard.Models.Processing
         [Display(Name = "Write", Description = "View__add__update_or_delete", ResourceType = typeof(Lang))] Write = 7,
         [Display(Name = "Execute", Description = "Execute", ResourceType = typeof(Lang))] Execute = 8,
         [Display(Name = "Approve", Description = "Approve", ResourceType = typeof(Lang))] Approve = 9,
+        Seeded = 10,
     }
 
     /// <summary>
@@ -247,5 +248,11 @@ namespace galneTra.Platform.Standard.Models.Processing
 
         [Display(Name = "Refunding", ResourceType = typeof(Lang))] Refunding,
         [Display(Name = "Refunded", ResourceType = typeof(Lang))] Refunded,
+
+        Undone,
+        Undecided,
+        RemovalRequested,
+        Disapproved,
+        WriteUpdate,
     }
 }

@@ -11,3 +11,7 @@ public interface IHaveOwner<out TKey>
     /// </summary>
     TKey OwnerId { get; }
 }
+
+public interface IHaveOwner : IHaveOwner<long>
+{
+}

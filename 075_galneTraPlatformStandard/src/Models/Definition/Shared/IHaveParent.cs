@@ -9,3 +9,7 @@ public interface IHaveParent<out TParent>
     
     TParent? Parent { get; }
 }
+
+public interface IHaveParent : IHaveParent<object>
+{
+}
