@@ -8,7 +8,6 @@
 using System;
 using System.Linq;
 using AutoMapper;
-using galneTra.Platform.Models.Definition.Economat.Forms;
 using galneTra.Platform.Models.Economat;
 using galneTra.Platform.Models.Security.Identity;
 using galneTra.Platform.Standard.Models;
@@ -36,12 +35,12 @@ public class PortalModelMapper : ModelMap
 	{
 		// Each call pairs an entity with its read model and its create and update forms, judging
 		// by the generic arguments.
-		Map<Order, OrderModel, CreateOrderForm, UpdateOrderForm>();
-		Map<Inventory, InventoryModel, CreateInventoryForm, UpdateInventoryForm>();
-		Map<OrderItem, OrderItemModel, CreateOrderItemForm, UpdateOrderItemForm>();
-		Map<Product, ProductModel, CreateProductForm, UpdateProductForm>();
-		Map<Reseller, ResellerModel, CreateResellerForm, UpdateResellerForm>();
-		Map<LocalServer, CreateLocalServerForm, UpdateLocalServerForm>().Map<LocalServer, LocalServerModel>(map =>
+		Map<Order, OrderModel, OrderCreateForm, OrderUpdateForm>();
+		Map<Inventory, InventoryModel, InventoryCreateForm, InventoryUpdateForm>();
+		Map<OrderItem, OrderItemModel, OrderItemCreateForm, OrderItemUpdateForm>();
+		Map<Product, ProductModel, ProductCreateForm, ProductUpdateForm>();
+		Map<Reseller, ResellerModel, ResellerCreateForm, ResellerUpdateForm>();
+		Map<LocalServer, LocalServerCreateForm, LocalServerUpdateForm>().Map<LocalServer, LocalServerModel>(map =>
 		{
 			// These members are ignored so convention mapping leaves them alone; the AfterMap
 			// below is their only source.
@@ -83,7 +82,7 @@ public class PortalModelMapper : ModelMap
 				{
 					StartOn = stock?.Operation?.StartOn?.LocalDateTime,
 					EndsOn = stock?.Operation?.EndsOn?.LocalDateTime,
-					Entity = (Platform.Models.Shared.EntityKind?)stock?.Operation?.Entity ?? 0,
+					Entity = stock?.Operation?.Entity,
 					Action = (Platform.Standard.Models.Processing.EntityAction?)stock?.Operation?.Action ?? 0,
 					State = (Platform.Standard.Models.Processing.ActionState?)stock?.Operation?.State ?? 0,
 				};

@@ -5,6 +5,7 @@ using galneTra.Platform.Models.Finance.Payments;
 using galneTra.Platform.Models.Finance.Settings;
 using galneTra.Platform.Standard;
 using galneTra.Platform.Standard.Constructs.Types;
+using galneTra.Platform.Standard.Constructs;
 using galneTra.Platform.Standard.Culture;
 using galneTra.Platform.Standard.Extensions;
 using galneTra.Platform.Standard.Models;
@@ -21,16 +22,15 @@ public class BankAccountController(Factory factory) : ApiController<BankAccount,
     BankAccountUpdateForm, BankAccountController>(factory) {
     public new Task<IActionResult> Add(BankAccountCreateForm form, CancellationToken token) {
         return AddAsync(form, async entry => {
-            // FirstAsync throws if no country has the form's CountryId, so creation stops before
-            // anything is written.
-            var country = await factory.Db.Set<Country>().FirstAsync(v => v.Id == entry.CountryId, token);
-            var financialYear = await factory.Db.Set<FinancialYear>().FirstOrDefaultAsync(v => v.IsCurrent, token);
-            var pageNumber = await factory.Db.Set<AccountBook>().Where(v => v.CountryId == entry.CountryId)
+            // The form's CountryId names a Country (an enum, not a table).
+            var country = (Country)entry.CountryId;
+            var financialYear = await _repository.Db().Set<FinancialYear>().FirstOrDefaultAsync(v => v.IsCurrent, token);
+            var pageNumber = await _repository.Db().Set<AccountBook>().Where(v => v.CountryId == entry.CountryId)
                 .MaxAsync(v => v.PageNumber, token);
             List<Operation> operations = [new() {
                 Entity = factory.Entity<FinancialYear>(),
                 Type = OperationType.Creation,
-                Remark = $"Bank account {entry.Name}, Owned by {country.Code}"
+                Remark = $"Bank account {entry.Name}, Owned by {country.CountryCode()}"
             }];
             List<AccountBook> accountBooks = [
                 new() {
@@ -64,9 +64,9 @@ public class BankAccountController(Factory factory) : ApiController<BankAccount,
     }
 
     public new Task<BankAccountModel> Get(Id organizationId, CancellationToken token) {
-        return GetAsync(organizationId, query => {
+        return GetAsync<BankAccountModel>(organizationId, query => {
             return query.Include(v => v.Approbation);
-        }, token: token);
+        });
     }
 
     public new async IAsyncEnumerable<BankAccountModel> Query(
@@ -83,7 +83,7 @@ public class BankAccountController(Factory factory) : ApiController<BankAccount,
         await foreach (var account in Query(searchFilter, token: token)) {
             // Each account needs its own country lookup, so there is one database query per listed
             // account.
-            var country = await factory.Db.Set<Country>().FirstAsync(v => v.Id == account.CountryId, token);
+            var country = (Country)account.CountryId;
             // The label is the account's MaskName for the requested type, and the value gives the
             // number and country.
             yield return new KeyValue<string, string>(account.MaskName(type),

@@ -1,3 +1,4 @@
+using galneTra.Platform.Standard.Constructs;
 using galneTra.Platform.Standard.Culture;
 using galneTra.Platform.Standard.Models;
 using galneTra.Platform.Standard.Models.Shared;

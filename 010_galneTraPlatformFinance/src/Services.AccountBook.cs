@@ -3,19 +3,16 @@ using Microsoft.AspNetCore.Mvc;
 using Microsoft.EntityFrameworkCore;
 
 using galneTra.Platform.API;
-using galneTra.Platform.Models.Finance.Accounting.Shared;
 using galneTra.Platform.Models.Finance.Definitions;
 using galneTra.Platform.Models.Finance.Payments;
 using galneTra.Platform.Models.Finance.Payments.Shared;
 using galneTra.Platform.Models.Hr;
-using galneTra.Platform.Models.Invoicing.Sales.Shared;
 using galneTra.Platform.Models.Organizations;
 using galneTra.Platform.Models.Security.Identity;
 using galneTra.Platform.Standard.Constructs.Types;
 using galneTra.Platform.Standard.Extensions;
 using galneTra.Platform.Standard.Models;
 using galneTra.Platform.Standard.Models.Entities;
-using galneTra.Platform.Standard.Models.Identity.Shared;
 using galneTra.Platform.Standard.Models.Processing;
 using galneTra.Security.Standard;
 
@@ -141,7 +138,7 @@ namespace galneTra.Platform.Finance
                     (
                         newBook,
                         accountBookOptions.OwnerAccountId,
-                        accountBookOptions.OwnerAllowedAction ?? EntityAction.Manage,
+                        accountBookOptions.OwnerAllowedAction ?? EntityAction.Write,
                         token
                     ).Throw();
 
@@ -209,7 +206,7 @@ namespace galneTra.Platform.Finance
             (
                 staffBook,
                 staff.AccountId,
-                EntityAction.Full,
+                EntityAction.Write,
                 token
             ).Throw();
 

@@ -17,22 +17,21 @@ using galneTra.Platform.Models;
 using galneTra.Platform.Standard.Models.Entities.Rules;
 using galneTra.Security.Standard;
 using galneTra.Platform.Standard.Models.Identifier;
-using galneTra.Security.Standard.Constants;
 using galneTra.Platform.Standard.Models;
 using galneTra.Platform.Standard.Models.Definition;
 using galneTra.Platform.Standard.Models.Processing;
 using galneTra.Platform.Standard.Models.Shared.Enums;
 using galneTra.Platform.Models.Security.Approvals;
 using galneTra.Platform.Models.Security.Identity;
+using galneTra.Platform.Models.Communication;
+using galneTra.Platform.Models.Geo;
 using galneTra.Platform.Models.Organizations;
+using galneTra.Platform.Models.Security.Authorization;
 using galneTra.Platform.Standard.Constructs.Types;
-using galneTra.Platform.Standard.Constructs.ErrorHandling;
-using galneTra.Platform.Standard.Models.Growable;
 using Microsoft.EntityFrameworkCore;
-using galneTra.Platform.Geo.Models;
-using galneTra.Platform.Standard.Constructs.Caching;
 using galneTra.Platform.Standard.Constructs.API;
 using Microsoft.AspNetCore.JsonPatch;
+using Lang = galneTra.Platform.Standard.Lang;
 
 namespace galneTra.Platform.API;
 
@@ -78,7 +77,7 @@ public abstract class ApiController<T, TModel, TController> : ApiController<TCon
         await EnsureCanWrite(entity);
 
         // Throw raises any validation failure, so only valid entities reach the repository.
-        _ = await _rules.ValidateAsync(entity, cancellationToken: _httpContext.RequestAborted).Throw();
+        _ = await _rules.ValidateAsync(entity, entryId: null, cancellationToken: _httpContext.RequestAborted).Throw();
 
         var result = await _repository.AddAsync<TModel>(entity, _httpContext.RequestAborted);
         // The created notification goes out only when the repository reports success.
@@ -117,16 +116,16 @@ public abstract class ApiController<T, TModel, TController> : ApiController<TCon
                 var validationResult = await EnsureCanWrite(entity);
                 if (validationResult.IsFailure()) return validationResult;
 
-                var result2 = await _rules.ValidateAsync(entity, cancellationToken: _httpContext.RequestAborted);
+                var result2 = await _rules.ValidateAsync(entity, entryId: null, cancellationToken: _httpContext.RequestAborted);
                 return result2;
             },
-            async result =>
+            async ((IActionResult result, T model) result) =>
             {
                 await _lazyNotification.Value.Created(result.model, _httpContext.RequestAborted);
 
                 return onSucceeded is null ? result.result : await onSucceeded(result.model);
             },
-            async result =>
+            async ((IActionResult result, T model) result) =>
             {
                 // On a failed add, an approval opened for the entity during the write check is
                 // deleted, so a rejected create leaves no approval request behind; an id of zero
@@ -257,7 +256,7 @@ public abstract class ApiController<T, TModel, TController> : ApiController<TCon
     {
         // Tracking is turned on so the returned entity can be changed and saved by the caller.
         var entity = await _repository.WithTracking().FirstOrDefaultAsync(id, _httpContext.RequestAborted);
-        if (entity is null) throw Error.NotFound<T>(id);
+        if (entity is null) throw galneTra.Platform.Standard.Models.Error.NotFound<T>(id);
 
         await EnsureCanRead(entity);
 
@@ -278,7 +277,7 @@ public abstract class ApiController<T, TModel, TController> : ApiController<TCon
         var entity = await orderBy(_repository.WithTracking().AsQueryable())
             .FirstOrDefaultAsync(e => e!.Id == id, _httpContext.RequestAborted);
         
-        if (entity is null) throw Error.NotFound<T>(id);
+        if (entity is null) throw galneTra.Platform.Standard.Models.Error.NotFound<T>(id);
 
         await EnsureCanRead(entity);
 

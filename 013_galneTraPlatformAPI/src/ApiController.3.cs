@@ -1,3 +1,16 @@
+using System.Linq.Expressions;
+using galneTra.Platform.Models.Organizations;
+using galneTra.Platform.Standard.Constructs.Types;
+using galneTra.Platform.Standard.Extensions;
+using galneTra.Platform.Standard.Http;
+using galneTra.Platform.Standard.Models;
+using galneTra.Platform.Standard.Models.Dashboards;
+using galneTra.Platform.Standard.Models.Definition;
+using galneTra.Platform.Standard.Models.Definition.Shared;
+using galneTra.Platform.Standard.Models.Entities;
+using Humanizer;
+using Microsoft.AspNetCore.Mvc;
+
 namespace galneTra.Platform.API;
 
 /// <summary>
@@ -46,7 +59,7 @@ public abstract class ApiController<T, TModel, TCreateForm, TUpdateForm, TContro
         // instead of letting it run to completion.
         var cancellationToken = _httpContext.RequestAborted;
         // Count with the same FilterBy as the query
-        total.Value = await _repository.Of<T>(ignoreNestedQueries: true).CountAsync(searchFilter.FilterBy, cancellationToken);
+        total = total with { Value = await _repository.Of<T>(true).CountAsync(searchFilter.FilterBy, cancellationToken) };
         // always serve 200 status with data
         return OkAt(total);
     }

@@ -1,3 +1,13 @@
+using galneTra.Platform.Models.Organizations;
+using galneTra.Platform.Standard.Constructs.API;
+using galneTra.Platform.Standard.Constructs.Types;
+using galneTra.Platform.Standard.Extensions;
+using galneTra.Platform.Standard.Models.Definition;
+using galneTra.Platform.Standard.Models.Definition.Shared;
+using galneTra.Platform.Standard.Models.Entities;
+using galneTra.Security.Standard;
+using Microsoft.Extensions.Logging;
+
 namespace galneTra.Platform.API;
 
 /// <summary>

@@ -1,3 +1,10 @@
+using galneTra.Platform.API.Core;
+using galneTra.Platform.Standard.Models.Definition.Shared;
+using galneTra.Platform.Standard.Models.Entities;
+using Microsoft.AspNetCore.Mvc.ApplicationParts;
+using Microsoft.AspNetCore.Mvc.Controllers;
+using Microsoft.Extensions.DependencyInjection;
+
 namespace galneTra.Platform.API;
 
 /// <summary>
@@ -15,7 +22,7 @@ public static class Extensions
         return builder.ConfigureApplicationPartManager(manager =>
         {
             // copy additional feature providers
-            var providers = builder.Services.GetServices<IApplicationFeatureProvider>().ToList();
+            var providers = builder.Services.BuildServiceProvider().GetServices<IApplicationFeatureProvider>().ToList();
             // The default controller discovery is replaced only when custom providers exist; with
             // none registered MVC keeps its standard behaviour.
             if (providers.Any())
@@ -35,5 +42,26 @@ public static class Extensions
                 }
             }
         });
+    }
+
+    /// <summary>
+    /// Streams actions that return IAsyncEnumerable as newline-delimited JSON (application/x-ndjson).
+    /// </summary>
+    public static IMvcBuilder AddNdjson(this IMvcBuilder builder)
+    {
+        return builder.AddMvcOptions(options =>
+        {
+            options.Filters.Add<NdJsonResourceFilter>();
+            options.OutputFormatters.Insert(0, new NdJsonOutputFormatter());
+        });
+    }
+
+    /// <summary>
+    /// The repository's set limited to the given ids.
+    /// </summary>
+    public static IQueryable<T> WithId<T>(this IRepository<T> repository, long[] ids)
+        where T : class, IRootEntity, IHaveId
+    {
+        return repository.Set().Where(e => ids.Contains(e.Id));
     }
 }

@@ -149,7 +149,7 @@ public static class WebApp
 										 // Same order for the pipeline: Item1 middleware runs
 										 // before module middleware and Item2 after it.
 										 configureApp.Item1?.Invoke( context, app);
-										 _ = app.UseModules();
+										 app.UseModules();
 										 configureApp.Item2?.Invoke( context, app);
 									 })
 									 .UseSetting( "applicationName", Assembly.GetEntryAssembly()?.GetName().FullName);

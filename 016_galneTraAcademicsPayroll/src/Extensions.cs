@@ -4,12 +4,32 @@
  * date. Both read staff.Paychecks, so it must be loaded, and NextPaycheck also reads JobPosition.
  */
 using galneTra.Platform.Models.Hr;
+using galneTra.Academics.Models.Hr;
 using galneTra.Platform.Standard.Models.Definition.Dates;
+using galneTra.Platform.Standard.Models.Definition.Shared;
+using Microsoft.EntityFrameworkCore.ChangeTracking;
 
 namespace galneTra.Academics.Payroll;
 
 static class Extensions
 {
+    /// <summary>
+    /// Calls action for each entity of type T that the repository's context starts tracking, until
+    /// the returned handle is disposed.
+    /// </summary>
+    public static IDisposable OnTracked<T>(this IRepository<Paycheck> repository, Action<T> action)
+    {
+        var tracker = repository.Db().ChangeTracker;
+        EventHandler<EntityTrackedEventArgs> handler = (_, e) => { if (e.Entry.Entity is T item) action(item); };
+        tracker.Tracked += handler;
+        return new Unsubscriber(() => tracker.Tracked -= handler);
+    }
+
+    sealed class Unsubscriber(Action dispose) : IDisposable
+    {
+        public void Dispose() => dispose();
+    }
+
     public static DateTimeOffset? NextPaycheck(this Staff staff)
     {
         var lastPayday = staff is null ? null : LastPaycheck(staff);
@@ -22,13 +42,13 @@ static class Extensions
         // so a monthly payday on the 31st is followed by the last day of the next month.
         return staff.JobPosition.SalaryFrequency switch
         {
-            TimeInterval.Day => lastPayday,
-            TimeInterval.Month => lastPayday.Value.AddMonths(1),
-            TimeInterval.Quarter => lastPayday.Value.AddMonths(3),
-            TimeInterval.Semestre => lastPayday.Value.AddMonths(6),
-            TimeInterval.Year => lastPayday.Value.AddYears(1),
-            TimeInterval.Week => lastPayday.Value.AddDays(7),
-            TimeInterval.BiWeek => lastPayday.Value.AddDays(14),
+            TimeInterval.Daily => lastPayday,
+            TimeInterval.Monthly => lastPayday.Value.AddMonths(1),
+            TimeInterval.Quarterly => lastPayday.Value.AddMonths(3),
+            TimeInterval.HalfYearly => lastPayday.Value.AddMonths(6),
+            TimeInterval.Yearly => lastPayday.Value.AddYears(1),
+            TimeInterval.Weekly => lastPayday.Value.AddDays(7),
+            TimeInterval.BiWeekly => lastPayday.Value.AddDays(14),
             _ => throw new ArgumentOutOfRangeException()
         };
 

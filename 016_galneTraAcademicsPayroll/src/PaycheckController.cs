@@ -8,7 +8,8 @@
 using galneTra.Platform.API;
 using galneTra.Platform.Geo.Standard;
 using galneTra.Platform.Models.Hr;
-using galneTra.Platform.Standard.Constructs;
+using galneTra.Platform.Standard.Constructs.Types;
+using galneTra.Academics.Models.Hr;
 using galneTra.Platform.Standard.Extensions;
 using galneTra.Platform.Standard.Models.Indentifier;
 using galneTra.Platform.ViewModels;
@@ -51,7 +52,7 @@ public class PaycheckController : ApiController<Paycheck, PaycheckModel, Paychec
                     // year one, so any real date passes but a missing PayDay does not.
                     if (entry.PayDay.GetValueOrDefault().Date<=lastPayday.GetValueOrDefault().Date)
                         return Error(string.Format(Lang.New_paycheck_date_must_be_after_last_paycheck__0_, 
-                                                    lastPayday.ToShortDate()));
+                                                    lastPayday?.Date.ToShortDateString()));
 
                     if (!entry.Salaries.Any())
                         return Error(Lang.Paycheck_should_list_at_least_one_salary);
@@ -89,7 +90,7 @@ public class PaycheckController : ApiController<Paycheck, PaycheckModel, Paychec
                     }
                     // DetectChanges makes the repository see the new entries in entry.Salaries
                     // before SaveAsync writes them.
-                    _repository.DetectChanges();
+                    _repository.Db().ChangeTracker.DetectChanges();
 
                     await _repository.SaveAsync(token);
                     // The result built by AddAsync is returned, after the salaries have been
@@ -114,10 +115,10 @@ public class PaycheckController : ApiController<Paycheck, PaycheckModel, Paychec
                 // Deleting is refused if any undeleted paycheck in the loaded Paychecks has a
                 // later PayDay. With paychecks on two dates, the earlier one can't be deleted
                 // while the later one stands.
-                if (paycheck.Paychecks.Any(p => !p.DeletedOn.HasValue && p.PayDay > paycheck.PayDay))
+                if (paycheck.Staff.Paychecks.Any(p => !p.DeletedOn.HasValue && p.PayDay > paycheck.PayDay))
                     return Error(Lang.Paycheck_has_been_deleted_successful_and_couldn_t_be_modified);
 
-                return await base._repository.DeleteAsync(paycheck, token);
+                return await base._repository.DeleteAsync(new List<Paycheck> { paycheck }, token);
             }
         );
 

@@ -6,7 +6,8 @@
 using galneTra.Platform.API;
 using galneTra.Platform.Geo.Standard;
 using galneTra.Platform.Models.Hr;
-using galneTra.Platform.Standard.Constructs;
+using galneTra.Platform.Standard.Constructs.Types;
+using galneTra.Academics.Models.Hr;
 using galneTra.Platform.Standard.Models.Definition.Dates;
 using galneTra.Platform.ViewModels.Hr.Paychecks.Forms;
 using galneTra.Platform.ViewModels.Hr.Salaries;
@@ -52,14 +53,14 @@ public class PayrollService:BaseAPI<Paycheck,PayrollService>
         
         string name = staff.JobPosition.SalaryFrequency switch
         {
-            TimeInterval.Day => string.Format(Lang.Paycheck_of__0_M___YY_, payDay.LocalDateTime),
-            TimeInterval.Month => string.Format(Lang.Paycheck_of__0_MMMM___YY_, payDay.LocalDateTime),
-            TimeInterval.Quarter =>
+            TimeInterval.Daily => string.Format(Lang.Paycheck_of__0_M___YY_, payDay.LocalDateTime),
+            TimeInterval.Monthly => string.Format(Lang.Paycheck_of__0_MMMM___YY_, payDay.LocalDateTime),
+            TimeInterval.Quarterly =>
                 string.Format(Lang.Paycheck_of_Q_0_, (int) Math.Floor(((decimal) payDay.Month + 2) / 3)),
-            TimeInterval.Semestre => string.Format(Lang.Paycheck_of_S_0_, payDay.Month > 6 ? 2 : 1),
-            TimeInterval.Year => string.Format(Lang.Paycheck_of__0_YYYY_, payDay),
-            TimeInterval.Week => string.Format(Lang.Paycheck_of_W_0_, CultureInfo.InvariantCulture.Calendar.GetWeekOfYear(payDay.LocalDateTime, CalendarWeekRule.FirstFourDayWeek, DayOfWeek.Monday)),
-            TimeInterval.BiWeek => string.Format(Lang.Paycheck_of_W_0_,  CultureInfo.InvariantCulture.Calendar.GetWeekOfYear(payDay.LocalDateTime, CalendarWeekRule.FirstFourDayWeek, DayOfWeek.Monday)),
+            TimeInterval.HalfYearly => string.Format(Lang.Paycheck_of_S_0_, payDay.Month > 6 ? 2 : 1),
+            TimeInterval.Yearly => string.Format(Lang.Paycheck_of__0_YYYY_, payDay),
+            TimeInterval.Weekly => string.Format(Lang.Paycheck_of_W_0_, CultureInfo.InvariantCulture.Calendar.GetWeekOfYear(payDay.LocalDateTime, CalendarWeekRule.FirstFourDayWeek, DayOfWeek.Monday)),
+            TimeInterval.BiWeekly => string.Format(Lang.Paycheck_of_W_0_,  CultureInfo.InvariantCulture.Calendar.GetWeekOfYear(payDay.LocalDateTime, CalendarWeekRule.FirstFourDayWeek, DayOfWeek.Monday)),
             _ => throw new ArgumentOutOfRangeException()
         };
 

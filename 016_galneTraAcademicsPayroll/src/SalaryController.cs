@@ -15,9 +15,11 @@ using galneTra.Platform.ViewModels.Hr.Paychecks;
 using galneTra.Platform.ViewModels.Hr.Paychecks.Forms;
 using galneTra.Platform.ViewModels.Hr.Salaries;
 using galneTra.Platform.ViewModels.Hr.Salaries.Forms;
-using galneTra.Platform.Models.Groups;
+using galneTra.Academics.Models.Groups;
+using galneTra.Academics.Models.Hr;
 using galneTra.Platform.Models.Hr;
-using galneTra.Platform.Standard.Constructs;
+using galneTra.Platform.Standard.Constructs.Types;
+using galneTra.Platform.Standard.Models.Currencies;
 using galneTra.Platform.Standard.Extensions;
 using galneTra.Platform.Standard.Models;
 using galneTra.Platform.Standard.Models.Indentifier;
@@ -42,11 +44,11 @@ public class SalaryController(Factory factory, PayrollService payroll) : ApiCont
         // For group salaries, the group must exist and the active group salaries, including this
         // one, may total at most 100%. For example, existing salaries of 60 plus a new one of 50
         // give 110, which is refused. A new one of 40 gives exactly 100, which is accepted.
-        if(entry.SalaryType == Platform.Models.Economat.Enums.SalaryType.Group)
+        if(entry.SalaryType == galneTra.Academics.ViewModels.Hr.SalaryType.GroupIncomePercentage)
         {
             _ = await _repository.Of<Group>(true).FirstAsync(entry.GroupId, token);
 
-            var query = _repository.Where(j => j.DeletedOn == null && j.GroupId == entry.GroupId && j.SalaryType == Platform.Models.Economat.Enums.SalaryType.Group);
+            var query = _repository.Where(j => j.DeletedOn == null && j.GroupId == entry.GroupId && j.SalaryType == galneTra.Academics.ViewModels.Hr.SalaryType.GroupIncomePercentage);
             // The sum is taken only when the group already has salaries; if there are none,
             // nothing is checked.
             bool any = await query.AnyAsync(token);
@@ -71,7 +73,7 @@ public class SalaryController(Factory factory, PayrollService payroll) : ApiCont
 
         entry.Description = string.Format(Lang.Add__0__for__1_, entry.Name.Sentencize(), staff.Account!.FullName);
 
-        return Ok();
+        return Ok;
     });
 
     public Task<IActionResult> Delete(Id id, CancellationToken token) => DeleteAsync(id);

@@ -93,31 +93,31 @@ public class NotificationService : BaseAPI<Platform.Models.Communication.Notific
 
     public async Task<IActionResult> Created(IRootEntity rootEntity, long[] accountIds, CancellationToken token)
     {
-        return await Notify(rootEntity, EntityAction.Create, ActionState.Success,
+        return await Notify(rootEntity, EntityAction.Add, ActionState.Succeeded,
                             accountIds, token: token);
     }
 
     public async Task<IActionResult> Created(IRootEntity rootEntity, CancellationToken token)
     {
-        return await Notify(rootEntity, EntityAction.Create, ActionState.Success,
+        return await Notify(rootEntity, EntityAction.Add, ActionState.Succeeded,
                             [], token: token);
     }
 
     public async Task<IActionResult> Edited(IRootEntity rootEntity, long[] accountIds, CancellationToken token)
     {
-        return await Notify(rootEntity, EntityAction.Edit, ActionState.Success,
+        return await Notify(rootEntity, EntityAction.Update, ActionState.Succeeded,
                             accountIds, token: token);
     }
 
     public async Task<IActionResult> Edited(IRootEntity rootEntity, CancellationToken token)
     {
-        return await Notify(rootEntity, EntityAction.Edit, ActionState.Success,
+        return await Notify(rootEntity, EntityAction.Update, ActionState.Succeeded,
                             [], token: token);
     }
 
     public async Task<IActionResult> Deleted(IRootEntity rootEntity, long[] accountIds, CancellationToken token)
     {
-        return await Notify(rootEntity, EntityAction.Remove, ActionState.Success,
+        return await Notify(rootEntity, EntityAction.Delete, ActionState.Succeeded,
                             accountIds, token: token);
     }
 
@@ -129,31 +129,31 @@ public class NotificationService : BaseAPI<Platform.Models.Communication.Notific
             return Ok;
         }
 
-        return await Notify(rootEntity, EntityAction.Remove, ActionState.Success,
+        return await Notify(rootEntity, EntityAction.Delete, ActionState.Succeeded,
                             [], token: token);
     }
 
     public async Task<IActionResult> Cancelled(IRootEntity rootEntity, long[] accountIds, CancellationToken token)
     {
-        return await Notify(rootEntity, EntityAction.Cancel, ActionState.Failure,
+        return await Notify(rootEntity, EntityAction.Cancel, ActionState.Failed,
                             accountIds, token: token);
     }
 
     public async Task<IActionResult> Cancelled(IRootEntity rootEntity, CancellationToken token)
     {
-        return await Notify(rootEntity, EntityAction.Cancel, ActionState.Failure,
+        return await Notify(rootEntity, EntityAction.Cancel, ActionState.Failed,
                             [], token: token);
     }
 
     public async Task<IActionResult> Approved(IRootEntity rootEntity, long[] accountIds, CancellationToken token)
     {
-        return await Notify(rootEntity, EntityAction.Cancel, ActionState.Success,
+        return await Notify(rootEntity, EntityAction.Approve, ActionState.Succeeded,
                             accountIds, token: token);
     }
 
     public async Task<IActionResult> Approved(IRootEntity rootEntity, CancellationToken token)
     {
-        return await Notify(rootEntity, EntityAction.Cancel, ActionState.Success,
+        return await Notify(rootEntity, EntityAction.Approve, ActionState.Succeeded,
                             [], token: token);
     }
 
@@ -205,7 +205,7 @@ public class NotificationService : BaseAPI<Platform.Models.Communication.Notific
 
             await repository.Of<Operation>(true)
                             .Update(operation.Id)
-                            .Set(e => e.State, ActionState.Success)
+                            .Set(e => e.State, ActionState.Succeeded)
                             .Set(e => e.MaxSteps, Math.Max(operation.MaxSteps ?? 0, operation.Step ?? 0))
                             .SaveAsync(cancellationToken);
         });
@@ -227,7 +227,7 @@ public class NotificationService : BaseAPI<Platform.Models.Communication.Notific
 
             await repository.Of<Operation>(true)
                             .Update(operation.Id)
-                            .Set(e => e.State, ActionState.Failure)
+                            .Set(e => e.State, ActionState.Failed)
                             .Set(e => e.MaxSteps, Math.Max(operation.MaxSteps ?? 0, operation.Step ?? 0))
                             .SaveAsync(cancellationToken);
         });

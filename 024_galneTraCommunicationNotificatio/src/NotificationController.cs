@@ -73,7 +73,7 @@ namespace galneTra.Communication.Notifications
             // Only the loaded entities are changed here; nothing in this method saves them.
             foreach (var notification in notifications) notification.Read();
 
-            return StatusCode(201);
+            return Created;
         }
 
         public async Task<IActionResult> By(Id operationId, CancellationToken token) {
@@ -86,9 +86,9 @@ namespace galneTra.Communication.Notifications
                                                  .OrderByDescending(e => e.Operation.EditedOn)
                                                  .FirstOrDefaultAsync(token);
 
-            if (notification == null) return NotFound();
+            if (notification == null) return NotFound;
 
-            return Ok(Map<ActionModel>(notification));
+            return OkAt(Map<ActionModel>(notification));
         }
     }
 }

@@ -6,6 +6,7 @@
 using galneTra.Platform.Models.Communication;
 using galneTra.Platform.Models.Shared.Definition;
 using galneTra.Platform.Standard.Models.Definition.Entities;
+using galneTra.Platform.Standard.Models.Entities;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.ChangeTracking;
 using Microsoft.EntityFrameworkCore.Diagnostics;

@@ -6,7 +6,6 @@ using galneTra.Platform.Standard.Models.Definition.Shared;
 using galneTra.Platform.Standard.Modularity;
 using galneTra.Platform.Standard.Models.Processing;
 using galneTra.Platform.Standard.Models.Settings;
-using galneTra.Platform.Standard.Services;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Routing;
 using Microsoft.AspNetCore.SignalR;

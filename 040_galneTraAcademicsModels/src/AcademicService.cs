@@ -4,7 +4,6 @@ using galneTra.Platform.Models.Hr;
 using galneTra.Platform.Models.Security.Identity;
 using galneTra.Platform.Standard.Constructs.Types;
 using galneTra.Platform.Standard.Models;
-using galneTra.Platform.Standard.Models.Exceptions;
 using Microsoft.EntityFrameworkCore;
 using System.Linq.Expressions;
 using System.Threading.Tasks;

@@ -12,6 +12,7 @@ using galneTra.Platform.Standard.Models;
 using galneTra.Platform.Standard.Models.Identifier;
 using galneTra.Platform.Standard.Models.Shared;
 using Microsoft.EntityFrameworkCore;
+using galneTra.Platform.Standard.Constructs;
 
 namespace galneTra.Academics.Models;
 

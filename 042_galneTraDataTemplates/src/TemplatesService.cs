@@ -3,16 +3,15 @@ using System.Text.Json;
 
 using galneTra.Communication.Standard;
 using galneTra.Communication.Standard.Models;
-using galneTra.Data.Extensions;
 using galneTra.Platform.API;
 using galneTra.Platform.Models;
 using galneTra.Platform.Models.Communication;
 using galneTra.Platform.Models.Communication.Socials;
-using galneTra.Platform.Models.Entities;
 using galneTra.Platform.Models.Geo;
 using galneTra.Platform.Models.Organizations;
 using galneTra.Platform.Models.Security.Identity;
 using galneTra.Platform.Standard;
+using galneTra.Platform.Standard.Constructs;
 using galneTra.Platform.Standard.Constructs.Types;
 using galneTra.Platform.Standard.Extensions;
 using galneTra.Platform.Standard.Models.Entities;

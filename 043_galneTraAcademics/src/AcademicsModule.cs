@@ -295,6 +295,7 @@ namespace galneTra.Academics
               .AddAutoMapper(_ => { }, typeof(ModelMapper).Assembly)
               .AddScoped<DataMigrator, EducationSystemMigrator>()
               .AddScoped<HrService>()
+              .AddScoped<galneTra.Academics.Payroll.PayrollService>()
               .AddScoped<IAccountBookService,AccountBookService>()              
               .AddScoped<FinanceService>()
               .AddScoped<AcademicService>()

@@ -7,7 +7,6 @@ using galneTra.Platform.API;
 using galneTra.Platform.Standard.Definitions;
 using galneTra.Platform.Models.Organizations;
 using galneTra.Platform.ViewModels.Organizations;
-using galneTra.Platform.Standard.Constructs.Results;
 using galneTra.Platform.Standard.Extensions;
 using galneTra.Platform.Standard.Models;
 using galneTra.Platform.Standard.Models.Entities;
@@ -16,6 +15,7 @@ using galneTra.Platform.Standard.Models.Security.Definition;
 using galneTra.Platform.ViewModels.Shared;
 using Microsoft.AspNetCore.Mvc;
 using System.ComponentModel.DataAnnotations;
+using Lang = galneTra.Platform.Standard.Lang;
 
 namespace galneTra.Data;
 
@@ -51,7 +51,7 @@ public abstract class DataController(Factory factory) : ApiController<Organizati
         // Only kinds that carry entity-level permission scope and a DisplayAttribute are reported,
         // minus the excluded names, so every row has a readable name and description.
         var kinds = EntityKind.Entities()
-            .Where(e => e.Scope.HasFlag(PermissionScope.OnEntity)
+            .Where(e => e.Scope?.HasFlag(PermissionScope.Entity) == true
                 && e.Type.GetCustomAttribute<DisplayAttribute>() != null)
             .Select(e => e.Kind)
             .Where(e => !excludedEntities.Contains(e.ToString()))

@@ -1,5 +1,6 @@
 using galneTra.Platform.Models.Security.Identity;
 using galneTra.Platform.Standard.Culture;
+using galneTra.Platform.Standard.Constructs;
 using galneTra.Platform.Standard.Models.Shared;
 using galneTra.Platform.ViewModels.Security.Accounts;
 using Microsoft.AspNetCore.Identity;

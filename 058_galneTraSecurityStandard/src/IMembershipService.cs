@@ -1,4 +1,5 @@
 using galneTra.Platform.Models.Security.Identity;
+using galneTra.Platform.Models.Security.Authorization;
 using galneTra.Platform.Standard.Models;
 using galneTra.Platform.Standard.Models.Entities;
 using galneTra.Platform.Standard.Models.Processing;

@@ -39,7 +39,7 @@ public class AuditController : Platform.Standard.Constructs.API.GenericControlle
         var staff = await AccountOrganization();
         await EnsureCanRead(queryFilter, token, staff.Item1, staff.Item2);
         var page = new Page(base._account.Id, _account.Organization.Id, _account.Branch?.Id, _account.Type);
-        var values = await _repository.Search(queryFilter, page, false, token);
+        var values = await _audit.GetActions(queryFilter, page, DateTimeOffset.UtcNow, token).ToListAsync(token);
         // Records are grouped by entity kind, and each group's key is the humanized title-case
         // name, e.g. one group for every trail whose entity is the same kind. The inner grouping
         // uses the same key, so each outer entry holds exactly one kind with its records newest
@@ -59,7 +59,7 @@ public class AuditController : Platform.Standard.Constructs.API.GenericControlle
                             }).ToDictionary(c => c.Key, v => v.Value)
                     }
                 }).ToDictionary(c => c.Key, v => v.Value);
-        return Ok(dictionary);
+        return OkAt(dictionary);
     }
 
 
@@ -112,6 +112,11 @@ public class AuditController : Platform.Standard.Constructs.API.GenericControlle
             token, action);
     }
 
+
+    /// <summary>
+    /// The signed-in account and the organization it works for.
+    /// </summary>
+    private Task<(long, long)> AccountOrganization() => Task.FromResult((_account.Id, _account.Organization.Id));
 
     private async Task EnsureCanRead(SearchFilter queryFilter, CancellationToken token,
         long staffAccountId, long staffOrganizationId)

@@ -167,7 +167,7 @@ public class AuditInterceptor : SaveChangesInterceptor
 
         // Added and deleted entries are always recorded, even with no field items; modified ones
         // only when at least one field or reference changed.
-        if (auditEntry.Operation.State != ActionState.Modified)
+        if (entry.State != EntityState.Modified)
         {
             context?.Add(auditEntry);
             return;

@@ -11,7 +11,8 @@ using Microsoft.EntityFrameworkCore;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Runtime.Loader;
-using SortOrder = galneTra.Platform.Standard.Models.SortOrder;
+using galneTra.Platform.Standard.Models.Entities;
+using galneTra.Platform.Standard.Models.Processing;
 
 namespace galneTra.Security.Auditing;
 
@@ -45,8 +46,8 @@ public class AuditService : BaseAPI
     {
         // Empty account ids are dropped before the query; if none remain, filtering falls back to
         // entities alone.
-        var accountIds = queryFilter.AccountIds.Where(e => e.NotEmpty()).Select(e => (long) e).ToArray();
-        var entities = queryFilter.Entities;
+        var accountIds = queryFilter.Ids.Where(e => e.NotEmpty()).Select(e => (long?) (long) e).ToArray();
+        var entities = queryFilter.Entities.Select(e => (EntityKind)e).ToArray();
 
         // With accounts and entities both given, a row must match both; with only one given, only
         // that one is used; with both empty, no row matches.
@@ -54,8 +55,8 @@ public class AuditService : BaseAPI
                        _db.Set<AuditTrail>()
                           .Where(e => 
                               ((entities.Length <= 0)  &&  accountIds.Contains(e.AccountId)) || 
-                               ((accountIds.Length <= 0) && entities.Contains(e.ReferencedEntity)) ||
-                              (accountIds.Contains(e.AccountId) && entities.Contains(e.ReferencedEntity)))
+                               ((accountIds.Length <= 0) && entities.Contains(e.Operation.Entity)) ||
+                              (accountIds.Contains(e.AccountId) && entities.Contains(e.Operation.Entity)))
                           .Include(e => e.Operation)
                           .ApplySearch(queryFilter)
                           .Paginate(queryFilter)
@@ -73,6 +74,37 @@ public class AuditService : BaseAPI
         return Auditables().Select(a =>
                                new KeyValuePair<string, string>(a.Name.Pluralize(true).Titleize(),
                                    a.Name));
+    }
+
+    /// <summary>
+    /// The organization's trails of the accounts in Ids (all accounts when empty), newest first, up to now.
+    /// </summary>
+    public async IAsyncEnumerable<AuditTrail> GetActions(SearchFilter queryFilter, Page page, DateTimeOffset now,
+        [EnumeratorCancellation] CancellationToken token)
+    {
+        await foreach (var trail in Of(queryFilter, page, queryFilter.Action)
+                          .Where(e => e.CreatedOn <= now)
+                          .OrderByDescending(e => e.CreatedOn)
+                          .Paginate(queryFilter)
+                          .AsAsyncEnumerable().WithCancellation(token))
+        {
+            yield return trail;
+        }
+    }
+
+    public Task<int> Count(SearchFilter queryFilter, Page page, CancellationToken token, EntityAction? action = null) =>
+        Of(queryFilter, page, action ?? queryFilter.Action).CountAsync(token);
+
+    private IQueryable<AuditTrail> Of(SearchFilter queryFilter, Page page, EntityAction? action)
+    {
+        var accountIds = queryFilter.Ids.Where(e => e.NotEmpty()).Select(e => (long?) (long) e).ToArray();
+
+        return _db.Set<AuditTrail>()
+                  .Include(e => e.Operation)
+                  .Where(e => e.OrganizationId == page.OrganizationId)
+                  .Where(e => accountIds.Length == 0 || accountIds.Contains(e.AccountId))
+                  .Where(e => action == null || e.Operation.Action == action)
+                  .ApplySearch(queryFilter);
     }
     #nullable restore
 

@@ -58,7 +58,7 @@ public class ZoneService : BaseAPI<Zone, ZoneService>
             return null;
         }
 
-        var units = new[] { MetricUnit.Hectare, MetricUnit.SquareMeters };
+        var units = new[] { MetricUnit.Hectare, MetricUnit.MeterSquared };
         if (!units.Contains(unit))
         {
             throw new NotImplementedException($"Unsupported unit: {unit}");

@@ -6865,5 +6865,59 @@ namespace galneTra.Platform.Standard {
                 return ResourceManager.GetString("Error_setting__1__Entry_is_null_for_id__2_", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Invoice.
+        /// </summary>
+        public static string InvoiceDescription {
+            get {
+                return ResourceManager.GetString("InvoiceDescription", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Invoice line.
+        /// </summary>
+        public static string InvoiceLineDescription {
+            get {
+                return ResourceManager.GetString("InvoiceLineDescription", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Payment.
+        /// </summary>
+        public static string PaymentDescription {
+            get {
+                return ResourceManager.GetString("PaymentDescription", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Payment plan.
+        /// </summary>
+        public static string PaymentPlanDescription {
+            get {
+                return ResourceManager.GetString("PaymentPlanDescription", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Payment transfer.
+        /// </summary>
+        public static string PaymentTransferDescription {
+            get {
+                return ResourceManager.GetString("PaymentTransferDescription", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to SMS.
+        /// </summary>
+        public static string SMS {
+            get {
+                return ResourceManager.GetString("SMS", resourceCulture);
+            }
+        }
     }
 }

@@ -3,6 +3,7 @@ using System.Reflection;
 using galneTra.Data.SqlServer;
 using galneTra.Data.Standard.Definitions;
 using galneTra.Platform.Standard.Models.Settings;
+using galneTra.Security.DataProtection.Backups;
 using galneTra.Security.Standard.DataProtection;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.DependencyInjection;
@@ -19,7 +20,9 @@ public static class Extensions
     {
         return services.AddEntityFrameworkSqlServer()
                        .AddTransient<IDbBackupCreator, SqlServerBackupCreator>()
-                       .AddTransient<IDbCreator, SqlServerDbCreator>();
+                       .AddTransient<IDbCreator, SqlServerDbCreator>()
+                       // The backup service over the creator above (BackupPolicyController, DbOpsService before migrating).
+                       .AddTransient<DbBackupService>();
     }
     /// <exception cref="ArgumentNullException"></exception>
     public static DbContextOptionsBuilder UseSqlServer ( this DbContextOptionsBuilder options , ConnectionStringsSetting connectionStrings )

@@ -8,10 +8,8 @@ using galneTra.Platform.Models.Security.Approvals;
 using galneTra.Platform.Models.Security.Identity;
 using galneTra.Platform.Standard.Constructs.API;
 using galneTra.Platform.Standard.Constructs.Algo;
-using galneTra.Platform.Standard.Constructs.Results;
 using galneTra.Platform.Standard.Constructs.Types;
 using galneTra.Platform.Standard.Extensions;
-using galneTra.Platform.Standard.Interfaces.Converts;
 using galneTra.Platform.Standard.Models;
 using galneTra.Platform.Standard.Models.Definition;
 using galneTra.Platform.Standard.Models.Definition.Shared;
@@ -44,6 +42,12 @@ public class DbOpsService : BaseAPI
     readonly Lazy<ITelemetry> _lazyTelemetry;
 
     readonly Lazy<AsyncServiceScope> _scope;
+
+    public DbOpsService(Factory factory) : base(factory)
+    {
+        _lazyTelemetry = new Lazy<ITelemetry>(factory.New<ITelemetry>);
+        _scope = new Lazy<AsyncServiceScope>(() => factory.New<IServiceScopeFactory>().CreateAsyncScope());
+    }
 
     public async Task EnsureCreatedAsync(CancellationToken token)
     {
@@ -309,7 +313,7 @@ public class DbOpsService : BaseAPI
                         // and globally otherwise. WhenNotDeleted limits the index so that
                         // soft-deleted rows do not block reuse of a Number.
                         modelBuilder.Entity(entityType.ClrType)
-                           .HasIndex(nameof(IHaveNumber.Number), nameof(IHaveOrganizationFull.OrganizationId)).WhenNotDeleted(nameof(IHaveNumber.Number))//index to speed up lookups
+                           .HasIndex(nameof(IHaveNumber.Number), nameof(IHaveOrganization<long>.OrganizationId)).WhenNotDeleted(nameof(IHaveNumber.Number))//index to speed up lookups
                       .IsUnique();
                     }
                     else
@@ -406,7 +410,7 @@ public class DbOpsService : BaseAPI
                     // This builds the filter p => p.DeletedOn == null. Soft-deleted rows are
                     // hidden from every query on root entities unless filters are ignored.
                     var body = System.Linq.Expressions.Expression.Equal(
-                        System.Linq.Expressions.Expression.Property(parameter, nameof(ISoftDelete<IHaveNumber>.DeletedOn)),
+                        System.Linq.Expressions.Expression.Property(parameter, nameof(IRootEntity.DeletedOn)),
                         System.Linq.Expressions.Expression.Constant(null));
                     modelBuilder.Entity(entityType.ClrType).HasQueryFilter(System.Linq.Expressions.Expression.Lambda(body, parameter));
 
@@ -418,9 +422,9 @@ public class DbOpsService : BaseAPI
                     // CreatedBy, EditedBy and DeletedBy all point at Account with NoAction.
                     // Deleting an account therefore never cascades into tracked rows, which avoids
                     // multiple cascade paths.
-                    account.HasMany(entityType.ClrType).WithOne().HasForeignKey(nameof(ITrackedEntity.CreatedBy)).OnDelete(DeleteBehavior.NoAction);
-                    account.HasMany(entityType.ClrType).WithOne().HasForeignKey(nameof(ITrackedEntity.EditedBy)).OnDelete(DeleteBehavior.NoAction);
-                    account.HasMany(entityType.ClrType).WithOne().HasForeignKey(nameof(ITrackedEntity.DeletedBy)).OnDelete(DeleteBehavior.NoAction);
+                    account.HasMany(entityType.ClrType).WithOne().HasForeignKey(nameof(IRootEntity.CreatedBy)).OnDelete(DeleteBehavior.NoAction);
+                    account.HasMany(entityType.ClrType).WithOne().HasForeignKey(nameof(IRootEntity.EditedBy)).OnDelete(DeleteBehavior.NoAction);
+                    account.HasMany(entityType.ClrType).WithOne().HasForeignKey(nameof(IRootEntity.DeletedBy)).OnDelete(DeleteBehavior.NoAction);
 
                 }
             }

@@ -47,23 +47,23 @@ public sealed class DbPatcher
                 {
                     // None marks an edited field: Property names the field on Target and Value is
                     // the new value.
-                    case DiffAction.None:
+                    case DiffAction.Assign:
                         await AssignPropertyAsync(item, token);
                         break;
                     // New or Lost with a Property refers to an item in a navigation collection.
                     // Without a Property it refers to a whole record.
-                    case DiffAction.New when item.Property != null:
+                    case DiffAction.Add when item.Property != null:
                         await AddToCollectionAsync(item, token);
                         break;
-                    case DiffAction.New:
+                    case DiffAction.Add:
                         await AddEntityAsync(item, token);
                         break;
-                    case DiffAction.Lost when item.Property == null:
+                    case DiffAction.Remove when item.Property == null:
                         await RemoveEntityAsync(item, token);
                         // Goes straight to the next item, which for this case has the same effect
                         // as break.
                         continue;
-                    case DiffAction.Lost:
+                    case DiffAction.Remove:
                         await RemoveFromCollectionAsync(item, token);
                         break;
                 }

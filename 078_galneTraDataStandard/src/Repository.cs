@@ -12,7 +12,6 @@ using galneTra.Platform.Models.Security.Identity;
 using galneTra.Platform.Standard;
 using galneTra.Platform.Standard.Constructs.Algo;
 using galneTra.Platform.Standard.Constructs.API;
-using galneTra.Platform.Standard.Constructs.Extensions;
 using galneTra.Platform.Standard.Constructs.Types;
 using galneTra.Platform.Standard.Extensions;
 using galneTra.Platform.Standard.Http;
@@ -20,7 +19,6 @@ using galneTra.Platform.Standard.Models;
 using galneTra.Platform.Standard.Models.Definition;
 using galneTra.Platform.Standard.Models.Definition.Shared;
 using galneTra.Platform.Standard.Models.Entities;
-using galneTra.Platform.Standard.Models.Options;
 using galneTra.Platform.Telemetry;
 using Microsoft.AspNetCore.Identity;
 using Microsoft.AspNetCore.JsonPatch;
@@ -32,6 +30,7 @@ using Microsoft.EntityFrameworkCore.ChangeTracking;
 using Microsoft.EntityFrameworkCore.Query;
 using Microsoft.EntityFrameworkCore.Storage;
 using Error = galneTra.Platform.Standard.Models.Error;
+using Lang = galneTra.Platform.Standard.Lang;
 
 namespace galneTra.Data.Standard;
 
@@ -175,7 +174,7 @@ public class Repository<TEntity> : BaseAPI, IRepository<TEntity> where TEntity :
     }
 
     /// <inheritdoc />
-    public async Task<IActionResult> AddAsync<TCreateForm, TModel>(TCreateForm form, CancellationToken token, Func<TEntity, Task<IActionResult>>? callback = null, Func<(IActionResult result, TEntity entity), Task<IActionResult>>? onSucceeded = null, Func<(IActionResult result, TEntity? entity), Task<IActionResult>>? onFailed = null)
+    public async Task<IActionResult> AddAsync<TCreateForm, TModel>(TCreateForm form, CancellationToken token, Func<TEntity, Task<IActionResult>>? callback = null, Func<(IActionResult, TEntity), Task<IActionResult>>? onSucceeded = null, Func<(IActionResult, TEntity), Task<IActionResult>>? onFailed = null)
         where TCreateForm : Model where TModel : Model
     {
         TEntity? entity = default;
@@ -237,7 +236,7 @@ public class Repository<TEntity> : BaseAPI, IRepository<TEntity> where TEntity :
                     : saveResult;
 
             //return the created entity
-            var uri = (string)(Identifier.Id)entity.Id;
+            var uri = (string)(Id)entity.Id;
             // Lazy loading and tracking are turned off to reload the saved row as a detached model
             // for the Created response. This changes the repository's tracking mode for later
             // calls.
@@ -281,7 +280,7 @@ public class Repository<TEntity> : BaseAPI, IRepository<TEntity> where TEntity :
             // The save result is not checked. A failed save surfaces only if the reload below
             // throws NotFound.
             await SaveAsync(token);
-            var uri = (string)(Identifier.Id)entity.Id;
+            var uri = (string)(Id)entity.Id;
             var model = await WithLazyLoading(false).FirstAsync<TModel>(entity.Id, token);
             return CreatedAt(uri, model);
         }
@@ -302,7 +301,7 @@ public class Repository<TEntity> : BaseAPI, IRepository<TEntity> where TEntity :
             await Add(entity, token);
             var saveResult = await SaveAsync(token);
             return saveResult.IsOk() 
-                ? CreatedAt((Identifier.Id)entity.Id) 
+                ? CreatedAt((Id)entity.Id) 
                 : saveResult;
         }
         catch (Exception ex)
@@ -386,7 +385,7 @@ public class Repository<TEntity> : BaseAPI, IRepository<TEntity> where TEntity :
                 // Every path ending in "Id" is treated as an identifier. Its value is converted
                 // from its string form into Identifier.Id before the patch is applied.
                 if(operation.path.EndsWith("Id"))
-                    operation.value = new Identifier.Id((string)operation.value!);
+                    operation.value = new Id((string)operation.value!);
             }
             
             var entry = await WithLazyLoading().FirstAsync(id, token);
@@ -576,7 +575,7 @@ public class Repository<TEntity> : BaseAPI, IRepository<TEntity> where TEntity :
 
         var updateResult = await SaveAsync(token);
         if (updateResult.IsOk())
-            return OkAt((Identifier.Id)entity.Id);
+            return OkAt((Id)entity.Id);
 
         _lazyTelemetry.Value.Updated(entity);
 
@@ -1377,7 +1376,7 @@ public class Repository<TEntity> : BaseAPI, IRepository<TEntity> where TEntity :
                     // the set properties are marked modified.
                     var entry = await _repository.WithoutTracking().FirstOrDefaultAsync(entity.Id, token);
                     if (entry == null)
-                        return new Error(title: $"{Lang.Error_setting__1__Could_not_find_entity_with_id__2_.Replace("{1}", typeof(TEntity).Kind().GetName()).Replace("{2}", $"{entity.Id}")}");
+                        return new Error(title: $"{Lang.Error_setting__1__Could_not_find_entity_with_id__2_.Replace("{1}", typeof(TEntity).Kind().GetName()).Replace("{2}", $"{entity.Id}")}", detail: null);
 
                     var entryEntity = repository.Db().Entry(entry);
                     var entityType = entry.GetType();
@@ -1415,7 +1414,7 @@ public class Repository<TEntity> : BaseAPI, IRepository<TEntity> where TEntity :
                 catch (InvalidOperationException e)
                 {
                     Debugger.Break();
-                    return new Error(title: $"{Lang.Error_setting__1__Entry_is_null_for_id__2_.Replace("{1}", typeof(TEntity).Kind().GetName()).Replace("{2}", $"{firstId}")}");
+                    return new Error(title: $"{Lang.Error_setting__1__Entry_is_null_for_id__2_.Replace("{1}", typeof(TEntity).Kind().GetName()).Replace("{2}", $"{firstId}")}", detail: null);
                 }
             }
 

@@ -3,17 +3,16 @@ using galneTra.Platform.Models.Shared.Definition;
 using galneTra.Platform.Standard;
 using galneTra.Platform.Standard.Extensions;
 using galneTra.Platform.Standard.Models;
-using galneTra.Platform.Standard.Models.Communication;
 using galneTra.Platform.Standard.Models.Definition;
 using galneTra.Platform.Standard.Models.Entities;
 using galneTra.Platform.Standard.Models.Processing;
 using galneTra.Platform.Standard.Models.Security;
-using galneTra.Security.Standard.Models.Security;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.ChangeTracking;
 using Microsoft.EntityFrameworkCore.Diagnostics;
 using System.Net;
+using Lang = galneTra.Platform.Standard.Lang;
 
 namespace galneTra.Data.Standard
 {
@@ -85,8 +84,8 @@ namespace galneTra.Data.Standard
                             // An Operation already attached is reused. Otherwise a "create"
                             // operation is made whose actor is CreatedBy, then the account id,
                             // then 0.
-                            var operation = haveOperation.Operation ?? (haveOperation.Operation = await rootEntity.MakeOperation(EntityAction.Create, ActionState.Complete,
-                                (rootEntity.CreatedBy.IsEmpty() ? account?.Id : rootEntity.CreatedBy) ?? 0, operationContext: eventData.Context, token: token));
+                            var operation = haveOperation.Operation ?? (haveOperation.Operation = await rootEntity.MakeOperation(EntityAction.Add, ActionState.Completed,
+                                (rootEntity.CreatedBy.IsEmpty() ? account?.Id : rootEntity.CreatedBy) ?? 0, name: null, stepName: null, maxSteps: null, step: null, dbContext: eventData.Context, token: token));
                         }
                         rootEntity.EditedOn = now;
                         // A CreatedOn set by the caller is kept, so imported records retain their

@@ -96,14 +96,14 @@ public class ValidationHandler<T> : RepositoryInterceptor<T>
                         var result = haveNumber.Number.NotEmpty() && await _repository.Value.Of<T>().AnyAsync(e => ((IHaveNumber)e).Number == haveNumber.Number && ((IHaveOrganization)e).OrganizationId == haveOrganization.OrganizationId && e.Id != arg.Entity.Id, token);
 
                         if (result)
-                            return Error(Please_change_the_number_and_try_again_, format: string.Format(A__0__with_this_number_exist, typeof(T).Kind().GetName()));
+                            return Error(Please_change_the_number_and_try_again_, title: string.Format(A__0__with_this_number_exist, typeof(T).Kind().GetName()));
                     }
                     else
                     {
                         var result = haveNumber.Number.NotEmpty() && await _repository.Value.Of<T>().AnyAsync(e => ((IHaveNumber)e).Number == haveNumber.Number && e.Id != arg.Entity.Id, token);
 
                         if (result)
-                            return Error(Please_change_the_number_and_try_again_, format: string.Format(A__0__with_this_number_exist, typeof(T).Kind().GetName()));
+                            return Error(Please_change_the_number_and_try_again_, title: string.Format(A__0__with_this_number_exist, typeof(T).Kind().GetName()));
                     }
 
                 }

@@ -2,12 +2,12 @@
  * Holds a key and one newsletter list per language, English and French, grouped under the emailing
  * settings.
  */
-using galneTra.Platform.Models.Settings;
-using galneTra.Platform.Models.Settings.Definition;
+using galneTra.Platform.Standard.Models.Settings;
+using galneTra.Platform.Standard.Models.Settings.Definition;
 
 namespace galneTra.Portal.Models.Settings
 {
-    [Setting(SettingGroup = typeof(EmailingSetting))]
+    [Setting(ClassType = typeof(EmailingSetting))]
     public record MailChimpSetting
     {
         public string? Key { get; set; }

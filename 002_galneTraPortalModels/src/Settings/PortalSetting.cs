@@ -3,7 +3,7 @@
  * provider.
  */
 using System.Security.Cryptography.X509Certificates;
-using galneTra.Platform.Models.Settings.Definition;
+using galneTra.Platform.Standard.Models.Settings.Definition;
 
 namespace galneTra.Portal.Models.Settings
 {

@@ -3,7 +3,7 @@
  */
 using System.Threading;
 using System.Threading.Tasks;
-using galneTra.Platform.Models.Shared.Enums;
+using galneTra.Platform.Standard.Models.Shared.Enums;
 using Microsoft.AspNetCore.Mvc;
 
 namespace galneTra.Portal.Models.Shared

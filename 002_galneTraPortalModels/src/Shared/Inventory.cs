@@ -6,9 +6,9 @@
  */
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations.Schema;
-using galneTra.Platform.Models.Economat;
+using galneTra.Academics.Models.Finance;
 using galneTra.Platform.Models.Security.Identity;
-using galneTra.Platform.Models.Shared;
+using galneTra.Platform.Standard.Models.Shared;
 using galneTra.Platform.Standard.Models;
 using galneTra.Platform.Standard.Models.Definition.Shared;
 using galneTra.Platform.Standard.Models.Indentifier;

@@ -9,7 +9,6 @@ using System.Collections.Generic;
 using galneTra.Platform.Models.Communication;
 using galneTra.Platform.Models.Economat;
 using galneTra.Platform.Models.FileSystems;
-using galneTra.Platform.Models.Logistics;
 using galneTra.Platform.Models.Security.Identity;
 using galneTra.Platform.Models.Shared.Definition;
 using galneTra.Platform.Standard.Models;

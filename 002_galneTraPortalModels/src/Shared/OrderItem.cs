@@ -3,7 +3,7 @@
  * The pricing is loaded whenever the item is.
  */
 using System;
-using galneTra.Platform.Models.Economat;
+using galneTra.Academics.Models.Finance;
 using galneTra.Platform.Standard.Models;
 using galneTra.Platform.Standard.Models.Definition.Dates;
 using galneTra.Platform.Standard.Models.Definition.Shared;

@@ -6,8 +6,7 @@
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations.Schema;
 using galneTra.Platform.Models.Communication;
-using galneTra.Platform.Models.Logistics;
-using galneTra.Platform.Models.Shared.Enums;
+using galneTra.Platform.Standard.Models.Shared.Enums;
 using galneTra.Platform.Standard.Models;
 using galneTra.Platform.Standard.Models.Definition.Shared;
 using Microsoft.EntityFrameworkCore;

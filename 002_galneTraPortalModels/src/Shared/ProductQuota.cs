@@ -3,7 +3,7 @@
  * also loads its market and details.
  */
 using galneTra.Platform.Models.FileSystems;
-using galneTra.Platform.Models.Shared;
+using galneTra.Platform.Standard.Models.Shared;
 using galneTra.Platform.Standard.Models;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;

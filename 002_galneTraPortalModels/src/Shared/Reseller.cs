@@ -5,7 +5,7 @@
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
-using galneTra.Platform.Models.FileSystems;
+using galneTra.Platform.Standard.Models.FileSystems;
 using galneTra.Platform.Models.Security.Identity;
 using galneTra.Platform.Standard.Models;
 using Microsoft.EntityFrameworkCore;

@@ -6,7 +6,6 @@
 using System;
 using System.ComponentModel.DataAnnotations.Schema;
 using galneTra.Platform.Models.Communication;
-using galneTra.Platform.Models.Logistics;
 using galneTra.Platform.Models.Shared.Definition;
 using galneTra.Platform.Standard.Models;
 using Microsoft.EntityFrameworkCore;
@@ -22,6 +21,7 @@ namespace galneTra.Portal.Models.Shared
         public long? SourceInventoryId { get; set; }
         public long? TargetInventoryId { get; set; }
         public long? OrderItemId { get; set; }
+        public long? LocalServerId { get; set; }
         public long? OperationId { get; set; }
         public int Quantity { get; set; }
 

@@ -4,7 +4,7 @@
  */
 using System.ComponentModel.DataAnnotations.Schema;
 using galneTra.Platform.Models.Security.Identity;
-using galneTra.Platform.Models.Shared.Enums;
+using galneTra.Platform.Standard.Models.Shared.Enums;
 using galneTra.Platform.Standard.Models;
 using galneTra.Platform.Standard.Models.Definition.Shared;
 

@@ -1,11 +1,6 @@
 using System.Linq;
 using galneTra.Platform.Standard.Models;
-using galneTra.Platform.Standard.Models.Communications.Emails;
-using galneTra.Platform.Standard.Models.Definition.Addresses;
-using galneTra.Platform.Standard.Models.Definition.Contacts;
-using galneTra.Platform.Standard.Models.Definition.Contents;
 using galneTra.Platform.Standard.Models.Identifier;
-using galneTra.Platform.Standard.Models.Organizations.Legals;
 
 namespace galneTra.Academics.ViewModels.Finances {
   /// <summary>

@@ -4,7 +4,7 @@ using galneTra.Platform.Standard.Models.Identifier;
 namespace galneTra.Academics.ViewModels.Finances;
 
 /// <inheritdoc cref="Platform.ViewModels.Payment.PaymentPlanCreateForm"/>
-[DataModel<ulong, Class<Organizations.School>>]
+[DataModel<ulong, Class<Models.Schools.School>>]
 public record PaymentPlanCreateForm : PaymentPlanUpdateForm
 {
     /// <inheritdoc cref="Main.ViewModels.Finances.Assets.PaymentPlanModel.CampaignId"/>

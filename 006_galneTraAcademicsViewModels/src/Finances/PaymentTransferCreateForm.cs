@@ -1,5 +1,6 @@
 using galneTra.Platform.Standard.Models.Definition;
 using galneTra.Platform.Standard.Models.Identifier;
+using galneTra.Platform.Models.Finance.Payments;
 using galneTra.Platform.ViewModels.Finance;
 using Microsoft.EntityFrameworkCore.ChangeTracking;
 

@@ -1,5 +1,4 @@
 using AutoMapper.Configuration.Annotations;
-using galneTra.Academics.ViewModels.Primitives.Currencies;
 using galneTra.Platform.Standard.Models;
 using galneTra.Platform.Standard.Models.Currencies;
 using galneTra.Platform.Standard.Models.Definition.Entities;

@@ -1,5 +1,6 @@
 using galneTra.Platform.Standard.Models;
 using galneTra.Platform.Standard.Models.Definition;
+using galneTra.Platform.Models.Finance.Payments;
 using galneTra.Platform.ViewModels.Finance;
 
 namespace galneTra.Academics.ViewModels.Finances;

@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Text;
-using galneTra.Platform.Standard.Shared;
 using galneTra.Platform.Standard.Models;
 using galneTra.Platform.Standard.Models.Definition.Shared;
 

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Text;
 using galneTra.Platform.Standard.Models;
 using galneTra.Platform.Standard.Models.Identifier;
-using galneTra.Platform.ViewModels.Definition.Shared;
 
 namespace galneTra.Academics.ViewModels.Hr;
 

@@ -1,12 +1,10 @@
 using System.Collections.Generic;
 using System.Text;
 using System.Threading.Tasks;
-using galneTra.Platform.Standard.Shared;
 using galneTra.Platform.Standard.Models;
 using galneTra.Platform.Standard.Models.Currencies;
 using galneTra.Platform.Standard.Models.Identifier;
 using galneTra.Platform.Standard.Models.Definition.Shared;
-using galneTra.Platform.ViewModels.Definition.Shared;
 
 namespace galneTra.Academics.ViewModels.Hr;
 

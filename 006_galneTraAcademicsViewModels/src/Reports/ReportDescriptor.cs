@@ -2,6 +2,7 @@ using galneTra.Platform.Standard.Culture;
 using galneTra.Platform.Standard.Models.Shared;
 using galneTra.Platform.Standard.Models.Definition.Shared;
 using galneTra.Platform.Standard.Models.Shared.Enums;
+using galneTra.Platform.Standard.Constructs;
 
 namespace galneTra.Academics.ViewModels.Reports;
 

@@ -403,5 +403,143 @@ namespace galneTra.Academics.ViewModels.Resources
                 return ResourceManager.GetString("Your_service_account_has_been_set_successfully_", resourceCulture);
             }
         }
+        
+        public static string NotFound {
+            get {
+                return ResourceManager.GetString("NotFound", resourceCulture);
+            }
+        }
+        
+        public static string Campaign_not_found_Try_again_in_a_moment {
+            get {
+                return ResourceManager.GetString("Campaign_not_found_Try_again_in_a_moment", resourceCulture);
+            }
+        }
+        
+        public static string There_are_no_time_available {
+            get {
+                return ResourceManager.GetString("There_are_no_time_available", resourceCulture);
+            }
+        }
+        
+        public static string CertificateWasNotFound {
+            get {
+                return ResourceManager.GetString("CertificateWasNotFound", resourceCulture);
+            }
+        }
+        
+        public static string Roster_time_span_short_for__0__attend {
+            get {
+                return ResourceManager.GetString("Roster_time_span_short_for__0__attend", resourceCulture);
+            }
+        }
+        
+        public static string Unable_to_find_default_schedule__please_configure_for__0_ {
+            get {
+                return ResourceManager.GetString("Unable_to_find_default_schedule__please_configure_for__0_", resourceCulture);
+            }
+        }
+        
+        public static string Created {
+            get {
+                return ResourceManager.GetString("Created", resourceCulture);
+            }
+        }
+        
+        public static string Teaching_planning_for__0__is_complete {
+            get {
+                return ResourceManager.GetString("Teaching_planning_for__0__is_complete", resourceCulture);
+            }
+        }
+        
+        public static string Evaluation_planning_for__0__is_complete {
+            get {
+                return ResourceManager.GetString("Evaluation_planning_for__0__is_complete", resourceCulture);
+            }
+        }
+        
+        public static string Attendance_pattern_creation_for__0__is_complete {
+            get {
+                return ResourceManager.GetString("Attendance_pattern_creation_for__0__is_complete", resourceCulture);
+            }
+        }
+        
+        public static string Activity_name_can_not_be_empty {
+            get {
+                return ResourceManager.GetString("Activity_name_can_not_be_empty", resourceCulture);
+            }
+        }
+        
+        public static string Could_not_find_a_room_with_provided_id {
+            get {
+                return ResourceManager.GetString("Could_not_find_a_room_with_provided_id", resourceCulture);
+            }
+        }
+        
+        public static string AddEnroll_Payment_Plan_Tooltip {
+            get {
+                return ResourceManager.GetString("AddEnroll_Payment_Plan_Tooltip", resourceCulture);
+            }
+        }
+        
+        public static string AddEnroll_Payment_Plan {
+            get {
+                return ResourceManager.GetString("AddEnroll_Payment_Plan", resourceCulture);
+            }
+        }
+        
+        public static string Copy {
+            get {
+                return ResourceManager.GetString("Copy", resourceCulture);
+            }
+        }
+        
+        public static string We_ll_get_back_to_you_as_soon_as_we_can__and_we_might_need_a_bit_more_information_to_help_you_as_fast_as_possible_ {
+            get {
+                return ResourceManager.GetString("We_ll_get_back_to_you_as_soon_as_we_can__and_we_might_need_a_bit_more_information_to_help_you_as_fast_as_possible_", resourceCulture);
+            }
+        }
+        
+        public static string Available_Mon___Fri___8_00AM___6_00_PM {
+            get {
+                return ResourceManager.GetString("Available_Mon___Fri___8_00AM___6_00_PM", resourceCulture);
+            }
+        }
+        
+        public static string EventDate {
+            get {
+                return ResourceManager.GetString("EventDate", resourceCulture);
+            }
+        }
+        
+        public static string IsPresent {
+            get {
+                return ResourceManager.GetString("IsPresent", resourceCulture);
+            }
+        }
+        
+        public static string IsExcused {
+            get {
+                return ResourceManager.GetString("IsExcused", resourceCulture);
+            }
+        }
+        
+        public static string Tardiness {
+            get {
+                return ResourceManager.GetString("Tardiness", resourceCulture);
+            }
+        }
+        
+        public static string Weight {
+            get {
+                return ResourceManager.GetString("Weight", resourceCulture);
+            }
+        }
+        
+        public static string Specialty {
+            get {
+                return ResourceManager.GetString("Specialty", resourceCulture);
+            }
+        }
     }
 }

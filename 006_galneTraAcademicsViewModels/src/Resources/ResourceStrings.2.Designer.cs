@@ -1,5 +1,5 @@
 namespace galneTra.Academics.ViewModels.Resources {
-    public partial class ResourceStrings {
+    public partial class R {
         
         public static string Add_new_Holiday {
             get {

@@ -8,7 +8,7 @@ namespace galneTra.Academics.ViewModels.Resources {
     // class via a tool like ResGen or Visual Studio.
     // To add or remove a member, edit your .ResX file then rerun ResGen
     // with the /str option, or rebuild your VS project.
-    public partial class ResourceStrings {
+    public partial class R {
         
         public static string DEA___Diploma_of_Advanced_Studies {
             get {

@@ -1,5 +1,5 @@
 namespace galneTra.Academics.ViewModels.Resources {
-    public partial class ResourceStrings {
+    public partial class R {
         
         public static string IsApproved__0__is_not_supported_for___1___because_it_is_not_in___2___state_ {
             get {

@@ -5,7 +5,7 @@ namespace galneTra.Academics.ViewModels.Resources {
     /// <summary>
     ///   A strongly-typed resource class, for looking up localized strings, etc.
     /// </summary>
-    public partial class ResourceStrings {
+    public partial class R {
 
         /// <summary>
         ///   Looks up a localized string similar to Server stopping....

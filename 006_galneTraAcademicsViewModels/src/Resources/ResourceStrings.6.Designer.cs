@@ -2,7 +2,7 @@ namespace galneTra.Academics.ViewModels.Resources {
     using System;
     
     
-    public partial class ResourceStrings {
+    public partial class R {
         
         /// <summary>
         ///   Looks up a localized string similar to This entry does not support approval .

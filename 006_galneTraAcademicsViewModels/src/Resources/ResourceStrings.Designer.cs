@@ -8,14 +8,14 @@ namespace galneTra.Academics.ViewModels.Resources {
     // with the /str option, or rebuild your VS project.
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "4.0.0.0")]
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    public partial class ResourceStrings {
+    public partial class R {
         
         private static global::System.Resources.ResourceManager resourceMan;
         
         private static global::System.Globalization.CultureInfo resourceCulture;
         
         [global::System.Diagnostics.CodeAnalysis.SuppressMessageAttribute("Microsoft.Performance", "CA1811:AvoidUncalledPrivateCode")]
-        internal ResourceStrings() {
+        internal R() {
         }
         
         /// <summary>
@@ -25,7 +25,7 @@ namespace galneTra.Academics.ViewModels.Resources {
         public static global::System.Resources.ResourceManager ResourceManager {
             get {
                 if (object.ReferenceEquals(resourceMan, null)) {
-                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("galneTra.Academics.ViewModels.Resources.ResourceStrings", typeof(ResourceStrings).Assembly);
+                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("galneTra.Academics.ViewModels.Resources.R", typeof(R).Assembly);
                     resourceMan = temp;
                 }
                 return resourceMan;

@@ -1,4 +1,5 @@
 using galneTra.Platform.Standard;
+using Lang = galneTra.Platform.Standard.Lang;
 using galneTra.Platform.Standard.Models.Identifier;
 using System;
 using System.ComponentModel.DataAnnotations;

@@ -9,7 +9,6 @@ using galneTra.Platform.Standard.Models.Shared;
 using galneTra.Platform.ViewModels.Security.Accounts;
 using galneTra.Platform.ViewModels.Security.Approvals;
 using galneTra.Platform.ViewModels.Shared.Definitions;
-using galneTra.Academics.ViewModels.Emr.Appointment;
 using galneTra.Academics.ViewModels.Students.Forms;
 using galneTra.Academics.ViewModels.Studies.Activities;
 
@@ -19,7 +18,7 @@ namespace galneTra.Academics.ViewModels.Students
     /// The Approval attribute and IApproval tie this record to the approval flow through ApprovalId
     /// and Approval.
     /// </summary>
-    [Approval(ApprovalMethod.Default)]
+    [Approval]
     public record StudentModel : StudentCreateForm,
         IApproval,
         IHaveEntityModel, IHaveAcademicDetails

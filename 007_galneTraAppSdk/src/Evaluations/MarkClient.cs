@@ -8,6 +8,7 @@ using galneTra.Platform.Standard.Http;
 using galneTra.Platform.Standard.Models.Identifier;
 using galneTra.Platform.Standard.Models.Shared;
 using galneTra.Academics.ViewModels;
+using galneTra.Platform.Standard.Constructs;
 
 namespace galneTra.App.Sdk.Evaluations
 {

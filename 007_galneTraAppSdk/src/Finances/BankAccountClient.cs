@@ -2,7 +2,7 @@
  * Lists a school's bank accounts. The base type is bound to the bank account model and its create
  * and update forms.
  */
-using galneTra.Platform.Models.Shared;
+using galneTra.Academics.ViewModels;
 using galneTra.Platform.Standard.Http;
 using galneTra.Platform.Standard.Models.Indentifier;
 using galneTra.Platform.ViewModels.Finances.BankAccounts;

@@ -3,7 +3,7 @@
  * addressed by the school's Id, while approving and cancelling are addressed by the transfer's own
  * Id.
  */
-using galneTra.Platform.Models.Shared;
+using galneTra.Academics.ViewModels;
 using galneTra.Platform.Standard.Http;
 using galneTra.Platform.Standard.Models.Indentifier;
 using galneTra.Platform.ViewModels.Finances.BankTransfers;

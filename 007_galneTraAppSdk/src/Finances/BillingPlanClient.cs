@@ -2,7 +2,7 @@
  * Reads billing plans and the invoices built from them. The base type is bound to the billing plan
  * model and its create and update forms.
  */
-using galneTra.Platform.Models.Shared;
+using galneTra.Academics.ViewModels;
 using galneTra.Platform.Standard.Http;
 using galneTra.Platform.Standard.Models.Indentifier;
 using galneTra.Platform.ViewModels.Finances.Invoices;

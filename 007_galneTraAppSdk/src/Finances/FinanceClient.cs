@@ -7,6 +7,7 @@ using galneTra.Academics.ViewModels.Finances;
 using galneTra.Academics.ViewModels.Finances.Shared;
 using galneTra.Platform.Standard.Models.Currencies;
 using System.Text.Json;
+using galneTra.Platform.Standard.Constructs;
 
 namespace galneTra.App.Sdk.Finances;
 

@@ -4,7 +4,7 @@
  * Each method addresses its target through the Id values given to To and names the action after
  * itself.
  */
-using galneTra.Platform.Models.Shared;
+using galneTra.Academics.ViewModels;
 using galneTra.Platform.Standard.Http;
 using galneTra.Platform.Standard.Models.Indentifier;
 using galneTra.Platform.ViewModels.Finances.InvoiceItems;
@@ -12,6 +12,7 @@ using galneTra.Platform.ViewModels.Finances.InvoiceItems.Forms;
 using galneTra.Platform.ViewModels.Finances.Invoices;
 using galneTra.Platform.ViewModels.Finances.Shared;
 using System.Text.Json;
+using galneTra.Platform.Standard.Models.Currencies;
 
 namespace galneTra.App.Sdk.Finances
 {

@@ -8,6 +8,7 @@ using galneTra.Platform.Standard.Models.Shared;
 using galneTra.Platform.ViewModels.Finance;
 using galneTra.Academics.ViewModels.Finances;
 using System.Text.Json;
+using galneTra.Platform.Standard.Constructs;
 
 namespace galneTra.App.Sdk.Finances;
 

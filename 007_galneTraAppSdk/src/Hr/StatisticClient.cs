@@ -2,6 +2,7 @@ using galneTra.Platform.Standard.Http;
 using galneTra.Platform.Standard.Models.Identifier;
 using galneTra.Platform.Standard.Models.Shared;
 using System.Text.Json;
+using galneTra.Platform.Standard.Constructs;
 
 namespace galneTra.App.Sdk.Hr;
 

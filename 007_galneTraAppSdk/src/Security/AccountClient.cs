@@ -12,6 +12,7 @@ using galneTra.Platform.Standard.Models.Shared;
 using galneTra.Platform.ViewModels.Security.Accounts;
 using galneTra.Platform.ViewModels.Security.Accounts.Forms;
 using Polly;
+using galneTra.Platform.Standard.Constructs;
 
 namespace galneTra.App.Sdk.Security;
 

@@ -17,7 +17,7 @@ namespace galneTra.App.Sdk.Security
         /// Unlike the timestamp overload, this Restore sends the local file at fileUri instead of
         /// naming a stored backup, and it returns the service's string reply.
         /// </summary>
-        public Task<string> Restore(Uri fileUri) => Http.UploadAsync(fileUri, "Restore");
+        public async Task<string> Restore(Uri fileUri) => await Http.UploadAsync(fileUri, "Restore");
         public Task Download(DateTimeOffset dateTime, Uri fileUri) => Http.With(dateTime, "dateTime").DownloadTo(fileUri, "Download");
         public Task Delete(DateTimeOffset dateTime) => Http.With(dateTime, "dateTime").DeleteAsync("Delete");
     }

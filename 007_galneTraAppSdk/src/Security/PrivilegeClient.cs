@@ -4,7 +4,7 @@
  * the action of the same name. The base type is bound to PrivilegeModel and its create and update
  * forms.
  */
-using galneTra.Platform.Models.Shared;
+using galneTra.Academics.ViewModels;
 using galneTra.Platform.Standard.Http;
 using galneTra.Platform.Standard.Models.Indentifier;
 using galneTra.Platform.Standard.Models.Processing;
@@ -12,6 +12,7 @@ using galneTra.Platform.ViewModels.Security.Accounts;
 using galneTra.Platform.ViewModels.Security.Privileges;
 using galneTra.Platform.ViewModels.Security.Privileges.Forms;
 using System.Text.Json;
+using galneTra.Platform.Standard.Models.Entities;
 
 namespace galneTra.App.Sdk.Security
 {

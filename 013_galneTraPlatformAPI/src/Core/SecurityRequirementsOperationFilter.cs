@@ -3,6 +3,7 @@ using Microsoft.OpenApi;
 using Swashbuckle.AspNetCore.SwaggerGen;
 using galneTra.Platform.Standard;
 using System.Linq;
+using Lang = galneTra.Platform.Standard.Lang;
 
 namespace galneTra.Platform.API.Core;
 

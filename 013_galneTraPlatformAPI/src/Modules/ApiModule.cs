@@ -27,6 +27,7 @@ using galneTra.Platform.API.Core;
 using galneTra.Platform.API.JsonPatchs;
 using galneTra.Platform.Standard;
 using Error = galneTra.Platform.Standard.Models.Error;
+using Lang = galneTra.Platform.Standard.Lang;
 
 namespace galneTra.Platform.API.Modules;
 

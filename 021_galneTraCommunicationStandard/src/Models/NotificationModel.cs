@@ -8,6 +8,7 @@ namespace galneTra.Communication.Standard.Models;
 
 using galneTra.Platform.Standard.Models;
 using galneTra.Platform.Standard.Models.Definition.Entities;
+using galneTra.Platform.Standard.Models.Entities;
 using galneTra.Platform.Standard.Models.Definition.Shared;
 using galneTra.Platform.Standard.Models.Indentifier;
 using galneTra.Platform.Standard.Models.Processing;

@@ -1,5 +1,6 @@
 using galneTra.Platform.Standard.Culture;
 using galneTra.Platform.Standard.Models.Definition.Shared;
+using galneTra.Platform.Standard.Models.Settings;
 using galneTra.Platform.Standard.Models.Settings.Definition;
 using galneTra.Platform.Standard.Models.Shared.Enums;
 
@@ -12,7 +13,7 @@ public record SmsSetting : ICanBeEnabled
     public AfricasTalkingSetting AfricasTalking { get; set; }
     public MtnSetting Mtn { get; set; }
     public TwillioSetting Twilio { get; set; }
-    public InfoBipSetting InfoBip { get; set; }
+    public InfobipSetting InfoBip { get; set; }
     public SmsProfileSetting[] Profiles { get; set; } =  [];
     /// <summary>
     /// Messaging counts as on when at least one profile is enabled and its vendor's own setting is
@@ -26,9 +27,9 @@ public record SmsSetting : ICanBeEnabled
         var isProviderEnabled = isEnabled && e.Vendor switch
         {
             SmsProvider.Twilio => Twilio.IsEnabled,
-            SmsProvider.AfricaTalking => AfricasTalking.IsEnabled,
+            SmsProvider.AfricasTalking => AfricasTalking.IsEnabled,
             SmsProvider.KingSmsPro => KingSmsPro.IsEnabled,
-            SmsProvider.MTN => Mtn.IsEnabled,
+            SmsProvider.Mtn => Mtn.IsEnabled,
             SmsProvider.InfoBip => InfoBip.IsEnabled,
             _ => false
         };
@@ -54,7 +55,7 @@ public record SmsSetting : ICanBeEnabled
             {
                 // A profile needs a vendor, a key and a secret, and at least one country; a null
                 // or empty country list disables it.
-                if (Vendor == SmsProvider.None || string.IsNullOrWhiteSpace(Key) || string.IsNullOrWhiteSpace(Secret)) return false;
+                if (Vendor == SmsProvider.Default || string.IsNullOrWhiteSpace(Key) || string.IsNullOrWhiteSpace(Secret)) return false;
                 return Countries is {Length: > 0};
             }
         }

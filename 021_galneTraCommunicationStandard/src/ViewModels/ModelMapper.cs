@@ -9,7 +9,7 @@ using Platform = galneTra.Platform.Standard;
 
 namespace galneTra.Communication.Standard.ViewModels;
 
-public class ModelMapper : Platform.Models.ModelMap
+public class ModelMapper : Platform.Standard.Models.ModelMap
 {
     public ModelMapper()
     {
@@ -25,7 +25,7 @@ public class ModelMapper : Platform.Models.ModelMap
 
         // Notification timestamps and Id are taken from the linked Operation, so the
         // notification's Operation must be loaded.
-        Map<Models.Notification, ActionModel>((map) =>
+        Map<Platform.Models.Communication.Notification, ActionModel>((map) =>
         {
             // A read older than the operation's last edit counts as unread, e.g. read 10:00,
             // edited 10:05, gives null.

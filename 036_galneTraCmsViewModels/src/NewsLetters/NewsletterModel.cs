@@ -8,7 +8,7 @@ using System.ComponentModel.DataAnnotations;
 using System.Text;
 using System.Text.Json.Serialization;
 
-namespace galneTra.Cms.ViewModels.NewsLetters;
+namespace galneTra.Communication.Standard.ViewModels;
 
 /// <summary>
 ///     Represents a newsletter model.

@@ -4,6 +4,13 @@ using galneTra.Platform.Models.Hr;
 using galneTra.Platform.Models.Security.Identity;
 using galneTra.Platform.Standard.Extensions;
 using System.ComponentModel.DataAnnotations;
+using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Metadata.Builders;
+using galneTra.Academics.ViewModels.Resources;
+using galneTra.Platform.Standard.Models;
+using galneTra.Platform.Standard.Models.Definition;
+using galneTra.Platform.Standard.Models.Definition.Security;
+using galneTra.Platform.Standard.Models.Definition.Shared;
 
 namespace galneTra.Academics.Models.Examinations;
 

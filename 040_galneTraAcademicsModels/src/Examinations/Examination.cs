@@ -1,4 +1,7 @@
 using galneTra.Academics.Models.Schedules;
+using Microsoft.EntityFrameworkCore.ChangeTracking;
+using galneTra.Platform.Standard.Models;
+using galneTra.Platform.Standard.Models.Definition.Shared;
 
 namespace galneTra.Academics.Models.Examinations;
 

@@ -1,5 +1,8 @@
 using galneTra.Academics.Models.Studies;
 using galneTra.Platform.Models.Organizations.Campaigns;
+using Microsoft.EntityFrameworkCore.ChangeTracking;
+using galneTra.Platform.Standard.Models;
+using galneTra.Platform.Standard.Models.Definition.Shared;
 
 namespace galneTra.Academics.Models.Examinations;
 

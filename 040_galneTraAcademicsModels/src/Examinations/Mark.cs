@@ -6,6 +6,11 @@ using galneTra.Platform.Models.Hr;
 using galneTra.Platform.Standard.Extensions;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
+using Microsoft.EntityFrameworkCore.Metadata.Builders;
+using galneTra.Academics.ViewModels.Resources;
+using galneTra.Platform.Standard.Models;
+using galneTra.Platform.Standard.Models.Definition.Security;
+using galneTra.Platform.Standard.Models.Definition.Shared;
 
 namespace galneTra.Academics.Models.Examinations;
 

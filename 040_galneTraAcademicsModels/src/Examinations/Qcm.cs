@@ -3,6 +3,11 @@ using galneTra.Academics.Models.Schedules;
 using galneTra.Academics.Models.Schools;
 using galneTra.Platform.Standard.Models.FileSystems;
 using System.ComponentModel.DataAnnotations.Schema;
+using Microsoft.EntityFrameworkCore.ChangeTracking;
+using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Metadata.Builders;
+using galneTra.Platform.Standard.Models;
+using galneTra.Platform.Standard.Models.Definition.Shared;
 
 namespace galneTra.Academics.Models.Examinations;
 

@@ -1,5 +1,6 @@
 using galneTra.Academics.ViewModels.Resources;
 using galneTra.Platform.Standard;
+using Lang = galneTra.Platform.Standard.Lang;
 using System.ComponentModel.DataAnnotations;
 
 namespace galneTra.Academics.Models.Examinations;

@@ -1,6 +1,11 @@
 using galneTra.Platform.Standard.Extensions;
 using galneTra.Platform.Standard.Models.Currencies;
 using System.ComponentModel.DataAnnotations;
+using Microsoft.EntityFrameworkCore.ChangeTracking;
+using Microsoft.EntityFrameworkCore.Metadata.Builders;
+using galneTra.Platform.Standard.Models;
+using galneTra.Platform.Standard.Models.Definition.Dates;
+using galneTra.Platform.Standard.Models.Definition.Shared;
 
 namespace galneTra.Academics.Models.Finance;
 

@@ -1,4 +1,3 @@
-using galneTra.Platform.Standard.Models.Definition.Database;
 using galneTra.Platform.Standard.Models.Definition.Security;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
 using galneTra.Academics.ViewModels.Resources;

@@ -1,4 +1,6 @@
 using galneTra.Platform.Standard.Extensions;
+using galneTra.Platform.Standard.Models;
+using galneTra.Platform.Standard.Models.Definition.Shared;
 
 namespace galneTra.Academics.Models.Finance;
 

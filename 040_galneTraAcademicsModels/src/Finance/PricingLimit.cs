@@ -1,5 +1,7 @@
 using galneTra.Platform.Standard.Extensions;
 using galneTra.Platform.Standard.Models.Entities;
+using galneTra.Platform.Standard.Models;
+using galneTra.Platform.Standard.Models.Definition.Shared;
 
 namespace galneTra.Academics.Models.Finance;
 

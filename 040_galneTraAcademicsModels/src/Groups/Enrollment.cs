@@ -8,7 +8,6 @@ using galneTra.Academics.ViewModels.Resources;
 using galneTra.Academics.ViewModels.Studies.Enums;
 using galneTra.Platform.Models.Organizations.Campaigns;
 using galneTra.Platform.Models.Security.Approvals;
-using galneTra.Platform.Standard.Lists;
 using galneTra.Platform.Standard.Models;
 using galneTra.Platform.Standard.Models.Definition.Security;
 using galneTra.Platform.Standard.Models.Definition.Shared;

@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
 using PS = galneTra.Platform.Standard;
+using galneTra.Platform.Standard.Constructs;
 
 namespace galneTra.Academics.Models.Shared;
 

@@ -4,19 +4,18 @@ using galneTra.Academics.Models.Campus;
 using galneTra.Academics.Models.Examinations;
 using galneTra.Academics.Models.Groups;
 using galneTra.Academics.Models.Hr;
-using galneTra.Academics.Models.Referentials;
 using galneTra.Academics.Models.Schedules;
 using galneTra.Academics.Models.Schools;
 using galneTra.Academics.ViewModels.Resources;
 using galneTra.Platform.Standard.Models;
 using galneTra.Platform.Standard.Models.Definition.Dates;
-using galneTra.Platform.Standard.Models.Definition.Planning;
 using galneTra.Platform.Standard.Models.Definition.Security;
 using galneTra.Platform.Standard.Models.Definition.Shared;
 using galneTra.Platform.Standard.Models.FileSystems;
 using Microsoft.EntityFrameworkCore.ChangeTracking;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
 using System.ComponentModel.DataAnnotations.Schema;
+using System.ComponentModel.DataAnnotations;
 
 namespace galneTra.Academics.Models.Studies
 {

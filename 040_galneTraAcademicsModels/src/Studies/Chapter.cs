@@ -1,15 +1,13 @@
-using galneTra.Academics.Models.Referentials;
 using galneTra.Platform.Standard.Models;
 using galneTra.Platform.Standard.Models.Definition.Dates;
-using galneTra.Platform.Standard.Models.Definition.Planning;
 using galneTra.Platform.Standard.Models.Definition.Security;
 using galneTra.Platform.Standard.Models.Definition.Shared;
 using galneTra.Platform.Standard.Models.FileSystems;
-using galneTra.Platform.Standard.Resources;
 using galneTra.Academics.ViewModels.Resources;
 using galneTra.Academics.Models.Hr.Definition;
 using Microsoft.EntityFrameworkCore.ChangeTracking;
 using System.ComponentModel.DataAnnotations.Schema;
+using System.ComponentModel.DataAnnotations;
 
 namespace galneTra.Academics.Models.Studies
 {

@@ -6,13 +6,12 @@ using galneTra.Academics.ViewModels.Resources;
 using galneTra.Platform.Models.Organizations.Campaigns;
 using galneTra.Platform.Standard.Models;
 using galneTra.Platform.Standard.Models.Definition.Dates;
-using galneTra.Platform.Standard.Models.Definition.Planning;
 using galneTra.Platform.Standard.Models.Definition.Security;
 using galneTra.Platform.Standard.Models.Definition.Shared;
 using galneTra.Platform.Standard.Models.FileSystems;
-using galneTra.Platform.Standard.Resources;
 using Microsoft.EntityFrameworkCore.ChangeTracking;
 using System.ComponentModel.DataAnnotations.Schema;
+using System.ComponentModel.DataAnnotations;
 
 namespace galneTra.Academics.Models.Studies
 {

@@ -5,10 +5,10 @@ using galneTra.Academics.ViewModels.Resources;
 using galneTra.Platform.Standard.Models;
 using galneTra.Platform.Standard.Models.Definition.Shared;
 using galneTra.Platform.Standard.Models.FileSystems;
-using galneTra.Platform.Standard.Resources;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.ChangeTracking;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
+using System.ComponentModel.DataAnnotations;
 
 namespace galneTra.Academics.Models.Studies
 {

@@ -4,13 +4,12 @@ using galneTra.Academics.Models.Hr.Definition;
 using galneTra.Academics.ViewModels.Resources;
 using galneTra.Platform.Standard.Models;
 using galneTra.Platform.Standard.Models.Definition.Dates;
-using galneTra.Platform.Standard.Models.Definition.Planning;
 using galneTra.Platform.Standard.Models.Definition.Shared;
 using galneTra.Platform.Standard.Models.FileSystems;
-using galneTra.Platform.Standard.Resources;
 using Microsoft.EntityFrameworkCore.ChangeTracking;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
 using System.ComponentModel.DataAnnotations.Schema;
+using System.ComponentModel.DataAnnotations;
 
 namespace galneTra.Academics.Models.Studies
 {

@@ -5,7 +5,6 @@ using galneTra.Platform.Standard.Models.Definition.Security;
 using galneTra.Platform.Standard.Models.Definition.Shared;
 using galneTra.Platform.Standard.Models.Entities;
 using galneTra.Platform.Standard.Models.Shared.Enums;
-using galneTra.Platform.Standard.Models.Shared.Processing;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
 using System.ComponentModel.DataAnnotations;

@@ -13,6 +13,8 @@ using galneTra.Platform.Standard.Models.Definition.Security;
 using galneTra.Platform.Standard.Models.Definition.Shared;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
+using galneTra.Platform.Standard.Models.Definition;
+using galneTra.Platform.Standard.Models.Hr.Definition;
 
 namespace galneTra.Platform.Models.Communication;
 

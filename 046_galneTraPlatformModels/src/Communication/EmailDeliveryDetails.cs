@@ -46,7 +46,7 @@ public class EmailDeliveryDetails
     /// <summary>
     /// Gets or sets the email template identifier to use for formatting.
     /// </summary>
-    public Shared.Enums.EmailTemplate Template { get; set; }
+    public global::galneTra.Platform.Standard.Models.Shared.Enums.EmailTemplate Template { get; set; }
     
     /// <summary>
     /// Gets or sets the model object for template rendering.

@@ -8,7 +8,6 @@ using galneTra.Platform.Standard.Models.Definition.Security;
 using galneTra.Platform.Standard.Models.Definition.Shared;
 using galneTra.Platform.Standard.Models.Entities;
 using galneTra.Platform.Standard.Models.Processing;
-using galneTra.Platform.Standard.Models.Shared.Processing;
 using EntityKind = galneTra.Platform.Standard.Models.Entities.EntityKind;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.ChangeTracking;

@@ -1,5 +1,6 @@
-using galneTra.Platform.Geo.Standard.Culture;
 using galneTra.Platform.Models.Shared.Enums;
+using galneTra.Platform.Standard.Culture;
+using galneTra.Platform.Standard.Models.Shared.Enums;
 
 namespace galneTra.Platform.Models.Communication;
 

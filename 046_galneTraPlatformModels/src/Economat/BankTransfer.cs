@@ -9,6 +9,8 @@ using galneTra.Platform.Standard.Models;
 using galneTra.Platform.Standard.Models.Definition.Security;
 using galneTra.Platform.Standard.Models.Definition.Shared;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
+using galneTra.Platform.Models.Finance.Settings;
+using galneTra.Platform.Standard.Models.Definition;
 
 namespace galneTra.Platform.Models.Economat;
 

@@ -2,12 +2,13 @@
  * Defines a named, numbered billing plan holding invoice items and GroupBillingPlan entries,
  * optionally tied to a campaign.
  */
-using galneTra.Platform.Models.Campaigns;
 using galneTra.Platform.Models.Hr.Definition;
 using galneTra.Platform.Standard.Models;
 using galneTra.Platform.Standard.Models.Definition.Security;
 using galneTra.Platform.Standard.Models.Definition.Shared;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
+using galneTra.Platform.Models.Organizations.Campaigns;
+using galneTra.Platform.Standard.Models.Definition;
 
 namespace galneTra.Platform.Models.Economat;
 

@@ -7,12 +7,13 @@
  * are auto-included, so every query for this entity loads both without an explicit Include.
  */
 using galneTra.Platform.Models.Economat.Enums;
-using galneTra.Platform.Models.Groups;
 using galneTra.Platform.Models.Hr.Definition;
 using galneTra.Platform.Standard.Models;
 using galneTra.Platform.Standard.Models.Definition.Security;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
 using System.Collections.Generic;
+using galneTra.Academics.Models.Groups;
+using galneTra.Academics.Models.Hr.Definition;
 
 
 

@@ -21,6 +21,8 @@ using galneTra.Platform.Standard.Models.Definition.Shared;
 
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
 using Microsoft.EntityFrameworkCore;
+using galneTra.Academics.Models.Hr.Definition;
+using galneTra.Platform.Standard.Models.Currencies;
 
 namespace galneTra.Platform.Models.Economat;
 

@@ -20,6 +20,9 @@ using Microsoft.EntityFrameworkCore.Metadata.Builders;
 
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations.Schema;
+using galneTra.Academics.Models.Hr;
+using galneTra.Platform.Models.Finance.Settings;
+using galneTra.Platform.Standard.Models.Currencies;
 
 namespace galneTra.Platform.Models.Economat;
 

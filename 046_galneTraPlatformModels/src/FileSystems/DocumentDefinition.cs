@@ -10,6 +10,8 @@ using galneTra.Platform.Models.Shared.Enums;
 using galneTra.Platform.Standard.Models;
 using galneTra.Platform.Standard.Models.Definition.Shared;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
+using galneTra.Platform.Standard.Models.FileSystems;
+using galneTra.Platform.Standard.Models.Shared.Enums;
 
 namespace galneTra.Platform.Models.FileSystems;
 

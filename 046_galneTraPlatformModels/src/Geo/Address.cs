@@ -5,6 +5,10 @@ using galneTra.Platform.Standard.Culture;
 using galneTra.Platform.Standard.Extensions;
 using galneTra.Platform.Models.Geo.Zones;
 using galneTra.Platform.Standard.Models.Geo;
+using System.ComponentModel.DataAnnotations;
+using galneTra.Platform.Standard.Models;
+using galneTra.Platform.Standard.Models.Definition.Dates;
+using galneTra.Platform.Standard.Models.Definition.Shared;
 
 namespace galneTra.Platform.Models.Geo;
 

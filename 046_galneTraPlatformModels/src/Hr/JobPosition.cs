@@ -1,4 +1,8 @@
 using galneTra.Platform.Standard.Models.Hr.Enums;
+using System.ComponentModel.DataAnnotations.Schema;
+using galneTra.Platform.Standard.Models;
+using galneTra.Platform.Standard.Models.Definition.Dates;
+using galneTra.Platform.Standard.Models.Definition.Shared;
 
 namespace galneTra.Platform.Models.Hr;
 

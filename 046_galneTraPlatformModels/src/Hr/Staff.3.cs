@@ -9,22 +9,26 @@
  */
 using galneTra.Platform.Standard.Models;
 using galneTra.Platform.Standard.Models.Definition.Shared;
-using galneTra.Platform.Models.Examinations;
-using galneTra.Platform.Models.Schedules;
 using galneTra.Platform.Models.Schools;
 using galneTra.Platform.Models.Security.Authorization;
 using galneTra.Platform.Models.Security.Authorization.Definition;
 using galneTra.Platform.Models.Security.Identity;
 using galneTra.Platform.Models.Security.Identity.Definition;
 using galneTra.Platform.Models.Social;
-using galneTra.Platform.Models.Studies;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
+using galneTra.Academics.Models.Examinations;
+using galneTra.Academics.Models.Hr;
+using galneTra.Academics.Models.Schedules;
+using galneTra.Academics.Models.Schools;
+using galneTra.Academics.Models.Studies;
+using galneTra.Platform.Models.Security.Approvals;
+using galneTra.Platform.Standard.Models.Definition;
 
 
 
 namespace galneTra.Platform.Models.Hr
 {
-	public class Staff : RootEntity<Staff>, IUserEntity<Account>, IApprovable, IHaveNumber, IHaveSchool
+	public partial class Staff : RootEntity<Staff>, IUserEntity<Account>, IApprovable, IHaveNumber, IHaveSchool
 	{
 		#region Attributes
 
@@ -110,91 +114,5 @@ namespace galneTra.Platform.Models.Hr
 
 		#endregion
 
-		public override void Configure(EntityTypeBuilder<Staff> builder)
-		{
-			#region Supervisor
-
-			// WithMany without an argument leaves Approval and Supervisor without inverse
-			// collections; EF Core conventions match them to ApprovalId and SupervisorId.
-			builder.HasOne(e => e.Approval)
-				.WithMany();
-
-			builder.HasOne(e => e.Supervisor)
-				.WithMany();
-
-			#endregion
-   
-			#region Approver
-
-			// This list differs from the single Approval above: it is the many-to-many link where
-			// the staff member acts as an approver.
-			builder.HasMany(e => e.Approvals)
-				.WithMany(e => e.Approvers);
-
-			#endregion
-   
-			#region Teacher
-
-			builder.HasMany(e => e.Schedules)
-				.WithOne(e => e.Teacher);
-
-			#endregion
-
-			#region Staff Path
-
-			builder.HasMany(e => e.Privileges)
-				.WithOne(e => e.Staff);
-
-            #endregion
-
-            #region JobPosition
-
-            // The one-to-one key sits on JobPosition.StaffId, so the job position is the dependent
-            // side of this link.
-            builder.HasOne(e => e.JobPosition)
-				.WithOne(e => e.Staff)
-				.HasForeignKey<JobPosition>(e => e.StaffId);
-
-			// IsRequired(false) makes the shadow key nullable, so a job position need not belong
-			// to anyone's experiences.
-			builder.HasMany(e => e.Experiences)
-				.WithOne()
-                .HasForeignKey(nameof(Experiences) + "StaffId")
-				.IsRequired(false);
-
-			#endregion
-
-			#region Supervising
-
-            builder.HasMany(e => e.Supervising)
-				.WithMany(e => e.Supervisors)
-                .UsingEntity(e => e.ToTable(nameof(Supervising)));
-
-            #endregion
-   
-			#region Grading
-
-			builder.HasMany(e => e.Grading)
-				.WithMany(e => e.Graders)
-				.UsingEntity(e => e.ToTable(nameof(Grading)));
-   
-			#endregion
-   
-			#region FinalMark
-
-            builder.HasMany(e => e.Marks)
-				.WithOne(e => e.Staff);
-
-            #endregion
-
-            // Auto-inclusion applies to every Staff query; a query that must skip it has to call
-            // IgnoreAutoIncludes.
-            builder.Navigation(e => e.Account)
-				.AutoInclude();
-
-
-            builder.Navigation(e => e.JobPosition)
-				.AutoInclude();
-        }
 	}
 }

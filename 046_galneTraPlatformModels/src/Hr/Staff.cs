@@ -45,6 +45,11 @@ namespace galneTra.Platform.Models.Hr
 		/// <summary>
 		/// The full name of the account
 		/// </summary>
+		public long OrganizationId { get; set; }
+		public virtual Organization Organization { get; set; }
+		public long? AccountBookId { get; set; }
+		public virtual AccountBook AccountBook { get; set; }
+
 		public string FullName
 		{
 			// Returns null when the account is not loaded or not set.

@@ -5,6 +5,12 @@ using galneTra.Platform.Standard.Models.Security.Definition;
 using galneTra.Platform.Standard.Extensions;
 using galneTra.Platform.Models.Security.Identity;
 using galneTra.Platform.Models.Organizations;
+using System.ComponentModel.DataAnnotations;
+using galneTra.Platform.Models.Security.Authorization;
+using galneTra.Platform.Standard.Models;
+using galneTra.Platform.Standard.Models.Definition;
+using galneTra.Platform.Standard.Models.Definition.Dates;
+using galneTra.Platform.Standard.Models.Definition.Shared;
 using Lang = galneTra.Platform.Standard.Lang;
 
 namespace galneTra.Platform.Models.Hr;

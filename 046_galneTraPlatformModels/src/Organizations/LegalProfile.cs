@@ -3,6 +3,10 @@ using Humanizer;
 using galneTra.Platform.Models.Security.Approvals;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
+using galneTra.Platform.Standard.Culture;
+using galneTra.Platform.Standard.Models;
+using galneTra.Platform.Standard.Models.Definition.Shared;
+using galneTra.Platform.Standard.Models.FileSystems;
 
 namespace galneTra.Platform.Models.Organizations;
 

@@ -17,6 +17,7 @@ using Microsoft.EntityFrameworkCore.ChangeTracking;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
+using galneTra.Platform.Models.Security.Authorization;
 using Hr = galneTra.Platform.Models.Hr;
 
 namespace galneTra.Platform.Models.Organizations;

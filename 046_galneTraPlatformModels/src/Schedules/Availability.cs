@@ -8,8 +8,10 @@ using galneTra.Platform.Models.Security.Identity.Definition;
 using galneTra.Platform.Models.Shared.Enums;
 using galneTra.Platform.Standard.Models;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
+using galneTra.Platform.Models.Calendar;
+using galneTra.Platform.Standard.Models.Shared.Enums;
 
-namespace galneTra.Platform.Models.Schedules
+namespace galneTra.Academics.Models.Schedules
 {
     public class Availability : RootEntity<Availability>
     {

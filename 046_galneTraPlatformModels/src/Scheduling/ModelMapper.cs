@@ -3,6 +3,7 @@ using galneTra.Platform.ViewModels.Scheduling.DateSpans;
 using galneTra.Platform.ViewModels.Scheduling.DateSpans.Forms;
 using galneTra.Platform.ViewModels.Scheduling.RRules;
 using galneTra.Platform.ViewModels.Scheduling.RRules.Forms;
+using galneTra.Platform.Standard.Models;
 
 namespace galneTra.Platform.Models.Scheduling;
 

@@ -4,8 +4,9 @@
 #nullable enable
 using galneTra.Platform.Standard.Models;
 using galneTra.Platform.Standard.Models.Definition.Entities;
+using galneTra.Platform.Standard.Models.Entities;
 
-namespace galneTra.Platform.Models.Schools;
+namespace galneTra.Academics.Models.Schools;
 
 public abstract class OptionalSchoolEntity<T> : RootEntity<T> where T : class, IHaveId
 {

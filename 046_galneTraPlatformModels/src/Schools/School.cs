@@ -10,27 +10,30 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.Linq.Expressions;
-using galneTra.Platform.Models.Campaigns;
-using galneTra.Platform.Models.Campus;
 using galneTra.Platform.Models.Communication;
 using galneTra.Platform.Models.FileSystems;
-using galneTra.Platform.Models.Groups;
 using galneTra.Platform.Models.Hr;
-using galneTra.Platform.Models.Schedules;
 using galneTra.Platform.Models.Schools.Enums;
 using galneTra.Platform.Models.Security.Auditing;
 using galneTra.Platform.Models.Security.Identity;
 using galneTra.Platform.Models.Security.Identity.Definition;
 using galneTra.Platform.Models.Shared;
 using galneTra.Platform.Models.Social;
-using galneTra.Platform.Models.Studies;
 using galneTra.Platform.Standard.Models;
 using galneTra.Platform.Standard.Models.Definition.Security;
 using galneTra.Platform.Standard.Models.Definition.Shared;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
+using galneTra.Academics.Models.Campus;
+using galneTra.Academics.Models.Groups;
+using galneTra.Academics.Models.Studies;
+using galneTra.Platform.Models.Calendar;
+using galneTra.Platform.Models.Geo;
+using galneTra.Platform.Models.Organizations.Campaigns;
+using galneTra.Platform.Models.Schools;
+using galneTra.Platform.Standard.Models.FileSystems;
 
-namespace galneTra.Platform.Models.Schools
+namespace galneTra.Academics.Models.Schools
 {
     [Auditable]
     public partial class School : RootEntity<School>, IHaveName, IHaveDescription, IHaveIdentityGroups, IHaveOwner<long>

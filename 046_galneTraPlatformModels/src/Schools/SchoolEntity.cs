@@ -6,8 +6,9 @@ using galneTra.Platform.Models.Security.Identity.Definition;
 using galneTra.Platform.Standard.Models;
 using galneTra.Platform.Standard.Models.Definition.Entities;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
+using galneTra.Platform.Standard.Models.Entities;
 
-namespace galneTra.Platform.Models.Schools
+namespace galneTra.Academics.Models.Schools
 {
     public abstract class SchoolEntity<T> : RootEntity<T>, IHaveSchool<long>
         where T : class, IHaveId

@@ -7,6 +7,7 @@ using System.Linq.Expressions;
 using galneTra.Platform.Models.Shared;
 using galneTra.Platform.Standard.Models;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
+using galneTra.Platform.Standard.Models.Shared;
 
 namespace galneTra.Platform.Models.Schools;
 

@@ -5,12 +5,8 @@
  * navigation back, and loads the account with every query. The status property is obsolete and
  * points to the approval instead.
  */
-using galneTra.Platform.Models.Admissions;
 using galneTra.Platform.Models.Economat;
-using galneTra.Platform.Models.Examinations;
 using galneTra.Platform.Models.FileSystems;
-using galneTra.Platform.Models.Groups;
-using galneTra.Platform.Models.Schedules;
 using galneTra.Platform.Models.Security.Authorization;
 using galneTra.Platform.Models.Security.Authorization.Definition;
 using galneTra.Platform.Models.Security.Identity;
@@ -24,10 +20,17 @@ using galneTra.Platform.Standard.Models.Definition.Shared;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
 using System.ComponentModel.DataAnnotations.Schema;
+using galneTra.Academics.Models.Admissions;
+using galneTra.Academics.Models.Examinations;
+using galneTra.Academics.Models.Groups;
+using galneTra.Academics.Models.Schedules;
+using galneTra.Platform.Models.Security.Approvals;
+using galneTra.Platform.Standard.Models.Definition;
+using galneTra.Platform.Standard.Models.FileSystems;
 
-namespace galneTra.Platform.Models.Schools;
+namespace galneTra.Academics.Models.Schools;
 
-public class Student : RootEntity<Student>, IApprovable, IUserEntity<Account>
+public partial class Student : RootEntity<Student>, IApprovable, IUserEntity<Account>
 {
     public long SchoolId { get; set; }
     public long AccountId { get; set; }
@@ -54,28 +57,4 @@ public class Student : RootEntity<Student>, IApprovable, IUserEntity<Account>
     public virtual Approval? Approval { get; set; }
     public virtual School? School { get; set; }
 
-    public override void Configure(EntityTypeBuilder<Student> builder)
-    {
-
-        // Pairs Marks with Mark.Student, so each mark belongs to one student through a single key.
-        builder.HasMany(e => e.Marks)
-            .WithOne(e => e.Student!);
-
-
-        // FileEntry has no navigation back to Student and the link is optional, so a file can
-        // exist without a student.
-        builder.HasMany(e => e.Documents)
-            .WithOne()
-            .IsRequired(false);
-
-        // A one-to-one link with no navigation back from Approval. It is optional, so a student
-        // without an approval is valid and ApprovalId stays null.
-        builder.HasOne(e => e.Approval)
-            .WithOne()
-            .IsRequired(false);
-
-        // Every Student query also loads its Account, so FullName and the other account details
-        // are ready without an explicit Include.
-        builder.Navigation(e => e.Account).AutoInclude();
-    }
 }

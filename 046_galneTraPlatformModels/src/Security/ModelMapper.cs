@@ -1,6 +1,5 @@
 using AutoMapper;
 
-using galneTra.Platform.Models.Auth;
 using galneTra.Platform.Models.Communication;
 using galneTra.Platform.Models.Geo;
 using galneTra.Platform.Models.Security.Auditing;
@@ -19,7 +18,6 @@ using galneTra.Platform.ViewModels.Security;
 using galneTra.Platform.ViewModels.Security.Accounts;
 using galneTra.Platform.ViewModels.Security.Accounts.Forms;
 using galneTra.Platform.ViewModels.Security.Auditing;
-using galneTra.Platform.ViewModels.Security.Authentication;
 using galneTra.Platform.ViewModels.Security.Memberships;
 using galneTra.Platform.ViewModels.Security.Memberships.Forms;
 using galneTra.Platform.ViewModels.Shared.Addresses.Forms;

@@ -15,6 +15,7 @@ using galneTra.Platform.Standard.Models;
 using galneTra.Platform.Standard.Models.Indentifier;
 
 using Microsoft.AspNetCore.Mvc;
+using galneTra.Platform.Standard.Models.Entities;
 
 namespace galneTra.Platform.Models.Shared;
 

@@ -8,6 +8,8 @@ using Microsoft.EntityFrameworkCore.Metadata.Builders;
 using galneTra.Platform.Models.Security.Identity.Definition;
 using galneTra.Platform.Models.Security.Identity;
 using galneTra.Platform.Standard.Models.Processing;
+using galneTra.Platform.Standard.Models;
+using galneTra.Platform.Standard.Models.FileSystems;
 
 namespace galneTra.Platform.Models.Sharing;
 

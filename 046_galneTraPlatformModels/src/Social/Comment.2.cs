@@ -9,10 +9,11 @@ using galneTra.Platform.Standard.Models;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
 using System.ComponentModel.DataAnnotations.Schema;
+using galneTra.Platform.Standard.Models.Definition;
 
 namespace galneTra.Platform.Models.Social;
 
-public class Comment : RootEntity<Comment>, IUserEntity<Account>
+public partial class Comment : RootEntity<Comment>, IUserEntity<Account>
 {
     public long AccountId { get; set; }
     public long PostId { get; set; }
@@ -27,7 +28,4 @@ public class Comment : RootEntity<Comment>, IUserEntity<Account>
 
     public virtual Account? Account { get; set; }
 
-    public override void Configure(EntityTypeBuilder<Comment> builder)
-    {
-    }
 }

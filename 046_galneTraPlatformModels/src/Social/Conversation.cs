@@ -4,11 +4,12 @@
  * collection.
  */
 using galneTra.Platform.Models.Social.Enums;
-using galneTra.Platform.Models.Foundation;
 using galneTra.Platform.Models.FileSystems;
 using galneTra.Platform.Standard.Models.Definition.Shared;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
 using Microsoft.EntityFrameworkCore;
+using galneTra.Platform.Standard.Models;
+using galneTra.Platform.Standard.Models.FileSystems;
 
 namespace galneTra.Platform.Models.Social;
 

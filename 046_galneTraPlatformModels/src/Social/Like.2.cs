@@ -7,10 +7,11 @@ using galneTra.Platform.Models.Security.Identity.Definition;
 using galneTra.Platform.Standard.Models;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
+using galneTra.Platform.Standard.Models.Definition;
 
 namespace galneTra.Platform.Models.Social;
 
-public class Like : RootEntity<Like>, IUserEntity<Account>
+public partial class Like : RootEntity<Like>, IUserEntity<Account>
 {
     public long AccountId { get; set; }
     public long PostId { get; set; }

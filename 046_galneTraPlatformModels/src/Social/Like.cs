@@ -3,15 +3,14 @@
  */
 using galneTra.Platform.Standard.Models;
 using galneTra.Platform.Standard.Models.Definition.Entities;
-using galneTra.Platform.Standard.Security.Definition;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
-using galneTra.Platform.Models.Documents;
 using galneTra.Platform.Models.FileSystems;
 using galneTra.Platform.Models.Schools;
 using galneTra.Platform.Models.Security.Identity;
 using galneTra.Platform.Models.Security.Identity.Definition;
 using galneTra.Platform.Standard.Models.Definition.Security;
+using galneTra.Platform.Standard.Models.Definition;
 
 namespace galneTra.Platform.Models.Social;
 
@@ -19,6 +18,6 @@ namespace galneTra.Platform.Models.Social;
 /// There is no Configure override here; the link to a post is mapped from the post side, through an
 /// optional PostId.
 /// </summary>
-public class Like : RootEntity<Like>, IHaveAccount
+public partial class Like : RootEntity<Like>, IHaveAccount
 {
 }

@@ -4,12 +4,13 @@
  * marked NotMapped, so EF Core leaves it out of the database model and none of its values or
  * collections are stored. The Obsolete mark makes the compiler warn wherever the class is used.
  */
-using galneTra.Platform.Models.Groups;
 using galneTra.Platform.Models.Schools;
 using galneTra.Platform.Models.Security.Identity;
 using galneTra.Platform.Models.Shared.Enums;
 using galneTra.Platform.Standard.Models;
 using System.ComponentModel.DataAnnotations.Schema;
+using galneTra.Academics.Models.Groups;
+using galneTra.Academics.Models.Schools;
 
 namespace galneTra.Platform.Models.Social;
 

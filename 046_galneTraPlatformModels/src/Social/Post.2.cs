@@ -10,10 +10,12 @@ using galneTra.Platform.Standard.Models;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
 using System.ComponentModel.DataAnnotations.Schema;
+using galneTra.Platform.Standard.Models.Definition;
+using galneTra.Platform.Standard.Models.FileSystems;
 
 namespace galneTra.Platform.Models.Social;
 
-public class Post : RootEntity<Post>, IUserEntity<Account>
+public partial class Post : RootEntity<Post>, IUserEntity<Account>
 {
     public long AccountId { get; set; }
     public long? DocumentId { get; set; }
@@ -25,17 +27,4 @@ public class Post : RootEntity<Post>, IUserEntity<Account>
     public virtual ICollection<Comment> Comments { get; set; } = new HashSet<Comment>();
     public virtual ICollection<Like> Likes { get; set; } = new HashSet<Like>();
 
-    public override void Configure(EntityTypeBuilder<Post> builder)
-    {
-        // Pairs Post.Likes with Like.Post so EF Core builds one relationship on Like.PostId, not a
-        // second one.
-        builder.HasMany(e => e.Likes)
-            .WithOne(e => e.Post!);
-
-        // The document link has no navigation back from FileEntry and is optional, so a post with
-        // no attachment is valid.
-        builder.HasOne(e => e.Document)
-            .WithOne()
-            .IsRequired(false);
-    }
 }

@@ -4,15 +4,14 @@
  */
 using galneTra.Platform.Standard.Models;
 using galneTra.Platform.Standard.Models.Definition.Entities;
-using galneTra.Platform.Standard.Security.Definition;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
-using galneTra.Platform.Models.Documents;
 using galneTra.Platform.Models.FileSystems;
 using galneTra.Platform.Models.Schools;
 using galneTra.Platform.Models.Security.Identity;
 using galneTra.Platform.Models.Security.Identity.Definition;
 using galneTra.Platform.Standard.Models.Definition.Security;
+using galneTra.Platform.Standard.Models.Definition;
 
 namespace galneTra.Platform.Models.Social;
 

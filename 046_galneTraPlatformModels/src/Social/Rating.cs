@@ -1,4 +1,5 @@
 using galneTra.Platform.Models.Sharing;
+using galneTra.Platform.Standard.Models;
 
 namespace galneTra.Platform.Models.Social;
 

@@ -19,7 +19,7 @@ public class AccountAddressMigrator(Factory factory) : DataMigrator(factory)
     {
         await using var db = _dbFactory.New();
         // The country comes from the current UI culture of the thread that runs the migration.
-        var country = CultureInfo.CurrentUICulture.Get().Country;
+        var country = CultureInfo.CurrentUICulture.Get().Code;
         // Query filters are ignored, so filtered-out rows with no address are migrated too; rows
         // that already have one are left alone.
         var accounts = await db.Set<Account>()

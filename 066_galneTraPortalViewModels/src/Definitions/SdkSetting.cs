@@ -14,6 +14,7 @@ using galneTra.Platform.Standard.Models.Settings;
 using galneTra.Platform.Standard.Models.Settings.Definition;
 using galneTra.Platform.Standard.Win32;
 using galneTra.Portal.ViewModels.Resources;
+using Server = galneTra.Portal.ViewModels.LocalServers.LocalServerModel;
 using Microsoft.EntityFrameworkCore.ChangeTracking;
 using System.Collections;
 using System.Globalization;
@@ -106,9 +107,9 @@ public record SdkSetting : SettingBase
     static readonly IntervalSpec[] _pricingIntervals =
     {
         new IntervalSpec(TimeInterval.Yearly, 1, 0, ""),
-        new IntervalSpec(TimeInterval.BiYearly, 2, 10, "TwoYearly"),
-        new IntervalSpec(TimeInterval.TriYearly, 3, 30, "ThreeYearly"),
-        new IntervalSpec(TimeInterval.Quinquennial, 5, 40, "FiveYearly")
+        new IntervalSpec(TimeInterval.TwoYearly, 2, 10, "TwoYearly"),
+        new IntervalSpec(TimeInterval.ThreeYearly, 3, 30, "ThreeYearly"),
+        new IntervalSpec(TimeInterval.FiveYearly, 5, 40, "FiveYearly")
     };
 
     /// <summary>
@@ -289,8 +290,8 @@ public record SdkSetting : SettingBase
     [
         new PricingAttribute
         {
-            Name = PricingAttributes.Audited.GetName(),
-            Description = PricingAttributes.Audited.Description(),
+            Name = PricingAttributes.Audit.GetName(),
+            Description = PricingAttributes.Audit.Description(),
             ListingOrder = 3,
             Value = true
         },
@@ -307,8 +308,8 @@ public record SdkSetting : SettingBase
         // Same selling point as Medium with backups included.
         new PricingAttribute
         {
-            Name = PricingAttributes.Audited.GetName(),
-            Description = PricingAttributes.Audited.Description(),
+            Name = PricingAttributes.Audit.GetName(),
+            Description = PricingAttributes.Audit.Description(),
             ListingOrder = 3,
             Value = true
         },

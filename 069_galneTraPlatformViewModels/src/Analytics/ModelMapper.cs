@@ -3,7 +3,6 @@
  */
 using AutoMapper;
 
-using galneTra.Platform.Models.Analytics.Dashboards;
 using galneTra.Platform.Standard.Models;
 using galneTra.Platform.ViewModels.Analytics.Dashboards;
 

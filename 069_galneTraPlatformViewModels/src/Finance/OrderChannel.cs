@@ -1,5 +1,6 @@
 using System.ComponentModel.DataAnnotations;
 using galneTra.Platform.Standard;
+using Lang = galneTra.Platform.Standard.Lang;
 
 namespace galneTra.Platform.ViewModels.Finance;
 

@@ -1,4 +1,6 @@
 using galneTra.Platform.Standard.Models.Definition.Shared;
+using galneTra.Platform.Standard.Models.Currencies;
+using galneTra.Platform.Standard.Models;
 
 namespace galneTra.Platform.ViewModels.Finance;
 

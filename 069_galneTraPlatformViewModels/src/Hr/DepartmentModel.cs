@@ -6,7 +6,6 @@ using System.Runtime.Serialization;
 using galneTra.Platform.Models.Hr;
 using galneTra.Platform.Standard.Models;
 using galneTra.Platform.Standard.Models.Indentifier;
-using galneTra.Platform.Standard.Models.Secure;
 
 namespace galneTra.Platform.ViewModels.Hr;
 

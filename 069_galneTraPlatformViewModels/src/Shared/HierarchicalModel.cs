@@ -4,6 +4,7 @@
  */
 using galneTra.Platform.Models.Shared;
 using System.Collections.ObjectModel;
+using galneTra.Platform.Standard.Models.Shared;
 
 namespace galneTra.Platform.ViewModels.Shared;
 

@@ -4,7 +4,7 @@
  */
 using System;
 
-using galneTra.Platform.Models.Settings;
+using galneTra.Platform.Standard.Models.Settings;
 
 namespace galneTra.Platform.ViewModels.Shared;
 

@@ -27,7 +27,7 @@ public abstract class CoordinateController : ApiController<Coordinate, Coordinat
         });
 
     public async Task<IActionResult> Delete(Id id, CancellationToken token)
-        => await DeleteAsync(id, (e, i) => e.Id == (long)i, token);
+        => await DeleteAsync(id);
 
     public async Task<CoordinateModel> Get(Id id, CancellationToken token)
         => await GetAsync<CoordinateModel>((long)id);

@@ -10,6 +10,7 @@ using galneTra.Platform.Standard.Attributes;
 using galneTra.Platform.Standard.Constructs.Types;
 using galneTra.Platform.Standard.Models.Identifier;
 using galneTra.Platform.ViewModels.Geo.Zones;
+using PagingParams = galneTra.Platform.Zones.PagingParams<galneTra.Platform.Models.Geo.Zones.Zone, galneTra.Platform.ViewModels.Geo.Zones.ZoneModel>;
 
 using Microsoft.EntityFrameworkCore;
 
@@ -38,7 +39,7 @@ public Task<IActionResult> Add( ZoneCreateForm form , CancellationToken token )
 
         // Default level if not set
         if ( entry.Level <= 0 )
-            entry.Level = global::galneTra.Platform.Standard.Models.Geo.AdministrativeLevel.Region;
+            entry.Level = global::galneTra.Platform.Standard.Models.Geo.AdministrativeLevel.Level1;
         
         if ( entry.ZoneId != null )
         {
@@ -99,8 +100,8 @@ public async IAsyncEnumerable<ZoneModel> Query( Id organizationId , [FromQuery] 
     [System.Runtime.CompilerServices.EnumeratorCancellation] CancellationToken token )
 {
     // Without organization read access, only zones flagged VisibleToGroupMembers are listed.
-    var canRead = await this._authz.CanRead(organizationId);
-    var zones = base._repository.OfAll<Zone>();
+    var canRead = await this.CanRead(organizationId);
+    var zones = base._repository.Of<Zone>().AsQueryable();
     if ( zoneId != null )
     {
         // When zoneId is given, only the direct children of that zone are returned.
@@ -110,7 +111,7 @@ public async IAsyncEnumerable<ZoneModel> Query( Id organizationId , [FromQuery] 
     (
         p => p.Where( val => val.OrganizationId == organizationId).Where( val => canRead || ( val.PolicyFlags & Policy.VisibleToGroupMembers ) != 0 )
             .Include( v => v.Zones ).OrderByDescending( v => v.Name ),
-        ( values , innerToken ) => values.ToViewModelsAsync<Zone,ZoneModel>( this ,pagingFilter.GetModels() , innerToken )
+        ( values , innerToken ) => Map<Zone,ZoneModel>( values , innerToken )
     );
     await foreach ( var value in params_.CheckedQueryAsync( zones , pagingFilter , token ) )
     {

@@ -7,6 +7,7 @@ using galneTra.Platform.Standard.Models;
 using galneTra.Platform.Standard.Models.Entities;
 using galneTra.Platform.Standard.Models.Identifier;
 using Microsoft.AspNetCore.DataProtection.EntityFrameworkCore;
+using Microsoft.AspNetCore.Identity;
 using Microsoft.AspNetCore.Identity.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.ChangeTracking;
@@ -14,6 +15,7 @@ using Microsoft.EntityFrameworkCore.Metadata.Builders;
 using Microsoft.EntityFrameworkCore.Storage.ValueConversion;
 using SoftFluent.EntityFrameworkCore.DataEncryption;
 using galneTra.Platform.Standard.Constructs.Types;
+using TimeSpanToTicksConverter = galneTra.Platform.Standard.Helpers.TimeSpanToTicksConverter;
 
 namespace galneTra.Data.Standard.Contexts;
 

@@ -13,8 +13,6 @@ using galneTra.Platform.Standard.Models.Hr.Definition;
 using galneTra.Platform.Standard.Models.Identifier;
 using galneTra.Platform.Standard.Models.Processing;
 using galneTra.Platform.Standard.Models.Security;
-using galneTra.Platform.Standard.Security;
-using galneTra.Platform.Models.Operations;
 using galneTra.Platform.Models.Hr;
 using galneTra.Platform.Models.Shared.Definition;
 using galneTra.Platform.Models.Security.Identity;
@@ -90,8 +88,8 @@ public static class Extensions
 
             Action = entryState switch
             {
-                EntityState.Deleted => EntityAction.Remove,
-                EntityState.Modified when entryEntity.DeletedOn.HasValue => EntityAction.Remove,
+                EntityState.Deleted => EntityAction.Delete,
+                EntityState.Modified when entryEntity.DeletedOn.HasValue => EntityAction.Delete,
                 _ => entryEntity switch
                 {
                     IHaveOperation<long?> when operation is { Action: EntityAction.Approve } =>
@@ -105,8 +103,8 @@ public static class Extensions
 
             State = entryState switch
             {
-                EntityState.Deleted => ActionState.Removed,
-                EntityState.Modified when entryEntity.DeletedOn.HasValue => ActionState.Removed,
+                EntityState.Deleted => ActionState.Deleted,
+                EntityState.Modified when entryEntity.DeletedOn.HasValue => ActionState.Deleted,
                 _ => entryEntity switch
                 {
                     IHaveOperation<long?> when operation is
@@ -207,7 +205,7 @@ public static class Extensions
                         Value = permission.Action.GetName()
                     });
                     break;
-                case ActionState.Removed:
+                case ActionState.Deleted:
                     operation.Name = $"{Permission_Revocation}: {team.Name}";
                     operation.Description =
                         string.Format(Operation__0__has_been_removed_from__1__access_to__2_, team.Name,
@@ -605,8 +603,8 @@ public static class Extensions
         {
             EntityState.Added => EntityAction.Add,
             EntityState.Modified => EntityAction.Update,
-            EntityState.Deleted => EntityAction.Remove,
-            _ => EntityAction.Undefined
+            EntityState.Deleted => EntityAction.Delete,
+            _ => EntityAction.Default
         };
     }
 
@@ -620,15 +618,8 @@ public static class Extensions
         {
             EntityState.Added => ActionState.Approved,
             EntityState.Modified => ActionState.Pending,
-            EntityState.Deleted => ActionState.Removed,
-            _ => ActionState.Undefined
+            EntityState.Deleted => ActionState.Deleted,
+            _ => ActionState.Default
         };
-    }
-
-    public static bool IsSqlite(this DatabaseFacade database)
-    {
-        // Compared with the provider's full assembly name; any other provider, including a wrapper
-        // around Sqlite, returns false.
-        return database.ProviderName == "Microsoft.EntityFrameworkCore.Sqlite";
     }
 }

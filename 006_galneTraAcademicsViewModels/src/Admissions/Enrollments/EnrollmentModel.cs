@@ -1,6 +1,5 @@
 using System.Collections.ObjectModel;
 using galneTra.Academics.ViewModels.Admissions.Enrollments.Forms;
-using galneTra.Academics.ViewModels.Enumerations;
 using galneTra.Academics.ViewModels.Studies.Courses;
 using galneTra.Platform.Standard.Models.Definition.Shared;
 using galneTra.Platform.Standard.Models.Identifier;

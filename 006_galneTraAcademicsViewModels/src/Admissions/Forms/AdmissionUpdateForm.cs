@@ -1,6 +1,5 @@
 using System.ComponentModel.DataAnnotations;
 using System.Text;
-using galneTra.Platform.Standard.Interfaces.Services;
 using galneTra.Platform.Standard.Models;
 
 namespace galneTra.Academics.ViewModels.Admissions.Forms;

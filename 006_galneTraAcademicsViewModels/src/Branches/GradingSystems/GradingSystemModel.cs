@@ -4,6 +4,7 @@ using galneTra.Academics.ViewModels.Branches.GradeScales;
 using galneTra.Academics.ViewModels.Branches.GradingSystems.Forms;
 using galneTra.Academics.ViewModels.Studies;
 using galneTra.Platform.Standard.Models.Shared;
+using galneTra.Platform.Standard.Constructs;
 
 namespace galneTra.Academics.ViewModels.Branches.GradingSystems
 {

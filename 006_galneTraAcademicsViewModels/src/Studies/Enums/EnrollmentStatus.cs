@@ -1,5 +1,5 @@
 using galneTra.Academics.ViewModels.Resources;
-using galneTra.Platform.Standard.Lang;
+using L = galneTra.Platform.Standard.Lang;
 using galneTra.Platform.Standard.Models.Shared.Enums;
 using System.ComponentModel.DataAnnotations;
 

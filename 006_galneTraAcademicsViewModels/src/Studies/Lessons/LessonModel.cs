@@ -11,7 +11,7 @@ namespace galneTra.Academics.ViewModels.Studies.Lessons;
 /// Lesson view model that adds a display color and the list of chapters to the create form.
 /// </summary>
 public record LessonModel
-    : LessonCreateForm, IHaveName, IHaveDescription, IDateRange<DateTime?>, IInterval<DateTime?>,
+    : LessonCreateForm, IHaveName, IHaveDescription, IDateRange<DateTime?>,
       IHaveStartOn<DateTime?>, IHaveEndsOn<DateTime?>, IEquatable<LessonModel>
 {
     private string color;

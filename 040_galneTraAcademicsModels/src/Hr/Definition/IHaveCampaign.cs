@@ -7,3 +7,6 @@ public interface IHaveCampaign<TKey>
 {
 	TKey CampaignId { get; }
 }
+
+/// <summary>The campaign key as a long.</summary>
+public interface IHaveCampaign : IHaveCampaign<long>;

@@ -7,3 +7,6 @@ public interface IHaveDiscipline<TKey>
 {
 	TKey DisciplineId { get; }
 }
+
+/// <summary>The discipline key as a long.</summary>
+public interface IHaveDiscipline : IHaveDiscipline<long>;

@@ -7,3 +7,6 @@ public interface IHaveGroup<TKey>
 {
 	TKey GroupId { get; }
 }
+
+/// <summary>The group key as a long.</summary>
+public interface IHaveGroup : IHaveGroup<long>;

@@ -7,3 +7,6 @@ public interface IHaveLesson<TKey>
 {
 	TKey LessonId { get; }
 }
+
+/// <summary>The lesson key as a long.</summary>
+public interface IHaveLesson : IHaveLesson<long>;

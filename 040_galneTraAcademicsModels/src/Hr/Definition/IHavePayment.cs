@@ -6,3 +6,6 @@ public interface IHavePayment<TKey>
 {
 	TKey PaymentId { get; }
 }
+
+/// <summary>The payment plan key as a long.</summary>
+public interface IHavePaymentPlan : galneTra.Platform.Models.Finance.Payments.Shared.IHavePaymentPlan<long>;

@@ -13,3 +13,6 @@ public interface IHaveStaff<TKey>
 {
 	TKey StaffId { get; }
 }
+
+/// <summary>The staff key as a long.</summary>
+public interface IHaveStaff : IHaveStaff<long>;

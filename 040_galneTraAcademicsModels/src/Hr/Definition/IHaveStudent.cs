@@ -9,3 +9,6 @@ public interface IHaveStudent<TKey>
 	TKey StudentId { get; set; }
 	Student Student { get; set; }
 }
+
+/// <summary>The student key as a long.</summary>
+public interface IHaveStudent : IHaveStudent<long>;

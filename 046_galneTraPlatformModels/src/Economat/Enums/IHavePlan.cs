@@ -2,7 +2,6 @@
  * Exposes a read-only plan key whose type the implementer chooses.
  */
 using System.Text.Json.Serialization;
-using galneTra.Platform.Models.Economat.Definition;
 
 
 namespace galneTra.Platform.Models.Economat.Enums
@@ -11,5 +10,7 @@ namespace galneTra.Platform.Models.Economat.Enums
     {
         TKey PlanId { get; }
     }
+
+    public interface IHavePlan : IHavePlan<long>;
 
 }

@@ -1,6 +1,5 @@
 using galneTra.Platform.Standard.Models.Currencies;
 using galneTra.Platform.Models.Organizations;
-using galneTra.Platform.Models.Terminology;
 using galneTra.Platform.Models.Finance.Payments.Shared;
 using galneTra.Platform.Standard.Models.Definition.Security;
 using galneTra.Platform.Standard.Models.Definition.Shared;
@@ -8,6 +7,8 @@ using Microsoft.EntityFrameworkCore.ChangeTracking;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
 using System.ComponentModel.DataAnnotations;
 using System.Diagnostics;
+using galneTra.Platform.Standard;
+using galneTra.Platform.Standard.Models;
 
 namespace galneTra.Platform.Models.Finance.Payments;
 

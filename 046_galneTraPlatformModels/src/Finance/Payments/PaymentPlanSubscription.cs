@@ -1,5 +1,6 @@
 using galneTra.Platform.Standard.Models.Definition.Dates;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
+using galneTra.Platform.Standard.Models;
 
 namespace galneTra.Platform.Models.Finance.Payments;
 

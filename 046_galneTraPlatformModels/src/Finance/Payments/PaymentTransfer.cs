@@ -6,6 +6,8 @@ using galneTra.Platform.Standard.Models.Definition.Shared;
 using Microsoft.EntityFrameworkCore.ChangeTracking;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
 using System.ComponentModel.DataAnnotations;
+using galneTra.Platform.Standard;
+using galneTra.Platform.Standard.Models;
 
 namespace galneTra.Platform.Models.Finance.Payments;
 

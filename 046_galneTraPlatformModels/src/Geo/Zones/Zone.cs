@@ -5,6 +5,10 @@ using galneTra.Platform.Standard.Extensions;
 using galneTra.Platform.Standard.Models.Definition.Security;
 using galneTra.Platform.Standard.Models.FileSystems;
 using galneTra.Platform.Standard.Models.Geo;
+using System.ComponentModel.DataAnnotations;
+using galneTra.Platform.Standard.Models;
+using galneTra.Platform.Standard.Models.Definition;
+using galneTra.Platform.Standard.Models.Definition.Shared;
 using Lang = galneTra.Platform.Standard.Lang;
 
 namespace galneTra.Platform.Models.Geo.Zones;

@@ -2,6 +2,7 @@
  * Lets an entity carry an optional student link through a nullable id and a navigation.
  */
 using galneTra.Platform.Models.Schools;
+using galneTra.Academics.Models.Schools;
 
 namespace galneTra.Platform.Models.Hr.Definition;
 

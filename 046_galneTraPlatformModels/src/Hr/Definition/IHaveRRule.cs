@@ -1,8 +1,8 @@
 /*
  * Exposes a read-only RRule value held by the implementing record.
  */
-using galneTra.Platform.Models.Schedules;
 using galneTra.Platform.Standard.Models.Indentifier;
+using galneTra.Platform.Models.Calendar;
 
 
 

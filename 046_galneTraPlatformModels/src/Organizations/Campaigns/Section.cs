@@ -2,6 +2,9 @@ using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
 using Microsoft.EntityFrameworkCore.ChangeTracking;
 using galneTra.Platform.Standard.Models.Definition.Security;
+using System.ComponentModel.DataAnnotations;
+using galneTra.Platform.Standard.Models.Definition;
+using galneTra.Platform.Standard.Models.Definition.Shared;
 using Lang = galneTra.Platform.Standard.Lang;
 
 namespace galneTra.Platform.Models.Organizations.Campaigns;

@@ -2,6 +2,12 @@ using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
 using Microsoft.EntityFrameworkCore.ChangeTracking;
 using galneTra.Platform.Standard.Models.Definition.Security;
+using System.ComponentModel.DataAnnotations;
+using System.ComponentModel.DataAnnotations.Schema;
+using galneTra.Platform.Standard.Models;
+using galneTra.Platform.Standard.Models.Definition;
+using galneTra.Platform.Standard.Models.Definition.Dates;
+using galneTra.Platform.Standard.Models.Definition.Shared;
 using Lang = galneTra.Platform.Standard.Lang;
 
 namespace galneTra.Platform.Models.Organizations.Campaigns;

@@ -7,6 +7,11 @@ using Microsoft.EntityFrameworkCore.Metadata.Builders;
 namespace galneTra.Platform.Models.Platform.Jobs;
 
 using Communication;
+using galneTra.Platform.Standard.Models;
+using galneTra.Platform.Standard.Models.Definition;
+using galneTra.Platform.Standard.Models.Definition.Shared;
+using galneTra.Platform.Standard.Models.Entities;
+using galneTra.Platform.Standard.Models.Processing;
 
 
 

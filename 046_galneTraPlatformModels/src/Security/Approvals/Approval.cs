@@ -1,6 +1,13 @@
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
 using Swashbuckle.AspNetCore.Annotations;
+using galneTra.Platform.Models.Communication;
+using galneTra.Platform.Models.Security.Identity;
+using galneTra.Platform.Models.Shared.Definition;
+using galneTra.Platform.Standard.Models;
+using galneTra.Platform.Standard.Models.Definition.Dates;
+using galneTra.Platform.Standard.Models.Definition.Security;
+using galneTra.Platform.Standard.Models.Definition.Shared;
 
 namespace galneTra.Platform.Models.Security.Approvals;
 

@@ -20,3 +20,5 @@ public interface IHaveApproval<T>
     /// </summary>
     public Approval? Approval { get; set; }
 }
+
+public interface IHaveApproval : IHaveApproval<long?>;

@@ -1,6 +1,11 @@
 using System.ComponentModel.DataAnnotations;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
+using galneTra.Platform.Models.Communication;
+using galneTra.Platform.Models.Organizations;
+using galneTra.Platform.Models.Shared.Definition;
+using galneTra.Platform.Standard;
+using galneTra.Platform.Standard.Models;
 using IHaveAccount = galneTra.Platform.Standard.Models.Definition.IHaveAccount<long?>;
 using IHaveOrganization = galneTra.Platform.Standard.Models.Definition.IHaveOrganization<long?>;
 

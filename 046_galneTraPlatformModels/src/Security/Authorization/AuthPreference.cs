@@ -1,7 +1,7 @@
 using galneTra.Platform.Standard.Models;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
 
-namespace galneTra.Platform.Models.Security.Authorization
+namespace galneTra.Platform.Models.Security.Identity
 {
     /// <summary>
     /// Stores external sign-in identifiers and profile images for an account.

@@ -5,7 +5,7 @@ using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.ChangeTracking;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
 
-namespace galneTra.Platform.Models.Security.Authorization
+namespace galneTra.Platform.Models.Security.Identity
 {
     /// <summary>
     /// A group granting an action on an entity kind, optionally narrowed to one entity id.

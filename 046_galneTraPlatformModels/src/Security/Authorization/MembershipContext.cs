@@ -3,6 +3,7 @@ using galneTra.Platform.Standard.Extensions;
 using galneTra.Platform.Standard.Models.Entities;
 using galneTra.Platform.Standard.Models.Processing;
 using galneTra.Platform.Standard.Models.Security;
+using galneTra.Platform.Models.Security.Identity;
 
 namespace galneTra.Platform.Models.Security.Authorization
 {

@@ -2,6 +2,12 @@ using System.ComponentModel.DataAnnotations;
 using galneTra.Platform.Models.Security.Identity;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
+using galneTra.Platform.Standard;
+using galneTra.Platform.Standard.Models;
+using galneTra.Platform.Standard.Models.Definition.Security;
+using galneTra.Platform.Standard.Models.Definition.Shared;
+using galneTra.Platform.Standard.Models.Entities;
+using galneTra.Platform.Standard.Models.Processing;
 
 namespace galneTra.Platform.Models.Security.Authorization;
 

@@ -13,6 +13,8 @@ using galneTra.Platform.Models.Hr;
 using galneTra.Platform.Standard.Models.Definition.Shared;
 using galneTra.Platform.Models.Security.Identity;
 using System.ComponentModel.DataAnnotations.Schema;
+using galneTra.Platform.Standard.Models.Entities;
+using galneTra.Platform.Standard.Models.Hr.Definition;
 #nullable enable
 namespace galneTra.Platform.Models.Security.Authorization;
 

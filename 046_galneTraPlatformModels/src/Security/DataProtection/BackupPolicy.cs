@@ -2,6 +2,8 @@ using System.ComponentModel.DataAnnotations;
 using galneTra.Platform.Models.Platform.Jobs;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
+using galneTra.Platform.Standard;
+using galneTra.Platform.Standard.Models;
 
 namespace galneTra.Platform.Models.Security.DataProtection;
 

@@ -6,14 +6,10 @@
  * messages and files, so the keys must be set explicitly. Address, Photo and Preference load
  * automatically with every Account query. Equality and ordering use only Id.
  */
-using galneTra.Platform.Geo.Standard.Culture;
-using galneTra.Platform.Models.Admissions;
-using galneTra.Platform.Models.Examinations;
 using galneTra.Platform.Models.FileSystems;
 using galneTra.Platform.Models.Hr;
 using galneTra.Platform.Models.Schools;
 using galneTra.Platform.Models.Security.Auditing;
-using galneTra.Platform.Models.Security.Auditing.Definition;
 using galneTra.Platform.Models.Security.Identity.Definition;
 using galneTra.Platform.Models.Shared.Enums;
 using galneTra.Platform.Models.Social;
@@ -24,7 +20,17 @@ using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
-using Address = galneTra.Platform.Models.Social.Address;
+using galneTra.Academics.Models.Admissions;
+using galneTra.Academics.Models.Examinations;
+using galneTra.Academics.Models.Schools;
+using galneTra.Communication.Standard.Models;
+using galneTra.Platform.Models.Communication.Socials;
+using galneTra.Platform.Standard.Culture;
+using galneTra.Platform.Standard.Models.Definition.Security;
+using galneTra.Platform.Standard.Models.Entities;
+using galneTra.Platform.Standard.Models.FileSystems;
+using galneTra.Platform.Standard.Models.Shared.Enums;
+using Address = galneTra.Platform.Models.Geo.Address;
 
 namespace galneTra.Platform.Models.Security.Identity;
 
@@ -33,7 +39,7 @@ namespace galneTra.Platform.Models.Security.Identity;
 /// class is marked for auditing.
 /// </summary>
 [Auditable]
-public class Account : IdentityUser<long>,
+public partial class Account : IdentityUser<long>,
     IEntityTypeConfiguration<Account>,
     IComparable<Account>, IHaveIdentityGroups, IHaveNumber, IRootEntity
 {
@@ -60,12 +66,6 @@ public class Account : IdentityUser<long>,
     [Obsolete("Use Address.Phone instead")]
     public override string? PhoneNumber { get; set; }
 
-    /// <summary>
-    /// Has no setter, so by EF Core convention it is not mapped to a column. A null part becomes
-    /// empty text: FirstName "Ana" with LastName null gives "Ana ", and both null gives a single
-    /// space.
-    /// </summary>
-    public string? FullName => FirstName + " " + LastName;
 
     [ForeignKey(nameof(PhotoId))]
     public virtual FileEntry? Photo { get; set; }
@@ -120,80 +120,4 @@ public class Account : IdentityUser<long>,
 
 
 
-    /// <summary>
-    /// If e is null the result is false, even when y is null too. If e is set and y is null, Id is
-    /// compared with null and the result is also false.
-    /// </summary>
-    public bool Equals(Account? e, Account? y) => e?.Id.Equals(y?.Id) ?? false;
-
-    /// <summary>
-    /// When other is null, other?.Id is null. Comparing a long with null returns a positive number,
-    /// so a null account sorts before any real one.
-    /// </summary>
-    public int CompareTo(Account? other) => Id.CompareTo(other?.Id);
-
-    public void Configure(EntityTypeBuilder<Account> builder)
-    {
-        builder.ToTable("Accounts");
-
-        builder.HasOne(e => e.Photo)
-            .WithOne()
-            .IsRequired(false);
-
-        // Pairs Schools with School.Owner, so an account owns many schools through one key on
-        // School.
-        builder.HasMany(e => e.Schools)
-            .WithOne(e => e.Owner!);
-
-
-
-        // Message is reached both here and through SeenMessages. Naming SenderId fixes this link
-        // as the one-to-many sender relationship, separate from the many-to-many read list below.
-        builder.HasMany(e => e.Messages)
-            .WithOne(e => e.Sender!)
-            .HasForeignKey(e => e.SenderId);
-
-        // Many-to-many with Chat.Accounts, so EF Core keeps the membership in a join table.
-        builder.HasMany(e => e.Chats)
-                .WithMany(e => e.Accounts);
-
-        builder.HasMany(e => e.SeenMessages)
-            .WithMany(e => e.Readers);
-
-        // FileEntry has no navigation back, so the key is a shadow column named "AccountFiles". It
-        // is optional, so a file can exist without an owning account. This is a separate link from
-        // the one-to-one Photo.
-        builder.HasMany(e => e.Files)
-            .WithOne()
-            .HasForeignKey("AccountFiles")
-            .IsRequired(false);
-        builder.HasMany(e => e.Likes)
-            .WithOne(e => e.Account!);
-
-
-        // The key sits on Account as AddressId and is optional, so an account may have no address.
-        // Address has no navigation back.
-        builder.HasOne(e => e.Address)
-            .WithOne()
-            .HasForeignKey<Account>(e => e.AddressId)
-            .IsRequired(false);
-
-        builder.HasOne(e => e.Preference)
-            .WithOne()
-            .HasForeignKey<Account>(e => e.PreferenceId)
-            .IsRequired(false);
-
-        // Self-reference: one parent account can have many child accounts, but there is no
-        // collection of children on Account.
-        builder.HasOne(e => e.Parent)
-            .WithMany()
-            .HasForeignKey(e => e.ParentId);
-
-
-        // Every Account query joins and loads Address, Photo and Preference unless the query turns
-        // auto-includes off.
-        builder.Navigation(e => e.Address).AutoInclude();
-        builder.Navigation(e => e.Photo).AutoInclude();
-        builder.Navigation(e => e.Preference).AutoInclude();
-    }
 }

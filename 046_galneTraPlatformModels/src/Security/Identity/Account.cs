@@ -6,6 +6,8 @@ using galneTra.Platform.Standard.Models.Definition.Shared;
 using galneTra.Platform.Standard.Models.Entities;
 using galneTra.Platform.Standard.Models.Security;
 using galneTra.Platform.Standard.Models.Security.Definition;
+using galneTra.Platform.Standard.Models.FileSystems;
+using galneTra.Platform.Standard.Models.Shared;
 
 using Microsoft.AspNetCore.Identity;
 using Microsoft.EntityFrameworkCore;
@@ -98,6 +100,17 @@ public partial class Account : IdentityUser<long>, IHaveNumber, IRootEntity, IHa
     /// The Format is:  [<b>FirstName</b>] [<b>LastName</b>] <br/>
     /// For example: <b>John Doe</b><br/>
     /// </remarks>
+    public long? MembershipId { get; set; }
+    public virtual Membership? Membership { get; set; }
+    public long? BiometricId { get; set; }
+    public virtual BiometricInfo? Biometric { get; set; }
+    public long? SecurityPinId { get; set; }
+    public virtual SecurityPin? SecurityPin { get; set; }
+    public long? FolderId { get; set; }
+    public virtual FileEntry? Folder { get; set; }
+    public virtual ObservableHashSet<EntityAttribute> Attributes { get; set; } = new();
+    public virtual ICollection<AccountBook> AccountBooks { get; set; } = new HashSet<AccountBook>();
+
     [Display(Name = nameof(FullName), ResourceType = typeof(Lang))]
     public  string    FullName   => $"{FirstName} {LastName}";
 }

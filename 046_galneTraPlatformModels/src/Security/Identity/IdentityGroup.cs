@@ -2,12 +2,14 @@
  * A named staff group that always belongs to a school and may also be tied to a track and a group.
  * It holds a collection of other identity groups, which lets the groups form a tree.
  */
-using galneTra.Platform.Models.Groups;
 using galneTra.Platform.Models.Schools;
 using galneTra.Platform.Models.Security.Identity.Definition;
 using galneTra.Platform.Standard.Models;
 using galneTra.Platform.Standard.Models.Definition.Shared;
 using System.ComponentModel.DataAnnotations.Schema;
+using galneTra.Academics.Models.Groups;
+using galneTra.Academics.Models.Schools;
+using galneTra.Platform.Standard.Models.Security.Definition;
 #nullable enable
 namespace galneTra.Platform.Models.Security.Identity;
 

@@ -12,6 +12,9 @@ using CulturePreference = Standard.Models.Shared.CulturePreference;
 
 
 using Humanizer;
+using galneTra.Platform.Models.Security.Authorization;
+using galneTra.Platform.Standard.Models;
+using galneTra.Platform.Standard.Models.Settings;
 
 /// <summary>
 /// Each preference section lives in its own row and is linked one-to-one through a nullable key

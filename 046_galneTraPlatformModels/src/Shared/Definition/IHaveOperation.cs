@@ -25,3 +25,5 @@ public interface IHaveOperation<TId>
     /// </summary>
     Operation? Operation { get; set; }
 }
+
+public interface IHaveOperation : IHaveOperation<long>;

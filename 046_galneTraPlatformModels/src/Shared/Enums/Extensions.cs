@@ -8,6 +8,7 @@ namespace galneTra.Platform.Models.Shared.Enums
     using System.ComponentModel.DataAnnotations;
     using System.Linq;
     using System.Reflection;
+using galneTra.Platform.Standard.Models.Shared.Enums;
 
     /// <summary>
     /// Enum extensieso

@@ -7,6 +7,7 @@ using System.Collections.ObjectModel;
 using galneTra.Platform.Models.FileSystems;
 using galneTra.Platform.Standard.Models;
 using galneTra.Platform.Standard.Models.Indentifier;
+using galneTra.Platform.Standard.Models.FileSystems;
 
 namespace galneTra.Platform.ViewModels.Communication.Chats;
 

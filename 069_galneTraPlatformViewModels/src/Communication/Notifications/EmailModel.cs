@@ -13,42 +13,42 @@ public record EmailModel : BusinessSetting
     /// <summary>
     /// Gets or sets the unique identifier for the sender.
     /// </summary>
-    [SwaggerSchema("The unique identifier for the email", nameof(Id))]
+    [SwaggerSchema("The unique identifier for the email", Title = nameof(Id))]
     public long? Id { get; set; }
 
     /// <summary>
     /// Gets or sets the title of the recipient.
     /// </summary>
-    [SwaggerSchema("The recipient's title", nameof(Title))]
+    [SwaggerSchema("The recipient's title", Title = nameof(Title))]
     public string? Title { get; set; }
 
     /// <summary>
     /// Gets or sets the recipient's fullname.
     /// </summary>
-    [SwaggerSchema("The recipient's fullname", nameof(FullName))]
+    [SwaggerSchema("The recipient's fullname", Title = nameof(FullName))]
     public string? FullName { get; set; }
 
     /// <summary>
     /// Gets or sets the URL that you are leaving.
     /// </summary>
-    [SwaggerSchema("The URI that you are leaving", nameof(Referrer))]
+    [SwaggerSchema("The URI that you are leaving", Title = nameof(Referrer))]
     public Uri? Referrer { get; set; }
 
     /// <summary>
     /// Gets or sets the URL that you are linked to target.
     /// </summary>
-    [SwaggerSchema("The URI that you are linked to target", nameof(Host))]
+    [SwaggerSchema("The URI that you are linked to target", Title = nameof(Host))]
     public Uri? Host { get; set; }
 
     /// <summary>
     /// Gets or sets the email address that the recipient can contact the organization's team.
     /// </summary>
-    [SwaggerSchema("The email address that the recipient can contact the organization's team", nameof(SupportEmail))]
+    [SwaggerSchema("The email address that the recipient can contact the organization's team", Title = nameof(SupportEmail))]
     public string? SupportEmail { get; set; }
 
     /// <summary>
     /// Gets or sets the optional support team.
     /// </summary>
-    [SwaggerSchema("The optional support team", nameof(SupportTeam))]
+    [SwaggerSchema("The optional support team", Title = nameof(SupportTeam))]
     public string? SupportTeam { get; set; }
 }

@@ -19,7 +19,7 @@ public record EmailServiceProviderCreateFrom : EmailServiceProviderUpdateFrom
     /// This property is <b><u>required</u></b>.
     /// </remarks>
     [CustomValidation(NotNull = true, CanBeEmpty = false, CanBeWhiteSpace = false, RegularExpression = ValidationConstant.NumericRegexPattern, MaxLength = 3, ErrorMessageResourceType = typeof(_ValidationMessageResources_), ErrorMessageResourceName = nameof(_ValidationMessageResources_.Length))]
-    [SwaggerSchema("The unique identifier for the organization", nameof(OrganizationId))]
+    [SwaggerSchema("The unique identifier for the organization", Title = nameof(OrganizationId))]
     public long OrganizationId { get; set; }
 
     /// <summary>
@@ -57,6 +57,6 @@ public record EmailServiceProviderCreateFrom : EmailServiceProviderUpdateFrom
     /// </ul>
     /// </remarks>
     [CustomValidation(NotNull = true, CanBeEmpty = false, CanBeWhiteSpace = false, RegularExpression = ValidationConstant.DefaultRegexPattern, MaxLength = 50, ErrorMessageResourceType = typeof(_ValidationMessageResources_), ErrorMessageResourceName = nameof(_ValidationMessageResources_.Length))]
-    [SwaggerSchema("The email provider", nameof(EmailProvider))]
+    [SwaggerSchema("The email provider", Title = nameof(EmailProvider))]
     public KnownEmailProvider EmailProvider { get; set; }
 }

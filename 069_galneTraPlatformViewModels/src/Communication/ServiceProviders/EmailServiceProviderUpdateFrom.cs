@@ -21,20 +21,20 @@ public record EmailServiceProviderUpdateFrom : Model
     /// This property is <b><u>required</u></b>.
     /// </remarks>
     [CustomValidation(NotNull = false, CanBeEmpty = false, CanBeWhiteSpace = false, MaxLength = 30, RegularExpression = ValidationConstant.DefaultRegexPattern, ErrorMessageResourceType = typeof(_ValidationMessageResources_), ErrorMessageResourceName = nameof(_ValidationMessageResources_.Length))]
-    [SwaggerSchema("The new email service provider's name", nameof(Name))]
+    [SwaggerSchema("The new email service provider's name", Title = nameof(Name))]
     public string? Name { get; set; }
 
     /// <summary>
     /// Gets or sets a boolean-based value that determines whether the email service provider will be active or inactive.
     /// </summary>
-    [SwaggerSchema("A boolean value indication whether the email service provider is active or inactive", nameof(IsEnabled))]
+    [SwaggerSchema("A boolean value indication whether the email service provider is active or inactive", Title = nameof(IsEnabled))]
     public bool IsEnabled { get; set; }
 
     /// <summary>
     /// Gets or sets the rating of the email service provider.
     /// </summary>
     [CustomValidation(NotNull = true, CanBeEmpty = false, CanBeWhiteSpace = false, RegularExpression = ValidationConstant.NumericRegexPattern, ErrorMessageResourceType = typeof(_ValidationMessageResources_), ErrorMessageResourceName = nameof(_ValidationMessageResources_.Length))]
-    [SwaggerSchema("The email service provider's rating", nameof(Rating))]
+    [SwaggerSchema("The email service provider's rating", Title = nameof(Rating))]
     public int Rating { get; set; }
 
     /// <summary>
@@ -44,7 +44,7 @@ public record EmailServiceProviderUpdateFrom : Model
     /// This property is <b><u>required</u></b>.
     /// </remarks>
     [CustomValidation(NotNull = false, CanBeEmpty = false, CanBeWhiteSpace = false, RegularExpression = ValidationConstant.AlphabetRegexPattern, MaxLength = 50, ErrorMessageResourceType = typeof(_ValidationMessageResources_), ErrorMessageResourceName = nameof(_ValidationMessageResources_.Length))]
-    [SwaggerSchema("The server name", nameof(Server))]
+    [SwaggerSchema("The server name", Title = nameof(Server))]
     public string? Server { get; set; }
 
     /// <summary>
@@ -54,13 +54,13 @@ public record EmailServiceProviderUpdateFrom : Model
     /// A valid port number range from <c>0-65535</c>.
     /// </remarks>
     [CustomValidation(NotNull = false, CanBeEmpty = false, CanBeWhiteSpace = false, RegularExpression = ValidationConstant.AlphaNumericRegexPattern, MaxLength = 5, ErrorMessageResourceType = typeof(_ValidationMessageResources_), ErrorMessageResourceName = nameof(_ValidationMessageResources_.Length))]
-    [SwaggerSchema("The port number of the host SMTP", nameof(Port))]
+    [SwaggerSchema("The port number of the host SMTP", Title = nameof(Port))]
     public int Port { get; set; }
 
     /// <summary>
     /// Gets or sets a boolean-based value that determines if secured or unsecured connection will be used.
     /// </summary>
-    [SwaggerSchema("A boolean value indicating whether a secured connection is used", nameof(UseSSl))]
+    [SwaggerSchema("A boolean value indicating whether a secured connection is used", Title = nameof(UseSSl))]
     public bool UseSSl { get; set; }
 
     /// <summary>
@@ -70,7 +70,7 @@ public record EmailServiceProviderUpdateFrom : Model
     /// This property is <b><u>required</u></b>.
     /// </remarks>
     [CustomValidation(NotNull = false, CanBeEmpty = false, CanBeWhiteSpace = false, RegularExpression = ValidationConstant.DefaultRegexPattern, MaxLength = 50, ErrorMessageResourceType = typeof(_ValidationMessageResources_), ErrorMessageResourceName = nameof(_ValidationMessageResources_.Length))]
-    [SwaggerSchema("The email login", nameof(Login))]
+    [SwaggerSchema("The email login", Title = nameof(Login))]
     public string? Login { get; set; }
 
     /// <summary>
@@ -80,7 +80,7 @@ public record EmailServiceProviderUpdateFrom : Model
     /// This property is <b><u>required</u></b>.
     /// </remarks>
     [CustomValidation(NotNull = false, CanBeEmpty = false, CanBeWhiteSpace = false, RegularExpression = ValidationConstant.DefaultRegexPattern, MaxLength = ValidationConstant.MaxBCryptLength, ErrorMessageResourceType = typeof(_ValidationMessageResources_), ErrorMessageResourceName = nameof(_ValidationMessageResources_.Length))]
-    [SwaggerSchema("The email password", nameof(Password))]
+    [SwaggerSchema("The email password", Title = nameof(Password))]
     public string? Password { get; set; }
 
     /// <summary>
@@ -88,6 +88,6 @@ public record EmailServiceProviderUpdateFrom : Model
     /// </summary>
     [NotMapped]
     [CustomValidation(NotNull = false, CanBeEmpty = false, CanBeWhiteSpace = false, RegularExpression = ValidationConstant.DefaultRegexPattern, MaxLength = ValidationConstant.MaxSummaryTextLength, ErrorMessageResourceType = typeof(_ValidationMessageResources_), ErrorMessageResourceName = nameof(_ValidationMessageResources_.Length))]
-    [SwaggerSchema("A description associated with the email", nameof(Description))]
+    [SwaggerSchema("A description associated with the email", Title = nameof(Description))]
     public string? Description { get; set; }
 }

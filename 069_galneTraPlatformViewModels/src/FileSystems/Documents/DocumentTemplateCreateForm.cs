@@ -1,4 +1,5 @@
 using galneTra.Platform.Standard.Models.Shared.Enums;
+using galneTra.Platform.Standard.Models;
 
 namespace galneTra.Platform.ViewModels.FileSystems.Documents;
 

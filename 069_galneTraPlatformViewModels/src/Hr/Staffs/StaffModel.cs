@@ -8,7 +8,6 @@ using galneTra.Platform.Standard.Models.Shared;
 using galneTra.Platform.ViewModels.Hr.Jobs;
 using galneTra.Platform.ViewModels.Security.Accounts;
 using galneTra.Platform.ViewModels.Shared.Definitions;
-using galneTra.Platform.ViewModels.Shared.Definitions.Models;
 
 namespace galneTra.Platform.ViewModels.Hr.Staffs;
 

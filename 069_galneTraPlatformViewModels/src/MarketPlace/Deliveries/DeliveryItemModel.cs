@@ -1,3 +1,4 @@
+using galneTra.Platform.Standard.Models.Currencies;
 /*
  * Extends a delivery item form with the result of delivering that item: its state text, any error
  * and the amount charged. Two identifier fields are kept out of JSON.

@@ -1,3 +1,4 @@
+using galneTra.Platform.Standard.Models.Currencies;
 /*
  * Extends the create-delivery form with delivery totals: unit count, order and item failure
  * counts, an amount, and a list of per-item results.

@@ -1,5 +1,4 @@
 using galneTra.Platform.Standard.Models;
-using galneTra.Platform.Standard.Models.Common;
 using galneTra.Platform.Standard.Models.Definition.Shared;
 using galneTra.Platform.Standard.Models.Identifier;
 

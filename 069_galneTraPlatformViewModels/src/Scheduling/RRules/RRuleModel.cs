@@ -1,5 +1,4 @@
 using galneTra.Platform.Standard.Models.Identifier;
-using galneTra.Platform.ViewModels.PlatformMappers;
 using galneTra.Platform.ViewModels.Scheduling.RRules.Forms;
 using System;
 

@@ -1,3 +1,4 @@
+using galneTra.Platform.Standard.Models;
 namespace galneTra.Platform.ViewModels.Security.Approvals;
 
 using Platform.Standard.Models.Identifier;

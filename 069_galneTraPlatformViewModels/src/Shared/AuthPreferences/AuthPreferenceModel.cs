@@ -1,3 +1,4 @@
+using galneTra.Platform.Standard.Models.Definition.Shared;
 namespace galneTra.Platform.ViewModels.Shared.AuthPreferences;
 
 /// <summary>

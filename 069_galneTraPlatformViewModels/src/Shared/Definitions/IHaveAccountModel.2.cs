@@ -7,5 +7,5 @@ namespace galneTra.Platform.ViewModels.Shared.Definitions;
 
 public interface IHaveAccountModel
 {
-    UpdateAccountForm Account { get; set; }
+    AccountUpdateForm Account { get; set; }
 }

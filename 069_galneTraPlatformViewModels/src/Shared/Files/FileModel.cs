@@ -4,6 +4,7 @@
  */
 using System.Text.Json.Serialization;
 using galneTra.Platform.Models.Shared.Enums;
+using galneTra.Platform.Standard.Models.Shared.Enums;
 
 namespace galneTra.Platform.ViewModels.Shared.Files;
 

@@ -9,5 +9,9 @@ public enum DbLocation
     AppData,
     Server,
     InMemory,
-    Temp
+    Temp,
+    SqlServer,
+    Sqlite,
+    FileSystem,
+    Cloud
 }

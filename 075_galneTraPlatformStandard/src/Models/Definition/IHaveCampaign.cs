@@ -13,3 +13,7 @@ public interface IHaveCampaign<out TKey>
     /// </summary>
     TKey CampaignId { get; }
 }
+
+public interface IHaveCampaign : IHaveCampaign<long>
+{
+}

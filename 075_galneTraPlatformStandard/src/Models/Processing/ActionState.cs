@@ -94,6 +94,10 @@ namespace galneTra.Platform.Standard.Models.Processing
     /// Implements the one-type-argument IEntityAction as well as the two-argument form with
     /// EntityAction.
     /// </summary>
+    public interface IOperation : IOperation<Entities.EntityKind>
+    {
+    }
+
     public interface IOperation<TEntityKind> : IActionState, IEntityAction<TEntityKind>, IEntityAction<TEntityKind, EntityAction> where TEntityKind : class
     {
         /// <summary>

@@ -1,7 +1,5 @@
-using galneTra.Platform.Standard.Attributes;
 using System.ComponentModel.DataAnnotations;
 using System.Text;
-using galneTra.Platform.Standard.Interfaces.Services;
 using galneTra.Platform.Standard.Models;
 
 namespace galneTra.Academics.ViewModels.Admissions.EntranceRules.Forms;

@@ -1,7 +1,6 @@
 using System.ComponentModel.DataAnnotations;
 using System.Text;
 using galneTra.Academics.ViewModels.Admissions.Forms;
-using galneTra.Platform.Standard.Interfaces.Services;
 
 namespace galneTra.Academics.ViewModels.Admissions.Submissions.Forms;
 

@@ -44,7 +44,7 @@ public record ScheduleUpdateForm: Model, IEquatable<ScheduleUpdateForm>
     /// <summary>
     /// Starts as a fresh RRuleUpdateForm, so it is never null after construction.
     /// </summary>
-    public required RRuleUpdateForm RRule { get; set; }
+    public RRuleUpdateForm RRule { get; set; }
 
     public required ObservableCollection<StaffModel> Supervisors { get; set; }
 

@@ -1,4 +1,3 @@
-using galneTra.Platform.Standard.Models.Definition.Accounting;
 
 namespace galneTra.Platform.Models.Finance.Payments.Shared;
 
@@ -21,3 +20,5 @@ public interface IHaveAccountBook<TKey>
     /// </summary>
     AccountBook AccountBook { get; }
 }
+
+public interface IHaveAccountBook : IHaveAccountBook<long>;

@@ -1,7 +1,6 @@
 /*
  * Gives a record a settable collection of the Privilege entries it holds.
  */
-using galneTra.Platform.Models.Security.Authorization.ReadModels;
 
 namespace galneTra.Platform.Models.Security.Authorization.Definition;
 

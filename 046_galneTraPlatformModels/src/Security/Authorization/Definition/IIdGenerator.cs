@@ -6,6 +6,7 @@ using galneTra.Platform.Standard.Models.Definition.Entities;
 
 using System.Threading.Tasks;
 using System.Threading;
+using galneTra.Platform.Standard.Models.Entities;
 
 
 namespace galneTra.Platform.Models.Security.Authorization.Definition;

@@ -4,6 +4,7 @@
  */
 using galneTra.Platform.Models.Shared;
 using galneTra.Platform.Standard.Constructs;
+using galneTra.Platform.Standard.Models.Entities;
 #nullable enable
 namespace galneTra.Platform.Models.Security.Authorization.Definition;
 

@@ -78,26 +78,26 @@ public enum Permission : short
 /// </summary>
 public enum UxSpace
 {
-    [Display(Description = "Home_Space", ResourceType = typeof(Geo.Standard.Lang))]
+    [Display(Description = "Home_Space", ResourceType = typeof(global::galneTra.Platform.Geo.Standard.Lang))]
     HomeUx,
-    [Display(Description = "Admin_Space", ResourceType = typeof(Geo.Standard.Lang))]
+    [Display(Description = "Admin_Space", ResourceType = typeof(global::galneTra.Platform.Geo.Standard.Lang))]
     AdminUx,
-    [Display(Description = "Teacher_Space", ResourceType = typeof(Geo.Standard.Lang))]
+    [Display(Description = "Teacher_Space", ResourceType = typeof(global::galneTra.Platform.Geo.Standard.Lang))]
     StaffUx,
-    [Display(Description = "Study_Space", ResourceType = typeof(Geo.Standard.Lang))]
+    [Display(Description = "Study_Space", ResourceType = typeof(global::galneTra.Platform.Geo.Standard.Lang))]
     StudyUx,
-    [Display(Description = "Accountant_Space", ResourceType = typeof(Geo.Standard.Lang))]
+    [Display(Description = "Accountant_Space", ResourceType = typeof(global::galneTra.Platform.Geo.Standard.Lang))]
     AccountingUx,
-    [Display(Description = "Secretary_Space", ResourceType = typeof(Geo.Standard.Lang))]
+    [Display(Description = "Secretary_Space", ResourceType = typeof(global::galneTra.Platform.Geo.Standard.Lang))]
     SecretaryUx,
-    [Display(Description = "Salary_Space", ResourceType = typeof(Geo.Standard.Lang))]
+    [Display(Description = "Salary_Space", ResourceType = typeof(global::galneTra.Platform.Geo.Standard.Lang))]
     SalaryUx,
-    [Display(Description = "Student_Space", ResourceType = typeof(Geo.Standard.Lang))]
+    [Display(Description = "Student_Space", ResourceType = typeof(global::galneTra.Platform.Geo.Standard.Lang))]
     StudentUx,
-    [Display(Description = "Guardian_Space", ResourceType = typeof(Geo.Standard.Lang))]
+    [Display(Description = "Guardian_Space", ResourceType = typeof(global::galneTra.Platform.Geo.Standard.Lang))]
     GuardianUx,
-    [Display(Description = "Assistant_Space", ResourceType = typeof(Geo.Standard.Lang))]
+    [Display(Description = "Assistant_Space", ResourceType = typeof(global::galneTra.Platform.Geo.Standard.Lang))]
     AssistantUx,
-    [Display(Description = "System_Space", ResourceType = typeof(Geo.Standard.Lang))]
+    [Display(Description = "System_Space", ResourceType = typeof(global::galneTra.Platform.Geo.Standard.Lang))]
     SystemUx
 }

@@ -3,8 +3,6 @@
  * the single optional link in IHaveIdentityGroup.
  */
 using galneTra.Platform.Models.Security.Authorization.Enums;
-using galneTra.Platform.Models.Security.Authorization.ReadModels;
-using galneTra.Platform.Models.Security.Identity.Enums;
 
 namespace galneTra.Platform.Models.Security.Identity.Definition;
 public interface IHaveIdentityGroups

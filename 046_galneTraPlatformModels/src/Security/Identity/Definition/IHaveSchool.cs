@@ -6,3 +6,5 @@ public interface IHaveSchool<TKey>
 {
     TKey SchoolId { get; }
 }
+
+public interface IHaveSchool : IHaveSchool<long>;

@@ -16,7 +16,7 @@ public record NotificationPreferenceUpdateForm : Model
     /// <remarks>
     /// This property is <b><u>required</u></b>.
     /// </remarks>
-    [SwaggerSchema("A boolean value that determines the do not disturb option", nameof(DoNotDisturb))]
+    [SwaggerSchema("A boolean value that determines the do not disturb option", Title = nameof(DoNotDisturb))]
     public bool DoNotDisturb { get; set; }
 
     /// <summary>
@@ -25,7 +25,7 @@ public record NotificationPreferenceUpdateForm : Model
     /// <remarks>
     /// This property is <b><u>required</u></b>.
     /// </remarks>
-    [SwaggerSchema("A boolean value that determines the silent option", nameof(Silent))]
+    [SwaggerSchema("A boolean value that determines the silent option", Title = nameof(Silent))]
     public bool Silent { get; set; }
 
     /// <summary>
@@ -34,7 +34,7 @@ public record NotificationPreferenceUpdateForm : Model
     /// <remarks>
     /// This property is <b><u>required</u></b>.
     /// </remarks>
-    [SwaggerSchema("A boolean value that determines the vibration option", nameof(Vibrate))]
+    [SwaggerSchema("A boolean value that determines the vibration option", Title = nameof(Vibrate))]
     public bool Vibrate { get; set; }
 
     /// <summary>
@@ -43,6 +43,6 @@ public record NotificationPreferenceUpdateForm : Model
     /// <remarks>
     /// This property is <b><u>required</u></b>.
     /// </remarks>
-    [SwaggerSchema("A boolean value that determines the flash option", nameof(Flash))]
+    [SwaggerSchema("A boolean value that determines the flash option", Title = nameof(Flash))]
     public bool Flash { get; set; }
 }

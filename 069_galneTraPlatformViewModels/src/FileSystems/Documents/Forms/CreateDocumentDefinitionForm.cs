@@ -5,6 +5,7 @@
  */
 using galneTra.Platform.Models.FileSystems;
 using galneTra.Platform.Models.Shared.Enums;
+using galneTra.Platform.Standard.Models.Shared.Enums;
 
 namespace galneTra.Platform.ViewModels.FileSystems.Documents.Forms;
 

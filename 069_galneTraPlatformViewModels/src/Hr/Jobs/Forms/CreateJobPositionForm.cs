@@ -3,7 +3,6 @@
  * update fields; unlike the inherited fields, they are plain auto-properties.
  */
 using galneTra.Platform.Standard.Models.Indentifier;
-using galneTra.Platform.Standard.Models.Invariants;
 using System.ComponentModel.DataAnnotations;
 
 namespace galneTra.Platform.ViewModels.Hr.Jobs.Forms;

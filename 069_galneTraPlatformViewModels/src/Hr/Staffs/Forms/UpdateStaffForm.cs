@@ -26,9 +26,9 @@ public record UpdateStaffForm : Standard.Models.Model, IHaveAccountModel
 
     public UpdateJobPositionForm JobPosition { get; set; }
 
-    public UpdateAccountForm Account
+    public AccountUpdateForm Account
     {
-        get => Get(nameof(Account), (UpdateAccountForm)null)!;
+        get => Get(nameof(Account), (AccountUpdateForm)null)!;
         set => Set(value, nameof(Account));
     }
 }

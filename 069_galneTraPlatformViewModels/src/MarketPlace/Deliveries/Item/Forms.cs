@@ -4,16 +4,12 @@
  * adds nothing beyond Model.
  */
 using galneTra.Platform.Models.Communication;
-using galneTra.Platform.Models.Communication.Notifications.Enums;
 using galneTra.Platform.Models.Shared.Enums;
 using galneTra.Platform.Standard;
 using galneTra.Platform.Standard.Models;
-using galneTra.Platform.Standard.Models.Definition.Token;
 using galneTra.Platform.Standard.Models.Indentifier;
-using galneTra.Platform.Standard.Models.Rest;
-using galneTra.Platform.Standard.Models.Secure;
-using galneTra.Platform.ViewModels.Identity.Users;
 using System.ComponentModel.DataAnnotations;
+using galneTra.Platform.Standard.Models.Shared.Enums;
 
 namespace galneTra.Platform.ViewModels.MarketPlace.Deliveries.Item
 {

@@ -1,4 +1,3 @@
-using galneTra.Platform.ViewModels.PlatformMappers;
 using galneTra.Platform.ViewModels.Scheduling.RRules.Forms;
 using galneTra.Platform.Standard.Models.Identifier;
 

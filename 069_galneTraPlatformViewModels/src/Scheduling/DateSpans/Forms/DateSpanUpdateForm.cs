@@ -1,9 +1,6 @@
-using galneTra.Platform.ViewModels.Scheduling.DateSpans.Filters;
 using galneTra.Platform.Standard.Models;
 using galneTra.Platform.Standard.Models.Identifier;
-using galneTra.Platform.Standard.Extensions.Linq;
 using System.Linq.Expressions;
-using galneTra.Platform.ViewModels.PlatformMappers;
 using galneTra.Platform.ViewModels.Scheduling.RRules.Forms;
 
 namespace galneTra.Platform.ViewModels.Scheduling.DateSpans.Forms

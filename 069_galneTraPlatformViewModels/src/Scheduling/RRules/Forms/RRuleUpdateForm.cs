@@ -1,4 +1,3 @@
-using galneTra.Platform.Standard.Extensions.Linq;
 using galneTra.Platform.Standard.Models;
 using galneTra.Platform.Standard.Models.Definition.Dates;
 using galneTra.Platform.Standard.Models.Shared.Enums;

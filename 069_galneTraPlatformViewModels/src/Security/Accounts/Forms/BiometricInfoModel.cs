@@ -1,5 +1,3 @@
-using galneTra.Platform.Standard.Extensions.Linq;
-using galneTra.Platform.ViewModels.PlatformMappers;
 
 namespace galneTra.Platform.ViewModels.Security.Accounts.Forms
 {

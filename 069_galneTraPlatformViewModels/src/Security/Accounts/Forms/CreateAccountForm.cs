@@ -15,10 +15,10 @@ namespace galneTra.Platform.ViewModels.Security.Accounts.Forms;
 
 /// <summary>
 /// Address and Preference below hide the inherited properties of the same names. Code holding a
-/// CreateAccountForm sees the Create forms, while code holding it as an UpdateAccountForm sees the
+/// CreateAccountForm sees the Create forms, while code holding it as an AccountUpdateForm sees the
 /// base Update forms, which are separate values.
 /// </summary>
-public record CreateAccountForm : UpdateAccountForm
+public record CreateAccountForm : AccountUpdateForm
 {
     /// <summary>
     /// Account school

@@ -2,14 +2,14 @@
  * Holds the editable details of an account: photo, nested address and preference forms, personal
  * and identity data, newsletter and terms flags, and the password question and answer. No property
  * has a field of its own: each reads and writes through the Get/Set store of Model, with reads
- * keyed by the property name. CreateAccountForm builds on this set for sign-up.
+ * keyed by the property name. AccountCreateForm builds on this set for sign-up.
  */
 using System.ComponentModel.DataAnnotations;
 
 using galneTra.Platform.Geo.Standard;
-using galneTra.Platform.Geo.Standard.Culture;
-using galneTra.Platform.Models.Security.Identity.Definition;
-using galneTra.Platform.Models.Shared.Enums;
+using galneTra.Platform.Standard.Culture;
+using galneTra.Platform.Standard.Models.Definition;
+using galneTra.Platform.Standard.Models.Shared.Enums;
 using galneTra.Platform.Standard.Models;
 using galneTra.Platform.Standard.Models.Indentifier;
 using galneTra.Platform.ViewModels.Shared.Addresses.Forms;
@@ -20,7 +20,7 @@ namespace galneTra.Platform.ViewModels.Security.Accounts.Forms;
 /// <summary>
 /// PhotoId is nullable, so an account can be saved without a photo.
 /// </summary>
-public record UpdateAccountForm : Model, IHaveOptionalPhoto
+public record AccountUpdateForm : Model, IHaveOptionalPhoto
 {
     /// <summary>
     /// User photo entry point
@@ -35,11 +35,11 @@ public record UpdateAccountForm : Model, IHaveOptionalPhoto
     /// Account address
     /// </summary>
     [Display(ResourceType = typeof(Lang), Name = nameof(Address))]
-    public UpdateAddressForm Address
+    public AddressUpdateForm Address
     {
-        // A fresh UpdateAddressForm is passed to Get as the fallback value. Unlike the plain
+        // A fresh AddressUpdateForm is passed to Get as the fallback value. Unlike the plain
         // getters, this one names its own default instead of relying on the type's default.
-        get => Get(nameof(Address), new UpdateAddressForm());
+        get => Get(nameof(Address), new AddressUpdateForm());
         set => Set(value);
     }
 
@@ -47,10 +47,19 @@ public record UpdateAccountForm : Model, IHaveOptionalPhoto
     /// Account preference
     /// </summary>
     [Display(ResourceType = typeof(Lang), Name = nameof(Preference))]
-    public UpdatePreferenceForm Preference
+    public PreferenceUpdateForm Preference
     {
-        // Same fallback pattern as Address, with a new UpdatePreferenceForm.
-        get => Get(nameof(Preference), new UpdatePreferenceForm());
+        // Same fallback pattern as Address, with a new PreferenceUpdateForm.
+        get => Get(nameof(Preference), new PreferenceUpdateForm());
+        set => Set(value);
+    }
+
+    /// <summary>
+    /// Face picture and identity documents; null when none are attached
+    /// </summary>
+    public BiometricInfoUpdateForm? Biometric
+    {
+        get => Get<BiometricInfoUpdateForm?>(nameof(Biometric));
         set => Set(value);
     }
 

@@ -1,4 +1,6 @@
-using Id = galneTra.Platform.Standard.Models.Identifier.Id;
+using galneTra.Platform.Standard.Models;
+using galneTra.Platform.Standard.Models.Definition.Shared;
+using galneTra.Platform.Standard.Culture;
 
 namespace galneTra.Platform.ViewModels.Shared.Addresses.Forms;
 

@@ -7,7 +7,7 @@
  */
 using System.ComponentModel.DataAnnotations;
 
-using galneTra.Platform.Geo.Standard.Culture;
+using galneTra.Platform.Standard.Culture;
 
 namespace galneTra.Platform.ViewModels.Shared.Addresses.Forms;
 /// <summary>

@@ -3,7 +3,7 @@
  * currency. Each value is stored by name through the base model's Get and Set.
  */
 using System.ComponentModel.DataAnnotations;
-using galneTra.Platform.Geo.Standard.Culture;
+using galneTra.Platform.Standard.Culture;
 
 namespace galneTra.Platform.ViewModels.Shared.CulturePreferences.Forms; 
 

@@ -5,6 +5,7 @@
 using galneTra.Platform.Models.Shared;
 using galneTra.Platform.Standard.Models.Indentifier;
 using galneTra.Platform.Standard.Models.Processing;
+using galneTra.Platform.Standard.Models.Entities;
 
 namespace galneTra.Platform.ViewModels.Shared.Operations.Forms;
 

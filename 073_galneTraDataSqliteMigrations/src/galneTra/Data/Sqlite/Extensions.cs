@@ -6,6 +6,7 @@ using galneTra.Data.Standard;
 using galneTra.Data.Standard.Definitions;
 using galneTra.Platform.Standard.Models.Definition;
 using galneTra.Platform.Standard.Models.Settings;
+using galneTra.Security.DataProtection.Backups;
 using galneTra.Security.Standard.DataProtection;
 
 namespace galneTra.Data.Sqlite;
@@ -26,7 +27,7 @@ public static class Extensions
 	{
 		services.AddEntityFrameworkSqlite();
 
-		if (store is DbLocation.Memory)
+		if (store is DbLocation.InMemory)
 		{
 			// An in-memory store has no file to back up or create, so no-op implementations are
 			// registered.
@@ -39,6 +40,9 @@ public static class Extensions
 			services.AddTransient<IDbCreator, SqliteDbCreator>();
 		}
 
+		// The backup service over the creator above (BackupPolicyController, DbOpsService before migrating).
+		services.AddTransient<DbBackupService>();
+
 		return services;
 	}
 
@@ -47,7 +51,7 @@ public static class Extensions
 	{
 		var connectionString = serviceProvider.GetRequiredService<ConnectionStringsSetting>();
 
-		if (connectionString.Store is DbLocation.Memory)
+		if (connectionString.Store is DbLocation.InMemory)
 		{
 			// A SqliteConnection registered in the container takes precedence over the static one.
 			var by = serviceProvider.GetService<SqliteConnection>();

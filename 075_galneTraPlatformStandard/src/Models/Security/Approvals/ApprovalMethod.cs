@@ -7,5 +7,6 @@ namespace galneTra.Platform.Standard.Models.Security.Approvals
     /// Members are stored by ordinal, so Both is 0 and Auto is 4; appending keeps stored values
     /// stable, while inserting or reordering shifts them.
     /// </summary>
-    public enum ApprovalMethod { Both, Any, Left, Right, Auto }
+    [Flags]
+    public enum ApprovalMethod { Both, Any, Left, Right, Auto, Delete = 8, Undelete = 16, Enable = 32, Disable = 64, Update = 128, OnCreateUpdateDelete = 256 }
 }

@@ -38,4 +38,8 @@ namespace galneTra.Platform.Standard.Models.Security.Definition
         /// </summary>
         bool IsMutable { get; set; }
     }
+
+    public interface IHaveMembership : IHaveMembership<long>
+    {
+    }
 }

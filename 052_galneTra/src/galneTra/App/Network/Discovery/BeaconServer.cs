@@ -80,7 +80,7 @@ public class BeaconServer(Factory factory, ISetting<galneTra.Platform.Standard.M
         try
         {
             var discovered = new Discovered.Discovered();
-            _broadcaster = await discovered.StartAsync(source, announceUri, cancellationToken: cancellationToken);
+            _broadcaster = await discovered.StartAsync(source, announceUri, token: cancellationToken);
         }
         catch (Exception ex)
         {

@@ -1,0 +1,9 @@
+using galneTra.Platform.Standard.Models.Definition.Shared;
+
+namespace galneTra.Communication.Standard.Settings;
+
+public record AfricasTalkingSetting : ICanBeEnabled
+{
+    public Uri Uri { get; set; }
+    public bool IsEnabled => Uri is {IsAbsoluteUri: true};
+}
