@@ -37,7 +37,7 @@ namespace galneTra.Platform.Organizations
         /// </summary>
         public OrganizationModule() : base(static builder =>
             builder
-                    .Add<Organization>(scope: PermissionScope.Both, spaceBuilding: static v =>
+                    .Add<Organization>(scope: PermissionScope.Both, children: static v =>
                         v.Add<LegalProfile>(
                         scope: PermissionScope.Any,
                         null, null,
@@ -111,7 +111,7 @@ namespace galneTra.Platform.Organizations
                     .Add<AuditTrail>(scope: PermissionScope.Both)
 
                     .Add<FileEntry>(
-                        scope: PermissionScope.Both, spaceBuilding: null, null,
+                        scope: PermissionScope.Both, children: null, null,
                         static async (entry, context, token) =>
                         {
                             var currentParentId = entry.ParentId;
@@ -120,7 +120,7 @@ namespace galneTra.Platform.Organizations
                             // The second predicate matches any organization that has staff, so
                             // with one staffed organization in the table the first such row can be
                             // returned regardless of ParentId.
-                            if (entry.EntryType == EntryType.Directory)
+                            if (entry.Type == Standard.Models.Shared.Enums.FileFormat.Folder)
                             {
                                 var organizationId = await context.Set<Organization>()
                                     .Where(o => o.Id == entry.ParentId || (o.Staffs != null && o.Staffs.Any()))
@@ -146,7 +146,7 @@ namespace galneTra.Platform.Organizations
                     .Add<Zone>()
                     .Add<DeliveryBatch>(
                     scope: PermissionScope.Any,
-                    spaceBuilding: static v => v.Add<DeliveryItem>(
+                    children: static v => v.Add<DeliveryItem>(
                     scope: PermissionScope.Any,
                     null, null, null, static (entry, _, _) => Task.FromResult(entry.BatchId), null, null, null),
                         null,
@@ -208,7 +208,7 @@ namespace galneTra.Platform.Organizations
                         null, null, null, null
                     ).Add<Staff>(
                     scope: PermissionScope.Both,
-                    spaceBuilding: static v => v.Add<Models.Hr.JobPosition>(),
+                    children: static v => v.Add<Models.Hr.JobPosition>(),
                        null,
                     static (entry, _, _) => Task.FromResult(new long?(entry.OrganizationId)),
                      null, null,
@@ -251,7 +251,7 @@ namespace galneTra.Platform.Organizations
                     },
                     null, null, null, null)
                     .Add<Chat>(scope: PermissionScope.Initiator,
-                        spaceBuilding: static v => v.Add<Message>(
+                        children: static v => v.Add<Message>(
                             scope: PermissionScope.Any,
                             null, null,
                             static (entry, context, token) =>
@@ -299,7 +299,7 @@ namespace galneTra.Platform.Organizations
                         },
                         null, null, null, null)
                     .Add<AccountBook>(scope: PermissionScope.Any,
-                    spaceBuilding: static v => v.Add<PaymentTransfer>(
+                    children: static v => v.Add<PaymentTransfer>(
                         scope: default,
                         null, null,
                         static async (entry, context, token) =>
@@ -398,23 +398,23 @@ namespace galneTra.Platform.Organizations
             var organizationSpaces = await dbContext.Set<Organization>()
                 .Where(e => e.Id == organizationId && e.Staffs!.Any(a =>
                                             a.AccountId == accountId && (a.ApprovalId == null
-                                              || a.Approval!.Operation!.State == Standard.Enums.OperationState.Approved))
+                                              || a.Approval!.Operation!.State == Standard.Models.Processing.ActionState.Approved))
                                             || (e.ParentId == organizationId && e.Parent!.Staffs!.Any(a =>
                                             a.AccountId == accountId && (a.ApprovalId == null
-                                              || a.Approval!.Operation!.State == Standard.Enums.OperationState.Approved)))
+                                              || a.Approval!.Operation!.State == Standard.Models.Processing.ActionState.Approved)))
                                             || e.Children!.Any(v => v.Id == organizationId && e.Staffs!.Any(a =>
                                             a.AccountId == accountId && (a.ApprovalId == null
-                                              || a.Approval!.Operation!.State == Standard.Enums.OperationState.Approved)))
+                                              || a.Approval!.Operation!.State == Standard.Models.Processing.ActionState.Approved)))
                                             || (organizationId == null && e.Staffs!.Any(a =>
                                             a.AccountId == accountId && (a.ApprovalId == null
-                                              || a.Approval!.Operation!.State == Standard.Enums.OperationState.Approved)))).Select(e => new
+                                              || a.Approval!.Operation!.State == Standard.Models.Processing.ActionState.Approved)))).Select(e => new
                                               {
                                                   e.Id,
                                                   e.Name,
                                                   e.Description,
                                                   StaffId = e.Staffs!.Where(a =>
                                                               a.AccountId == accountId && (a.ApprovalId == null
-                                                              || a.Approval!.Operation!.State == Standard.Enums.OperationState.Approved)).Select(a => a.Id).FirstOrDefault()
+                                                              || a.Approval!.Operation!.State == Standard.Models.Processing.ActionState.Approved)).Select(a => a.Id).FirstOrDefault()
                                               })
                 .ToHashSetAsync(token);
 
@@ -425,7 +425,7 @@ namespace galneTra.Platform.Organizations
                 organizationSpaces = await dbContext.Set<Organization>()
                 .Where(e => e.Staffs!.Any(a =>
                                             a.AccountId == accountId && (a.ApprovalId == null
-                                              || a.Approval!.Operation!.State == Standard.Enums.OperationState.Approved)))
+                                              || a.Approval!.Operation!.State == Standard.Models.Processing.ActionState.Approved)))
                 .OrderBy(e => e.Name).Select(e => new
                 {
                     e.Id,

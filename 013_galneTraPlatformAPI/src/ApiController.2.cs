@@ -308,7 +308,7 @@ public abstract class ApiController<T, TModel, TController> : ApiController<TCon
             // fields, including the zone name; other entities fall back to their own Name.
             if (typeof(T).Implement<IHaveAccount>())
             {
-                var account = Expression.Property(parameter, nameof(IHaveAccount.Account));
+                var account = Expression.Property(parameter, nameof(IUserEntity<Account>.Account));
                 var address = Expression.Property(account, nameof(Account.Address));
 
                 properties.Add(Expression.Property(account, nameof(Account.FirstName)));
@@ -403,7 +403,7 @@ public abstract class ApiController<T, TModel, TController> : ApiController<TCon
         if (approvals.NotEmpty())
         {
             var parameter = Expression.Parameter(typeof(T), "e");
-            var approvalProperty = Expression.Property(parameter, nameof(IHaveApproveWitness.Approval));
+            var approvalProperty = Expression.Property(parameter, nameof(IHaveApproval.Approval));
             var operationProperty = Expression.Property(approvalProperty, nameof(Approval.Operation));
             var stateProperty = Expression.Property(operationProperty, nameof(Operation.State));
 
@@ -431,12 +431,12 @@ public abstract class ApiController<T, TModel, TController> : ApiController<TCon
         if (genders.NotEmpty())
         {
             var parameter = Expression.Parameter(typeof(T), "e");
-            var accountProperty = Expression.Property(parameter, nameof(IHaveAccount.Account));
+            var accountProperty = Expression.Property(parameter, nameof(IUserEntity<Account>.Account));
             var genderProperty = Expression.Property(accountProperty, nameof(Account.Gender));
 
-            // Like the approvals filter, this lambda only supplies the Contains method; Gender.All
+            // Like the approvals filter, this lambda only supplies the Contains method; Gender.Default
             // in it is not part of the filter.
-            Expression<Func<IEnumerable<Gender>, bool>> expression = e => e.Contains(Gender.All);
+            Expression<Func<IEnumerable<Gender>, bool>> expression = e => e.Contains(Gender.Default);
             var methodCall = (MethodCallExpression)expression.Body;
             var containsMethod = methodCall.Method;
 
@@ -479,10 +479,10 @@ public abstract class ApiController<T, TModel, TController> : ApiController<TCon
         {
             var parameter = Expression.Parameter(typeof(T), "e");
 
-            var approvalProperty = Expression.Property(parameter, nameof(IHaveApproveWitness.Approval));
-            var approvedOnProperty = Expression.Property(approvalProperty, nameof(Approval.RightApprovedOn));
+            var approvalProperty = Expression.Property(parameter, nameof(IHaveApproval.Approval));
+            var approvedOnProperty = Expression.Property(approvalProperty, nameof(Approval.ApprovedOn));
 
-            var approvedByProperty = Expression.Property(approvalProperty, nameof(Approval.RightApprovedBy));
+            var approvedByProperty = Expression.Property(approvalProperty, nameof(Approval.ApprovedBy));
 
             // Use the 'Contains' extension  method to check if the property is in the list
             Expression<Func<IEnumerable<long>, bool>> expression = e => e.Contains(1);
@@ -758,7 +758,7 @@ public abstract class ApiController<T, TModel, TController> : ApiController<TCon
                 var approvalId = await _approvals.Add(rootEntity, ActionState.WriteUpdate, _httpContext.RequestAborted).Throw();
 
                 // ReSharper disable once UsePatternMatching >>>>>> don't change it!
-                ((IHaveApproval<long?>)rootEntity).ApprovalId = (long?)approvalId;
+                ((IHaveApproval<long?>)rootEntity).ApprovalId = approvalId.As<Id?>();
             }
         }
         catch{/* ignore */}

@@ -8,6 +8,7 @@ using galneTra.Platform.Standard.Models.Dashboards;
 using galneTra.Platform.Standard.Models.Definition;
 using galneTra.Platform.Standard.Models.Definition.Shared;
 using galneTra.Platform.Standard.Models.Entities;
+using Lang = galneTra.Platform.Standard.Lang;
 using Humanizer;
 using Microsoft.AspNetCore.Mvc;
 

@@ -1,7 +1,4 @@
 using galneTra.Platform.Standard.Constructs.API;
-using galneTra.Platform.Standard.Constructs.Types.Errors;
-using galneTra.Platform.Standard.Definition.API;
-using galneTra.Platform.Standard.Definition.API.Filters;
 using galneTra.Platform.Standard.Extensions;
 using galneTra.Platform.Standard.Models;
 using galneTra.Platform.Standard.Models.Definition.Entities;
@@ -97,7 +94,7 @@ namespace galneTra.Platform.Configs
 				await repository.AddAsync(entry, token);
 				return this.CreatedAt(entry.Key, null);
 			};
-			await repository.UpdateAsync(new()
+			await repository.UpdateAsync(new ConfigItem()
 			{
 				Id = entry.Id, Key = key, Value = value
 			}, token).Throw();

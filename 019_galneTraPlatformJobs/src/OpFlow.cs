@@ -9,8 +9,11 @@ using galneTra.Platform.Models;
 using galneTra.Platform.Models.Shared;
 using galneTra.Platform.Standard.Models.Definition.Shared;
 using galneTra.Platform.Standard.Models.Processing;
+using galneTra.Platform.Standard.Models.Entities;
 
 namespace galneTra.Platform.Jobs;
+
+using Communication = galneTra.Platform.Models.Communication;
 
 public class OpFlow
 {

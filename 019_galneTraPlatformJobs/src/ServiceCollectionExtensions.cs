@@ -47,7 +47,8 @@ namespace galneTra.Platform.Jobs {
 
         public static IServiceCollection AddTasks(this IServiceCollection services, Action<TasksSetting>? options = null) {
 
-            services.AddSingleton<TaskQueue>().AddScoped<ITaskQueue, TaskQueueAPI>().AddHostedService<TaskRunner>();
+            // The one TaskQueue is the ITaskQueue of every caller, the modules' hosted service (a singleton) included.
+            services.AddSingleton<TaskQueue>().AddSingleton<ITaskQueue>(e => e.GetRequiredService<TaskQueue>()).AddHostedService<TaskRunner>();
 
             if (options != null) {
                 services.AddSingleton(provider => {

@@ -9,7 +9,7 @@ namespace galneTra.Communication.Standard;
 /// other subscribers.
 /// </summary>
 public struct OperationArg() :
-    galneTra.Platform.Models.Shared.Definition.IOperation,
+    IOperation,
     IOperation<Entities.EntityKind>,
     IActionState,
     IEntityAction<Entities.EntityKind, EntityAction>

@@ -38,7 +38,7 @@ public class ChatController(Factory factory) : ApiController<Chat, ChatModel, Ch
             {
                 Entity = form.Membership.Entity,
                 EntityId = form.Membership.EntityId,
-                Action = EntityAction.READ,
+                Action = EntityAction.Read,
             }, token);
             entry.MembershipId = membership.Id;
             // The navigation is cleared so that only MembershipId links the chat to the membership
@@ -65,27 +65,27 @@ public class ChatController(Factory factory) : ApiController<Chat, ChatModel, Ch
                 GrantorId = parentMembershipId,
                 EntityKind = ((IHaveId)parentEntity).Kind(),
                 EntityId = ((IHaveId)parentEntity).Id,
-                Action = EntityAction.READ,
+                Action = EntityAction.Read,
             }, token);
             await _memberships.AddSubGroup(entry.MembershipId, permission.MembershipId, token);
             //[5]
-            await _authz.Grant(new()
+            await _authz.Grant(new MembershipContext()
             {
                 GrantorId = parentMembershipId,
                 MembershipId = entry.MembershipId,
                 EntityId = entry.Id,
                 EntityKind = ((IHaveId)entry).Kind(),
-                Action = EntityAction.READ,
+                Action = EntityAction.Read,
             }, token).Throw();
             // The chat membership receives DELETE as well as READ on the chat; both grants throw
             // on failure, so ChatId is only written once both succeed.
-            await _authz.Grant(new()
+            await _authz.Grant(new MembershipContext()
             {
                 GrantorId = parentMembershipId,
                 MembershipId = entry.MembershipId,
                 EntityId = entry.Id,
                 EntityKind = ((IHaveId)entry).Kind(),
-                Action = EntityAction.DELETE,
+                Action = EntityAction.Delete,
             }, token).Throw();
 
             // ChatId is set through the change tracker by name, so any parent entity with a ChatId

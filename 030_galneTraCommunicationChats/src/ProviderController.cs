@@ -32,7 +32,7 @@ public class ProviderController(Factory factory) :
                 entry.Server = "smtp.SendGrid.com";
                 entry.Port = 587;
                 break;
-            case KnownEmailProvider.SMTP:
+            case KnownEmailProvider.Custom:
                 break;
             default:
                 throw new ArgumentOutOfRangeException();

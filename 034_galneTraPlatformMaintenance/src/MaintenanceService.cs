@@ -6,6 +6,7 @@ using galneTra.Platform.Standard.Models;
 using Microsoft.Extensions.Hosting;
 using Microsoft.Extensions.Logging;
 using System.Diagnostics;
+using Humanizer;
 
 namespace galneTra.Platform.Maintenance;
 

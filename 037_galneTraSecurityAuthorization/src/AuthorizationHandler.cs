@@ -1,5 +1,6 @@
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Authorization;
+using galneTra.Security.Authorization.Authz;
 
 namespace galneTra.Security.Authorization;
 

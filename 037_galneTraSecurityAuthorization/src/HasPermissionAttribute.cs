@@ -5,6 +5,7 @@
 using galneTra.Platform.Models.Security.Authorization.Enums;
 using galneTra.Platform.Models.Shared;
 using galneTra.Platform.Standard.Models.Processing;
+using galneTra.Platform.Standard.Models.Entities;
 using Microsoft.AspNetCore.Authorization;
 
 namespace galneTra.Security.Authorization

@@ -170,12 +170,12 @@ public static class Extensions
 
    public static IQueryable<Groups.Enrollment> Enrolled(this IQueryable<Groups.Group> groups, DateTimeOffset today)
    {
-      return groups.SelectMany(e => e.Enrollments.Where(v => v.Status == EnrollmentStatus.Registered && v.Campaign.EndsOn >= today));
+      return groups.SelectMany(e => e.Enrollments.Where(v => v.Status == EnrollmentStatus.Accepted && v.Campaign.EndsOn >= today));
    }
 
    public static IEnumerable<Groups.Enrollment> Enrolled(this Groups.Group group, DateTimeOffset today)
    {
-      return group.Enrollments.Where(e => e.Status == EnrollmentStatus.Registered && e.Campaign.EndsOn >= today);
+      return group.Enrollments.Where(e => e.Status == EnrollmentStatus.Accepted && e.Campaign.EndsOn >= today);
    }
 
    public static IEnumerable<Studies.Discipline> Disciplines(this Groups.Group group)
@@ -186,7 +186,7 @@ public static class Extensions
    public static IQueryable<Groups.Enrollment> Enrolled(this IQueryable<Groups.Track> tracks, DateTimeOffset today)
    {
       // Unlike the group overloads, this counts any status other than None, not only Registered.
-      return tracks.SelectMany(t => t.Groups.SelectMany(group => group.Enrollments.Where(e => e.Status != EnrollmentStatus.None && e.Campaign.EndsOn >= today)));
+      return tracks.SelectMany(t => t.Groups.SelectMany(group => group.Enrollments.Where(e => e.Status != EnrollmentStatus.Waiting && e.Campaign.EndsOn >= today)));
    }
 
    public static IEnumerable<Examinations.Assiduity> Absents(this Schedules.Schedule schedule, QueryFilter queryFilter)
@@ -223,7 +223,7 @@ public static class Extensions
       // Decimals are shown for weighted averages, for a fractional precision, or for any scale
       // with a fractional Value. Single marks (isAvg false) only look at precision.
       bool isDecimal = isAvg
-                          ? gradingSystem.AverageMethod == GradeAverageMethod.Weighted ||
+                          ? gradingSystem.AverageMethod == GradeAverageMethod.Gpa ||
                             gradingSystem.Precision % 1 > 0 ||
                             gradingSystem.Scales.Any(e =>
                                                      {
@@ -233,16 +233,16 @@ public static class Extensions
                           : gradingSystem.Precision % 1 > 0;
       if (score is null)
       {
-         return gradingSystem.AverageMethod == GradeAverageMethod.Number && isAvg
+         return gradingSystem.AverageMethod == GradeAverageMethod.Avg && isAvg
                       ? $"{Strinize(avg)} /{gradingSystem.Max}"
                       : Strinize(avg);
       }
 
-      if (gradingSystem.AverageMethod == GradeAverageMethod.Number)
+      if (gradingSystem.AverageMethod == GradeAverageMethod.Avg)
       {
          return isAvg
                    ? $"{Strinize(avg)} /{gradingSystem.Max}"
-                   : $"{Strinize(avg)}" + (gradingSystem.Representation == GradeRepresentation.Both && string.IsNullOrEmpty(score.Alpha) == false ? " (" + score.Alpha + ")" : "");
+                   : $"{Strinize(avg)}" + (gradingSystem.Representation == GradeRepresentation.Alpha && string.IsNullOrEmpty(score.Alpha) == false ? " (" + score.Alpha + ")" : "");
       }
 
       // For averages the scale's Value is shown, or avg if Value is absent. For single marks the
@@ -257,7 +257,7 @@ public static class Extensions
 
    public static IEnumerable<Groups.Enrollment> Enrollments(this Schools.Student student, SearchFilter queryFilter)
    {
-      return student.Enrollments.Where(e => e.Campaign.Between(queryFilter.StartOn, queryFilter.EndsOn) && e.Status == EnrollmentStatus.Registered);
+      return student.Enrollments.Where(e => e.Campaign.Between(queryFilter.StartOn, queryFilter.EndsOn) && e.Status == EnrollmentStatus.Accepted);
    }
 
    /// <summary>

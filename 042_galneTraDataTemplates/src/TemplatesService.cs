@@ -158,7 +158,7 @@ public class TemplatesService : BaseAPI<DeliveryItem, TemplatesService>
 
                                 .Paragraph(
                                     MailBody.CreateBlock().StrongText("Country: ")
-                                        .Text(deliveryItem.Account.Address.Country.GetName())
+                                        .Text(deliveryItem.Account.Address.Country.GetValueOrDefault().GetName())
                                 )
 
                                 .Paragraph(

@@ -124,7 +124,7 @@ namespace galneTra.Security
                                                       EntityId                  = entity.Id,
                                                       Entity                    = entity.Kind(),
                                                       
-                                                      Action                    = EntityAction.Insert,
+                                                      Action                    = EntityAction.Add,
                                                       State                     = ActionState.Pending,
                                                   },
 

@@ -2,13 +2,11 @@ using Azure.Identity;
 using galneTra.Platform.API;
 using galneTra.Platform.Standard.Extensions;
 using galneTra.Platform.Standard.Models.Entities;
-using galneTra.Platform.Standard.Models.Enumerations.Type;
 using galneTra.Platform.Standard.Models.Security;
 using galneTra.Platform.Standard.Models.Settings;
-using galneTra.Platform.Models.Data.Contexts.Misc;
-using galneTra.Platform.Models.Data.Contexts.Tenant;
-using galneTra.Platform.Models.Extensions;
 using galneTra.Platform.Models.Security.Identity;
+using galneTra.Platform.Models.Security.Authorization;
+using galneTra.Security.Authorization;
 using galneTra.Security.Authorization.Authz;
 using galneTra.Security.Authorization.Memberships;
 using galneTra.Security.DataProtection;
@@ -103,7 +101,9 @@ namespace galneTra.Security
                 .AddScoped<AuthzService>()
                 .AddScoped<IMembershipService, MembershipService>()
                 .AddScoped<IAccountService, AccountService>()
-                .AddScoped<IAccount, AccountContext>();
+                .AddScoped<IAccount, AccountContext>()
+                .AddScoped<IAuthorizationHandler, AuthorizationHandler>()
+                .AddTransient<IAuthorizationPolicyProvider, AuthorizationPolicyProvider>();
             services.AddIdentityCore<Account>(o =>
             {
                 o.Lockout = new LockoutOptions

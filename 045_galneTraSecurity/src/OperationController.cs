@@ -1,7 +1,4 @@
 using System.ComponentModel.DataAnnotations;
-using galneTra.Platform.Geo.Standard;
-using galneTra.Platform.Models.Security.Authentication;
-using galneTra.Platform.Models.Security.Identity.Definition;
 using galneTra.Platform.Standard.Constructs.API;
 using galneTra.Platform.Standard.Models;
 using galneTra.Platform.Standard.Models.Indentifier;
@@ -19,13 +16,14 @@ using System.Security.Claims;
 using galneTra.Data.Standard;
 using galneTra.Data.Standard.Extensions;
 using galneTra.Platform.Models.Communication;
-using galneTra.Platform.Models.School;
-using galneTra.Platform.Models.School.Academic;
-using galneTra.Platform.Models.School.Metric;
 using galneTra.Platform.Standard.Models.Definition.Entities;
-using galneTra.Security.Authorization.Standard;
-using galneTra.Platform.Models.School.Service;
 using galneTra.Platform.Standard.Constructs;
+using galneTra.Platform.Standard.Constructs.Types;
+using galneTra.Platform.Standard.Models.Security;
+using galneTra.Platform.Standard.Extensions;
+using galneTra.Platform.Models.Security.Approvals;
+using galneTra.Security.Authorization.Authz;
+using Lang = galneTra.Platform.Standard.Lang;
 
 namespace galneTra.Security;
 
@@ -44,10 +42,12 @@ public class OperationController : GenericController {
 	public async Task<IActionResult> Approve([FromRoute] Id operationId, CancellationToken token) {
 		var operation = await _repository.FirstAsync(operationId, token);
 		if(operation.State == ActionState.Pending) {
-			var entity = await _repository.FirstAsync(operation.Entity, operation.EntityId, token);
-			if(await _authz.Has(await entity.GetSchoolId(_repository.Db(), token), operation.Entity, EntityAction.Approve, token)) {
-				entity.ApprovedBy = _account.Id;
-				entity.ApprovedOn = DateTimeOffset.UtcNow;
+			var entity = await _repository.FirstOrDefaultAsync(operation.Entity, operation.EntityId, token);
+			if(await _authz.Has(entity, EntityAction.Approve, token)) {
+				if(entity is IHaveApproval { Approval: { } approval }) {
+					approval.ApprovedBy = _account.Id;
+					approval.ApprovedOn = DateTimeOffset.UtcNow;
+				}
 				_repository.Db().Update(entity);
 				await _repository.SaveAsync(token);
 				var (name, description) = await entity.Describe(operation.Action, ActionState.Approved, _repository.Db(), token);
@@ -58,7 +58,7 @@ public class OperationController : GenericController {
 					.SaveAsync(token);
 			}
 
-			return Error(string.Format(Lang.You_are_not_authorized_to__0___1__, operation.Action.Humanize(), operation.Entity.Humanize()));
+			return Error(string.Format(Lang.You_are_not_authorized_to__0___1__, operation.Action.Humanize(), operation.Entity.GetName()));
 		}
 		return Error(Lang.Operation_is_not_in_a_state_to_be_approved_); 
 	}
@@ -67,8 +67,8 @@ public class OperationController : GenericController {
 	public async Task<IActionResult> Decline([FromRoute] Id operationId, [FromQuery] string? message, CancellationToken token) {
 		var operation = await _repository.FirstAsync(operationId, token);
 		if(operation.State == ActionState.Pending) {
-			var entity = await _repository.FirstAsync(operation.Entity, operation.EntityId, token);
-			if(await _authz.Has(await entity.GetSchoolId(_repository.Db(), token), operation.Entity, EntityAction.Approve, token)) {
+			var entity = await _repository.FirstOrDefaultAsync(operation.Entity, operation.EntityId, token);
+			if(await _authz.Has(entity, EntityAction.Approve, token)) {
 				_repository.Db().Entry(entity).State = EntityState.Deleted;
 				await _repository.SaveAsync(token);
 				operation.EditedBy = _account.Id;
@@ -80,7 +80,7 @@ public class OperationController : GenericController {
 					.SaveAsync(token);
 			}
 
-			return Error(string.Format(Lang.You_are_not_authorized_to__0___1__, operation.Action.Humanize(), operation.Entity.Humanize()));
+			return Error(string.Format(Lang.You_are_not_authorized_to__0___1__, operation.Action.Humanize(), operation.Entity.GetName()));
 		}
 		return Error(Lang.Operation_is_not_in_a_state_to_be_approved_); 
 	}
@@ -89,7 +89,7 @@ public class OperationController : GenericController {
 	public async Task<IActionResult> Cancel([FromRoute] Id operationId, CancellationToken token) {
 		var operation = await _repository.FirstAsync(operationId, token);
 		if(operation.State == ActionState.Pending) {
-			var entity = await _repository.FirstAsync(operation.Entity, operation.EntityId, token);
+			var entity = await _repository.FirstOrDefaultAsync(operation.Entity, operation.EntityId, token);
 			if(operation.CreatedBy == _account.Id) {
 				_repository.Db().Entry(entity).State = EntityState.Deleted;
 				await _repository.SaveAsync(token);
@@ -102,7 +102,7 @@ public class OperationController : GenericController {
 					.SaveAsync(token);
 			}
 
-			return Error(string.Format(Lang.You_are_not_authorized_to__0___1__, operation.Action.Humanize(), operation.Entity.Humanize()));
+			return Error(string.Format(Lang.You_are_not_authorized_to__0___1__, operation.Action.Humanize(), operation.Entity.GetName()));
 		}
 		return Error(Lang.Operation_is_not_in_a_state_to_be_approved_); 
 	}

@@ -3,7 +3,6 @@ using galneTra.Platform.Standard.Constructs.API;
 using galneTra.Platform.Standard.Constructs.Types;
 using galneTra.Platform.Standard.Models.Definition.Shared;
 using galneTra.Platform.Standard.Models.Entities;
-using galneTra.Platform.Standard.Models.Enumerations.Property;
 using galneTra.Platform.Models.Security.Approvals;
 using galneTra.Platform.Standard.Extensions;
 using System;

@@ -20,7 +20,7 @@ public static class Extensions
     /// or unreadable falls back to the enum's default value.
     /// </summary>
     public static ApprovalStatus ApprovalState<T>(this T model) where T : IHaveApproval<long?>
-        => model.ApprovalId == null ? ApprovalStatus.Approved : model.Approval?.Operation?.State?.To<ApprovalStatus>() ?? default;
+        => model.ApprovalId == null ? ApprovalStatus.Approved : model.Approval?.Operation?.State.To<ApprovalStatus>() ?? default;
 
 
     public static bool IsApprovable(this IRootEntity entity)

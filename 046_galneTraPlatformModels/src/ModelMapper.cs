@@ -79,7 +79,7 @@ public partial class ModelMapper : ModelMap
 
         // An identifier maps straight onto the membership's Id so a bare key can stand in for the
         // entity.
-        Map<Identifier.Id, Membership>(e =>
+        Map<Standard.Models.Identifier.Id, Membership>(e =>
        {
            e.ForMember(v => v.Id, v => v.MapFrom(s => s));
        });
@@ -103,4 +103,14 @@ public partial class ModelMapper : ModelMap
 
         Map<AreaSizeModel, AreaSize>(null);
     }
+
+    // "3 Kilograms"; the bare number when no unit is set.
+    static string Format(long value, MetricUnit? unit)
+        => unit is null or MetricUnit.Default ? value.ToString() : unit.Value.GetName().ToQuantity(value);
+
+    static void FormatQuantity(IMemberConfigurationExpression<Quantity, QuantityModel, string> member)
+        => member.MapFrom((s, _) => Format(s.Value, s.Unit));
+
+    static void FormatArea(IMemberConfigurationExpression<AreaSize, AreaSizeModel, string> member)
+        => member.MapFrom((s, _) => Format(s.Value, s.Unit));
 }

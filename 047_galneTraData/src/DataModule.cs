@@ -3,6 +3,7 @@ using galneTra.Platform.Configs;
 using galneTra.Data;
 using galneTra.Data.Standard;
 using galneTra.Data.Store;
+using galneTra.Data.Documents;
 using galneTra.Data.Templates;
 using galneTra.Platform.Models.FileSystems;
 using galneTra.Platform.Standard.Definitions;

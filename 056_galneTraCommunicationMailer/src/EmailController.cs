@@ -1,16 +1,10 @@
-using galneTra.Communication.Mailer.Extensions;
 using galneTra.Data.Templates;
 using galneTra.Platform.API;
 using galneTra.Platform.Models.Communication;
-using galneTra.Platform.Models.Comms;
-using galneTra.Platform.Standard.Constructs.Adapters;
 using galneTra.Platform.Standard.Constructs.Types;
-using galneTra.Platform.Standard.Enums;
 using galneTra.Platform.Standard.Extensions;
 using galneTra.Platform.Standard.Models.Shared.Enums;
 using galneTra.Platform.ViewModels.Communication.Deliveries;
-using galneTra.Platform.ViewModels.Communication.Deliveries.Details;
-using galneTra.Platform.ViewModels.Comms.Templates;
 using System;
 using System.Collections.Concurrent;
 using System.Linq;

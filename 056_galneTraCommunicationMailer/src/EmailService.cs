@@ -8,6 +8,7 @@ using galneTra.Platform.Models.Communication;
 using galneTra.Platform.Models.Geo;
 using galneTra.Platform.Models.Platform.Jobs;
 using galneTra.Platform.Models.Security.Identity;
+using galneTra.Platform.Standard.Constructs.Types;
 using galneTra.Platform.Standard.Models.Definition.Jobs;
 using galneTra.Platform.Standard.Models.Processing;
 using galneTra.Platform.Standard.Models.Settings;
@@ -20,7 +21,6 @@ using galneTra.Platform.Standard.Models;
 using galneTra.Platform.Standard.Models.Definition.Entities;
 using galneTra.Platform.Standard.Models.Definition.Shared;
 using galneTra.Platform.Telemetry;
-using galneTra.Platform.ViewModels.Communication.Deliveries.Details;
 using Humanizer;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Logging;
@@ -38,6 +38,17 @@ public class EmailService : BaseAPI<DeliveryItem, EmailService>, IEmailService, 
     private readonly Lazy<IEnumerable<IMailVendor>> _mailers;
     private readonly Lazy<IJobQueue> _queue;
     private readonly EmailTemplate[] _supportedTemplates;
+
+    public EmailService(Factory factory, ISetting<BusinessSetting> businessSetting, ISetting<EmailingSetting> emailingSetting) : base(factory)
+    {
+        _businessSetting = businessSetting;
+        _emailingSetting = emailingSetting;
+        _emailsFactory = factory.NewScoped<Repository<DeliveryItem>>;
+        _mailers = new Lazy<IEnumerable<IMailVendor>>(factory.New<IEnumerable<IMailVendor>>);
+        _queue = new Lazy<IJobQueue>(factory.New<IJobQueue>);
+        // The templates TemplatesService renders.
+        _supportedTemplates = [EmailTemplate.EmailConfirmation, EmailTemplate.Simple, EmailTemplate.Custom, EmailTemplate.ForgetPassword, EmailTemplate.NewAccount, EmailTemplate.Invitation];
+    }
 
     [DisplayName("Send Email #{0}")]
     public async Task Send(long emailId, CancellationToken cancellation)
@@ -59,24 +70,24 @@ public class EmailService : BaseAPI<DeliveryItem, EmailService>, IEmailService, 
             // This picks the first enabled vendor whose type matches the chosen setting. It yields
             // null when that vendor is registered but disabled, which the next check turns into a
             // failure.
-            var mailer = mailerSetting switch
+            IMailVendor? mailer = mailerSetting switch
             {
                 SendGridSetting => _mailers.Value.OfType<SendGridVendor>().FirstOrDefault(e => e.IsEnabled),
                 InfobipSetting => _mailers.Value.OfType<InfobipVendor>().FirstOrDefault(e => e.IsEnabled),
                 AzureCommunicationSetting => _mailers.Value.OfType<AzureCommunicationVendor>().FirstOrDefault(e => e.IsEnabled),
-                _ => (IMailVendor?)(throw new Error("Can not send emails: no mailer is configured"))
+                _ => throw new Error("Can not send emails: no mailer is configured")
             };
             
             ArgumentNullException.ThrowIfNull(mailer, nameof(mailer));
-            Error.ThrowIfNull(mailerSetting, nameof(mailerSetting));
+            Platform.Standard.Models.Error.ThrowIfNull(mailerSetting, nameof(mailerSetting));
             
             var delivery = await _factory.NewScoped<Repository<DeliveryItem>>().FirstAsync(emailId, cancellation);
             // A missing delivery, or a background job whose history already holds an Executed
             // state, ends the job quietly with a warning. A retried or duplicate job therefore
             // never sends the same email twice.
-            if (delivery is null || await _factory.NewScoped<Repository<BackgroundJob>>().AnyAsync(e => e.Id == delivery.BackgroundJobId && e.History.Any(v => v.State == JobState.Executed), cancellation))
+            if (delivery is null || await _factory.NewScoped<Repository<BackgroundJob>>().AnyAsync(e => e.Id == delivery.BackgroundJobId && e.History.Any(v => v.State == ActionState.Executed), cancellation))
             {
-                _logger.LogWarning(Email__0__is_already_delivered_.Format(emailId));
+                _logger.LogWarning(string.Format(Email__0__is_already_delivered_, emailId));
                 return;
             }
             
@@ -92,8 +103,8 @@ public class EmailService : BaseAPI<DeliveryItem, EmailService>, IEmailService, 
             {
                 (delivery.EmailDetails.Subject, delivery.EmailDetails.Body) = await _factory.NewScoped<TemplatesService>().Render(delivery, cancellation);
 
-                Error.ThrowIfNull(delivery.EmailDetails.Subject, nameof(delivery.EmailDetails.Subject));
-                Error.ThrowIfNull(delivery.EmailDetails.Body, nameof(delivery.EmailDetails.Body));
+                Platform.Standard.Models.Error.ThrowIfNull(delivery.EmailDetails.Subject, nameof(delivery.EmailDetails.Subject));
+                Platform.Standard.Models.Error.ThrowIfNull(delivery.EmailDetails.Body, nameof(delivery.EmailDetails.Body));
             }
 
             // The sender falls back from the delivery, to the provider setting, to the global
@@ -102,7 +113,7 @@ public class EmailService : BaseAPI<DeliveryItem, EmailService>, IEmailService, 
             var support = delivery.EmailDetails.From ?? mailerSetting.From ?? _emailingSetting.Value.From ?? _businessSetting.Value.Email;
             if (support.IsEmpty()) throw new Error("Can not send emails: support email is not configured");
 
-            await mailer.SendAsync(delivery.EmailDetails.Subject!, delivery.EmailDetails.Body!, new Address { Name = _businessSetting.Value.Product, Email = support }, new Address { Name = recipient.FullName, Email = recipient.Email! }, Bcc: null, mailerTemplate, cancellation).Throw();
+            await mailer.SendAsync(delivery.EmailDetails.Subject!, delivery.EmailDetails.Body!, new Address { Name = _businessSetting.Value.Product, Email = support }, new Address { Name = recipient.FullName, Email = recipient.Email! }, cc: null, mailerTemplate, cancellation).Throw();
         }
         catch (Exception ex)
         {
@@ -125,8 +136,8 @@ public class EmailService : BaseAPI<DeliveryItem, EmailService>, IEmailService, 
         try
         {
             email.EmailDetails ??= new EmailDeliveryDetails();
-            email.EmailDetails.Referrer = ReferrerUrl(this) ?? _businessSetting.Value.AppLink;
-            email.EmailDetails.Host = RequestHost(this) ?? _businessSetting.Value.AppLink;
+            email.EmailDetails.Referrer = this.ReferrerUrl() ?? _businessSetting.Value.AppLink;
+            email.EmailDetails.Host = this.RequestHost() ?? _businessSetting.Value.AppLink;
 
             var db = _emailsFactory();
 
@@ -141,7 +152,7 @@ public class EmailService : BaseAPI<DeliveryItem, EmailService>, IEmailService, 
             // database when it runs, so later edits to this object are not seen.
             context = await _queue.Value.Enqueue(() => Send(email.Id, cancellation), options => options
                 .WithNumber(email.Id)
-                .Named(Send_Email___0___1_.Format(email.Id, email.EmailDetails.Template.Humanize()))
+                .Named(string.Format(Send_Email___0___1_, email.Id, email.EmailDetails.Template.Humanize()))
                 .WithPriority(ActionPriority.High));
 
             // The job id is linked only after a successful enqueue. Deliveries without it are
@@ -178,7 +189,7 @@ public class EmailService : BaseAPI<DeliveryItem, EmailService>, IEmailService, 
                     Body = body,
                     Name = address.Name,
                     Email = address.Email,
-                    Template = EmailTemplate.File
+                    Template = EmailTemplate.Simple
                 }
             }, cancellation);
         }
@@ -186,7 +197,7 @@ public class EmailService : BaseAPI<DeliveryItem, EmailService>, IEmailService, 
 
     public Task<JobContext?> Enqueue(long accountId, EmailTemplate template, object model, CancellationToken cancellation) => Enqueue(new DeliveryItem { AccountId = accountId, EmailDetails = new EmailDeliveryDetails { Template = template, Model = model } }, cancellation);
 
-    public Task<JobContext?> Enqueue(long accountId, string subject, string body, CancellationToken cancellation) => Enqueue(new DeliveryItem { AccountId = accountId, EmailDetails = new EmailDeliveryDetails { Subject = subject, Body = body, Template = EmailTemplate.File } }, cancellation);
+    public Task<JobContext?> Enqueue(long accountId, string subject, string body, CancellationToken cancellation) => Enqueue(new DeliveryItem { AccountId = accountId, EmailDetails = new EmailDeliveryDetails { Subject = subject, Body = body, Template = EmailTemplate.Simple } }, cancellation);
 
     public Task<JobContext?> Enqueue(long accountId, EmailTemplate template, CancellationToken cancellation) => Enqueue(new DeliveryItem { AccountId = accountId, EmailDetails = new EmailDeliveryDetails { Template = template } }, cancellation);
 

@@ -12,6 +12,7 @@ using galneTra.Platform.Standard.Models.Processing;
 using galneTra.Platform.Telemetry;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.EntityFrameworkCore;
+using Microsoft.Extensions.Logging;
 using PhoneNumbers;
 using System.ComponentModel;
 
@@ -261,7 +262,7 @@ namespace galneTra.Communication.SMS
 					.SaveAsync(cancellation).Throw();
 
 
-				return OkAt((Identifier.Id)deliveryId);
+				return OkAt((Id)deliveryId);
 			}
 			catch (Exception e)
 			{
@@ -287,7 +288,7 @@ namespace galneTra.Communication.SMS
 				// throws and the catch returns country 0.
 				var i = _libPhoneNumber.Parse(number, null);
 
-				var country = i.CountryCode.ToEnum<Country>();
+				var country = Enum.GetValues<Country>().FirstOrDefault(e => e != default && e.Culture()?.Alpha2 == _libPhoneNumber.GetRegionCodeForNumber(i));
 
 				if (_libPhoneNumber.IsValidNumber(i))
 				{

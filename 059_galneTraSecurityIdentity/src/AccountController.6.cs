@@ -41,7 +41,7 @@ public partial class AccountController : ApiController<Account, AccountModel, Ac
             var account = await _accounts.GetByEmail(form.Email?.ToLower(), cancellation);
                 ArgumentNullException.ThrowIfNull(account, "account");
 
-            var signInResult = await _accounts.PasswordSignInAsync(account, form.Password, false, cancellation);
+            var signInResult = await _accounts.PasswordSignInAsync(account, form.Password, true, cancellation);
             
             return signInResult switch
             {
@@ -54,7 +54,7 @@ public partial class AccountController : ApiController<Account, AccountModel, Ac
 
                 { IsLockedOut: true }
                     => Result(
-                        message: string.Format(Lang.Your_account_is_locked_out__0_Please_try_again_later_in__1_, Environment.NewLine, account.LockoutEnd?.Humanize())),
+                        detail: string.Format(Lang.Your_account_is_locked_out__0_Please_try_again_later_in__1_, Environment.NewLine, account.LockoutEnd?.Humanize())),
 
                 { RequiresTwoFactor: true }
                      => Result(Lang.Login_Two_factor_authentication_is_required_),
@@ -67,13 +67,13 @@ public partial class AccountController : ApiController<Account, AccountModel, Ac
                     : account.Preference?.Auth?.FacebookId is not null
                         ? Result(Lang.AcYour_account_is_linked_to_Facebook__Please_use_Facebook_to_sign_in_):
                         await _accounts.HasPassword(account.Id, cancellation) == false
-                            ? Result(message: Lang.Please_use_the__Forgot_Password__link_to_reset_your_password_,
-                                     error: Lang.Your_account_does_not_have_a_password,
-                                     code: StatusCodes.Status412PreconditionFailed)
+                            ? Result(detail: Lang.Please_use_the__Forgot_Password__link_to_reset_your_password_,
+                                     title: Lang.Your_account_does_not_have_a_password,
+                                     statusCode: StatusCodes.Status412PreconditionFailed)
                             : await _repository.AnyAsync(e => e.Id != 1, cancellation) == false
-                                ? Result(message: Lang.This_is_no_account_on_this_platform__Please_create_your_account_,
-                                         error: Lang.Initialization,
-                                         code: StatusCodes.Status306ResumeIncomplete)
+                                ? Result(detail: Lang.This_is_no_account_on_this_platform__Please_create_your_account_,
+                                         title: Lang.Initialization,
+                                         statusCode: StatusCodes.Status306SwitchProxy)
                                 : Result(Lang.Username_or_password_is_incorrect)
             };
         }
@@ -81,7 +81,7 @@ public partial class AccountController : ApiController<Account, AccountModel, Ac
         catch (OperationCanceledException)
         {
             _logger.Warn($"Login request cancelled/timed out for email: {form.Email}");
-            return Result(Lang.The_request_has_timed_out__Please_try_again_later_, code: StatusCodes.Status408RequestTimeout);
+            return Result(Lang.The_request_has_timed_out__Please_try_again_later_, statusCode: StatusCodes.Status408RequestTimeout);
         }
         catch (Exception exception)
         {

@@ -6,7 +6,10 @@ using galneTra.Platform.API;
 using galneTra.Platform.Definition;
 using galneTra.Platform.Models.Security.Identity;
 using galneTra.Platform.Standard;
+using galneTra.Platform.Standard.Constructs;
 using galneTra.Platform.Standard.Constructs.Types;
+using galneTra.Platform.Standard.Culture;
+using galneTra.Platform.Standard.Models.Definition.Shared;
 using galneTra.Platform.Standard.Definitions;
 using galneTra.Platform.Standard.Http;
 using galneTra.Platform.Standard.Models;
@@ -23,6 +26,7 @@ using galneTra.Security.Standard;
 using Google.Apis.Auth;
 
 using Microsoft.AspNetCore.Authorization;
+using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.JsonPatch;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.EntityFrameworkCore;
@@ -31,7 +35,7 @@ using Microsoft.EntityFrameworkCore;
 namespace galneTra.Security.Identity;
 
 
-public class AccountController : ApiController<Account, AccountModel, AccountCreateForm, AccountUpdateForm, AccountController>
+public partial class AccountController : ApiController<Account, AccountModel, AccountCreateForm, AccountUpdateForm, AccountController>
 {
 	private readonly Lazy<AuthSetting> _authSetting;
 	private readonly Lazy<EmailingSetting> _emailingSetting;
@@ -53,32 +57,6 @@ public class AccountController : ApiController<Account, AccountModel, AccountCre
 
 
 	/// <summary>
-	/// Sign in with local validation
-	/// </summary>
-	[HttpPost]
-	[AllowAnonymous]
-	[ProducesResponseType(typeof(AccountModel), 200)]
-	public virtual async Task<IActionResult> Login([FromBody] LoginForm form, CancellationToken cancellation)
-	{
-		try
-		{
-			var result = await _accounts.ValidateCredential(form.Username, form.Password, cancellation);
-
-			if (result == null || result.Account == null) 
-				return NotAcceptable;
-
-			var response = await _accounts.AccountInfo(result.Account, null, cancellation);
-
-			return OkAt(response);
-		}
-		catch (Exception ex)
-		{
-			return Error(ex);
-		}
-	}
-
-
-	/// <summary>
 	/// Register a new user account
 	/// </summary>
 	[HttpPost]
@@ -90,17 +68,17 @@ public class AccountController : ApiController<Account, AccountModel, AccountCre
 		{
 			if (await _accounts.GetByEmail(form.Email, token) is not null)
 			{
-				return Result(Lang.Account_already_registered__Please_try_sign_in_, Lang.Warning);
+				return Result(string.Format(Lang.An_account_with__0__already_exists__please_sign_in_or_reset_your_password_, form.Email), Lang.Warning);
 			}
 
 			var entity = Map<Account>(form);
 
-			var result = await _accounts.AddAsync(entity, token);
+			var result = await _accounts.AddAsync(entity, form.Password, null, false, token);
 
-			if (result.IsSuccess() == false)
+			if (!result.IsOk())
 				return result;
 
-			var account = await _accounts.AccountInfo(result.ResponseObject as Account, token);
+			var account = await _accounts.AccountInfo(entity, token);
 
 			return OkAt(account);
 		}
@@ -155,7 +133,7 @@ public class AccountController : ApiController<Account, AccountModel, AccountCre
 		Id id,
 		[FromBody] JsonPatchDocument<AccountUpdateForm> patchDocument, CancellationToken token)
 	{
-		return NotModified;
+		return new StatusCodeResult(StatusCodes.Status304NotModified);
 	}
 
 
@@ -182,7 +160,7 @@ public class AccountController : ApiController<Account, AccountModel, AccountCre
 			}
 
 			if (id == null)
-				return BadRequest;
+				return new BadRequestResult();
 
 			if (organizationId is not null)
 				return await _accounts.GetAccountInfo(id, organizationId, token);
@@ -357,6 +335,27 @@ public class AccountController : ApiController<Account, AccountModel, AccountCre
 			return Result(ex.Message);
 		}
 	}
+
+
+	[AllowAnonymous]
+	public async Task<IActionResult> Any(Id? id, [FromServices] IRepository<Account> repository, CancellationToken cancellation)
+	{
+		if (!id.HasValue)
+			return OkAt(false);
+
+		var result = await IsAccountActive(id.Value, cancellation);
+
+		return OkAt(result);
+	}
+
+	public Task<bool> IsAccountActive(Id accountId, CancellationToken token)
+		=> _accounts.AccountActive(accountId, token);
+
+	public IAsyncEnumerable<KeyValue<string, Country>> Countries(CancellationToken token)
+		=> _accounts.Countries(token);
+
+	public IAsyncEnumerable<string> PlaceOfBirths(CancellationToken token)
+		=> _accounts.PlaceOfBirths(token);
 
 
 	/// <summary>

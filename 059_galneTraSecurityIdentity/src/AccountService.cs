@@ -23,7 +23,9 @@ using galneTra.Platform.Standard.Models.Processing;
 using galneTra.Platform.Standard.Models.Settings;
 using galneTra.Platform.Standard.Models.Shared;
 using galneTra.Platform.Standard.Models.Shared.Enums;
-using galneTra.Platform.Standard.Shared;
+using galneTra.Platform.Standard.Constructs;
+using Identifier = galneTra.Platform.Standard.Models.Identifier;
+using OrganizationSetting = galneTra.Platform.ViewModels.Security.OrganizationSetting;
 using galneTra.Platform.Telemetry;
 using galneTra.Platform.ViewModels.Security;
 using galneTra.Platform.ViewModels.Security.Accounts;
@@ -981,6 +983,29 @@ public class AccountService : BaseAPI, IAccountService
             throw galneTra.Platform.Standard.Models.Error.NotFound<Account>(_account.Id);
 
         return await AccountInfo(account, organizationId, cancellation);
+    }
+
+    /// <summary>
+    /// The account of a staff member, described in that staff member's organisation; null when no such staff or
+    /// account exists.
+    /// </summary>
+    public async Task<AccountModel?> GetAccountInfoByStaffId(long? staffId, CancellationToken token)
+    {
+        var staff = await _repository.Of<Staff>(true)
+                                     .Where(e => e.Id == staffId)
+                                     .Select(e => new { e.AccountId, e.OrganizationId })
+                                     .FirstOrDefaultAsync(token);
+
+        var account = staff == null ? null : await Get(staff.AccountId, token);
+
+        return account == null ? null : await AccountInfo(account, staff!.OrganizationId, token);
+    }
+
+    public async Task<IActionResult> GetAccountInfo(long? accountId, long? organizationId, CancellationToken token)
+    {
+        var account = await Get(accountId, token);
+
+        return account == null ? NotFound : OkAt(await AccountInfo(account, organizationId, token));
     }
 
     public async Task<AccountModel> AccountInfo(Account? account, long? organizationId, CancellationToken token)

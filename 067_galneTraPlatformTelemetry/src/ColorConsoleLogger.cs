@@ -1,6 +1,7 @@
 namespace galneTra.Platform.Telemetry;
 
 using Standard.Extensions;
+using Microsoft.Extensions.Logging;
 
 public sealed class ColorConsoleLogger : ILogger
 {

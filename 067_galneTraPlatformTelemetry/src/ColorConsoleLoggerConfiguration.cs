@@ -1,5 +1,7 @@
 namespace galneTra.Platform.Telemetry;
 
+using Microsoft.Extensions.Logging;
+
 public class ColorConsoleLoggerConfiguration
 {
     public int EventId { get; set; } 

@@ -2,6 +2,8 @@ namespace galneTra.Platform.Telemetry;
 
 using Microsoft.Extensions.DependencyInjection.Extensions;
 using Microsoft.Extensions.Logging.Configuration;
+using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.Logging;
 
 /// <summary>
 /// Extension methods for the ColorConsoleLogger

@@ -1,6 +1,8 @@
 namespace galneTra.Platform.Telemetry;
 
 using System.Collections.Concurrent;
+using Microsoft.Extensions.Logging;
+using Microsoft.Extensions.Options;
 
 [ProviderAlias("ColorConsole")]
 public sealed class ColorConsoleLoggerProvider : ILoggerProvider

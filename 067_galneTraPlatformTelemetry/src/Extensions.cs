@@ -4,6 +4,8 @@ using System.Diagnostics;
 using System.Net;
 using System.Security;
 using Microsoft.EntityFrameworkCore;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.Extensions.Logging;
 using Standard;
 using Standard.Extensions;
 using Standard.Models;

@@ -23,6 +23,14 @@ public interface ITelemetry
     void Succeeded(
             string eventName,
             params (string, string)[] properties);
+
+    void Failed(
+            string eventName,
+            params (string, string)[] properties);
+
+    void TimedOut(
+            string eventName,
+            params (string, string)[] properties);
     void Starting(
             params (string, string)[] properties);
 

@@ -56,18 +56,18 @@ public sealed class OpenTelemetryTelemetry : ITelemetry, IDisposable
     /// item.
     /// </summary>
     private readonly Pool<Dictionary<string, object>> _dictionaryPool = new(
-                                                                            copyContext: () =>
+                                                                            generator: () =>
                                                                                          {
                                                                                              Dictionary<string, object> dictionary = new();
-                                                                                             _globalProperties.CopyTo(destination: dictionary);
+                                                                                             _globalProperties.CopyTo(dictionary: dictionary);
                                                                                              return dictionary;
                                                                                          },
-                                                                            copyBack: dictionary =>
+                                                                            resetter: dictionary =>
                                                                                       {
                                                                                           dictionary.Clear();
-                                                                                          _globalProperties.CopyTo(destination: dictionary);
+                                                                                          _globalProperties.CopyTo(dictionary: dictionary);
                                                                                       },
-                                                                            reset: dictionary => dictionary.Clear());
+                                                                            disposer: dictionary => dictionary.Clear());
 
     /// <summary>
     /// This is volatile because it is set by the disposing thread and read by the processing
@@ -148,7 +148,7 @@ public sealed class OpenTelemetryTelemetry : ITelemetry, IDisposable
         }
     }
 
-    [MethodImpl(options: MethodImplOptions.AggressiveInlining)]
+    [MethodImpl(MethodImplOptions.AggressiveInlining)]
     private void SetGlobalProperties(Dictionary<string, string> props)
     {
         foreach (KeyValuePair<string, string> kvp in props)
@@ -166,7 +166,7 @@ public sealed class OpenTelemetryTelemetry : ITelemetry, IDisposable
     /// </summary>
     /// <param name="name">Name of the property to set</param>
     /// <param name="value">Value to set the property to</param>
-    [MethodImpl(options: MethodImplOptions.AggressiveInlining)]
+    [MethodImpl(MethodImplOptions.AggressiveInlining)]
     public void SetGlobalProperty(string name, string value) => _queue.Add(item: new SetPropertyItem(name: name, value: value));
 
 
@@ -189,98 +189,101 @@ public sealed class OpenTelemetryTelemetry : ITelemetry, IDisposable
 
     #region New Events
 
-    [MethodImpl(options: MethodImplOptions.AggressiveInlining)]
+    [MethodImpl(MethodImplOptions.AggressiveInlining)]
     public void Set(string propertyName, string propertyValue) =>
         _queue.Add(item: new SetPropertyItem(name: propertyName, value: propertyValue));
 
-    [MethodImpl(options: MethodImplOptions.AggressiveInlining)]
+    [MethodImpl(MethodImplOptions.AggressiveInlining)]
     public void Completed(string eventName, params (string, string)[] properties) => Event(name: eventName, value: nameof(Completed), properties: properties);
 
-    [MethodImpl(options: MethodImplOptions.AggressiveInlining)]
+    [MethodImpl(MethodImplOptions.AggressiveInlining)]
     public void Failed(string eventName, params (string, string)[] properties) => Event(name: eventName, value: nameof(Failed), properties: properties);
 
-    [MethodImpl(options: MethodImplOptions.AggressiveInlining)]
+    [MethodImpl(MethodImplOptions.AggressiveInlining)]
+    public void TimedOut(string eventName, params (string, string)[] properties) => Event(name: eventName, value: nameof(TimedOut), properties: properties);
+
+    [MethodImpl(MethodImplOptions.AggressiveInlining)]
     public void Succeeded(string eventName, params (string, string)[] properties) => Event(name: eventName, value: nameof(Succeeded), properties: properties);
 
-    [MethodImpl(options: MethodImplOptions.AggressiveInlining)]
+    [MethodImpl(MethodImplOptions.AggressiveInlining)]
     public void Starting(string eventName, params (string, string)[] properties) => Event(name: eventName, value: nameof(Starting), properties: properties);
 
-    [MethodImpl(options: MethodImplOptions.AggressiveInlining)]
+    [MethodImpl(MethodImplOptions.AggressiveInlining)]
     public void Starting(params (string, string)[] properties) => Event(name: nameof(Starting), value: nameof(Starting), properties: properties);
 
-    [MethodImpl(options: MethodImplOptions.AggressiveInlining)]
+    [MethodImpl(MethodImplOptions.AggressiveInlining)]
     public void Started(string eventName, params (string, string)[] properties) => Event(name: eventName, value: nameof(Started), properties: properties);
 
-    [MethodImpl(options: MethodImplOptions.AggressiveInlining)]
+    [MethodImpl(MethodImplOptions.AggressiveInlining)]
     public void Started(params (string, string)[] properties) => Event(name: nameof(Started), value: nameof(Started), properties: properties);
 
-    [MethodImpl(options: MethodImplOptions.AggressiveInlining)]
+    [MethodImpl(MethodImplOptions.AggressiveInlining)]
     public void Stopping(string eventName, params (string, string)[] properties) => Event(name: eventName, value: nameof(Stopping), properties: properties);
 
-    [MethodImpl(options: MethodImplOptions.AggressiveInlining)]
+    [MethodImpl(MethodImplOptions.AggressiveInlining)]
     public void Stopping(params (string, string)[] properties) => Event(name: nameof(Stopping), value: nameof(Stopping), properties: properties);
 
-    [MethodImpl(options: MethodImplOptions.AggressiveInlining)]
+    [MethodImpl(MethodImplOptions.AggressiveInlining)]
     public void Stopped(string eventName, params (string, string)[] properties) => Event(name: eventName, value: nameof(Stopped), properties: properties);
 
-    [MethodImpl(options: MethodImplOptions.AggressiveInlining)]
+    [MethodImpl(MethodImplOptions.AggressiveInlining)]
     public void Stopped(params (string, string)[] properties) => Event(name: nameof(Stopped), value: nameof(Stopped), properties: properties);
 
-    [MethodImpl(options: MethodImplOptions.AggressiveInlining)]
+    [MethodImpl(MethodImplOptions.AggressiveInlining)]
     public void Restarting(string eventName, params (string, string)[] properties) => Event(name: eventName, value: nameof(Restarting), properties: properties);
 
-    [MethodImpl(options: MethodImplOptions.AggressiveInlining)]
+    [MethodImpl(MethodImplOptions.AggressiveInlining)]
     public void Restarting(params (string, string)[] properties) => Event(name: nameof(Restarting), value: nameof(Restarting), properties: properties);
 
-    [MethodImpl(options: MethodImplOptions.AggressiveInlining)]
+    [MethodImpl(MethodImplOptions.AggressiveInlining)]
     public void Terminated(string eventName, params (string, string)[] properties) => Event(name: eventName, value: nameof(Terminated), properties: properties);
 
-    [MethodImpl(options: MethodImplOptions.AggressiveInlining)]
+    [MethodImpl(MethodImplOptions.AggressiveInlining)]
     public void Terminated(params (string, string)[] properties) => Event(name: nameof(Terminated), value: nameof(Terminated), properties: properties);
 
-    [MethodImpl(options: MethodImplOptions.AggressiveInlining)]
+    [MethodImpl(MethodImplOptions.AggressiveInlining)]
     public void Crashed(string eventName, params (string, string)[] properties) => Event(name: eventName, value: nameof(Crashed), properties: properties);
 
-    [MethodImpl(options: MethodImplOptions.AggressiveInlining)]
+    [MethodImpl(MethodImplOptions.AggressiveInlining)]
     public void Crashed(params (string, string)[] properties) => Event(name: nameof(Crashed), value: nameof(Crashed), properties: properties);
 
-    [MethodImpl(options: MethodImplOptions.AggressiveInlining)]
+    [MethodImpl(MethodImplOptions.AggressiveInlining)]
     public void Created(EntityKind entityKind, params (string, string)[] properties) => Event(name: nameof(Created), value: entityKind, properties: properties);
 
-    [MethodImpl(options: MethodImplOptions.AggressiveInlining)]
+    [MethodImpl(MethodImplOptions.AggressiveInlining)]
     public void Created<TEntity>(params (string, string)[] properties) => Event(name: nameof(Created), value: typeof(TEntity).Name, properties: properties);
 
-    [MethodImpl(options: MethodImplOptions.AggressiveInlining)]
+    [MethodImpl(MethodImplOptions.AggressiveInlining)]
     public void Created<TEntity>(TEntity entity, params (string, string)[] properties) => Event(name: nameof(Created), value: typeof(TEntity).Name, properties: properties);
 
-    [MethodImpl(options: MethodImplOptions.AggressiveInlining)]
+    [MethodImpl(MethodImplOptions.AggressiveInlining)]
     public void Updated(EntityKind entityKind, params (string, string)[] properties) => Event(name: nameof(Updated), value: entityKind, properties: properties);
 
-    [MethodImpl(options: MethodImplOptions.AggressiveInlining)]
+    [MethodImpl(MethodImplOptions.AggressiveInlining)]
     public void Updated<TEntity>(params (string, string)[] properties) => Event(name: nameof(Updated), value: typeof(TEntity).Name, properties: properties);
 
-    [MethodImpl(options: MethodImplOptions.AggressiveInlining)]
+    [MethodImpl(MethodImplOptions.AggressiveInlining)]
     public void Updated<TEntity>(TEntity entity, params (string, string)[] properties) => Event(name: nameof(Updated), value: typeof(TEntity).Name, properties: properties);
 
-    [MethodImpl(options: MethodImplOptions.AggressiveInlining)]
+    [MethodImpl(MethodImplOptions.AggressiveInlining)]
     public void Deleted<TEntity>(params (string, string)[] properties) => Event(name: nameof(Deleted), value: typeof(TEntity).Name, properties: properties);
 
-    [MethodImpl(options: MethodImplOptions.AggressiveInlining)]
+    [MethodImpl(MethodImplOptions.AggressiveInlining)]
     public void Deleted<TEntity>(TEntity entity, params (string, string)[] properties) => Event(name: nameof(Deleted), value: typeof(TEntity).Name, properties: properties);
 
-    [MethodImpl(options: MethodImplOptions.AggressiveInlining)]
+    [MethodImpl(MethodImplOptions.AggressiveInlining)]
     public void Failed(EntityKind entityKind, EntityAction entityAction, params (string, string)[] properties) => Event(name: nameof(Failed), value: $"${entityKind}.{entityAction}", properties: properties);
 
-    [MethodImpl(options: MethodImplOptions.AggressiveInlining)]
+    [MethodImpl(MethodImplOptions.AggressiveInlining)]
     public void Succeeded(EntityKind entityKind, EntityAction entityAction, params (string, string)[] properties) => Event(name: nameof(Succeeded), value: $"${entityKind}.{entityAction}", properties: properties);
 
-    [MethodImpl(options: MethodImplOptions.AggressiveInlining)]
+    [MethodImpl(MethodImplOptions.AggressiveInlining)]
     public void Failed<TEntity>(TEntity entity, EntityAction entityAction, params (string, string)[] properties) => Event(name: nameof(Failed), value: $"${typeof(TEntity).Name}.{entityAction}", properties: properties);
 
-    [MethodImpl(options: MethodImplOptions.AggressiveInlining)]
+    [MethodImpl(MethodImplOptions.AggressiveInlining)]
     public void Succeeded<TEntity>(TEntity entity, EntityAction entityAction, params (string, string)[] properties) => Event(name: nameof(Succeeded), value: $"${typeof(TEntity).Name}.{entityAction}", properties: properties);
 
-    [MethodImpl(options: MethodImplOptions.AggressiveInlining)]
+    [MethodImpl(MethodImplOptions.AggressiveInlining)]
     public void TimedOut<TEntity>(TEntity entity, EntityAction entityAction, params (string, string)[] properties) => Event(name: nameof(TimedOut), value: $"${typeof(TEntity).Name}.{entityAction}", properties: properties);
 
     public async Task PushEventLogCrash(CancellationToken cancellationToken = default)
@@ -293,7 +296,7 @@ public sealed class OpenTelemetryTelemetry : ITelemetry, IDisposable
         // The cutoff comes from the last successful scan, stored in round-trip "O" form. If it is
         // missing or unreadable, the scan reaches back seven days from now. For example, a first
         // run at noon on day 10 covers entries from noon on day 3 onward.
-        DateTime cutoff = DateTime.TryParse(s: WindowsRegistry.Read(name: nameof(PushEventLogCrash)), provider: CultureInfo.InvariantCulture, styles: DateTimeStyles.RoundtripKind, result: out DateTime ldTimeStops)
+        DateTime cutoff = DateTime.TryParse(s: WindowsRegistry.Read(keyName: nameof(PushEventLogCrash), defaultValue: null), provider: CultureInfo.InvariantCulture, styles: DateTimeStyles.RoundtripKind, result: out DateTime ldTimeStops)
                               ? ldTimeStops
                               : DateTime.Now.AddDays(-7);
         // The end time is captured before the log is read. The next run then starts from this
@@ -334,7 +337,7 @@ public sealed class OpenTelemetryTelemetry : ITelemetry, IDisposable
             // The new cutoff is stored only after every matching entry has been queued. If
             // anything throws earlier, the stored time stays as it was and the next run scans the
             // same window again.
-            WindowsRegistry.Write(name: nameof(PushEventLogCrash), value: ldTimeNow.ToString(format: "O", provider: CultureInfo.InvariantCulture));
+            WindowsRegistry.Write(keyName: nameof(PushEventLogCrash), value: ldTimeNow.ToString(format: "O", provider: CultureInfo.InvariantCulture));
         }
         catch
         {
@@ -348,23 +351,23 @@ public sealed class OpenTelemetryTelemetry : ITelemetry, IDisposable
 
     #region ITelemetryClient Implementation
 
-    [MethodImpl(options: MethodImplOptions.AggressiveInlining)]
+    [MethodImpl(MethodImplOptions.AggressiveInlining)]
     public void Event(string name, string value, (string, string)[] properties) => _queue.Add(item: new CustomEventItem(name: name, value: value, props: properties));
 
-    [MethodImpl(options: MethodImplOptions.AggressiveInlining)]
+    [MethodImpl(MethodImplOptions.AggressiveInlining)]
     public void Metric(string name, double value, (string, string)[] properties) => _queue.Add(item: new MetricItem(name: name, value: value, props: properties));
 
-    [MethodImpl(options: MethodImplOptions.AggressiveInlining)]
+    [MethodImpl(MethodImplOptions.AggressiveInlining)]
     public void PageView(string value, (string, string)[] properties) => _queue.Add(item: new CustomEventItem(name: nameof(PageView), value: value, props: properties));
 
-    [MethodImpl(options: MethodImplOptions.AggressiveInlining)]
+    [MethodImpl(MethodImplOptions.AggressiveInlining)]
     public void Click(string pageName, string methodName) => _queue.Add(item: new CustomEventItem(name: nameof(Click), value: methodName, props: [(key: "PageName", value: pageName)]));
 
-    [MethodImpl(options: MethodImplOptions.AggressiveInlining)]
+    [MethodImpl(MethodImplOptions.AggressiveInlining)]
     public void Exception(Exception exception, (string, string)[] properties) =>
         _queue.Add(item: new ExceptionItem(ex: exception, message: null, props: properties));
 
-    [MethodImpl(options: MethodImplOptions.AggressiveInlining)]
+    [MethodImpl(MethodImplOptions.AggressiveInlining)]
     public void Trace(string message, LogLevel level, string source, (string, string)[] properties) =>
         _queue.Add(item: new TraceItem(message: message, level: level, source: source, props: properties));
 
@@ -425,7 +428,7 @@ public sealed class OpenTelemetryTelemetry : ITelemetry, IDisposable
         }
     }
 
-    [MethodImpl(options: MethodImplOptions.AggressiveInlining)]
+    [MethodImpl(MethodImplOptions.AggressiveInlining)]
     private async void ProcessEvent(CustomEventItem item)
     {
         Dictionary<string, object> scope = await _dictionaryPool.RentAsync();
@@ -436,10 +439,10 @@ public sealed class OpenTelemetryTelemetry : ITelemetry, IDisposable
             _eventCounter.Add(delta: 1L, tag: new KeyValuePair<string, object>(key: CustomEventItem.EventTypeKey, value: item.Name));
 
             // Add all properties as structured log properties for KQL queries
-            scope.Append(named: item.Properties);
+            scope.Append(properties: item.Properties);
             // The event type is appended after the caller's properties, so every event scope
             // carries it.
-            scope.Append(named: (key: CustomEventItem.EventTypeKey, value: item.Name));
+            scope.Append(properties: (key: CustomEventItem.EventTypeKey, value: item.Name));
 
             using IDisposable _ = _logger.BeginScope(state: scope);
 
@@ -451,11 +454,11 @@ public sealed class OpenTelemetryTelemetry : ITelemetry, IDisposable
         }
         finally
         {
-            _dictionaryPool.Return(item: scope);
+            _dictionaryPool.Return(entry: scope);
         }
     }
 
-    [MethodImpl(options: MethodImplOptions.AggressiveInlining)]
+    [MethodImpl(MethodImplOptions.AggressiveInlining)]
     private async void ProcessMetric(MetricItem item)
     {
         Dictionary<string, object> scope = await _dictionaryPool.RentAsync();
@@ -482,8 +485,8 @@ public sealed class OpenTelemetryTelemetry : ITelemetry, IDisposable
                 activity?.SetTag(key: key, value: value);
 
             // Merge properties with global properties for structured logging
-            scope.Append(named: item.Properties);
-            scope.Append(named: (key: CustomEventItem.EventTypeKey, value: nameof(Metric)));
+            scope.Append(properties: item.Properties);
+            scope.Append(properties: (key: CustomEventItem.EventTypeKey, value: nameof(Metric)));
 
             using IDisposable _ = _logger.BeginScope(state: scope);
 
@@ -494,11 +497,11 @@ public sealed class OpenTelemetryTelemetry : ITelemetry, IDisposable
         }
         finally
         {
-            _dictionaryPool.Return(item: scope);
+            _dictionaryPool.Return(entry: scope);
         }
     }
 
-    [MethodImpl(options: MethodImplOptions.AggressiveInlining)]
+    [MethodImpl(MethodImplOptions.AggressiveInlining)]
     private async void ProcessException(ExceptionItem item)
     {
         Dictionary<string, object> scope = await _dictionaryPool.RentAsync();
@@ -506,8 +509,8 @@ public sealed class OpenTelemetryTelemetry : ITelemetry, IDisposable
         try
         {
             // Add properties to scope for structured logging
-            scope.Append(named: item.Properties);
-            scope.Append(named: (key: CustomEventItem.EventTypeKey, value: nameof(Exception)));
+            scope.Append(properties: item.Properties);
+            scope.Append(properties: (key: CustomEventItem.EventTypeKey, value: nameof(Exception)));
 
             using IDisposable _ = _logger.BeginScope(state: scope);
 
@@ -520,11 +523,11 @@ public sealed class OpenTelemetryTelemetry : ITelemetry, IDisposable
         }
         finally
         {
-            _dictionaryPool.Return(item: scope);
+            _dictionaryPool.Return(entry: scope);
         }
     }
 
-    [MethodImpl(options: MethodImplOptions.AggressiveInlining)]
+    [MethodImpl(MethodImplOptions.AggressiveInlining)]
     private async void ProcessTrace(TraceItem item)
     {
         Dictionary<string, object> scope = await _dictionaryPool.RentAsync();
@@ -532,8 +535,8 @@ public sealed class OpenTelemetryTelemetry : ITelemetry, IDisposable
         try
         {
             // Add properties to scope for structured logging
-            scope.Append(named: item.Properties);
-            scope.Append(named: (key: CustomEventItem.EventTypeKey, value: nameof(Trace)));
+            scope.Append(properties: item.Properties);
+            scope.Append(properties: (key: CustomEventItem.EventTypeKey, value: nameof(Trace)));
 
             // The "source" key is added only when a source was given.
             if (item.Source is not null)
@@ -546,11 +549,11 @@ public sealed class OpenTelemetryTelemetry : ITelemetry, IDisposable
         }
         finally
         {
-            _dictionaryPool.Return(item: scope);
+            _dictionaryPool.Return(entry: scope);
         }
     }
 
-    [MethodImpl(options: MethodImplOptions.AggressiveInlining)]
+    [MethodImpl(MethodImplOptions.AggressiveInlining)]
     private void ProcessSetProperty(SetPropertyItem item) => _globalProperties[key: item.Name] = item.Value;
 
     #endregion Queue Processing

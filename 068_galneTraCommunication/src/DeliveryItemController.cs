@@ -7,12 +7,9 @@ using galneTra.Platform.Standard.Models;
 using galneTra.Platform.Standard.Models.Processing;
 using galneTra.Platform.Models.Security.Identity;
 using galneTra.Platform.ViewModels.Communication.Deliveries;
-using galneTra.Platform.ViewModels.Security.Identity;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.EntityFrameworkCore;
-using galneTra.Platform.Standard.Models.Utilities;
 using galneTra.Platform.Standard.Models.Definition.Shared;
-using galneTra.Platform.ViewModels.Platform.Jobs;
 
 namespace galneTra.Communication
 {
@@ -49,7 +46,7 @@ namespace galneTra.Communication
                 yield return Map<DeliveryItemModel>(e.Item)! with
                 {
                     Error = e.LatestOperation?.Error,
-                    State = e.LatestOperation?.State.GetName() ?? ActionState.None.GetName()
+                    State = e.LatestOperation?.State.GetName() ?? ActionState.Default.GetName()
                 };
             }
         }

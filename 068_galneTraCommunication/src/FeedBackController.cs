@@ -1,8 +1,6 @@
-using galneTra.Communication.Standard.Constructs.FeedBacks;
 using galneTra.Portal.Sdk;
 using galneTra.Platform.API;
 using galneTra.Platform.Models.Communication.Socials;
-using galneTra.Platform.Models.Permissions;
 using galneTra.Platform.Standard.Constructs.Types;
 using galneTra.Platform.Standard.Models.Definition.Jobs;
 using galneTra.Platform.ViewModels.Communication.FeedBacks;

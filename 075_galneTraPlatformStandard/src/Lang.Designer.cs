@@ -6919,5 +6919,14 @@ namespace galneTra.Platform.Standard {
                 return ResourceManager.GetString("SMS", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Security.
+        /// </summary>
+        public static string Security {
+            get {
+                return ResourceManager.GetString("Security", resourceCulture);
+            }
+        }
     }
 }

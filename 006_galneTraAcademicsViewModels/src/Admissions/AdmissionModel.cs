@@ -66,7 +66,7 @@ public record AdmissionModel : AdmissionCreateForm
     get;
     set;
   }
-  = ActionState.Defined;
+  = ActionState.Default;
 
   public ObservableCollection<AdmissionReqModel>? Reqs
   {

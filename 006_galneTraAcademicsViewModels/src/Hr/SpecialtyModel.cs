@@ -109,7 +109,7 @@ public record SpecialtyModel : Model
 
 		builder.Append("DisciplineId");
 		builder.Append(" = ");
-		builder.Append(DisciplineId);
+		builder.Append(DisciplineId.ToString());
 
 		builder.Append(", ");
 		builder.Append("FullName");

@@ -117,7 +117,7 @@ public record TeachingModel : Model, IHaveDescription, IAsyncDisposable
 
 		builder.Append("DisciplineId");
 		builder.Append(" = ");
-		builder.Append(DisciplineId);
+		builder.Append(DisciplineId.ToString());
 
 		builder.Append(", ");
 		builder.Append("Name");

@@ -1,6 +1,6 @@
 /*
  * Marks the view models use from the shared namespaces: the data model a form maps to (DataModel,
- * Class), an id field (Id), a required id (NotEmpty), and IDescribable for things with a name and a
+ * Class), an id field (Id), a required id (NotEmpty), and IDescribable for things with a number, a name and a
  * description, and ITimeRange for a span between two times of day.
  */
 namespace galneTra.Platform.Standard.Models.Definition
@@ -22,8 +22,8 @@ namespace galneTra.Platform.Standard.Models.Definition
 
 namespace galneTra.Platform.Standard.Models.Definition.Shared
 {
-	/// <summary>Has a name and a description.</summary>
-	public interface IDescribable : IHaveName, IHaveDescription;
+	/// <summary>Has a number, a name and a description (reports list themselves by Number).</summary>
+	public interface IDescribable : IHaveNumber, IHaveName, IHaveDescription;
 }
 
 namespace galneTra.Platform.Standard.Models.Attributes

@@ -82,7 +82,7 @@ namespace galneTra.Academics.ViewModels.Students
         public AccountModel Account
         {
             // The AccountModel passed in is the default returned when nothing is stored.
-            get => Get(new AccountModel());
+            get => Get(defaultValue: new AccountModel());
             set => Set(value);
         }
 

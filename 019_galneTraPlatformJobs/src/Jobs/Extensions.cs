@@ -18,79 +18,79 @@ public static class Extensions
         // If there is no queue, Enqueue is skipped and the error context from InvokeTask is
         // returned unchanged. If the previous result had no queue but did have an Id, that result
         // is returned and nothing is enqueued.
-        return await (result?.Queue?.Enqueue(jobId: taskId, options: action) ?? Task.FromResult(result));
+        return await (result?.Queue?.Enqueue(taskId: taskId, options: action) ?? Task.FromResult(result));
     }
 
     public static async Task<JobContext> Then(this Task<JobContext> previousTask, Expression<Action> task, Action<JobOptions> options = null)
     {
         var (result, action) = await InvokeTask(previousTask: previousTask, options: options);
-        return await (result?.Queue?.Enqueue(job: task, options: action) ?? Task.FromResult(result));
+        return await (result?.Queue?.Enqueue(task: task, options: action) ?? Task.FromResult(result));
     }
 
     public static async Task<JobContext> Then(this Task<JobContext> previousTask, Func<ActionState, Expression<Action>> task, Action<JobOptions> options = null)
     {
         var (result, action) = await InvokeTask(previousTask: previousTask, options: options);
-        return await (result?.Queue?.Enqueue(job: task, options: action) ?? Task.FromResult(result));
+        return await (result?.Queue?.Enqueue(exp: task, options: action) ?? Task.FromResult(result));
     }
 
     public static async Task<JobContext> Then(this Task<JobContext> previousTask, Func<CancellationToken, Expression<Action>> task, Action<JobOptions> options = null)
     {
         var (result, action) = await InvokeTask(previousTask: previousTask, options: options);
-        return await (result?.Queue?.Enqueue(job: task, options: action) ?? Task.FromResult(result));
+        return await (result?.Queue?.Enqueue(task: task, options: action) ?? Task.FromResult(result));
     }
 
     public static async Task<JobContext> Then(this Task<JobContext> previousTask, Func<CancellationToken, ActionState, Expression<Action>> task, Action<JobOptions> options = null)
     {
         var (result, action) = await InvokeTask(previousTask: previousTask, options: options);
-        return await (result?.Queue?.Enqueue(job: task, options: action) ?? Task.FromResult(result));
+        return await (result?.Queue?.Enqueue(task: task, options: action) ?? Task.FromResult(result));
     }
 
     public static async Task<JobContext> Then(this Task<JobContext> previousTask, Expression<Func<Task>> task, Action<JobOptions> options = null)
     {
         var (result, action) = await InvokeTask(previousTask: previousTask, options: options);
-        return await (result?.Queue?.Enqueue(job: task, options: action) ?? Task.FromResult(result));
+        return await (result?.Queue?.Enqueue(task: task, options: action) ?? Task.FromResult(result));
     }
 
     public static async Task<JobContext> Then(this Task<JobContext> previousTask, Expression<Func<ActionState, Task>> task, Action<JobOptions> options = null)
     {
         var (result, action) = await InvokeTask(previousTask: previousTask, options: options);
-        return await (result?.Queue?.Enqueue(job: task, options: action) ?? Task.FromResult(result));
+        return await (result?.Queue?.Enqueue(task: task, options: action) ?? Task.FromResult(result));
     }
 
     public static async Task<JobContext> Then(this Task<JobContext> previousTask, Func<CancellationToken, Expression<Func<Task>>> task, Action<JobOptions> options = null)
     {
         var (result, action) = await InvokeTask(previousTask: previousTask, options: options);
-        return await (result?.Queue?.Enqueue(job: task, options: action) ?? Task.FromResult(result));
+        return await (result?.Queue?.Enqueue(task: task, options: action) ?? Task.FromResult(result));
     }
 
     public static async Task<JobContext> Then(this Task<JobContext> previousTask, Func<CancellationToken, ActionState, Expression<Func<Task>>> task, Action<JobOptions> options = null)
     {
         var (result, action) = await InvokeTask(previousTask: previousTask, options: options);
-        return await (result?.Queue?.Enqueue(job: task, options: action) ?? Task.FromResult(result));
+        return await (result?.Queue?.Enqueue(task: task, options: action) ?? Task.FromResult(result));
     }
 
     public static async Task<JobContext> Then<TService>(this Task<JobContext> previousTask, Func<TService, CancellationToken, Expression<Func<Task>>> task, Action<JobOptions> options = null)
     {
         var (result, action) = await InvokeTask(previousTask: previousTask, options: options);
-        return await (result?.Queue?.Enqueue(job: task, options: action) ?? Task.FromResult(result));
+        return await (result?.Queue?.Enqueue(task: task, options: action) ?? Task.FromResult(result));
     }
 
     public static async Task<JobContext> Then<TService>(this Task<JobContext> previousTask, Func<TService, CancellationToken, ActionState, Expression<Func<Task>>> task, Action<JobOptions> options = null)
     {
         var (result, action) = await InvokeTask(previousTask: previousTask, options: options);
-        return await (result?.Queue?.Enqueue(job: task, options: action) ?? Task.FromResult(result));
+        return await (result?.Queue?.Enqueue(task: task, options: action) ?? Task.FromResult(result));
     }
 
     public static async Task<JobContext> Then(this Task<JobContext> previousTask, Func<IServiceProvider, CancellationToken, Expression<Func<Task>>> task, Action<JobOptions> options = null)
     {
         var (result, action) = await InvokeTask(previousTask: previousTask, options: options);
-        return await (result?.Queue?.Enqueue(job: task, options: action) ?? Task.FromResult(result));
+        return await (result?.Queue?.Enqueue(task: task, options: action) ?? Task.FromResult(result));
     }
 
     public static async Task<JobContext> Then(this Task<JobContext> previousTask, Func<IServiceProvider, CancellationToken, ActionState, Expression<Func<Task>>> task, Action<JobOptions> options = null)
     {
         var (result, action) = await InvokeTask(previousTask: previousTask, options: options);
-        return await (result?.Queue?.Enqueue(job: task, options: action) ?? Task.FromResult(result));
+        return await (result?.Queue?.Enqueue(task: task, options: action) ?? Task.FromResult(result));
     }
 
     /// <summary>
@@ -133,14 +133,14 @@ public static class Extensions
                 .Named(name: taskOptions.Name)
                 .WithNumber(number: taskOptions.Number)
                 .WithDescription(description: taskOptions.Description)
-                .WithCron(cron: taskOptions.CronExpression)
+                .WithCron(cronExpression: taskOptions.CronExpression)
                 .WithDelay(delay: taskOptions.Delay)
                 .WithTimeout(timeout: taskOptions.Timeout)
-                .StartOn(start: taskOptions.StartOnValue)
-                .EndsOn(end: taskOptions.EndsOnValue)
+                .StartOn(startOn: taskOptions.StartOnValue)
+                .EndsOn(endsOn: taskOptions.EndsOnValue)
                 .WithPriority(priority: taskOptions.Priority)
                 .MaxRetries(retryCount: taskOptions.RetryCount)
-                .WithTags(values: taskOptions.Tags.ToArray());
+                .WithTags(tags: taskOptions.Tags.ToArray());
         });
     }
 }

@@ -8,7 +8,6 @@ using Microsoft.Extensions.Logging;
 using galneTra.Platform.Standard.Extensions;
 using galneTra.Platform.Standard.Definitions;
 using galneTra.Platform.Standard.Models;
-using galneTra.Platform.Standard.Lifecycle;
 using galneTra.Platform.Standard.Models.Identifier;
 using galneTra.Platform.Standard.Models.Security;
 using galneTra.Platform.Standard.Models.Settings;
@@ -17,7 +16,6 @@ using galneTra.Platform.Models.Platform.Jobs;
 using galneTra.Platform.Models.Communication;
 using galneTra.Platform.Standard.Models.Entities;
 using galneTra.Platform.Standard.Models.Processing;
-using galneTra.Platform.Standard.Models.Settings.Partials;
 using galneTra.Platform.Standard.Models.Definition.Jobs;
 using galneTra.Platform.Standard.Models.Definition.Shared;
 using galneTra.Platform.Standard.Constructs.Async;
@@ -206,7 +204,7 @@ internal class JobQueue : BaseAPI, IJobQueue
         Action<JobOptions>? optionsAction)
     {
         // Only a method call can be stored; a body of any other shape gives a null here.
-        task.EnsureNotDefault();
+        ArgumentNullException.ThrowIfNull(task);
 
         var options = new JobOptions();
         optionsAction?.Invoke(options);
@@ -217,7 +215,7 @@ internal class JobQueue : BaseAPI, IJobQueue
             Description = options.Description,
             Priority = options.Priority,
             Delay = options.Delay,
-            CreatedBy = _account?.Name ?? User.System!,
+            CreatedBy = _account?.Id ?? IAccount.Platform.Id,
             MethodName = task.Method.Name,
             CronExpression = options.CronExpression,
             IsRecurring = options.CronExpression?.NotEmpty() == true,
@@ -229,12 +227,12 @@ internal class JobQueue : BaseAPI, IJobQueue
             TypeName = task.Method.ReflectedType!.FullName,
             RetryCount = options.RetryCount,
             FirstCronJobId = options.FirstCronJobId,
-            PreviousBackgroundJobId = options.PreviousBackgroundJobId,
+            PreviousBackgroundJobId = options.PreviousJobId,
             RemoveOnceCompleted = options.RemoveOnceCompleted,
             Culture = CultureInfo.CurrentCulture is not null
                 ? new CulturePreference(CultureInfo.CurrentCulture.Name)
                 : null,
-            MethodParameters = task.Method.GetParameters()
+            MethodParameters = new(task.Method.GetParameters()
                 .Zip(task.Arguments.Select(exp => exp.Type switch
                 {
                     var type when type == typeof(Operation) => null,
@@ -244,21 +242,21 @@ internal class JobQueue : BaseAPI, IJobQueue
                     _ => Expression.Lambda(exp).Compile().DynamicInvoke()
                 }))
                 .Select(reduce)
-                .ToList(),
-            MethodGenericArguments = task.Method.GetGenericArguments().Select((exp, index) =>
+                .ToList()),
+            MethodGenericArguments = new(task.Method.GetGenericArguments().Select((exp, index) =>
                 new DbObject
                 {
                     AssemblyName = exp.Assembly.GetName().Name,
                     TypeName = exp.FullName,
                     ListingOrder = index
-                }).ToList()
+                }).ToList())
         };
 
         await using var repository = _factory.NewScoped<IRepository<BackgroundJob>>();
 
         using var token = this._jobsSetting.ThirtySeconds;
 
-        job.Id = await repository.AddAsync(job, token.Token);
+        await repository.AddAsync(job, token.Token);
 
         return new JobContext(this, options, job.Id, default);
 
@@ -307,7 +305,7 @@ internal class JobQueue : BaseAPI, IJobQueue
                             Name = this._machineSetting.Name,
                             Description = task.Item1.Name,
                             EntityId = task.Item1.Id,
-                            Action = EntityAction.Started,
+                            Action = EntityAction.Execute,
                             State = ActionState.Accepted,
                             StartOn = utcNow,
                             CreatedBy = task.Item1.CreatedBy,
@@ -528,6 +526,32 @@ internal class JobQueue : BaseAPI, IJobQueue
             catch
             { }
         }
+    }
+
+    /// <summary>
+    /// Records the state (and the error, when there is one) of the job's latest run. With editedOn, the job
+    /// must not have changed since it was pulled, so only one runner claims it.
+    /// </summary>
+    internal async Task<Microsoft.AspNetCore.Mvc.IActionResult> UpdateEntry(long id, ActionState state, Standard.Models.Error error, DateTimeOffset? editedOn, CancellationToken token)
+    {
+        await using var dbContext = this._factory.NewScoped<DbContext>();
+        dbContext.ChangeTracker.QueryTrackingBehavior = QueryTrackingBehavior.TrackAll;
+        var job = await dbContext.Set<BackgroundJob>().Include(e => e.History).FirstOrDefaultAsync(e => e.Id == id, token);
+        if (job is null)
+            return new Standard.Models.Error($"Task with id {id} not found.") { Status = System.Net.HttpStatusCode.NotFound };
+        if (editedOn is not null && job.EditedOn != editedOn)
+            return new Standard.Models.Error($"Task with id {id} was changed by another runner.") { Status = System.Net.HttpStatusCode.Conflict };
+
+        var operation = job.History.OrderByDescending(e => e.StartOn).FirstOrDefault();
+        if (operation is not null)
+        {
+            operation.State = state;
+            if (!ReferenceEquals(error, Standard.Models.Error.Ok))
+                operation.Error = error;
+        }
+        job.EditedOn = DateTimeOffset.UtcNow;
+        await dbContext.SaveChangesAsync(token);
+        return Standard.Models.Error.Ok;
     }
 
     internal Task WaitStartup()

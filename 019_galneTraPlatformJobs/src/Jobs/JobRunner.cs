@@ -2,9 +2,9 @@ using System;
 using System.Threading;
 using System.Threading.Tasks;
 using galneTra.Platform.Jobs.Jobs;
-using galneTra.Platform.Jobs.Queues;
 using galneTra.Platform.Models.Platform.Jobs;
 using galneTra.Platform.Models.Security.Identity;
+using galneTra.Platform.Models.Security.Authorization;
 using galneTra.Platform.Standard.Constructs.Types;
 using galneTra.Platform.Standard.Extensions;
 using galneTra.Platform.Standard.Http;
@@ -14,6 +14,7 @@ using galneTra.Platform.Standard.Models.Security;
 using galneTra.Platform.Standard.Models.Settings;
 using galneTra.Platform.Telemetry;
 using Microsoft.Extensions.DependencyInjection;
+using galneTra.Platform.Standard.Extensions.DependencyInjection;
 using Microsoft.Extensions.Hosting;
 using Microsoft.Extensions.Logging;
 
@@ -104,9 +105,9 @@ internal class JobRunner : BackgroundService
 	                                        // A failed success update is rethrown, so the job is
 	                                        // recorded as failed or undetermined instead of being
 	                                        // counted as succeeded.
-	                                        await (jobQueue.UpdateEntry(backgroundJob.Id, ActionState.Suceeded, Error.Ok, default, cancellationTokenSource.Token)).Throw();
+	                                        await (jobQueue.UpdateEntry(backgroundJob.Id, ActionState.Succeeded, Error.Ok, default, cancellationTokenSource.Token)).Throw();
 									        
-	                                        _telemetry.Succeeded<BackgroundJob>(backgroundJob, EntityAction.Create);
+	                                        _telemetry.Succeeded<BackgroundJob>(backgroundJob, EntityAction.Add);
 	                                        
 										}
                                         catch (Exception exception) when (exception.IsTransitional())
@@ -116,9 +117,9 @@ internal class JobRunner : BackgroundService
 											// is recorded as Undetermined. The linked token is
 											// already cancelled here, so the update uses
 											// stoppingToken.
-											await jobQueue.UpdateEntry(backgroundJob.Id, stoppingToken.IsCancellationRequested ? ActionState.Canceled : ActionState.Undetermined, new Error(exception) { Status =		System.Net.HttpStatusCode.RequestTimeout }, default, stoppingToken);
+											await jobQueue.UpdateEntry(backgroundJob.Id, stoppingToken.IsCancellationRequested ? ActionState.Cancelled : ActionState.Undecided, new Error(exception) { Status =		System.Net.HttpStatusCode.RequestTimeout }, default, stoppingToken);
 
-											_telemetry.Failed<BackgroundJob>(backgroundJob, EntityAction.Create);
+											_telemetry.Failed<BackgroundJob>(backgroundJob, EntityAction.Add);
                                         }
                                         catch (Exception exception)
                                         {
@@ -128,7 +129,7 @@ internal class JobRunner : BackgroundService
 											// shows the root cause rather than a wrapper.
 											await jobQueue.UpdateEntry(backgroundJob.Id, ActionState.Failed, new Error(exception.GetBaseException()) { Status = 		System.Net.HttpStatusCode.InternalServerError }, default, stoppingToken);
 
-											_telemetry.Failed<BackgroundJob>(backgroundJob, EntityAction.Create);
+											_telemetry.Failed<BackgroundJob>(backgroundJob, EntityAction.Add);
                                         }
                                     }
                                     finally
@@ -136,7 +137,7 @@ internal class JobRunner : BackgroundService
 										await taskScope.DisposeAsync();
                                     }
                                 }, Math.Max(_jobsSetting.Concurrency ?? Environment.ProcessorCount, 3),
-                                stoppingToken: stoppingToken)
+                                token: stoppingToken)
                       .Throw();
             }
             catch (Exception exception)

@@ -1,7 +1,5 @@
 using Microsoft.Extensions.DependencyInjection;
-using galneTra.Platform.Standard.Servicing;
 using galneTra.Platform.Standard.Models.Definition.Jobs;
-using galneTra.Platform.Standard.AppSecurity;
 using galneTra.Platform.Standard.Extensions;
 
 namespace galneTra.Platform.Jobs.Tasks {

@@ -1,7 +1,6 @@
 using galneTra.Platform.Standard.Constructs.Async;
 using galneTra.Platform.Standard.Extensions;
 using galneTra.Platform.Standard.Extensions.DependencyInjection;
-using galneTra.Platform.Standard.Extensions.Models;
 using galneTra.Platform.Standard.Models.Definition.Jobs;
 using galneTra.Platform.Standard.Models.Settings;
 using Microsoft.Extensions.DependencyInjection;
@@ -65,7 +64,7 @@ namespace galneTra.Platform.Jobs.Tasks
 			{
 				// The lock is held for the whole wait, so only one caller at a time can be waiting
 				// on or taking from the queue.
-				await using var _ = await _asyncLock.LockAsync(cancellationToken);
+				await using var @lock = await _asyncLock.LockAsync(cancellationToken);
 				while (!cancellationToken.IsCancellationRequested)
 				{
 					if (_queue.TryPeek(out _, out var taskStartOn))

@@ -1,6 +1,7 @@
 using Cronos;
 using galneTra.Platform.Jobs.Jobs;
 using galneTra.Platform.Models.Security.Identity;
+using galneTra.Platform.Models.Security.Authorization;
 using galneTra.Platform.Standard;
 using galneTra.Platform.Standard.Constructs.Types;
 using galneTra.Platform.Standard.Extensions;
@@ -9,6 +10,7 @@ using galneTra.Platform.Standard.Models.Security;
 using galneTra.Platform.Standard.Models.Settings;
 using galneTra.Platform.Telemetry;
 using Microsoft.Extensions.DependencyInjection;
+using galneTra.Platform.Standard.Extensions.DependencyInjection;
 using Microsoft.Extensions.Hosting;
 using Microsoft.Extensions.Logging;
 

@@ -1,3 +1,25 @@
+using System.Runtime.CompilerServices;
+using galneTra.Data.Standard;
+using galneTra.Data.Standard.Extensions;
+using galneTra.Platform.Models.Hr;
+using galneTra.Platform.Models.Organizations;
+using galneTra.Platform.Models.Security.Authorization;
+using galneTra.Platform.Models.Security.Identity;
+using galneTra.Platform.Standard;
+using galneTra.Platform.Standard.Constructs.API;
+using galneTra.Platform.Standard.Constructs.Types;
+using galneTra.Platform.Standard.Extensions;
+using galneTra.Platform.Standard.Models;
+using galneTra.Platform.Standard.Models.Entities;
+using galneTra.Platform.Standard.Models.Processing;
+using galneTra.Platform.Standard.Models.Security.Definition;
+using galneTra.Platform.ViewModels.Security.Accounts;
+using galneTra.Platform.ViewModels.Security.Privileges;
+using galneTra.Security.Standard;
+using Humanizer;
+using Microsoft.AspNetCore.Mvc;
+using Microsoft.EntityFrameworkCore;
+
 namespace galneTra.Security.Authorization.Authz;
 
 public class PermissionController(Factory factory) : GenericController(factory) {

@@ -53,7 +53,7 @@ public class ModelMapper : PS.Models.ModelMap
 		{
 			// For Note rules the description reads as the minimum mark, for example Min 12; any
 			// other kind shows only the enum name.
-			map.ForMember(e => e.Description, e => e.MapFrom(v => v.DemandType == DemandType.Note ? string.Format(R.Min__0_, v.MarkRequire) : v.DemandType.ToString()));
+			map.ForMember(e => e.Description, e => e.MapFrom(v => v.DemandType == DemandType.Mark ? string.Format(R.Min__0_, v.MarkRequire) : v.DemandType.ToString()));
 			map.ForMember(e => e.Group, e => e.MapFrom(v => v.Group.Name));
 			map.ForMember(e => e.Id, e => e.MapFrom(v => v.EntranceRuleId));
 		});

@@ -1,4 +1,5 @@
 using galneTra.Platform.Standard.Extensions;
+using Humanizer;
 using galneTra.Platform.Standard.Models.Currencies;
 using System.ComponentModel.DataAnnotations;
 using Microsoft.EntityFrameworkCore.ChangeTracking;
@@ -180,4 +181,14 @@ public class Pricing : RootEntity<Pricing>,
            (Amount?.GetHashCode() ?? 0) ^
            (Name ?? string.Empty).GetHashCode() ^
            (Number ?? string.Empty).GetHashCode();
+
+    /// <summary>
+    /// The price text (contact text without an amount, free text at zero, else the amount per interval)
+    /// or the lower-cased interval the price runs for (empty without a paid amount).
+    /// </summary>
+    public string ToString(TriggerType trigger) => trigger switch
+    {
+        TriggerType.LifeSpan => Amount == null || Amount.Value == 0 ? string.Empty : TimeSpan?.ToTimeInterval().Humanize().ToLower() ?? string.Empty,
+        _ => Amount == null ? R.Contact_us : Amount.Value == 0 ? R.Free : $"{Amount}{(TimeSpan == null ? string.Empty : "/" + TimeSpan.Value.ToTimeInterval().Humanize().ToLower())}",
+    };
 }

@@ -78,5 +78,15 @@ namespace galneTra.Academics.Models.Groups
 
 
         }
+
+        /// <summary>
+        /// An enrollment can still be accepted while it is not accepted yet and its campaign has not ended.
+        /// </summary>
+        public bool CanAccept() => Status != EnrollmentStatus.Accepted && !(Campaign?.EndsOn < DateTimeOffset.UtcNow);
+
+        /// <summary>
+        /// An enrollment can still be failed while it is not failed yet and its campaign has not ended.
+        /// </summary>
+        public bool CanFail() => Status != EnrollmentStatus.Failed && !(Campaign?.EndsOn < DateTimeOffset.UtcNow);
     }
 }

@@ -42,7 +42,7 @@ namespace galneTra.Academics.Models.Groups
             builder.Property(e => e.Max).HasDefaultValue(20d);
             builder.Property(e => e.Precision).HasDefaultValue(1d);
             builder.Property(e => e.Representation).HasDefaultValue(GradeRepresentation.Numeric);
-            builder.Property(e => e.AverageMethod).HasDefaultValue(GradeAverageMethod.FinalMark);
+            builder.Property(e => e.AverageMethod).HasDefaultValue(GradeAverageMethod.Avg);
             // Many-to-many with no back navigation, so one scale can be shared by several grading
             // systems through a join table.
             builder.HasMany(e => e.Scales).WithMany();

@@ -14,6 +14,7 @@ using galneTra.Academics.Models.Finance;
 using galneTra.Academics.ViewModels.Branches.GradingSystems.Forms;
 using galneTra.Academics.ViewModels.Branches.GradingSystems;
 using galneTra.Academics.ViewModels.Branches.GradeScales;
+using StudyEnrollmentStatus = galneTra.Academics.ViewModels.Studies.Enums.EnrollmentStatus;
 
 namespace galneTra.Academics.Models.Groups;
 
@@ -35,8 +36,8 @@ public class ModelMapper : galneTra.Platform.Standard.Models.ModelMap
         this.Map<Group, GroupCreateForm, GroupUpdateForm>();
         this.CreateMap<Group, galneTra.Academics.ViewModels.Branches.Groups.GroupModel>()
             .ForMember(e => e.TrackId, e => e.MapFrom(v => v.Track.Id))
-            .ForMember(e => e.Observation, e => e.MapFrom(v => (v.Track.EducationSystem.StudySystem == 0 ? R.Grade.Titleize() + " " + v.Level.Ordinalize().Titleize() : R.Specialty.Titleize()) + " " + R.Credit .ToQuantity(v.Track.EducationSystem.StudySystem == 1 ? v.Credit : 0)))
-            .ForMember(e => e.StudentsCount, e => e.MapFrom(v => v.Enrollments.Count(s => s.Campaign.EndsOn >= DateTimeOffset.UtcNow && s.Status == StudyEnrollmentStatus.Active)))
+            .ForMember(e => e.Observation, e => e.MapFrom(v => (v.Track.EducationSystem.StudySystem == 0 ? R.Grade.Titleize() + " " + v.Level.Ordinalize().Titleize() : R.Specialty.Titleize()) + " " + R.Credit .ToQuantity((int)v.Track.EducationSystem.StudySystem == 1 ? v.Credit : 0)))
+            .ForMember(e => e.StudentsCount, e => e.MapFrom(v => v.Enrollments.Count(s => s.Campaign.EndsOn >= DateTimeOffset.UtcNow && s.Status == StudyEnrollmentStatus.Accepted)))
             .ForMember(e => e.Section, e => e.MapFrom(v => v.SectionId == null ? string.Empty : string.Format(R.Section__0_, v.Section.Name)))
             .ForMember(e => e.LevelName, e => e.MapFrom(v => v.Level.Ordinalize(GrammaticalGender.Feminine, R.Culture)))
             ;
@@ -52,7 +53,7 @@ public class ModelMapper : galneTra.Platform.Standard.Models.ModelMap
             .ForMember(e => e.Max, e => e.MapFrom(v => v.Max))
             .AfterMap((item, model) =>
             {
-                if (item.Representation == GradeRepresentation.Letter)
+                if (item.Representation == GradeRepresentation.Alpha)
                 {
                     var items = item.Scales.OrderBy(e => e.Max).Select(s => (s.Alpha, s.Value!.HasValue ? s.Value.Value : s.Max)).ToList();
                     // The span is split into one equal step per letter scale, rounded up to a
@@ -74,7 +75,7 @@ public class ModelMapper : galneTra.Platform.Standard.Models.ModelMap
                 }
 
 
-                if (item.Representation == GradeRepresentation.Number)
+                if (item.Representation == GradeRepresentation.Numeric)
                 {
                     // Numeric grades get about ten ticks, rounded up, so Min 0 and Max 20 give a
                     // step of 2 and ticks 0, 2, ..., 20.

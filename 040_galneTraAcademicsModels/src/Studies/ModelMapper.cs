@@ -115,7 +115,7 @@ namespace galneTra.Academics.Models.Studies
                         // active, approved enrollment for the student. If none matches, Group
                         // stays null and WeightString falls back to the credit label.
                         var course = item.Schedule?.Discipline?
-                            .Courses?.FirstOrDefault(e => item.Student.Enrollments.Any(s => s.GroupId == e.GroupId && !s.DeletedOn.HasValue && s.Status == EnrollmentStatus.Approuved));
+                            .Courses?.FirstOrDefault(e => item.Student.Enrollments.Any(s => s.GroupId == e.GroupId && !s.DeletedOn.HasValue && s.Status == EnrollmentStatus.Accepted));
                         model.Group = course?.Group?.Number;
 
                         var system = course?.Group?.Track?.EducationSystem;
@@ -123,7 +123,7 @@ namespace galneTra.Academics.Models.Studies
                         // system, or no system found, labels it as credits. For example, weight 3
                         // becomes the credit label followed by "3". A null weight adds an empty
                         // string.
-                        model.WeightString = (system != null && system.StudySystem == StudySystem.Manual ? R.Coeff__ : R.Credit__) +
+                        model.WeightString = (system != null && system.StudySystem == StudySystem.PerClass ? R.Coeff__ : R.Credit__) +
                             (int?)course?.Weight;
                         // A score of exactly 10 shows as red; only scores above 10 show blue.
                         model.PassedColor = item.Score > 10 ? "Blue" : "Red";
@@ -178,7 +178,7 @@ namespace galneTra.Academics.Models.Studies
                     // Red means failed, and green means approved with a campaign that has already
                     // ended. Everything else, including an approved enrollment whose campaign is
                     // still running, is grey. Both enums are compared as ints.
-                    map.ForMember(e => e.StatusColor, e => e.MapFrom(v => ((int)v.Status == (int)EnrollmentStatus.Failed ? "Red" : (int)v.Status == (int)EnrollmentStatus.Approuved && v.Campaign.EndsOn < DateTimeOffset.UtcNow ? "Green" : "Gainsboro")));
+                    map.ForMember(e => e.StatusColor, e => e.MapFrom(v => ((int)v.Status == (int)EnrollmentStatus.Failed ? "Red" : (int)v.Status == (int)EnrollmentStatus.Accepted && v.Campaign.EndsOn < DateTimeOffset.UtcNow ? "Green" : "Gainsboro")));
                     map.ForMember(e => e.CanAccept, e => e.MapFrom(v => v.CanAccept()));
                     map.ForMember(e => e.CanFail, e => e.MapFrom(v => v.CanFail()));
                     map.AfterMap((e, model) =>

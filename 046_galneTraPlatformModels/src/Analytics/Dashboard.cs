@@ -12,6 +12,7 @@ namespace galneTra.Platform.Models.Analytics;
 public partial class Dashboard : RootEntity<Dashboard>, IHaveOwner<long?>
 {
     public long? OwnerId { get; set; }
+    public virtual Account? Owner { get; set; }
     public string? Name { get; set; }
 
     #region Config

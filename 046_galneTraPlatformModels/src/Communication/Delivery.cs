@@ -26,6 +26,8 @@ public partial class Delivery : RootEntity<Delivery>, IHaveOwner<long?>, IHaveSt
 
     public long? OwnerId { get; set; }
 
+    public virtual Account? Owner { get; set; }
+
     public long? ProductId { get; set; }
 
     /// <summary>

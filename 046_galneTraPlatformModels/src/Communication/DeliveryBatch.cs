@@ -97,6 +97,7 @@ public class DeliveryItem: RootEntity<DeliveryItem>, IHaveName, IHaveDelivery<lo
 	public long? BackgroundJobId { get; set; }
 
 	public long? AccountId { get; set; }
+	public virtual Security.Identity.Account? Account { get; set; }
 
     /// <summary>
     /// Optional SMS details if this job is delivering an SMS.

@@ -21,6 +21,9 @@ public partial class Notification : RootEntity<Notification>, IHaveAccount<long?
     public DateTimeOffset? PushedOn { get; set; }
     public DateTimeOffset? ReadOn { get; set; }
     public virtual Operation Operation { get; set; }
+    public virtual Account? Account { get; set; }
+
+    public void Read() => ReadOn = DateTimeOffset.UtcNow;
     /// <summary>
     /// Both links are optional, so a notification can exist with no account or no operation; their
     /// keys are the nullable ids declared below.

@@ -8,6 +8,7 @@ using galneTra.Platform.Models.Shared.Definition;
 using galneTra.Platform.Standard.Models;
 using galneTra.Platform.Standard.Models.Definition.Security;
 using galneTra.Platform.Standard.Models.Definition.Shared;
+using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
 using galneTra.Platform.Models.Finance.Settings;
 using galneTra.Platform.Standard.Models.Definition;

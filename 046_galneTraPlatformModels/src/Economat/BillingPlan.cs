@@ -32,7 +32,6 @@ public class BillingPlan(
 
     public virtual ICollection<InvoiceItem> Items { get; set; } = new HashSet<InvoiceItem>();
 
-    public virtual ICollection<GroupBillingPlan> Groups { get; set; } = new HashSet<GroupBillingPlan>( );
 
     public override void Configure(EntityTypeBuilder<BillingPlan> builder)
     {

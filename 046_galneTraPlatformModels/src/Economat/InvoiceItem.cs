@@ -51,6 +51,7 @@ public partial class InvoiceItem : RootEntity<InvoiceItem>
     /// </summary>
     /// <value>The student identifier.</value>
     public long? StudentId { get; set; }
+    public virtual galneTra.Academics.Models.Schools.Student? Student { get; set; }
 
     /// <summary>
     /// Gets or sets value indicating item name.

@@ -71,6 +71,8 @@ public partial class Payment : RootEntity<Payment>
     /// <value>The account identifier.</value>
     public long? OwnerId { get; set; }
 
+    public virtual Account? Owner { get; set; }
+
     /// <summary>
     /// Gets or sets the value of the payment name.
     /// </summary>

@@ -26,6 +26,7 @@ public partial class DocumentDefinition(
 {
     public long SchoolId { get; set; }
     public long? OwnerId { get; set; }
+    public virtual Account? Owner { get; set; }
     public string? Name { get; set; }
     public string? Description { get; set; }
     public string? Number { get; set; }

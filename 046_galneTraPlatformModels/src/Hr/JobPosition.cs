@@ -69,6 +69,8 @@ public class JobPosition : RootEntity<JobPosition>,
 	/// </summary>
 	public string? Skills { get; set; }
 
+	public TimeInterval SalaryFrequency { get; set; }
+
 	/// <summary>
 	/// Gets or sets the address associated with the job position.
 	/// </summary>

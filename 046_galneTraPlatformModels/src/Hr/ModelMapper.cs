@@ -21,7 +21,7 @@ public class ModelMapper : Standard.Models.ModelMap
             StaffCreateForm,
             StaffUpdateForm>()
 		.Map<Staff, StaffModel>	(map => map
-			.ForMember(e => e.Status, e => e.MapFrom(e => e.Status)));
+			.ForMember(e => e.Status, e => e.MapFrom(e => e.ApprovalState())));
        
 		// View models of Jobs 
 		Map<JobPosition,

@@ -109,7 +109,6 @@ namespace galneTra.Platform.Models.Hr
 
 		public virtual ICollection<Paycheck> Paychecks { get; set; } = new HashSet<Paycheck>();
 
-		public virtual ICollection<Privilege> Privileges { get; set; } = new HashSet<Privilege>();
 
 
 		#endregion

@@ -49,6 +49,10 @@ namespace galneTra.Platform.Models.Hr
 		public virtual Organization Organization { get; set; }
 		public long? AccountBookId { get; set; }
 		public virtual AccountBook AccountBook { get; set; }
+		public string? Department { get; set; }
+		public string? Qualification { get; set; }
+		public TimeInterval Period { get; set; }
+		public PreRegistration? PreRegistration { get; set; }
 
 		public string FullName
 		{

@@ -126,6 +126,7 @@ public partial class Organization : RootEntity<Organization>, IHaveName, IHaveNu
     /// Gets or sets the legal profile associated with this organization.
     /// </summary>
     public virtual LegalProfile? LegalProfile { get; set; }
+    public virtual Hr.Staff? Principal { get; set; }
 
     /// <summary>
     /// Gets or sets the collection of holidays associated with the entity.
@@ -135,6 +136,7 @@ public partial class Organization : RootEntity<Organization>, IHaveName, IHaveNu
     /// Gets or sets the collection of organizational campaigns.
     /// </summary>
     public virtual ObservableHashSet<Campaign>? Campaigns { get; set; }
+    public virtual ObservableHashSet<Hr.Staff>? Staffs { get; set; }
     /// <summary>
     /// Gets or sets the collection of child organizations for this instance.
     /// </summary>

@@ -46,6 +46,11 @@ namespace galneTra.Academics.Models.Schools
             get; set;
         }
 
+        public long OrganizationId
+        {
+            get; set;
+        }
+
         //Navigation-2
         public long? AddressId
         {
@@ -93,6 +98,11 @@ namespace galneTra.Academics.Models.Schools
 
         #region Navigation
 
+        public virtual galneTra.Platform.Models.Organizations.Organization Organization
+        {
+            get; set;
+        }
+
         [ForeignKey("AddressId")]
         public virtual Address Address
         {
@@ -131,6 +141,16 @@ namespace galneTra.Academics.Models.Schools
         }
 
         public virtual ICollection<Section> Sections
+        {
+            get; set;
+        }
+
+        public virtual ICollection<Student> Students
+        {
+            get; set;
+        }
+
+        public virtual ICollection<Staff> Staffs
         {
             get; set;
         }
@@ -191,11 +211,11 @@ namespace galneTra.Academics.Models.Schools
                 .OnDelete(DeleteBehavior.NoAction)
                 .IsRequired(false);
             builder.HasMany(e => e.Campaigns)
-                .WithOne(e => e.School)
+                .WithOne()
                 .OnDelete(DeleteBehavior.NoAction)
                 .IsRequired(false);
             builder.HasMany(e => e.Sections)
-                .WithOne(e => e.School)
+                .WithOne()
                 .OnDelete(DeleteBehavior.NoAction)
                 .IsRequired(false);
             builder.HasMany(e => e.Students)
@@ -211,7 +231,7 @@ namespace galneTra.Academics.Models.Schools
                 .OnDelete(DeleteBehavior.NoAction)
                 .IsRequired(false);
             builder.HasMany(e => e.Audits)
-                .WithOne(e => e.School)
+                .WithOne()
                 .OnDelete(DeleteBehavior.NoAction)
                 .IsRequired(false);
             // Like holidays, deliveries have no back-reference, so their school key is a shadow

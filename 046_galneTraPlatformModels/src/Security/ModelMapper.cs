@@ -54,7 +54,6 @@ public class ModelMapper : ModelMap
         /* Update */
         
         Map<AccountUpdateForm, Account>()
-		    .ForMember(e => e.Organizations, e => e.Ignore())
 			.ForMember(e => e.AddressId, e => e.Ignore())
 			.ForMember(e => e.PreferenceId, e => e.Ignore())
 			.ForMember(e => e.BiometricId, e => e.Ignore())
@@ -121,7 +120,7 @@ public class ModelMapper : ModelMap
 					entity.Name = o.Name;
 					entity.Country = o.Country;
 					entity.Currency = o.Currency;
-				} else if (entity.Country != galneTra.Platform.Standard.Culture.Country.None) {
+				} else if (entity.Country != galneTra.Platform.Standard.Culture.Country.Default) {
 					// Reached only when Name is empty and a Country is chosen, so Name and
 					// Currency are derived from that Country. With neither set, the form's values
 					// stay as mapped.

@@ -27,7 +27,7 @@ public sealed class AccountFaker : Fake<Account>
 
 		// Other is excluded, so generated accounts are only ever assigned the remaining gender
 		// values.
-		RuleFor(o => o.Gender, e => e.PickRandomWithout(Platform.Standard.Models.Shared.Enums.Gender.Other));
+		RuleFor(o => o.Gender, e => e.PickRandomWithout(Platform.Standard.Models.Shared.Enums.Gender.Others));
 		RuleFor(o => o.FirstName, _ => firstNames.Random());
 		RuleFor(o => o.LastName, _ => lastNames.Random());
 		RuleFor(o => o.Number, e => $"{e.Random.AlphaNumeric(2).ToUpper()}-{e.Random.AlphaNumeric(3).ToUpper()}-{e.Random.AlphaNumeric(4).ToUpper()}");

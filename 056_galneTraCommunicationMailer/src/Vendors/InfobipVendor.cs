@@ -32,7 +32,8 @@ public class InfobipVendor : BaseAPI<InfobipVendor>, IMailVendor
     }
 
     public bool IsEnabled => _emailingSetting?.Infobip?.IsEnabled ?? false;
-    public Dictionary<EmailTemplate, string?> Templates => _emailingSetting?.SendGrid?.Templates ?? [];
+    // Infobip is sent rendered HTML only (SendAsync ignores templateId), so it holds no provider templates.
+    public Dictionary<EmailTemplate, string?> Templates => [];
 
     public async Task<IActionResult> SendAsync(string? subject, string? htmlMessage, Address from, Address to, Address? cc = null, string? templateId = null,
         CancellationToken token = default)

@@ -37,3 +37,20 @@ internal class LogsQueryColumn
     [JsonPropertyName("type")]
     public string Type { get; set; }
 }
+
+/// <summary>
+/// One row of LogsClient.LatestAccounts: an account seen from one machine, place, version and culture.
+/// </summary>
+public class AccountUsage
+{
+    public string Email { get; set; }
+    public string Country { get; set; }
+    public string City { get; set; }
+    public string MachineName { get; set; }
+    public string AppVersion { get; set; }
+    public string Culture { get; set; }
+    public DateTime? FirstSeen { get; set; }
+    public DateTime? LastSeen { get; set; }
+    public long PageViewCount { get; set; }
+    public bool IsUwp { get; set; }
+}

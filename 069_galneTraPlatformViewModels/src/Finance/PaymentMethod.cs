@@ -1,6 +1,5 @@
 using System.ComponentModel.DataAnnotations;
 using galneTra.Platform.Standard;
-using Lang = galneTra.Platform.Standard.Lang;
 
 namespace galneTra.Platform.ViewModels.Finance;
 

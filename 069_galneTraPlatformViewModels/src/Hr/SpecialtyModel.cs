@@ -4,6 +4,7 @@
  */
 using galneTra.Platform.Standard.Models;
 using galneTra.Platform.Standard.Models.Indentifier;
+using galneTra.Platform.Standard.Models.Secure;
 
 namespace galneTra.Platform.ViewModels.Hr;
 

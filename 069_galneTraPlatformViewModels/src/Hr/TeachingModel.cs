@@ -9,7 +9,6 @@ using galneTra.Platform.Standard.Models;
 using galneTra.Platform.Standard.Models.Definition.Shared;
 using galneTra.Platform.Standard.Models.Indentifier;
 using System.Runtime.Serialization;
-using galneTra.Platform.Standard.Models.Currencies;
 
 namespace galneTra.Platform.ViewModels.Hr;
 

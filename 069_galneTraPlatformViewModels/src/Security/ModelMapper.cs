@@ -46,7 +46,7 @@ namespace galneTra.Platform.ViewModels.Security
 
             // Schools, AddressId, PreferenceId and Preference are skipped, so updating an existing
             // account from the form leaves those members as they were.
-            this.Map<AccountUpdateForm, Account>
+            this.Map<UpdateAccountForm, Account>
                 ()
                 .ForMember(e => e.Schools, e => e.Ignore())
                 .ForMember(e => e.AddressId, e => e.Ignore())
@@ -54,7 +54,7 @@ namespace galneTra.Platform.ViewModels.Security
                 .ForMember(e => e.Preference, e => e.Ignore());
 
             // The reverse direction fills an update form from a stored account.
-            this.CreateMap<Account, AccountUpdateForm> ();
+            this.CreateMap<Account, UpdateAccountForm> ();
 
             // Schools is not copied by this map and stays at its default on the model.
             this.CreateMap<Account, galneTra.Platform.ViewModels.Security.Accounts.AccountModel>()

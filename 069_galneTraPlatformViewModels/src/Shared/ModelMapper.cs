@@ -7,7 +7,7 @@ using AutoMapper;
 
 using galneTra.Platform.Models.Communication;
 using galneTra.Platform.Models.Platform.Jobs;
-using galneTra.Platform.Standard.Models.Settings;
+using galneTra.Platform.Models.Settings;
 using galneTra.Platform.Models.Social;
 using galneTra.Platform.Standard.Models;
 

@@ -48,7 +48,7 @@ namespace galneTra.Academics.ViewModels.Branches.GradingSystems
 
             // Normal averaging shows the average itself, with the letter added only when one is
             // set.
-            if (AverageMethod == GradeAverageMethod.Normal || scale == null)
+            if (AverageMethod == GradeAverageMethod.Avg || scale == null)
             {
                 var value = RemainZero(avg);
                 if (Representation == GradeRepresentation.Alpha && scale != null && !string.IsNullOrEmpty(scale.Alpha))

@@ -29,5 +29,8 @@ public enum PricingAttributes
         Name = nameof(Support),
         Description = nameof(R.You_can_contact_us_by_email_or_phone_for_any_help_),
         ResourceType = typeof(R))]
-    Support
+    Support,
+
+    [Display(Name = nameof(Backups), ResourceType = typeof(R))]
+    Backups
 }

@@ -114,7 +114,7 @@ namespace galneTra.Academics.ViewModels.Schools.Forms
 				builder.Append(", ");
 			}
 			builder.Append("OrganizationId = ");
-			builder.Append(this.OrganizationId);
+			builder.Append(this.OrganizationId.ToString());
 			builder.Append(", Organization = ");
 			builder.Append(Organization);
 			return true;
@@ -399,6 +399,9 @@ namespace galneTra.Academics.ViewModels.Scheduling.Schedules
 	/// </summary>
 	public record ScheduleModel : ScheduleCreateForm
 	{
+		[System.Diagnostics.CodeAnalysis.SetsRequiredMembers]
+		public ScheduleModel() { }
+
 		/// <summary>
 		/// This hides the inherited RRule create form. Base Equals still compares that hidden form,
 		/// so both rule objects affect equality.
@@ -463,6 +466,9 @@ namespace galneTra.Academics.ViewModels.Scheduling.Schedules.Forms
 	/// </summary>
 	public record ScheduleCreateForm : ScheduleUpdateForm
 	{
+		[System.Diagnostics.CodeAnalysis.SetsRequiredMembers]
+		public ScheduleCreateForm() { }
+
 		public Id? ActivityId { get; set; }
 		public Id? DisciplineId { get; set; }
 		public Id? ChatId { get; set; }

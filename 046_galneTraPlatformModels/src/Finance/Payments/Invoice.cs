@@ -4,6 +4,7 @@ using galneTra.Platform.Models.Finance.Payments.Shared;
 using galneTra.Platform.Standard.Models.Definition.Security;
 using galneTra.Platform.Standard.Models.Definition.Shared;
 using Microsoft.EntityFrameworkCore.ChangeTracking;
+using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
 using System.ComponentModel.DataAnnotations;
 using System.Diagnostics;
@@ -64,7 +65,7 @@ public class Invoice : RootEntity<Invoice>,
         // column named AmountId; NoAction means deleting the invoice never removes the Money row.
         builder.HasOne(e => e.Amount)
             .WithOne()
-            .HasForeignKey<Invoice>(nameof(Amount) + nameof(RootEntity.Id))
+            .HasForeignKey<Invoice>(nameof(Amount) + nameof(RootEntity<Invoice>.Id))
             .OnDelete(DeleteBehavior.NoAction)
             .IsRequired(false);
         // Instalments are Payment rows pointing back through Payment.InvoiceId, which is nullable,

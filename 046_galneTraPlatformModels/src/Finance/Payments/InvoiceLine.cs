@@ -1,5 +1,6 @@
 using galneTra.Platform.Standard.Models.Currencies;
 using galneTra.Platform.Standard.Models.Definition.Shared;
+using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
 using System.ComponentModel.DataAnnotations;
 using galneTra.Platform.Standard;
@@ -38,12 +39,12 @@ public class InvoiceLine : RootEntity<InvoiceLine>,
         // leaves the Money rows behind when a line is deleted.
         builder.HasOne(e => e.Amount)
             .WithOne()
-            .HasForeignKey<InvoiceLine>(nameof(Amount) + nameof(RootEntity.Id))
+            .HasForeignKey<InvoiceLine>(nameof(Amount) + nameof(RootEntity<InvoiceLine>.Id))
             .OnDelete(DeleteBehavior.NoAction)
             .IsRequired(false);
         builder.HasOne(e => e.UnitCost)
             .WithOne()
-            .HasForeignKey<InvoiceLine>(nameof(UnitCost) + nameof(RootEntity.Id))
+            .HasForeignKey<InvoiceLine>(nameof(UnitCost) + nameof(RootEntity<InvoiceLine>.Id))
             .OnDelete(DeleteBehavior.NoAction)
             .IsRequired(false);
         // Both prices are auto-included, so any query for lines also joins two Money rows per

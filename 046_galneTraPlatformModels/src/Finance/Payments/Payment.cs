@@ -67,7 +67,7 @@ public class Payment : RootEntity<Payment>,
         // for an optional one-to-one applies to the shadow AmountId key.
         builder.HasOne(e => e.Amount)
             .WithOne()
-            .HasForeignKey<Payment>(nameof(Amount) + nameof(RootEntity.Id))
+            .HasForeignKey<Payment>(nameof(Amount) + nameof(RootEntity<Payment>.Id))
             .IsRequired(false);
         // Each provider's details are owned and stored with the payment; the explicit long Id
         // property on each owned type gives it a key of that name and type.

@@ -5,6 +5,7 @@ using galneTra.Platform.Models.Calendar;
 using galneTra.Platform.Models.Calendar.Definition;
 using galneTra.Platform.Standard.Models.Definition;
 using Microsoft.EntityFrameworkCore.ChangeTracking;
+using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
 using System.ComponentModel.DataAnnotations;
 using galneTra.Platform.Standard;

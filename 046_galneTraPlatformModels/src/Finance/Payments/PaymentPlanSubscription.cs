@@ -1,4 +1,5 @@
 using galneTra.Platform.Standard.Models.Definition.Dates;
+using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
 using galneTra.Platform.Standard.Models;
 

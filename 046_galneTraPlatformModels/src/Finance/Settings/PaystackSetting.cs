@@ -42,11 +42,11 @@ public record PaystackSetting : IHaveKeySecret
 			// The map is rebuilt on every read, so edits to the returned set or its arrays never
 			// persist. Adding a method or country means changing this initializer. Every listed
 			// country currently offers only Card.
-			[Country.Nigeria] = new[] { PaymentMethod.Card },
-			[Country.Ghana] = new[] { PaymentMethod.Card },
-			[Country.Kenya] = new[] { PaymentMethod.Card },
-			[Country.SouthAfrica] = new[] { PaymentMethod.Card },
-			[Country.CoteDIvoire] = new[] { PaymentMethod.Card },
+			[Country.NGA] = new[] { PaymentMethod.BankCard },
+			[Country.GHA] = new[] { PaymentMethod.BankCard },
+			[Country.KEN] = new[] { PaymentMethod.BankCard },
+			[Country.ZAF] = new[] { PaymentMethod.BankCard },
+			[Country.CIV] = new[] { PaymentMethod.BankCard },
 		},
 	};
 }

@@ -101,6 +101,11 @@ public class Zone : RootEntity<Zone>,
     public AdministrativeLevel Level { get; set; }
 
     /// <summary>
+    /// Who may see the zone besides the organization's readers.
+    /// </summary>
+    public Policy PolicyFlags { get; set; }
+
+    /// <summary>
     /// Gets or sets the geographical polygon associated with this object.
     /// This property represents a virtual polygon that can be used for spatial analysis, mapping, or geographic calculations.
     /// </summary>

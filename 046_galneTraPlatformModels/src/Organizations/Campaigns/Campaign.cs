@@ -52,6 +52,7 @@ public class Campaign : OrganizationEntity<Campaign>, IDateRange, IHaveName
     /// Gets a collection of terms associated with the campaign configuration.
     /// </summary>
     public virtual ObservableHashSet<Term>? Terms { get; set; } = [];
+    public virtual ICollection<Economat.BillingPlan> BillingPlans { get; set; } = new HashSet<Economat.BillingPlan>();
 
     /// <summary>
     /// Configures the entity type properties and relationships for the Campaign model using the specified builder.

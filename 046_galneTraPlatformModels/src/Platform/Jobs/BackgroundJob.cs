@@ -7,6 +7,7 @@ using Microsoft.EntityFrameworkCore.Metadata.Builders;
 namespace galneTra.Platform.Models.Platform.Jobs;
 
 using Communication;
+using galneTra.Platform.Standard.Helpers;
 using galneTra.Platform.Standard.Models;
 using galneTra.Platform.Standard.Models.Definition;
 using galneTra.Platform.Standard.Models.Definition.Shared;
@@ -43,6 +44,9 @@ public class BackgroundJob : RootEntity<BackgroundJob>, IHaveName, IHaveDescript
     public string TypeName { get; set; } = null!;
     public string MethodName { get; set; } = null!;
     public string? CronExpression { get; set; }
+    public bool IsRecurring { get; set; }
+    public long? FirstCronJobId { get; set; }
+    public bool RemoveOnceCompleted { get; set; }
     public TimeSpan? Timeout { get; set; }
     public TimeSpan? Delay { get; set; }
     public ActionPriority? Priority { get; set; }

@@ -3,6 +3,7 @@ using galneTra.Platform.Models.Security.Identity;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
 using galneTra.Platform.Standard;
+using galneTra.Platform.Standard.Extensions;
 using galneTra.Platform.Standard.Models;
 using galneTra.Platform.Standard.Models.Definition.Security;
 using galneTra.Platform.Standard.Models.Definition.Shared;

@@ -8,6 +8,7 @@ namespace galneTra.Platform.Models.Security.Identity
     public partial class Owner : RootEntity<Owner>, IHaveOrganization<long?>, IHaveAccount<long?>
     {
         public virtual Organization? Organization { get; set; }
+        public virtual Account? Account { get; set; }
 
         /// <summary>
         /// Ties an account to an organization; both sides are optional.

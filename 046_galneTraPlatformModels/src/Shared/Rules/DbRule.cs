@@ -44,7 +44,7 @@ namespace galneTra.Platform.Models.Shared.Rules {
                     // When the entity yields no campaign or zone, that filter is dropped and any
                     // row for the organization, kind and number may match. FirstOrDefaultAsync
                     // then takes one of them.
-                    var setting = await _repository.Of<RuleSetting>(asNoTracking: true).FirstOrDefaultAsync(
+                    var setting = await _repository.Of<RuleSetting>().WithoutTracking().FirstOrDefaultAsync(
                            e => e.OrganizationId == organizationId
                                 && e.EntityKind == entityKind && e.Number == Number
                                 && (campaignId == default || e.CampaignId == campaignId)

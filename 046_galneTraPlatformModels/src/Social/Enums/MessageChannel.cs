@@ -11,6 +11,6 @@ public enum MessageChannel
 {
     [Display(ResourceType = typeof(Lang), Description = nameof(Lang.Graduated))] Notify,
     [Display(ResourceType = typeof(Lang), Description = nameof(Lang.Email))] Email,
-    [Display(ResourceType = typeof(Lang), Description = nameof(Lang.SMS))] Sms,
+    [Display(ResourceType = typeof(Lang), Description = nameof(Lang.Sms))] Sms,
 
 }

@@ -29,7 +29,7 @@ public class InfobipSmsVendor : BaseAPI<InfobipSmsVendor>, ISmsVendor
         _httpClient = httpClient;
     }
 
-    public SmsProvider Vendor => SmsProvider.Infobip;
+    public SmsProvider Vendor => SmsProvider.InfoBip;
 
     public async Task<ActionDelivery> Send(string number, string from, string body, CancellationToken cancellation)
     {
@@ -54,12 +54,12 @@ public class InfobipSmsVendor : BaseAPI<InfobipSmsVendor>, ISmsVendor
             // other group name, including null, is a failure.
             delivery.State = result.Status.GroupName switch
             {
-                "DELIVERED" or "PENDING" => ActionState.Success,
-                _ => ActionState.Failure
+                "DELIVERED" or "PENDING" => ActionState.Succeeded,
+                _ => ActionState.Failed
             };
             return delivery;
         }
-        catch (Exception e) { _logger.Error(e); return delivery with { State = ActionState.Failure, Error = new Platform.Standard.Models.Error(e) { Detail = $"Failed to send SMS to {number} from {from} with body {body} and error {e.Message}" } }; }
+        catch (Exception e) { _logger.Error(e); return delivery with { State = ActionState.Failed, Error = new Platform.Standard.Models.Error(e) { Detail = $"Failed to send SMS to {number} from {from} with body {body} and error {e.Message}" } }; }
     }
     /// <summary>
     /// Shapes of the gateway reply, read by PostAsync.

@@ -75,7 +75,7 @@ public class KingSmsProVendor : BaseAPI<KingSmsProVendor>, ISmsVendor
         _smsService = new Lazy<SmsService>(factory.New<SmsService>);
     }
 
-    public SmsProvider Vendor => SmsProvider.Kingsms;
+    public SmsProvider Vendor => SmsProvider.KingSmsPro;
     public int Rating => 1;
     /// <summary>
     /// One country can appear in several profiles, so Distinct collapses duplicates; Send then uses
@@ -94,7 +94,7 @@ public class KingSmsProVendor : BaseAPI<KingSmsProVendor>, ISmsVendor
         ActionDelivery delivery = new()
         {
             State = ActionState.Program,
-            Action = EntityAction.Deliver,
+            Action = EntityAction.Send,
             SentOn = DateTimeOffset.UtcNow
         };
         try
@@ -131,14 +131,14 @@ public class KingSmsProVendor : BaseAPI<KingSmsProVendor>, ISmsVendor
             {
                 Value = response.Amount,
                 Currency = Currency.XOF,
-                Country = Country.Uganda
+                Country = Country.UGA
             };
             // Only the statuses listed in the first arm give Sent. Every other status, including
             // any new member added to the enum, gives Failed with the status description as the
             // title.
             return response.Status switch
             {
-                KingSmsProStatus.ABS or KingSmsProStatus.ACT or KingSmsProStatus.DLG or KingSmsProStatus.DLV or KingSmsProStatus.ERD or KingSmsProStatus.NRC or KingSmsProStatus.PACT or KingSmsProStatus.PAPP or KingSmsProStatus.PDLV or KingSmsProStatus.PQUD or KingSmsProStatus.PRED or KingSmsProStatus.REJ or KingSmsProStatus.USB => delivery with { State = ActionState.Sent },
+                KingSmsProStatus.ABS or KingSmsProStatus.ACT or KingSmsProStatus.DLG or KingSmsProStatus.DLV or KingSmsProStatus.ERD or KingSmsProStatus.NRC or KingSmsProStatus.PACT or KingSmsProStatus.PAPP or KingSmsProStatus.PDLV or KingSmsProStatus.PQUD or KingSmsProStatus.PRED or KingSmsProStatus.REJ or KingSmsProStatus.USB => delivery with { State = ActionState.Delivered },
                 _ => delivery with
                 {
                     State = ActionState.Failed,

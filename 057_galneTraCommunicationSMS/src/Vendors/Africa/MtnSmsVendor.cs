@@ -1,9 +1,7 @@
 using System.Net;
 using System.Text.Json.Serialization;
 using galneTra.Communication.Standard.Defs;
-using galneTra.Communication.Standard.Entities;
 using galneTra.Communication.Standard.Settings;
-using galneTra.Communication.Standard.Text;
 using galneTra.Platform.API;
 using galneTra.Platform.Models;
 using galneTra.Platform.Models.Security.Shared;
@@ -14,11 +12,9 @@ using galneTra.Platform.Standard.Constructs.Types;
 using galneTra.Platform.Standard.Culture;
 using galneTra.Platform.Standard.Http;
 using galneTra.Platform.Standard.Models;
-using galneTra.Platform.Standard.Models.Financial;
 using galneTra.Platform.Standard.Models.Processing;
 using galneTra.Platform.Standard.Models.Shared;
 using galneTra.Platform.Standard.Models.Shared.Enums;
-using galneTra.Platform.Standard.Models.Shared.Math;
 using galneTra.Platform.Telemetry;
 
 namespace galneTra.Communication.SMS.Vendors.Africa;
@@ -36,8 +32,8 @@ public class MtnSmsVendor(ISetting<BusinessSetting> businessSetting, ISetting<Sm
   {
     var dispatchDelivery = new ActionDelivery
     {
-      State = ActionState.Sending,
-      Action = EntityAction.Sent
+      State = ActionState.Delivering,
+      Action = EntityAction.Send
       , SentOn = DateTimeOffset.UtcNow
     };
     try
@@ -74,14 +70,14 @@ public class MtnSmsVendor(ISetting<BusinessSetting> businessSetting, ISetting<Sm
         };
       }
 
-      return dispatchDelivery with { State = ActionState.Error, Error = new Error { Title = response.StatusMessage, Detail = string.Format(Lang.MtnSmsVendor_Send_Failed_to_send_SMS_to__0__from__1__with_body__2__3_, number, from, Environment.NewLine, body), Status = response.StatusCode } };
+      return dispatchDelivery with { State = ActionState.Failed, Error = new Error { Title = response.StatusMessage, Detail = string.Format(Lang.MtnSmsVendor_Send_Failed_to_send_SMS_to__0__from__1__with_body__2__3_, number, from, Environment.NewLine, body), Status = response.StatusCode } };
     }
     catch (Exception ex)
     {
       // Every failure, including token and network errors, is logged and returned as an error
       // delivery instead of being thrown to the caller.
       _logger.Error(ex);
-      return dispatchDelivery with { State = ActionState.Error, Error = new Error(ex) { Detail = string.Format(Lang.Failed_to_send_SMS_to__0__from__1__with_body__2__3__and_error__4_, number, from, Environment.NewLine, body, Environment.NewLine, ex.Message) } };
+      return dispatchDelivery with { State = ActionState.Failed, Error = new Error(ex) { Detail = string.Format(Lang.Failed_to_send_SMS_to__0__from__1__with_body__2__3__and_error__4_, number, from, Environment.NewLine, body, Environment.NewLine, ex.Message) } };
     }
   }
 

@@ -3,10 +3,8 @@ using System.Text;
 using System.Text.Json.Serialization;
 using galneTra.Communication.Standard.Defs;
 using galneTra.Communication.Standard.Settings;
-using galneTra.Communication.Standard.Text;
 using galneTra.Platform.API;
 using galneTra.Platform.Models;
-using galneTra.Platform.Models.System.Settings;
 using galneTra.Platform.Standard;
 using galneTra.Platform.Standard.Constructs.Types;
 using galneTra.Platform.Standard.Culture;
@@ -26,17 +24,16 @@ public class TwilioSmsVendor(ResilientHttpClient httpClient, Factory factory) : 
 {
 
   /// <summary>
-  /// Vendor key used to pick this sender; the enum member is spelled this way and must match it
-  /// exactly.
+  /// Vendor key used to pick this sender.
   /// </summary>
-  public SmsProvider Vendor => SmsProvider.Tiwlio;
+  public SmsProvider Vendor => SmsProvider.Twilio;
 
   public async Task<ActionDelivery> Send(string number, string? from, string body, CancellationToken cancellation)
   {
     var dispatchDelivery = new ActionDelivery
     {
-      State = ActionState.Sending,
-      Action = EntityAction.Sent
+      State = ActionState.Delivering,
+      Action = EntityAction.Send
       , SentOn = DateTimeOffset.UtcNow
     };
     try
@@ -50,7 +47,7 @@ public class TwilioSmsVendor(ResilientHttpClient httpClient, Factory factory) : 
       {
         // The detail shows the first three characters of the number as its code, so this assumes
         // at least three characters or the slice throws.
-        return dispatchDelivery with { State = ActionState.Error, Error = new Error { Title = "Unsupported Country", Detail = $"The country {Country} with code {number[..3]} is not supported.", Status = HttpStatusCode.BadRequest } };
+        return dispatchDelivery with { State = ActionState.Failed, Error = new Error { Title = "Unsupported Country", Detail = $"The country {Country} with code {number[..3]} is not supported.", Status = HttpStatusCode.BadRequest } };
       }
       // The profile key serves both as the account segment of the path and as the basic-auth user
       // name.
@@ -71,13 +68,13 @@ public class TwilioSmsVendor(ResilientHttpClient httpClient, Factory factory) : 
       }
       else
       {
-        return dispatchDelivery with { State = ActionState.Error, Error = new Error { Title = response.Message, Detail = $"Failed to send SMS to {number} from {from} with body: {body}", Status = response.Status } };
+        return dispatchDelivery with { State = ActionState.Failed, Error = new Error { Title = response.Message, Detail = $"Failed to send SMS to {number} from {from} with body: {body}", Status = response.Status } };
       }
     }
     catch (Exception ex)
     {
       _logger.Error(ex);
-      return dispatchDelivery with { State = ActionState.Error, Error = new Error(ex) { Detail = $"Failed to send SMS to {number} from {from} with body: {body} and error: {ex.Message}" } };
+      return dispatchDelivery with { State = ActionState.Failed, Error = new Error(ex) { Detail = $"Failed to send SMS to {number} from {from} with body: {body} and error: {ex.Message}" } };
     }
   }
 

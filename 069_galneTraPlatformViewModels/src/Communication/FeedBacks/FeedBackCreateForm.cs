@@ -1,7 +1,6 @@
 using System.ComponentModel.DataAnnotations;
 using System.Text;
 using galneTra.Platform.Standard;
-using Lang = galneTra.Platform.Standard.Lang;
 using galneTra.Platform.Standard.Models;
 using galneTra.Platform.Standard.Models.Identifier;
 

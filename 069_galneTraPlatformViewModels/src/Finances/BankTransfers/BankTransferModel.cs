@@ -9,7 +9,6 @@ using galneTra.Platform.ViewModels.Finances.BankTransfers.Forms;
 using galneTra.Platform.ViewModels.Finances.Payments;
 using galneTra.Platform.ViewModels.Security.Accounts;
 using galneTra.Platform.ViewModels.Shared.Operations;
-using galneTra.Platform.Standard.Models.Currencies;
 
 namespace galneTra.Platform.ViewModels.Finances.BankTransfers;
 

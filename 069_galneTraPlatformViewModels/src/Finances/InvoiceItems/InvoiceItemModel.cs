@@ -11,7 +11,6 @@ using galneTra.Platform.ViewModels.Students;
 using galneTra.Platform.ViewModels.Finances.Payments;
 using galneTra.Platform.ViewModels.Finances.InvoiceItems.Forms;
 using galneTra.Platform.Models.Shared;
-using galneTra.Platform.Standard.Models.Currencies;
 
 namespace galneTra.Platform.ViewModels.Finances.InvoiceItems;
 

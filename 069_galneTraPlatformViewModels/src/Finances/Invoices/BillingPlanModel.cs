@@ -14,7 +14,6 @@ using galneTra.Platform.ViewModels.Finances.Invoices.Forms;
 using galneTra.Platform.ViewModels.Finances.InvoiceItems;
 using galneTra.Platform.ViewModels.Hr.Staffs;
 using galneTra.Platform.ViewModels.Students;
-using galneTra.Platform.Standard.Models.Currencies;
 
 namespace galneTra.Platform.ViewModels.Finances.Invoices;
 

@@ -4,7 +4,6 @@ using galneTra.Platform.Models.Shared;
 using galneTra.Platform.Standard.Models;
 using galneTra.Platform.Standard.Models.Definition.Dates;
 using galneTra.Platform.Standard.Models.Definition.Shared;
-using galneTra.Platform.Standard.Models.Currencies;
 
 namespace galneTra.Platform.ViewModels.Finances.Invoices;
 

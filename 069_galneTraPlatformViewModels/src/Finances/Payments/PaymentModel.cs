@@ -7,8 +7,11 @@
  * state before this record's own six fields.
  */
 using galneTra.Platform.Standard.Models.Definition;
+using galneTra.Platform.Standard.Models.Rules; 
 using System.ComponentModel.DataAnnotations.Schema;
 using galneTra.Platform.Standard.Models.Indentifier;
+using galneTra.Platform.Standard.Models.Scalars; 
+using galneTra.Platform.Standard.Models.Audit;
 using galneTra.Platform.ViewModels.Hr.Paychecks;
 using galneTra.Platform.ViewModels.Security.Accounts;
 using galneTra.Platform.ViewModels.Finances.InvoiceItems;

@@ -6,11 +6,12 @@
  * the Model base first. Adding a field therefore means touching all five members, or copies, text
  * output and equality will disagree.
  */
+using galneTra.Platform.Standard.Models.Scalars;
 using galneTra.Platform.Models.Shared;
 using galneTra.Platform.Standard.Models;
 using galneTra.Platform.Standard.Models.Indentifier;
+using galneTra.Platform.Standard.Models.Contacts.Addresses;
 using galneTra.Platform.Standard.Models.Definition.Dates;
-using galneTra.Platform.Standard.Models.Currencies;
 
 // ReSharper disable once CheckNamespace
 

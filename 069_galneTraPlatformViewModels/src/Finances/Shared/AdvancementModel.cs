@@ -5,7 +5,6 @@
 using System.Collections.ObjectModel;
 using galneTra.Platform.Models.Shared;
 using galneTra.Platform.Standard.Models;
-using galneTra.Platform.Standard.Models.Currencies;
 
 namespace galneTra.Platform.ViewModels.Finances.Shared;
 

@@ -8,7 +8,6 @@ using galneTra.Platform.ViewModels.Hr.Paychecks.Forms;
 using galneTra.Platform.ViewModels.Hr.Salaries;
 using galneTra.Platform.ViewModels.Hr.Staffs;
 using System.Collections.ObjectModel;
-using galneTra.Platform.Standard.Models.Currencies;
 namespace galneTra.Platform.ViewModels.Hr.Paychecks;
 
 public record PaycheckModel : CreatePaycheckForm

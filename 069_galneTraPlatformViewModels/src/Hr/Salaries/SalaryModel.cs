@@ -6,10 +6,11 @@ using galneTra.Platform.Models.Hr;
 using galneTra.Platform.Models.Security;
 using galneTra.Platform.Standard.Models;
 using galneTra.Platform.Standard.Models.Indentifier;
+using galneTra.Platform.Standard.Models.Secure;
 using galneTra.Platform.ViewModels.Hr.Staffs;
 using Humanizer;
+using galneTra.Platform.Models.FrontOffice.Inscriptions;
 using galneTra.Platform.Models.Shared;
-using galneTra.Platform.Standard.Models.Currencies;
 
 namespace galneTra.Platform.ViewModels.Hr.Salaries;
 

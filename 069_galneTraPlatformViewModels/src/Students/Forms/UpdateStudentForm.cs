@@ -20,5 +20,5 @@ public record UpdateStudentForm : Model, IHaveAccountModel
     /// <summary>
     /// Represents an account update form.
     /// </summary>
-    public AccountUpdateForm Account { get => Get((AccountUpdateForm)null); set => Set(value); }
+    public UpdateAccountForm Account { get => Get((UpdateAccountForm)null); set => Set(value); }
 }

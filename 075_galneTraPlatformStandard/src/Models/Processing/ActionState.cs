@@ -128,6 +128,10 @@ namespace galneTra.Platform.Standard.Models.Processing
         [Display(Name = "Execute", Description = "Execute", ResourceType = typeof(Lang))] Execute = 8,
         [Display(Name = "Approve", Description = "Approve", ResourceType = typeof(Lang))] Approve = 9,
         Seeded = 10,
+        [Display(Name = "Security", ResourceType = typeof(Lang))] Security = 11,
+        Cancel = 12,
+        Open = 13,
+        Send = 14,
     }
 
     /// <summary>
@@ -258,5 +262,7 @@ namespace galneTra.Platform.Standard.Models.Processing
         RemovalRequested,
         Disapproved,
         WriteUpdate,
+        Billed,
+        Program,
     }
 }

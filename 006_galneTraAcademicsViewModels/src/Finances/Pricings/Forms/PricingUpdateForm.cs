@@ -73,16 +73,16 @@ public record PricingUpdateForm : Model
 			// matches nothing here.
 			switch (TimeSpan?.TotalDays)
 			{
-				case 1: return TimeInterval.Day;
-				case 7: return TimeInterval.Week;
-				case 14: return TimeInterval.BiWeek;
-				case 30: return TimeInterval.Month;
-				case 90: return TimeInterval.TriMonth;
-				case 180: return TimeInterval.BiMonth;
-				case 365: return TimeInterval.Year;
-				case 2 * 365: return TimeInterval.BiYear;
-				case 3 * 365: return TimeInterval.TriYear;
-				case 5 * 365: return TimeInterval.PentaYear;
+				case 1: return TimeInterval.Daily;
+				case 7: return TimeInterval.Weekly;
+				case 14: return TimeInterval.BiWeekly;
+				case 30: return TimeInterval.Monthly;
+				case 90: return TimeInterval.Quarterly;
+				case 180: return TimeInterval.HalfYearly;
+				case 365: return TimeInterval.Yearly;
+				case 2 * 365: return TimeInterval.TwoYearly;
+				case 3 * 365: return TimeInterval.ThreeYearly;
+				case 5 * 365: return TimeInterval.FiveYearly;
 			}
 
 			// Reached only when no day count matched, so one day still maps to Day. A null
@@ -90,9 +90,9 @@ public record PricingUpdateForm : Model
 			switch (TimeSpan?.TotalSeconds)
 			{
 				// Only these three exact second counts map; 120 seconds returns null.
-				case 1: return TimeInterval.Second1;
-				case 60: return TimeInterval.Minute1;
-				case 3600: return TimeInterval.Hour1;
+				case 1: return TimeInterval.Secondly;
+				case 60: return TimeInterval.Minutely;
+				case 3600: return TimeInterval.Hourly;
 			}
 
 			return null;

@@ -33,7 +33,7 @@ public record ClassUpdateForm : Model, IHaveDescription
 
     public TimeUnit TimeUnit
     {
-        get => Get(nameof(TimeUnit), TimeUnit.Daily);
+        get => Get(nameof(TimeUnit), TimeUnit.Day);
         set => Set(value, nameof(TimeUnit));
     }
 
@@ -64,7 +64,7 @@ public record ClassUpdateForm : Model, IHaveDescription
 
     public TimePreference TimePreference
     {
-        get => Get(nameof(TimePreference), TimePreference.AnyTime);
+        get => Get(nameof(TimePreference), TimePreference.Default);
         set => Set(value, nameof(TimePreference));
     }
 

@@ -62,7 +62,7 @@ public record CourseUpdateForm : Model, IHaveDescription
     /// </summary>
     public Requirement Requirement
     {
-        get => Get(nameof(Requirement), Requirement.Mandatory);
+        get => Get(nameof(Requirement), Requirement.Compulsory);
         set => Set(value, nameof(Requirement));
     }
 

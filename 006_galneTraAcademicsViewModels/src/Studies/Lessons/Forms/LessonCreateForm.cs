@@ -44,9 +44,9 @@ public record LessonCreateForm : LessonUpdateForm, IEquatable<LessonCreateForm>
         }
 
         builder.Append("DisciplineId = ");
-        builder.Append(disciplineId);
+        builder.Append(disciplineId.ToString());
         builder.Append(", CampaignId = ");
-        builder.Append(campaignId);
+        builder.Append(campaignId.ToString());
         return true;
     }
 

@@ -5,6 +5,7 @@
  */
 using galneTra.Platform.Standard.Models.Indentifier;
 using System.ComponentModel.DataAnnotations;
+using galneTra.Platform.Geo.Standard;
 
 namespace galneTra.Platform.ViewModels.Communication.FeedBacks.Forms
 {
@@ -12,16 +13,16 @@ namespace galneTra.Platform.ViewModels.Communication.FeedBacks.Forms
     {
         public Id AccountId { get; set; }
 
-        [Display(ResourceType = typeof(Geo.Standard.Lang), Description = nameof(Geo.Standard.Lang.Are_you_generally_satisfied_with_the_product___how_do_you_rate_it__))]
+        [Display(ResourceType = typeof(Lang), Description = nameof(Lang.Are_you_generally_satisfied_with_the_product___how_do_you_rate_it__))]
         public string GeneralSatisfaction { get; set; }
 
-        [Display(ResourceType = typeof(Geo.Standard.Lang), Description = nameof(Geo.Standard.Lang.What_feature_appear_useful__))]
+        [Display(ResourceType = typeof(Lang), Description = nameof(Lang.What_feature_appear_useful))]
         public string UsefulFeatures { get; set; }
 
-        [Display(ResourceType = typeof(Geo.Standard.Lang), Description = nameof(Geo.Standard.Lang.Are_there_any_problems))]
+        [Display(ResourceType = typeof(Lang), Description = nameof(Lang.Are_there_any_problems))]
         public string? Problems { get; set; }
 
-        [Display(ResourceType = typeof(Geo.Standard.Lang), Description = nameof(Geo.Standard.Lang.Are_there_any_features_you_d_like_to_have_but_did_not_find__))]
+        [Display(ResourceType = typeof(Lang), Description = nameof(Lang.Are_there_any_features_you_d_like_to_have_but_did_not_find__))]
         public string? MissingFeatures { get; set; }
 
         public int RatingOver5 { get; set; }

@@ -7,7 +7,6 @@
 using galneTra.Platform.Models.Shared;
 using galneTra.Platform.Standard.Models.Definition.Shared;
 using galneTra.Platform.Standard.Models.Indentifier;
-using galneTra.Platform.Standard.Models.Currencies;
 
 namespace galneTra.Platform.ViewModels.Finances.InvoiceItems.Forms;
 

@@ -7,9 +7,9 @@ using galneTra.Platform.Models.Economat.Enums;
 using galneTra.Platform.Models.Shared;
 using galneTra.Platform.Standard.Models;
 using galneTra.Platform.Standard.Models.Definition.Dates;
+using galneTra.Platform.Standard.Models.Definition.IdentityAccess;
 using galneTra.Platform.Standard.Models.Definition.Shared;
 using galneTra.Platform.Standard.Models.Indentifier;
-using galneTra.Platform.Standard.Models.Currencies;
 
 namespace galneTra.Platform.ViewModels.Finances.Payments.Forms;
 

@@ -5,9 +5,10 @@
  * combines the two fields added here. Text output, hashing, equality and copying therefore always
  * cover the inherited state before productId and amount.
  */
+using galneTra.Platform.Standard.Models.Scalars;
 using galneTra.Platform.Models.Shared;
 using galneTra.Platform.Standard.Models.Indentifier;
-using galneTra.Platform.Standard.Models.Currencies;
+using Id = galneTra.Platform.Standard.Models.Indentifier.Id;
 
 // ReSharper disable once CheckNamespace
 

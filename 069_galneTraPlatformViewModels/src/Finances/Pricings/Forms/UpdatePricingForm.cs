@@ -8,6 +8,7 @@
  */
 using System.Text.Json.Serialization;
 using galneTra.Platform.Standard.Models.Definition.Dates;
+using galneTra.Platform.Standard.Models.Scalars;
 using galneTra.Platform.Standard.Models;  
 using galneTra.Platform.Standard.Models.Indentifier;
 

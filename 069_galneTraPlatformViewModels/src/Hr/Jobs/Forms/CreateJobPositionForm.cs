@@ -3,6 +3,7 @@
  * update fields; unlike the inherited fields, they are plain auto-properties.
  */
 using galneTra.Platform.Standard.Models.Indentifier;
+using galneTra.Platform.Standard.Models.Invariants;
 using System.ComponentModel.DataAnnotations;
 
 namespace galneTra.Platform.ViewModels.Hr.Jobs.Forms;

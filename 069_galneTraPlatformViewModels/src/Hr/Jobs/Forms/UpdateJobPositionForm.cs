@@ -5,7 +5,7 @@
  * Required and StringLength; the other members have no validation attribute and accept any value,
  * including null text.
  */
-using galneTra.Platform.Standard.Models.Hr.Enums;
+using galneTra.Platform.Models.Hr.Enums;
 using galneTra.Platform.Standard.Models;
 using galneTra.Platform.Standard.Models.Definition.Dates;
 using galneTra.Platform.Standard.Models.Definition.Shared;

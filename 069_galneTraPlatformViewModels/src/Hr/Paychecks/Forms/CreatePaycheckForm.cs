@@ -4,6 +4,7 @@
  * so they bypass the inherited Model Get/Set storage.
  */
 using galneTra.Platform.Standard.Models.Indentifier;
+using galneTra.Platform.Standard.Models.Polymorphism;
 using galneTra.Platform.ViewModels.Hr.Salaries.Forms;
 using System.Collections.ObjectModel;
 

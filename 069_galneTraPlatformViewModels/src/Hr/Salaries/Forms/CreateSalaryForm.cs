@@ -5,7 +5,6 @@
 using galneTra.Platform.Models.Economat.Enums;
 using galneTra.Platform.Models.Shared;
 using galneTra.Platform.Standard.Models.Indentifier;
-using galneTra.Platform.Standard.Models.Currencies;
 namespace galneTra.Platform.ViewModels.Hr.Salaries.Forms;
 
 public record CreateSalaryForm : UpdateSalaryForm

@@ -26,9 +26,9 @@ public record UpdateStaffForm : Standard.Models.Model, IHaveAccountModel
 
     public UpdateJobPositionForm JobPosition { get; set; }
 
-    public AccountUpdateForm Account
+    public UpdateAccountForm Account
     {
-        get => Get(nameof(Account), (AccountUpdateForm)null)!;
+        get => Get(nameof(Account), (UpdateAccountForm)null)!;
         set => Set(value, nameof(Account));
     }
 }

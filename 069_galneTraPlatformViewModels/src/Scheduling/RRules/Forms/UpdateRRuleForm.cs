@@ -8,7 +8,6 @@ using galneTra.Platform.Standard.Models;
 using galneTra.Platform.Standard.Models.Definition.Dates;
 using System;
 using System.Collections.ObjectModel;
-using galneTra.Platform.Standard.Models.Shared.Enums;
 
 namespace galneTra.Platform.ViewModels.Scheduling.RRules.Forms;
 

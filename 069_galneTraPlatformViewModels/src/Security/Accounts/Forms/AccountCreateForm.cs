@@ -1,6 +1,5 @@
 using System.ComponentModel.DataAnnotations;
 using galneTra.Platform.Standard;
-using Lang = galneTra.Platform.Standard.Lang;
 using galneTra.Platform.Standard.Models.Identifier;
 using galneTra.Platform.ViewModels.Shared.Addresses.Forms;
 using galneTra.Platform.ViewModels.Shared.Preferences.Forms;

@@ -3,7 +3,6 @@
  */
 using galneTra.Platform.Models.Shared;
 using galneTra.Platform.Standard.Models.Indentifier;
-using galneTra.Platform.Standard.Models.Entities;
 
 namespace galneTra.Platform.ViewModels.Security.Privileges.Forms;
 

@@ -77,6 +77,10 @@ public record JobOptions
     /// </summary>
     internal List<string> Tags { get; private protected set; }
 
+    internal long? FirstCronJobId { get; private protected set; }
+
+    internal bool RemoveOnceCompleted { get; private protected set; }
+
     /// <summary>
     /// Sets the name of the job in the current context.
     /// </summary>

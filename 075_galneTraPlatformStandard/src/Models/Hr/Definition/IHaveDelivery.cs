@@ -12,3 +12,7 @@ public interface IHaveDelivery<TKey>
     /// </summary>
     TKey BatchId { get; }
 }
+
+public interface IHaveDelivery : IHaveDelivery<long>
+{
+}

@@ -18,3 +18,7 @@ public interface IHaveStaffOptional
     /// </summary>
     long? StaffId { get; set; }
 }
+
+public interface IHaveStaff : IHaveStaff<long>
+{
+}

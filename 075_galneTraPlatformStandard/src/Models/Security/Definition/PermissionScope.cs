@@ -12,6 +12,7 @@ namespace galneTra.Platform.Standard.Models.Security.Definition
         Default = 0,
         Entity = 1,
         Organization = 5,
-        Platform = 10
+        Platform = 10,
+        Public = 15
     }
 }

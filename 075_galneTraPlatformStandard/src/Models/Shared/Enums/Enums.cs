@@ -19,7 +19,14 @@ namespace galneTra.Platform.Standard.Models.Shared.Enums
         ResetPasswordEmail,
         EmailVerification,
         SignUpDesktop,
-        OrganizationInvitation
+        OrganizationInvitation,
+        PasswordReset,
+        EmailConfirmation,
+        ForgetPassword,
+        Simple,
+        Custom,
+        NewAccount,
+        Invitation
     }
 
     public enum Gender
