@@ -20,8 +20,8 @@ public partial class LegalProfileController : ApiController<LegalProfile, LegalP
     {
         // The approval must exist before the profile can point at it, so this runs first and its
         // id feeds the next step.
-        var approvalId = await _approvals.Add(form.OrganizationId, entry, Standard.Models.Processing.ActionState.New | Standard.Models.Processing.ActionState.Draft | Standard.Models.Processing.ActionState.Occupied | Standard.Models.Processing.ActionState.Past, token).Throw();
-        await _repository.Of<LegalProfile>(true).Update(entry.Id).Set(o => o.ApprovalId, approvalId).SaveAsync(token).Throw();
+        var approvalId = (await _approvals.Add(form.OrganizationId, entry, Standard.Models.Processing.ActionState.New | Standard.Models.Processing.ActionState.Draft | Standard.Models.Processing.ActionState.Occupied | Standard.Models.Processing.ActionState.Past, token).Throw()).As<Standard.Models.Identifier.Id>();
+        await _repository.Of<LegalProfile>(true).Update(entry.Id).Set(o => o.ApprovalId, (long?)approvalId).SaveAsync(token).Throw();
         // The organization is linked only after the profile carries its approval, so a linked
         // profile always has one.
         await _repository.Of<Organization>(true).Update(form.OrganizationId).Set(o => o.LegalProfileId, entry.Id).SaveAsync(token).Throw();
@@ -35,22 +35,16 @@ public partial class LegalProfileController : ApiController<LegalProfile, LegalP
     /// The check runs on the patched entry, so a patch that clears or omits the name is refused
     /// with an error result.
     /// </summary>
-    public async Task<IActionResult> Update(Standard.Models.Identifier.Id organizationId, [FromBody] JsonPatchDocument<LegalProfileUpdateForm> patchDocument, CancellationToken token) => await UpdateAsync(patchDocument, async (entry, form) =>
-        entry.Name.IsEmpty() ? Result(Lang.Add__0__cannot_be_empty_.Format("Name")) : Ok);
+    public async Task<IActionResult> Update(Standard.Models.Identifier.Id organizationId, [FromBody] JsonPatchDocument<LegalProfileUpdateForm> patchDocument, CancellationToken token) => await UpdateAsync(await OrganizationLegalProfileId(organizationId, token), patchDocument, async (entry, form) =>
+        entry.Name.IsEmpty() ? Result(string.Format(Lang.Add__0__cannot_be_empty_, "Name")) : Ok);
 
-    public Task<LegalProfileModel> Get(Standard.Models.Identifier.Id organizationId, CancellationToken token) => GetItemAsync(query
-        => query.OrderBy(v => v.Name),
-        async item => item with
-        {
-            Id = await Cached(Name, item.Id,
-                async () => (await _repository.Of<Organization>(true).Get(organizationId).Select(o => new { o.LegalProfile!.Id }).SingleOrDefaultAsync(token).Throw())!.Id)
-        },
-        cancellationToken: token);
+    public async Task<LegalProfileModel> Get(Standard.Models.Identifier.Id organizationId, CancellationToken token) => await GetAsync<LegalProfileModel>(
+        await OrganizationLegalProfileId(organizationId, token), query => query.OrderBy(v => v.Name));
 
     public async IAsyncEnumerable<LegalProfileModel> Query([FromQuery] Standard.Models.SearchFilter searchFilter, [EnumeratorCancellation] CancellationToken token)
     {
         // Approval and its operation are loaded with each profile so the listed models carry
         // approval details; results are sorted by name.
-        await foreach (var item in Query<LegalProfileModel>(searchFilter, predicate: null, query => query.Include(v => v.Approval).ThenInclude(v => v.Operation).OrderBy(v => v.Name)).WithCancellation(token)) yield return item with { Id = await Cached("LegalProfile", item.Id, () => ResolveLegalProfileIdAsync(item, token)) };
+        await foreach (var item in Query<LegalProfileModel>(searchFilter, filterBy: null, query => query.Include(v => v.Approval).ThenInclude(v => v.Operation).OrderBy(v => v.Name)).WithCancellation(token)) yield return item with { Id = await Cached("LegalProfile", item.Id, () => ResolveLegalProfileIdAsync(item, token)) };
     }
 }

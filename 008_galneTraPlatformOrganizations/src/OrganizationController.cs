@@ -1,3 +1,4 @@
+using galneTra.Academics.Models.Shared;
 using galneTra.Platform.API;
 using galneTra.Platform.Definition;
 using galneTra.Platform.Models.Geo;
@@ -28,12 +29,12 @@ namespace galneTra.Platform.Organizations;
 
 public partial class OrganizationController : ApiController<Organization, OrganizationModel, OrganizationController>
 {
-    private readonly Fake _faker;
+    // Seed and ResetData use the data generator (IDbFaker: Create, DeleteData); it is taken when they run.
+    private IDbFaker _faker => _factory.New<IDbFaker>();
     private readonly IFilesService _files;
 
     public OrganizationController(Standard.Constructs.Types.Factory factory) : base(factory)
     {
-        _faker = factory.New<Fake>();
         _files = factory.New<IFilesService>();
     }
 
@@ -181,6 +182,8 @@ public partial class OrganizationController : ApiController<Organization, Organi
             return result;
         }
     }
+
+    public async Task<IActionResult> Get(Id id, CancellationToken token) => OkAt(await GetAsync<OrganizationModel>(id));
 
     public Task<IActionResult> Update(Id id
         , [FromBody] JsonPatchDocument<OrganizationUpdateForm> patchDocument

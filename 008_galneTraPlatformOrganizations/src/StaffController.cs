@@ -22,7 +22,7 @@ namespace galneTra.Platform.Organizations
         public Task<IActionResult> Add(ViewModels.Hr.Staffs.StaffCreateForm form, CancellationToken token)
             => AddAsync<ViewModels.Hr.Staffs.StaffCreateForm>(
                   form: form,
-                  beforeCreateAsync: async entry =>
+                  callback: async entry =>
                   {
                       await EnsureCanWrite(entry.OrganizationId);
 
@@ -44,7 +44,7 @@ namespace galneTra.Platform.Organizations
                       return Ok;
 
                   },
-                  afterCreateAsync: async entry =>
+                  onSucceeded: async entry =>
                   {
                       if (form.Teams.Any() && await _authz.CanWrite<Models.Security.Authorization.Permission>(entry.OrganizationId, entry.Id, token))
                       {

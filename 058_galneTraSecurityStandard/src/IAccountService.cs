@@ -87,4 +87,7 @@ public interface IAccountService
 	IAsyncEnumerable<KeyValue<string, Country>> Countries(CancellationToken token);
 	IAsyncEnumerable<string> PlaceOfBirths(CancellationToken token);
 	Task<IActionResult> DeleteAsync(long accountId, CancellationToken token);
+	Task<AccountModel?> GetAccountInfoByStaffId(long? staffId, CancellationToken token);
+	Task<IActionResult> GetAccountInfo(long? accountId, long? organizationId, CancellationToken token);
+	Task<List<Membership>> Memberships(long? teamId, long? staffId, CancellationToken token);
 }

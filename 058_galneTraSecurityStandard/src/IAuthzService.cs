@@ -26,6 +26,8 @@ public interface IAuthzService
 
 	IAsyncEnumerable<Permission> Permissions(long organizationId, CancellationToken token = default);
 
+	Task<List<Permission>> Permissions(SearchFilter queryFilter, CancellationToken token);
+
 	IAsyncEnumerable<long> Accounts(long? organizationId, EntityKind entityKind, EntityAction entityAction, CancellationToken token);
 
 	IEnumerable<AppModule> Apps();

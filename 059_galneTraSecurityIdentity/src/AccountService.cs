@@ -1008,6 +1008,22 @@ public class AccountService : BaseAPI, IAccountService
         return account == null ? NotFound : OkAt(await AccountInfo(account, organizationId, token));
     }
 
+    /// <summary>
+    /// The membership groups of a team and of a staff member's account, those that exist.
+    /// </summary>
+    public async Task<List<Membership>> Memberships(long? teamId, long? staffId, CancellationToken token)
+    {
+        var teamMembershipId = await _repository.Of<Team>(true).Where(e => e.Id == teamId)
+                                                .Select(e => (long?)e.MembershipId).FirstOrDefaultAsync(token);
+        var accountId = await _repository.Of<Staff>(true).Where(e => e.Id == staffId)
+                                         .Select(e => (long?)e.AccountId).FirstOrDefaultAsync(token);
+        var accountMembershipId = await _lazyMemberships.Value.MembershipId<Account>(accountId, token);
+
+        return await _repository.Of<Membership>(true)
+                                .Where(e => e.Id == teamMembershipId || e.Id == accountMembershipId)
+                                .ToListAsync(token);
+    }
+
     public async Task<AccountModel> AccountInfo(Account? account, long? organizationId, CancellationToken token)
     {
         ArgumentNullException.ThrowIfNull(account, nameof(account));

@@ -9,6 +9,7 @@ using galneTra.Platform.Standard.Models.Entities;
 using galneTra.Platform.Standard.Models.Identifier;
 using galneTra.Platform.Standard.Models.Processing;
 using Microsoft.AspNetCore.Mvc;
+using Microsoft.EntityFrameworkCore;
 
 namespace galneTra.Security.Auditing;
 
@@ -36,9 +37,9 @@ public class AuditController : Platform.Standard.Constructs.API.GenericControlle
     {
         // The read check runs before the page is built and the search runs, so a denied request
         // returns no records.
-        var staff = await AccountOrganization();
+        var staff = await AccountOrganization(queryFilter, token);
         await EnsureCanRead(queryFilter, token, staff.Item1, staff.Item2);
-        var page = new Page(base._account.Id, _account.Organization.Id, _account.Branch?.Id, _account.Type);
+        var page = new Page(base._account.Id, staff.Item2);
         var values = await _audit.GetActions(queryFilter, page, DateTimeOffset.UtcNow, token).ToListAsync(token);
         // Records are grouped by entity kind, and each group's key is the humanized title-case
         // name, e.g. one group for every trail whose entity is the same kind. The inner grouping
@@ -67,29 +68,17 @@ public class AuditController : Platform.Standard.Constructs.API.GenericControlle
     public async IAsyncEnumerable<Platform.ViewModels.Communication.Notifications.ActionModel> Query(
         [FromQuery] SearchFilter queryFilter, [EnumeratorCancellation] CancellationToken token)
     {
-        var staff = await AccountOrganization();
+        var staff = await AccountOrganization(queryFilter, token);
         await EnsureCanRead(queryFilter, token, staff.Item1, staff.Item2);
-        var page = new Page(_account.Id, _account.Organization.Id, _account.Branch?.Id, _account.Type);
-        var currentAccountId = _account.Id;
+        var page = new Page(_account.Id, staff.Item2);
         // Each action is mapped as it streams, so results reach the client before the whole query
-        // finishes.
+        // finishes. The trail's operation (entity, action, dates, author) travels in ActionModel.Operation.
         await foreach (var item in _audit.GetActions(queryFilter, page, DateTimeOffset.UtcNow, token))
-            yield return new Platform.ViewModels.Communication.Notifications.ActionModel
-            {
-                Id = item.Id,
-                Action = item.Operation.Action,
-                Requester = item.CreatedBy.Id == currentAccountId
-                    ? "You"
-                    : (item.CreatedBy.Type == AccountType.Client
-                        ? "Client " + item.CreatedBy.Code
-                        : (item.CreatedBy.Type == AccountType.Admin
-                            ? "Organisation Admin " + item.CreatedBy.Code
-                            : (item.CreatedBy.Type == AccountType.SuperAdmin ? "Super Administrator" : ""))),
-                Detail = item.Operation.Action,
-                Date = item.CreatedOn,
-                Entity = item.Operation.Entity.Humanize(),
-                Highlight = item.Highlight
-            };
+        {
+            var model = Map<Platform.ViewModels.Communication.Notifications.ActionModel>(item);
+            model.Action = item.Operation.Action;
+            yield return model;
+        }
     }
 
     public async Task<object> Filters(CancellationToken token)
@@ -106,17 +95,27 @@ public class AuditController : Platform.Standard.Constructs.API.GenericControlle
     [HttpGet]
     public async Task<int> Count([FromQuery] SearchFilter queryFilter, EntityAction? action, CancellationToken token)
     {
-        var staff = await AccountOrganization();
+        var staff = await AccountOrganization(queryFilter, token);
         await EnsureCanRead(queryFilter, token, staff.Item1, staff.Item2);
-        return await _audit.Count(queryFilter, new Page(_account.Id, _account.Organization.Id, _account.Branch?.Id, _account.Type),
+        return await _audit.Count(queryFilter, new Page(_account.Id, staff.Item2),
             token, action);
     }
 
 
     /// <summary>
-    /// The signed-in account and the organization it works for.
+    /// The staff account whose trail is read and its organization: the filter's staff member, else the caller's
+    /// staff record in the filter's organization (the caller and that organization when it has none).
     /// </summary>
-    private Task<(long, long)> AccountOrganization() => Task.FromResult((_account.Id, _account.Organization.Id));
+    private async Task<(long, long)> AccountOrganization(SearchFilter queryFilter, CancellationToken token)
+    {
+        long? staffId = queryFilter.StaffId, organizationId = queryFilter.OrganizationId, accountId = _account.Id;
+        var staff = await _repository.Of<Platform.Models.Hr.Staff>(true)
+            .Where(e => staffId != null ? e.Id == staffId : e.AccountId == accountId && (organizationId == null || e.OrganizationId == organizationId))
+            .Select(e => new { e.AccountId, e.OrganizationId })
+            .FirstOrDefaultAsync(token);
+
+        return staff is null ? (_account.Id, organizationId ?? 0) : (staff.AccountId, staff.OrganizationId);
+    }
 
     private async Task EnsureCanRead(SearchFilter queryFilter, CancellationToken token,
         long staffAccountId, long staffOrganizationId)

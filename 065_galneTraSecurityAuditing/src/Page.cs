@@ -1,8 +1,6 @@
-using galneTra.Platform.Models.Security.Auditing.Enumerations;
-
 namespace galneTra.Security.Auditing;
 
 /// <summary>
-/// Whose audit trail is read: the signed-in account, its organization and branch, and its kind of account.
+/// Whose audit trail is read: the signed-in account and the organization whose trails are listed.
 /// </summary>
-public record Page(long AccountId, long OrganizationId, long? BranchId, AccountType Type);
+public record Page(long AccountId, long OrganizationId);

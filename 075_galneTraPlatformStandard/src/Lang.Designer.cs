@@ -6928,5 +6928,41 @@ namespace galneTra.Platform.Standard {
                 return ResourceManager.GetString("Security", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Warning.
+        /// </summary>
+        public static string Warning {
+            get {
+                return ResourceManager.GetString("Warning", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to No data.
+        /// </summary>
+        public static string no_data {
+            get {
+                return ResourceManager.GetString("no_data", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to You have no permission to see this resource.
+        /// </summary>
+        public static string no_permission_expose_resource {
+            get {
+                return ResourceManager.GetString("no_permission_expose_resource", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to This team has no privileges.
+        /// </summary>
+        public static string no_privileges_team {
+            get {
+                return ResourceManager.GetString("no_privileges_team", resourceCulture);
+            }
+        }
     }
 }

@@ -32,6 +32,8 @@ using galneTra.Portal.ViewModels.Definitions;
 using galneTra.Portal.ViewModels.Resources;
 using galneTra.Portal.ViewModels.MarketPlace.Inventories;
 using Humanizer;
+using SmsDeliveryDetails = galneTra.Platform.ViewModels.Communication.Deliveries.Details.SmsDeliveryDetails;
+using galneTra.Academics.ViewModels.Studies.Enums;
 
 namespace galneTra.Portal.Sdk.Communication;
 [PortalSdk]
@@ -75,7 +77,7 @@ public class DeliveryBatchController(DeliveryBatchClient deliveryBatchClient, Te
             // and end instants are excluded.
             var selectedGroups = await _repository.Of<Enrollment>(true)
                 .Where(s => groupsIds.Contains(s.Id) 
-                            && s.Status == Status.Approved 
+                            && s.Status == EnrollmentStatus.Accepted 
                             && s.Campaign.StartOn < utcNow && s.Campaign.EndsOn > utcNow
                 )
                 .Select(e => new {SchoolId = e.Group.Track.School.OrganizationId, FullName = e.Student.Account.FirstName + " " + e.Student.Account.LastName, Phone = e.Student.Account.Address.Phone})
@@ -84,7 +86,7 @@ public class DeliveryBatchController(DeliveryBatchClient deliveryBatchClient, Te
             
             var selectedTracks = await _repository.Of<Enrollment>(true)
                 .Where(s => trackIds.Contains(s.Group.TrackId) 
-                            && s.Status == Status.Approved 
+                            && s.Status == EnrollmentStatus.Accepted 
                             && s.Campaign.StartOn < utcNow && s.Campaign.EndsOn > utcNow
                 )
                 .Select(e => new {SchoolId = e.Group.Track.School.OrganizationId, FullName = e.Student.Account.FirstName + " " + e.Student.Account.LastName, Phone = e.Student.Account.Address.Phone})
@@ -118,7 +120,7 @@ public class DeliveryBatchController(DeliveryBatchClient deliveryBatchClient, Te
             var staff = await _repository.Of<Staff>(true).FirstAsync(
                 e => e.AccountId == accountId
                 && e.OrganizationId == organization.Id, token);
-            await _authz.EnsureCanWrite<DeliveryBatch>(organization.Id, cancellationToken: token);
+            await _authz.EnsureCanWrite<DeliveryBatch>(organization.Id, null, token);
             entry.StaffId = staff.Id;
             entry.Name = Lang.Send_Sms;
             entry.ProductNumber = "sms";

@@ -15,6 +15,7 @@ using System.IO;
 using System.Net.Http.Json;
 using Humanizer;
 using System.Reactive.Linq;
+using Microsoft.Extensions.Logging;
 
 namespace galneTra.Portal.Sdk.Licensing;
 public class LicenseSdkClient(ResilientHttpClient httpClient, Factory factory, BusinessSetting businessSetting, MachineSetting machineSetting, ConnectionStringsSetting connectionStringsSetting, LicenseValidator licenseValidator) : BaseAPI<Account, LicenseSdkClient>(factory)

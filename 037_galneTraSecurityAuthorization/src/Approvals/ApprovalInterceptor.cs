@@ -82,7 +82,7 @@ public class ApprovalInterceptor : SaveChangesInterceptor
                                 break;
                         }
 
-                        Id approvalRef = await approvals.Add(entity, action, token).Throw();
+                        Id approvalRef = await approvals.Add(entity, action, token).Throw<Id>();
                         approvalId = (long?)approvalRef;
                         entry.Property("ApprovalId").CurrentValue = approvalId;
                     }

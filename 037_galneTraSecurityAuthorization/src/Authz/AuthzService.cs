@@ -18,6 +18,8 @@ using galneTra.Platform.Standard.Modularity;
 using galneTra.Platform.Standard.Models.Security.Definition;
 using galneTra.Platform.Telemetry;
 using galneTra.Platform.ViewModels.Security;
+using galneTra.Platform.ViewModels.Security.Accounts;
+using galneTra.Platform.ViewModels.Security.Memberships.Forms;
 using galneTra.Platform.ViewModels.Shared.CulturePreferences;
 using galneTra.Security.Standard;
 using Microsoft.AspNetCore.Mvc;
@@ -322,6 +324,42 @@ public partial class AuthzService(AppModuleList _modules, Factory _factory) : Ba
     public Task<bool> Has(MembershipContext context, CancellationToken token)
     {
         return _memberships.Value.Has(context, token);
+    }
+
+    /// <summary>
+    /// The grantor's permission row for the context's kind, record and action (one row each, see the unique
+    /// index), created with a membership group of its own when there is none yet.
+    /// </summary>
+    public async Task<Permission> Create(MembershipContext context, CancellationToken token)
+    {
+        var permission = await _repository.Value.Of<Permission>(true)
+            .FirstOrDefaultAsync(e => e.GrantorId == context.GrantorId && e.Entity == context.EntityKind &&
+                                      e.EntityId == context.EntityId && e.Action == context.Action, token);
+        if (permission is not null)
+            return permission;
+
+        var membership = await _memberships.Value.Create(new MembershipCreateForm
+            { Entity = context.EntityKind, EntityId = context.EntityId, Action = context.Action }, token);
+
+        permission = (Permission)(context with { MembershipId = membership!.Id });
+        await _repository.Value.AddAsync(permission, token).Throw();
+        return permission;
+    }
+
+    /// <summary>
+    /// The organization and entity kind a filter is about: the filter's organization, else the one the kind's
+    /// definition resolves from the filter's entity id. Forbidden when neither gives one.
+    /// </summary>
+    public async Task<(long, EntityKind)> Get<TSearchFilter>(TSearchFilter queryFilter, CancellationToken token)
+        where TSearchFilter : SearchFilter
+    {
+        var entity = (EntityKind)queryFilter.Entity;
+        var getOrganization = Definition(entity)?.GetOrganizationById;
+        var organizationId = queryFilter.OrganizationId?.Value ?? (getOrganization is null
+            ? null
+            : await getOrganization(queryFilter.EntityId, _repository.Value.Db(), token));
+
+        return (organizationId ?? throw ForbidBy(entity, queryFilter.Action), entity);
     }
 
     /// <summary>
@@ -736,7 +774,7 @@ public partial class AuthzService(AppModuleList _modules, Factory _factory) : Ba
 
         var membership = await _memberships.Value.MembershipId<Organization>(organizationId, token);
 
-        var permissions = await Permissions(membership, entity: entity, entityId: entityId)
+        var permissions = await Permissions(membership, granteeId: null, entity: entity, entityId: entityId)
             .ToListAsync(cancellationToken: token);
 
         foreach (var permission in permissions)
@@ -770,6 +808,23 @@ public partial class AuthzService(AppModuleList _modules, Factory _factory) : Ba
                 Action = permission.Action
             };
         }
+    }
+
+    /// <summary>
+    /// Rows granted to the filter's membership, directly or as a sub-group, narrowed by the filter's kind,
+    /// record and action when given.
+    /// </summary>
+    public Task<List<Permission>> Permissions(SearchFilter queryFilter, CancellationToken token)
+    {
+        long? membershipId = queryFilter.MembershipId, entityId = queryFilter.EntityId;
+        var entity = queryFilter.Entity is null ? null : (EntityKind)queryFilter.Entity;
+        var action = queryFilter.Action;
+
+        return _repository.Value.Db().Set<Permission>()
+            .Where(e => (entity == null || e.Entity == entity) && (action == null || e.Action == action) &&
+                        (entityId == null || e.EntityId == entityId) &&
+                        (e.MembershipId == membershipId || e.Membership.SubGroups.Any(m => m.Id == membershipId)))
+            .ToListAsync(token);
     }
 
     /// <summary>
@@ -826,6 +881,43 @@ public partial class AuthzService(AppModuleList _modules, Factory _factory) : Ba
     }
 
     public IEnumerable<AppModule> Apps() => _moduleList.Apps;
+
+    /// <summary>
+    /// The organization the account works in: the requested one when a module offers the account a space there,
+    /// else the first offered. Its modules are those spaces, its children the account's other organizations; null
+    /// when the account works in none.
+    /// </summary>
+    public async Task<OrganizationSpace> Workspace(long? accountId, long? organizationId, CancellationToken token)
+    {
+        var db = _repository.Value.Db();
+        List<SpaceDefinition> spaces = [];
+        foreach (var module in _moduleList.OfType<AppModule>())
+            spaces.AddRange(await module.Organizations(organizationId, accountId, db, token));
+
+        var current = spaces.FirstOrDefault(e => e.OrganizationId == organizationId) ?? spaces.FirstOrDefault();
+        if (current is null)
+            return null!;
+
+        var organization = await _repository.Value.Of<Organization>(true)
+            .Where(e => e.Id == current.OrganizationId)
+            .Select(e => new { e.Id, e.Name, e.Description, e.ParentId, e.LogoId, e.AccountBookId })
+            .FirstAsync(token);
+        var staffId = await _repository.Value.Of<Staff>(true)
+            .Where(e => e.OrganizationId == organization.Id && e.AccountId == accountId)
+            .Select(e => (long?)e.Id)
+            .FirstOrDefaultAsync(token);
+
+        return new OrganizationSpace
+        {
+            Id = organization.Id, Name = organization.Name, Description = organization.Description,
+            ParentId = organization.ParentId, LogoId = organization.LogoId, AccountBookId = organization.AccountBookId,
+            StaffId = staffId,
+            Modules = [.. spaces.Where(e => e.OrganizationId == organization.Id).Select(e => new ModuleSpace
+                { Name = e.Name, Description = e.Description, EntityName = e.Entity, Entity = e.Entity, EntityId = e.EntityId })],
+            Children = [.. spaces.Where(e => e.OrganizationId != organization.Id).DistinctBy(e => e.OrganizationId)
+                .Select(e => new OrganizationSpace { Id = e.OrganizationId, Name = e.Name, Description = e.Description })]
+        };
+    }
 
     public Task<OrganizationSpace> Workspace(long? organizationId, CancellationToken token)
     {

@@ -19,6 +19,7 @@ using galneTra.Security.Standard;
 using Humanizer;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.EntityFrameworkCore;
+using Microsoft.Extensions.Logging;
 
 namespace galneTra.Security.Authorization.Authz;
 
@@ -32,41 +33,44 @@ public class PermissionController(Factory factory) : GenericController(factory) 
 		[FromQueryCase(nameof(teamId))] Id? teamId, [FromQueryCase(nameof(staffId))] Id? staffId, [FromQueryCase(nameof(entity))] string entity,
 		[FromQueryCase(nameof(entityId))] Id? entityId, [FromQuery] EntityAction action, CancellationToken token) {
 		var memberships = await _accounts.Memberships(teamId, staffId, token);
+		var grantor = await _memberships.MembershipId<Organization>((await OrganizationOf(teamId, staffId, token))?.Id, token);
 
 		foreach (var v in memberships) {
 			try {
-				await _authz.Permissions(new() {
+				await _authz.Grant(new MembershipContext {
+					GrantorId = grantor,
 					MembershipId = v.Id,
-					Entity = (EntityKind)entity,
+					EntityKind = (EntityKind)entity,
 					EntityId = entityId,
 					Action = action
 				}, token);
 			} catch (Exception) {
 			}
 		}
-		return Ok();
+		return Ok;
 	}
 
 	[Produces<PermissionModel>]
 	public async Task<IActionResult> Get([FromQueryCase(nameof(teamId))] Id? teamId, [FromQueryCase(nameof(staffId))] Id? staffId, string entity,
 		[FromQueryCase(nameof(entityId))] Id? entityId, CancellationToken token) {
 		var memberships = await _accounts.Memberships(teamId, staffId, token);
-		var membershipId = memberships?.FirstOrDefault()?.Id ?? _auth.Id;
-		Log.Debug("membershipId = {membershipId}", membershipId);
+		var membershipId = memberships?.FirstOrDefault()?.Id ?? _account.Id;
+		_logger.LogDebug("membershipId = {membershipId}", membershipId);
 		var kind = (EntityKind)entity;
 
-		var privileges = await _authz.Permissions(new() {
+		var privileges = await _authz.Permissions(new SearchFilter {
 			MembershipId = membershipId,
 			Entity = kind,
 			EntityId = entityId
 		}, token);
 		privileges = [.. privileges.OrderByDescending(e => e.Action)];
 
-		var organizationId = _context.ActiveOrganizationId ?? default;
-		var organizationName = await _memberships.OrganizationName(null, token);
+		var organization = await OrganizationOf(teamId, staffId, token);
+		var organizationId = organization?.Id ?? default;
+		var organizationName = organization?.Name;
 
 		if (await MakeModel(privileges, organizationId, organizationName, (long)membershipId, kind, (long?)entityId, token) is { } result) {
-			return Ok(result);
+			return OkAt(result);
 		}
 
 		throw new ForbiddenException(Lang.no_permission_expose_resource);
@@ -74,10 +78,10 @@ public class PermissionController(Factory factory) : GenericController(factory) 
 
 	public async IAsyncEnumerable<ModuleSpace> Modules([FromQueryCase(nameof(staffId))] Id? staffId, [FromQueryCase(nameof(teamId))] Id? teamId,
 		[EnumeratorCancellation] CancellationToken token) {
-		Staff? staff = staffId != null ? await _repository.FirstOrDefaultAsync<Staff>(staffId, token) : null;
-		Organization? organization = staff != null ? await _repository.Of<Organization>(true).Include(e => e.BelongsToOrganization)
+		Staff? staff = staffId != null ? await _repository.Of<Staff>(true).FirstOrDefaultAsync(staffId, token) : null;
+		Organization? organization = staff != null ? await _repository.Of<Organization>(true).Include(e => e.Parent)
 			.FirstOrDefaultAsync(e => e.Id == staff.OrganizationId, token) : null;
-		var isRootOrganization = organization is { BelongsToOrganizationId : null };
+		var isRootOrganization = organization is { ParentId : null };
 
 		if (teamId.NotEmpty()) {
 			var team = await _repository.Of<Team>(true).Where(e => e.Id == teamId).Select(e => new {
@@ -87,12 +91,12 @@ public class PermissionController(Factory factory) : GenericController(factory) 
 				}).FirstOrDefaultAsync(token)
 				?? throw new ForbiddenException(Lang.no_privileges_team);
 
-			var privileges = await _authz.Permissions(new() {
+			var privileges = await _authz.Permissions(new SearchFilter {
 				MembershipId = team.MembershipId
 			}, token);
 
-			var list = privileges.Where(e => (e.Scope & PermissionScope.Module) == PermissionScope.Module &&
-			                                 _authz.Spaces().Any(space => string.Equals((string)space.Entity, e.Entity.ToString(), StringComparison.OrdinalIgnoreCase))
+			var list = privileges.Where(e => (e.Entity.Define().Scope & PermissionScope.Module) == PermissionScope.Module &&
+			                                 _authz.Apps().Any(space => string.Equals((string)space.Entity, e.Entity.ToString(), StringComparison.OrdinalIgnoreCase))
 			                                 && (isRootOrganization || e.Entity != (EntityKind)"PlatformModule"))
 				.OrderByDescending(e => e.Action).ToList();
 
@@ -103,7 +107,7 @@ public class PermissionController(Factory factory) : GenericController(factory) 
 					TeamId = teamId
 				};
 
-				yield return (v.Entity, permission);
+				yield return new ModuleSpace { Entity = v.Entity, Permissions = [permission] };
 			}
 		}
 	}
@@ -112,30 +116,31 @@ public class PermissionController(Factory factory) : GenericController(factory) 
 		[EnumeratorCancellation] CancellationToken token) {
 		Organization? organization = null;
 		if (queryFilter.MembershipId.NotEmpty()) {
-			var staff = await _repository.FirstOrDefaultAsync<Staff>(e => e.MembershipId == queryFilter.MembershipId, token);
-			organization = staff != null ? await _repository.Of<Organization>(true).Include(e => e.BelongsToOrganization)
+			var staff = await _repository.Of<Staff>(true).FirstOrDefaultAsync(e => e.Account.MembershipId == queryFilter.MembershipId, token);
+			organization = staff != null ? await _repository.Of<Organization>(true).Include(e => e.Parent)
 				.FirstOrDefaultAsync(e => e.Id == staff.OrganizationId, token) : null;
 		} else if (queryFilter.TeamId != null) {
 			var team = await _repository.Of<Team>().Include(e => e.Membership).FirstOrDefaultAsync(e => e.Id == queryFilter.TeamId, token)
 				?? throw new NotFoundException(Lang.no_data);
-			organization = await _repository.FirstOrDefaultAsync<Organization>(team.OrganizationId, token);
+			organization = await _repository.Of<Organization>(true).FirstOrDefaultAsync(team.OrganizationId, token);
 			queryFilter.MembershipId = team.MembershipId;
 		} else if (queryFilter.StaffId != null) {
-			var staff = await _repository.FirstOrDefaultAsync<Staff>(queryFilter.StaffId, token);
-			queryFilter.MembershipId = staff?.MembershipId ?? 0;
-			organization = staff != null ? await _repository.Of<Organization>(true).Include(e => e.BelongsToOrganization)
+			var staff = await _repository.Of<Staff>(true).FirstOrDefaultAsync(queryFilter.StaffId, token);
+			queryFilter.MembershipId = await _memberships.MembershipId<Account>(staff?.AccountId, token) ?? 0;
+			organization = staff != null ? await _repository.Of<Organization>(true).Include(e => e.Parent)
 				.FirstOrDefaultAsync(e => e.Id == staff.OrganizationId, token) : null;
 		}
 
-		var organizationId = organization?.Id ?? _context.ActiveOrganizationId ?? default;
-		var appModule = _authz.Spaces().FirstOrDefault(e => string.Equals((string)e.Entity, module, StringComparison.InvariantCultureIgnoreCase))
+		var organizationId = organization?.Id ?? queryFilter.OrganizationId?.Value ?? default;
+		var grantor = await _memberships.MembershipId<Organization>(organizationId, token);
+		var appModule = _authz.Apps().FirstOrDefault(e => string.Equals((string)e.Entity, module, StringComparison.InvariantCultureIgnoreCase))
 		                ?? throw new ForbiddenException(Lang.no_permission_expose_resource);
-		var privileges = _repository.Of<Permission>().Where(e =>
-			e.MembershipId == queryFilter.MembershipId && (e.OrganizationId == organizationId ||
+		var privileges = (await _authz.Permissions(new SearchFilter { MembershipId = queryFilter.MembershipId }, token)).Where(e =>
+			(e.GrantorId == grantor ||
 			                                               (appModule.Entity == (EntityKind)"PlatformModule" && (
-				                                               e.Entity.Define().Scope.HasFlag(PermissionScope.Root) ||
-				                                               e.Entity.Define().Scope.HasFlag(PermissionScope.Platform)))) &&
-			                                               e.Entity.Define().Scope.HasFlag(PermissionScope.Module));
+				                                               e.Entity.Has(PermissionScope.Root) ||
+				                                               e.Entity.Has(PermissionScope.Platform)))) &&
+			                                               e.Entity.Has(PermissionScope.Module));
 
 		if (await _repository.Of<Membership>().Include(e => e.SubGroups).Where(e => e.Id == queryFilter.MembershipId)
 			.Select(e => e.SubGroups).AnyAsync(e => e != null && e.Any(v => v.Id == queryFilter.MembershipId), token)) {
@@ -145,8 +150,17 @@ public class PermissionController(Factory factory) : GenericController(factory) 
 			yield break;
 		}
 
-		yield return await MakeModel(await privileges.ToListAsync(token), organizationId, organization?.Name ?? _context.ActiveOrganizationName,
-			queryFilter.MembershipId, appModule.Entity, null, token);
+		yield return await MakeModel(privileges.ToList(), organizationId, organization?.Name,
+			queryFilter.MembershipId.GetValueOrDefault(), appModule.Entity, null, token);
+	}
+
+	/// <summary>
+	/// The organization of the team, else of the staff member.
+	/// </summary>
+	private async Task<Organization?> OrganizationOf(Id? teamId, Id? staffId, CancellationToken token) {
+		var organizationId = await _repository.Of<Team>(true).Where(e => e.Id == teamId).Select(e => (long?)e.OrganizationId).FirstOrDefaultAsync(token)
+		                     ?? await _repository.Of<Staff>(true).Where(e => e.Id == staffId).Select(e => (long?)e.OrganizationId).FirstOrDefaultAsync(token);
+		return await _repository.Of<Organization>(true).FirstOrDefaultAsync(organizationId, token);
 	}
 
 	private async Task<PermissionModel?> MakeModel(List<Permission> privileges, long organizationId, string organizationName, long membershipId, EntityKind entity,

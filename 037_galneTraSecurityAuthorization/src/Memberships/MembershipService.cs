@@ -124,7 +124,7 @@ public class MembershipService(Factory factory) : BaseAPI(factory), IMembershipS
     {
         ArgumentNullException.ThrowIfNull(membership, nameof(membership));
 
-        return base.Create(new MembershipCreateForm
+        return Create(new MembershipCreateForm
         {
             EntityId = membership.EntityId,
             Entity = membership.Entity,
@@ -882,7 +882,7 @@ WHERE NOT EXISTS (
                 Id id = currentId;
                 var r = await _repository.Value.Of<Membership>()
                     .Where(e => e.Id == id &&
-                                e.Entity == EntityKinds.Organization && e.EntityId.HasValue)
+                                e.Entity == EntityKind.Organization && e.EntityId.HasValue)
                     .Select(e => new { OrgId = e.EntityId}).FirstOrDefaultAsync(token);
 
                 if (r?.OrgId is not null)

@@ -11,5 +11,5 @@ public record Child : HierarchicalModel
     /// <summary>
     /// The grand child of the class.
     /// </summary>
-    public ObservableCollection<GrandChild> GrandChild { get => Get((ObservableCollection<GrandChild>)null); set => Set(value); }
+    public ObservableCollection<GrandChild> GrandChild { get => Get(defaultValue: (ObservableCollection<GrandChild>)null); set => Set(value); }
 }

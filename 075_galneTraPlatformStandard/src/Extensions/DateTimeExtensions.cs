@@ -12,6 +12,10 @@ public static class DateTimeExtensions
     /// </summary>
     public static string Iso(this DateTimeOffset date) => date.ToString("o", CultureInfo.InvariantCulture);
 
+    public static DateTime LocalDateTime(this DateTimeOffset date) => date.LocalDateTime;
+
+    public static DateTime? LocalDateTime(this DateTimeOffset? date) => date?.LocalDateTime;
+
     public static DateTimeOffset? StartOfDay(this DateTimeOffset? date) => date is { } d ? new DateTimeOffset(d.Date, d.Offset) : null;
 
     public static DateTimeOffset? EndOfDay(this DateTimeOffset? date) => date is { } d ? new DateTimeOffset(d.Date, d.Offset).AddDays(1).AddTicks(-1) : null;

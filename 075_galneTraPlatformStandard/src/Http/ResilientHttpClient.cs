@@ -201,6 +201,12 @@ namespace galneTra.Platform.Standard.Http
             .With(cancellation)
             .PostAsync(callerMemberName);
 
+        public virtual Task PostAsync<TEntity>(Uri uri, TEntity entity, CancellationToken cancellation = default, [System.Runtime.CompilerServices.CallerMemberName] string callerMemberName = null) =>
+            Http
+            .To(uri)
+            .With(cancellation)
+            .PostAsync(entity, callerMemberName);
+
         public virtual Task<TEntity> PostAsync<TEntity>(Uri uri, CancellationToken cancellation = default, [System.Runtime.CompilerServices.CallerMemberName] string callerMemberName = null) =>
             Http
             .To(uri)

@@ -9,7 +9,7 @@ public record TeamModel :  TeamCreateForm
     public bool IsMember
     {
         // Reads the stored "IsMember" value, falling back to false when nothing has been set yet.
-        get => Get(key: "IsMember", defaultValue : false );
+        get => Get(propertyName: "IsMember", defaultValue : false );
         set => Set( value );
     }
     

@@ -1,4 +1,5 @@
 using System.Text;
+using galneTra.Platform.Standard.Culture;
 using galneTra.Platform.ViewModels.Geo.Zones;
 
 namespace galneTra.Platform.ViewModels.Shared.Addresses;

@@ -14,6 +14,6 @@ namespace galneTra.Platform.ViewModels.Shared.Rules
 		/// Until set explicitly, reads as enabled whenever DisabledOn has no value; an explicit set
 		/// overrides that derived default.
 		/// </summary>
-		public bool IsEnabled { get => Get(nameof(IsEnabled), DisabledOn.HasNoValue()); set => Set(value, nameof(IsEnabled)); }
+		public bool IsEnabled { get => Get(nameof(IsEnabled), !DisabledOn.HasValue); set => Set(value, nameof(IsEnabled)); }
 	}
 }

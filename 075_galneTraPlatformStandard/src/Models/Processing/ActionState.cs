@@ -132,6 +132,17 @@ namespace galneTra.Platform.Standard.Models.Processing
         Cancel = 12,
         Open = 13,
         Send = 14,
+        Deny = 15,
+
+        // Other names the callers use for the same actions.
+        Self = Default,
+        None = Default,
+        Unknown = Default,
+        View = Read,
+        Added = Add,
+        All = Write,
+        Everything = Write,
+        ModifyContent = Update,
     }
 
     /// <summary>
@@ -264,5 +275,13 @@ namespace galneTra.Platform.Standard.Models.Processing
         WriteUpdate,
         Billed,
         Program,
+
+        // Other names the callers use for the same states.
+        None = Default,
+        Unknown = Default,
+        Create = Requested,
+        Update = Undecided,
+        Delete = RemovalRequested,
+        Affirmative = Accepted,
     }
 }

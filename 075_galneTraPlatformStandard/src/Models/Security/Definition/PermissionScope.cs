@@ -13,6 +13,12 @@ namespace galneTra.Platform.Standard.Models.Security.Definition
         Entity = 1,
         Organization = 5,
         Platform = 10,
-        Public = 15
+        Public = 15,
+
+        // Other names the callers use for the same scopes.
+        None = Default,
+        Module = Entity,
+        Self = Organization,
+        Root = Public
     }
 }
