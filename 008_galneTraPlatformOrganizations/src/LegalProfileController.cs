@@ -6,6 +6,7 @@ using galneTra.Platform.API;
 using galneTra.Platform.Models.Organizations;
 using galneTra.Platform.Standard;
 using galneTra.Platform.Standard.Extensions;
+using galneTra.Platform.Standard.Http;
 using galneTra.Platform.ViewModels.Organizations;
 using Microsoft.AspNetCore.JsonPatch;
 using Microsoft.AspNetCore.Mvc;

@@ -128,14 +128,10 @@ namespace galneTra.Platform.Organizations
                 .Include(v => v.Account).ThenInclude(v => v.Address)
                 .Include(v => v.Account).ThenInclude(v => v.Biometric)
                 .Include(v => v.Account).ThenInclude(v => v.Attributes)
-                .Include(v => v.State)
-                .Include(v => v.Country)
-                .Include(v => v.City)
                 .OrderByDescending(v => v.CreatedOn)
-                .Select(ViewModels.Hr.Staffs.StaffModel.ExpressionForStaffModel)
                 .FirstOrDefaultAsync(token);
 
-            return model;
+            return model is null ? null : Map<ViewModels.Hr.Staffs.StaffModel>(model);
         }
 
         public Task<IActionResult> NextNumber()
@@ -144,7 +140,8 @@ namespace galneTra.Platform.Organizations
         [Produces<Standard.Models.Dashboards.StatisticValue>]
         public async Task<IActionResult> Count([FromQuery] Id? organizationId)
         {
-            return await base.CountAsync(organizationId);
+            long? id = organizationId;
+            return await base.CountAsync(new Standard.Models.SearchFilter<Models.Hr.Staff> { OrganizationId = organizationId, FilterBy = e => id == null || e.OrganizationId == id });
         }
 
         public async Task<IActionResult> Delete(Id id)
@@ -187,7 +184,7 @@ namespace galneTra.Platform.Organizations
 
         public async IAsyncEnumerable<string> DepartmentsName(Id organizationId, [EnumeratorCancellation] CancellationToken token)
         {
-            var filter = new Standard.Models.SearchFilter() { OrganizationId = organizationId, Fields = [nameof(Models.Hr.Staff.Department)] };
+            var filter = new Standard.Models.SearchFilter() { OrganizationId = organizationId };
 
             await foreach (var item in Query<ViewModels.Hr.Staffs.DepartmentModel>(filter, orderBy: (e) => e.OrderByDescending(v => v.Department)).DistinctBy(v => v.Id).Select(v => v.Department).WithCancellation(token))
             {
@@ -207,9 +204,9 @@ namespace galneTra.Platform.Organizations
         {
             var result = new HashSet<string>();
 
-            var filter = new Standard.Models.SearchFilter() { OrganizationId = organizationId, Fields = [nameof(Models.Hr.Staff.Qualification)] };
+            var filter = new Standard.Models.SearchFilter() { OrganizationId = organizationId };
 
-            await foreach (var department in Query(filter).WhereNotNull().WithCancellation(token))
+            await foreach (var department in Query(filter).Where(v => v != null).AsAsyncEnumerable().WithCancellation(token))
             {
                 if (department.Qualification.NotEmpty())
                 {

@@ -10,6 +10,7 @@ using galneTra.Platform.Standard.Culture;
 using galneTra.Platform.Standard.Extensions;
 using galneTra.Platform.Standard.Models;
 using galneTra.Platform.Standard.Models.Identifier;
+using galneTra.Platform.Standard.Models.Processing;
 using galneTra.Platform.Standard.Models.Shared;
 using galneTra.Platform.ViewModels.Finance;
 using Microsoft.AspNetCore.JsonPatch;
@@ -25,29 +26,32 @@ public class BankAccountController(Factory factory) : ApiController<BankAccount,
             // The form's CountryId names a Country (an enum, not a table).
             var country = (Country)entry.CountryId;
             var financialYear = await _repository.Db().Set<FinancialYear>().FirstOrDefaultAsync(v => v.IsCurrent, token);
-            var pageNumber = await _repository.Db().Set<AccountBook>().Where(v => v.CountryId == entry.CountryId)
-                .MaxAsync(v => v.PageNumber, token);
+            var pageNumber = await _repository.Db().Set<AccountBook>().Where(v => v.Bank.CountryId == entry.CountryId)
+                .MaxAsync(v => (int?)v.PageNumber, token) ?? 0;
             List<Operation> operations = [new() {
-                Entity = factory.Entity<FinancialYear>(),
-                Type = OperationType.Creation,
-                Remark = $"Bank account {entry.Name}, Owned by {country.CountryCode()}"
+                Entity = typeof(FinancialYear).Kind(),
+                Action = EntityAction.Add,
+                Description = $"Bank account {entry.Name}, Owned by {country.CountryCode()}"
             }];
             List<AccountBook> accountBooks = [
                 new() {
-                    Country = country,
-                    FinancialYear = financialYear ?? new FinancialYear(),
-                    Operation = operations[0],
-                    Statement = string.Format(Lang.The_commencement_balance_of__0__on__1__for_the_Bank_A_C_No___2___,
-                        entry.InitialAmount, entry.CreatedOn, country.LanguageOne),
-                    Remark = entry.Remark,
+                    Name = entry.Name,
+                    OrganizationId = form.OrganizationId,
+                    Kind = typeof(BankAccount).Kind(),
+                    Bank = entry,
+                    Description = string.Format(Lang.The_commencement_balance_of__0__on__1__for_the_Bank_A_C_No___2___,
+                        entry.InitialAmount, entry.CreatedOn, country.Culture()?.IetfLanguageTag),
                     PageNumber = ++pageNumber
                 }
             ];
 
             // When no financial year is marked current, the account gets Id 0 as its year.
-            return await factory.Create(entry, v => { v.FinancialYearId = financialYear?.Id ?? new Id(0); },
-                accountBooks, operations, token);
-        }, entry => factory.Create(entry, token));
+            // The operation and the account book are saved with the account (same context).
+            entry.FinancialYearId = financialYear?.Id ?? new Id(0);
+            entry.Approbation = operations[0];
+            _repository.Db().AddRange(accountBooks);
+            return Ok;
+        });
     }
 
     public async Task<IActionResult> Update(Id organizationId, [FromBody] JsonPatchDocument<BankAccountUpdateForm>
@@ -84,10 +88,9 @@ public class BankAccountController(Factory factory) : ApiController<BankAccount,
             // Each account needs its own country lookup, so there is one database query per listed
             // account.
             var country = (Country)account.CountryId;
-            // The label is the account's MaskName for the requested type, and the value gives the
-            // number and country.
-            yield return new KeyValue<string, string>(account.MaskName(type),
-                $"Account number {account.AccountNumber}, in {country.DisplayName(type)}.");
+            // The label is the account's name, and the value gives the number and country.
+            yield return new KeyValue<string, string>(account.Name,
+                $"Account number {account.AccountNumber}, in {country.CountryName()}.");
         }
     }
 }

@@ -13,9 +13,7 @@ using galneTra.Academics.Models.Hr;
 using galneTra.Platform.Standard.Extensions;
 using galneTra.Platform.Standard.Models.Indentifier;
 using galneTra.Platform.ViewModels;
-using galneTra.Platform.ViewModels.Hr.Paychecks;
-using galneTra.Platform.ViewModels.Hr.Paychecks.Forms;
-using galneTra.Platform.ViewModels.Hr.Salaries.Forms;
+using galneTra.Academics.ViewModels.Hr;
 
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
@@ -34,7 +32,7 @@ public class PaycheckController : ApiController<Paycheck, PaycheckModel, Paychec
         _payroll = payroll;
     }
 
-    public Task<IActionResult> Add(CreatePaycheckForm form, CancellationToken token)
+    public Task<IActionResult> Add(PaycheckCreateForm form, CancellationToken token)
         => AddAsync(form, 
             async entry =>
                 {
@@ -134,7 +132,7 @@ public class PaycheckController : ApiController<Paycheck, PaycheckModel, Paychec
     /// <summary>
     /// The result is null when the chosen pay day is not after the staff's last payday.
     /// </summary>
-    public Task<CreatePaycheckForm> Preview(Id staffId, DateTimeOffset payDay,CancellationToken token)
+    public Task<PaycheckCreateForm> Preview(Id staffId, DateTimeOffset payDay,CancellationToken token)
         => _payroll.Next(staffId, payDay, token);
 
     /// <summary>

@@ -9,11 +9,12 @@ using galneTra.Platform.Models.Hr;
 using galneTra.Platform.Standard.Constructs.Types;
 using galneTra.Academics.Models.Hr;
 using galneTra.Platform.Standard.Models.Definition.Dates;
-using galneTra.Platform.ViewModels.Hr.Paychecks.Forms;
-using galneTra.Platform.ViewModels.Hr.Salaries;
-using galneTra.Platform.ViewModels.Hr.Salaries.Forms;
+using galneTra.Academics.ViewModels.Hr;
 using galneTra.Platform.ViewModels.Hr.Staffs;
 using System.Globalization;
+using galneTra.Platform.Standard.Models.Currencies;
+using galneTra.Platform.ViewModels;
+using Microsoft.EntityFrameworkCore;
 
 namespace galneTra.Academics.Payroll;
 
@@ -27,7 +28,7 @@ public class PayrollService:BaseAPI<Paycheck,PayrollService>
     {
     }
 
-    public async Task<CreatePaycheckForm> Next(long staffId,DateTimeOffset payDay,CancellationToken token)
+    public async Task<PaycheckCreateForm> Next(long staffId,DateTimeOffset payDay,CancellationToken token)
     {
         Staff staff = await _repository
             .Of<Staff>(true)
@@ -65,7 +66,7 @@ public class PayrollService:BaseAPI<Paycheck,PayrollService>
         };
 
 
-        CreatePaycheckForm entry = new CreatePaycheckForm
+        PaycheckCreateForm entry = new PaycheckCreateForm
         {
             Name = name,
             PayDay = payDay.LocalDateTime,
@@ -79,5 +80,37 @@ public class PayrollService:BaseAPI<Paycheck,PayrollService>
         }
 
         return entry;
+    }
+
+    /// <summary>
+    /// Creates the staff's paycheck for the last day of form.Month in form.Year from the draft Next
+    /// builds, with the checks PaycheckController.Add makes, linking the staff's salaries.
+    /// </summary>
+    public async Task<IActionResult> CreateAsync(PaycheckCreateForm form, CancellationToken token)
+    {
+        var payDay = new DateTimeOffset(new DateTime(form.Year, form.Month, DateTime.DaysInMonth(form.Year, form.Month)));
+        PaycheckCreateForm draft = await Next(form.StaffId, payDay, token);
+        // Null: the month is not after the last payday.
+        if (draft is null)
+            return Conflict;
+        if (!draft.Salaries.Any())
+            return Result(Lang.Paycheck_should_list_at_least_one_salary);
+
+        // Next left tracking on, so these are the tracked rows and are linked, not inserted.
+        List<long> ids = draft.Salaries.Select(e => (long)e.Id).ToList();
+        List<Salary> salaries = await _repository.Of<Salary>(true).Where(e => ids.Contains(e.Id)).ToListAsync(token);
+        Money total = salaries.Sum(e => e.Amount);
+        if (total <= 0)
+            return Result(Lang.Paycheck_can_t_be_zero);
+
+        return await _repository.AddAsync(new Paycheck
+        {
+            Name = draft.Name,
+            PayDay = draft.PayDay,
+            StaffId = form.StaffId,
+            // A new Money row: the sum of a single salary is that salary's own Amount row.
+            Total = new Money { Value = total.Value, Currency = total.Currency, Country = total.Country },
+            Salaries = [.. salaries]
+        }, token);
     }
 }

@@ -11,10 +11,7 @@ using galneTra.Academics.Payroll;
 using galneTra.Data.Standard;
 using galneTra.Platform.API;
 using galneTra.Platform.Geo.Standard;
-using galneTra.Platform.ViewModels.Hr.Paychecks;
-using galneTra.Platform.ViewModels.Hr.Paychecks.Forms;
-using galneTra.Platform.ViewModels.Hr.Salaries;
-using galneTra.Platform.ViewModels.Hr.Salaries.Forms;
+using galneTra.Academics.ViewModels.Hr;
 using galneTra.Academics.Models.Groups;
 using galneTra.Academics.Models.Hr;
 using galneTra.Platform.Models.Hr;
@@ -23,6 +20,8 @@ using galneTra.Platform.Standard.Models.Currencies;
 using galneTra.Platform.Standard.Extensions;
 using galneTra.Platform.Standard.Models;
 using galneTra.Platform.Standard.Models.Indentifier;
+using galneTra.Platform.Standard.Http;
+using galneTra.Platform.ViewModels;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.EntityFrameworkCore;
 
@@ -32,7 +31,7 @@ public class SalaryController(Factory factory, PayrollService payroll) : ApiCont
 {
     readonly PayrollService _payroll = payroll;
 
-    public Task<IActionResult> Add(CreateSalaryForm form, CancellationToken token) => AddAsync(form, async entry =>
+    public Task<IActionResult> Add(SalaryCreateForm form, CancellationToken token) => AddAsync(form, async entry =>
     {
         // Loads the staff member first, because the description built below uses the staff
         // member's account name.
@@ -91,7 +90,7 @@ public class SalaryController(Factory factory, PayrollService payroll) : ApiCont
 
         foreach(var staff in staffs)
         {
-            var form = new CreatePaycheckForm
+            var form = new PaycheckCreateForm
             {
                 Year = DateTime.Now.Year,
                 Month = (byte)(DateTime.Now.Month > 1 ? DateTime.Now.Month - 1 : 1),
@@ -103,7 +102,7 @@ public class SalaryController(Factory factory, PayrollService payroll) : ApiCont
             var result = await _payroll.CreateAsync(form, token);
 
             // Staff members whose paycheck could not be created add nothing to the total.
-            if(result.IsError)
+            if(result.IsFailure())
                 continue;
 
             // Re-sums Total after each paycheck that was created and adds it to the running
@@ -113,7 +112,7 @@ public class SalaryController(Factory factory, PayrollService payroll) : ApiCont
             price += due;
         }
 
-        return (double)(100 * (price / await SumAsync(j => j.Price, token)));
+        return (double)(100 * (price / await _repository.SumAsync(j => j.Amount, token)).Value);
     }
     /// <summary>
     /// Uses the same loop as Advancement but returns the gathered amount instead of a percentage.
@@ -126,7 +125,7 @@ public class SalaryController(Factory factory, PayrollService payroll) : ApiCont
 
         foreach(var staff in staffs)
         {
-            var form = new CreatePaycheckForm
+            var form = new PaycheckCreateForm
             {
                 Year = DateTime.Now.Year,
                 Month = (byte)(DateTime.Now.Month > 1 ? DateTime.Now.Month - 1 : 1),
@@ -137,7 +136,7 @@ public class SalaryController(Factory factory, PayrollService payroll) : ApiCont
 
             var result = await _payroll.CreateAsync(form, token);
 
-            if(result.IsError)
+            if(result.IsFailure())
                 continue;
 
             Money due = await _repository.SumAsync(j=>j.Total, token);

@@ -383,6 +383,14 @@ namespace galneTra.Platform.Geo.Standard {
                 return ResourceManager.GetString("Zero", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Paycheck has been deleted successfully and couldn't be modified.
+        /// </summary>
+        public static string Paycheck_has_been_deleted_successful_and_couldn_t_be_modified {
+            get {
+                return ResourceManager.GetString("Paycheck_has_been_deleted_successful_and_couldn_t_be_modified", resourceCulture);
+            }
+        }
     }
 }
-#pragma warning restore 1591

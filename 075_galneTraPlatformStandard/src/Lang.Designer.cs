@@ -6964,5 +6964,14 @@ namespace galneTra.Platform.Standard {
                 return ResourceManager.GetString("no_privileges_team", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The commencement balance of {0} on {1} for the Bank A/C No. {2}.
+        /// </summary>
+        public static string The_commencement_balance_of__0__on__1__for_the_Bank_A_C_No___2___ {
+            get {
+                return ResourceManager.GetString("The_commencement_balance_of__0__on__1__for_the_Bank_A_C_No___2___", resourceCulture);
+            }
+        }
     }
 }

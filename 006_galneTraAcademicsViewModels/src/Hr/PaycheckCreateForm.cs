@@ -12,4 +12,11 @@ public record PaycheckCreateForm : PaycheckUpdateForm
     /// initialized empty, never null.
     /// </summary>
     public new ObservableCollection<SalaryCreateForm> Salaries { get; set; } = [];
+    /// <summary>
+    /// Year and month of the paycheck PayrollService.CreateAsync creates.
+    /// </summary>
+    public int Year { get; set; }
+    public byte Month { get; set; }
+    public bool IncludeBonuses { get; set; }
+    public bool IncludeFines { get; set; }
 }

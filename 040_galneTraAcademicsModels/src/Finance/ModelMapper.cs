@@ -126,7 +126,7 @@ public class ModelMapper : Platform.Standard.Models.ModelMap
             // For a plain payment plan, enrollments are counted from its subscriptions rather than
             // from a group.
             map.ForMember(e => e.EnrollmentsCount, e => e.MapFrom(v => Lang.Enrollment.ToLower().ToQuantity(v.Subscriptions.Count, ShowQuantityAs.Numeric)));
-            map.ForMember(e => e.Amount, e => e.MapFrom(v => v.ToSingle().SubscriptionAmount));
+            map.ForMember(e => e.Amount, e => e.MapFrom(v => v.Invoices.Sum(i => i.Amount)));
         });
 
         Map<Models.Schools.Student, GroupPaymentPlanModel>(map =>

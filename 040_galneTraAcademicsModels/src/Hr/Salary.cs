@@ -9,6 +9,7 @@ using galneTra.Platform.Standard.Models.Currencies;
 using galneTra.Platform.Standard.Models.Definition;
 using galneTra.Platform.Standard.Models.Definition.Security;
 using galneTra.Platform.Standard.Models.Definition.Shared;
+using galneTra.Platform.ViewModels;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.ChangeTracking;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
@@ -60,5 +61,15 @@ namespace galneTra.Academics.Models.Hr
         public TimeSpan? Worked { get; set; }
         public double? Percentage { get; set; }
         public virtual Money HourPay { get; set; }
+        /// <summary>
+        /// Amount once for each undeleted paycheck listing this salary; Paychecks must be loaded.
+        /// </summary>
+        [NotMapped]
+        public Money Total => Paychecks.Where(p => p.DeletedOn == null).Sum(p => Amount);
+        /// <summary>
+        /// Amount once for each of those paychecks that is paid (undeleted payment, as IsPaid).
+        /// </summary>
+        [NotMapped]
+        public Money AmountPaid => Paychecks.Where(p => p.DeletedOn == null && p.Payment != null && p.Payment.DeletedOn == null).Sum(p => Amount);
     }
 }

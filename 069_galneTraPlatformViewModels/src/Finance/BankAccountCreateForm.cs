@@ -11,4 +11,19 @@ public record BankAccountCreateForm : BankAccountUpdateForm
 	/// Organization Unique Identifier
 	/// </summary>
 	public Id OrganizationId { get; set; }
+
+	/// <summary>
+	/// Country of the account (a Country value)
+	/// </summary>
+	public int CountryId { get; set; }
+
+	/// <summary>
+	/// Commencement balance
+	/// </summary>
+	public decimal InitialAmount { get; set; }
+
+	/// <summary>
+	/// Remark
+	/// </summary>
+	public string? Remark { get; set; }
 }

@@ -122,8 +122,10 @@ public async IAsyncEnumerable<ZoneModel> Query( Id organizationId , [FromQuery] 
 public  async Task<string[]> AdministrativeDivisions( Id organizationId , CancellationToken token  )
 {
     var organization = await this._repository.Of<Organization>().FirstAsync( organizationId , token );
-    await CanRead(organization.Entity);
-    return organization.Entity.EntityAreas.Select( e => e.Label ).ToArray();
+    await CanRead(organization);
+    // The divisions are the ones the organization's zones name.
+    return await this._repository.Where( e => e.OrganizationId == organization.Id && e.AdministrativeDivision != null )
+        .Select( e => e.AdministrativeDivision! ).Distinct().ToArrayAsync( token );
 }
 
 

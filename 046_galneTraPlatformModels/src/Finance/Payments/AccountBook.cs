@@ -43,6 +43,9 @@ public class AccountBook : RootEntity<AccountBook>, IHaveOrganization, IDescriba
 	/// </summary>
 	public string Number {get; set;}
 
+	/// <summary>Page of the book among those of bank accounts of the same country.</summary>
+	public int PageNumber {get; set;}
+
 	/// <summary>
 	/// Determines what kind of entities this account book records payments for, e.g. fee
 	/// payments from students, subscription payments, contributions from users or campaigns.

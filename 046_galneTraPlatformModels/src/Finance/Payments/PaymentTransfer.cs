@@ -1,3 +1,6 @@
+using System.ComponentModel.DataAnnotations.Schema;
+using galneTra.Platform.Standard.Models.Currencies;
+using galneTra.Platform.ViewModels;
 using galneTra.Platform.Models.Communication;
 using galneTra.Platform.Models.Shared.Definition;
 using galneTra.Platform.Standard.Models.Definition;
@@ -38,6 +41,12 @@ public class PaymentTransfer : RootEntity<PaymentTransfer>,
     public virtual AccountBook? Target { get; set; }
     public virtual Operation? Operation { get; set; }
     public virtual ObservableHashSet<Payment> Items { get; set; } = [];
+
+    /// <summary>
+    /// The sum of the payments the transfer moves.
+    /// </summary>
+    [NotMapped]
+    public Money? Amount => Items.Sum(e => e.Amount);
 
     #endregion Relationships
 

@@ -38,6 +38,17 @@ public class BankAccount : RootEntity<BankAccount>, IHaveName
 	/// </summary>
 	public string PaystackAccountCode { set; get;}
 
+	/// <summary>Country of the account, a <see cref="galneTra.Platform.Standard.Culture.Country"/> value.</summary>
+	public int CountryId { set; get; }
+
+	/// <summary>Commencement balance written in the account book opened for it.</summary>
+	public decimal InitialAmount { set; get; }
+
+	public string Remark { set; get; }
+
+	/// <summary>Financial year current when the account was added (0 when none was current).</summary>
+	public long FinancialYearId { set; get; }
+
 	/// <summary>
 	/// The approval workflow entry that records the review and authorisation chain
 	/// for this bank account. Nullable until approval is initiated; deleting the entry

@@ -7,6 +7,7 @@ public record DepartmentModel
     : Model
 {
     public string Name { get; set; } = default!;
+    public string? Department { get; set; }
     /// <summary>
     /// Starts empty, not null, so staff can be added straight away.
     /// </summary>

@@ -143,6 +143,8 @@ namespace galneTra.Platform.Standard.Models.Processing
         All = Write,
         Everything = Write,
         ModifyContent = Update,
+        Manage = Write,
+        REGISTERED = Default,
     }
 
     /// <summary>
@@ -283,5 +285,10 @@ namespace galneTra.Platform.Standard.Models.Processing
         Update = Undecided,
         Delete = RemovalRequested,
         Affirmative = Accepted,
+        New = Requested,
+        Add = Requested,
+        Submit = Requested,
+        Occupied = Requested,
+        Past = Requested,
     }
 }

@@ -19,6 +19,9 @@ namespace galneTra.Platform.Standard.Models.Security.Definition
         None = Default,
         Module = Entity,
         Self = Organization,
-        Root = Public
+        Root = Public,
+        Initiator = Entity,
+        Both = Organization,
+        Any = Public
     }
 }
