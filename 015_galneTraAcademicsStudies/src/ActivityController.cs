@@ -12,7 +12,6 @@ using galneTra.Platform.Standard.Constructs.Types;
 using galneTra.Platform.Standard.Models;
 using galneTra.Platform.Standard.Models.Identifier;
 using galneTra.Platform.Standard;
-using galneTra.Platform.Standard.Constructs.Types.Comparisons;
 using galneTra.Academics.ViewModels;
 using galneTra.Academics.ViewModels.Resources;
 using galneTra.Academics.ViewModels.Studies.Activities.Forms;

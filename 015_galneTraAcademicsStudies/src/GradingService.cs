@@ -5,26 +5,20 @@ using galneTra.Data.Constructs;
 using galneTra.Data.Constructs.Linq;
  using galneTra.Data.Constructs.Linq.Macro;
 using galneTra.Platform.API;
-using galneTra.Platform.Models.Controls;
-using galneTra.Platform.Models.Views;
+using galneTra.Platform.Standard.Constructs;
 using galneTra.Platform.Standard.Constructs.Types;
 using galneTra.Platform.Standard.Models.Definition.Shared;
-using galneTra.Platform.Standard.Models.Definition.Versioning;
-using galneTra.Platform.Standard.Models.ErrorCorrecting;
 using galneTra.Platform.Standard.Models.Identifier;
-using galneTra.Platform.Standard.Models.Redaction;
-using galneTra.Academics.ViewModels.Admissions.Prospectus;
 using galneTra.Academics.Models;
 using galneTra.Academics.Models.Groups;
 using galneTra.Academics.Models.Schools;
-using galneTra.Academics.Models.Schools.Filters;
 using galneTra.Academics.ViewModels;
 using galneTra.Academics.Models.Shared;
 using System.Collections.Concurrent;
 using galneTra.Platform.Standard.Models.Shared;
 using galneTra.Academics.Models.Evaluations.Marks;
+using galneTra.Academics.Models.Examinations;
 using galneTra.Academics.ViewModels.Evaluations.Marks;
-using galneTra.Security.Standard.Extensions;
 using galneTra.Platform.Models.Security.Identity;
 
 

@@ -21,7 +21,7 @@ public sealed partial class FinanceController :
     ApiController<Payment, PaymentModel, PaymentCreateForm, PaymentUpdateForm, FinanceController>
 {
     [HttpGet]
-    [Route("operational-alerts")]
+    [Route("operational_alerts")]
     public async Task<OperationalAlertsModel> OperationalAlertsAsync(
         [FromQuery] QueryFilter queryFilter, CancellationToken token)
     {

@@ -11,7 +11,7 @@ namespace galneTra.Academics.Finance;
 #region public
 public sealed partial class FinanceController
 {
-    [HttpGet("debt/aging")]
+    [HttpGet("debt_aging")]
     public async Task<DebtAgingModel> GetDebtAgingAsync(QueryFilter queryFilter, CancellationToken token = default)
     {
         // One timestamp is captured so due-date filtering and day counts agree across every

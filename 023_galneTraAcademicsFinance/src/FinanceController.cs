@@ -367,59 +367,6 @@ public sealed partial class FinanceController : ApiController<Payment, PaymentMo
             yield return value;
     }
 
-    public async Task<DebtAgingModel> DebtAging([FromQuery] QueryFilter queryFilter, CancellationToken token)
-    {
-        // Invoices and their payments are loaded in two queries, the second limited to the ids of
-        // the first, and matched in memory.
-        var invoices = await _finances.Invoices.Where(queryFilter.Predicate).ToListAsync(token);
-
-        var ids = invoices.Select(i => i.Id).ToHashSet();
-
-        var payments = await _finances.Payments
-            .Where(p => ids.Contains(p.InvoiceId))
-            .Include(p => p.Book)
-            .ThenInclude(v=> v.StudentInvoice)
-            .ThenInclude(v=> v.Installments)
-            .ToListAsync(token);
-
-        var today = DateTime.Today;
-
-        // Only invoices with a due date and a positive amount still owed, after summing their
-        // payments, are aged. Invoices without a due date never appear in any bucket.
-        var balances =
-            from i in invoices
-            let amount = i.Amount.Value
-
-            let paid =
-                payments
-                    .Where(p => p.InvoiceId == i.Id)
-                    .Sum(p => p.Amount.Value)
-
-            let balance = amount - paid
-            where balance > 0 && i.DueOn.HasValue
-            select i;
-
-        return new DebtAgingModel
-        {
-            Current = balances.Where(v =>(v.DueOn.Value.Date - today.Date).Days >= 0).Sum(v => v.Balance.Value),
-            Recent = balances.Where(v => (v.DueOn.Value.Date - today.Date).Days < 0 && (v.DueOn.Value.Date - today.Date).Days > -30).Sum(v => v.Balance.Value),
-            Soon = balances.Where(v => (v.DueOn.Value.Date - today.Date).Days <= -30 && (v.DueOn.Value.Date - today.Date).Days > -90).Sum(v => v.Balance.Value),
-            Overdue = balances.Where(v => (v.DueOn.Value.Date - today.Date).Days <= -90).Sum(v => v.Balance.Value)
-        };
-    }
-
-    public async Task<OperationalAlertsModel> OperationalAlerts([FromQuery] QueryFilter queryFilter, CancellationToken token)
-    {
-        var overdueDebts = await _finances.Installments.Where(queryFilter.Predicate).ToListAsync(token);
-        return new OperationalAlertsModel
-        {
-            OverdueDebts = overdueDebts.Count,
-            UnpaidInvoices = 0,
-            OverdueDiscounts = 0,
-            UnprintedDocuments = 0
-        };
-    }
-
     public async Task<BalanceModel> CollectionRate([FromQueryCase("campaignId")] Id campaignId, CancellationToken token)
     {
         // School years of the campaign bound both the invoiced and the collected amounts, so the

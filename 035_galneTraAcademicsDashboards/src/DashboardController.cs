@@ -7,8 +7,8 @@ using galneTra.Platform.Standard;
 using galneTra.Platform.Standard.Constructs;
 using galneTra.Platform.Standard.Extensions;
 using galneTra.Platform.Standard.Models.Indentifier;
-using galneTra.Platform.Standard.Models.Validation;
-using galneTra.Platform.Standard.Objects.Databases;
+using galneTra.Platform.Standard.Constructs.Types;
+using Microsoft.EntityFrameworkCore;
 using galneTra.Platform.ViewModels.Analytics.Dashboards;
 using Microsoft.AspNetCore.Mvc;
 
@@ -80,7 +80,7 @@ public class DashboardController : ApiController<Dashboard, DashboardModel, Dash
             await _widgets.UpdateAsync(item, token);
         }
         
-        return  Created(string.Empty, item ?? widget);
+        return  CreatedAt(string.Empty, item ?? widget);
     }
     
     public async Task<IActionResult> CreateAll([FromBody] List<Widget> items, CancellationToken token)
@@ -118,7 +118,7 @@ public class DashboardController : ApiController<Dashboard, DashboardModel, Dash
 
         await _widgets.SaveAsync(token);
         
-        return Created(string.Empty, updated ?? added);
+        return CreatedAt(string.Empty, updated ?? added);
     }
     
     [HttpDelete]
@@ -128,12 +128,12 @@ public class DashboardController : ApiController<Dashboard, DashboardModel, Dash
 
         if (widget == null)
         {
-            return BadRequest();
+            return Error();
         }
 
-        await _widgets.DeleteAsync(widget, token);
+        await _widgets.DeleteAsync(widget.Id, token);
 
-        return Created(string.Empty, widget);
+        return CreatedAt(string.Empty, widget);
     }
 
     private Widget ToWidget(Widget entry)
@@ -168,7 +168,7 @@ public class DashboardController : ApiController<Dashboard, DashboardModel, Dash
             yield break;
         }
 
-        var widgets = await _widgets.GetAsync(w => w.DashboardId == dashboard.Id, token);
+        var widgets = await _widgets.Where(w => w.DashboardId == dashboard.Id).ToListAsync(token);
 
         foreach (var widget in widgets)
         {

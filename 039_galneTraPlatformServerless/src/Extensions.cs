@@ -1,10 +1,9 @@
 using galneTra.Platform.Configs;
-using galneTra.Platform.Standard.Extensions.EmptyExtensions;
+using galneTra.Platform.Standard.Extensions;
 using Microsoft.Azure.Functions.Worker;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
 using System.Reflection;
-using static galneTra.Platform.Standard.Extensions.GeneralExtensions.GeneralExtensions;
 
 namespace galneTra.Platform.Serverless;
 //*****************************************************************************

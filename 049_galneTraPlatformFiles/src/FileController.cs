@@ -13,7 +13,6 @@ using galneTra.Platform.Standard.Models.Security;
 using galneTra.Platform.Standard.Models.Identifier;
 using galneTra.Platform.Standard.Constructs.Types;
 using galneTra.Platform.ViewModels.Shared.Files;
-using galneTra.Security.Standard.Cryptography;
 using System.Linq.Expressions;
 using System.Runtime.CompilerServices;
 using Microsoft.Extensions.FileProviders;
@@ -105,7 +104,7 @@ public class FileController : ApiController<FileEntry, FileEntryModel, FileContr
             await EnsureCanRead(folder);
             // Newest files come first, and Skip and Take page over that order. Without both Entity
             // and EntityId, nothing is yielded.
-            foreach(var entry in Query(queryFilter, e => e.ParentId == folder!.Id, e => e.OrderByDescending(v => v.CreatedOn).Skip(queryFilter.Skip).Take(queryFilter.Take)))
+            await foreach(var entry in Query(queryFilter, e => e.ParentId == folder!.Id, e => e.OrderByDescending(v => v.CreatedOn).Skip(queryFilter.Skip).Take(queryFilter.Take)))
             {
                 yield return Map<FileEntryModel>(entry);
             }

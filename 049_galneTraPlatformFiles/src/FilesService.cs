@@ -1,10 +1,8 @@
 using galneTra.Platform.API;
 using galneTra.Platform.Definition;
-using galneTra.Platform.Definition.Security.Identity;
 using galneTra.Platform.Models.Organizations;
 using galneTra.Platform.Models.Security.Identity;
 using galneTra.Platform.Standard;
-using galneTra.Platform.Standard.Constructs.Expressions;
 using galneTra.Platform.Standard.Constructs.Types;
 using galneTra.Platform.Standard.Extensions;
 using galneTra.Platform.Standard.Http;
@@ -14,7 +12,7 @@ using galneTra.Platform.Standard.Models.Entities;
 using galneTra.Platform.Standard.Models.FileSystems;
 using galneTra.Platform.Standard.Models.Identifier;
 using galneTra.Platform.Standard.Models.Processing;
-using galneTra.Platform.Standard.Models.Security.Memberships;
+using galneTra.Platform.Models.Security.Authorization;
 using galneTra.Platform.Standard.Models.Shared.Enums;
 using galneTra.Platform.Telemetry;
 using galneTra.Platform.ViewModels.Security.Memberships.Forms;
@@ -90,6 +88,29 @@ public class FilesService : BaseAPI<FileEntry, FilesService>
     }, token);
 
     return result;
+  }
+
+  /// <summary>
+  /// Gives the file to another organization: the organization that holds it grants the other one write access.
+  /// </summary>
+  public async Task<IActionResult> Transfer(long? fileEntryId, long? organizationId, CancellationToken token)
+  {
+    ArgumentNullException.ThrowIfNull(fileEntryId, nameof(fileEntryId));
+    ArgumentNullException.ThrowIfNull(organizationId, nameof(organizationId));
+
+    var ownerId = await EntityKind.Get<FileEntry>().GetOrganizationById
+      .Invoke(fileEntryId, _repository.Db(), token);
+
+    ArgumentNullException.ThrowIfNull(ownerId, nameof(ownerId));
+
+    return await _authz.Grant(new MembershipContext
+    {
+      GrantorId = await _memberships.MembershipId<Organization>(ownerId, token),
+      MembershipId = await _memberships.MembershipId<Organization>(organizationId, token),
+      EntityKind = (EntityKind)nameof(FileEntry),
+      EntityId = fileEntryId,
+      Action = EntityAction.Write
+    }, token);
   }
 
   public async Task<FileEntry?> Save(PermissionCreateForm permission, long? folderId

@@ -4,6 +4,7 @@ using galneTra.Academics.Models.Admissions;
 using galneTra.Academics.ViewModels.Admissions;
 using galneTra.Academics.ViewModels.Admissions.Forms;
 using galneTra.Academics.ViewModels.Resources;
+using Messages = galneTra.Academics.ViewModels.Resources.R;
 using galneTra.Platform.API;
 using galneTra.Platform.Standard.Constructs.Types;
 using galneTra.Platform.Standard.Models.Identifier;

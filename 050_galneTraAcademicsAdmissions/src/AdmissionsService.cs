@@ -36,12 +36,12 @@ public class AdmissionsService : BaseAPI<Admission, AdmissionsService>
     {
         if (student.SchoolId != group.Track.SchoolId || student.School.OrganizationId != campaign.OrganizationId)
         {
-            return new Error(ViewModels.Resources.Messages.The_student_and_group_or_academic_specified_are_not_from_the_same_school);
+            return new Error(ViewModels.Resources.R.The_student_and_group_or_academic_specified_are_not_from_the_same_school);
         }
 
         if (student.DeletedOn is not null)
         {
-            return new Error(string.Format(ViewModels.Resources.Messages._0__is_deleted, student.Account?.FullName));
+            return new Error(string.Format(ViewModels.Resources.R._0__is_deleted, student.Account?.FullName));
         }
 
         #region Capacity and enrollment checks
@@ -51,7 +51,7 @@ public class AdmissionsService : BaseAPI<Admission, AdmissionsService>
         if (IsCapacityReached(group, studentEnrollments, DateTimeOffset.UtcNow))
         {
             return new Error(string.Format(
-                ViewModels.Resources.Messages.The_Capacity_of__0__is_limited_to__1__students,
+                ViewModels.Resources.R.The_Capacity_of__0__is_limited_to__1__students,
                 group.Name,
                 group.Capacity
             ));
@@ -74,7 +74,7 @@ public class AdmissionsService : BaseAPI<Admission, AdmissionsService>
         if (IsAdmitted(student, group, campaign))
         {
             return new OkObjectResult(string.Format(
-                ViewModels.Resources.Messages.Is_admitted_to__0_,
+                ViewModels.Resources.R.Is_admitted_to__0_,
                 group.Name
             ));
         }
@@ -86,33 +86,33 @@ public class AdmissionsService : BaseAPI<Admission, AdmissionsService>
         {
             if (IsOnParallelSection(student, group, studentEnrollments))
             {
-                return new Error(ViewModels.Resources.Messages.Is_currently_enrolled_on_a_different_section);
+                return new Error(ViewModels.Resources.R.Is_currently_enrolled_on_a_different_section);
             }
             return !IsCurrentlyEnrolledToOtherTrack(student, group, studentEnrollments)
                 ? previewGroupCheck
-                : new Error(ViewModels.Resources.Messages.Is_enrolled_to_a_different_track);
+                : new Error(ViewModels.Resources.R.Is_enrolled_to_a_different_track);
         }
 
         // Reached only when the earlier grade or preview group is not complete.
         if (group.IsOpenForAdmission)
         {
             if (!group.IsAdmissionRequired &&
-                !studentEnrollments.Any(e => !e.DeletedOn.HasValue && e.Status == EnrollmentStatus.Enrolled))
+                !studentEnrollments.Any(e => !e.DeletedOn.HasValue && e.Status == EnrollmentStatus.Accepted))
             {
-                return OkAt(ViewModels.Resources.Messages.First_Enrollment);
+                return OkAt(ViewModels.Resources.R.First_Enrollment);
             }
 
             if (!group.IsAdmissionRequired)
             {
                 return OkAt(string.Format(
-                    ViewModels.Resources.Messages._0__does_not_require_admission,
+                    ViewModels.Resources.R._0__does_not_require_admission,
                     group.Name
                 ));
             }
         }
-        else if (!studentEnrollments.Any(e => !e.DeletedOn.HasValue && e.Status == EnrollmentStatus.Enrolled))
+        else if (!studentEnrollments.Any(e => !e.DeletedOn.HasValue && e.Status == EnrollmentStatus.Accepted))
         {
-            return OkAt(ViewModels.Resources.Messages.First_Enrollment);
+            return OkAt(ViewModels.Resources.R.First_Enrollment);
         }
 
         // Anything not allowed above fails with only the group name as its message.
@@ -124,7 +124,7 @@ public class AdmissionsService : BaseAPI<Admission, AdmissionsService>
     private bool IsOnParallelSection(Student student, Group group, List<Enrollment> studentEnrollments)
     {
         List<Group> enrolledGroups = studentEnrollments
-            .Where(e => e.Group.SectionId != group.SectionId && e.Status == EnrollmentStatus.Enrolled && !e.DeletedOn.HasValue)
+            .Where(e => e.Group.SectionId != group.SectionId && e.Status == EnrollmentStatus.Accepted && !e.DeletedOn.HasValue)
             .Select(e => e.Group)
             .Distinct()
             .ToList();
@@ -145,7 +145,7 @@ public class AdmissionsService : BaseAPI<Admission, AdmissionsService>
         // Counts only this student's own enrollments that are active, not deleted, and whose
         // campaign has not ended, so with capacity 3 a student holding 3 such enrollments is
         // refused.
-        return studentEnrollments.Count(e => e.Campaign.EndsOn >= date && e.Status == EnrollmentStatus.Enrolled && !e.DeletedOn.HasValue) >= group.Capacity;
+        return studentEnrollments.Count(e => e.Campaign.EndsOn >= date && e.Status == EnrollmentStatus.Accepted && !e.DeletedOn.HasValue) >= group.Capacity;
     }
 
     private IActionResult IsCurrentlyEnrolledToGroupWithSameLevelAndTrack(Student student, Group group,
@@ -157,12 +157,12 @@ public class AdmissionsService : BaseAPI<Admission, AdmissionsService>
         // Get enrollments based on study system and flags
         List<Enrollment> enrollments;
 
-        if (group.Track.EducationSystem.StudySystem == StudySystem.Traditional)
+        if (group.Track.EducationSystem.StudySystem == StudySystem.PerClass)
         {
             if (includeThisGroup)
             {
                 enrollments = studentEnrollments
-                    .Where(e => e.Group.Track.EducationSystem.StudySystem == StudySystem.Traditional &&
+                    .Where(e => e.Group.Track.EducationSystem.StudySystem == StudySystem.PerClass &&
                                 (e.Campaign.EndsOn > now || e.GroupId == group.Id ||
                                  (e.Group.TrackId == group.TrackId && e.Group.Level == group.Level)))
                     .ToList();
@@ -173,7 +173,7 @@ public class AdmissionsService : BaseAPI<Admission, AdmissionsService>
                 // deleted enrollments are skipped; every non-credit system counts here, not only
                 // traditional.
                 enrollments = studentEnrollments
-                    .Where(e => e.Group.Track.EducationSystem.StudySystem != StudySystem.Credit && e.GroupId != group.Id &&
+                    .Where(e => e.Group.Track.EducationSystem.StudySystem != StudySystem.PerModule && e.GroupId != group.Id &&
                                 e.DeletedOn == null &&
                                 (e.Campaign.EndsOn > now ||
                                  (e.Group.TrackId == group.TrackId && e.Group.Level == group.Level && e.DeletedOn == null)))
@@ -188,14 +188,14 @@ public class AdmissionsService : BaseAPI<Admission, AdmissionsService>
                 // track and level count, with no campaign end date check, so a finished enrollment
                 // at that level still blocks.
                 enrollments = studentEnrollments
-                    .Where(e => (e.Group.Track.EducationSystem.StudySystem != StudySystem.Credit && e.GroupId == group.Id) ||
+                    .Where(e => (e.Group.Track.EducationSystem.StudySystem != StudySystem.PerModule && e.GroupId == group.Id) ||
                                 (e.Group.TrackId == group.TrackId && e.Group.Level == group.Level))
                     .ToList();
             }
             else
             {
                 enrollments = studentEnrollments
-                    .Where(e => ((e.Group.Track.EducationSystem.StudySystem != StudySystem.Credit && e.GroupId == group.Id) ||
+                    .Where(e => ((e.Group.Track.EducationSystem.StudySystem != StudySystem.PerModule && e.GroupId == group.Id) ||
                                  (e.Group.TrackId == group.TrackId && e.Group.Level == group.Level)) &&
                                 e.GroupId != group.Id)
                     .ToList();
@@ -212,9 +212,9 @@ public class AdmissionsService : BaseAPI<Admission, AdmissionsService>
         // wording.
         Enrollment enrollment = enrollments.First();
         string message = enrollment.GroupId == group.Id
-            ? string.Format(ViewModels.Resources.Messages._0__enrollment_to__1__is_currently__2_,
+            ? string.Format(ViewModels.Resources.R._0__enrollment_to__1__is_currently__2_,
                 student.Account.FullName, group.FullName, enrollment.Status.Humanize())
-            : string.Format(ViewModels.Resources.Messages._0__is_enrolled___1___to__2__with_same_level_as__3_,
+            : string.Format(ViewModels.Resources.R._0__is_enrolled___1___to__2__with_same_level_as__3_,
                 student.Account.FullName, enrollment.Status.Humanize(), group.FullName, group.FullName);
 
         return new Error(message);
@@ -224,9 +224,9 @@ public class AdmissionsService : BaseAPI<Admission, AdmissionsService>
     {
         List<Track> enrolledTracks = studentEnrollments
             .Where(e => e.Group.Track.EducationSystem.StudySystem == group.Track.EducationSystem.StudySystem &&
-                        e.Group.Track.EducationSystem.StudySystem != StudySystem.Credit &&
+                        e.Group.Track.EducationSystem.StudySystem != StudySystem.PerModule &&
                         e.Group.TrackId != group.TrackId &&
-                        e.Status == EnrollmentStatus.Enrolled)
+                        e.Status == EnrollmentStatus.Accepted)
             .Select(e => e.Group.Track)
             .Distinct()
             .ToList();
@@ -242,7 +242,7 @@ public class AdmissionsService : BaseAPI<Admission, AdmissionsService>
 
         switch (group.Track.EducationSystem.StudySystem)
         {
-            case StudySystem.Traditional:
+            case StudySystem.PerClass:
                 {
                     // Groups one level below, for example level 2 when joining level 3; if there
                     // are none this is the first grade and needs no earlier completion.
@@ -253,23 +253,23 @@ public class AdmissionsService : BaseAPI<Admission, AdmissionsService>
 
                     if (previewClasses.Count == 0)
                     {
-                        return OkAt(ViewModels.Resources.Messages.First_Enrollment);
+                        return OkAt(ViewModels.Resources.R.First_Enrollment);
                     }
 
                     // Completion means an active enrollment in any lower-level group whose
                     // campaign has already ended.
                     Enrollment? enrolled = studentEnrollments.FirstOrDefault(e =>
                         e.Campaign.EndsOn < now &&
-                        e.Status == EnrollmentStatus.Enrolled &&
+                        e.Status == EnrollmentStatus.Accepted &&
                         previewClasses.Contains(e.GroupId));
 
                     return enrolled == null
                         ? new Error(string.Format(
-                            ViewModels.Resources.Messages.Haven_t_Completed__0_,
-                            $"{(group.Level - 1).Ordinalize(GrammaticalGender.Feminine).Titleize()} {ViewModels.Resources.Messages.Grade}"))
-                        : OkAt(string.Format(ViewModels.Resources.Messages.Completed__0_, group?.Name));
+                            ViewModels.Resources.R.Haven_t_Completed__0_,
+                            $"{(group.Level - 1).Ordinalize(GrammaticalGender.Feminine).Titleize()} {ViewModels.Resources.R.Grade}"))
+                        : OkAt(string.Format(ViewModels.Resources.R.Completed__0_, group?.Name));
                 }
-            case StudySystem.Credit:
+            case StudySystem.PerModule:
                 {
                     // A credit group with no preview group, or one whose preview group is not in
                     // the track, has no prerequisite.
@@ -282,11 +282,11 @@ public class AdmissionsService : BaseAPI<Admission, AdmissionsService>
                     bool completed = studentEnrollments.Any(e =>
                         e.GroupId == previewGroup.Id &&
                         e.Campaign.EndsOn < now &&
-                        e.Status == EnrollmentStatus.Enrolled);
+                        e.Status == EnrollmentStatus.Accepted);
 
                     return completed
-                        ? OkAt(string.Format(ViewModels.Resources.Messages.Completed__0_, group.PreviewGroup?.Name))
-                        : new Error(string.Format(ViewModels.Resources.Messages.Haven_t_Completed__0_, group.PreviewGroup?.Name));
+                        ? OkAt(string.Format(ViewModels.Resources.R.Completed__0_, group.PreviewGroup?.Name))
+                        : new Error(string.Format(ViewModels.Resources.R.Haven_t_Completed__0_, group.PreviewGroup?.Name));
                 }
         }
 
@@ -303,7 +303,7 @@ public class AdmissionsService : BaseAPI<Admission, AdmissionsService>
 
         // False when the track has no group at the next level.
         return nextGroups.Any() && studentEnrollments.Any(e =>
-            e.Status == EnrollmentStatus.Enrolled && nextGroups.Contains(e.GroupId));
+            e.Status == EnrollmentStatus.Accepted && nextGroups.Contains(e.GroupId));
     }
 
     private bool IsAdmitted(Student student, Group group, Campaign campaign)
@@ -315,14 +315,14 @@ public class AdmissionsService : BaseAPI<Admission, AdmissionsService>
     {
         DateTimeOffset now = DateTimeOffset.UtcNow;
 
-        if (track.EducationSystem.StudySystem == StudySystem.Traditional)
+        if (track.EducationSystem.StudySystem == StudySystem.PerClass)
         {
             // Graduating from a traditional track means an active enrollment in the track's
             // highest-level group whose campaign has ended.
             return studentEnrollments.Any(e =>
                 e.Group.TrackId == track.Id &&
                 e.Campaign.EndsOn < now &&
-                e.Status == EnrollmentStatus.Enrolled &&
+                e.Status == EnrollmentStatus.Accepted &&
                 e.GroupId == e.Group.Track.Groups.OrderByDescending(v => v.Level).FirstOrDefault()?.Id);
         }
         else
@@ -332,7 +332,7 @@ public class AdmissionsService : BaseAPI<Admission, AdmissionsService>
             // required groups always counts as graduated.
             int enrolled = studentEnrollments.Count(e =>
                 e.Group.TrackId == track.Id &&
-                e.Status == EnrollmentStatus.Enrolled &&
+                e.Status == EnrollmentStatus.Accepted &&
                 e.Campaign.EndsOn != null && e.Campaign.EndsOn < now);
 
             int required = track.Groups.Count(e => e.Requirement != Platform.Standard.Models.Shared.Enums.Requirement.Optional);

@@ -7,19 +7,15 @@ using galneTra.Academics.ViewModels.Admissions.Enrollments;
 using galneTra.Academics.ViewModels.Admissions.Enrollments.Forms;
 using galneTra.Academics.ViewModels.Branches;
 using galneTra.Academics.ViewModels.Resources;
+using Messages = galneTra.Academics.ViewModels.Resources.R;
 using galneTra.Academics.ViewModels.Studies.Enums;
 using galneTra.Platform.API;
 using galneTra.Platform.Standard.Constructs.Types;
 using galneTra.Platform.Models.Finance.Definitions;
-using galneTra.Platform.Standard.Constructs.Structs;
 using galneTra.Platform.Standard.Extensions;
-using galneTra.Platform.Standard.Keys;
 using galneTra.Platform.Standard.Models.Dashboards;
-using galneTra.Platform.Standard.Models.Definition.Data;
 using galneTra.Platform.Standard.Models.Definition.Shared;
-using galneTra.Platform.Standard.Models.Delta;
 using galneTra.Platform.Standard.Models.Identifier;
-using galneTra.Platform.Standard.Models.Results;
 using galneTra.Platform.Standard.Models.Shared;
 using Humanizer;
 using Microsoft.AspNetCore.JsonPatch;
@@ -55,7 +51,7 @@ public sealed partial class EnrollmentController : ApiController<Enrollment, Enr
 			{
 				// The account book is subscribed only for an Active enrollment that carries a
 				// plan. Any other status, or no PlanId, leaves the account book untouched.
-				if (entry.Status == EnrollmentStatus.Active && entry.PlanId.HasValue)
+				if (entry.Status == EnrollmentStatus.Accepted && entry.PlanId.HasValue)
 				{
 					// A missing group plan or student makes FirstAsync throw, so Active
 					// enrollments with a PlanId need both rows to exist. The subscription covers
@@ -130,10 +126,10 @@ public sealed partial class EnrollmentController : ApiController<Enrollment, Enr
 		// Only Active enrollments count, and the highest group level wins. If none are Active,
 		// MaxBy yields null and Ok(null) is returned.
 		var current = student.Enrollments
-			.Where(e => e.Status == EnrollmentStatus.Active)
+			.Where(e => e.Status == EnrollmentStatus.Accepted)
 			.MaxBy(e => e.Group.Level);
 
-		return Ok(current);
+		return OkAt(current);
 	}
 
 	/// <summary>Gets the enrollment for a student in a specific group.</summary>
@@ -141,7 +137,7 @@ public sealed partial class EnrollmentController : ApiController<Enrollment, Enr
 	{
 		var student = await _repository.Of<Student>(true).WithLazyLoading(true).FirstAsync(studentId, token);
 
-		return Ok(student?.Enrollments.FirstOrDefault(e => e.GroupId == groupId));
+		return OkAt(student?.Enrollments.FirstOrDefault(e => e.GroupId == groupId));
 	}
 
 	/// <summary>Gets the current enrollment level for a student.</summary>
@@ -153,14 +149,14 @@ public sealed partial class EnrollmentController : ApiController<Enrollment, Enr
 			.FirstAsync(token);
 
 		// A student with no enrollments gets an empty object instead of level data.
-		if (student.CurrentEnrollment is null) return Ok(new { });
+		if (student.CurrentEnrollment is null) return OkAt(new { });
 
 		var course = await _repository.Of<Requirement>(true)
 			.Where(e => e.GroupId == student.CurrentEnrollment.GroupId)
 			.Select(e => new { e.CourseId, e.Group.Track.EducationSystem.StudySystem })
 			.FirstAsync(token);
 
-		var isStages = course.StudySystem == StudySystem.Stages;
+		var isStages = course.StudySystem == StudySystem.PerClass;
 		// The suggested level is always the current level plus one, so level 3 suggests 4.
 		var nextLevel = student.CurrentEnrollment.Level + 1;
 		var targetLevel = nextLevel;
@@ -169,7 +165,7 @@ public sealed partial class EnrollmentController : ApiController<Enrollment, Enr
 		if (isStages)
 			targetLevel = await _accountBooks.EstimateLevelTransition(student.AccountBookId, nextLevel, asOfDate, token);
 
-		return Ok(new { CurrentLevel = student.CurrentEnrollment.Level, SuggestedLevel = nextLevel, TargetLevel = targetLevel, CourseId = course.CourseId, Source = isStages ? "stages" : "levels", AsOfDate = asOfDate });
+		return OkAt(new { CurrentLevel = student.CurrentEnrollment.Level, SuggestedLevel = nextLevel, TargetLevel = targetLevel, CourseId = course.CourseId, Source = isStages ? "stages" : "levels", AsOfDate = asOfDate });
 	}
 
 	/// <summary>Queries all level enrollments for a student.</summary>
@@ -211,12 +207,12 @@ public sealed partial class EnrollmentController : ApiController<Enrollment, Enr
 			// yet, as a feminine titleized ordinal; for level 2 that gives "Second". If there is
 			// no such enrollment, only the grade text remains. Other tracks count Active
 			// enrollments whose campaign has already ended.
-			result.Description = track.EducationSystem.StudySystem is StudySystem.Stages
-				? $"{student.Enrollments.FirstOrDefault(e => e.Status == EnrollmentStatus.Active && e.Group.TrackId == track.Id && e.Campaign!.EndsOn != null && e.Campaign.EndsOn.Value > utcNow)?.Group.Level.Ordinalize(GrammaticalGender.Feminine).Titleize()} {Messages.Grade}"
-				: string.Format(Messages._0__modules_Completed, student.Enrollments.Count(e => e.Status == EnrollmentStatus.Active && e.Group.TrackId == track.Id && e.Campaign!.EndsOn != null && e.Campaign.EndsOn.Value < utcNow));
+			result.Description = track.EducationSystem.StudySystem is StudySystem.PerClass
+				? $"{student.Enrollments.FirstOrDefault(e => e.Status == EnrollmentStatus.Accepted && e.Group.TrackId == track.Id && e.Campaign!.EndsOn != null && e.Campaign.EndsOn.Value > utcNow)?.Group.Level.Ordinalize(GrammaticalGender.Feminine).Titleize()} {Messages.Grade}"
+				: string.Format(Messages._0__modules_Completed, student.Enrollments.Count(e => e.Status == EnrollmentStatus.Accepted && e.Group.TrackId == track.Id && e.Campaign!.EndsOn != null && e.Campaign.EndsOn.Value < utcNow));
 
 			result.Groups = student.Enrollments
-					.Where(e => e.Status == EnrollmentStatus.Active && e.Group.TrackId == track.Id)
+					.Where(e => e.Status == EnrollmentStatus.Accepted && e.Group.TrackId == track.Id)
 					.OrderByDescending(e => e.Group.Level)
 					.Select(enroll =>
 					{
@@ -224,7 +220,7 @@ public sealed partial class EnrollmentController : ApiController<Enrollment, Enr
 						model.Description = enroll.Campaign?.Section?.Name;
 						// A Completed enrollment is Red. Otherwise it is Green once its campaign
 						// has ended and Blue while it is running or has no end date.
-						model.Color = enroll.Status != EnrollmentStatus.Completed
+						model.Color = enroll.Status != EnrollmentStatus.Graduated
 									? enroll.Campaign?.EndsOn < utcNow ? "Green" : "Blue"
 									: "Red";
 						return model;
@@ -266,7 +262,7 @@ public sealed partial class EnrollmentController : ApiController<Enrollment, Enr
 				return new TreeNode
 				{
 					Key = ((long)campaignId, grouping.Key.Id, levelGroup.Key),
-					Title = levelGroup.First().StudySystem == StudySystem.Stages
+					Title = levelGroup.First().StudySystem == StudySystem.PerClass
 						? $"{levelGroup.Key.Ordinalize()} {Messages.Grade}"
 						: $"{Messages.Grade} {grouping.Key.Name}",
 					SubTitle = campaign,
@@ -287,6 +283,6 @@ public sealed partial class EnrollmentController : ApiController<Enrollment, Enr
 		});
 
 		// Tracks are ordered by ascending enrollment total.
-		return Ok(tree.OrderBy(t => t.Value).ThenBy(t => t.Value).ToList());
+		return OkAt(tree.OrderBy(t => t.Value).ThenBy(t => t.Value).ToList());
 	}
 }

@@ -1,13 +1,9 @@
 namespace galneTra.Academics.Schools;
 
-using galneTra.Academics.Definitions;
 using galneTra.Academics.Models;
-using galneTra.Academics.Models.Classes;
-using galneTra.Academics.Models.Finance.Fees;
 using galneTra.Academics.Models.Schools;
 using galneTra.Academics.ViewModels;
 using galneTra.Academics.ViewModels.Students;
-using galneTra.Academics.ViewModels.Students.Fees;
 using galneTra.Academics.ViewModels.Students.Forms;
 using galneTra.Platform.API;
 using galneTra.Platform.Definition;
@@ -17,7 +13,6 @@ using galneTra.Platform.Models.Organizations;
 using galneTra.Platform.Models.Organizations.Campaigns;
 using galneTra.Platform.Models.Security.Identity;
 using galneTra.Platform.Models.Shared.Definition;
-using galneTra.Platform.Standard.Constructs.Operations;
 using galneTra.Platform.Standard.Constructs.Types;
 using galneTra.Platform.Standard.Extensions;
 using galneTra.Platform.Standard.Models;
@@ -26,11 +21,8 @@ using galneTra.Platform.Standard.Models.Entities;
 using galneTra.Platform.Standard.Models.Identifier;
 using galneTra.Platform.Standard.Models.Processing;
 using galneTra.Platform.ViewModels.Organizations.Campaigns;
-using galneTra.Platform.ViewModels.Organizations.Schools;
 using galneTra.Platform.ViewModels.Security.Accounts;
 using galneTra.Platform.ViewModels.Shared.Addresses;
-using galneTra.Platform.ViewModels.Shared.Contacts;
-using galneTra.Security.Policies;
 using JsonPatchDocument = Microsoft.AspNetCore.JsonPatch.JsonPatchDocument;
 
 using Microsoft.AspNetCore.Authorization;
@@ -110,7 +102,7 @@ public class StudentController(Fake fakes, IFilesService files, AcademicService 
 
             // The grant gives the student's own account detail access; NoThrow keeps a failed
             // grant from failing an enrolment that is already saved.
-            await _authz.Grant(entry, account: entry.AccountId, EntityAction.Detail, token).NoThrow();
+            await _authz.Grant(entry, account: entry.AccountId, EntityAction.Read, token).NoThrow();
 
             return Ok;
         });
@@ -124,7 +116,7 @@ public class StudentController(Fake fakes, IFilesService files, AcademicService 
 
     public async Task<IActionResult> Get(Id id, CancellationToken token)
     {
-        return Ok(await _repository.FirstEagerAsync(_repository.Include(_repository.Where(e => e.Id == id), e => new
+        return OkAt(await _repository.FirstEagerAsync(_repository.Include(_repository.Where(e => e.Id == id), e => new
         {
             e.Account.Avatar,
             e.Account.ProfileImage,
@@ -223,7 +215,7 @@ public class StudentController(Fake fakes, IFilesService files, AcademicService 
 
         // Campaigns are read without tracking because they are only projected to models, and
         // ordered by name for a stable listing.
-        List<Campaign> campaigns = await _context.Set<Campaign>()
+        List<Campaign> campaigns = await _repository.Of<Campaign>(true)
             .AsNoTracking()
             .Where(camp => camp.EntityId == studentId)
             .OrderBy(camp => camp.Name)
@@ -233,9 +225,9 @@ public class StudentController(Fake fakes, IFilesService files, AcademicService 
             yield return new CampaignModel
             {
                 Id = camp.Id,
-                Name = camp.Name.Value,
-                StartDate = camp.DateFrom,
-                EndDate = camp.DateTo,
+                Name = camp.Name,
+                StartOn = camp.StartOn?.DateTime,
+                EndsOn = camp.EndsOn?.DateTime,
             };
     }
 }

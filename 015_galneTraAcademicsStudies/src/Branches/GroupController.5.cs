@@ -8,17 +8,15 @@ using galneTra.Platform.API;
 using galneTra.Platform.Standard.Extensions;
 using galneTra.Platform.Standard.Models.Definition.Shared;
 using galneTra.Platform.ViewModels.Security;
-using galneTra.Security.Models;
 using Humanizer;
-using Humanizer.Localisation;
 using Microsoft.AspNetCore.JsonPatch;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.EntityFrameworkCore;
 
 namespace galneTra.Academics.Studies.Branches
 {
-    public partial class GroupController(IRepositoryContext context)
-        : ApiController<Group, GroupModel, GroupCreateForm, GroupUpdateForm, GroupController>(context)
+    public partial class GroupController
+        : ApiController<Group, GroupModel, GroupCreateForm, GroupUpdateForm, GroupController>
     {
         /// <summary>
         /// Streams the school's tracks with their groups, ordered by education-system level and
@@ -30,7 +28,7 @@ namespace galneTra.Academics.Studies.Branches
             var campaignId = (long?)queryFilter.CampaignId;
             var schoolId = (long?)queryFilter.SchoolId;
 
-            var query = _repository.Of<Track>(asNoTracking: true).Where(e => e.SchoolId == schoolId);
+            var query = _repository.Of<Track>().WithoutTracking().Where(e => e.SchoolId == schoolId);
 
             // Without a campaign, every track of the school is returned; with one, only tracks
             // that have a non-deleted group holding an active, non-deleted enrollment in that

@@ -1,11 +1,9 @@
-using galneTra.Academics.Models.Campaigns;
 using galneTra.Academics.Models.Groups;
 using galneTra.Academics.Models.Schedules;
 using galneTra.Academics.ViewModels.Branches.Groups;
 using galneTra.Academics.ViewModels.Branches.Groups.Forms;
 using galneTra.Academics.ViewModels.Branches.Tracks;
 using galneTra.Platform.API;
-using galneTra.Platform.Models.Attendance;
 using galneTra.Platform.Models.Hr;
 using galneTra.Platform.Models.Organizations;
 using galneTra.Platform.Standard.Extensions;

@@ -1,21 +1,13 @@
 using galneTra.Academics.Admissions;
-using galneTra.Academics.Issuing;
 using galneTra.Academics.Models.Admissions;
-using galneTra.Academics.Models.Incomes;
 using galneTra.Academics.Models.Schools;
-using galneTra.Academics.Studies.Enrollments;
 using galneTra.Academics.Studies.Fakes;
 using galneTra.Academics.ViewModels;
-using galneTra.Academics.ViewModels.Admissions.Applicants.Forms;
 using galneTra.Academics.ViewModels.Admissions.EntranceRules;
 using galneTra.Academics.ViewModels.Branches.Tracks;
 using galneTra.Academics.ViewModels.Branches.Tracks.Forms;
-using galneTra.Academics.ViewModels.Incomes.Costing.Prices.Forms;
 using galneTra.Academics.ViewModels.Schools.Enums;
 using galneTra.Academics.ViewModels.Schools.Enums.Educations;
-using galneTra.Academics.ViewModels.Schools.Institutions.Accounting;
-using galneTra.Academics.ViewModels.Studies.Schools.Programs.Records.Forms;
-using galneTra.Academics.ViewModels.Studies.Schools.Seasons.Forms;
 using galneTra.Platform.API;
 using galneTra.Platform.Standard.Constructs.Types;
 using galneTra.Platform.Standard.Extensions;
@@ -26,7 +18,6 @@ using Microsoft.EntityFrameworkCore;
 using static galneTra.Academics.ViewModels.Resources.R;
 using System.Runtime.CompilerServices;
 using galneTra.Academics.Models.Groups;
-using galneTra.Academics.ViewModels.Schools.Educations.NumberSettings;
 
 
 namespace galneTra.Academics.Studies.Branches;

@@ -6,17 +6,16 @@
  * name, and Terms streams a period's terms for an optional date.
  */
 using galneTra.Platform.API;
-using galneTra.Platform.Geo.Standard;
-using galneTra.Platform.Models.Campaigns;
-using galneTra.Platform.Models.Groups;
-using galneTra.Platform.Models.Groups.Enums;
+using Lang = galneTra.Platform.Geo.Standard.Lang;
+using galneTra.Platform.Models.Organizations.Campaigns;
+using galneTra.Academics.Models.Groups;
+using galneTra.Academics.ViewModels.Studies.Enums;
 using galneTra.Platform.Models.Shared;
 using galneTra.Platform.Standard;
-using galneTra.Platform.Standard.Constructs;
+using galneTra.Platform.Standard.Constructs.Types;
 using galneTra.Platform.Standard.Extensions;
 using galneTra.Platform.Standard.Models.Indentifier;
-using galneTra.Platform.ViewModels.Campaigns.Campaigns;
-using galneTra.Platform.ViewModels.Campaigns.Campaigns.Forms;
+using galneTra.Platform.ViewModels.Organizations.Campaigns;
 using Microsoft.AspNetCore.JsonPatch;
 using Microsoft.AspNetCore.Mvc;
 using System.Runtime.CompilerServices;
@@ -25,7 +24,7 @@ namespace galneTra.Academics.Studies.Campaigns;
 
 public class CampaignController(Factory factory) : ApiController<Campaign, CampaignModel, CampaignController>(factory)
 {
-    public async Task<IActionResult> Add(CreateCampaignForm form, CancellationToken token)
+    public async Task<IActionResult> Add(CampaignCreateForm form, CancellationToken token)
     {
         return await AddAsync(form, async entry =>
         {
@@ -46,7 +45,7 @@ public class CampaignController(Factory factory) : ApiController<Campaign, Campa
         });
     }
 
-    public async Task<IActionResult> Update(Id id, [FromBody] JsonPatchDocument<UpdateCampaignForm> patchDocument, CancellationToken token)
+    public async Task<IActionResult> Update(Id id, [FromBody] JsonPatchDocument<CampaignUpdateForm> patchDocument, CancellationToken token)
     {
         return await UpdateAsync(id, patchDocument, async (entry, form) =>
         {
@@ -110,12 +109,12 @@ public class CampaignController(Factory factory) : ApiController<Campaign, Campa
             , campaign => campaign.Section!.Parent!.Name.Contains(queryFilter.Search!) || campaign.Name.Contains(queryFilter.Search!), token);
     }
 
-    public async IAsyncEnumerable<Platform.ViewModels.Campaigns.Terms.TermModel> Terms(Id campaignId, DateTimeOffset? date, [EnumeratorCancellation] CancellationToken token)
+    public async IAsyncEnumerable<Platform.ViewModels.Organizations.Campaigns.Terms.TermModel> Terms(Id campaignId, DateTimeOffset? date, [EnumeratorCancellation] CancellationToken token)
     {
-        var terms = _factory.Repository<Platform.Models.Campaigns.Term>();
+        var terms = _factory.Repository<Platform.Models.Organizations.Campaigns.Term>();
         // A null date returns all of the period's terms; otherwise only terms whose range includes
         // the date, with both ends inclusive.
-        await foreach (var term in terms.QueryAsync<Platform.ViewModels.Campaigns.Terms.TermModel>(campaign =>
+        await foreach (var term in terms.QueryAsync<Platform.ViewModels.Organizations.Campaigns.Terms.TermModel>(campaign =>
             campaign
                    .Where(term => term.CampaignId == campaignId && (!date.HasValue || term.StartOn <= date) &&
                    (!date.HasValue || term.EndsOn >= date))

@@ -5,13 +5,13 @@
  * is still live, and Query streams sections with their campaigns and terms.
  */
 using galneTra.Platform.API;
-using galneTra.Platform.Models.Campaigns;
+using galneTra.Platform.Models.Organizations.Campaigns;
 using galneTra.Platform.Models.Shared;
-using galneTra.Platform.Standard.Constructs;
+using galneTra.Platform.Standard.Constructs.Types;
 using galneTra.Platform.Standard.Extensions;
 using galneTra.Platform.Standard.Models.Indentifier;
-using galneTra.Platform.ViewModels.Campaigns.Sections;
-using galneTra.Platform.ViewModels.Campaigns.Sections.Forms;
+using galneTra.Platform.ViewModels.Organizations.Campaigns.Sections;
+using galneTra.Platform.ViewModels.Organizations.Campaigns.Sections.Forms;
 using Microsoft.AspNetCore.JsonPatch;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.EntityFrameworkCore;
@@ -22,7 +22,7 @@ namespace galneTra.Academics.Studies.Campaigns
 {
 	public class SectionController(Factory factory) : ApiController<Section, SectionModel, SectionController>(factory)
 	{
-		public Task<IActionResult> Add(CreateSectionForm form, CancellationToken token)
+		public Task<IActionResult> Add(SectionCreateForm form, CancellationToken token)
 			=> AddAsync(form, async entry =>
 			{
 				bool sectionExist = await _repository.Of<Section>(true)

@@ -8,26 +8,24 @@
  */
 using galneTra.Platform.API;
 using Microsoft.AspNetCore.Mvc;
-using galneTra.Platform.Models.Campaigns;
+using galneTra.Platform.Models.Organizations.Campaigns;
 using Microsoft.EntityFrameworkCore;
-using galneTra.Platform.ViewModels.Campaigns.Terms.Forms;
-using galneTra.Platform.ViewModels.Campaigns.Terms;
+using galneTra.Platform.ViewModels.Organizations.Campaigns.Terms;
 using Microsoft.AspNetCore.JsonPatch;
 using galneTra.Platform.Standard.Extensions;
-using galneTra.Platform.Geo.Standard;
+using Lang = galneTra.Platform.Geo.Standard.Lang;
 using System.Linq;
 using System.Runtime.CompilerServices;
-using galneTra.Platform.Standard.Constructs;
-using galneTra.Platform.Models.Roster.Students;
+using galneTra.Platform.Standard.Constructs.Types;
 using galneTra.Platform.Models.Shared;
+using galneTra.Academics.Models.Admissions;
 using galneTra.Platform.Standard.Models.Indentifier;
-using galneTra.Academics.Admissions.Standard.Extensions;
 
 namespace galneTra.Academics.Studies.Campaigns
 {
     public class TermController(Factory factory) : ApiController<Term, TermModel, TermController>(factory)
     {
-        public Task<IActionResult> Add(CreateTermForm form, CancellationToken token)
+        public Task<IActionResult> Add(TermCreateForm form, CancellationToken token)
         => AddAsync(form, async entry =>
         {
             // Including Terms lets the overlap check below see sibling terms; FirstAsync throws if
@@ -58,7 +56,7 @@ namespace galneTra.Academics.Studies.Campaigns
             return Error(Lang.Campaign_year_terms_should_not_overlaps);
             return Ok();
         });
-        public Task<IActionResult> Update(Id id, [FromBody] JsonPatchDocument<UpdateTermForm> patchDocument, CancellationToken token)
+        public Task<IActionResult> Update(Id id, [FromBody] JsonPatchDocument<TermUpdateForm> patchDocument, CancellationToken token)
         => UpdateAsync(id, patchDocument, 
         async (entry, _) =>  
         {

@@ -2,7 +2,6 @@ using galneTra.Academics.Models.Campus;
 using galneTra.Academics.Models.Groups;
 using galneTra.Academics.Models.Studies;
 using galneTra.Academics.ViewModels;
-using galneTra.Academics.ViewModels.Branches.Academies;
 using galneTra.Academics.ViewModels.Campus.Buildings;
 using galneTra.Academics.ViewModels.Campus.Rooms;
 using galneTra.Academics.ViewModels.Campus.Rooms.Forms;

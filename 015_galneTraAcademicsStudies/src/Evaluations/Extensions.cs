@@ -2,8 +2,9 @@
  * Formats a numeric grade or average as display text from a grading system's scales, printing a
  * number (optionally out of the system maximum) or the matching band's letter.
  */
+using galneTra.Academics.Models.Groups;
+using galneTra.Academics.ViewModels.Studies;
 using galneTra.Data.Standard;
-using galneTra.Platform.Models.Groups;
 using System.Linq;
 
 namespace galneTra.Academics.Studies.Evaluations;

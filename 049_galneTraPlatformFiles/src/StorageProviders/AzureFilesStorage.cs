@@ -38,7 +38,7 @@ public class AzureFilesStorage : BaseAPI, IFilesStorage
         ArgumentNullException.ThrowIfNull (_azureSetting?.ContainerName, nameof (_azureSetting.ContainerName));
         
         _storageSharedKeyCredential = new StorageSharedKeyCredential (_azureSetting.AccountName, _azureSetting.AccountKey);
-        _blobServiceClient = new BlobServiceClient (uri: new Uri (uriString: $"https://{_azureSetting.AccountName}.blob.core.windows.net"), credential: _storageSharedKeyCredential);
+        _blobServiceClient = new BlobServiceClient (serviceUri: new Uri (uriString: $"https://{_azureSetting.AccountName}.blob.core.windows.net"), credential: _storageSharedKeyCredential);
         
         _containerClient = _blobServiceClient.GetBlobContainerClient (_azureSetting.ContainerName);
     }

@@ -3,7 +3,6 @@ using galneTra.Platform.Standard.Constructs.Types;
 using galneTra.Platform.Standard.Extensions;
 using galneTra.Platform.Standard.Models.FileSystems;
 using galneTra.Platform.Standard.Models.Identifier;
-using galneTra.Platform.Standard.Models.Identity;
 using galneTra.Platform.Standard.Models.Shared.Enums;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
@@ -25,7 +24,7 @@ public class LocalFilesStorage : Standard.Constructs.API.BaseAPI,
 
 	private string Partition => _fileProvider.Root;
 
-	private IFileInfo File(Id e, string number)
+	private IFileInfo File(string partition, string number)
 	{
 		return _fileProvider.GetFileInfo(number);
 	}
@@ -170,7 +169,7 @@ public class LocalFilesStorage : Standard.Constructs.API.BaseAPI,
 	{
 		return Task.FromResult(File(partition, number).Exists);
 	}
-	public async Task<(string partition, string number)> Save(Stream stream, string fileName, FileFormat fileFormat, CancellationToken cancellationToken)
+	public async Task<(string Partition, string Number)> Save(Stream stream, string fileName, FileFormat fileFormat, CancellationToken cancellationToken)
 	{
 		try
 		{

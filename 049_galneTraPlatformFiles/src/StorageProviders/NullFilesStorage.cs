@@ -75,7 +75,7 @@ namespace galneTra.Platform.Files.StorageProviders
         /// Both tuple parts are null, meaning no provider or path was recorded for the saved
         /// stream; the stream itself is left unread.
         /// </summary>
-        public Task<(string? Provider, string? Path)>
+        public Task<(string? Partition, string? Number)>
             Save(
                Stream stream,
                string fileName,

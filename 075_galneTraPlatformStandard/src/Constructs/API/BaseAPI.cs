@@ -224,6 +224,9 @@ public abstract class BaseAPI
     }
 
     [NonAction]
+    protected IActionResult StatusCode(int statusCode) => new StatusCodeResult(statusCode);
+
+    [NonAction]
     public virtual IActionResult CreatedAt(long id)
     {
         // The id is turned into an Id and then into a string through their conversions; that
