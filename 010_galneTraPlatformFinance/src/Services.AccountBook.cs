@@ -605,5 +605,26 @@ namespace galneTra.Platform.Finance
             }
             catch (Exception error) { return Error(error); }
         }
-    }
+    
+        /// <summary>
+        /// A subscription still running on the date keeps the student at the current level.
+        /// </summary>
+        public async Task<int> EstimateLevelTransition
+        (
+            long? accountBookId,
+            int nextLevel,
+            DateTimeOffset? asOfDate,
+            CancellationToken token
+        )
+        {
+            var date = asOfDate ?? DateTimeOffset.UtcNow;
+            var running = await
+            (
+                _repository
+                .Of<PaymentPlanSubscription>()
+                .AnyAsync(e => e.AccountBookId == accountBookId && e.StartOn <= date && (e.EndsOn == null || e.EndsOn > date), token)
+            );
+            return running ? nextLevel - 1 : nextLevel;
+        }
+}
 }

@@ -18,12 +18,61 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using System.ComponentModel.DataAnnotations;
+using System.Runtime.CompilerServices;
+using System.Threading;
+using galneTra.Academics.ViewModels;
+using galneTra.Academics.ViewModels.Admissions.Enrollments;
+using SearchModel = galneTra.Platform.Standard.Models.Shared.SearchModel;
 
 namespace galneTra.Academics.Admissions;
 
 public class AdmissionsService : BaseAPI<Admission, AdmissionsService>
 {
     public AdmissionsService(Factory factory) : base(factory) { }
+
+    /// <summary>
+    /// Enrollments matching the filter's school, campaign, track, group and student, newest first;
+    /// with <paramref name="applicantsOnly"/> only those still Waiting.
+    /// </summary>
+    public async IAsyncEnumerable<EnrollmentModel> AdmitApplicants(QueryFilter queryFilter, bool applicantsOnly, [EnumeratorCancellation] CancellationToken token)
+    {
+        long? schoolId = queryFilter.SchoolId, campaignId = queryFilter.CampaignId, trackId = queryFilter.TrackId, groupId = queryFilter.GroupId, studentId = queryFilter.StudentId;
+
+        var query = _repository.Of<Enrollment>(true)
+            .Where(e => (schoolId == null || e.Student.SchoolId == schoolId)
+                     && (campaignId == null || e.CampaignId == campaignId)
+                     && (trackId == null || e.Group.TrackId == trackId)
+                     && (groupId == null || e.GroupId == groupId)
+                     && (studentId == null || e.StudentId == studentId)
+                     && (!applicantsOnly || e.Status == EnrollmentStatus.Waiting))
+            .OrderByDescending(e => e.CreatedOn)
+            .Skip(queryFilter.Skip)
+            .Take(queryFilter.Take)
+            .AsAsyncEnumerable();
+
+        await foreach (var enrollment in query.WithCancellation(token))
+            yield return Map<EnrollmentModel>(enrollment);
+    }
+
+    /// <summary>Students of the group's school that <see cref="Eligible(Student, Group, Campaign, bool)"/> lets into the group for the campaign.</summary>
+    public async IAsyncEnumerable<SearchModel> Eligible(Id groupId, Id campaignId, [EnumeratorCancellation] CancellationToken token)
+    {
+        var group = await _repository.Of<Group>(true).WithLazyLoading(true).FirstAsync(groupId, token);
+        var campaign = await _repository.Of<Campaign>(true).FirstAsync(campaignId, token);
+        if (group is null || campaign is null) yield break;
+
+        var schoolId = group.Track.SchoolId;
+        var students = await _repository.Of<Student>(true).WithLazyLoading(true).Where(e => e.SchoolId == schoolId && e.DeletedOn == null).ToListAsync(token);
+
+        foreach (var student in students)
+        {
+#pragma warning disable CS0618 // the eligibility checks are kept there
+            var result = await Eligible(student, group, campaign);
+#pragma warning restore CS0618
+            if (result.IsOk())
+                yield return new SearchModel { Id = student.Id, Title = student.FullName, SubTitle = student.Number, Description = (result as ObjectResult)?.Value as string };
+        }
+    }
 
     [Obsolete("This method is obsolete. Use Business Rules instead for enrollment eligibility validation.")]
     public async Task<IActionResult> Eligible

@@ -43,6 +43,15 @@ public sealed partial class EnrollmentController : ApiController<Enrollment, Enr
 		_accountBooks = accountBooks;
 	}
 
+	/// <summary>Links the entry to the group's own courses for the disciplines the form names.</summary>
+	private async Task<IActionResult> CreateEntryAsync(Enrollment entry, EnrollmentCreateForm form, CancellationToken token)
+	{
+		var disciplineIds = form.Courses.Select(e => (long)e.DisciplineId).ToList();
+		var courses = await _repository.Of<Course>().Where(e => e.GroupId == entry.GroupId && disciplineIds.Contains(e.DisciplineId)).ToListAsync(token);
+		entry.Courses = new(courses);
+		return Ok;
+	}
+
 	/// <summary>Adds a new enrollment and ensures the student's account book is subscribed to the campaign.</summary>
 	public Task<IActionResult> Add(EnrollmentCreateForm form, CancellationToken token)
 		=> AddAsync(form,
@@ -151,9 +160,9 @@ public sealed partial class EnrollmentController : ApiController<Enrollment, Enr
 		// A student with no enrollments gets an empty object instead of level data.
 		if (student.CurrentEnrollment is null) return OkAt(new { });
 
-		var course = await _repository.Of<Requirement>(true)
+		var course = await _repository.Of<Course>(true)
 			.Where(e => e.GroupId == student.CurrentEnrollment.GroupId)
-			.Select(e => new { e.CourseId, e.Group.Track.EducationSystem.StudySystem })
+			.Select(e => new { CourseId = e.Id, e.Group.Track.EducationSystem.StudySystem })
 			.FirstAsync(token);
 
 		var isStages = course.StudySystem == StudySystem.PerClass;
@@ -174,14 +183,14 @@ public sealed partial class EnrollmentController : ApiController<Enrollment, Enr
 		var student = await _repository.Of<Student>(true).WithLazyLoading(true).FirstAsync(studentId, token);
 		if (student is null) yield break;
 
-		// Enrollments with status None are left out, and the rest are returned with the highest
+		// Enrollments with status Waiting are left out, and the rest are returned with the highest
 		// level first.
 		var levelEnrollments = student.Enrollments
-			.Where(e => e.Status != EnrollmentStatus.None)
+			.Where(e => e.Status != EnrollmentStatus.Waiting)
 			.OrderByDescending(e => e.Group.Level);
 
 		foreach (var enrollment in levelEnrollments)
-			yield return enrollment;
+			yield return Map<EnrollmentModel>(enrollment);
 	}
 
 	/// <summary>Queries the academic achievement history for a student.</summary>
@@ -192,10 +201,10 @@ public sealed partial class EnrollmentController : ApiController<Enrollment, Enr
 
 		var student = await _repository.Of<Student>(true).WithLazyLoading(true).FirstAsync(studentId, token);
 
-		// One achievement entry is produced per distinct track the student has a non-None
+		// One achievement entry is produced per distinct track the student has a non-Waiting
 		// enrollment in.
 		var entries = student.Enrollments
-			.Where(e => e.Status != EnrollmentStatus.None)
+			.Where(e => e.Status != EnrollmentStatus.Waiting)
 			.Select(e => e.Group.Track)
 			.Distinct();
 

@@ -45,6 +45,9 @@ public class StudentController(Fake fakes, IFilesService files, AcademicService 
     private readonly AcademicService _academics = academics;
     private readonly galneTra.Communication.Standard.Defs.IEmailService _emails = emails;
 
+    /// <summary>Shapes the form before it is added.</summary>
+    private static Task<TForm> Of<TForm>(TForm form, Func<TForm, Task<TForm>> shape) => shape(form);
+
     public async Task<IActionResult> Add([FromBody] StudentCreateForm form, CancellationToken token)
     {
         // Two callbacks run in order: the first shapes the entity before it is saved, the second
@@ -215,9 +218,10 @@ public class StudentController(Fake fakes, IFilesService files, AcademicService 
 
         // Campaigns are read without tracking because they are only projected to models, and
         // ordered by name for a stable listing.
+        List<long> campaignIds = await _repository.Of<galneTra.Academics.Models.Groups.Enrollment>(true).Where(e => e.StudentId == studentId).Select(e => e.CampaignId).ToListAsync(token);
         List<Campaign> campaigns = await _repository.Of<Campaign>(true)
             .AsNoTracking()
-            .Where(camp => camp.EntityId == studentId)
+            .Where(camp => campaignIds.Contains(camp.Id))
             .OrderBy(camp => camp.Name)
             .ToListAsync(token);
 

@@ -13,6 +13,7 @@ using galneTra.Platform.Models.Security.Identity.Definition;
 using galneTra.Platform.Standard.Models.Definition.Security;
 using galneTra.Platform.Standard.Models.Definition.Shared;
 using galneTra.Platform.Standard.Models.Definition;
+using galneTra.Platform.Models.Finance.Payments;
 
 namespace galneTra.Academics.Models.Schools;
 
@@ -26,10 +27,14 @@ public partial class Student : RootEntity<Student>, IHaveAccount, IHaveSchool
     /// </summary>
     public string FullName => Account?.FullName;
 
+    public long? AccountBookId { get; set; }
+    public virtual AccountBook AccountBook { get; set; }
+
     public override void Configure(EntityTypeBuilder<Student> builder)
     {
         // Deleting a student makes the database take no cascading action on its marks.
         builder.HasMany(e => e.Marks).WithOne(e => e.Student).OnDelete(DeleteBehavior.NoAction);
         builder.Navigation(e => e.Account).AutoInclude();
+        builder.HasOne(e => e.AccountBook).WithOne().HasForeignKey<Student>(e => e.AccountBookId).OnDelete(DeleteBehavior.NoAction);
     }
 }

@@ -157,6 +157,12 @@ public interface IAccountBookService
     /// <param name="token"></param>
     /// <returns></returns>
     Task<IActionResult> Cancel(long? accountBookId, long? paymentPlanId, CancellationToken token);
+
+    /// <summary>
+    /// The level a stage-based student reaches next: <paramref name="nextLevel"/>, or the level before it
+    /// while the book still holds a plan subscription running on <paramref name="asOfDate"/> (now when null).
+    /// </summary>
+    Task<int> EstimateLevelTransition(long? accountBookId, int nextLevel, DateTimeOffset? asOfDate, CancellationToken token);
 }
 
 /// <summary>

@@ -20,4 +20,17 @@ public record TreeNode : IHaveName
 	/// to it raise collection-change notifications.
 	/// </summary>
 	public ObservableCollection<TreeNode> Children { get; set; } = [];
+
+	public object Key { get; set; }
+
+	public string Title { get; set; }
+
+	public string SubTitle { get; set; }
+
+	public TOwner Type { get; set; }
+
+	/// <summary>
+	/// What a node of a breakdown stands for.
+	/// </summary>
+	public enum TOwner { Semester, Track }
 }

@@ -26,7 +26,8 @@ namespace galneTra.Platform.Standard.Models.Shared.Enums
         Simple,
         Custom,
         NewAccount,
-        Invitation
+        Invitation,
+        StudentApproved
     }
 
     public enum Gender
