@@ -7,7 +7,6 @@ using galneTra.Platform.Standard.Models;
 using galneTra.Platform.Standard.Models.Definition.Shared;
 using galneTra.Platform.Standard.Models.Settings;
 using galneTra.Platform.Standard.Models.Shared.Enums;
-using galneTra.Platform.Standard.Models.Shared.Exchange;
 using Microsoft.Extensions.DependencyInjection;
 using QuestPDF.Fluent;
 using QuestPDF.Infrastructure;

@@ -38,6 +38,16 @@ Task<IActionResult> Add
 	AddAsync
 	( form, entry => ProcessEntry( form, entry, token ) );
 
+// The span belongs to the organization the form names; the add then runs the write and rules checks.
+private
+Task<IActionResult> ProcessEntry
+( DateSpanCreateForm form, DateSpan entry, CancellationToken token )
+{
+	if( form.OrganizationId is { } organizationId )
+		entry.OrganizationId = organizationId;
+	return Task.FromResult( Ok );
+}
+
 public async
 IAsyncEnumerable<DateSpanModel> Query
 ( [FromQuery] QueryFilter queryFilter,

@@ -1,10 +1,8 @@
 using System.Runtime.CompilerServices;
-using galneTra.Academics.Models.Calendar;
 using galneTra.Academics.Models.Campus;
 using galneTra.Academics.Models.Groups;
 using galneTra.Academics.Models.Schedules;
 using galneTra.Academics.Models.Schools;
-using galneTra.Academics.Models.Students;
 using galneTra.Academics.Models.Studies;
 using galneTra.Academics.ViewModels;
 using galneTra.Academics.ViewModels.Resources;
@@ -18,9 +16,7 @@ using galneTra.Platform.Standard.Models.Entities;
 using galneTra.Platform.Standard.Models.FileSystems;
 using galneTra.Platform.Standard.Models.Identifier;
 using galneTra.Platform.Standard.Models.Shared.Enums;
-using galneTra.Platform.Standard.Models.Shared.Recordings;
 using galneTra.Platform.ViewModels.Hr.Staffs;
-using galneTra.Platform.ViewModel.Standard.Models.Recordings;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.ChangeTracking;
@@ -47,7 +43,7 @@ public partial class ScheduleController
             .Include(e => e.Supervisors)
             .Include(e => e.Activity)
             .ThenInclude(e => e.School)
-            .FirstAsync(scheduleId._(), token);
+            .FirstAsync(scheduleId.Value, token);
 
         // Get and validate organization id
 
@@ -56,7 +52,7 @@ public partial class ScheduleController
 
         // Remove grader(s)
 
-        var idList = ids.Select(e => e._()).ToList();
+        var idList = ids.Select(e => e.Value).ToList();
 
         var e = await _repository.Of<Staff>(true).Where(e => idList.Contains(e.Id) && e.OrganizationId == organizationId).ToListAsync(token);
         foreach (var staff in e)
@@ -79,128 +75,9 @@ public partial class ScheduleController
         [FromBody] GenerateScheduleForm form,
         [EnumeratorCancellation] CancellationToken token)
     {
-        // Include selected free groups
-
-        var groups = await _repository.Of<Group>(true).IdIn(form.GroupIds, token).ToListAsync();
-        var list = await _repository.Of<Schedule>(true)
-            .Include(e => e.Folder)
-            .ThenInclude(e => e.Children)
-            .Include(e => e.Teacher)
-            .Include(e => e.Supervisors)
-            .Include(e => e.Graders)
-            .Include(e => e.Activity)
-            .Include(e => e.Discipline)
-            .TypeIn(Schedule.Types, form.Category)
-            .DisciplineIdIn([..form.DisciplineIds])
-            .TeacherIdIn([..form.StaffIds])
-            .GroupIdIn([..form.GroupIds])
-            .ToListAsync(token);
-
-        var groupsByScheduled = list.Select(e => new { schedule = new { e.Activity, e.Discipline }, groups = e.Discipline.Courses.Select(v => v.Group) })
-            .SelectMany(e => e.groups, (e, group) => new { e.schedule, group })
-            .ToList();
-
-        var groupIdsScheduled = groupsByScheduled.Select(e => e.group.Id).ToList();
-
-        var free = groups
-            .Where(e => e.Category == form.Category 
-                 && e.State == GroupState.Pending
-                 && 0 == groupIdsScheduled.Count(gid => gid == e.Id))
-            .ToList();
-
-        if (free.Count == 0)
-        {
-            yield break;
-        }
-
-        // Filtering according to selected staffs
-
-        var filteredByStaff = form.StaffIds.Any() ? list.Where(e => e.TeacherId._() == e.TeacherId) : [];
-        foreach (var staffId in form.StaffIds)
-        {
-            var staff = staffId._();
-            filteredByStaff = filteredByStaff.Where(e => e.TeacherId == staff || e.Supervisors.Any(v => v.Id == staff) || e.Graders.Any(v => v.Id == staff));
-        }
-
-        var teachd = filteredByStaff.ToList();
-
-        // Planning
-
-        foreach (var group in free)
-        {
-            var schedule = list.FirstOrDefault(e => e.Category == form.Category 
-                                            && e.Discipline.Team != group.Track!.Team);
-            if (schedule == null)
-            {
-                var msg = $"Unable to find default schedule, please configure for {form.Category.Humanize()}";
-                yield return new ScheduleEvent
-                {
-                    Group = group,
-                    Groups = [group],
-                    Staffs = null,
-                    Details = new TimeDetailAggregate
-                    {
-                        From = DateTime.Now,
-                        To = DateTime.Now,
-                        Message = msg
-                    }
-                };
-
-                continue;
-            }
-
-            var rosters = schedule.Filter(group.Track!.Team!).Where(e => e.Category == form.Category).ToList();
-
-            var firstDate = group.GetFirstDate();
-            var lastDate = group.GetLastDate();
-
-            var rostersHasError = rosters.FirstOrDefault(e => e.Validity.From > firstDate || e.Validity.To < lastDate);
-            if (rostersHasError != null)
-            {
-                var msg = $"Teaching dates, {group.GetFirstDate()} to {group.GetLastDate()} out of range for roster  {rostersHasError.Title}";
-                yield return new ScheduleEvent
-                {
-                    Group = group,
-                    Groups = [group],
-                    Staffs = null,
-                    Details = new TimeDetailAggregate
-                    {
-                        From = DateTime.Now,
-                        To = DateTime.Now,
-                        Message = msg
-                    }
-                };
-
-                continue;
-            }
-
-            (Schedule roster, List<TimeDetail> times, string? msg) details = default;
-            foreach (var roster in rosters)
-            {
-                var e = Scheduler.Availability(roster, [group], teachd, forRequirement: ScheduleCategory.Plan);
-                if (e.times.Any())
-                {
-                    details = (roster, e.times, e.message);
-                    break;
-                }
-
-                details = (roster, e.times, e.message);
-            }
-
-            yield return new ScheduleEvent
-            {
-                Group = group,
-                Groups = [group],
-                Staffs = null,
-                Details = new TimeDetailAggregate
-                {
-                    From = details.times.Min(e => e.From),
-                    To = details.times.Max(e => e.To),
-                    Message = details.msg,
-                    Details = details.times
-                }
-            };
-        }
+        // The timetable planner (032) books rooms and teachers for the form; the events come back unsaved.
+        await foreach (var (_, scheduleEvent) in _schedules.PlanSchedulingAsync(form, token))
+            yield return scheduleEvent;
     }
 
     [HttpPost]
@@ -208,237 +85,57 @@ public partial class ScheduleController
         [FromBody] GenerateScheduleForm form,
         CancellationToken token)
     {
-        // Validation
+        // Start planning: the timetable planner (032) books rooms and teachers for the form, as Preview shows
 
-        var msg = await ValidateForm(form, token);
-        if (!string.IsNullOrEmpty(msg))
-            return WebApp.Error(msg);
-
-        var type = form.Category._();
-
-        // Load available time plannings
-
-        var schedules = await _repository.Of<Schedule>(true)
-            .Include(e => e.Folder)
-            .ThenInclude(e => e.Children)
-            .Include(e => e.Teacher)
-            .Include(e => e.Supervisors)
-            .Include(e => e.Graders)
-            .Include(e => e.Activity)
-            .Include(e => e.Discipline)
-            .TypeIn(Schedule.Types, form.Category)
-            .DisciplineIdIn([..form.DisciplineIds])
-            .TeacherIdIn([..form.StaffIds])
-            .GroupIdIn([..form.GroupIds])
-            .ToListAsync(token);
-
-        // Load selected free groups
-
-        var groups = await _repository.Of<Group>(true)
-            .IdIn(form.GroupIds, token)
-            .ToListAsync();
-
-        Staff? staff = null;
-        if (form.StaffIds.LongCount() > 0)
-            staff = await _repository.Of<Staff>(true).FirstOrDefaultAsync(form.StaffIds[0]._(), token);
-
-        var plans = new List<object>();
-        foreach (var group in groups.Where(e => e.State == GroupState.Pending))
+        await foreach (var ((disciplineId, teacherId, activityId, roomId), scheduleEvent) in _schedules.PlanSchedulingAsync(form, token))
         {
-            var discipline = group.Discipline;
-            var activity = discipline.Activity;
-
-            var rosters = activity.Teaching.Rosters.Where(e => e.Category == type)
-                .ToList();
-
-            var firstDate = group.GetFirstDate();
-            var lastDate = group.GetLastDate();
-
-            if (rosters.Sum(e => e.Validity.Days) < (lastDate.DayNumber - firstDate.DayNumber))
+            // Each booked session is saved as a schedule of its own, occurring once on its date.
+            var date = new DateTimeOffset(scheduleEvent.EventDate.Date, TimeSpan.Zero);
+            var schedule = new Schedule
             {
-                msg = string.Format(R.Roster_time_span_short_for__0__attend, schedules.Title(group));
-                return WebApp.Error(msg);
-            }
-        }
-
-        // Start planning
-
-        var timesheets = new List<Schedule>();
-        foreach (var group in groups.Where(e => e.State == GroupState.Pending))
-        {
-            var discipline = group.Discipline;
-            var activity = discipline.Activity;
-
-            msg = CheckStaffingLevel(schedules, group, activity);
-            if (!string.IsNullOrEmpty(msg))
-                return WebApp.Error(msg);
-
-            var rosters = activity.Teaching.Rosters.Where(e => e.Category == type)
-                .ToList();
-
-            foreach (var roster in rosters)
-            {
-                var time = Scheduler.FindFreeSchedule(roster, group, groups, timesheets);
-                if (time == null)
-                    continue;
-
-                var title = schedules.Title(group, activity, type);
-                var schedule = await _repository.Of<Schedule>(true).FirstOrDefaultAsync(e => e.Title == title, token);
-                if (schedule == null)
+                DisciplineId = disciplineId,
+                TeacherId = teacherId,
+                ActivityId = activityId,
+                RoomId = roomId,
+                RRule = new galneTra.Platform.Models.Calendar.RRule
                 {
-                    schedule = await _repository.Of<Schedule>(true).Include(e => e.Folder).ThenInclude(e => e.Children).FirstOrDefaultAsync(e => e.ActivityId == activity.Id && e.Category == type, token);
-                    if (schedule == null)
-                    {
-                        schedule = await _repository.Of<Activity>(true).Where(e => e.Category == type).Select<Activity, Schedule?>(e => e.Default).FirstOrDefaultAsync(token);
-                        if (schedule == null)
-                            return WebApp.Error(R.Unable_to_find_default_schedule__please_configure_for__0_, type.Humanize());
-                    }
-
-                    var previousFolder = schedule.Folder;
-                    var folder = previousFolder.Copy();
-                    folder.Children = previousFolder.Children.ToObservable();
-
-                    var timeline = schedule.Timeline.Copy();
-                    schedule = new Schedule(title: title, content: schedule.Content, from: roster.Schedule.From, to: roster.Schedule.To, category: type)
-                    {
-                        Folder = folder,
-                        Timeline = timeline
-                    };
+                    Freq = galneTra.Platform.Standard.Models.Definition.Dates.TimeInterval.Once,
+                    Count = 1,
+                    ByDay = [date.DayOfWeek],
+                    StartOn = date,
+                    EndsOn = date.AddDays(1).AddTicks(-1),
+                    StartAt = TimeOnly.FromTimeSpan(scheduleEvent.StartAt),
+                    EndsAt = TimeOnly.FromTimeSpan(scheduleEvent.EndsAt)
                 }
-
-                schedule.DisciplineId = discipline.Id;
-                schedule.ActivityId = activity.Id;
-                schedule.TeacherId = staff?.Id;
-                schedule.Remark = schedules.Title(group);
-                schedule.Category = type;
-
-                foreach (var grader in staff != null ? [staff] : schedules.DisciplinesTeaching(discipline).Select(e => e.Instructor).ToList())
-                {
-                    if (schedule.Graders.IsNotNullNorEmpty() && schedule.Graders.Any(e => e.Id == grader.Id))
-                        continue;
-
-                    var tsx = schedule.TimeSheets.Where(e => e.Category == ScheduleCategory.Timesheet && e.StudentId == null && e.StaffId == null && e.RoomId == null && e.SubjectId == null
-                                    && e.At == null
-                                    && e.From.TimeOfDay >= roster.From && e.To.TimeOfDay <= roster.To).ToList();
-                    do
-                    {
-                        var s = schedules.WithInvestiture(schedule).CopyTimeline(tsx);
-
-                        s.Category = type;
-                        s.TimeSheets.Add(new TimeDetail(category: ScheduleCategory.Timesheet)
-                        {
-                            GroupId = group.Id,
-                            StaffId = grader.Id,
-                            RoomId = time.Value.room.Id,
-                            At = null,
-                            From = time.Value.date.ToDateTime(roster.From),
-                            To = time.Value.date.ToDateTime(roster.To),
-                            Class = time.Value.classz,
-                            Weekday = time.Value.date.DayOfWeek
-                        });
-
-                        await Repository.UpdateAsync(s, token);
-                    }
-                    while (schedule.TimeSheets.Count(e => e.StaffId != null || e.RoomId != null || e.StudentId != null || e.At != null) > 0);
-                }
-
-                Repository.DeferSave(!timesheets.Contains(schedule));
-                timesheets.Add(schedule);
-            }
-
-            msg = GetMessage(type, group);
-
-            plans.Add(new
-            {
-                group,
-                discipline,
-                activity,
-                schedule = schedules.Title(group),
-                message = msg
-            });
-        }
-
-        Repository.DeferSave(false);
-        await Repository.SaveAsync(token);
-
-        var response = WebApp.Ok(R.Created).Payload(plans);
-        return response;
-
-        string GetMessage(ScheduleCategory category, Group group)
-        {
-            return category switch
-            {
-                ScheduleCategory.Plan => string.Format(R.Teaching_planning_for__0__is_complete, group.Digit),
-                ScheduleCategory.Evaluation => string.Format(R.Evaluation_planning_for__0__is_complete, group.Digit),
-                ScheduleCategory.Attendance => string.Format(R.Attendance_pattern_creation_for__0__is_complete, group.Digit),
-                ScheduleCategory.Correction => $"Marking schedule creation for {group.Digit} is complete",
-                _ => $"Scheduling of time for {group.Digit} is complete",
             };
+            await _repository.AddAsync(schedule, token);
         }
 
+        return Ok;
     }
 
     public async Task<IActionResult> IsRoomFree(
         [FromQuery] DayOfWeek[] weekDays, [FromQuery] Id? scheduleId, [FromQuery] QueryFilter queryFilter,
         CancellationToken token)
     {
-        var schedules = _repository.Of<Schedule>().WithTracking();
-
-        var query = schedules.ConfigureForQuery(queryFilter);
-        if (scheduleId != null)
-            query = query.Where(e => e.Id != scheduleId);
-
-        var response = WebApp.Data(schedules, query, request: _request);
-
-        var channel = await query.ToListAsync(token);
-        response.AddBindItems(channel.Any(e => e.TimeSheets
-            .Any(ts => weekDays.Contains(ts.From.DayOfWeek))
-        ));
-
-        return response.Result();
+        // The service holds the check; the query filter names the resource.
+        return await _schedules.IsRoomFree(queryFilter.RoomId ?? Id.Empty, weekDays, scheduleId, null, queryFilter, token);
     }
 
     public async Task<IActionResult> IsStaffFree(
         [FromQuery] DayOfWeek[] weekDays, [FromQuery] Id? scheduleId, [FromQuery] QueryFilter queryFilter,
         CancellationToken token)
     {
-        var schedules = _repository.Of<Schedule>().WithTracking();
-
-        var query = schedules.ConfigureForQuery(queryFilter);
-        if (scheduleId != null)
-            query = query.Where(e => e.Id != scheduleId);
-
-        var response = WebApp.Data(schedules, query, request: _request);
-
-        var channel = await query.ToListAsync(token);
-        response.AddBindItems(channel.Any(e => e.TimeSheets
-            .Any(ts => weekDays.Contains(ts.From.DayOfWeek))
-        ));
-
-        return response.Result();
+        // The service holds the check; the query filter names the resource.
+        return await _schedules.IsStaffFree(queryFilter.StaffId ?? Id.Empty, weekDays, scheduleId, null, queryFilter, token);
     }
 
     public async Task<IActionResult> IsGroupFree(
         [FromQuery] DayOfWeek[] weekDays, [FromQuery] Requirement forRequirement, [FromQuery] Id? scheduleId, [FromQuery] QueryFilter queryFilter,
         CancellationToken token)
     {
-        var schedulesRepository = _repository.Of<Schedule>().WithTracking();
-
-        var query = schedulesRepository.Include(e => e.Discipline).ThenInclude(e => e.Courses).ThenInclude(e => e.Group).ConfigureForQuery(queryFilter);
-        if (scheduleId != null)
-            query = query.Where(e => e.Id != scheduleId);
-
-        var response = WebApp.Data(schedulesRepository, query, request: _request);
-
-        var groupsRepository = _repository.Of<Group>();
-
-        var group = await groupsRepository.FirstOrDefaultAsync(queryFilter.GroupId?._() ?? 0, token);
-        var schedules = await query.ToListAsync(token);
-
-        var schedule = schedules.FirstOrDefault(e => e.Discipline.Courses.Any(v => !v.DeletedOn.HasValue && v.GroupId == group!.Id));
-
-        response.AddBindItems(schedule != null && weekDays.Any(e => schedule.TimeSheets.Select(v => v.From.DayOfWeek).Contains(e)));
-        return response.Result();
+        // The service holds the check; the query filter names the resource.
+        return await _schedules.IsGroupFree(queryFilter.GroupId ?? Id.Empty, weekDays, forRequirement, scheduleId, null, queryFilter, token);
     }
 
     public IAsyncEnumerable<ScheduleEvent> ByStaff(
@@ -467,25 +164,25 @@ public partial class ScheduleController
 
     public async Task<string> ScheduleTitle(Id groupId, CancellationToken token)
     {
-        var e = await _repository.Of<Group>(true).FirstOrDefaultAsync(groupId._(), token);
+        var e = await _repository.Of<Group>(true).FirstOrDefaultAsync(groupId.Value, token);
         return string.Format(R.Plan_a_schedule_for__0_____1_, e?.Number, e?.Track?.Number);
     }
 
     public async Task<string> EvaluationTitle(Id groupId, CancellationToken token)
     {
-        var e = await _repository.Of<Group>(true).FirstOrDefaultAsync(groupId._(), token);
+        var e = await _repository.Of<Group>(true).FirstOrDefaultAsync(groupId.Value, token);
         return string.Format(R.Plan_an_evaluation_for__0_____1_, e?.Number, e?.Track?.Number);
     }
 
     public async Task<string> AttendanceTitle(Id ownerId, CancellationToken token)
     {
-        var e = await _repository.Of<Group>(true).FirstOrDefaultAsync(ownerId._(), token);
+        var e = await _repository.Of<Group>(true).FirstOrDefaultAsync(ownerId.Value, token);
         return string.Format(R.Schedules__0_____1_, e?.Name, e?.Track?.Number);
     }
 
     public async Task<string> CorrectionTitle(Id ownerId, CancellationToken token)
     {
-        var e = await _repository.Of<Group>(true).FirstOrDefaultAsync(ownerId._(), token);
+        var e = await _repository.Of<Group>(true).FirstOrDefaultAsync(ownerId.Value, token);
         return string.Format(R.Schedules__0_____1_, e?.Name, e?.Track?.Number);
     }
 
@@ -493,15 +190,15 @@ public partial class ScheduleController
         [FromQuery] QueryFilter queryFilter,
         [EnumeratorCancellation] CancellationToken token)
     {
-        var repository = _repository.Of<Schedule>(true)
+        var repository = _schedules.Schedules(queryFilter)
             .Include(e => e.Discipline)
-            .Include(e => e.Activity).ThenInclude(e => e.School).ThenInclude(e => e!.Levels)
-            .Include(e => e.Teacher).ThenInclude(e => e!.User)
-            .ConfigureForQuery(queryFilter);
+            .Include(e => e.Activity)
+            .Include(e => e.Discipline!.Courses).ThenInclude(e => e.Group)
+            .Include(e => e.Teacher).ThenInclude(e => e!.Account);
 
         var schedules = await repository.ToListAsync(token);
 
-        var teaching = schedules.Where(e => e != null && (e.Category == ScheduleCategory.Plan || e.Category == ScheduleCategory.Evaluation))
+        var teaching = schedules.Where(e => e != null && e.Discipline != null)
             .Select(e => new { schedule = new { e.Activity, e.Discipline }, groups = e.Discipline.Courses.Select(v => v.Group) })
             .SelectMany(e => e.groups, (e, group) => new { e.schedule, group })
             .ToList();
@@ -510,32 +207,19 @@ public partial class ScheduleController
         foreach (var schedule in schedules)
         {
             var staff = schedule.Teacher ?? schedule.Graders.FirstOrDefault() ?? schedule.Supervisors.FirstOrDefault();
-            if (staff == null)
-            {
-                staff = new Staff(null!);
-                staff.NullEntity();
-            }
-
-            var name = staff.IsNull()
+            var name = staff == null
             ? null
-            : $"{staff.User?.Legalname}";
+            : $"{staff.FullName}";
 
-            var key = staff.IsNull() ? 0 : staff.Id;
+            var key = staff == null ? 0 : staff.Id;
 
             var disciplines = teaching.FindAll(e => e.schedule.Discipline.Id == schedule.Discipline.Id);
             var groups = disciplines.Select(e => e.group).ToList();
             list[key] = new TeachingModel
             {
-                Requirement = R.Disciplines,
-                Title = $"{R.Disciplines}({name})",
-                Activity = new ActivityModel(schedule.Activity),
-                Discipline = new DisciplineModel(schedule.Discipline),
-                Staff = new StaffModel(staff),
-                Schedule = new ScheduleModel(schedule),
-                ScheduleTitle = schedule.Title,
-                AssociatedGroups = new ListModel<GroupModel>(groups.Select(e => new GroupModel(e)).OrderBy(e => e.Track!.Number)),
-                Categories = Enum.GetNames<ScheduleCategory>(),
-                KeyPath = $"BySchedule{staff.Id}"
+                DisciplineId = schedule.DisciplineId ?? 0,
+                Name = $"{R.Disciplines}({name})",
+                Description = string.Join(", ", groups.OrderBy(e => e.Track?.Number).Select(e => e.FullName))
             };
 
             yield return list[key];
@@ -546,28 +230,27 @@ public partial class ScheduleController
         [FromQuery] QueryFilter queryFilter,
         [EnumeratorCancellation] CancellationToken token)
     {
-        var channel = await _repository.Of<Schedule>(true).Include(e => e.Discipline).Include(e => e.Activity).ThenInclude(e => e.School).ThenInclude(e => e.Levels).Include(e => e.Teacher)
-            .ConfigureForQuery(queryFilter)
+        var channel = await _schedules.Schedules(queryFilter).Include(e => e.Discipline).Include(e => e.Activity).Include(e => e.Discipline!.Courses).ThenInclude(e => e.Group).Include(e => e.Teacher!.Account)
             .ToListAsync();
 
-        var teaching = channel.Where(e => e != null && (e.Category == ScheduleCategory.Plan || e.Category == ScheduleCategory.Evaluation))
+        var teaching = channel.Where(e => e != null && e.Discipline != null)
             .Select(e => new { schedule = new { e.Activity, e.Discipline }, groups = e.Discipline.Courses.Select(v => v.Group) })
             .SelectMany(e => e.groups, (e, group) => new { e.schedule, group })
             .ToList();
 
         foreach (var schedule in channel)
         {
-            var group = schedule.Discipline!._().Courses.Where(e => !e.DeletedOn.HasValue).Select(e => e.Group)._()
+            var group = schedule.Discipline!.Courses.Where(e => !e.DeletedOn.HasValue).Select(e => e.Group)
                 .FirstOrDefault(e => !e.DeletedOn.HasValue);
-            if (schedule.Teacher.IsNull())
+            if (schedule.Teacher == null)
                 continue;
 
-            if (schedule.Discipline._().Courses.Any(v => !v.DeletedOn.HasValue && v.GroupId == group!.Id))
+            if (schedule.Discipline.Courses.Any(v => !v.DeletedOn.HasValue && v.GroupId == group!.Id))
             {
                 var staff = schedule.Teacher!;
-                var name = staff.IsNull()
+                var name = staff == null
                 ? null
-                : $"{staff.User?.Legalname}";
+                : $"{staff.FullName}";
 
                 var key = group!.Id;
 
@@ -575,16 +258,9 @@ public partial class ScheduleController
                 var groups = disciplines.Select(e => e.group).ToList();
                 yield return new TeachingModel
                 {
-                    Requirement = R.Groups,
-                    Title = $"{R.Groups}({name})",
-                    Activity = new ActivityModel(schedule.Activity),
-                    Discipline = new DisciplineModel(schedule.Discipline),
-                    Group = new GroupModel(group!),
-                    Staff = new StaffModel(staff),
-                    Schedule = new ScheduleModel(schedule),
-                    AssociatedGroups = new ListModel<GroupModel>(groups.Select(e => new GroupModel(e)).OrderBy(e => e.Track!.Number)),
-                    Categories = Enum.GetNames<ScheduleCategory>(),
-                    KeyPath = $"ByGroup{group.Id}",
+                    DisciplineId = schedule.DisciplineId ?? 0,
+                    Name = $"{R.Groups}({name})",
+                    Description = string.Join(", ", groups.OrderBy(e => e.Track?.Number).Select(e => e.FullName))
                 };
             }
         }

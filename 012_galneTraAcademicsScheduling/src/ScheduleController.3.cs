@@ -149,7 +149,7 @@ namespace galneTra.Academics.Scheduling
                     // A group's requirement for this discipline drives its conflict check; Must is
                     // assumed when no matching course is found.
                     IActionResult result = await _schedules.IsGroupFree(group.Id, weekdays, group.Courses
-                                                   .FirstOrDefault(e => e.DisciplineId == entry.DisciplineId)?.Requirement ?? Requirement.Must, 
+                                                   .FirstOrDefault(e => e.DisciplineId == entry.DisciplineId)?.Requirement ?? Requirement.Compulsory, 
                                                    entry.Id, default, new(entry.RRule.StartOn, entry.RRule.EndsOn, entry.RRule.StartAt, entry.RRule.EndsAt), token);
 
                     if (result.IsFailure())
@@ -162,7 +162,7 @@ namespace galneTra.Academics.Scheduling
                 // dropped.
                 var supervisors = await form.Supervisors
                                     .SelectAsync(async e => await _repository.Of<Staff>()
-                                            .FirstOrDefaultAsync(Id.From(e.Id)
+                                            .FirstOrDefaultAsync(Id.From((long?)e.Id)
                                         , token));
 
                 entry.Supervisors = new();
@@ -186,7 +186,7 @@ namespace galneTra.Academics.Scheduling
                 // Graders are reloaded by id before the collection is cleared, since the lookups
                 // read from it.
                 var graders = await entry.Graders.SelectAsync(async e =>
-                                    await _repository.Of<Staff>().FirstOrDefaultAsync(Id.From(e.Id), token));
+                                    await _repository.Of<Staff>().FirstOrDefaultAsync(Id.From((long?)e.Id), token));
 
                 entry.Graders.Clear();
 

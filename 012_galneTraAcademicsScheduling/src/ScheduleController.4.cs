@@ -1,3 +1,4 @@
+using Humanizer;
 using System.Runtime.CompilerServices;
 using galneTra.Academics.Models;
 using galneTra.Academics.Models.Schedules;
@@ -7,7 +8,6 @@ using galneTra.Academics.ViewModels.Scheduling.Schedules;
 using galneTra.Academics.ViewModels.Scheduling.Schedules.Forms;
 using galneTra.Platform.API;
 using galneTra.Platform.Models.Hr;
-using galneTra.Platform.Standard.Enums;
 using galneTra.Platform.Standard.Extensions;
 using galneTra.Platform.Standard.Models.Currencies;
 using galneTra.Platform.Standard.Models.Identifier;

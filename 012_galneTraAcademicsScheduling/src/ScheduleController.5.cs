@@ -35,7 +35,7 @@ public partial class ScheduleController : ApiController<Schedule, ScheduleModel,
             return ensureSupervisorCanRead;
         }
 
-        return await this._schedules.IsStaffFree(queryFilter.StaffId, weekDays, scheduleId, null, queryFilter, token);
+        return await this._schedules.IsStaffFree(queryFilter.StaffId ?? Id.Empty, weekDays, scheduleId, null, queryFilter, token);
     }
 
     [HttpPost("generate")]
@@ -49,7 +49,7 @@ public partial class ScheduleController : ApiController<Schedule, ScheduleModel,
         // is why track and school are loaded with the group.
         await this._authz.EnsureCanWrite<Schedule>(
             group.Track!.School!.OrganizationId,
-            cancellationToken: token
+            null, token
         );
 
         // Only the event half of each generated pair is streamed to the caller.

@@ -11,8 +11,6 @@ using galneTra.Data.Standard.Extensions;
 using galneTra.Platform.API;
 using galneTra.Platform.Models.Hr;
 using galneTra.Platform.Standard.Constructs.Types;
-using galneTra.Platform.Standard.Constructs.Validations;
-using galneTra.Platform.Standard.Exceptions;
 using galneTra.Platform.Standard.Extensions;
 using galneTra.Platform.Standard.Models.Definition.Shared;
 using galneTra.Platform.Standard.Models.Entities;
@@ -23,7 +21,7 @@ using Staff = galneTra.Platform.Models.Hr.Staff;
 
 namespace galneTra.Academics.Scheduling;
 
-public class ScheduleController(
+public partial class ScheduleController(
     Factory                        factory,
     AcademicService                academics,
     SchedulesService               schedules
@@ -37,11 +35,6 @@ public class ScheduleController(
         return AddAsync(
             form,
             async schedule => {
-                // The folder's children are loaded so GenerateFiles can see the entries the folder
-                // already holds.
-                var entry = await _repository.Of<FileEntry>().Include(e => e.Children).FirstAsync(schedule.FolderId, token);
-                await schedule.GenerateFiles(_repository, entry!, _academics.Root, token);
-                
                 var current = schedule.RRule.StartOn;
                 // One copy is inserted per week from StartOn until EndsOn is reached. A null
                 // StartOn compares against the current UTC time. Without an EndsOn the loop never
@@ -50,26 +43,21 @@ public class ScheduleController(
                 {
                     var passive = new Schedule
                     {
-                        Name = schedule.Name,
                         ActivityId = schedule.ActivityId,
                         DisciplineId = schedule.DisciplineId,
-                        Venue = schedule.Venue,
-                        Notes = schedule.Notes,
-                        RRule = schedule.RRule
+                        TeacherId = schedule.TeacherId,
+                        RoomId = schedule.RoomId,
+                        Link = schedule.Link,
+                        RRule = new galneTra.Platform.Models.Calendar.RRule { Freq = schedule.RRule.Freq, ByDay = schedule.RRule.ByDay, StartAt = schedule.RRule.StartAt, EndsAt = schedule.RRule.EndsAt }
                     };
                     passive.RRule.StartOn = current;
-                    // The id joins the parent's creation strategy with the copy's start day as
-                    // yyyyMMdd, so a copy starting 6 Jan 2025 gets "<strategy>-20250106".
-                    passive.RRule.Id = schedule.RRule.CreateStrategy + "-" + passive.RRule.StartOn?.ToString("yyyyMMdd");
                     // Each copy is written as a single standalone occurrence: no creation
                     // strategy, no update strategy and no end.
-                    passive.RRule.CreateStrategy = 0;
-                    passive.RRule.UpdateStrategy = UpdateStrategy.None;
-                    passive.RRule.EndStrategy = EndStrategy.Never;
-                    await _repository.InsertAsync(passive, token);
+                    passive.RRule.Count = 1;
+                    await _repository.AddAsync(passive, token);
                     // This advances one week. If StartOn is null, current stays null and the loop
                     // keeps comparing EndsOn to the moving clock.
-                    current = passive.RRule.StartOn?.AddWeeks(1);
+                    current = passive.RRule.StartOn?.AddDays(7);
                 }
                 return null!;
             }
@@ -78,14 +66,16 @@ public class ScheduleController(
 
     public async Task<ScheduleEvent> Event(Id scheduleId, [FromRoute] DateTimeOffset scheduleDay, CancellationToken token)
     {
-        var schedule = await _academics.Of<Schedule>().Include(e => e.Activity).Include(e => e.Discipline).FirstAsync((long)scheduleId, token);
+        var schedule = await _repository.Of<Schedule>().Include(e => e.Activity).Include(e => e.Discipline).Include(e => e.RRule)
+            .Include(e => e.Supervisors).Include(e => e.Graders).FirstAsync((long)scheduleId, token);
+        await EnsureCanRead(schedule);
         // Only the calendar day of scheduleDay is used; its time of day is dropped.
-        return await schedule.EnsureCanRead().ToScheduleEvent(_academics, scheduleDay.Date, token);
+        return _schedules.Event(schedule, scheduleDay.Date, _account?.Id);
     }
 
     public Task<ScheduleModel> Get(Id id)
     {
-        return GetAsync(id,
+        return GetAsync<ScheduleModel>(id,
             e => e.Include(v => v.Discipline)
                 .Include(v => v.Activity)
                 .Include(v => v.Teacher)
@@ -152,7 +142,7 @@ public class ScheduleController(
     [HttpPut]
     public async Task<IActionResult> Teacher(Id scheduleId, Id staffId, CancellationToken token)
     {
-        var schedule = await _schedules.Of<Schedule>().Include(e => e.Activity).FirstAsync(scheduleId, token);
+        var schedule = await _repository.Of<Schedule>().Include(e => e.Activity).FirstAsync(scheduleId, token);
         // The organization comes from the schedule itself, and permission is checked against it
         // before any staff lookup.
         var orgId = await _repository.Db().GetOrganizationId(schedule, token);
@@ -164,7 +154,7 @@ public class ScheduleController(
             .FirstAsync(staffId, token);
         schedule.Teacher = teacher;
         await _repository.Update(schedule).Set(e => e.Teacher).SaveAsync(token);
-        return RepositoryOk;
+        return Ok;
     }
 
     public async IAsyncEnumerable<StaffModel> Supervisors(Id scheduleId, [EnumeratorCancellation] CancellationToken token)
@@ -178,7 +168,7 @@ public class ScheduleController(
         await EnsureCanRead(orgId);
         foreach (var item in schedule.Supervisors)
         {
-            yield return item.Map<StaffModel>();
+            yield return Map<StaffModel>(item);
         }
     }
 
@@ -243,21 +233,6 @@ public class ScheduleController(
             repository.Db().Entry(item).State = EntityState.Unchanged;
         }
         return await repository.UpdateAsync(schedule, token);
-    }
-
-    public async IAsyncEnumerable<StaffModel> Graders(Id scheduleId, [EnumeratorCancellation] CancellationToken token)
-    {
-        var schedule = await _repository.WithTracking().Include(e => e.Graders).Include(e => e.Supervisors)
-            .Include(e => e.Activity).ThenInclude(e => e!.School)
-            .FirstAsync(scheduleId, token);
-        var orgId = await _repository.Db().GetOrganizationId(schedule, token);
-        // The read check runs before the first item is yielded, so an unauthorized caller receives
-        // no items.
-        await EnsureCanRead(orgId);
-        foreach (var item in schedule.Graders)
-        {
-            yield return item.Map<StaffModel>();
-        }
     }
 
     [HttpPut]

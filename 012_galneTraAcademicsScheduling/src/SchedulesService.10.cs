@@ -2,15 +2,8 @@ using Humanizer;
 using galneTra.Academics.Calendar;
 using galneTra.Academics.Models.Groups;
 using galneTra.Academics.Models.Schedules;
-using galneTra.Academics.Models.Subjects;
-using galneTra.Academics.Models.Tutors;
-using galneTra.Academics.ViewModels.Conflicts;
-using galneTra.Academics.ViewModels.Conflicts.Forms;
-using galneTra.Academics.ViewModels.Requirements;
 using galneTra.Academics.ViewModels.Scheduling;
 using galneTra.Academics.ViewModels.Scheduling.Schedules.Forms;
-using galneTra.Academics.ViewModels.Subjects;
-using galneTra.Academics.ViewModels.Tutors;
 using galneTra.Data.Standard;
 using galneTra.Platform.API;
 using galneTra.Platform.Models.Calendar;
@@ -29,7 +22,7 @@ using System.Threading.Tasks;
 
 namespace galneTra.Academics.Scheduling
 {
-    public class SchedulesService : BaseAPI<Schedule, SchedulesService>
+    public partial class SchedulesService : BaseAPI<Schedule, SchedulesService>
     {
         public async Task<IActionResult> GetScheduleIncompatabilityConflicts(long groupId, long? excludeGroupId, long? excludeScheduleId, DayOfWeek[] weekDays, Platform.Standard.Models.SearchFilter queryFilter, CancellationToken token, Requirement forRequirement = Requirement.Incompatible)
         {

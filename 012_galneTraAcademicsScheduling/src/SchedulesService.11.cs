@@ -6,7 +6,6 @@ using galneTra.Academics.ViewModels.Resources;
 using galneTra.Data.Standard.Extensions;
 using galneTra.Platform.API;
 using galneTra.Platform.Models.Calendar.RRule;
-using galneTra.Platform.Models.Identifier;
 using galneTra.Platform.Standard.Extensions;
 using galneTra.Platform.Standard.Models;
 using galneTra.Platform.Standard.Models.Shared.Enums;

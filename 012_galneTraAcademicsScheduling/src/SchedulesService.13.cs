@@ -1,13 +1,8 @@
 using galneTra.Academics.Models.Examinations;
 using galneTra.Academics.Models.Groups;
-using galneTra.Academics.Models.Options;
-using galneTra.Academics.Models.Scheduling;
-using galneTra.Academics.Models.Scheduling.Recurrent;
 using galneTra.Academics.Models.Schedules;
-using galneTra.Academics.Models.Timetabling;
 using galneTra.Academics.ViewModels.Resources;
 using galneTra.Academics.ViewModels.Scheduling;
-using galneTra.Academics.ViewModels.Timetabling;
 using galneTra.Data.Standard.Extensions;
 using galneTra.Platform.API;
 using galneTra.Platform.Models;
@@ -24,7 +19,7 @@ using Schedule = galneTra.Academics.Models.Schedules.Schedule;
 
 namespace galneTra.Academics.Scheduling
 {
-    public partial class SchedulesService(EntityManager entityManager) : BaseAPI<galneTra.Academics.Models.Schedules.Schedule, SchedulesService>(entityManager)
+    public partial class SchedulesService : BaseAPI<galneTra.Academics.Models.Schedules.Schedule, SchedulesService>
     {
         public async Task<IActionResult> IsStaffAvailableAsync(
             long staffId,

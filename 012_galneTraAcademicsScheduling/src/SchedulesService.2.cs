@@ -1,3 +1,5 @@
+using galneTra.Platform.API;
+using galneTra.Platform.Standard.Extensions;
 using Microsoft.EntityFrameworkCore;
 
 namespace galneTra.Academics.Scheduling;
@@ -87,44 +89,18 @@ public partial class SchedulesService : BaseAPI<Models.Schedules.Schedule,  Sche
     }
 
     public IEnumerable<Models.Schedules.Schedule> Exams( Models.Groups.Group group, ViewModels.QueryFilter queryFilter ) 
-        => group.Courses.SelectMany(e => Schedules.Where(s => s.DisciplineId == e.DisciplineId && s.ActivityId != Application.EmptyRecord.Id && s.ActivityId != Application.EmptyRecord.Id));
+        => group.Courses.SelectMany(e => Schedules().Where(s => s.DisciplineId == e.DisciplineId && s.ActivityId != null));
 
-    public async IAsyncEnumerable<ViewModels.Scheduling.ScheduleEvent> ExamsEvents(Models.Groups.Group group, ViewModels.QueryFilter queryFilter, long accountId)
-    {
-        var disciplineIds = group.Courses.Where(e => (e.DeletedOn ?? e.Group.DeletedOn) == null).Select(e => e.DisciplineId);
-        // Distinct weekdays from the date range, with the first distinct value dropped; the
-        // null-tolerant cast lets a null start survive Distinct before Value is read.
-        var weekDays = queryFilter.DateRange.Select(e => (DayOfWeek?) e.StartsOn?.DayOfWeek).Distinct().Skip(1).Select(e => e!.Value).ToArray();
-        var periods = queryFilter.DateRange.ToArray();
-        
-        var query =QueryFactory.CreateQuery<Models.Schedules.Schedule>()
-            .Where(e => ((e.DisciplineId.HasValue || e.ActivityId.HasValue && e.ActivityId != Application.EmptyRecord.Id )))
-            .Where(e => periods.Length < 1 || (e.EndsOn == null) || periods.Any(p => ((e.StartsOn >= p.StartsOn && e.EndsOn <= p.EndsOn) || (e.EndsOn <= p.EndsOn && e.EndsOn > p.StartsOn))));
-        
-        var schedules = await Adapter.ToListAsync(query);
-
-        // Dates are narrowed to the requested periods before occurrences are expanded, so
-        // expansion sees the clipped span.
-        schedules.ForEach(e => e.ApplyDateSpan(periods));
-        
-        foreach (var schedule in schedules.Where(Adapter.Check))
-        {
-            foreach (var e in schedule.RRule.Occurrences(queryFilter).Select( o => Event(schedule, o, accountId))) 
-                yield return e;
-        }        
-    }
-    
     public Task<bool> IsPresent( long? accountId, long? scheduleId, DateTimeOffset? date,  CancellationToken token)
     {
         // Only the date part is matched; a null date compares against the default date.
-        return Adapter.RecordExistsAsync<Models.Examinations.Assiduity>
-            (e => e.AccountId == accountId  && e.ScheduleId == scheduleId && e.RecordDate.Date == date.GetValueOrDefault().Date && e.IsPresent, token);
+        return _repository.Of<Models.Examinations.Assiduity>().AnyAsync
+            (e => e.AccountId == accountId  && e.ScheduleId == scheduleId && e.EventDate!.Value.Date == date.GetValueOrDefault().Date && e.IsPresent, token);
     }
     
     /// <summary>
-    /// FirstAsync throws when no record matches, and it uses the adapter's token rather than the
-    /// token passed in.
+    /// FirstAsync throws when no record matches.
     /// </summary>
     public Task<Models.Examinations.Assiduity> Assiduity( long? accountId, long? scheduleId, DateTimeOffset? scheduleDate, CancellationToken token )
-        => Adapter.Get<Models.Examinations.Assiduity>().Where(e => e.AccountId == accountId && e.ScheduleId == scheduleId && e.ScheduledOn.Date == scheduleDate.GetValueOrDefault().Date).FirstAsync(Adapter.Token);
+        => _repository.Of<Models.Examinations.Assiduity>().Where(e => e.AccountId == accountId && e.ScheduleId == scheduleId && e.EventDate!.Value.Date == scheduleDate.GetValueOrDefault().Date).FirstAsync(token);
 }

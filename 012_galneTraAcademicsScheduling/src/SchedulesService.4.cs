@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using Microsoft.EntityFrameworkCore;
 
 using galneTra.Platform.API;
-using galneTra.Platform.Standard.Services;
 using galneTra.Platform.Standard.Extensions;
 
 using galneTra.Academics.Models.Examinations;
@@ -16,9 +15,8 @@ using Microsoft.Extensions.Logging;
 
 namespace galneTra.Academics.Scheduling;
 
-[Service<Schedule>(PathName = ServiceEntity.SCHEDULES)]
-public partial class SchedulesService(ILogger<SchedulesService> logger) 
-    : BaseAPI<Schedule, SchedulesService>(logger) 
+public partial class SchedulesService
+    : BaseAPI<Schedule, SchedulesService>
 {
     /// <summary>
     /// Retrieves the attendance of <paramref name="accountId"/> for the

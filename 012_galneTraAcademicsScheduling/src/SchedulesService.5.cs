@@ -1,10 +1,10 @@
+using galneTra.Academics.ViewModels.Studies.Enums;
+using galneTra.Platform.Standard.Models.Shared.Enums;
 using System.Runtime.CompilerServices;
 using galneTra.Academics.Models.Groups;
 using galneTra.Academics.Models.Schedules;
 using galneTra.Academics.Models.Schools;
 using galneTra.Academics.Models.Studies;
-using galneTra.Academics.ViewModels.Classrooms;
-using galneTra.Academics.ViewModels.Manages;
 using galneTra.Academics.ViewModels.Scheduling;
 using galneTra.Data.Standard.Extensions;
 using galneTra.Platform.API;
@@ -29,7 +29,7 @@ public partial class SchedulesService
         // campaign inside the range, one that starts before it, and one that ends after it.
         var enrollments = _repository
             .Of<Enrollment>()
-            .Where(e => e.Student.AccountId == accountId && e.Status == EnrollmentStatus.Verified
+            .Where(e => e.Student.AccountId == accountId && e.Status == EnrollmentStatus.Accepted
                 && (queryFilter.StartOn <= e.Campaign.StartOn && e.Campaign.EndsOn <= queryFilter.EndsOn
                     || e.Campaign.StartOn < queryFilter.StartOn && queryFilter.StartOn < e.Campaign.EndsOn
                     || e.Campaign.StartOn < queryFilter.EndsOn && queryFilter.EndsOn < e.Campaign.EndsOn));
@@ -40,7 +40,7 @@ public partial class SchedulesService
         var disciplineIds = enrollments
             .SelectMany(e => e.Courses.Where(v => (v.DeletedOn == null || v.DeletedOn > queryFilter.EndsOn) && (v.Group.DeletedOn == null || v.Group.DeletedOn > queryFilter.EndsOn)).Select(v => v.DisciplineId))
             .Concat(enrollments
-                .SelectMany(e => e.Group.Courses.Where(v => v.Requirement == CourseRequirement.Required && (v.DeletedOn == null || v.DeletedOn > queryFilter.EndsOn) && (v.Group.DeletedOn == null || v.Group.DeletedOn > queryFilter.EndsOn)).Select(v => v.DisciplineId)));
+                .SelectMany(e => e.Group.Courses.Where(v => v.Requirement == Requirement.Compulsory && (v.DeletedOn == null || v.DeletedOn > queryFilter.EndsOn) && (v.Group.DeletedOn == null || v.Group.DeletedOn > queryFilter.EndsOn)).Select(v => v.DisciplineId)));
 
         var disciplineSchedules = await _repository
             .Of<Schedule>()
@@ -68,7 +68,7 @@ public partial class SchedulesService
         // Distinct removes a lesson that is both in the account's disciplines and taught by the
         // account, so it is mapped once. Sorting happens after SelectMany because one schedule can
         // map to several events.
-        foreach (var scheduleEvent in disciplineSchedules.Concat(teacherSchedules).Distinct().SelectMany(e => e.Map<ScheduleEvent>()).OrderBy(e => e.EventDate).ThenBy(e => e.StartAt))
+        foreach (var scheduleEvent in disciplineSchedules.Concat(teacherSchedules).Distinct().SelectMany(e => ToScheduleEvents(e, queryFilter, accountId)).OrderBy(e => e.EventDate).ThenBy(e => e.StartAt))
             yield return scheduleEvent with { 
                 CanTakenAttendance = false
                 , CanGraded = false

@@ -1,7 +1,6 @@
 using galneTra.Academics.Models;
 using galneTra.Academics.Models.Campus;
 using galneTra.Academics.Models.Groups;
-using galneTra.Academics.Models.Requests;
 using galneTra.Academics.Models.Schedules;
 using galneTra.Academics.Models.Schools;
 using galneTra.Academics.ViewModels;
@@ -10,9 +9,8 @@ using galneTra.Data.Standard;
 using galneTra.Data.Standard.Extensions;
 using galneTra.Platform.API;
 using galneTra.Platform.Standard.Extensions;
-using galneTra.Platform.Standard.Interfaces;
 using galneTra.Platform.Standard.Models;
-using galneTra.Platform.API.Extensions;
+using static galneTra.Platform.API.Extensions;
 using galneTra.Platform.Standard.Models.Definition.Shared;
 using galneTra.Platform.ViewModels;
 using Microsoft.EntityFrameworkCore;

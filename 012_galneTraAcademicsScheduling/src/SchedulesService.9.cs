@@ -6,7 +6,6 @@ using galneTra.Academics.Models.Studies;
 using galneTra.Academics.ViewModels.Scheduling;
 using galneTra.Academics.ViewModels.Scheduling.Schedules.Forms;
 using galneTra.Platform.API;
-using galneTra.Platform.Models.Security.Identity.Accounts;
 using galneTra.Platform.Standard;
 using galneTra.Platform.Standard.Extensions;
 using galneTra.Platform.Standard.Models;
@@ -64,22 +63,24 @@ public partial class SchedulesService
         {
             var appointementExists = await _repository
                 .Of<Models.Schedules.Schedule>(true)
-                .AppointmentExistsAsync(k.roomId, k.datetime, 
-                    k.startAt, k.endsAt);
+                .Between(k.Date, k.Date)
+                .AnyAsync(e => e.RoomId == k.RoomId && e.RRule!.ByDay!.Any(d => d == k.Date.DayOfWeek)
+                    && e.RRule.StartAt < k.EndsAt && e.RRule.EndsAt > k.StartAt, token);
 
             // The callback returns true only when an existing appointment is found and the room id
             // is present and non-zero.
-            return appointementExists && k.roomId.HasValue && k.roomId != 0;
+            return appointementExists && k.RoomId.HasValue && k.RoomId != 0;
         });
         scheduler = scheduler.IsTeacherFree(async k =>
         {
             var appointementExists = await _repository
                 .Of<Models.Schedules.Schedule>(true)
-                .AppointmentExistsAsync(k.teacherId, k.datetime, 
-                    k.startAt, k.endsAt);
+                .Between(k.Date, k.Date)
+                .AnyAsync(e => e.TeacherId == k.TeacherId && e.RRule!.ByDay!.Any(d => d == k.Date.DayOfWeek)
+                    && e.RRule.StartAt < k.EndsAt && e.RRule.EndsAt > k.StartAt, token);
 
             // Same rule as for rooms, applied to the teacher id.
-            return appointementExists && k.teacherId.HasValue && k.teacherId != 0;
+            return appointementExists && k.TeacherId.HasValue && k.TeacherId != 0;
         });
         
         // These four lookups cover the whole school or organisation and are used only to resolve

@@ -1,6 +1,5 @@
 using System.Runtime.CompilerServices;
 using galneTra.Academics.Models.Groups;
-using galneTra.Academics.Models.MyLearning;
 using galneTra.Academics.Models.Schedules;
 using galneTra.Academics.ViewModels;
 using galneTra.Academics.ViewModels.Scheduling;
@@ -90,7 +89,7 @@ public partial class SchedulesService
         #endregion
     }
 
-    public async IAsyncEnumerable<ScheduleEvent> GetExamScheduleAsync(Group group, QueryFilter queryFilter,
+    public async IAsyncEnumerable<ScheduleEvent> ExamsEvents(Group group, QueryFilter queryFilter,
         long accountId)
     {
         #region Lessons

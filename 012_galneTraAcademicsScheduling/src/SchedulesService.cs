@@ -1,39 +1,25 @@
 using galneTra.Academics.Models;
 using galneTra.Academics.Models.Examinations;
-using galneTra.Academics.Models.Faculties;
 using galneTra.Academics.Models.Groups;
 using galneTra.Academics.Models.Schedules;
 using galneTra.Academics.Models.Schools;
-using galneTra.Academics.Models.Staffs;
-using galneTra.Academics.Scheduling.Extensions;
-using galneTra.Academics.Support.RRules;
 using galneTra.Academics.ViewModels;
-using galneTra.Academics.ViewModels.Personnel;
 using galneTra.Academics.ViewModels.Schools;
+using galneTra.Academics.ViewModels.Resources;
 using galneTra.Academics.ViewModels.Scheduling;
-using galneTra.Academics.ViewModels.Scheduling.Schedules.Filters;
 using galneTra.Academics.ViewModels.Scheduling.Schedules.Forms;
-using galneTra.Academics.ViewModels.Scheduling.Schedules.Views;
-using galneTra.Data.Repositories.Services.Standard.Extensions;
+using galneTra.Academics.ViewModels.Studies.Enums;
+using galneTra.Platform.Models.Hr;
 using galneTra.Platform.API;
-using galneTra.Platform.Localization.Localizers;
 using galneTra.Platform.Models.Calendar;
 using galneTra.Platform.Models.Communication;
-using galneTra.Platform.Models.Personnel;
 using galneTra.Platform.Standard;
 using galneTra.Platform.Standard.Constructs.Types;
 using galneTra.Platform.Standard.Models;
 using galneTra.Platform.Standard.Models.Entities;
 using galneTra.Platform.Standard.Models.Identifier;
 using galneTra.Platform.Standard.Models.Processing;
-using galneTra.Platform.Standard.Models.Queries.Enums;
-using galneTra.Platform.Standard.Models.Resources;
 using galneTra.Platform.Standard.Models.Shared.Enums;
-using galneTra.Platform.Standard.Models.Sorts;
-using galneTra.Platform.Standard.ViewModels.Queries;
-using galneTra.Security.Models.Accounts;
-using galneTra.Security.Models.Ring;
-using galneTra.Security.Models.Ring.Entitlements;
 using Humanizer;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.EntityFrameworkCore;
@@ -45,7 +31,6 @@ using System.Linq.Expressions;
 using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Threading.Tasks;
-using galneTra.Platform.API.Social;
 
 namespace galneTra.Academics.Scheduling
 {
@@ -63,48 +48,35 @@ namespace galneTra.Academics.Scheduling
 				GenerateScheduleForm form,
 				[EnumeratorCancellation] CancellationToken token)
 		{
-			// Load OnBehalfOf for schedule save
-			var onBehalfOfAccount = await Security.Accounts
-				.SingleOrDefaultAsync(e => e.Person != null && e.PersonId == form.OnBehalfOf!.Id
-					&& (e.Status == LoginStatus.Active || e.Status == LoginStatus.Pendent), token);
+			// Load the group whose schedules are generated, with its enrolled students (the roster)
+			var formGroup = await _repository.Of<Group>(true)
+				.Include(e => e.Enrollments).ThenInclude(e => e.Student).ThenInclude(e => e.Account)
+				.FirstOrDefaultAsync(e => e.Id == (long)form.GroupId, token);
+			if (formGroup == null) yield break;
 
-			// The on-behalf-of account is looked up once and reused in every schedule marker
-			// below. It must be an Active or Pendent login that has a person. SingleOrDefaultAsync
-			// throws if more than one account matches.
-			var onBehalfOf = await onBehalfOfAccount.ResolveOnBehalfOf(Factory.Models, token: token);
-
-			// For each schedule entry in form
-			foreach (var schedule in form.Schedules)
+			// For each schedule of the group
+			foreach (var schedule in await Schedules(new QueryFilter { GroupId = form.GroupId })
+				.Include(e => e.Room).Include(e => e.Discipline).Include(e => e.Teacher!.Account)
+				.Include(e => e.Supervisors).ThenInclude(e => e.Account).Include(e => e.Graders).ThenInclude(e => e.Account)
+				.ToListAsync(token))
 			{
+				var startTime = (schedule.RRule?.StartAt ?? default).ToTimeSpan();
+				var endTime = (schedule.RRule?.EndsAt ?? default).ToTimeSpan();
+
 				// Yield schedule context event (new schedule marker)
 				yield return ((
-					id: 0, attendantId: null, roleId: 0, accountId: null),
+					id: schedule.Id, attendantId: null, roleId: 0, accountId: null),
 					new ScheduleEvent
 					{
-						Schedule = new ScheduleView
-						{
-							StartTime = schedule.StartTime,
-							StartDate = form.StartOn.ToUniversalTime(),
-							EndDate = form.EndsOn.ToUniversalTime(),
-							OnBehalfOf = onBehalfOf,
-							EndsIn = schedule.EndsIn,
-							Notes = schedule.Notes,
-							Pattern = schedule.Pattern,
-							WeekDays = schedule.WeekDays,
-							RRule = schedule.RRule,
-							Room = schedule.Room,
-							RoomId = schedule.RoomId,
-							Discipline = schedule.Discipline,
-							DisciplineId = schedule.DisciplineId,
-							Shift = schedule.Shift,
-							ShiftId = schedule.ShiftId,
-							Group = schedule.Group,
-							GroupId = schedule.GroupId,
-							Supervisors = schedule.Supervisors?.Select(a => new AccountXView { Account = a, AccountId = a.Id }),
-							Teachers = schedule.Teachers?.Select(t => new TeacherXView { Staff = t, StaffId = t.StaffId, DisciplineId = t.DisciplineId }),
-							Graders = schedule.Graders?.Select(g => new GraderXView { Staff = g, StaffId = g.Id, DisciplineId = g.DisciplineId }),
-							Rosters = schedule.Rosters?.Select(r => new RosterView { Student = r, StudentId = r.Id })
-						}
+						EventDate = (form.StartOn ?? DateTime.UtcNow).ToUniversalTime(),
+						StartAt = startTime,
+						EndsAt = endTime,
+						Room = schedule.Room?.Name,
+						Discipline = schedule.Discipline?.Name,
+						Group = formGroup.FullName,
+						Teacher = schedule.Teacher?.FullName,
+						TeacherId = schedule.TeacherId,
+						Link = schedule.Link
 					});
 
 				// Generate dates from schedule's recurring RRule pattern only
@@ -125,8 +97,8 @@ namespace galneTra.Academics.Scheduling
 						var roomAvailability = await IsRoomFree(
 							roomId: schedule.RoomId.Value,
 							weekDays: [scheduleDate.DayOfWeek],
-							excludeScheduleId: form.ExcludeScheduleId == 0 ? null : form.ExcludeScheduleId,
-							excludeGroupId: form.ExcludeGroupId == 0 ? null : form.ExcludeGroupId,
+							excludeScheduleId: schedule.Id,
+							excludeGroupId: null,
 							queryFilter: new SearchFilter
 							{
 								StartOn = scheduleDate,
@@ -136,9 +108,9 @@ namespace galneTra.Academics.Scheduling
 
 						// An event is yielded only when the result wraps an IResult. Any other
 						// action result yields nothing for this date.
-						if (roomAvailability is ObjectResult roomResult && roomResult.Value is IResult roomResultModel)
+						if (roomAvailability is var roomResultModel)
 						{
-							var room = await Factory.Models.Rooms.FindAsync(schedule.RoomId.Value, token: token);
+							var room = schedule.Room;
 							// If the room is missing, the rest of this date's checks are skipped,
 							// including the group, staff and roster checks, because continue moves
 							// to the next date.
@@ -146,7 +118,7 @@ namespace galneTra.Academics.Scheduling
 
 							// Only the Minutes component of EndsIn is used, not TotalMinutes. For
 							// example, 1 h 30 min adds 30 minutes.
-							var end = schedule.StartTime.Add(System.TimeSpan.FromMinutes(schedule.EndsIn.Minutes));
+							var end = endTime;
 
 							// Error maps to Conflict, Warning maps to Warning, and anything else
 							// maps to OK. Pending is not distinguished for rooms.
@@ -155,29 +127,24 @@ namespace galneTra.Academics.Scheduling
 								new ScheduleEvent
 								{
 									EventDate = scheduleDate.UtcDateTime,
-									Room = room,
-									RoomId = schedule.RoomId.Value,
-									StartAt = schedule.StartTime,
-									EndAt = end,
-									Status = roomResultModel.State == ResultState.Error
-										? EventStatus.Conflict
-										: roomResultModel.State == ResultState.Warning
-											? EventStatus.Warning
-											: EventStatus.OK,
-									Warnings = roomResultModel.Messages
+									Room = room.Name,
+									StartAt = startTime,
+									EndsAt = end,
+									Status = roomResultModel is galneTra.Platform.Standard.Models.Error ? EventStatus.Conflict : EventStatus.OK,
+									Warnings = (roomResultModel as galneTra.Platform.Standard.Models.Error)?.Detail
 								});
 						}
 					}
 
 					// 2. Check Group Availability (if specified)
-					if (schedule.GroupId.HasValue)
+					if (formGroup != null)
 					{
 						var groupAvailability = await IsGroupFree(
-							groupId: schedule.GroupId.Value,
+							groupId: formGroup.Id,
 							weekDays: [scheduleDate.DayOfWeek],
-							forRequirement: schedule.ForRequirement,
-							excludeScheduleId: form.ExcludeScheduleId == 0 ? null : form.ExcludeScheduleId,
-							excludeGroupId: form.ExcludeGroupId == 0 ? null : form.ExcludeGroupId,
+							forRequirement: formGroup.Requirement,
+							excludeScheduleId: schedule.Id,
+							excludeGroupId: null,
 							queryFilter: new SearchFilter
 							{
 								StartOn = scheduleDate,
@@ -185,30 +152,25 @@ namespace galneTra.Academics.Scheduling
 							},
 							token: token);
 
-						if (groupAvailability is ObjectResult groupResult && groupResult.Value is IResult groupResultModel)
+						if (groupAvailability is var groupResultModel)
 						{
-							var group = await Factory.Models.Groups.FindAsync(schedule.GroupId.Value, token: token);
+							var group = formGroup;
 							// If the group is missing, every remaining check for this date is
 							// skipped, not just the group event.
 							if (group == null) continue;
 
-							var end = schedule.StartTime.Add(System.TimeSpan.FromMinutes(schedule.EndsIn.Minutes));
+							var end = endTime;
 
 							yield return ((
 								id: 0, attendantId: null, roleId: 0, accountId: null),
 								new ScheduleEvent
 								{
 									EventDate = scheduleDate.UtcDateTime,
-									Group = group,
-									GroupId = schedule.GroupId.Value,
-									StartAt = schedule.StartTime,
-									EndAt = end,
-									Status = groupResultModel.State == ResultState.Error
-										? EventStatus.Conflict
-										: groupResultModel.State == ResultState.Warning
-											? EventStatus.Warning
-											: EventStatus.OK,
-									Warnings = groupResultModel.Messages
+									Group = group.FullName,
+									StartAt = startTime,
+									EndsAt = end,
+									Status = groupResultModel is galneTra.Platform.Standard.Models.Error ? EventStatus.Conflict : EventStatus.OK,
+									Warnings = (groupResultModel as galneTra.Platform.Standard.Models.Error)?.Detail
 								});
 						}
 					}
@@ -224,7 +186,7 @@ namespace galneTra.Academics.Scheduling
 							// The staff record is found by the key taken from the supervisor's
 							// person id. Person is dereferenced with the null-forgiving operator,
 							// so a null Person throws.
-							var staff = await Factory.Models.Staffs.FindAsync(supervisor.Staff.Person!.Id, token: token);
+							var staff = supervisor;
 							// A staff member who cannot be found only skips this supervisor; the
 							// rest are still checked.
 							if (staff == null) continue;
@@ -232,8 +194,8 @@ namespace galneTra.Academics.Scheduling
 							var supervisorAvailability = await IsStaffFree(
 								staffId: staff.Id,
 								weekDays: [scheduleDate.DayOfWeek],
-								excludeScheduleId: form.ExcludeScheduleId == 0 ? null : form.ExcludeScheduleId,
-								excludeGroupId: form.ExcludeGroupId == 0 ? null : form.ExcludeGroupId,
+								excludeScheduleId: schedule.Id,
+								excludeGroupId: null,
 								queryFilter: new SearchFilter
 								{
 									StartOn = scheduleDate,
@@ -243,47 +205,41 @@ namespace galneTra.Academics.Scheduling
 
 							// Staff results add a fourth mapping: Pending becomes
 							// EventStatus.Pending.
-							if (supervisorAvailability is ObjectResult supervisorResult && supervisorResult.Value is IResult supervisorResultModel)
+							if (supervisorAvailability is var supervisorResultModel)
 							{
-								var end = schedule.StartTime.Add(System.TimeSpan.FromMinutes(schedule.EndsIn.Minutes));
+								var end = endTime;
 
 								yield return ((
 									id: 0, attendantId: null, roleId: 1, accountId: null),
 									new ScheduleEvent
 									{
 										EventDate = scheduleDate.UtcDateTime,
-										Staff = staff,
-										StaffId = staff.Id,
-										StartAt = schedule.StartTime,
-										EndAt = end,
-										Status = supervisorResultModel.State == ResultState.Error
-											? EventStatus.Conflict
-											: supervisorResultModel.State == ResultState.Warning
-												? EventStatus.Warning
-												: supervisorResultModel.State == ResultState.Pending
-													? EventStatus.Pending
-													: EventStatus.OK,
-										Warnings = supervisorResultModel.Messages
+										Teacher = staff.FullName,
+										TeacherId = staff.Id,
+										StartAt = startTime,
+										EndsAt = end,
+										Status = supervisorResultModel is galneTra.Platform.Standard.Models.Error ? EventStatus.Conflict : EventStatus.OK,
+										Warnings = (supervisorResultModel as galneTra.Platform.Standard.Models.Error)?.Detail
 									});
 							}
 						}
 					}
 
 					// 4. Check Teacher Availability (for each teacher)
-					if (schedule.Teachers != null)
+					if (schedule.Teacher != null)
 					{
-						foreach (var teacher in schedule.Teachers)
+						foreach (var teacher in new[] { schedule.Teacher })
 						{
 							// The lookup uses the teacher's person id as the Staff key, the same
 							// as for supervisors.
-							var staff = await Factory.Models.Staffs.FindAsync(teacher.Staff.Person!.Id, token: token);
+							var staff = teacher;
 							if (staff == null) continue;
 
 							var teacherAvailability = await IsStaffFree(
 								staffId: staff.Id,
 								weekDays: [scheduleDate.DayOfWeek],
-								excludeScheduleId: form.ExcludeScheduleId == 0 ? null : form.ExcludeScheduleId,
-								excludeGroupId: form.ExcludeGroupId == 0 ? null : form.ExcludeGroupId,
+								excludeScheduleId: schedule.Id,
+								excludeGroupId: null,
 								queryFilter: new SearchFilter
 								{
 									StartOn = scheduleDate,
@@ -291,29 +247,22 @@ namespace galneTra.Academics.Scheduling
 								},
 								token: token);
 
-							if (teacherAvailability is ObjectResult teacherResult && teacherResult.Value is IResult teacherResultModel)
+							if (teacherAvailability is var teacherResultModel)
 							{
-								var end = schedule.StartTime.Add(System.TimeSpan.FromMinutes(schedule.EndsIn.Minutes));
+								var end = endTime;
 
 								yield return ((
 									id: 0, attendantId: null, roleId: 2, accountId: null),
 									new ScheduleEvent
 									{
 										EventDate = scheduleDate.UtcDateTime,
-										Staff = staff,
-										StaffId = staff.Id,
-										DisciplineId = teacher.DisciplineId,
-										Discipline = teacher.Discipline,
-										StartAt = schedule.StartTime,
-										EndAt = end,
-										Status = teacherResultModel.State == ResultState.Error
-											? EventStatus.Conflict
-											: teacherResultModel.State == ResultState.Warning
-												? EventStatus.Warning
-												: teacherResultModel.State == ResultState.Pending
-													? EventStatus.Pending
-													: EventStatus.OK,
-										Warnings = teacherResultModel.Messages
+										Teacher = staff.FullName,
+										TeacherId = staff.Id,
+																				Discipline = schedule.Discipline?.Name,
+										StartAt = startTime,
+										EndsAt = end,
+										Status = teacherResultModel is galneTra.Platform.Standard.Models.Error ? EventStatus.Conflict : EventStatus.OK,
+										Warnings = (teacherResultModel as galneTra.Platform.Standard.Models.Error)?.Detail
 									});
 							}
 						}
@@ -326,14 +275,14 @@ namespace galneTra.Academics.Scheduling
 						{
 							// The lookup uses the grader's person id as the Staff key, the same as
 							// for supervisors.
-							var staff = await Factory.Models.Staffs.FindAsync(grader.Staff.Person!.Id, token: token);
+							var staff = grader;
 							if (staff == null) continue;
 
 							var graderAvailability = await IsStaffFree(
 								staffId: staff.Id,
 								weekDays: [scheduleDate.DayOfWeek],
-								excludeScheduleId: form.ExcludeScheduleId == 0 ? null : form.ExcludeScheduleId,
-								excludeGroupId: form.ExcludeGroupId == 0 ? null : form.ExcludeGroupId,
+								excludeScheduleId: schedule.Id,
+								excludeGroupId: null,
 								queryFilter: new SearchFilter
 								{
 									StartOn = scheduleDate,
@@ -341,48 +290,41 @@ namespace galneTra.Academics.Scheduling
 								},
 								token: token);
 
-							if (graderAvailability is ObjectResult graderResult && graderResult.Value is IResult graderResultModel)
+							if (graderAvailability is var graderResultModel)
 							{
-								var end = schedule.StartTime.Add(System.TimeSpan.FromMinutes(schedule.EndsIn.Minutes));
+								var end = endTime;
 
 								yield return ((
 									id: 0, attendantId: null, roleId: 3, accountId: null),
 									new ScheduleEvent
 									{
 										EventDate = scheduleDate.UtcDateTime,
-										Staff = staff,
-										StaffId = staff.Id,
-										DisciplineId = grader.DisciplineId,
-										Discipline = grader.Discipline,
-										StartAt = schedule.StartTime,
-										EndAt = end,
-										Status = graderResultModel.State == ResultState.Error
-											? EventStatus.Conflict
-											: graderResultModel.State == ResultState.Warning
-												? EventStatus.Warning
-												: graderResultModel.State == ResultState.Pending
-													? EventStatus.Pending
-													: EventStatus.OK,
-										Warnings = graderResultModel.Messages
+										Teacher = staff.FullName,
+										TeacherId = staff.Id,
+																				Discipline = schedule.Discipline?.Name,
+										StartAt = startTime,
+										EndsAt = end,
+										Status = graderResultModel is galneTra.Platform.Standard.Models.Error ? EventStatus.Conflict : EventStatus.OK,
+										Warnings = (graderResultModel as galneTra.Platform.Standard.Models.Error)?.Detail
 									});
 							}
 						}
 					}
 
 					// 6. Check Student Roster Availability (for each student)
-					if (schedule.Rosters != null)
+					if (formGroup.Enrollments != null)
 					{
-						foreach (var student in schedule.Rosters)
+						foreach (var student in formGroup.Enrollments)
 						{
 							// Students are checked through IsStaffFree with the found person's id.
-							var person = await Academics.Schools.FindAsync(student.Id, token: token);
+							var person = student.Student;
 							if (person == null) continue;
 
 							var studentAvailability = await IsStaffFree(
 								staffId: person.Id,
 								weekDays: [scheduleDate.DayOfWeek],
-								excludeScheduleId: form.ExcludeScheduleId == 0 ? null : form.ExcludeScheduleId,
-								excludeGroupId: form.ExcludeGroupId == 0 ? null : form.ExcludeGroupId,
+								excludeScheduleId: schedule.Id,
+								excludeGroupId: null,
 								queryFilter: new SearchFilter
 								{
 									StartOn = scheduleDate,
@@ -390,9 +332,9 @@ namespace galneTra.Academics.Scheduling
 								},
 								token: token);
 
-							if (studentAvailability is ObjectResult studentResult && studentResult.Value is IResult studentResultModel)
+							if (studentAvailability is var studentResultModel)
 							{
-								var end = schedule.StartTime.Add(System.TimeSpan.FromMinutes(schedule.EndsIn.Minutes));
+								var end = endTime;
 
 								// Only roster rows set attendantId, to the person's id. Every
 								// other row leaves it null.
@@ -406,20 +348,12 @@ namespace galneTra.Academics.Scheduling
 									new ScheduleEvent
 									{
 										EventDate = scheduleDate.UtcDateTime,
-										Student = person,
-										StudentId = person.Id,
-										DisciplineId = schedule.DisciplineId,
-										Discipline = schedule.Discipline,
-										StartAt = schedule.StartTime,
-										EndAt = end,
-										Status = studentResultModel.State == ResultState.Error
-											? EventStatus.Conflict
-											: studentResultModel.State == ResultState.Warning
-												? EventStatus.Warning
-												: studentResultModel.State == ResultState.Pending
-													? EventStatus.Pending
-													: EventStatus.OK,
-										Warnings = studentResultModel.Messages
+										Description = person.Account?.FullName,
+										Discipline = schedule.Discipline?.Name,
+										StartAt = startTime,
+										EndsAt = end,
+										Status = studentResultModel is galneTra.Platform.Standard.Models.Error ? EventStatus.Conflict : EventStatus.OK,
+										Warnings = (studentResultModel as galneTra.Platform.Standard.Models.Error)?.Detail
 									});
 							}
 						}
@@ -444,15 +378,13 @@ namespace galneTra.Academics.Scheduling
 			long? excludeScheduleId,
 			long? excludeGroupId,
 			SearchFilter queryFilter,
-			CancellationToken token) =>
-			await Execute(async token =>
+			CancellationToken token)
 			{
 				// Simple live conflict check: does any other schedule occupy this room on the requested days?
-				var query = Schedules
+				var query = Schedules()
 					.Where(e => e.RoomId == roomId
-						&& e.Thrush == 0
 						&& e.RRule != null // We only check recurring schedules in this preview
-						&& e.RRule.ByDay.Select(c => c.DayOfWeek).Any(d => weekDays.Contains(d))
+						&& e.RRule.ByDay!.Any(d => weekDays.Contains(d))
 					)
 					.AsQueryable();
 
@@ -462,27 +394,18 @@ namespace galneTra.Academics.Scheduling
 					query = query.Where(e => e.Id != excludeScheduleId.Value);
 
 				if (excludeGroupId.HasValue)
-					query = query.Where(e => e.GroupId != excludeGroupId.Value);
+					query = query.Where(e => !e.Discipline!.Courses.Any(c => c.GroupId == excludeGroupId.Value));
 
 				// Any single matching schedule counts as a conflict. The result is reported with
 				// an Info-level message.
 				var conflict = await query.FirstOrDefaultAsync(token);
 
 				if (conflict is not null)
-				{
-					var result = Result.Info(new Resource<SchedulingLocalizer>(x => x.RoomIsOccupied));
-
-					Result messages = result;
-
-					return new { Messages = messages };
-				}
+					return Error(R.Room_is_busy);
 
 				// Room is free
-				return new
-				{
-					Result = Result.Ok(new Resource<SchedulingLocalizer>(x => x.IsAvailable))
-				};
-			}, token);
+				return Ok;
+			}
 
 		/// <summary>
 		/// Checks if one or more staff members are available (free) at given weekdays.
@@ -500,14 +423,12 @@ namespace galneTra.Academics.Scheduling
 			long? excludeScheduleId,
 			long? excludeGroupId,
 			SearchFilter queryFilter,
-			CancellationToken token) =>
-			await Execute(async token =>
+			CancellationToken token)
 			{
 				// Simple live conflict check: does any other schedule occupy any of these staff on the requested days?
-				var query = Schedules
-					.Where(e => e.Thrush == 0
-						&& e.RRule != null // We only check recurring schedules in this preview
-						&& e.RRule.ByDay.Select(c => c.DayOfWeek).Any(d => weekDays.Contains(d))
+				var query = Schedules()
+					.Where(e => e.RRule != null // We only check recurring schedules in this preview
+						&& e.RRule.ByDay!.Any(d => weekDays.Contains(d))
 					)
 					.AsQueryable();
 
@@ -516,26 +437,17 @@ namespace galneTra.Academics.Scheduling
 					query = query.Where(e => e.Id != excludeScheduleId.Value);
 
 				if (excludeGroupId.HasValue)
-					query = query.Where(e => e.GroupId != excludeGroupId.Value);
+					query = query.Where(e => !e.Discipline!.Courses.Any(c => c.GroupId == excludeGroupId.Value));
 
 				// The first matching schedule is treated as the conflict.
 				var conflict = await query.FirstOrDefaultAsync(token);
 
 				if (conflict is not null)
-				{
-					var result = Result.Info(new Resource<SchedulingLocalizer>(x => x.RoomIsOccupied));
-
-					Result messages = result;
-
-					return new { Messages = messages };
-				}
+					return Error(R.Staff_is_busy);
 
 				// Staff is free
-				return new
-				{
-					Result = Result.Ok(new Resource<SchedulingLocalizer>(x => x.IsAvailable))
-				};
-			}, token);
+				return Ok;
+			}
 
 		/// <summary>
 		/// Checks if the materialized enrollment state for a single student belonging to a specific group is available/has no conflict at given weekdays.
@@ -556,15 +468,13 @@ namespace galneTra.Academics.Scheduling
 			long? excludeScheduleId,
 			long? excludeGroupId,
 			SearchFilter queryFilter,
-			CancellationToken token) =>
-			await Execute(async token =>
+			CancellationToken token)
 			{
 				// Simple live conflict check: does any other schedule occupy this group on the requested days?
-				var query = Schedules
-					.Where(e => e.GroupId == groupId
-						&& e.Thrush == 0
+				var query = Schedules()
+					.Where(e => e.Discipline!.Courses.Any(c => c.DeletedOn == null && c.GroupId == groupId)
 						&& e.RRule != null // We only check recurring schedules in this preview
-						&& e.RRule.ByDay.Select(c => c.DayOfWeek).Any(d => weekDays.Contains(d))
+						&& e.RRule.ByDay!.Any(d => weekDays.Contains(d))
 					)
 					.AsQueryable();
 
@@ -574,25 +484,16 @@ namespace galneTra.Academics.Scheduling
 					query = query.Where(e => e.Id != excludeScheduleId.Value);
 
 				if (excludeGroupId.HasValue)
-					query = query.Where(e => e.GroupId != excludeGroupId.Value);
+					query = query.Where(e => !e.Discipline!.Courses.Any(c => c.GroupId == excludeGroupId.Value));
 
 				var conflict = await query.FirstOrDefaultAsync(token);
 
 				if (conflict is not null)
-				{
-					var result = Result.Info(new Resource<SchedulingLocalizer>(x => x.RoomIsOccupied));
-
-					Result messages = result;
-
-					return new { Messages = messages };
-				}
+					return Error(R.Group_is_busy);
 
 				// Group is free
-				return new
-				{
-					Result = Result.Ok(new Resource<SchedulingLocalizer>(x => x.IsAvailable))
-				};
-			}, token);
+				return Ok;
+			}
 
 
 		/// <summary>
@@ -612,35 +513,22 @@ namespace galneTra.Academics.Scheduling
 		/// </returns>
 		public async IAsyncEnumerable<DateSpan> Holidays(QueryFilter queryFilter, [EnumeratorCancellation] CancellationToken token)
 		{
-			// The campaign must belong to the organisation whose Identifier matches the filter. A
-			// null identifier matches only organisations whose identifier is null.
-			var campaigns = Academics.Campaigns
-				.Include(e => e.Organization)
-				.Where(e => e.Organization!.Identifier == queryFilter.OrganizationIdentifier)
+			// The holidays are the date spans of the filter's organisation.
+			var organizationId = (long?)queryFilter.OrganizationId;
+			var spans = _repository.Of<DateSpan>(true)
+				.Where(e => organizationId == null || e.OrganizationId == organizationId)
 				.AsQueryable();
 
-			// Filter by Year (Campaign is annual)
+			// This is a range-overlap test: a span qualifies if it starts on or before the end of
+			// the filter and ends on or after its start. The filter is applied only when both
+			// bounds are given.
 			if (queryFilter.StartOn.HasValue && queryFilter.EndsOn.HasValue)
 			{
-				// This is a range-overlap test: a campaign qualifies if it starts on or before the
-				// end of the filter and ends on or after its start. The filter is applied only
-				// when both bounds are given; otherwise every campaign of the organisation is a
-				// candidate.
-				campaigns = campaigns.Where(e =>
-					e.StartOn <= queryFilter.EndsOn && e.EndsOn >= queryFilter.StartOn);
+				spans = spans.Where(e =>
+					e.RRule.StartOn <= queryFilter.EndsOn && e.RRule.EndsOn >= queryFilter.StartOn);
 			}
 
-			// When several campaigns qualify, the one that starts latest wins, so only one
-			// campaign's extended schedule is ever returned.
-			var campaign = await campaigns
-				.OrderByDescending(c => c.StartOn)
-				.FirstOrDefaultAsync(token);
-
-			// With no matching campaign the sequence is empty rather than an error.
-			if (campaign is null) yield break;
-
-			// Extract the extended schedule dates of the campaign
-			foreach (var e in campaign.ExtendedSchedule)
+			await foreach (var e in spans.AsAsyncEnumerable().WithCancellation(token))
 			{
 				yield return e;
 			}
@@ -654,52 +542,9 @@ namespace galneTra.Academics.Scheduling
 		/// <param name="scheduleOwner">The kind of resource time-blocking ledger.</param>
 		/// <param name="token">A cancellation token to monitor for requests to abort the operation.</param>
 		/// <returns>An asynchronous stream of schedule events.</returns>
-		public async IAsyncEnumerable<ScheduleEvent> ByDaily(long ownerId, DateTimeOffset scheduleDate, EntityKind scheduleOwner, [EnumeratorCancellation] CancellationToken token)
-		{
-			var queryFilter = new QueryFilter()
-				.WhereBetween(scheduleDate);
-
-			switch (scheduleOwner)
-			{
-				// Undefined falls back to organisation scope.
-				case EntityKind.Undefined or EntityKind.Organization:
-					queryFilter.OrganizationId = ownerId;
-					break;
-				case EntityKind.Staff:
-					queryFilter.StaffId = ownerId;
-					break;
-				case EntityKind.Person:
-					queryFilter.StudentId = ownerId;
-					break;
-				case EntityKind.Account:
-					queryFilter.AttendantId = ownerId;
-					break;
-				case EntityKind.Group:
-					queryFilter.GroupId = ownerId;
-					// Group, course and class scopes each clear the other two keys, so only one of
-					// them narrows the query.
-					queryFilter.CourseCode = null;
-					queryFilter.Code = null;
-					break;
-				case EntityKind.Course:
-					queryFilter.GroupId = null;
-					queryFilter.CourseCode = ownerId;
-					queryFilter.Code = null;
-					break;
-				// Classroom and Class share the Code key.
-				case EntityKind.Classroom:
-				case EntityKind.Class:
-					queryFilter.GroupId = null;
-					queryFilter.CourseCode = null;
-					queryFilter.Code = ownerId;
-					break;
-			}
-
-			await foreach (var @event in Events(queryFilter, token))
-			{
-				yield return @event;
-			}
-		}
+		public IAsyncEnumerable<ScheduleEvent> ByDaily(long ownerId, DateTimeOffset scheduleDate, EntityKind scheduleOwner, CancellationToken token) =>
+			// One day's events per owner kind are built by DailySchedules (SchedulesService.6).
+			DailySchedules(ownerId, scheduleOwner, scheduleDate, token);
 
 		/// <summary>
 		/// Retrieves all times schedule event(ex.: matriculation, class, delivery, invoice, staff duties, accession etc.).
@@ -765,14 +610,8 @@ namespace galneTra.Academics.Scheduling
 		{
 			// Only the first non-archived contract that has a staff record is used. An account
 			// with none yields no events.
-			var staff = await Security.Accounts
-				.Where(a => a.Id == accountId)
-				.Select(a => a.Person!.ContractPersons
-					.Where(e => !e.IsArchived)
-					.Select(e => e.Staff)
-					.Where(s => s != null)
-					.FirstOrDefault()
-				)
+			var staff = await _repository.Of<Staff>(true)
+				.Where(s => s.AccountId == accountId && s.DeletedOn == null)
 				.FirstOrDefaultAsync(token);
 
 			if (staff is not null)
@@ -799,7 +638,7 @@ namespace galneTra.Academics.Scheduling
 			// and its group teaches the discipline. Distinct removes a student enrolled through
 			// several groups.
 			return _repository.Of<Enrollment>(true)
-				.Where(e => e.Status != EnrollmentStatus.Undefined
+				.Where(e => e.Status != EnrollmentStatus.Waiting
 					&& e.Campaign!.StartOn <= date && e.Campaign.EndsOn >= date
 					&& e.Group!.Courses.Any(c => c.DisciplineId == disciplineId))
 				.Select(e => e.Student)
@@ -813,7 +652,7 @@ namespace galneTra.Academics.Scheduling
 			// The campaign must overlap the filter range in one of three ways: it covers the whole
 			// range, it starts inside it, or it ends inside it.
 			return _repository.Of<Enrollment>(true)
-				.Where(e => e.Status != EnrollmentStatus.Undefined
+				.Where(e => e.Status != EnrollmentStatus.Waiting
 					&& e.Group!.Courses.Any(c => c.DisciplineId == disciplineId)
 					&& (
 						(e.Campaign!.StartOn <= queryFilter.StartOn && e.Campaign.EndsOn >= queryFilter.EndsOn)
@@ -835,8 +674,7 @@ namespace galneTra.Academics.Scheduling
 		/// </returns>
 		public async IAsyncEnumerable<ScheduleEvent> Events(Group group, DateTimeOffset scheduleDate, [EnumeratorCancellation] CancellationToken token)
 		{
-			var queryFilter = QueryFilter.Like(scheduleDate)
-				.WhereBetween(scheduleDate);
+			var queryFilter = new QueryFilter(scheduleDate);
 
 			// A null group leaves GroupId null, so the query is not narrowed by group.
 			queryFilter.GroupId = group?.Id;
@@ -925,12 +763,9 @@ namespace galneTra.Academics.Scheduling
 		/// </returns>
 		public async IAsyncEnumerable<ScheduleEvent> StaffSchedules(Id? staffId, DateTimeOffset scheduleDate, [EnumeratorCancellation] CancellationToken token)
 		{
-			var queryFilter = QueryFilter.Like(scheduleDate)
-				.OrderByDescending(c => c.StartOn);
+			var queryFilter = new QueryFilter(scheduleDate);
 
 			queryFilter.StaffId = staffId?.Value;
-			// Only teacher-role events are requested for the staff member.
-			queryFilter.RoleId = Roles.Teacher;
 
 			await foreach (var schedule in Events(queryFilter, token))
 			{
@@ -948,38 +783,17 @@ namespace galneTra.Academics.Scheduling
 		/// </returns>
 		public async IAsyncEnumerable<ScheduleEvent> Events(QueryFilter queryFilter, [EnumeratorCancellation] CancellationToken token)
 		{
-			Id? staffId;
-			if ((staffId = queryFilter.StaffId) is not null)
-			{
-				// StaffId is cleared before EventsCore runs, so the organisation-wide pass below
-				// is not narrowed to this staff member. That staff member's events come only from
-				// EmptyMarkEvents.
-				queryFilter.StaffId = null;
-				/// Schedule scheduleDay for exam without specific questions 
-				/// for computing absence or late for each teacher.
-				await foreach (var schedule in EmptyMarkEvents(staffId, queryFilter, CancellationToken.None))
-				{
-					yield return schedule; // of exam schedule of the staff
-				}
-			}
+			// The schedules the filter selects (staff, student, group, room, dates) are expanded into
+			// one event per occurrence of their rule.
+			var schedules = await Schedules(queryFilter)
+				.Include(e => e.Teacher).ThenInclude(e => e!.Account)
+				.Include(e => e.Room)
+				.Include(e => e.Discipline)
+				.ToListAsync(token);
 
-			// If no organisation has this identifier, only the staff events above, if any, are
-			// yielded.
-			var orgIds = await Organizations
-				.Where(o => o.Identifier == queryFilter.OrganizationIdentifier)
-				.Select(o => o.Id)
-				.ToArrayAsync(token);
-
-			foreach (var orgId in orgIds)
+			foreach (var schedule in schedules.SelectMany(e => ToScheduleEvents(e, queryFilter, _account?.Id)))
 			{
-				// Each matching organisation is streamed in turn, so the same identifier spread
-				// across several organisations yields their events one after another.
-				// CancellationToken.None is passed on here, so the caller's token does not stop
-				// these inner queries.
-				await foreach (var schedule in EventsCore(orgId, queryFilter, CancellationToken.None))
-				{
-					yield return schedule;
-				}
+				yield return schedule;
 			}
 		}
 
@@ -1047,7 +861,7 @@ namespace galneTra.Academics.Scheduling
 			@event.CanAssignSupervisor = false;
 			@event.CanAssignGrader = false;
 			@event.CanAssignTeacher = false;
-			@event.Action = isWriter ? EntityAction.Update : EntityAction.Undefined;
+			@event.Action = isWriter ? EntityAction.Update : EntityAction.Default;
 
 			return @event;
 		}

@@ -4,7 +4,6 @@ using galneTra.Academics.Models.Schedules;
 using galneTra.Academics.Models.Studies;
 using galneTra.Platform.Standard.Constructs.API;
 using galneTra.Platform.Standard.Constructs.Types;
-using galneTra.Platform.Standard.Extensions.Exceptions.Api.AI;
 using galneTra.Platform.Standard.Models.Definition.Dates;
 using galneTra.Platform.Standard.Models.Settings;
 using galneTra.Platform.Models.Hr;

@@ -25,6 +25,9 @@ namespace galneTra.Academics.AI
                 ApiKey = chatGptSetting.Secret,
                 OrganizationId = chatGptSetting.Key
             };
+            // Requests go to the configured endpoint when one is set.
+            if (chatGptSetting.Endpoint is { } endpoint)
+                _openAiConfig.ApiUrl = endpoint.ToString();
         }
 
         public async IAsyncEnumerable<ChatCompletionMessage> Ask(

@@ -21,7 +21,6 @@ using static galneTra.Platform.Standard.Lang;
 using galneTra.Academics.ViewModels.Studies.Activities;
 using galneTra.Academics.Models.Studies;
 using galneTra.Academics.Models.Schedules;
-using galneTra.Academics.Models.Presence;
 using galneTra.Academics.Studies.Fakes;
 using System.Collections.Generic;
 
@@ -59,7 +58,7 @@ namespace galneTra.Academics.Studies
                 a.Description = form.Name;
             }
 
-            return Ok();
+            return Ok;
         });
 
         public Task<ActivityModel> Get(Id id, CancellationToken token) => GetAsync<ActivityModel>(id);
@@ -122,12 +121,13 @@ namespace galneTra.Academics.Studies
             var activityRoom = activity.Rooms.FirstOrDefault();
             if (activityRoom != null)
             {
-                activityRoom.Room = room;
+                activity.Rooms.Remove(activityRoom);
+                activity.Rooms.Add(room);
             }
             else
             {
                 activity.Rooms.Clear();
-                activity.Rooms.Add(new ActivityRoom { Room = room });
+                activity.Rooms.Add(room);
             }
 
             return await OkAsync();
@@ -143,13 +143,11 @@ namespace galneTra.Academics.Studies
 
             var activity = await _repository.Of<Activity>().Include(a => a.Rooms).FirstAsync(a => a.Id == id, token);
             // Unlinking a room that is not linked still returns Ok, so the call can be repeated.
-            var activityRoom = activity.Rooms.FirstOrDefault(ar => ar.Room.Id == room.Id);
+            var activityRoom = activity.Rooms.FirstOrDefault(ar => ar.Id == room.Id);
             if (activityRoom != null)
             {
-                // The link is taken out of the collection and also stamped with a UTC deletion
-                // time.
+                // The link is taken out of the collection.
                 activity.Rooms.Remove(activityRoom);
-                activityRoom.DeletedOn = DateTime.UtcNow;
             }
 
             return await OkAsync();
@@ -161,55 +159,41 @@ namespace galneTra.Academics.Studies
             [EnumeratorCancellation] CancellationToken token = default
         )
         {
-            // The six predicates follow the order graded, partly graded, non-graded, staff, room
-            // and all. Graded activities can also drop those that already have recorded
-            // attendance.
-            await foreach (var entry in _repository.Of<Activity>(queryFilter.FromCache == "false")
-               .Include(e => e.AttendanceAssignments.Where(aa => aa.DeletedOn == null)).ThenInclude(e => e.Assignment).ThenInclude(e => e.Attendance)
-               .Query(queryFilter, token
-                , a => a.Threshold >= 100 && (excludeAttendanceTaken ? a.AttendanceAssignments.All(aa => aa.Assignment.Attendance == null) : true)
-                , a => a.Threshold >= 75 && a.Threshold < 100
-                , a => a.Threshold < 75
-
-                , a => a.HasStaffRequirement == true
-                , a => a.HasRoomRequirement == true
-
-                , a => true
-                )
+            // Rooms are included for the room filter below.
+            await foreach (var entry in _repository.Of<Activity>()
+               .Query(queryFilter, null, q => q.Include(e => e.Rooms)).AsAsyncEnumerable().WithCancellation(token)
             )
             {
                 // An activity matches a room filter only if it requires a room and has that room
                 // linked. A missing or zero RoomId applies no room filter.
-                if (queryFilter.RoomId > 0 && (!entry.HasRoomRequirement || !entry.Rooms.Any(ar => ar.Room.Id == queryFilter.RoomId!.Value)))
+                if (queryFilter.RoomId > 0 && (!entry.IsRoomRequired || !entry.Rooms.Any(ar => ar.Id == queryFilter.RoomId!.Value)))
                 {
                     continue;
                 }
 
-                // Threshold bands: 100 and above counts as graded, below 75 as non-graded. Values
-                // from 75 to 99 are kept by both grading flags.
-                if (excludeGraded && entry.Threshold >= 100)
+                if (excludeGraded && entry.IsGraded)
                 {
                     continue;
                 }
 
-                if (excludeNonGraded && entry.Threshold < 75)
+                if (excludeNonGraded && !entry.IsGraded)
                 {
                     continue;
                 }
 
-                if (excludeStaffRequired && entry.HasStaffRequirement == true)
+                if (excludeStaffRequired && entry.IsStaffRequired == true)
                 {
                     continue;
                 }
 
-                if (excludeRoomRequired && entry.HasRoomRequirement == true)
+                if (excludeRoomRequired && entry.IsRoomRequired == true)
                 {
                     continue;
                 }
 
                 // An activity whose HasRoomRequirement is null is not removed by this check or by
                 // the room-required check, because both compare with true or false.
-                if (excludeNonRoomActivities && entry.HasRoomRequirement == false)
+                if (excludeNonRoomActivities && entry.IsRoomRequired == false)
                 {
                     continue;
                 }
@@ -226,7 +210,7 @@ namespace galneTra.Academics.Studies
 
             foreach (var ar in activity.Rooms)
             {
-                yield return _mapper.Map<RoomModel>(ar.Room);
+                yield return _mapper.Map<RoomModel>(ar);
             }
         }
 

@@ -22,11 +22,11 @@ public class ClassController(Factory factory) : ApiController<Class, ClassModel,
     {
         // The two ids are passed as a pair in this order, so swapping disciplineId and activityId
         // would look up a different class.
-        var entry = await Crud().GetAsync(token, disciplineId, activityId);
+        var entry = await _repository.FirstAsync(e => e.DisciplineId == disciplineId && e.ActivityId == activityId, token);
         // The entity is mapped to ClassModel so the response carries the view model rather than
         // the stored entity.
-        var mdl = Automap<ClassModel>(entry);
+        var mdl = Map<ClassModel>(entry!);
 
-        return Ok(mdl);
+        return OkAt(mdl);
     }
 }

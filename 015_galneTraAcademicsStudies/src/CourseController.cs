@@ -45,12 +45,12 @@ public class CourseController : ApiController<Course, CourseModel, CourseControl
 			return Ok;
 		});
 
-	public Task<CourseModel> Get(Id id, CancellationToken token) => GetAsync(id);
+	public Task<CourseModel> Get(Id id, CancellationToken token) => GetAsync<CourseModel>(id);
 
-	public async Task<CourseModel> Get(Id groupId, Id disciplineId, CancellationToken token) => await GetAsync(e => e.DisciplineId == disciplineId, token);
+	public async Task<CourseModel> Get(Id groupId, Id disciplineId, CancellationToken token) => Map<CourseModel>((await _repository.FirstAsync(e => e.DisciplineId == disciplineId, token))!);
 
 	public IAsyncEnumerable<CourseModel> Query([FromQuery(Name = "exclude_compulsory")] bool excludeCompulsory, [FromQuery(Name = "exclude_optional")] bool excludeOptional, [FromQuery(Name = "exclude_additional")] bool excludeAdditional, [FromQuery] QueryFilter queryFilter, CancellationToken token) =>
-		QueryAsync(e => e.Include(v => v.Discipline).ThenInclude(v => v.Specialists).Include(v => v.Group.Track).OrderByDescending(v => v.Weight), token);
+		Query<CourseModel>(queryFilter, null, e => e.Include(v => v.Discipline).ThenInclude(v => v.Specialists).Include(v => v.Group.Track).OrderByDescending(v => v.Weight));
 
 	public async Task<IActionResult> Delete(Id groupId, Id disciplineId, CancellationToken token)
 	{

@@ -143,7 +143,7 @@ public class DisciplineController(Platform.Standard.Constructs.Types.Factory fac
 					Requirement = course.Requirement,
 					Weight = course.Weight,
 					WeightString = $"{(course.Group?.Track?.EducationSystem
-						.StudySystem == StudySystem.Average ? R.Coeff_ : R.Credit__)}{course.Weight}",
+						.StudySystem == StudySystem.PerClass ? R.Coeff_ : R.Credit__)}{course.Weight}",
 					Description = marks.Any() ? string.Format(R.Average__0_, (marks.Sum(e =>
 						e.Score) / marks.Count()).ToString($"0.## '/{course.Group?.Track?.EducationSystem
 							.GradingSystem.Max ?? 20}'")) : R.No_exam,

@@ -1,9 +1,6 @@
 using Microsoft.EntityFrameworkCore;
 using Humanizer;
 using AutoMapper;
-using galneTra.Data.Constructs;
-using galneTra.Data.Constructs.Linq;
- using galneTra.Data.Constructs.Linq.Macro;
 using galneTra.Platform.API;
 using galneTra.Platform.Standard.Constructs;
 using galneTra.Platform.Standard.Constructs.Types;
@@ -11,12 +8,12 @@ using galneTra.Platform.Standard.Models.Definition.Shared;
 using galneTra.Platform.Standard.Models.Identifier;
 using galneTra.Academics.Models;
 using galneTra.Academics.Models.Groups;
+using galneTra.Academics.Models.Schedules;
 using galneTra.Academics.Models.Schools;
 using galneTra.Academics.ViewModels;
 using galneTra.Academics.Models.Shared;
 using System.Collections.Concurrent;
 using galneTra.Platform.Standard.Models.Shared;
-using galneTra.Academics.Models.Evaluations.Marks;
 using galneTra.Academics.Models.Examinations;
 using galneTra.Academics.ViewModels.Evaluations.Marks;
 using galneTra.Platform.Models.Security.Identity;
@@ -85,11 +82,11 @@ namespace galneTra.Academics.Studies
                         "Depreciations",
                          "Enrollments",
                     });
-            await foreach (var e in db.Query(queryFilter, token).ConfigureAwait(false))
+            await foreach (var e in db.Query(queryFilter).AsAsyncEnumerable().WithCancellation(token).ConfigureAwait(false))
             {
                 // Each grading system is mapped and yielded as it is read, so callers can stream
                 // results and cancel through the token.
-                yield return e.MapTo<ViewModels.Branches.GradingSystems.GradingSystemModel>(ignores);
+                yield return Map<ViewModels.Branches.GradingSystems.GradingSystemModel>(e);
                 
             }
         }
@@ -99,7 +96,7 @@ namespace galneTra.Academics.Studies
             var db = _repository.Of<GradingSystem>(true).WithLazyLoading(true);
             // A missing EntityId falls back to Id.Empty.
             var e = await db.FirstAsync(queryFilter.EntityId ?? Id.Empty, token);
-            return e.MapTo<ViewModels.Branches.GradingSystems.GradingSystemModel>();
+            return Map<ViewModels.Branches.GradingSystems.GradingSystemModel>(e!);
         }
 
         public async Task<ViewModels.Branches.GradingSystems.GradingSystemModel> GetGradingSystemByEvent(Id eventId, CancellationToken token)
@@ -107,8 +104,8 @@ namespace galneTra.Academics.Studies
             var db = _repository.Of<GradingSystem>(true).WithLazyLoading(true);
             // The event id is passed to the same id lookup as GetGradingSystem, with Id.Empty used
             // when it is null.
-            var e = await db.FirstAsync(eventId ?? Id.Empty, token);
-            return e.MapTo<ViewModels.Branches.GradingSystems.GradingSystemModel>();
+            var e = await db.FirstAsync(eventId, token);
+            return Map<ViewModels.Branches.GradingSystems.GradingSystemModel>(e!);
         }
 
         public async Task<KeyValue<double, double>> Average(ViewModels.QueryFilter queryFilter, CancellationToken token)
@@ -136,166 +133,114 @@ namespace galneTra.Academics.Studies
         /// <returns>
         /// A <see cref="StudentRank"/> describing the student's position among the ranked students.
         /// </returns>
+        public async IAsyncEnumerable<StudentRank> Avg(ViewModels.QueryFilter queryFilter, [System.Runtime.CompilerServices.EnumeratorCancellation] CancellationToken token)
+        {
+            // One entry per enrollment of the group and term, ranked by weighted average.
+            var averages = await Averages([], [], queryFilter.GroupId, queryFilter.CampaignId, token);
+            var enrollments = await _repository.Of<Enrollment>(true)
+                .Where(e => e.GroupId == queryFilter.GroupId && (queryFilter.CampaignId == null || e.CampaignId == queryFilter.CampaignId))
+                .Select(e => new { e.Id, e.StudentId, Group = e.Group.Name })
+                .ToListAsync(token);
+            foreach (var enrollment in enrollments)
+            {
+                var index = averages.FindIndex(e => e.StudentId == enrollment.StudentId);
+                yield return new StudentRank
+                {
+                    EnrollmentId = enrollment.Id,
+                    Group = enrollment.Group,
+                    TotalStudents = averages.Count,
+                    Rank = index + 1,
+                    Avg = index < 0 ? string.Empty : $"{averages[index].Average:0.##}",
+                    AvgFirst = averages.Count == 0 ? null : $"{averages[0].Average:0.##}",
+                    AvgLast = averages.Count == 0 ? null : $"{averages[^1].Average:0.##}",
+                    AvgClass = averages.Count == 0 ? null : $"{averages.Average(e => e.Average):0.##}",
+                };
+            }
+        }
+
+        /// <summary>
+        /// Computes the rank of a student based on the average score across the selected disciplines and activities.
+        /// </summary>
+        /// <param name="disciplineIds">IDs of the disciplines to include in the ranking. An empty array includes all disciplines.</param>
+        /// <param name="activityIds">IDs of the marked activities to include in the ranking. An empty array includes all activities.</param>
+        /// <param name="queryFilter">Query filter used to select the student, group and term.</param>
+        /// <param name="token">Cancellation token for the async operation.</param>
         public async Task<StudentRank> Rank(Id[] disciplineIds, Id[] activityIds, ViewModels.QueryFilter queryFilter, CancellationToken token)
         {
-            var db = _repository.Of<Account>(true).WithLazyLoading(true);
-
-            // The ids are converted to nullable longs so they compare directly with the nullable
-            // DisciplineId and ActivityId of scheduled events.
-            var disciplineIdsLong = disciplineIds.Select(e => (long?)e).ToArray();
-            var activityIdsLong = activityIds.Select(e => (long?)e).ToArray();
-            // Branch, center and year default to Id.Empty when absent from the filter; the
-            // enrollment is read before the marks query because its BranchYearId scopes the peer
-            // group there.
-            var enrollment = await _repository
-                .Of<Enrollment>(true).WithLazyLoading(true)
-                .WhereCond(new MacroCond()
-                    .Branch(queryFilter.BranchId ?? Id.Empty)
-                    .Center(queryFilter.CenterId ?? Id.Empty)
-                    .Year(queryFilter.YearId ?? Id.Empty)
-                )
+            // The peers are the students enrolled in the same group and term as the student's
+            // first matching enrollment.
+            var enrollment = await _repository.Of<Enrollment>(true)
+                .Where(e => e.StudentId == queryFilter.StudentId
+                            && (queryFilter.GroupId == null || e.GroupId == queryFilter.GroupId)
+                            && (queryFilter.CampaignId == null || e.CampaignId == queryFilter.CampaignId))
                 .FirstOrDefaultAsync(token);
-
             var student = await _repository.Of<Student>(true).WithLazyLoading(true).FirstAsync(queryFilter.StudentId, token);
 
-            // Events for the branch, center and year are loaded whole and filtered in memory by
-            // discipline and activity.
-            var events = await _repository
-                .Of<ScheduledEvent>(true).WithLazyLoading(true)
-                .WhereCond(new MacroCond()
-                    .Branch(queryFilter.BranchId ?? Id.Empty)
-                    .Center(queryFilter.CenterId ?? Id.Empty)
-                    .Year(queryFilter.YearId ?? Id.Empty))
-                .Project(e => new { e.Id, e.DisciplineId, e.ActivityId })
-                .ToArrayAsync(cancellationToken: token);
-
-            // An empty discipline or activity array disables that filter, matching the documented
-            // "empty includes all" rule.
-            var scheduleIds = events
-                .Where(e =>
-                    (disciplineIdsLong.Length == 0 || disciplineIdsLong.Contains(e.DisciplineId)) &&
-                    (activityIdsLong.Length == 0 || activityIdsLong.Contains(e.ActivityId)))
-                .Select(e => e.Id)
-                .ToArray();
-
-            // Weighted average per student: sum(score × coeff) / sum(coeff), restricted to passed
-            // marks on the selected events and to the branch year of the first matching
-            // enrollment. For example, scores 12 (coeff 2) and 15 (coeff 1) give (24 + 15) / 3 =
-            // 13. A zero total coefficient yields 0 instead of dividing by zero.
-            var averages = await db.Etr<Mark, Enrollment, GradingCriterion, ScoreStats>()
-                .Where((mark, en, gr) =>
-                    mark.EventId != null && scheduleIds.Contains(mark.EventId.Value) &&
-                    mark.Status == Status.Pass &&
-                    en.BranchYearId == enrollment.BranchYearId)
-                .WhereIn(
-                    (mark, e, gr) => mark.EnrollmentId,
-                    e => e.Id)
-                .LeftJoin((mark, en, gr) => mark.GradingCriterionId, gr => gr.Id, (mark, enr, gr) => new
-                {
-                    EnrollmentId = mark.EnrollmentId,
-                    EventId      = mark.EventId,
-                    Score        = mark.IsP ? gr.Points : mark.Score,
-                    Coeff        = mark.Event!.Coeff
-                })
-                .Group((e, en, gr) => en.StudentId)
-                .Project(group => new
-                {
-                    StudentId = group.Key,
-                    Average   = group.Sum(e => e.Coeff) == 0 ? 0 : group.Sum(e => (e.Score * e.Coeff)) / group.Sum(e => e.Coeff),
-                })
-                .AsNoTracking()
-                .ToListAsync(token);
-
+            var ordered = await Averages(disciplineIds, activityIds, enrollment?.GroupId, enrollment?.CampaignId, token);
             // Descending order gives the top average rank 1; students with equal averages keep
             // their query order, so ties get distinct ranks.
-            var ordered = averages.OrderByDescending(e => e.Average).ToList();
-            var others = ordered.Where(e => !(e.StudentId == student.Id)).ToList();
-            return new StudentRank(
-                ordered.FindIndex(e => e.StudentId == student.Id) + 1,
-                ordered.Count,
-                others.Count == 0 ? 0 : others.Average(e => e.Average));
+            var others = ordered.Where(e => !(e.StudentId == student!.Id)).ToList();
+            return new StudentRank
+            {
+                EnrollmentId = enrollment?.Id ?? Id.Empty,
+                Rank = ordered.FindIndex(e => e.StudentId == student!.Id) + 1,
+                TotalStudents = ordered.Count,
+                AvgClass = $"{(others.Count == 0 ? 0 : others.Average(e => e.Average)):0.##}",
+            };
         }
 
         public async Task<Dictionary<Id, int>> RankByDiscipline(Id[] disciplineIds, Id[] activityIds, ViewModels.QueryFilter queryFilter, CancellationToken token)
         {
-            var db = _repository.Of<Account>(true).WithLazyLoading(true);
-
-            var disciplineIdsLong = disciplineIds.Select(e => (long?)e).ToArray();
-            var activityIdsLong = activityIds.Select(e => (long?)e).ToArray();
-            
-            var enrollment = await _repository
-                .Of<Enrollment>(true).WithLazyLoading(true)
-                .WhereCond(new MacroCond()
-                    .Branch(queryFilter.BranchId ?? Id.Empty)
-                    .Center(queryFilter.CenterId ?? Id.Empty)
-                    .Year(queryFilter.YearId ?? Id.Empty)
-                )
-                .Project(e => new
-                {
-                    YearId      = e.BranchYearId,
-                    CenterId    = e.CenterId,
-                    Branch      = queryFilter.BranchId
-                })
+            var enrollment = await _repository.Of<Enrollment>(true)
+                .Where(e => e.StudentId == queryFilter.StudentId
+                            && (queryFilter.GroupId == null || e.GroupId == queryFilter.GroupId)
+                            && (queryFilter.CampaignId == null || e.CampaignId == queryFilter.CampaignId))
                 .FirstOrDefaultAsync(token);
-
             var student = await _repository.Of<Student>(true).WithLazyLoading(true).FirstAsync(queryFilter.StudentId, token);
 
-            var schedules = await _repository
-                .Of<ScheduledEvent>(true).WithLazyLoading(true)
-                .WhereCond(new MacroCond()
-                    .Branch(queryFilter.BranchId ?? Id.Empty)
-                    .Center(queryFilter.CenterId ?? Id.Empty)
-                    .Year(queryFilter.YearId ?? Id.Empty))
-                .Where(e =>
-                    (disciplineIdsLong.Length == 0 || disciplineIdsLong.Contains(e.DisciplineId)) &&
-                    (activityIdsLong.Length == 0 || activityIdsLong.Contains(e.ActivityId)))
-                .Project(e => new { e.Id, e.DisciplineId })
-                .ToArrayAsync(cancellationToken: token);
+            var disciplines = disciplineIds.Length > 0
+                ? disciplineIds.Select(e => (long?)e).ToArray()
+                : await _repository.Of<Schedule>(true).Where(e => e.DisciplineId != null).Select(e => e.DisciplineId).Distinct().ToArrayAsync(token);
 
             var ranks = new Dictionary<Id, int>();
-            // Events are grouped by discipline, and each group runs its own aggregation query, so
-            // the number of round trips grows with the number of disciplines.
-            foreach (var (disciplineId, discScheduleIds) in schedules
-                .GroupBy(e => e.DisciplineId)
-                .ToDictionary(g => g.Key, g => g.Select(e => e.Id).ToArray()))
+            // Each discipline runs its own aggregation query, so the number of round trips grows
+            // with the number of disciplines. A student with no marks in a discipline gets 0.
+            foreach (var disciplineId in disciplines)
             {
-                // Unlike Rank, this query is not restricted to the enrollment's branch year, so
-                // peers come from every enrollment whose marks fall on these events.
-                var stats = await db.Etr<Mark, Enrollment, GradingCriterion, ScoreStats>()
-                    .Where((mark, e, gr) =>
-                        mark.EventId != null && discScheduleIds.Contains(mark.EventId.Value) &&
-                        mark.Status == Status.Pass)
-                    .WhereIn(
-                        (mark, e, gr) => mark.EnrollmentId,
-                        e => e.Id)
-                    .LeftJoin((mark, en, gr) => mark.GradingCriterionId, gr => gr.Id, (mark, enr, gr) => new
-                    {
-                        EnrollmentId = mark.EnrollmentId,
-                        EventId      = mark.EventId,
-                        Score        = mark.IsP ? gr.Points : mark.Score,
-                        Coeff        = mark.Event!.Coeff
-                    })
-                    .Group((e, en, gr) => en.StudentId)
-                    .Project(group => new
-                    {
-                        StudentId  = group.Key,
-                        TotalScore = group.Sum(e => (e.Score * e.Coeff)),
-                        TotalCoeff = group.Sum(e => e.Coeff),
-                    })
-                    .AsNoTracking()
-                    .ToListAsync(token);
-
-                // Per discipline the average is TotalScore / TotalCoeff, with 0 when TotalCoeff is
-                // 0; ties keep query order.
-                var averages = stats
-                    .Select(e => new { e.StudentId, Average = e.TotalCoeff == 0 ? 0 : e.TotalScore / e.TotalCoeff })
-                    .OrderByDescending(e => e.Average)
-                    .ToList();
-                // A student with no passed marks in this discipline gets 0, since FindIndex
-                // returns -1; a null discipline id is stored under key 0.
-                ranks[disciplineId ?? 0] = averages.FindIndex(e => e.StudentId == student.Id) + 1;
+                var averages = await Averages([disciplineId ?? 0], activityIds, enrollment?.GroupId, enrollment?.CampaignId, token);
+                ranks[disciplineId ?? 0] = averages.FindIndex(e => e.StudentId == student!.Id) + 1;
             }
             return ranks;
+        }
+
+        // Weighted average per student: sum(score × weight) / sum(weight), over the marks of the
+        // selected schedules given to students enrolled in the group and term, best first. For
+        // example, scores 12 (weight 2) and 15 (weight 1) give (24 + 15) / 3 = 13. A zero total
+        // weight yields 0 instead of dividing by zero.
+        private async Task<List<(long StudentId, double Average)>> Averages(Id[] disciplineIds, Id[] activityIds, long? groupId, long? campaignId, CancellationToken token)
+        {
+            var disciplineIdsLong = disciplineIds.Select(e => (long?)e).ToArray();
+            var activityIdsLong = activityIds.Select(e => (long?)e).ToArray();
+            var studentIds = _repository.Of<Enrollment>(true)
+                .Where(e => (groupId == null || e.GroupId == groupId) && (campaignId == null || e.CampaignId == campaignId))
+                .Select(e => e.StudentId);
+            var stats = await _repository.Of<Mark>(true)
+                .Where(mark => studentIds.Contains(mark.StudentId)
+                               && (disciplineIdsLong.Length == 0 || disciplineIdsLong.Contains(mark.Schedule!.DisciplineId))
+                               && (activityIdsLong.Length == 0 || activityIdsLong.Contains(mark.Schedule!.ActivityId)))
+                .GroupBy(mark => mark.StudentId)
+                .Select(group => new
+                {
+                    StudentId = group.Key,
+                    TotalScore = group.Sum(e => e.Score * e.Weight),
+                    TotalWeight = group.Sum(e => e.Weight),
+                })
+                .AsNoTracking()
+                .ToListAsync(token);
+            return stats
+                .Select(e => (e.StudentId, Average: e.TotalWeight == 0 ? 0 : e.TotalScore / e.TotalWeight))
+                .OrderByDescending(e => e.Average)
+                .ToList();
         }
     }
 }

@@ -21,8 +21,8 @@ public class LessonController(Factory factory) : ApiController<Lesson, LessonMod
     public Task<IActionResult> Add(LessonCreateForm form, CancellationToken token) => AddAsync(form, async entry =>
     {
         // The subject and the enrolment period must exist before the title is checked.
-        await _repository.Of<Discipline>(existence: true).FirstAsync(entry.DisciplineId, token);
-        await _repository.Of<Campaign>(existence: true).FirstAsync(entry.CampaignId, token);
+        await _repository.Of<Discipline>(true).FirstAsync(entry.DisciplineId, token);
+        await _repository.Of<Campaign>(true).FirstAsync(entry.CampaignId, token);
 
         // A blank title is refused only after both lookups have run.
         return entry.Name.IsEmpty() ?

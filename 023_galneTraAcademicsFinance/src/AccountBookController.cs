@@ -8,8 +8,7 @@ using galneTra.Platform.Standard.Models;
 using galneTra.Platform.Standard.Models.Entities;
 using galneTra.Platform.Standard.Models.Identifier;
 using galneTra.Platform.Standard.Models.Processing;
-using galneTra.Platform.ViewModels.Payments;
-using galneTra.Security.Standard.Models.Policy;
+using galneTra.Platform.Models.Hr;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.EntityFrameworkCore;
 using System.Runtime.CompilerServices;
@@ -23,65 +22,56 @@ public abstract class AccountBookController(IAccountBookService accountBooks, Fa
     public async Task<IActionResult> Get(Id id, CancellationToken token)
     {
         var entry = await _repository.Of<AccountBook>()
-            .First(e => e.Id == id, token);
+            .Include(e => e.Bank)
+            .FirstAsync(e => e.Id == id, token);
 
         var canRead = await CanRead(entry);
 
-        return !canRead? NotFound() : Ok(AsData(entry, new()
+        // AccountBookModel carries the book's own fields; IsMine marks the caller's staff book.
+        var accountId = _account.Id;
+        return !canRead ? NotFound : OkAt(Map(entry, new AccountBookModel
         {
-            CanRead = canRead,
-            PaystackAccountCode = await _authContext.Context(this)
-                .Require(new PolicyContext<AccountBook>(Operation.Read, entry))
-                .NoContent()
-                .Then((s, t) => Task.FromResult(new ActionMessage<ActionState, string>(ActionState.Continue, entry.Bank?.PaystackAccountCode)), e => [e.Forbidden()])
-                .Then((s, t) => Organizations.First(e => e.Id == entry.Organization.Id, [s.Id], [nameof(Organization.LegalProfile.Approval.Operation.State)])
-                    .Then(e => 
-                    {
-                        if(e.LegalProfile?.Approval?.Operation?.State != ActionState.Approved)
-                            return ActionMessage.Of(ActionState.Break, null as string);
-                        return ActionMessage.Of(ActionState.Continue, entry.Bank?.PaystackAccountCode);
-                    }, [e => e.Forbidden()], [nameof(Organization.LegalProfile.Approval.Operation.State)]), t)
-                .ContinueWith(e => e.Data, token),
-            CanCreateInvoice = await _authContext.Context(this).Require(new PolicyContext<Transaction>(Operation.Create)).Then()
+            IsMine = await _repository.Of<Staff>(true).AnyAsync(e => e.AccountId == accountId && e.AccountBookId == entry.Id, token)
         }));
     }
     [HttpGet("{entity:required}/{entityId}")]
     public async Task<IActionResult> Get([FromRoute] string entity, [FromRoute] Id entityId, CancellationToken token)
     {
-        var book = await _accountBooks.GetBook(new(entity), entityId, token);
+        var book = await _accountBooks.GetBook(new EntityKind(entity), entityId, token);
 
         return await Get(book, token);
     }
     public async IAsyncEnumerable<AccountBookModel> Query([FromQueryCase("includeEmpty")]bool includeEmpty, [FromQuery]QueryFilter queryFilter, 
         [EnumeratorCancellation] CancellationToken token)
     {
-        var (accountId, staff) = await _accountBooks.GetBook(User.Auth(), token);
+        var accountId = _account.Id;
+        long? organizationId = queryFilter.OrganizationId;
+        var staff = await _repository.Of<Staff>(true)
+            .Where(e => e.AccountId == accountId && (organizationId == null || e.OrganizationId == organizationId))
+            .Select(e => new { e.AccountBookId, OrganizationAccountBookId = e.Organization.AccountBookId })
+            .FirstOrDefaultAsync(token);
 
-        var canRead = await CanRead(entry: null);
+        var canRead = await CanRead(organizationId);
 
-        IEnumerable<(AccountBook AccountBook, long BalanceBinding, long StaffBalanceBinding)> entries = null;
+        List<AccountBook> entries = null;
 
         Func<IQueryable<AccountBook>, IQueryable<AccountBook>> queryable = e =>
             e.OrderByDescending(v => v.Id == staff.AccountBookId)
                 .ThenByDescending(v => v.Id == staff.OrganizationAccountBookId)
                 .ThenBy(v => v.Name);
 
-        if(canRead)
-            entries = await GetBooks(e => queryable(includeEmpty || queryFilter.HasFilter() ? e.Query(queryFilter) : e.Where(v => false)), [ e => e.Bank], token);
+        if(canRead && staff is not null)
+            entries = await queryable(includeEmpty || queryFilter.HasFilter() ? _repository.Query(queryFilter) : _repository.Where(v => false)).Include(e => e.Bank).ToListAsync(token);
 
         if (entries == null)
             yield break;
 
-        foreach (var (e, b, s) in entries) yield return AsData(e, context =>
-        {
-            context.CanRead = canRead;
-            return Task.CompletedTask;
-        });
+        foreach (var e in entries) yield return Map(e, new AccountBookModel { IsMine = e.Id == staff.AccountBookId });
     }
     [HttpGet("setting/{entity:required}/{entityId}")]
     public async Task<AccountBookSetting> Setting([FromRoute] string entity, [FromRoute] Id entityId, CancellationToken token)
     {
-        var accountBookId = await _accountBooks.GetBook(new(entity), entityId, token);
+        var accountBookId = await _accountBooks.GetBook(new EntityKind(entity), entityId, token);
 
         var state = await _repository.Of<AccountBook>(true)
             .Where(e => e.Id == accountBookId)

@@ -15,4 +15,11 @@ internal static class Extensions
             Country = invoice.Amount.Country,
             Currency = invoice.Amount.Currency
         };
+
+        /// <summary>Whether the filter names anything to filter on (an entity, a search text or a period).</summary>
+        internal static bool HasFilter(this galneTra.Academics.ViewModels.QueryFilter queryFilter) =>
+            queryFilter.OrganizationId != null || queryFilter.SchoolId != null || queryFilter.AccountBookId != null
+            || queryFilter.CampaignId != null || queryFilter.GroupId != null || queryFilter.StudentId != null
+            || queryFilter.EntityId != null || !string.IsNullOrEmpty(queryFilter.Search)
+            || queryFilter.StartOn != null || queryFilter.EndsOn != null;
 }

@@ -1,14 +1,10 @@
 using AutoMapper;
 using galneTra.Academics.ViewModels.Finances.Shared;
 using galneTra.Platform.API;
-using galneTra.Platform.Standard.Excpetions;
 using galneTra.Platform.Standard.Extensions;
 using galneTra.Platform.Standard.Models.Identifier;
-using galneTra.Platform.Standard.Patterns.DataMapping;
 using galneTra.Platform.ViewModels;
 using galneTra.Platform.ViewModels.Finance;
-using galneTra.Platform.ViewModels.Navigation;
-using galneTra.Platform.ViewModels.SearchFilter;
 using Microsoft.AspNetCore.Mvc;
 using galneTra.Platform.Models.Finance.Payments;
 using galneTra.Security.Standard;
@@ -16,13 +12,13 @@ using System.Linq.Expressions;
 using galneTra.Platform.Standard.Models.Definition.Shared;
 using galneTra.Academics.Models.Groups;
 using galneTra.Academics.Models.Finance;
-using galneTra.Platform.Standard.Models.Organizations;
+using galneTra.Academics.ViewModels.Studies.Enums;
+using galneTra.Academics.ViewModels;
 using galneTra.Platform.Standard.Models.Entities;
 using galneTra.Platform.Standard.Models.Currencies;
 using galneTra.Platform.Models.Organizations;
 using Microsoft.EntityFrameworkCore;
 using galneTra.Platform.Models.Organizations.Campaigns;
-using galneTra.Platform.Models.Finance.Invoices;
 
 namespace galneTra.Academics.Finance;
 
@@ -30,9 +26,9 @@ public sealed partial class FinanceController
     : ApiController<Payment, PaymentModel, PaymentCreateForm, PaymentUpdateForm, FinanceController>
 {
     public async Task<BalanceHierarchy> GetBalanceAsync(
-        EmbedQueryFilter queryFilter, CancellationToken token = default)
+        [FromQuery] QueryFilter queryFilter, CancellationToken token = default)
     {
-        long campaignId = queryFilter.CampaignId;
+        long campaignId = queryFilter.CampaignId.GetValueOrDefault();
         // This is captured once so every invoice is compared against the same instant.
         var utcNow = DateTimeOffset.UtcNow;
 
@@ -99,7 +95,7 @@ public sealed partial class FinanceController
         var enrollments = await _repository.Of<Enrollment>(true)
             .Where(e => e.PlanId != null &&
                         e.CampaignId == campaignId &&
-                        e.Status == EnrollmentStatus.Enrolled)
+                        e.Status == EnrollmentStatus.Accepted)
             .Select(e => new
             {
                 e.Id,
@@ -221,7 +217,7 @@ public sealed partial class FinanceController
                             {
                                 not null => accountPayments
                                     .Where(p => p.InvoiceId == invoice.Id || p.Invoice.ParentId == invoice.Id)
-                                    .Sum(p => p.Amount),
+                                    .Sum(p => p.Amount!.Value),
                                 _ => decimal.Zero
                             };
 

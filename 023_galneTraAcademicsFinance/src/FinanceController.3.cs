@@ -7,17 +7,12 @@ using galneTra.Academics.Models.Schools;
 using galneTra.Academics.ViewModels;
 using galneTra.Academics.ViewModels.Finances;
 using galneTra.Platform.API;
-using galneTra.Platform.Models.Accounting;
 using galneTra.Platform.Models.Finance.Payments;
 using galneTra.Platform.Models.Hr;
-using galneTra.Platform.Models.Session;
 using galneTra.Platform.Standard.Extensions;
 using galneTra.Platform.Standard.Models.Currencies;
 using galneTra.Platform.ViewModels;
 using galneTra.Platform.ViewModels.Finance;
-using galneTra.Platform.ViewModels.Foundations;
-using galneTra.Platform.ViewModels.Metadata;
-using galneTra.Security.Standard.Services;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.EntityFrameworkCore;
 
@@ -56,7 +51,7 @@ public sealed partial class FinanceController : ApiController<Payment, PaymentMo
                 if (invoices.Any())
                 {
                     foreach (var invoice in invoices!)
-                        invoice.Installments = (await _finances.Payments(invoice.Id, student.AccountBookId, accountBookId, token)).Where(p => p.Value > 0).ToObservableHashSet();
+                        invoice.Installments = (await _finances.Payments(invoice.Id, student.AccountBookId, accountBookId, token)).Where(p => p.Amount.Value > 0).ToObservableHashSet();
 
                     var model = new InvoiceModel();
                     Map(student, model);
@@ -66,7 +61,7 @@ public sealed partial class FinanceController : ApiController<Payment, PaymentMo
                     model.Email = student.Account.Address?.Email;
                     model.Address = student.Account.Address?.ToString();
                     model.Amount = Map<MoneyModel>(invoices!.Sum(e => e.Amount));
-                    model.AmountPaid = (MoneyModel)invoices!.Sum(e => e.AmountPaid);
+                    model.AmountPaid = (MoneyModel)invoices!.Sum(e => e.Installments.Sum(p => p.Amount));
                     // This is the earliest due date, or null when none is set.
                     model.DueOn = invoices!.Where(e => e.DueOn != null).OrderBy(e => e.DueOn).Select(e => e.DueOn).FirstOrDefault()?.LocalDateTime;
                     // Share paid is clamped to 0..1, so an overpayment of 150 on 100 reports 1.0,

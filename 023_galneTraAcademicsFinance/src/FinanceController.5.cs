@@ -1,12 +1,8 @@
 using System.Runtime.CompilerServices;
 using galneTra.Academics.ViewModels;
 using galneTra.Platform.API;
-using galneTra.Platform.Models.Finance.Advances;
-using galneTra.Platform.Models.Finance.Budgets;
-using galneTra.Platform.Models.Finance.Ledgers;
 using galneTra.Platform.Models.Finance.Payments;
 using galneTra.Platform.Models.Security.Identity;
-using galneTra.Platform.Standard.DataAccess;
 using galneTra.Platform.Standard.Models;
 using galneTra.Platform.Standard.Models.Currencies;
 using galneTra.Platform.Standard.Models.Dashboards;

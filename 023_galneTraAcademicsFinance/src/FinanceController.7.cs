@@ -4,7 +4,6 @@ using galneTra.Academics.ViewModels.Finances;
 using galneTra.Platform.API;
 using galneTra.Platform.Models.Finance.Payments;
 using galneTra.Platform.ViewModels.Finance;
-using galneTra.Platform.ViewModels.Finance.Filters;
 using galneTra.Security.Standard;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.JsonPatch;

@@ -25,10 +25,10 @@ public sealed partial class FinanceController
             .Select(e => new AccountBookRef2<long?>(e.AccountBookId))
             .ToListAsync(token);
 
-        var debtAging = new DebtAgingModel();
+        int bucket0To30 = 0, bucket30To60 = 0, bucket60Plus = 0;
         foreach (var s in accountBookIds)
         {
-            var unpaidInvoices = await _finances.Invoices(new() { AccountBookId = s.AccountBookId })
+            var unpaidInvoices = await _finances.Invoices(new QueryFilter { AccountBookId = s.AccountBookId })
                 .Where(e => e.DueOn <= utcNow)
                 .Select(e => new DatedAmount<Money, DateTimeOffset?>(e.Amount, e.DueOn))
                 .ToListAsync(token);
@@ -37,7 +37,7 @@ public sealed partial class FinanceController
                 continue;
 
             // Null from SumAsync over no payments becomes zero.
-            var totalPayments = (await _finances.Payments(new() { AccountBookId = s.AccountBookId }, staffContext.Item2)
+            var totalPayments = (await _finances.Payments(new QueryFilter { AccountBookId = s.AccountBookId }, staffContext.Item2)
                 .SumAsync(e => (decimal?)e.Amount.Value, token)).GetValueOrDefault();
 
             var unpaidTotal = unpaidInvoices.Sum(e => e.Amount.Value);
@@ -67,14 +67,14 @@ public sealed partial class FinanceController
 
             // Bucket bounds are inclusive: 30 days counts in the first range and 60 in the second.
             if (daysOverdue <= 30)
-                debtAging.Bucket0To30++;
+                bucket0To30++;
             else if (daysOverdue <= 60)
-                debtAging.Bucket30To60++;
+                bucket30To60++;
             else
-                debtAging.Bucket60Plus++;
+                bucket60Plus++;
         }
 
-        return debtAging;
+        return new DebtAgingModel { Bucket0To30 = bucket0To30, Bucket30To60 = bucket30To60, Bucket60Plus = bucket60Plus };
     }
 }
 #endregion

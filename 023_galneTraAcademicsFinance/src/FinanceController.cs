@@ -1,7 +1,10 @@
 using System.Runtime.CompilerServices;
 using galneTra.Academics.Models;
 using galneTra.Academics.ViewModels;
-using galneTra.Academics.ViewModels.Events;
+using galneTra.Academics.Models.Groups;
+using galneTra.Academics.Models.Schools;
+using galneTra.Platform.Standard.Constructs;
+using galneTra.Platform.Standard.Models.Entities;
 using galneTra.Academics.ViewModels.Finances;
 using galneTra.Academics.ViewModels.Finances.Shared;
 using galneTra.Platform.API;
@@ -32,88 +35,92 @@ public sealed partial class FinanceController : ApiController<Payment, PaymentMo
     private readonly AcademicService _academics;
     private readonly FinanceService _finances;
     private readonly IAccountBookService _accountBooks;
-    public async Task<FinancialStatement> Statement([FromQuery] QueryFilter queryFilter, CancellationToken token)
+    /// <summary>The invoices of the filter: those of its account book, organization, campaign or student, and those of
+    /// the students of its school or group.</summary>
+    IQueryable<Invoice> StudentInvoices(QueryFilter queryFilter)
     {
-        var groups = await _academics.StudentGroups.CodeNames(queryFilter.Predicate, token);
-
-        // The group code and name come from an in-memory dictionary keyed by group id; groups
-        // missing from it keep null for both.
-        var query = from v in _finances.InvoiceItems.Where(queryFilter.Predicate)
-                    group v by new
-                    {
-                        v.SchoolYearId,
-                        v.Account,
-                        v.GroupId,
-                        GroupCode = groups.ContainsKey(v.GroupId) ? groups[v.GroupId].Code : null,
-                        GroupName = groups.ContainsKey(v.GroupId) ? groups[v.GroupId].Name : null,
-                        v.PaymentPlanId,
-                        AccountBookCode = v.AccountBook == null ? null : v.AccountBook.Code,
-                        v.AccountBookId
-                    } into g
-                    select new FinancialStatement
-                    {
-                        SchoolYearId = g.Key.SchoolYearId,
-                        Account = g.Key.Account,
-                        GroupId = g.Key.GroupId,
-                        GroupCode = g.Key.GroupCode,
-                        GroupName = g.Key.GroupName,
-                        PaymentPlanId = g.Key.PaymentPlanId,
-                        AccountBookId = g.Key.AccountBookId,
-                        AccountBookCode = g.Key.AccountBookCode,
-                        Invoices = g.Select(v => new InvoiceModel
-                        {
-                            Id = v.Id,
-                            Reference = v.Reference,
-                            Amount = v.Amount.Value,
-                            Observation = v.Observation,
-                            DueOn = v.DueOn,
-                            Advancement = (double)v.Installments.Sum(x => x.Amount.Value),
-                            Paid = v.Installments.Sum(x => x.Amount.Value),
-                            PaidOn = v.Finished ? v.Installments.OrderBy(v => v.ConfirmedOn).Select(v => v.ConfirmedOn).LastOrDefault() : null,
-                            StudentId = v.StudentId,
-                            StudentPhotoId = v.Student.PhotoId,
-                            StudentGender = v.Student.Gender,
-                            StudentName = v.Student.Name,
-                            StudentCode = v.Student.Code
-                        })
-                    };
-        // Only the first statement group is returned; any other group matched by the filter is
-        // discarded. An empty result gives null.
-        return await query.FirstOrDefaultAsync(token);
+        var invoices = _finances.Invoices(queryFilter);
+        if (queryFilter.SchoolId != null || queryFilter.GroupId != null)
+        {
+            var books = _finances.Students(queryFilter).Select(s => s.AccountBookId);
+            invoices = invoices.Where(e => books.Contains(e.AccountBookId));
+        }
+        return invoices;
     }
 
+    /// <summary>Loads the invoices with their book, plan and payments, the payments on their child invoices included.</summary>
+    static Task<List<Invoice>> LoadAsync(IQueryable<Invoice> invoices, CancellationToken token) => invoices
+        .Where(e => e.ParentId == null)
+        .Include(e => e.AccountBook)
+        .Include(e => e.PaymentPlan)
+        .Include(e => e.Installments)
+        .Include(e => e.Children).ThenInclude(e => e.Installments)
+        .ToListAsync(token);
+
+    /// <summary>What was paid on an invoice and on its child invoices.</summary>
+    static decimal Paid(Invoice invoice) =>
+        invoice.Installments.Concat(invoice.Children.SelectMany(e => e.Installments)).Sum(e => e.Amount?.Value ?? 0);
+
+    static MoneyModel ToMoney(decimal value, IEnumerable<Invoice> invoices)
+    {
+        var amount = invoices.Select(e => e.Amount).FirstOrDefault(e => e != null);
+        return new MoneyModel { Value = value, Country = amount?.Country ?? default, Currency = amount?.Currency ?? default };
+    }
+
+    InvoiceModel ToModel(Invoice invoice)
+    {
+        var model = Map<InvoiceModel>(invoice);
+        var amount = invoice.Amount?.Value ?? 0;
+        var paid = Paid(invoice);
+        model.AccountBookName = invoice.AccountBook?.Name;
+        model.PaymentPlanName = invoice.PaymentPlan?.Name;
+        model.AmountPaid = ToMoney(paid, [invoice]);
+        model.Advancement = amount > 0 ? (double)decimal.Clamp(paid / amount, 0, 1) : 0;
+        model.Installments = [.. invoice.Installments.Concat(invoice.Children.SelectMany(e => e.Installments)).Select(Map<PaymentModel>)];
+        return model;
+    }
+
+    FinancialStatement ToStatement(List<Invoice> invoices)
+    {
+        var amount = invoices.Sum(e => e.Amount?.Value ?? 0);
+        var paid = invoices.Sum(Paid);
+        return new FinancialStatement
+        {
+            Amount = ToMoney(amount, invoices),
+            AmountPaid = ToMoney(paid, invoices),
+            Advancement = amount > 0 ? (double)decimal.Clamp(paid / amount, 0, 1) : 0,
+            StartOn = invoices.Min(e => e.DueOn),
+            EndsOn = invoices.Max(e => e.DueOn),
+            Records = [.. invoices.OrderBy(e => e.DueOn).Select(ToModel)]
+        };
+    }
+
+    public async Task<FinancialStatement> Statement([FromQuery] QueryFilter queryFilter, CancellationToken token)
+    {
+        var invoices = await LoadAsync(StudentInvoices(queryFilter), token);
+        var statement = ToStatement(invoices);
+
+        long? campaignId = queryFilter.CampaignId;
+        if (campaignId != null)
+            statement.Campaign = Map<Platform.ViewModels.Organizations.Campaigns.CampaignModel>(
+                await _repository.Of<Platform.Models.Organizations.Campaigns.Campaign>(true).FirstAsync(e => e.Id == campaignId, token));
+        return statement;
+    }
 
     public async Task<FinancialStatement> StatementBySchool([FromQuery] QueryFilter queryFilter,CancellationToken token)
     {
-        // Grouping is by school, school year and account; as above, only the first group is
-        // returned.
-        var query =  _finances.InvoiceItems.Where(queryFilter.Predicate).GroupBy(t => new { t.Student.SchoolId, t.Student.School.Name, t.Account, t. SchoolYearId })
-                .Select(g => new FinancialStatement
-                {
-                    SchoolYearId= g.Key.SchoolYearId,
-                    Account =g.Key.Account,
-                    SchoolId = g.Key.SchoolId,
-                    SchoolName= g.Key.Name,
-                    Invoices = g.Select(v => new InvoiceModel
-                    {
-                        Id = v.Id,
-                        Reference = v.Reference,
-                        Amount = v.Amount.Value,
-                        Observation = v.Observation,
-                        DueOn = v.DueOn,
-                        Advancement = (double)v.Installments.Sum(x => x.Amount.Value),
-                        Paid = v.Installments.Sum(x => x.Amount.Value),
-                        PaidOn = v.Finished ? v.Installments.OrderBy(v => v.ConfirmedOn).Select(v => v.ConfirmedOn).LastOrDefault() : null,
-                        StudentId = v.StudentId,
-                        StudentPhotoId = v.Student.PhotoId,
-                        StudentGender = v.Student.Gender,
-                        StudentName = v.Student.Name,
-                        StudentCode = v.Student.Code
-                    }),
-                });
-        
+        // The statement of every student of the school.
+        var invoices = await LoadAsync(StudentInvoices(queryFilter), token);
+        var statement = ToStatement(invoices);
 
-        return await query.FirstOrDefaultAsync(token);
+        long? schoolId = queryFilter.SchoolId;
+        if (schoolId != null)
+        {
+            var school = await _repository.Of<School>(true).FirstAsync(e => e.Id == schoolId, token);
+            statement.School = Map<Academics.ViewModels.Schools.Forms.SchoolModel>(school);
+            statement.Name = school.Name;
+        }
+        return statement;
     }
 
     public async IAsyncEnumerable<InvoiceModel> ByStudents([FromQuery] QueryFilter queryFilter, 
@@ -121,55 +128,29 @@ public sealed partial class FinanceController : ApiController<Payment, PaymentMo
                                                           [FromQueryCase("excludeInsolvents")] bool excludeInsolvents,
                                                           [EnumeratorCancellation] CancellationToken token)
     {
-        // Installments and their payment books are loaded eagerly because the projection below
-        // runs in memory and reads them per invoice. The whole filtered set is materialised before
-        // anything is yielded.
-        var items = await _finances.InvoiceItems.Where(queryFilter.Predicate).
-                                            Include(t=> t.Installments).
-                                            ThenInclude(c=> c.PaymentBook).
-                                            ToListAsync(token);
+        var students = await _finances.Students(queryFilter).Include(e => e.Account).ToListAsync(token);
+        var books = students.Select(e => e.AccountBookId).ToHashSet();
+        var items = await LoadAsync(_finances.Invoices(new QueryFilter(queryFilter) { SchoolId = null, GroupId = null, StudentId = null })
+            .Where(e => books.Contains(e.AccountBookId)), token);
 
-        var values = items.Select(t => new InvoiceModel
+        var values = items.Select(t =>
         {
-            Id = t.Id,
-            Reference = t.Reference,
-            Amount = t.Amount.Value,
-            Date = t.GeneratedOn,
-            Observation = t.Observation,
-            DueOn = t.DueOn,
-            PriceId = t.PriceId,
-            Discount = excludeSolvents || excludeInsolvents ? t.Discount?.Balance(queryFilter.Filter.From ?? AcademicDefaults.MIN_DATE, queryFilter.Filter.To).Value : default,
-            Tax = excludeSolvents || excludeInsolvents ? t.Tax?.Compute(t.Amount.Value - (t.Discount?.Compute(t.Amount.Value) ?? 0))?.Value : default,
-            Advancement = (double)t.Installments.Sum(x => x.Amount.Value),
-            Paid = t.Installments.Sum(x => x.Amount.Value),
-            Balance = t.Balance.Value,
-            Contact = t.PaymentBook?.PhoneNumber,
-            PaidOn = t.Finished ? t.Installments.OrderByDescending(v => v.ConfirmedOn).Select(v => v.ConfirmedOn).FirstOrDefault() : null,
-            StudentId = t.StudentId,
-            StudentPhotoId = t.Student.PhotoId,
-            StudentGender = t.Student.Gender,
-            StudentName = t.Student.Name,
-            StudentCode = t.Student.Code,
-            Account=t.Account,
-            MatriculationDocumentId=t.MatriculationDocumentId,
-            Installments = t.Installments.Select(v => new InstallmentModel
-            { 
-                Amount= v.Amount.Value,
-                Code=v.Code,
-                PaidOn= v.PaymentBook.PaidOn,
-                PaymentMethod=v.PaymentBook.PaymentMethod,
-                Receipt=v.PaymentBook.Receipt,
-                ConfirmedOn=v.ConfirmedOn
-            }).ToList()
-        }).NotNull().ToList();        
+            var model = ToModel(t);
+            var student = students.First(e => e.AccountBookId == t.AccountBookId);
+            model.AccountBookName = student.Account?.FullName;
+            model.EntityNumber = student.Number;
+            model.PhoneNumber = student.Account?.PhoneNumber;
+            model.Email = student.Account?.Email;
+            return model;
+        }).ToList();
 
         // Only one exclusion flag set filters the list: excludeSolvents keeps invoices with a
         // positive balance, excludeInsolvents keeps those with zero or negative balance. Both set
         // or neither set returns every invoice, since the two filters together would leave
         // nothing.
-        values = excludeSolvents is true && excludeInsolvents is false ? values.Where(t => t.Balance > 0).ToList()
+        values = excludeSolvents is true && excludeInsolvents is false ? values.Where(t => t.Amount - t.AmountPaid > MoneyModel.Zero).ToList()
                                : excludeInsolvents is true && excludeSolvents is false
-                                       ? values.Where(t => t.Balance <= 0).ToList()
+                                       ? values.Where(t => !(t.Amount - t.AmountPaid > MoneyModel.Zero)).ToList()
                                        : values;
 
         foreach (var value in values)
@@ -178,48 +159,36 @@ public sealed partial class FinanceController : ApiController<Payment, PaymentMo
 
     public async IAsyncEnumerable<KeyValue<string, int>> Registrations([FromQuery] QueryFilter queryFilter,[EnumeratorCancellation] CancellationToken token)
     {
-        var
-
-        query = from v in _academics.Registrations.Where(queryFilter.Predicate)
-                 join y in _academics.SchoolYears.Where(v => queryFilter.Filter.SchoolYearId != null || v.IsActive) on v.SchoolYearId equals y.Id
-                 group v by new { v.StudentGroup.Name, v.StudentGroup.Code } into g
-                 select new
-                 {
-                    g.Key.Name,
-                    g.Key.Code,
-                    Total = g.Count()
-                 };
+        // Enrollments per group, in the filter's campaign or else in the campaigns under way.
+        var utcNow = DateTimeOffset.UtcNow;
+        long? schoolId = queryFilter.SchoolId, campaignId = queryFilter.CampaignId, groupId = queryFilter.GroupId;
+        var query = from v in _repository.Of<Enrollment>(true)
+                    where (schoolId == null || v.Group.Track.SchoolId == schoolId)
+                          && (groupId == null || v.GroupId == groupId)
+                          && (campaignId != null ? v.CampaignId == campaignId : v.Campaign.StartOn <= utcNow && (v.Campaign.EndsOn == null || v.Campaign.EndsOn >= utcNow))
+                    group v by new { v.Group.Name, v.Group.Number } into g
+                    select new
+                    {
+                       g.Key.Name,
+                       g.Key.Number,
+                       Total = g.Count()
+                    };
         var club = await query.ToListAsync(token);
         
         foreach(var c in club)
-           yield return new KeyValue<string, int>(c.Name ?? c.Code??string.Empty, c.Total);
+           yield return new KeyValue<string, int>(c.Name ?? c.Number??string.Empty, c.Total);
     }
     public async IAsyncEnumerable<KeyValue<string, int>> EnrollsPerGroup(Id schoolId, [EnumeratorCancellation] CancellationToken token)
     {
-        var
-
-        query = from v in _academics.StudentGroups
-                join y in _academics.SchoolYears.Where(v=>v.IsActive) on v.SchoolYearId equals y.Id
-                join r in _academics.Registrations on new { StudentGroupId = v.Id, SchoolYearId=y.Id } equals new { r.StudentGroupId, r.SchoolYearId }
-                where v.SchoolId==schoolId
-                group r by new { v.Name, v.Code } into g
-                select new
-                {
-                    g.Key.Name,
-                    g.Key.Code,
-                    Total = g.Count()
-                };
-        var club = await query.ToListAsync(token);
-
-        foreach (var c in club)
-            yield return new KeyValue<string, int>(c.Name ?? c.Code ?? string.Empty, c.Total);
+        await foreach (var value in Registrations(new QueryFilter { SchoolId = schoolId }, token))
+            yield return value;
     }
 
     public async IAsyncEnumerable<KeyValue<string, int>> StaffPerYear(Id schoolId,int numberOfYear, [EnumeratorCancellation] CancellationToken token)
     {
-        var query = from v in _academics.Positions.Where(v=> v.SchoolId== schoolId)
-                    join y in _academics.SchoolYears.Where(v => v.IsActive) on v.SchoolYearId equals y.Id
-                    group v by y.Year into g
+        // Staff of the school counted by the year they joined, the latest years first.
+        var query = from v in _repository.Of<Platform.Models.Hr.Staff>(true).Where(v=> v.SchoolId== (long)schoolId)
+                    group v by v.CreatedOn.Year into g
                     orderby g.Key descending
                     select new
                     {
@@ -234,298 +203,120 @@ public sealed partial class FinanceController : ApiController<Payment, PaymentMo
 
     public async IAsyncEnumerable<KeyValue<string, BalanceModel>> Statements([FromQuery] QueryFilter queryFilter, [EnumeratorCancellation] CancellationToken token)
     {
-        var filter = new Dictionary<Id, string>
+        // One balance per payment plan (the kind of fee: registration, tuition, transport...).
+        var invoices = await LoadAsync(StudentInvoices(queryFilter), token);
+
+        foreach (var g in invoices.GroupBy(e => e.PaymentPlan?.Name ?? e.AccountBook?.Name ?? string.Empty).OrderBy(g => g.Key))
         {
-            [10] = AccountOperation.RegistrationModel,   
-            [11] = AccountOperation.TuitionModel,   
-            [8] = AccountOperation.AdmissionModel,
-            [64] = AccountOperation.TransportModel,
-            [65] = AccountOperation.CanteenModel,
-            [66] = AccountOperation.ExcursionModel,
-            [68] = AccountOperation.BookstoreModel,
-            [69] = AccountOperation.SpiritualRetreatModel
-
-        };
-
-        foreach (var tab in filter)
-        {
-            var
-
-            query = from v in _academics.Invoices.Where(v=> v.AccountBookId== tab.Key).Where(queryFilter.Predicate)
-                    join s in _academics.Students on v.StudentId equals s.Id
-                    join r in _academics.Registrations on new { s.Id, v.SchoolYearId } equals new { Id=r.StudentId, r.SchoolYearId } into _r
-                    from r in _r.DefaultIfEmpty()
-                    join i in _finances.Installments on v.Id equals i.InvoiceId into _i
-                    from x in _i.DefaultIfEmpty()
-                    join y in _academics.SchoolYears on v.SchoolYearId equals y.Id
-                    group new { v, x, r } by new { AccountBookId=v.AccountBookId??0, v.AccountBook, v.PaymentPlanId, v.PaymentPlan, v.SchoolYearId, y.Year, GroupId = r != null ? (Id?)r.StudentGroupId : null, r.StudentGroup } into g
-                    orderby g.Key.Year
-                    select new BalanceModel
-                    {
-                        // Paid sums over the left-joined installments, so an invoice with several
-                        // installments repeats its amount once per installment inside Amount.
-                        Amount = galneTra.Platform.ViewModels.Extensions.Sum(g.Select(m => new Money(m.v.Amount.Value))),
-                        Paid = galneTra.Platform.ViewModels.Extensions.Sum(g.Select(m => new Money(m.x.Amount.Value))),
-                        SchoolYearId = g.Key.SchoolYearId,
-                        Year = g.Key.Year,
-                        AccountBook = g.Key.AccountBook,
-                        PaymentPlanId = g.Key.PaymentPlanId,
-                        PaymentPlan = g.Key.PaymentPlan,
-                        GroupId = g.Key.GroupId,
-                        Group = g.Key.StudentGroup,
-                    };
-            var values = await query.ToListAsync(token);
-            // Rows sharing an id are merged, and a merged row with no type takes the label of its
-            // account book.
-            yield return new KeyValue<string, BalanceModel>(tab.Value, galneTra.Platform.ViewModels.Extensions.MergeById(values, x => x.Id, (f, x) =>
-              {
-                  f.Type??=tab.Value;
-              }));
+            yield return new KeyValue<string, BalanceModel>(g.Key, new BalanceModel
+            {
+                Name = g.Key,
+                Entity = EntityKind.Of<PaymentPlan>(),
+                Total = ToMoney(g.Sum(e => e.Amount?.Value ?? 0), g),
+                Paid = ToMoney(g.Sum(Paid), g),
+            });
         }
-
     }
 
     public async Task<BalanceHierarchy> Breakdown([FromQuery] QueryFilter queryFilter, CancellationToken token)
     {
-        var invoices = await _finances.Invoices
-            .Where(queryFilter.Predicate)
-            .Include(i => i.AccountBook)
-            .Include(i => i.Installments)
-            .ToListAsync(token);
+        var invoices = await LoadAsync(StudentInvoices(queryFilter), token);
 
-        var ids = invoices.Select(i => i.Id).ToHashSet();
-
-        var payments = await _finances.Payments
-            .Where(p => ids.Contains(p.InvoiceId))
-            .Include(p => p.Book)
-            .ThenInclude(v=>v.SchoolInvoice)
-            .ToListAsync(token);      
-
-
-        // Payments are totalled per invoice once here so the grouping below can look them up
-        // without rescanning. Invoices with no payment count as zero paid.
-        var paymentsByInvoice = payments
-            .GroupBy(p => p.InvoiceId)
-            .ToDictionary(
-                g => g.Key,
-                g => g.Sum(p => p.Amount.Value));
-
-        var hierarchyQuery =
-            from i in invoices
-            let amount = i.Amount.Value
-            let paid = paymentsByInvoice.TryGetValue(i.Id, out var v) ? v : decimal.Zero
-
-            group new { amount, paid }
-            by new
+        // One level per account book; the totals are taken over all invoices.
+        var levels = invoices
+            .GroupBy(i => i.AccountBook?.Name ?? i.AccountBook?.Number ?? "Unknown")
+            .Select(g => new BalanceHierarchy
             {
-                AccountBookName = i.AccountBook?.Name,
-                AccountBookCode = i.AccountBook?.Code
-            }
-            into g
+                Name = g.Key,
+                Entity = EntityKind.Of<AccountBook>(),
+                Total = ToMoney(g.Sum(x => x.Amount?.Value ?? 0), g),
+                Paid = ToMoney(g.Sum(Paid), g)
+            });
 
-            let ab = g.Key.AccountBookName ?? g.Key.AccountBookCode ?? "Unknown"
-
-            select new BalanceModel
-            {
-                Type = ab,
-                Amount = g.Sum(x => x.amount),
-                Paid = g.Sum(x => x.paid)
-            };
-
-
-        var result = hierarchyQuery.ToList();
-        // Totals are taken over all invoices and all payments, not over the levels, so they stay
-        // correct even if grouping keys collide.
-        return new BalanceModel
+        return new BalanceHierarchy
         {
-            Amount = invoices.Sum(i => i.Amount.Value),
-            Paid = paymentsByInvoice.Values.Sum(),
-            Levels = result
+            Total = ToMoney(invoices.Sum(i => i.Amount?.Value ?? 0), invoices),
+            Paid = ToMoney(invoices.Sum(Paid), invoices),
+            Children = [.. levels]
         };
     }
 
     public async IAsyncEnumerable<NamedValue<MoneyModel>> Debtors([FromQuery] QueryFilter queryFilter, [EnumeratorCancellation] CancellationToken token)
     {
-        var
+        // What is still owed on the invoices due so far, per payment plan.
+        var utcNow = DateTimeOffset.UtcNow;
+        var invoices = await LoadAsync(StudentInvoices(queryFilter).Where(e => e.DueOn <= utcNow), token);
 
-        query = from v in _finances.Installments.Where(queryFilter.Predicate)
-                join p in _finances.Payments on v.PaymentId equals p.Id into _p
-                from p in _p.DefaultIfEmpty()
-                join i in _finances.Invoices on v.InvoiceId equals i.Id
-                join s in _academics.Students on p.StudentId equals s.Id
-                group new { v, p } by new { i.PaymentPlan.Name, i.PaymentPlan.Code } into g
-                select new NamedValue<MoneyModel>
-                {
-                    Title = g.Key.Name ?? g.Key.Code,
-                    Data = galneTra.Platform.ViewModels.Extensions.Sum(g.Select(m => new Money(m.v.Amount.Value))),
-                    Details = galneTra.Platform.ViewModels.Extensions.Sum(g.Select(m => m.p.Approved ? new Money(m.v.Amount.Value) : new Money()))
-                };
-        var data = await query.ToListAsync(token);
+        var data = invoices.GroupBy(e => new { e.PaymentPlanId, Name = e.PaymentPlan?.Name ?? e.PaymentPlan?.Number })
+            .Select(g => new NamedValue<MoneyModel>
+            {
+                Id = g.Key.PaymentPlanId ?? 0,
+                Name = g.Key.Name,
+                Value = ToMoney(g.Sum(e => e.Amount?.Value ?? 0) - g.Sum(Paid), g)
+            });
         // Plans with nothing owed are removed, the rest are ranked by amount descending, and Index
         // records that rank starting at 0.
-        foreach (var value in data.Where(v => v.Data.Value > 0).OrderByDescending(v => v.Data.Value).Select((v, i) => v with { Index = i }))
+        foreach (var value in data.Where(v => v.Value.Value > 0).OrderByDescending(v => v.Value.Value).Select((v, i) => v with { Position = i }))
             yield return value;
     }
 
     public async Task<BalanceModel> CollectionRate([FromQueryCase("campaignId")] Id campaignId, CancellationToken token)
     {
-        // School years of the campaign bound both the invoiced and the collected amounts, so the
-        // rate compares totals within one campaign.
-        var schoolYears = await _academics.SchoolYears.Where(v => v.CampaignId == campaignId).ToListAsync();
-
-        var ids = schoolYears.Select(v => v.Id).ToHashSet();
-
-        var payments = await _finances.InvoiceItems.Where(v => ids.Contains(v.SchoolYearId)).ToListAsync(token);
-
-        var items = await _finances.Installments.Where(v => ids.Contains(v.SchoolYearId)).ToListAsync(token);
+        // The invoiced and the collected amounts of one campaign.
+        var invoices = await LoadAsync(_finances.Invoices(new QueryFilter { CampaignId = campaignId }), token);
 
         return new BalanceModel
         {
-            Amount = payments.Sum(v => v.Amount ?? Money.Zero),
-            Paid = items.Sum(v => v.Amount ?? Money.Zero),
+            Total = ToMoney(invoices.Sum(v => v.Amount?.Value ?? 0), invoices),
+            Paid = ToMoney(invoices.Sum(Paid), invoices),
         };
     }
     public async Task<BalanceModel> Direct([FromQuery] QueryFilter queryFilter, CancellationToken token)
     {
-        var installments = await _finances.Installments.Where(queryFilter.Predicate).ToListAsync(token);
+        // The balance of the first account book of the filter, counting its payments.
+        var payments = await _finances.Payments(queryFilter, null).Include(e => e.AccountBook).Include(e => e.Invoice).ToListAsync(token);
 
-        // Groups are built in memory over installments, with a missing account book id folded to
-        // 0. Amount adds the invoice amount once per installment, so an invoice paid in three
-        // installments adds its amount three times.
-        var grouped =
-            from v in installments
-            group new { v }
-                  by new
-                  {
-                      AccountBookId = v.AccountBookId ?? 0,
-                      v.Invoice.AccountBook,
-                      v.GroupId,
-                      v.Invoice.Student.StudentGroup
-                  }
-                  into g
-            select new BalanceModel
+        return payments.GroupBy(v => v.AccountBookId)
+            .Select(g => new BalanceModel
             {
-                AccountBookId = g.Key.AccountBookId,
-                AccountBook = g.Key.AccountBook,
-                GroupId = g.Key.GroupId,
-                Group = g.Key.StudentGroup,
-                Amount = g.Sum(x => x.v.Invoice.Amount ?? Money.Zero),
-                Paid = g.Sum(x => x.v.Amount ?? Money.Zero)
-            };
-
-
-        // Each group gets a single level that copies itself, tagged with the group type. Only the
-        // first group is returned.
-        var result = grouped.Select(m => m with
-        {
-            Levels =
-            [
-                new BalanceModel(m) { Type = BalanceModel.GroupType}
-            ]
-        }).ToList();
-                 
-               
-        return result.FirstOrDefault();
+                Id = g.Key,
+                Name = g.First().AccountBook?.Name,
+                Entity = EntityKind.Of<AccountBook>(),
+                Total = (MoneyModel)g.Select(x => x.Invoice).Where(x => x != null).Distinct().Sum(x => x!.Amount ?? Money.Zero),
+                Paid = (MoneyModel)g.Sum(x => x.Amount ?? Money.Zero)
+            })
+            .FirstOrDefault();
     }
 
     public async Task<BalanceModel> Balance([FromQuery] QueryFilter queryFilter, CancellationToken token)
     {
-        var installments = await _finances.Installments.Where(queryFilter.Predicate).ToListAsync(token);
+        // The balance of the first account book of the filter, counting its invoices.
+        var invoices = await LoadAsync(StudentInvoices(queryFilter), token);
 
-        var grouped =
-            from v in installments
-            group new { v }
-                  by new
-                  {
-                      AccountBookId = v.AccountBookId ?? 0,
-                      v.Invoice.AccountBook,
-                      v.GroupId,
-                      v.Invoice.Student.StudentGroup
-                  }
-                  into g
-            select new
-            {
-                g.Key.AccountBookId,
-                g.Key.AccountBook,
-
-                g.Key.GroupId,
-                g.Key.StudentGroup,
-                invoices = g.Select(x => new
-                                       {
-                                           x.v.InvoiceId,
-                                           Invoice = x.v.Invoice 
-                                       })
-                                       .Distinct()
-                                       .ToList()
-            };
-
-        return (from v in grouped
-        select new BalanceModel
-        {
-            AccountBookId = v.AccountBookId,
-            AccountBook = v.AccountBook,
-            GroupId = v.GroupId,
-            Group = v.StudentGroup,
-            Amount = v.invoices.Sum(x => x.Invoice.Amount ?? Money.Zero),
-            Paid = v.invoices.Sum(x => x.Invoice.Installments.Sum(i => i.Amount ?? Money.Zero) ?? Money.Zero)
-        }).FirstOrDefault();
+        return (from v in invoices
+                group v by v.AccountBookId into g
+                select new BalanceModel
+                {
+                    Id = g.Key,
+                    Name = g.First().AccountBook?.Name,
+                    Entity = EntityKind.Of<AccountBook>(),
+                    Total = ToMoney(g.Sum(x => x.Amount?.Value ?? 0), g),
+                    Paid = ToMoney(g.Sum(Paid), g)
+                }).FirstOrDefault();
     }
 
     public async Task<BalanceModel> Overview(string entity, Id entityId, CancellationToken token)
     {
-        // Entity and id are turned into the same kind of filter the other endpoints take from the
-        // query string.
-        var queryFilter = new QueryFilter(entity, entityId);
-
-        // Discounts are summed per payment plan over the invoice items of that plan, between the
-        // filter start, or the minimum date when none is set, and the filter end.
-        var paymentPlans = await _academics.PaymentPlans.
-                           Where(queryFilter.Predicate).
-                           Join(_finances.InvoiceItems,
-                           ss => ss.Id,
-                           ff => ff.PaymentPlanId,
-                           (ss, ff) => new { ss.Id, Discount = ff.Discount.Balance(queryFilter.Filter.From ?? AcademicDefaults.MIN_DATE, queryFilter.Filter.To) }).
-                           Join(_finances.PaymentPlans,
-                           ss => ss.Id,
-                           ff => ff.Id,
-                           (ss, ff) => new { ff.Id, ff.Code, ff.Name, ss.Discount }).
-                           GroupBy(v => new { v.Id, v.Name , v.Code}).
-                           Select(v => new { v.Key.Id, v.Key.Name, v.Key.Code, Discount = v.Sum(v => v.Discount.Value) }).
-                           ToListAsync(token);
-
-        // Collected installment amounts are grouped per plan and student group, with missing
-        // installment amounts taken as zero.
-        var invoiceItems = await _finances.InvoiceItems.Where(queryFilter.Predicate).
-                           Join(_academics.StudentGroups,
-                           ss => ss.Student.StudentGroupId,
-                           ff => ff.Id, (ss, ff) => new { ss.Installments, ss.PaymentPlanId, PaymentPlanName = ss.PaymentPlan.Name, ss.PaymentPlan.Code, ss.Student.StudentGroupId, StudentGroupName = ff.Name }).
-                           SelectMany(v => v.Installments.Select(i => new { v.PaymentPlanId, v.PaymentPlanName, v.Code, v.StudentGroupId, v.StudentGroupName, Amount = i.Amount ?? Money.Zero })).
-                           GroupBy(v => new { v.PaymentPlanId, v.PaymentPlanName, v.Code, v.StudentGroupId, v.StudentGroupName }).
-                           Select(v => new { v.Key.PaymentPlanId, v.Key.PaymentPlanName, v.Key.Code, v.Key.StudentGroupId, v.Key.StudentGroupName, Amount = v.Sum(v => v.Amount.Value) }).
-                           ToListAsync(token);
-
-        var paymentOrders = await _finances.Payments.Where(queryFilter.Predicate).
-                            Join(_academics.Students,
-                            ss => ss.Book.SchoolInvoice.StudentId,
-                            ff => ff.Id,
-                            (ss, ff) => new { ss.Amount, ss.Book.SchoolInvoice.PaymentPlan, ff.StudentGroup }).
-                            GroupBy(v => new { v.PaymentPlan.Id, v.PaymentPlan.Name, v.PaymentPlan.Code, StudentGroupId = v.StudentGroup.Id, StudentGroupName = v.StudentGroup.Name }).
-                            Select(v => new { v.Key.Id, v.Key.Name, v.Key.Code, v.Key.StudentGroupId, v.Key.StudentGroupName, Amount = v.Sum(v => v.Amount) }).
-                            ToListAsync(token);
+        // The entity's account book stands for the entity.
+        var accountBookId = await _accountBooks.GetBook(new EntityKind(entity), entityId, token);
+        var invoices = await LoadAsync(_finances.Invoices(new QueryFilter { AccountBookId = accountBookId }), token);
 
         return new BalanceModel
         {
-            Amount = invoiceItems.Sum(v => v.Amount),
-            Discount = paymentPlans.Sum(v => v.Discount ?? default),
-            Paid = paymentOrders.Sum(v => v.Amount.Value),
-            Levels = invoiceItems.Select(v => new BalanceModel
-            {
-                Amount = v.Amount,
-                OrganizationalUnit = v.PaymentPlanName,
-                OrganizationalUnitId = v.PaymentPlanId,
-                Discount = paymentPlans.Where(m => m.Id == v.PaymentPlanId).Sum(v => v.Discount),
-                Paid = paymentOrders.Where(m => m.Id == v.PaymentPlanId && m.StudentGroupId == v.StudentGroupId).Sum(v => v.Amount.Value)
-            })
+            Id = accountBookId ?? 0,
+            Entity = new EntityKind(entity),
+            Total = ToMoney(invoices.Sum(v => v.Amount?.Value ?? 0), invoices),
+            Paid = ToMoney(invoices.Sum(Paid), invoices),
         };
     }
 }

@@ -190,4 +190,124 @@ public partial class FinanceService(Factory factory)
 						staff.Organization.AccountBookId
 					)));
 	}
+
+	/// <summary>Invoices of the filter's account book (or its children), organization, campaign, plan and period.</summary>
+	public IQueryable<Invoice> Invoices(QueryFilter queryFilter)
+	{
+		long? accountBookId = queryFilter.AccountBookId, organizationId = queryFilter.OrganizationId, campaignId = queryFilter.CampaignId,
+			invoiceId = queryFilter.InvoiceId, studentId = queryFilter.StudentId;
+		DateTimeOffset? startOn = queryFilter.StartOn, endsOn = queryFilter.EndsOn;
+
+		var query = _repository.Of<Invoice>(true).AsQueryable();
+		if (studentId != null)
+		{
+			var students = _repository.Of<Models.Schools.Student>(true).AsQueryable();
+			query = query.Where(e => students.Any(s => s.Id == studentId && s.AccountBookId == e.AccountBookId));
+		}
+		if (accountBookId != null)
+			query = query.Where(e => e.AccountBookId == accountBookId || e.AccountBook!.ParentId == accountBookId);
+		if (organizationId != null)
+			query = query.Where(e => e.AccountBook!.OrganizationId == organizationId);
+		if (campaignId != null)
+			query = query.Where(e => e.PaymentPlan!.CampaignId == campaignId);
+		if (invoiceId != null)
+			query = query.Where(e => e.Id == invoiceId);
+		if (startOn != null)
+			query = query.Where(e => e.CreatedOn >= startOn);
+		if (endsOn != null)
+			query = query.Where(e => e.CreatedOn <= endsOn);
+		return query;
+	}
+
+	/// <summary>Payments of the filter's account book (or its children), organization, campaign, invoice and period;
+	/// with a staff book, only the payments that book took for the filter's book.</summary>
+	public IQueryable<Payment> Payments(QueryFilter queryFilter, long? staffAccountBookId)
+	{
+		long? accountBookId = queryFilter.AccountBookId, organizationId = queryFilter.OrganizationId, campaignId = queryFilter.CampaignId,
+			invoiceId = queryFilter.InvoiceId, paymentId = queryFilter.PaymentId;
+		DateTimeOffset? startOn = queryFilter.StartOn, endsOn = queryFilter.EndsOn;
+
+		var query = _repository.Of<Payment>(true).AsQueryable();
+		if (accountBookId != null)
+			query = query.Where(e => e.AccountBookId == accountBookId || e.AccountBook!.ParentId == accountBookId
+				|| e.Invoice!.AccountBookId == accountBookId && (staffAccountBookId == null || e.AccountBookId == staffAccountBookId));
+		else if (staffAccountBookId != null)
+			query = query.Where(e => e.AccountBookId == staffAccountBookId);
+		if (organizationId != null)
+			query = query.Where(e => e.AccountBook!.OrganizationId == organizationId);
+		if (campaignId != null)
+			query = query.Where(e => e.Invoice!.PaymentPlan!.CampaignId == campaignId);
+		if (invoiceId != null)
+			query = query.Where(e => e.InvoiceId == invoiceId);
+		if (paymentId != null)
+			query = query.Where(e => e.Id == paymentId);
+		if (startOn != null)
+			query = query.Where(e => e.CreatedOn >= startOn);
+		if (endsOn != null)
+			query = query.Where(e => e.CreatedOn <= endsOn);
+		return query;
+	}
+
+	/// <summary>Students of the filter's school, organization, campaign, group or student.</summary>
+	public IQueryable<Models.Schools.Student> Students(QueryFilter queryFilter)
+	{
+		long? schoolId = queryFilter.SchoolId, organizationId = queryFilter.OrganizationId, campaignId = queryFilter.CampaignId,
+			groupId = queryFilter.GroupId, studentId = queryFilter.StudentId;
+
+		var query = _repository.Of<Models.Schools.Student>(true).AsQueryable();
+		if (studentId != null)
+			query = query.Where(e => e.Id == studentId);
+		if (schoolId != null)
+			query = query.Where(e => e.SchoolId == schoolId);
+		if (organizationId != null)
+			query = query.Where(e => e.School!.OrganizationId == organizationId);
+		if (campaignId != null)
+			query = query.Where(e => e.Enrollments.Any(v => v.CampaignId == campaignId));
+		if (groupId != null)
+			query = query.Where(e => e.Enrollments.Any(v => v.GroupId == groupId));
+		return query;
+	}
+
+	/// <summary>The current account's staff record in the filter's organization (or the organization of its school or
+	/// campaign): its id, its book, and the organization with its book, country and currency.</summary>
+	public async Task<(long Id, long? AccountBookId, long OrganizationId,
+		(long? AccountBookId, Platform.Standard.Culture.Country Country, Platform.Standard.Culture.Currency Currency) Organization)>
+		GetStaffContext(QueryFilter queryFilter, CancellationToken token)
+	{
+		var accountId = _account.Id;
+		long? organizationId = queryFilter.OrganizationId, schoolId = queryFilter.SchoolId, campaignId = queryFilter.CampaignId;
+
+		organizationId ??= schoolId != null
+			? await _repository.Of<Models.Schools.School>(true).Where(e => e.Id == schoolId).Select(e => (long?)e.OrganizationId).FirstOrDefaultAsync(token)
+			: campaignId != null
+				? await _repository.Of<Platform.Models.Organizations.Campaigns.Campaign>(true).Where(e => e.Id == campaignId).Select(e => (long?)e.OrganizationId).FirstOrDefaultAsync(token)
+				: null;
+
+		var staff = await _repository.Of<Platform.Models.Hr.Staff>(true)
+			.Where(e => e.AccountId == accountId && (organizationId == null || e.OrganizationId == organizationId))
+			.Select(e => new
+			{
+				e.Id,
+				e.AccountBookId,
+				e.OrganizationId,
+				OrganizationAccountBookId = e.Organization.AccountBookId,
+				Country = (Platform.Standard.Culture.Country?)e.Organization.Setting.Culture.Country,
+				Currency = (Platform.Standard.Culture.Currency?)e.Organization.Setting.Culture.Currency,
+			})
+			.FirstOrDefaultAsync(token) ?? throw new UnauthorizedAccessException();
+
+		return (staff.Id, staff.AccountBookId, staff.OrganizationId,
+			(staff.OrganizationAccountBookId, staff.Country.GetValueOrDefault(), staff.Currency.GetValueOrDefault()));
+	}
+
+	/// <summary>The payments and the (parent) invoices of the filter, newest first, one page of them.</summary>
+	public async IAsyncEnumerable<(long Id, bool IsPayment)> Values(QueryFilter queryFilter)
+	{
+		var (skip, take) = Normalize(queryFilter.Skip, queryFilter.Take);
+		var payments = Payments(queryFilter, null).Select(e => new { e.Id, IsPayment = true, e.CreatedOn });
+		var invoices = Invoices(queryFilter).Where(e => e.ParentId == null).Select(e => new { e.Id, IsPayment = false, e.CreatedOn });
+
+		await foreach (var value in payments.Concat(invoices).OrderByDescending(e => e.CreatedOn).Skip(skip).Take(take).AsAsyncEnumerable())
+			yield return (value.Id, value.IsPayment);
+	}
 }

@@ -14,7 +14,6 @@ using galneTra.Platform.API;
 using galneTra.Platform.Standard.Models.Identifier;
 using galneTra.Academics.ViewModels;
 using galneTra.Academics.ViewModels.Finances;
-using galneTra.Security.Standard.Constants;
 using galneTra.Platform.Standard.Models.Definition.Shared;
 using galneTra.Platform.Standard.Models.Currencies;
 using galneTra.Academics.Models.Groups;
@@ -24,7 +23,7 @@ using galneTra.Platform.Models.Finance.Payments;
 using galneTra.Academics.Models.Schools;
 using galneTra.Platform.Models.Organizations;
 using galneTra.Platform.Models.Organizations.Campaigns;
-using galneTra.Academics.ViewModels.Finance;
+using galneTra.Platform.ViewModels;
 
 namespace galneTra.Academics.Finance;
 
@@ -37,17 +36,17 @@ public class GroupPaymentPlanController(FinanceService finances, Platform.Standa
 
     public Task<IActionResult> Add(GroupPaymentPlanCreateForm form, CancellationToken token) => AddAsync(form, async entry =>
     {
-        var paymentPlan = await this._repository.Of < PaymentPlan >(filter: true)
+        var paymentPlan = await this._repository.Of < PaymentPlan >(true)
             .FirstOrDefaultAsync(e => e.Id == entry.PaymentPlanId, token);
 
-        var group = await this._repository.Of<Group>(filter: true)
+        var group = await this._repository.Of<Group>(true)
            .Where(e => e.Id == entry.GroupId)
            .Select(e => new { e.Name, Track = new { School = new { e.Track.School.OrganizationId } } })
            .FirstAsync(token);
 
         var campaign = paymentPlan?.CampaignId != null ?
-            await this._repository.Of<Campaign>(filter: true).Where(e => e.Id == paymentPlan.CampaignId).Select(e => new { e.Name, e.OrganizationId }).FirstAsync(token) :
-            entry.PaymentPlan != null ? await this._repository.Of<Campaign>(filter: true).Where(e => e.Id == entry.PaymentPlan.CampaignId).Select(e => new { e.Name, e.OrganizationId }).FirstAsync(token) :
+            await this._repository.Of<Campaign>(true).Where(e => e.Id == paymentPlan.CampaignId).Select(e => new { e.Name, e.OrganizationId }).FirstAsync(token) :
+            entry.PaymentPlan != null ? await this._repository.Of<Campaign>(true).Where(e => e.Id == entry.PaymentPlan.CampaignId).Select(e => new { e.Name, e.OrganizationId }).FirstAsync(token) :
             null;
 
         ArgumentNullException.ThrowIfNull(group, "GroupId");
@@ -65,7 +64,7 @@ public class GroupPaymentPlanController(FinanceService finances, Platform.Standa
                 return this.Error(R.Payment_plan_is_required_for_group_payment_plan_creation_);
             }
 
-            await this._repository.Of<PaymentPlan>(filter: true)
+            await this._repository.Of<PaymentPlan>(true)
             .AddAsync(entry.PaymentPlan, token)
             .Throw();
             entry.PaymentPlanId = entry.PaymentPlan.Id;
@@ -81,7 +80,7 @@ public class GroupPaymentPlanController(FinanceService finances, Platform.Standa
 
     public Task<IActionResult> Update(Id id, [FromBody] JsonPatchDocument<GroupPaymentPlanUpdateForm> patchDocument, CancellationToken token) => UpdateAsync(id, patchDocument, async (entry, e) =>
     {
-        if (await this._repository.Of<GroupPaymentPlan>(filter: true)
+        if (await this._repository.Of<GroupPaymentPlan>(true)
             .AnyAsync(e => e.PaymentPlan.CampaignId == entry.PaymentPlan.CampaignId &&
                            e.PaymentPlan.Name == entry.PaymentPlan.Name &&
                             e.Id != entry.Id, token))
@@ -99,7 +98,7 @@ public class GroupPaymentPlanController(FinanceService finances, Platform.Standa
 
     public Task<IActionResult> Delete(Id id, CancellationToken token) => DeleteAsync(id, async entry =>
     {
-        if (await this._repository.Of<PaymentPlan>(filter: true)
+        if (await this._repository.Of<PaymentPlan>(true)
             .AnyAsync(e => e.Id == entry.PaymentPlanId && e.Invoices.Any(i => (i.DeletedOn == null)), token))
         {
             return this.Error($"{string.Format(R.Depending__0_s_should_be_deleted_before_deleting__1_, R.ResourceManager.GetString("Invoice"), galneTra.Platform.Standard.Lang.ResourceManager.GetString("Invoice"))}");
@@ -109,209 +108,82 @@ public class GroupPaymentPlanController(FinanceService finances, Platform.Standa
     });
     async public Task<GroupPaymentPlanModel> Invoice([FromQuery] QueryFilter queryFilter, CancellationToken token)
     {
-        var invoice = await _finances.ProcessInvoice((item, student) =>
+        // The plan of the invoice the payment settles, showing that invoice and that payment only.
+        long? paymentId = queryFilter.PaymentId;
+        var invoiceId = await _repository.Of<Payment>(true)
+            .Where(e => e.Id == paymentId)
+            .Select(e => e.Invoice!.ParentId ?? e.InvoiceId)
+            .FirstOrDefaultAsync(token);
+
+        if (invoiceId == null) return default!;
+
+        await foreach (var plan in Invoices(queryFilter, token))
         {
+            var invoice = plan.PaymentPlan.Invoices?.FirstOrDefault(e => e.Id == invoiceId);
+            if (invoice is null) continue;
 
-            item.Payments = item.Payments.Where(v => v.Id == queryFilter.PaymentId!).Cast<Payment?>() ?? [];
+            invoice.Installments = [.. invoice.Installments!.Where(v => v.Id == paymentId)];
+            plan.PaymentPlan.Invoices = [invoice];
+            return plan;
+        }
 
-            return item;
-        });
-
-        if (invoice == null) return default!;
-
-        var (amount, paid, balance) = invoice.PaymentPlan.Invoices.Aggregate(
-                seed: (Amount: Money.Zero, Paid: Money.Zero, Balance: Money.Zero),
-                (sum, v) => (
-                    Amount: sum.Amount + v.Amount,
-                    Paid: sum.Paid + v.Payments.Sum(e => e.Amount),
-                    Balance: sum.Balance + (v.Amount - v.Payments.Sum(e => e.Amount))
-                ));
-
-        var (student, staff) = await (
-            this._repository.Of<Student>(filter: false)
-                .Where(e => e.Id == invoice!.Student.Id)
-                .Select(e => new
-                {
-                    StudentId = e.Id,
-                    StudentNumber = e.Student.Number,
-                    OrganizationId = e.Student.OrganizationId,
-                    StudentName = new { First = e.Student.Name.First, Other = e.Student.Name.Other, Family = e.Student.Name.Family },
-                    Address = e.Student.Identity.Address,
-                }).FirstAsync(token),
-
-            this._repository.Of<Organization>(filter: false)
-            .Where(e => e.Id == invoice!.Student.Id)
-            .Select(e => new
-            {
-                OrganizationId = e.Id,
-                OrganizationName = e.Name,
-                Address = e.Details.Address,
-                Currency = e.Details.Country.Currency
-            }).FirstAsync(token)
-
-        ).Throw();
-
-        return new GroupPaymentPlanModel
-        {
-            Id = queryFilter.Id ?? 0,
-            Group = new Platform.ViewModels.NameId
-            {
-                Id = queryFilter.GroupId,
-            },
-            Campaign = new Platform.ViewModels.NameId
-            {
-                Id = queryFilter.CampaignId,
-            },
-            PaymentPlan = new PaymentPlanModel(invoice.PaymentPlan!, paid)
-            {
-                StudentInvoice = new StudentInvoiceModel(invoice)
-                {
-                    Student = new StudentModel
-                    {
-                        StudentId = student.StudentId,
-                        StudentFullName = student.StudentName.ToString()!,
-                        Number = student.StudentNumber,
-                        OrganizationId = student.OrganizationId,
-                        Location = student.Address.Serialize()
-                    },
-
-                    Organization = new OrganizationModel
-                    {
-                        OrganizationId = staff.OrganizationId,
-                        Name = staff.OrganizationName,
-                        Location = staff.Address.Serialize(),
-                        Currency = staff.Currency,
-                    }
-                },
-                Amount = amount,
-                Paid = paid,
-                Balance = balance
-            }
-        };
+        return default!;
     }
 
     async public IAsyncEnumerable<GroupPaymentPlanModel> Invoices([FromQuery] QueryFilter queryFilter, [EnumeratorCancellation] CancellationToken token)
     {
-        var utcNow = DateTimeOffset.UtcNow;
+        // One entry per plan the student is enrolled on, with the student's invoices of that plan
+        // and what was paid on them.
+        long? studentId = queryFilter.StudentId, groupId = queryFilter.GroupId, campaignId = queryFilter.CampaignId;
+        var student = await _repository.Of<Student>(true)
+            .Include(e => e.Account)
+            .FirstAsync(e => e.Id == studentId, token);
 
-        var (student, _) = await (
-            this._repository.Of<Student>(filter: false)
-                .Where(e => e.Id == queryFilter.StudentId)
-                .Where(e => e.Group == null || e.Group.Id == queryFilter.GroupId)
-                .Where(e => e.Group == null || e.Group.Track.StartDate == null || e.Group.Track.StartDate <= utcNow)
-                .Where(e => e.Group == null || e.Group.Track.EndDate == null || e.Group.Track.EndDate >= utcNow)
-                .Select(e => new
-                {
-                    StudentId = e.Id,
-                    OrganizationId = e.Student.OrganizationId,
-                    OrganizationName = e.Student.Name,
-                    Address = e.Student.Identity.Address,
-                    Currency = e.Student.Country.Currency
-                }).FirstAsync(token),
+        await _authz.EnsureCanRead<Payment>(await GetOrganizationId<School>(student.SchoolId), token: token);
 
-            this._repository.Of<Organization>(filter: false)
-                .Where(e => e.Id == queryFilter.OrganizationId)
-                .Select(e => ValueTuple.Create(e.Id, e.Name, e.Details.Address, e.Details.Country, e.Details.Country.Currency)).FirstAsync(token)
+        var enrollments = await _repository.Of<Enrollment>(true)
+            .Where(e => e.StudentId == studentId && e.PlanId != null && e.DeletedOn == null)
+            .Where(e => groupId == null || e.GroupId == groupId)
+            .Where(e => campaignId == null || e.CampaignId == campaignId)
+            .Include(e => e.Group)
+            .Include(e => e.Plan).ThenInclude(e => e.PaymentPlan)
+            .ToListAsync(token);
 
-        ).Throw();
-
-        var staff = await
-            this._repository.Of<Group>(filter: false)
-                .Where(e => e.Id == queryFilter.GroupId)
-                .Where(e => e.Track.StartDate == null || e.Track.StartDate <= utcNow)
-                .Where(e => e.Track.EndDate == null || e.Track.EndDate >= utcNow)
-                .Select(e => new { e.Id, e.DeletedOn, e.Track })
-
-                .FirstAsync(token).Throw();
-
-        var invoices = await this._repository.Of<Student>(filter: false)
-            .Where(e => e.Id == queryFilter.StudentId)
-            .Where(e => e.Group == null || e.Group.Id == queryFilter.GroupId)
-            .Where(e => e.Group == null || e.Group.Track.StartDate == null || e.Group.Track.StartDate <= utcNow)
-            .Where(e => e.Group == null || e.Group.Track.EndDate == null || e.Group.Track.EndDate >= utcNow)
-            .AsNoTracking()
-            .SelectMany(e => e.Course.Program.Track.Group.Enrollments)
-            .Select(e => new { e.Group, e.Campaign, e.Plan, e.Plan.PaymentPlan })
-            .ToListAsync(token).Throw();
-
-        var invoiceItems = await this._repository.Of<Invoice>()
-            .Where(e => e.StudentId == queryFilter.StudentId)
-            .Where(e => invoices.Any(v => v.Group.Id == e.GroupId && v.Plan.PaymentPlanId == e.PaymentPlanId))
-            .AsNoTracking()
-            .ToListAsync(token).Throw();
-
-        foreach (var enrollment in invoices)
+        foreach (var enrollment in enrollments)
         {
-            var items = invoiceItems.Where(e => e.PaymentPlanId == enrollment.Plan.PaymentPlanId && e.GroupId == enrollment.Group.Id).ToArray();
+            var invoices = await _finances.Invoices(new QueryFilter { AccountBookId = student.AccountBookId })
+                .Where(e => e.PaymentPlanId == enrollment.Plan.PaymentPlanId && e.ParentId == null)
+                .Include(e => e.Installments)
+                .Include(e => e.Children).ThenInclude(e => e.Installments)
+                .OrderBy(e => e.DueOn)
+                .ToListAsync(token);
 
-            var plan = new PaymentPlanModel(enrollment.PaymentPlan)
+            var plan = Map<PaymentPlanModel>(enrollment.Plan.PaymentPlan);
+            plan.Invoices = [.. invoices.Select(invoice =>
             {
-                StudentInvoice = new StudentInvoiceModel()
-                {
-                    Student = new StudentModel
-                    {
-                        StudentId = student.StudentId,
-                        StudentFullName = student.OrganizationName.ToString()!,
-                        Number = student.OrganizationId,
-                        OrganizationId = student.OrganizationId,
-                        Location = student.Address.Serialize()
-                    },
+                var model = Map<InvoiceModel>(invoice);
+                model.Installments = [.. invoice.Installments.Concat(invoice.Children.SelectMany(e => e.Installments)).Select(Map<Platform.ViewModels.Finance.PaymentModel>)];
+                model.AmountPaid = (MoneyModel)invoice.Installments.Concat(invoice.Children.SelectMany(e => e.Installments)).Sum(e => e.Amount);
+                return model;
+            })];
 
-                    Organization = new OrganizationModel
-                    {
-                        OrganizationId = staff.Id,
-                        Name = staff.Track.School.Name,
-                        Location = staff.Track.School.Organization.Details.Address.FormalAddress(),
-                        Currency = staff.Track.School.Organization.Details.Country.Currency,
-                    }
-                },
-                Amount = items.Aggregate(Money.Zero, (sum, v) => sum + v.Amount),
-                Paid = items.Aggregate(Money.Zero, (sum, v) => sum + v.Payments.Aggregate(Money.Zero, (sum, v) => sum + v.Amount)),
-                Balance = items
-                    .Aggregate(Money.Zero, (sum, v) => sum + v.Amount - v.Payments.Aggregate(Money.Zero, (sum, v) => sum + v.Amount))
-            };
+            var groupPaymentPlan = Map<GroupPaymentPlanModel>(enrollment.Plan);
+            groupPaymentPlan.Student = Map<Academics.ViewModels.Students.StudentModel>(student);
+            groupPaymentPlan.Group = Map<Academics.ViewModels.Branches.Groups.GroupModel>(enrollment.Group);
+            groupPaymentPlan.PaymentPlan = plan;
+            groupPaymentPlan.Amount = (MoneyModel)invoices.Sum(e => e.Amount);
+            groupPaymentPlan.AmountPaid = plan.Invoices.Select(e => e.AmountPaid).Aggregate(MoneyModel.Zero, (sum, v) => sum + (v ?? MoneyModel.Zero));
 
-            var model = new GroupPaymentPlanModel
-            {
-                Id = enrollment.Plan.Id,
-                Group = new Platform.ViewModels.NameId
-                {
-                    Id = enrollment.Group.Id,
-                    Name = enrollment.Group.Name
-                },
-                Campaign = new Platform.ViewModels.NameId
-                {
-                    Id = enrollment.Campaign.Id,
-                    Name = enrollment.Campaign.Name
-                },
-                PaymentPlan = plan
-            };
-
-            yield return model;
+            yield return groupPaymentPlan;
         }
     }
 
     async public IAsyncEnumerable<GroupPaymentPlanModel> Query([FromQuery] QueryFilter queryFilter, [EnumeratorCancellation] CancellationToken token)
     {
-        await foreach (var entity in this._repository.Of<GroupPaymentPlan>()
-            .Where(e => e.DeletedOn == null)
-            .Where(e => e.PaymentPlan.Invoices.Any(e => e.PaymentPlanId == null))
-            .Where(e => e.PaymentPlanId == (queryFilter.PaymentPlanId ?? e.PaymentPlanId))
-            .Pipe(e => this._accessDataSource == null ? e : this._accessDataSource(e))
-            .Select(this._selector)
-            .Pipe(e => queryFilter.LimitBy == -1 ? e : e
-                .Skip(queryFilter.LimitBy.HasValue && queryFilter.LimitBy > 0 ? (int)(queryFilter.Offset ?? 0) : 0)
-                .Take(queryFilter.LimitBy.HasValue && queryFilter.LimitBy > 0 ? (int)queryFilter.LimitBy.Value : this.AppSettings.PageSize))
-            .AsAsyncEnumerable())
-        {
-            foreach (PaymentPlanModel plan in entity.PaymentPlan.Pipe(PaymentPlanModel.From).ToEnumerable())
-            {
-                var model = new GroupPaymentPlanModel
-                {
-                    Id = entity.Id,
-                };
-                yield return model;
-            }
-        }
+        long? groupId = queryFilter.GroupId, campaignId = queryFilter.CampaignId;
+        await foreach (var model in base.Query(queryFilter,
+                           e => e.DeletedOn == null && (groupId == null || e.GroupId == groupId) && (campaignId == null || e.PaymentPlan.CampaignId == campaignId),
+                           e => e.Include(v => v.PaymentPlan).Include(v => v.Group)).WithCancellation(token))
+            yield return model;
     }
 }

@@ -51,7 +51,7 @@ namespace galneTra.Academics.Finance
             foreach (var entry in _finances.Invoices(new QueryFilter { AccountBookId = student.AccountBookId, StudentId = null })
                 .Include(e => e.PaymentPlan).Include(e => e.AccountBook).OrderByDescending(e => e.DueOn))
             {
-                entry.Installments = await _finances.Payments(entry.Id, student.AccountBookId, studentContext.StudentId, token);
+                entry.Installments = await _finances.Payments(entry.Id, student.AccountBookId, studentContext.AccountBookId, token);
 
                 // Null when no installment list came back; the due string and advancement then
                 // fall through to their null-lifted branches.
@@ -60,15 +60,15 @@ namespace galneTra.Academics.Finance
                 var model = Map<InvoiceModel>(entry);
                 model.AccountBookName = entry.AccountBook.Name;
                 model.Amount = entry.Amount;
-                model.AmountString = string.Format(Resources.R.Amount__0_C2_, entry.Amount);
+                model.AmountString = string.Format(galneTra.Academics.ViewModels.Resources.R.Amount__0_C2_, entry.Amount);
                 // Overpaid and fully paid invoices both show the all-paid text, since only a
                 // positive remainder is printed as an amount due.
-                model.AmountDueString = entry.Amount - paymentMade > 0 ? string.Format(Resources.R.Culture, "{0} {1:C2}", Resources.R.Extensions_Total_Due_, entry.Amount - paymentMade) : Resources.R.All_Paid;
+                model.AmountDueString = entry.Amount - paymentMade > 0 ? string.Format(galneTra.Academics.ViewModels.Resources.R.Culture, "{0} {1:C2}", galneTra.Academics.ViewModels.Resources.R.Extensions_Total_Due_, entry.Amount - paymentMade) : galneTra.Academics.ViewModels.Resources.R.All_Paid;
                 // Percentage of the due amount already paid, 0 when the amount is not positive;
                 // e.g. 250 paid on 1000 due gives 25. It can go above 100 when payments exceed the
                 // amount.
                 model.Advancement = (double?)(entry.Amount > 0 ? paymentMade?.Value * 100 / entry.Amount.Value : 0);
-                model.Description = $"{entry.Name}{System.Environment.NewLine}{Resources.R.Date_Added_} {entry.CreatedOn.ToShortDate()}{System.Environment.NewLine}{Resources.R.Due_Date} {entry.DueOn.ToShortDate()}";
+                model.Description = $"{entry.Name}{System.Environment.NewLine}{galneTra.Academics.ViewModels.Resources.R.Date_Added_} {entry.CreatedOn.ToShortDate()}{System.Environment.NewLine}{galneTra.Academics.ViewModels.Resources.R.Due_Date} {entry.DueOn.ToShortDate()}";
 
                 model.Installments = [];
                 foreach (var payment in entry.Installments?.OrderByDescending(e => e.CreatedOn).ToObservableCollection() ?? Enumerable.Empty<Payment>())
@@ -103,7 +103,7 @@ namespace galneTra.Academics.Finance
 
             // The nullable cast lets an empty payment set sum to null, which becomes 0 instead of
             // failing.
-            var paid = await _finances.Payments(queryFilter, studentContext.StudentId).SumAsync(e => (decimal?)e.Amount.Value, token) ?? 0;
+            var paid = await _finances.Payments(queryFilter, studentContext.AccountBookId).SumAsync(e => (decimal?)e.Amount.Value, token) ?? 0;
 
             // Returns early so no payment means 0 even when the due sum is zero or negative.
             if (paid == 0) { return 0; }
@@ -130,7 +130,7 @@ namespace galneTra.Academics.Finance
             var due = await _finances.Invoices(queryFilter).Where(e => e.DueOn < utcNow).SumAsync(e => (decimal?)e.Amount.Value, token) ?? 0;
             // Payments are summed for the whole account book and campaign, not limited to the
             // past-due invoices above.
-            var paid = await _finances.Payments(queryFilter, studentContext.StudentId).SumAsync(e => (decimal?)e.Amount.Value, token) ?? 0;
+            var paid = await _finances.Payments(queryFilter, studentContext.AccountBookId).SumAsync(e => (decimal?)e.Amount.Value, token) ?? 0;
 
             return new MoneyModel { Value = due - paid, Country = student.Item4.Item2, Currency = student.Item4.Item3 };
         }
@@ -144,7 +144,7 @@ namespace galneTra.Academics.Finance
         {
             var (student, studentContext) = await _finances.GetStudentContext(studentId, token);
             // Unlike the due figures, this total has no due-date cut-off.
-            var paid = await _finances.Payments(new QueryFilter { AccountBookId = student.AccountBookId, CampaignId = campaignId }, studentContext.StudentId).SumAsync(e => (decimal?)e.Amount.Value, token) ?? 0;
+            var paid = await _finances.Payments(new QueryFilter { AccountBookId = student.AccountBookId, CampaignId = campaignId }, studentContext.AccountBookId).SumAsync(e => (decimal?)e.Amount.Value, token) ?? 0;
 
             return new MoneyModel { Value = paid, Country = student.Item4.Item2, Currency = student.Item4.Item3 };
         }
@@ -193,7 +193,7 @@ namespace galneTra.Academics.Finance
                 // invoice's name.
                 if (await _repository.Of<PaymentPlan>(true).AnyAsync(e => e.Name == entry.Name && e.Id == (long)entry.PaymentPlanId && e.DeletedOn == null, token))
                 {
-                    return Error(Resources.R.Fee_with_same_name_exist_for_this_bill);
+                    return Error(galneTra.Academics.ViewModels.Resources.R.Fee_with_same_name_exist_for_this_bill);
                 }
 
                 if (entry.Amount < 0) { entry.Amount = Money.Zero; }
@@ -212,7 +212,7 @@ namespace galneTra.Academics.Finance
                     {
                         var paidBy = await _repository.Of<Student>(true).Where(e => e.AccountBookId == payment.AccountBookId).Select(e => e.Account.FullName).FirstOrDefaultAsync(token);
 
-                        return Error(string.Format(Resources.R.Cannot_change_amount_of_fee_because_it_has_been_paid__0_Please_delete_the_payment_made_by__1__on__2_f__and_try_again_, Environment.NewLine, paidBy, payment.CreatedOn));
+                        return Error(string.Format(galneTra.Academics.ViewModels.Resources.R.Cannot_change_amount_of_fee_because_it_has_been_paid__0_Please_delete_the_payment_made_by__1__on__2_f__and_try_again_, Environment.NewLine, paidBy, payment.CreatedOn));
                     }
                 }
 
@@ -228,7 +228,7 @@ namespace galneTra.Academics.Finance
                 // update, which looks at any payment.
                 if (await _repository.Of<Payment>(true).AnyAsync(e => e.InvoiceId == entry.Id && e.DeletedOn == null, token))
                 {
-                    return Error(string.Format(Resources.R.FeesService_Depending__0_s_should_be_deleted_before_deleting__1_, typeof(Payment).Kind().GetName().Pluralize(true)?.ToLower(), typeof(Invoice).Kind().GetName().ToLower()));
+                    return Error(string.Format(galneTra.Academics.ViewModels.Resources.R.FeesService_Depending__0_s_should_be_deleted_before_deleting__1_, typeof(Payment).Kind().GetName().Pluralize(true)?.ToLower(), typeof(Invoice).Kind().GetName().ToLower()));
                 }
 
                 return Ok;

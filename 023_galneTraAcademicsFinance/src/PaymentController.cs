@@ -6,7 +6,8 @@ using galneTra.Academics.ViewModels.Resources;
 using galneTra.Platform.API;
 using galneTra.Platform.Models.Communication;
 using galneTra.Platform.Models.Finance.Payments;
-using galneTra.Platform.Models.Identity.Extensions;
+using galneTra.Platform.Standard.Constructs;
+using galneTra.Platform.Standard.Models.Processing;
 using galneTra.Platform.Models.Organizations.Campaigns;
 using galneTra.Platform.Standard;
 using galneTra.Platform.Standard.Culture;
@@ -148,7 +149,7 @@ public abstract class PaymentController : galneTra.Platform.API.ApiController<
 
         var query = _repository.Of<PaymentTransfer>(true)
             .Include(e => e.Target)
-            .Where(e => e.SourceId == entry.AccountBookId && e.Operation.State == OperationState.Queued
+            .Where(e => e.SourceId == entry.AccountBookId && e.Operation.State == ActionState.Queued
                         && (e.Operation.StartOn == default || e.Operation.StartOn > utcNow)
                         && (e.Operation.EndsOn == default || e.Operation.EndsOn < utcNow));
 
@@ -169,6 +170,17 @@ public abstract class PaymentController : galneTra.Platform.API.ApiController<
                                        [FromQueryCase("excludeExpenses")] bool? excludeExpenses,
                                        [FromQueryCase("excludeIncomes")] bool? excludeIncomes,
                                        CancellationToken token) => await Labels(e => e.Number, organizationId, excludeExpenses, excludeIncomes, token);
+
+    async Task<string[]> Labels(Expression<Func<Payment, string?>> label, long? organizationId, bool? excludeExpenses, bool? excludeIncomes, CancellationToken token)
+    {
+        await _authz.EnsureCanRead<Payment>(organizationId, token: token);
+
+        var query = _finances.Payments(e => e.OrganizationId = organizationId);
+        if (excludeExpenses ?? false) query = query.Where(e => e.Amount!.Value >= 0);
+        if (excludeIncomes ?? false) query = query.Where(e => e.Amount!.Value <= 0);
+
+        return (await query.Select(label).Where(e => e != null && e != "").Distinct().ToArrayAsync(token))!;
+    }
 
     public async Task<PaymentPlanModel> Invoice(Id id, CancellationToken token)
     {
@@ -200,51 +212,13 @@ public abstract class PaymentController : galneTra.Platform.API.ApiController<
         var organizationId = queryFilter.OrganizationId;
         await _authz.EnsureCanRead<Payment>(organizationId, token: token);
 
-        using var db = _repository.Grant(_account, Grant.For.Reading);
-
         await foreach (var value in _finances.Values(queryFilter))
         {
             long id = value.Id;
-            dynamic item = value.IsPayment ? (object)(await _repository.Of<Payment>(true)
-                    .Where(e => e.Id == id)
-                    .Select(e => new
-                    {
-                        e.CashierId,
-                        e.StaffId,
-                        e.Key,
-                        e.Id,
-                        e.Name,
-                        e.Number,
-                        e.Description,
-                        e.AccountBookId,
-                        e.AccountBook!.OrganizationId,
-                        e.Amount,
-                        Invoice = e.Invoice == null
-                        ? null
-                        : new
-                        {
-                            e.Invoice.Name,
-                            e.Invoice.TotalAmount,
-                            e.Invoice.MonthAmount,
-                            e.Invoice.Term,
-                            e.Invoice.Winter,
-                            e.Invoice.Summer,
-                            e.Invoice.WinterMonthAmount,
-                            e.Invoice.SummerMonthAmount,
-                        },
-                        e.AccountBook,
-                        e.SettleOn,
-                        e.Verifications,
-                        e.Operation.State,
-                        e.Operation.StartOn,
-                        e.Operation.EndsOn,
-                        e.PaidOn,
-                        e.CreatedOn,
-                        e.UpdatedOn,
-                        e.CreatedBy,
-                    })
-                    .FirstAsync(token)
-                    .ThrowIfNull()) : (await _finances.Invoices<long>(e => e.Id == value.Id).FirstAsync(token).ThrowIfNull()!);
+            // Payments and invoices are read as entities so the finance profile maps each to a PaymentModel.
+            object item = value.IsPayment
+                ? await _repository.Of<Payment>(true).Include(e => e.AccountBook).Include(e => e.Invoice).FirstOrDefaultAsync(e => e.Id == id, token)
+                : await _repository.Of<Invoice>(true).Include(e => e.AccountBook).Include(e => e.PaymentPlan).FirstOrDefaultAsync(e => e.Id == id, token);
 
             if (item is null)
             {
@@ -257,12 +231,12 @@ public abstract class PaymentController : galneTra.Platform.API.ApiController<
 
                 continue;
             }
-            else if ((excludeQueued ?? false) && new MixedState(item.State, item.StartOn, item.EndsOn).Equals(MixedState.Queued))
+            else if ((excludeQueued ?? false) && item is Payment { State: ActionState.Queued })
             {
                 continue;
             }
 
-            await _authz.EnsureCanRead<Payment>(item.OrganizationId, token: token);
+            await _authz.EnsureCanRead<Payment>(item is Payment payment ? payment.AccountBook!.OrganizationId : ((Invoice)item).AccountBook!.OrganizationId, token: token);
             yield return this.Map<PaymentModel>(item);
         }
     }
@@ -295,7 +269,7 @@ public abstract class PaymentController : galneTra.Platform.API.ApiController<
     {
         DateTimeOffset startOn;
         TimeInterval freq;
-        var organizationId = queryFilter.OrganizationId?.As<Id>();
+        var organizationId = queryFilter.OrganizationId;
         freq = queryFilter.Freq ?? TimeInterval.Monthly;
         startOn = queryFilter.StartOn ?? DateTimeOffset.UtcNow.AddMonths(-12);
         if (startOn <= DateTimeOffset.UtcNow.AddYears(-5))
@@ -342,7 +316,7 @@ public abstract class PaymentController : galneTra.Platform.API.ApiController<
     public async IAsyncEnumerable<KeyValueTotal<string, decimal>> MonthlyExpectedCollected([FromQuery] QueryFilter queryFilter,
                                                                                            [EnumeratorCancellation] CancellationToken token)
     {
-        var organizationId = queryFilter.OrganizationId?.As<Id>();
+        var organizationId = queryFilter.OrganizationId;
         var startOn = queryFilter.StartOn ?? queryFilter.StartOn ?? DateTimeOffset.UtcNow.AddMonths(-12);
         var endsOn = queryFilter.EndsOn ?? DateTimeOffset.UtcNow;
 

@@ -89,7 +89,7 @@ public partial class PaymentTransferController : ApiController<PaymentTransfer, 
 			var operation = new Operation
 			{
 				Name = entry.Description,
-				Action = EntityAction.Create,
+				Action = EntityAction.Add,
 				State = ActionState.Pending,
 				Entity = EntityKind.Of<PaymentTransfer>(),
 				EntityId = entry.Id,
@@ -115,6 +115,21 @@ public partial class PaymentTransferController : ApiController<PaymentTransfer, 
 
 			return Ok;
 		}, null);
+	}
+
+	/// <summary>Binds the form's payments, which must all stand in the source book, to the new transfer and names it.</summary>
+	async Task<IActionResult> PrepareTransfer(PaymentTransferCreateForm form, PaymentTransfer entry, CancellationToken token)
+	{
+		var ids = form.Items.Select(e => (long)e).ToList();
+		var payments = await _repository.Of<Payment>().Where(e => ids.Contains(e.Id) && e.AccountBookId == entry.SourceId).ToListAsync(token);
+		if (payments.Count == 0 || payments.Count != ids.Count)
+			return Error(R.Please_select_at_least_one_payment_to_transfer_);
+
+		entry.Source = await _repository.Of<AccountBook>().FirstAsync(entry.SourceId, token);
+		entry.Target = await _repository.Of<AccountBook>().FirstAsync(entry.TargetId, token);
+		entry.Items = [.. payments];
+		entry.Description = $"{R.Transfer} {R.Of.ToLower()} {payments.Count.ToWords()} {R.Payments.ToLower()} {Lang.From.ToLower()} \"{entry.Source!.Name}\" {Lang.To.ToLower()} \"{entry.Target!.Name}\"";
+		return Ok;
 	}
 
 	[HttpPut]
@@ -198,7 +213,7 @@ public partial class PaymentTransferController : ApiController<PaymentTransfer, 
 			// Unlike the approve summary, this counts and totals every item on the transfer.
 			entry.Description = $"{user.FullName} {Lang.has.ToLower()} {Lang.Cancelled.ToLower()} {R.Transfer.ToLower()} {R.Of.ToLower()} {entry.Items.Count.ToWords()} {R.Payments.ToLower()} {Lang.From.ToLower()} \"{sourceAccount.Name}\" {Lang.To.ToLower()} \"{targetAccount.Name}\" {R.Totaling.ToLower()} {entry.Items.Sum(e => e.Amount).FormattedValue()}";
 
-			return await _repository.Of<Operation>().Update(entry.Operation).Set(e => e.State, ActionState.Canceled).Set(e => e.Name, entry.Description).SaveAsync(token).Throw();
+			return await _repository.Of<Operation>().Update(entry.Operation).Set(e => e.State, ActionState.Cancelled).Set(e => e.Name, entry.Description).SaveAsync(token).Throw();
 		}, null);
 	}
 }

@@ -3,6 +3,7 @@ using System.Runtime.CompilerServices;
 using galneTra.Data.Standard;
 using galneTra.Platform.API;
 using galneTra.Platform.Models.Analytics;
+using galneTra.Platform.Models.Security.Authorization.Definition;
 using galneTra.Platform.Standard;
 using galneTra.Platform.Standard.Constructs;
 using galneTra.Platform.Standard.Extensions;
@@ -18,10 +19,12 @@ public class DashboardController : ApiController<Dashboard, DashboardModel, Dash
 {
     private readonly Repository<Dashboard> _dashboards;
     private readonly Repository<Widget> _widgets;
+    private readonly IIdGenerator _idGenerator;
 
-    public DashboardController(Repository<Widget> widgets, Repository<Dashboard> dashboards, Factory factory) : base(factory)
+    public DashboardController(Repository<Widget> widgets, Repository<Dashboard> dashboards, IIdGenerator idGenerator, Factory factory) : base(factory)
     {
         _widgets = widgets;
+        _idGenerator = idGenerator;
         _dashboards = dashboards;
     }
     

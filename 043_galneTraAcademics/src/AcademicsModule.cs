@@ -20,14 +20,11 @@ using galneTra.Academics.Reporting;
 using galneTra.Academics.Scheduling;
 using galneTra.Academics.Studies;
 using galneTra.Academics.ViewModels.Resources;
-using galneTra.Communication.Standard.Alerting.Requests;
 using galneTra.Data;
 using galneTra.Data.Standard;
 using galneTra.Platform;
 using galneTra.Platform.API.Modules;
 using galneTra.Platform.Finance;
-using galneTra.Platform.Models.Contacts.Inbox;
-using galneTra.Platform.Models.Files;
 using galneTra.Platform.Models.Finance.Definitions;
 using galneTra.Platform.Models.Finance.Payments;
 using galneTra.Platform.Models.Organizations;
@@ -264,14 +261,16 @@ namespace galneTra.Academics
       .Add<Availability>(PermissionScope.None)
       .Add<Paycheck>(PermissionScope.None)
       .Add<Salary>(PermissionScope.None);
-    });
+    })
+    {
+    }
 
     // Returns one entry per school whose organization lists this account as staff. Staff rows with
     // an approval count only once that approval's operation has finished. The organizationId
     // argument does not narrow the query.
     public override async Task<SpaceDefinition[]> Organizations(long? organizationId, long? accountId, DbContext dbContext, CancellationToken token)
     {
-      var organizations = await dbContext.Set<School>().Where(e => e.Organization.Staffs.Any(a => a.AccountId == accountId && ( a.ApprovalId == null || a.Approval.Operation.State == Platform.Standard.Models.Health.OperationState.Finished)))
+      var organizations = await dbContext.Set<School>().Where(e => e.Organization.Staffs.Any(a => a.AccountId == accountId && ( a.ApprovalId == null || a.Approval.Operation.State == Platform.Standard.Models.Processing.ActionState.Completed)))
                                                            .Select(e => new 
                                                            {
                                                              Name = e.Organization.Name,
@@ -292,7 +291,7 @@ namespace galneTra.Academics
       services.AddAcademicsFakes()
               .AddExports()
               .AddExportSettings()              
-              .AddAutoMapper(_ => { }, typeof(ModelMapper).Assembly)
+              .AddAutoMapper(_ => { }, typeof(galneTra.Academics.Models.Groups.ModelMapper).Assembly)
               .AddScoped<DataMigrator, EducationSystemMigrator>()
               .AddScoped<HrService>()
               .AddScoped<galneTra.Academics.Payroll.PayrollService>()
@@ -302,6 +301,7 @@ namespace galneTra.Academics
               .AddScoped<IGradingService, GradingService>()              
               .AddScoped<SchedulesService>()
               .AddScoped<TimetablePlanner>()
+              .AddScoped<galneTra.Platform.Models.Security.Authorization.Definition.IIdGenerator, galneTra.Academics.Dashboards.IdGenerator>()
               ;
     }
   }

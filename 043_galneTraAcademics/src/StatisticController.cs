@@ -5,43 +5,29 @@ using galneTra.Platform.Standard.Extensions;
 using galneTra.Platform.Standard.Models.Definition.Shared;
 using galneTra.Platform.Standard.Models.Identifier;
 using galneTra.Platform.Standard.Models.Processing;
-using galneTra.Platform.Standard.Models.Scholarships;
 using galneTra.Platform.API;
 using galneTra.Security.Standard;
 using galneTra.Platform;
-using galneTra.Academics.Admissions.Services;
-using galneTra.Platform.Models.Admissions;
-using galneTra.Platform.Models.Scholarships;
-using galneTra.Platform.Standard.Models.Collections;
 using galneTra.Platform.Standard.Models.Dashboards;
-using galneTra.Platform.Standard.Models.Types;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.EntityFrameworkCore;
 using galneTra.Platform.Models.Security.Identity;
 using galneTra.Platform.Standard.Models.Entities;
 using galneTra.Platform.Models.Hr;
-using galneTra.Platform.Models.Directory;
-using galneTra.Platform.Models.Documents;
-using galneTra.Platform.Standard.Models.Documents;
-using galneTra.Platform.Models.Operations;
-using galneTra.Platform.Standard.Models.OpenAPI;
-using galneTra.Communication.Standard.Emailing;
 using galneTra.Platform.Standard.Models.Shared;
-using galneTra.Academics.Admissions.Models;
-using galneTra.Academics.Scheduling.Models;
-using galneTra.Academics.Studies.Models;
 using galneTra.Communication.Standard.Models;
-using galneTra.Platform.Models.Academic;
 using galneTra.Platform.Models.Communication;
 using galneTra.Platform.Models.Finance;
-using galneTra.Platform.Models.Management;
 using galneTra.Platform.Models.Schools;
 using galneTra.Platform.Standard.Models.Attributes;
-using galneTra.Platform.Standard.Models.Validation;
 using System.Runtime.CompilerServices;
 
 using galneTra.Platform.Models.Security.Approvals;
 using galneTra.Academics.Hr;
+using galneTra.Platform.Models.Organizations;
+using galneTra.Platform.Models.Organizations.Campaigns;
+using galneTra.Platform.Standard.Constructs;
+using galneTra.Platform.Standard.Models.Definition;
 using Task = System.Threading.Tasks.Task;
 
 
@@ -72,25 +58,25 @@ public class StatisticController : ApiController<StatisticController>
     [Produces<StatisticValue>]
     public async Task<IActionResult> Count(Id organizationId, string entity, CancellationToken token)
     {
-        if (await AllowAccess<StatisticController>(o => o.Count(default!, default!, default) as object, authz, repository, CurrentMember.Id))
+        if (await authz.Has<Organization>(organizationId, EntityAction.Read, token))
         {
             try
             {
-                var definition = NamespaceResolver.Lookup(entity);
+                var definition = EntityKind.Get((EntityKind)entity) ?? throw new InvalidCastException(entity);
 
-                var value = await definition.Getter(dbc)
+                var value = await _factory.New<DbContext>().Set<IHaveOrganization>(definition.Type!)
                     .Where(e => e.OrganizationId == organizationId)
                     .CountAsync(token);
                 var total = new StatisticValue(Lang.Total, value, null, null, null);
-                return Ok(new List<StatisticValue>(1) { total });
+                return OkAt(new List<StatisticValue>(1) { total });
             }
-            catch (NamespaceResolver.ResolutionException e)
+            catch (InvalidCastException e)
             {
-                return BadRequest(e.Message);
+                return Error(e.Message);
             }
         }
 
-        return NoContent();
+        return NoContent;
 
     }
 
@@ -100,32 +86,33 @@ public class StatisticController : ApiController<StatisticController>
     [Produces<HeaderData>]
     public async Task<IActionResult> Header([FromQuery] string entity, [FromQuery] Id? id, [FromQuery(Name = "organization_id")] Id? organizationId, CancellationToken token)
     {
-        if (await AllowAccess<StatisticController>(o => o.Header(default!, default, default, default) as object, authz, repository, CurrentMember.Id))
+        if (await authz.Has<Organization>(organizationId?.Value, EntityAction.Read, token))
         {
             try
             {
-                var query = NamespaceResolver.Lookup(entity)
-                    .Getter(dbc);
+                var definition = EntityKind.Get((EntityKind)entity) ?? throw new InvalidCastException(entity);
+                var query = _factory.New<DbContext>().Set<IHaveApproval<long?>>(definition.Type!);
 
                 if (organizationId != null)
                 {
-                    query = query.Where(e => e.OrganizationId == organizationId);
+                    long organization = organizationId.Value;
+                    query = query.Where(e => EF.Property<long>(e, "OrganizationId") == organization);
                 }
 
                 var headerData = new HeaderData();
 
                 var stats = await ApprovalStats(query, token);
-                headerData.Stats = stats;
+                headerData.Values = stats;
 
-                return Ok(headerData);
+                return OkAt(headerData);
             }
-            catch (NamespaceResolver.ResolutionException e)
+            catch (InvalidCastException e)
             {
-                return BadRequest(e.Message);
+                return Error(e.Message);
             }
         }
 
-        return NoContent();
+        return NoContent;
 
     }
 
@@ -162,22 +149,22 @@ public class StatisticController : ApiController<StatisticController>
     [Produces<PieData>]
     public async Task<IActionResult> StaffsByGender(Id organizationId, CancellationToken token)
     {
-        if (await AllowAccess<StatisticController>(o => o.StaffsByGender(default!, default) as object, authz, repository, CurrentMember.Id))
+        if (await authz.Has<Staff>(organizationId, EntityAction.Read, token))
         {
-            var seriesData = await repository.AsNoTracking<Staff>()
-                    .Where(e => e.OrganizationId == organizationId && e.State != ActionState.Void)
-                    .GroupBy(e => e.Gender)
+            var seriesData = await repository.Of<Staff>().AsNoTracking()
+                    .Where(e => e.OrganizationId == organizationId && e.DeletedOn == null)
+                    .GroupBy(e => e.Account.Gender)
                     .Select(e => new NamedValue
                     {
-                        Name = Enum.GetName(e.Key!.Value)!,
+                        Name = Enum.GetName(e.Key)!,
                         Value = e.Count()
                     })
                     .ToHashSetAsync(token);
 
-            return Ok(new PieData([.. seriesData]));
+            return OkAt(new PieData { Levels = [new ListValue { Values = seriesData }] });
         }
 
-        return NoContent();
+        return NoContent;
     }
 
     /// <summary>
@@ -186,10 +173,10 @@ public class StatisticController : ApiController<StatisticController>
     [Produces<BarData>]
     public async Task<IActionResult> StaffsByApproval(Id organizationId, CancellationToken token)
     {
-        if (await AllowAccess<StatisticController>(o => o.StaffsByApproval(default!, default) as object, authz, repository, CurrentMember.Id))
+        if (await authz.Has<Staff>(organizationId, EntityAction.Read, token))
         {
-            var results = await repository.AsNoTracking<Staff>()
-                .Where(e => e.OrganizationId == organizationId && e.State != ActionState.Void)
+            var results = await repository.Of<Staff>().AsNoTracking()
+                .Where(e => e.OrganizationId == organizationId && e.DeletedOn == null)
                 .GroupBy(e => e.Approval!.Operation.State)
                 .Select(e => new NamedValue
                 {
@@ -198,10 +185,10 @@ public class StatisticController : ApiController<StatisticController>
                 })
                 .ToHashSetAsync(token);
 
-            return Ok(new BarData([.. results], ["Departments"]));
+            return OkAt(new BarData { Name = "Departments", Values = [new NamedValues<NamedValue> { Name = "Departments", Values = results }] });
         }
 
-        return NoContent();
+        return NoContent;
     }
 
     /// <summary>
@@ -210,11 +197,11 @@ public class StatisticController : ApiController<StatisticController>
     [Produces<PieData>]
     public async Task<IActionResult> StaffsByApprovalRate(Id organizationId, CancellationToken token)
     {
-        if (await AllowAccess<StatisticController>(o => o.StaffsByApprovalRate(default!, default) as object, authz, repository, CurrentMember.Id))
+        if (await authz.Has<Staff>(organizationId, EntityAction.Read, token))
         {
-            var results = await repository.AsNoTracking<Staff>()
-                .Where(e => e.OrganizationId == organizationId && e.State != ActionState.Void)
-                .GroupBy(e => e.State == ActionState.Approved ? "Approved" : "Disapproved")
+            var results = await repository.Of<Staff>().AsNoTracking()
+                .Where(e => e.OrganizationId == organizationId && e.DeletedOn == null)
+                .GroupBy(e => e.Approval!.Operation.State == ActionState.Approved ? "Approved" : "Disapproved")
                 .Select(e => new NamedValue
                 {
                     Name = e.Key,
@@ -222,10 +209,10 @@ public class StatisticController : ApiController<StatisticController>
                 })
                 .ToHashSetAsync(token);
 
-            return Ok(new PieData([.. results]));
+            return OkAt(new PieData { Levels = [new ListValue { Values = results }] });
         }
 
-        return NoContent();
+        return NoContent;
     }
 
     /// <summary>
@@ -234,46 +221,47 @@ public class StatisticController : ApiController<StatisticController>
     [Produces<BarData>]
     public async Task<IActionResult> StaffsBy(Id organizationId, CancellationToken token)
     {
-        if (await AllowAccess<StatisticController>(o => o.StaffsBy(default!, default) as object, authz, repository, CurrentMember.Id))
+        if (await authz.Has<Staff>(organizationId, EntityAction.Read, token))
         {
-            var seriesData = await repository.AsNoTracking<Staff>()
-                        .Where(e => e.OrganizationId == organizationId && e.State != ActionState.Void && e.Department != null)
+            var seriesData = await repository.Of<Staff>().AsNoTracking()
+                        .Where(e => e.OrganizationId == organizationId && e.DeletedOn == null && e.Department != null)
                         .GroupBy(e => e.Department)
                         .Select(e => new NamedValue
                         {
-                            Name = e.Key!.Name!,
+                            Name = e.Key!,
                             Value = e.Count()
                         })
                         .ToHashSetAsync(token);
 
-            return Ok(new BarData([.. seriesData], ["Departments"]));
+            return OkAt(new BarData { Name = "Departments", Values = [new NamedValues<NamedValue> { Name = "Departments", Values = seriesData }] });
         }
 
-        return NoContent();
+        return NoContent;
     }
 
     /// <summary>
-    /// Returns counts of staff members not yet registered for a campaign, grouped by organization.
+    /// Returns the staff counts of the campaign's organization by department, as the staff chart of
+    /// the desktop reads them (an empty key counts the staff in no department).
     /// </summary>
     public async IAsyncEnumerable<KeyValue> StaffsByCampaign(Id campaignId, [EnumeratorCancellation] CancellationToken token)
     {
-        var (defaultAccount, _, campaign) = await Campaigns(repository, campaignId, token);
+        var campaign = await repository.Of<Campaign>().AsNoTracking().FirstOrDefaultAsync(e => e.Id == campaignId, token);
+        if (campaign is null)
+            yield break;
 
-        var staff = await repository.AsNoTracking<Staff>()
-            .Join(repository.Set<DirectoryAccount>(), outer => outer.AccountId, inner => inner.Id, (outer, inner) => new { Account = inner, Staff = outer })
-            .GroupJoin(repository.Set<Registration>().Where(e => e.CampaignId == campaign!.Id), i => (Id?)i.Staff.AccountId, o => o.AccountId, (i, o) => new { i.Account, i.Staff, Registration = o.SingleOrDefault() })
-            .Where(e => e.Account.OrganizationId == defaultAccount.OrganizationId && e.Registration == null)
-            .GroupBy(e => e.Account.OrganizationId)
+        var staff = await repository.Of<Staff>().AsNoTracking()
+            .Where(e => e.OrganizationId == campaign.OrganizationId && e.DeletedOn == null)
+            .GroupBy(e => e.Department)
             .Select(e => new
             {
-                Name = e.Key.ToString(),
+                Name = e.Key,
                 Value = e.Count()
             })
             .ToListAsync(token);
 
         foreach (var stat in staff)
         {
-            yield return new KeyValue(stat.Name, stat.Value);
+            yield return new KeyValue(stat.Name ?? string.Empty, stat.Value);
         }
     }
 }

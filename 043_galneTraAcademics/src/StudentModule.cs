@@ -8,6 +8,7 @@ using System.ComponentModel.DataAnnotations;
 namespace galneTra.Academics;
 
 [Display(Name = nameof(R.StudentModule), ResourceType = typeof(R))]
+[AppModule(DependsOn = [typeof(AcademicsModule)])]
 public class StudentModule : AppModule<StudentModule>
 {
     /// <summary>

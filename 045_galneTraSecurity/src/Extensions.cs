@@ -123,8 +123,8 @@ namespace galneTra.Security
             })
                 .AddSignInManager()
                 .AddDefaultTokenProviders()
-                .AddEntityFrameworkStores<TDb>()
                 .AddRoles<IdentityRole<long>>()
+                .AddEntityFrameworkStores<TDb>()
                 .AddErrorDescriber<LocalizedIdentityErrorDescriber>();
 
             services.AddHttpContextAccessor();

@@ -60,7 +60,7 @@ public class StudentController(Fake fakes, IFilesService files, AcademicService 
             // A parent is attached only when an id is given; an id that matches no parent leaves
             // Parent as whatever the lookup returns for no match.
             if (e.ParentsId is not null)
-                e.Parent = await _context.Set<Parent>().FirstObjectEagerAsync(parent => parent.Id == e.ParentsId, token);
+                e.Parent = await _repository.Of<Account>(true).FirstObjectEagerAsync(parent => parent.Id == e.ParentsId, token);
 
             return e;
         }),
@@ -100,12 +100,12 @@ public class StudentController(Fake fakes, IFilesService files, AcademicService 
 
             // The approval e-mail is queued only when the caller has an address and the e-mail
             // service is enabled; the target names the new student.
-            if (_account.Email.NotEmpty() && _emails.IsEnabled)
+            if ((await _accounts.Get(_account.Id, token))?.Email.NotEmpty() == true && _emails.IsEnabled)
                 await _emails.Enqueue(entry.AccountId, galneTra.Platform.Standard.Models.Shared.Enums.EmailTemplate.StudentApproved, new EntityTarget(EntityKind.Of<Student>(), entry.Id), token);
 
             // The grant gives the student's own account detail access; NoThrow keeps a failed
             // grant from failing an enrolment that is already saved.
-            await _authz.Grant(entry, account: entry.AccountId, EntityAction.Read, token).NoThrow();
+            await _authz.Grant(entry, accountId: entry.AccountId, EntityAction.Read, token).NoThrow();
 
             return Ok;
         });
@@ -121,23 +121,14 @@ public class StudentController(Fake fakes, IFilesService files, AcademicService 
     {
         return OkAt(await _repository.FirstEagerAsync(_repository.Include(_repository.Where(e => e.Id == id), e => new
         {
-            e.Account.Avatar,
-            e.Account.ProfileImage,
-            e.Address,
+            e.Account.Photo,
+            e.Account.Address,
             e.Account.Email,
-            e.Account.Phone,
-            e.Account.Whatsapp,
+            e.Account.PhoneNumber,
             e.Account.Biometric.FaceId,
 
-            e.Level,
-            e.Group,
-            e.Track,
-            e.Grade,
-            e.Curriculum,
-            e.Program,
-            e.Level.Years,
-            e.Parent,
-            e.Brother.Student
+            e.Enrollments,
+            e.Account.Parent
         }), token));
     }
 
@@ -175,21 +166,13 @@ public class StudentController(Fake fakes, IFilesService files, AcademicService 
                 e => new
                 {
                     e.Account,
-                    e.Address,
+                    e.Account.Address,
 
-                    e.Level,
-                    e.Group,
-                    e.Track,
-                    e.Grade,
-                    e.Curriculum,
-                    e.Program,
+                    e.Enrollments,
 
                     Parent = new
                     {
-                        e.Parent.Account,
-                        e.Parent.TypeEmail,
-
-                        e.Parent.AccountId
+                        e.Account.Parent
                     }
                 }
             ]);

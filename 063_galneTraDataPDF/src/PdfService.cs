@@ -7,6 +7,7 @@ using Microsoft.AspNetCore.Mvc;
 using galneTra.Platform.API;
 using galneTra.Platform.Models.FileSystems;
 using galneTra.Platform.Standard.Constructs;
+using galneTra.Platform.Standard.Constructs.Types;
 
 namespace galneTra.Data.PDF;
 

@@ -46,9 +46,10 @@ namespace galneTra.Communication
             services.AddTransient<SaveChangesInterceptor, OperationInterceptor>()
                     .AddSingleton<OperationHub>();
 
-            // Profiles are scanned from the assembly that holds NewsletterModel, so mapping
-            // profiles placed in another assembly are not picked up.
-            services.AddAutoMapper( _ => { }, [typeof(NewsletterModel).Assembly])
+            // NewsletterModel's profiles are built into the same library as the academics models, which
+            // AcademicsModule scans (a second scan would register every map twice); the shared primitive
+            // maps (Id, money) of Platform.Standard are scanned here.
+            services.AddAutoMapper( _ => { }, [typeof(galneTra.Platform.Standard.Models.PrimitivesMap).Assembly])
                     .AddTransient<SmsService>()
                     .AddTransient<ISmsVendor, MtnSmsVendor>()
                     .AddTransient<ISmsVendor, KingSmsProVendor>()

@@ -1,5 +1,5 @@
-// Stand-in for package ReactiveUI.Fody: the [Reactive] marker. The real package weaves change notification into
-// the marked auto-properties at build time; this stand-in does not, so marked properties do not raise PropertyChanged.
+// Stand-in for package ReactiveUI.Fody: the [Reactive] marker. The weaver in Weaver/ (run by Fody in the project that
+// uses the marker) rewrites each marked auto-property's setter to raise change notification through ReactiveUI.
 namespace ReactiveUI.Fody.Helpers;
 
 [AttributeUsage(AttributeTargets.Property)]

@@ -100,8 +100,8 @@ public class DataExporter : IEnumerable<IExportDefinition>, IAsyncDisposable
     public ExportDefinition<TEntity> Add<TEntity>()
     {
         var added = new ExportDefinition<TEntity>();
-        added.ProgressContext = _progressContext;
-        added.ProgressAction = _onProgress;
+        ((IExportDefinition)added).ProgressContext = _progressContext;
+        ((IExportDefinition)added).ProgressAction = _onProgress;
 
         // Blocks with no time limit until the item is added or the token is cancelled. It fails
         // once Done has been called.
@@ -122,8 +122,8 @@ public class DataExporter : IEnumerable<IExportDefinition>, IAsyncDisposable
 
         configure?.Invoke(added);
 
-        added.ProgressContext = _progressContext;
-        added.ProgressAction = _onProgress;
+        ((IExportDefinition)added).ProgressContext = _progressContext;
+        ((IExportDefinition)added).ProgressAction = _onProgress;
 
         var result = _data.TryAdd(added, -1, CancellationSource.Token);
 

@@ -31,7 +31,7 @@ public class PdfExporter : PdfBuilder<DataExporter, PdfExporter>
 
     public PdfExporter(DataExporter data, ExportSettings settings) : base(settings) { Model = data; }
 
-    public FileFormat Format => FileFormat.PDF;
+    public FileFormat Format => FileFormat.Pdf;
 
     public async Task<int?> Export(Stream stream, CancellationToken cancellation)
     {

@@ -14,7 +14,7 @@ namespace galneTra.Academics.WPF.Exports;
 /// </summary>
 internal class XlsExporter ( DataExporter data ) : IDataExporter
 {
-    public FileFormat _format => FileFormat.xlsx;
+    public FileFormat _format => FileFormat.Xlsx;
 
     private readonly DataExporter _data = data;
 

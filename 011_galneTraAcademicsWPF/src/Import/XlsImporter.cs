@@ -115,7 +115,7 @@ public class XlsImporter<TModel>
         // Every public reader holds this lock because they all rewind and read the one shared
         // snapshot stream; a second reader moving Position mid-load would corrupt the workbook
         // read. For Build the lock is held until enumeration finishes or is disposed.
-        await using Disposable asyncLock = await _asyncLock.LockAsync();
+        await using var asyncLock = await _asyncLock.LockAsync(CancellationToken.None);
 
         // Open the workbook from our snapshot. The workbook must outlive the iteration because rows
         // are yielded lazily below.
@@ -316,7 +316,7 @@ public class XlsImporter<TModel>
 
     public async Task<List<string>> GetSheets()
     {
-        await using Disposable asyncLock = await _asyncLock.LockAsync();
+        await using var asyncLock = await _asyncLock.LockAsync(CancellationToken.None);
 
         using IXLWorkbook importInputWorkbook = GetSheet().workbook;
 
@@ -325,7 +325,7 @@ public class XlsImporter<TModel>
 
     public async Task<List<KeyValuePair<string, int>>> GetHeaders(int headerRowIndex)
     {
-        await using Disposable asyncLock = await _asyncLock.LockAsync();
+        await using var asyncLock = await _asyncLock.LockAsync(CancellationToken.None);
 
         var (importInputWorkbook, worksheet) = GetSheet();
 
@@ -378,7 +378,7 @@ public class XlsImporter<TModel>
 
     public async Task<List<KeyValuePair<string, int>>> GetAllRows()
     {
-        await using Disposable asyncLock = await _asyncLock.LockAsync();
+        await using var asyncLock = await _asyncLock.LockAsync(CancellationToken.None);
 
         var (importInputWorkbook, worksheet) = GetSheet();
 
@@ -422,7 +422,7 @@ public class XlsImporter<TModel>
 
     public async Task<(int startRow, int endRow)> GetRowsRange()
     {
-        await using Disposable asyncLock = await _asyncLock.LockAsync();
+        await using var asyncLock = await _asyncLock.LockAsync(CancellationToken.None);
 
         var (importInputWorkbook, worksheet) = GetSheet();
 

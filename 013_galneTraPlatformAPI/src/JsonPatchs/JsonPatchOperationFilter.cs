@@ -35,7 +35,7 @@ internal class JsonPatchOperationFilter : IOperationFilter
         // properties can be read for the example.
         if (referenceSchema is OpenApiSchemaReference reference)
         {
-            resolvedSchemaName = reference.Id!;
+            resolvedSchemaName = reference.Reference.Id!;
 
             if (context.SchemaRepository.Schemas.TryGetValue(resolvedSchemaName, out var repositoryValue))
                 resolvedSchema = repositoryValue;
@@ -49,6 +49,8 @@ internal class JsonPatchOperationFilter : IOperationFilter
 
         (_, value) = operation.RequestBody.Content.Single(c => c.Key is "application/json-patch+json");
 
+        // Microsoft.OpenApi 2.x leaves Examples null until the first one is set.
+        value.Examples ??= new Dictionary<string, IOpenApiExample>();
         value.Examples.Add("model", new OpenApiExample
                                     {
                                         Value = null

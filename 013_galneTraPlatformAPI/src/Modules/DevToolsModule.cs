@@ -150,9 +150,10 @@ public class DevToolsModule : AppModule
         if (modelType == typeof(Operation))
             return modelType.ToString();
 
-        // Arrays are not constructed generics, so int[] becomes "Int32Array".
+        // Arrays are not constructed generics, so int[] becomes "Int32Array". The namespace is kept, since
+        // several models and entities share a name in different namespaces (ChatModel, OrganizationSetting).
         if (!modelType.IsConstructedGenericType)
-            return modelType.Name.Replace("[]", "Array");
+            return (modelType.Namespace is null ? "" : modelType.Namespace + ".") + modelType.Name.Replace("[]", "Array");
 
         // A constructed generic always has at least one argument, so Aggregate never runs on an
         // empty sequence.

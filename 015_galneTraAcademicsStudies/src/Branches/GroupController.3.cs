@@ -10,7 +10,6 @@ using galneTra.Platform.Models.Finance.Payments;
 using galneTra.Platform.Models.Organizations.Campaigns;
 using galneTra.Platform.Standard.Models;
 using galneTra.Platform.Standard.Models.Definition;
-using galneTra.Platform.Standard.Models.Definition.Querying.Filters;
 using galneTra.Platform.Standard.Models.Definition.Shared;
 using Microsoft.EntityFrameworkCore;
 using System;
@@ -27,7 +26,7 @@ namespace galneTra.Academics.Studies.Branches
         /// Streams one page of a group's enrollments for a campaign, sorted by first then last
         /// name.
         /// </summary>
-        public async IAsyncEnumerable<EnrollmentModel> GetEnrollees(IPaginationEntities.QueryFilter queryFilter, [EnumeratorCancellation] CancellationToken token)
+        public async IAsyncEnumerable<EnrollmentModel> GetEnrollees(galneTra.Academics.ViewModels.QueryFilter queryFilter, [EnumeratorCancellation] CancellationToken token)
         {
             // A null GroupId compares as IS NULL in EF Core, so it matches enrollments that have
             // no group rather than every group.
@@ -43,7 +42,7 @@ namespace galneTra.Academics.Studies.Branches
             // Computed once here, so the query receives a fixed boolean. Before the end date every
             // status is listed; after it, only Enrolled rows.
             var isEnded = group.EndsOn < DateTimeOffset.UtcNow;
-            const EnrollmentStatus enrolled = EnrollmentStatus.Enrolled;
+            const EnrollmentStatus enrolled = EnrollmentStatus.Accepted;
             // Ordering must come before Skip/Take so pages are cut from a sorted set. Students
             // with identical first and last names have no tiebreaker and may move between pages.
             // The whole page is loaded before the first yield, so the query finishes before the

@@ -41,7 +41,7 @@ namespace galneTra.Academics.Studies.Branches
                         v.DeletedOn == null &&
                         v.Enrollments.Any(x =>
                             x.CampaignId == campaignId &&
-                            x.Status == (int)ViewModels.Students.Enrollments.EnrollmentStatus.Active &&
+                            x.Status == ViewModels.Studies.Enums.EnrollmentStatus.Accepted &&
                             x.DeletedOn == null
                         ))
                 );

@@ -1,7 +1,6 @@
 using System.Runtime.CompilerServices;
 using AutoMapper;
 using galneTra.Academics.Models.Groups;
-using galneTra.Academics.Studies.Branches.Groups;
 using galneTra.Academics.ViewModels.Branches.Groups;
 using galneTra.Academics.ViewModels.Branches.Groups.Forms;
 using galneTra.Platform.API;
@@ -19,11 +18,11 @@ namespace galneTra.Academics.Studies.Branches;
 public partial class GroupController : ApiController<Group, GroupModel, GroupCreateForm, GroupUpdateForm, GroupController>
 {
     /// <inheritdoc />
-    public override async IAsyncEnumerable<GroupModel> GetAsync(GroupFilter? queryFilter, [EnumeratorCancellation] CancellationToken token)
+    public async IAsyncEnumerable<GroupModel> GetAsync([FromQuery] GroupFilter? queryFilter, [EnumeratorCancellation] CancellationToken token)
     {
         // When TrackId is null, Entity Framework Core turns the comparison into an IS NULL test,
         // so groups without a track are matched.
-        long? trackId = queryFilter.TrackId;
+        long? trackId = queryFilter?.TrackId;
 
         // Only the listed columns are read, and the database sorts by level and then name. The
         // whole result, including each group's nested enrollment list, is loaded before the first

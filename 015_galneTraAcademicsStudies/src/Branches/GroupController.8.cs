@@ -33,7 +33,7 @@ public partial class GroupController : ApiController<Group, GroupModel, GroupCre
         // FirstAsync throws when no staff row matches, so a staff id from another account fails
         // instead of returning an empty list.
         var staff = await _repository
-            .Of<Staff>(includesReferenceData: true)
+            .Of<Staff>(true)
             .Where(e => e.Id == staffId && e.AccountId == accountId)
             .Select(e => new { e.Id, e.OrganizationId })
             .FirstAsync(token);
@@ -41,7 +41,7 @@ public partial class GroupController : ApiController<Group, GroupModel, GroupCre
         // A group qualifies through a course of a schedule's discipline; with a campaign, either
         // the group or the course needs an active, undeleted enrolment in it.
         var accessibleGroupIds = await _repository
-            .Of<Schedule>(includesReferenceData: true)
+            .Of<Schedule>(true)
             .Where(e =>
                 e.TeacherId == staff.Id
                     || e.Graders.Any(v => v.Id == staff.Id)
@@ -50,10 +50,10 @@ public partial class GroupController : ApiController<Group, GroupModel, GroupCre
             .SelectMany(e => e.Discipline.Courses
                 .Where(c => campaignId == null
                     || c.Group.Enrollments.Any(x => x.CampaignId == campaignId
-                        && x.Status == EntityStatus.Active
+                        && x.Status == galneTra.Academics.ViewModels.Studies.Enums.EnrollmentStatus.Accepted
                         && x.DeletedOn == default)
                     || c.Enrollments.Any(x => x.CampaignId == campaignId
-                        && x.Status == EntityStatus.Active
+                        && x.Status == galneTra.Academics.ViewModels.Studies.Enums.EnrollmentStatus.Accepted
                         && x.DeletedOn == default))
                 .Select(c => c.GroupId))
             .Distinct()
@@ -66,7 +66,7 @@ public partial class GroupController : ApiController<Group, GroupModel, GroupCre
         // Tracks are limited to the staff member's organization, and a track with no matching
         // group is left out rather than listed empty.
         var tracks = await _repository
-            .Of<Track>(includesReferenceData: true)
+            .Of<Track>(true)
             .Where(e => e.School.OrganizationId == staff.OrganizationId
                 && e.Groups.Any(g => g.DeletedOn == default
                     && accessibleGroupIds.Contains(g.Id)))

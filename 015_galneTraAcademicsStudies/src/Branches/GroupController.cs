@@ -10,17 +10,16 @@ using galneTra.Academics.ViewModels.Branches.Groups.Forms;
 using galneTra.Academics.ViewModels.Branches.Tracks;
 using galneTra.Academics.ViewModels.Studies.Enums;
 using galneTra.Platform.API;
-using galneTra.Platform.Models.Kinds.Organizations;
+using System.Linq.Expressions;
+using Dapper;
 using galneTra.Platform.Models.Organizations;
 using galneTra.Platform.Models.Organizations.Campaigns;
 using galneTra.Platform.Standard.Constructs.Types;
 using galneTra.Platform.Standard.Extensions;
 using galneTra.Platform.Standard.Models.Identifier;
 using galneTra.Platform.ViewModels.Organizations.Campaigns;
-using galneTra.Security.Standard.Services;
 using AutoMapper;
 using galneTra.Data.Standard;
-using galneTra.Platform.Models.Organizations.Members;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Threading;
@@ -35,10 +34,10 @@ public partial class GroupController(Factory factory) : ApiController<Group, Gro
     //# ADD
     public Task<IActionResult> Add(GroupCreateForm form, CancellationToken token)
         => AddAsync(form, async entry =>
-            galneTra.Academics.Models.Groups.Track.ForUpdate
-                .Update<Track>(await DbContext.ForEveryTenancyIgnoreFavorOf.Set<Track>().FirstOrDefaultAsync(s => s.Id == entry.TrackId, token))
-                .Pin(track =>
                 {
+                    // The track must exist (FirstAsync throws otherwise).
+                    await _repository.Of<Track>().FirstAsync(s => s.Id == entry.TrackId, token);
+
                     // Empty number and description both fall back to the name, and an unset level
                     // becomes 1. The same defaults are applied on update so that both paths store
                     // the same values.
@@ -50,8 +49,9 @@ public partial class GroupController(Factory factory) : ApiController<Group, Gro
 
                     if (entry.Level == 0)
                         entry.Level = 1;
-                })
-            );
+
+                    return Ok;
+                });
 
     //# UPDATE
     public Task<IActionResult> Update(Id id, [FromBody] JsonPatchDocument<GroupUpdateForm> patchDocument, CancellationToken token)
@@ -76,7 +76,7 @@ public partial class GroupController(Factory factory) : ApiController<Group, Gro
 
     //# GET
     public Task<GroupModel> Get(Id id, CancellationToken token)
-        => GetAsync(id, q => q.Include(v => v.Track));
+        => GetAsync<GroupModel>(id, q => q.Include(v => v.Track));
 
     //# NEXT NUMBER
     public Task<IActionResult> NextNumber(CancellationToken token)
@@ -91,42 +91,16 @@ public partial class GroupController(Factory factory) : ApiController<Group, Gro
         static IQueryable<Group> groups(IQueryable<Group> q) => q.Include(v => v.Track);
 
         #region "Configure Filters"
-        // Clients may omit filters entirely; the scope filters below are appended to this list.
-        queryFilter.Filters ??= [];
-        // The scope always comes from the signed-in submitter and overwrites whatever the client
-        // sent.
-        queryFilter.DataScope = Submitter.DataScope();
-
-        if (queryFilter.DataScope.SchoolId > 0)
-        {
-            var schoolId = queryFilter.DataScope.SchoolId.ToString();
-            // The school id is compared against TrackId here, so a school scope narrows by that
-            // column value.
-            queryFilter.Filters.Add(new() { Field = "TrackId", Value = schoolId });
-        }
-
-        if (queryFilter.DataScope.CampaignId > 0)
-        {
-            var campaignId = queryFilter.DataScope.CampaignId.ToString();
-            // Restricts groups to those with an enrollment in the scoped term. DefaultIfEmpty
-            // keeps the delimited list from being empty when no enrollments exist, so the In
-            // filter still gets a value rather than an empty expression.
-            queryFilter.PreFilter = new()
-            {
-                Filters =
-                [
-                    new() { Field = "Id", Operator = "In", Value = await DbContext.Set<Enrollment>()
-                        .Where(t => t.CampaignId == queryFilter.DataScope.CampaignId)
-                        .Select(t => t.GroupId.ToString())
-                        .DefaultIfEmpty()
-                        .Distinct()
-                        .ToDelimitedStringAsync() },
-                ],
-            };
-        }
+        // The scope comes from the query's school and term.
+        var schoolId = queryFilter.SchoolId;
+        var campaignId = queryFilter.CampaignId;
+        Expression<Func<Group, bool>> scope = s =>
+            (schoolId == null || s.Track.SchoolId == schoolId)
+            // Restricts groups to those with an enrollment in the scoped term.
+            && (campaignId == null || s.Enrollments.Any(t => t.CampaignId == campaignId));
         #endregion
 
-        await foreach (var entry in DbContext.Set<Group>().AsNoTracking().ApplyFilter(queryFilter, groups)
+        await foreach (var entry in _repository.Of<Group>().Query(queryFilter, scope, groups)
             .Select(s => new GroupModel
             {
                 Id = s.Id,
@@ -144,12 +118,9 @@ public partial class GroupController(Factory factory) : ApiController<Group, Gro
     public async IAsyncEnumerable<GroupModel> By([FromQuery] QueryFilter queryFilter,
         [EnumeratorCancellation] CancellationToken token)
     {
-        // Only groups whose TrackId equals the query's Id are returned, scoped through the
-        // organization join. The client's sorting is applied, but its filters are not.
-        await foreach (var entry in DbContext.Groups.AsNoTracking()
-            .Where(d => d.TrackId == queryFilter.Id)
-            .WithOrganization(DbContext.Set<Organization>().AsNoTracking())
-            .ApplySorting(queryFilter)
+        // Only groups whose TrackId equals the query's track are returned.
+        await foreach (var entry in _repository.Of<Group>()
+            .Query(queryFilter, d => d.TrackId == queryFilter.TrackId)
             .Select(s => new GroupModel
             {
                 Id = s.Id,
@@ -167,42 +138,19 @@ public partial class GroupController(Factory factory) : ApiController<Group, Gro
     //# ASSOCIATIONS
     public async IAsyncEnumerable<CampaignModel> Campaigns(Id groupId, [EnumeratorCancellation] CancellationToken token)
     {
-        // Without inter-tenancy, terms come straight from the group. Otherwise they come from
-        // every school the group is linked to, and Distinct removes terms shared between those
-        // schools.
-        if (this.DbContext.TenancyContext.UseInterTenancy == false)
-        {
-            await foreach (var entry in this.DbContext.Groups.AsNoTracking()
-                .Where(s => s.Id == groupId)
-                .SelectMany(s => s.Campaigns)
-                .Distinct()
-                .ApplySorting(new())
-                .Select(s => new CampaignModel
-                {
-                    Id = s.Id,
-                    Name = s.Name,
-                })
-                .AsAsyncEnumerable().WithCancellation(token))
+        // Terms come from the group's enrollments; Distinct removes terms shared between them.
+        await foreach (var entry in _repository.Of<Enrollment>()
+            .Where(s => s.GroupId == groupId)
+            .Select(s => s.Campaign)
+            .Distinct()
+            .Select(s => new CampaignModel
             {
-                yield return entry;
-            }
-        }
-        else
+                Id = s.Id,
+                Name = s.Name,
+            })
+            .AsAsyncEnumerable().WithCancellation(token))
         {
-            await foreach (var entry in this.DbContext.SchoolGroups.AsNoTracking()
-                .Where(s => s.GroupId == groupId)
-                .SelectMany(s => s.School.Campaigns)
-                .Distinct()
-                .ApplySorting(new())
-                .Select(s => new CampaignModel
-                {
-                    Id = s.Id,
-                    Name = s.Name,
-                })
-                .AsAsyncEnumerable().WithCancellation(token))
-            {
-                yield return entry;
-            }
+            yield return entry;
         }
     }
 
@@ -210,33 +158,10 @@ public partial class GroupController(Factory factory) : ApiController<Group, Gro
     public async IAsyncEnumerable<GroupModel> TrackGroupsExcept([FromQuery] QueryFilter queryFilter,
         [EnumeratorCancellation] CancellationToken token)
     {
-        // The track id comes in through Values rather than Id and is cast to a nullable long, so a
-        // missing value gives an Id built from null.
-        var id = new Id((long?)queryFilter.Values);
-        Id[] groupIds = [.. await this.DbContext.Groups
-            .ForInterTenancyOf<galneTra.Academics.Models.Groups.Group, Track>(this.DbContext.TenancyContext)
-            .Where(s => s.TrackId == id).Select(s => s.Id).ToArrayAsync(token)];
-
-        // Paging and sorting are carried over from the caller, but the caller's own filters are
-        // replaced. Only the exclusion filter applies.
-        var sp = new QueryFilter
-        {
-            Start = queryFilter.Start,
-            Take = queryFilter.Take,
-            Sorts = queryFilter.Sorts,
-            Filters = groupIds.Length > 0
-                ? [
-                    new Filter
-                    {
-                        Field = "GroupId",
-                        Operator = SQLOperator.NotIn,
-                        Value = groupIds.ToByteIdentifierDelimitedExpression(),
-                    },
-                ]
-                : [],
-        };
-
-        await foreach (var entry in DbContext.Set<Group>().AsNoTracking().ApplyFilter(sp)
+        // Paging and sorting are carried over from the caller; the groups of the query's track
+        // are left out.
+        var id = queryFilter.TrackId;
+        await foreach (var entry in _repository.Of<Group>().Query(queryFilter, s => s.TrackId != id)
             .Select(s => new GroupModel
             {
                 Id = s.Id,
@@ -252,23 +177,9 @@ public partial class GroupController(Factory factory) : ApiController<Group, Gro
 
     public async IAsyncEnumerable<TrackModel> TracksExcept(Id groupId, [EnumeratorCancellation] CancellationToken token)
     {
-        // This matches on the group's own id, so the list holds at most that one id.
-        Id[] groupIds = [.. await this.DbContext.Groups
-            .ForInterTenancyOf<galneTra.Academics.Models.Groups.Group, Track>(this.DbContext.TenancyContext)
-            .Where(s => s.Id == groupId).Select(s => s.Id).ToArrayAsync(token)];
-
-        // The filter set is only used for sorting below; ApplySorting reads Sorts, so the Filters
-        // entry does not narrow the tracks.
-        var queryFilter = new QueryFilter
-        {
-            Sorts = [new Sort { Field = "Position" }, new Sort { Field = "Name" }],
-            Filters = groupIds.Length > 0
-                ? [new Filter { Field = "GroupId", Operator = SQLOperator.NotIn, Value = groupIds.ToByteIdentifierDelimitedExpression() }]
-                : [],
-        };
-
-        await foreach (var entry in this.DbContext.Tracks.AsNoTracking()
-            .ApplySorting(queryFilter)
+        // The tracks are only sorted by name; the group does not narrow them.
+        await foreach (var entry in _repository.Of<Track>().AsQueryable().AsNoTracking()
+            .OrderBy(s => s.Name)
             .Select(s => new TrackModel
             {
                 Id = s.Id,
@@ -282,8 +193,7 @@ public partial class GroupController(Factory factory) : ApiController<Group, Gro
 
     public async Task<Dictionary<string, Id>> GroupsDictionary(Id trackId, CancellationToken token)
     {
-        var tenancy = this.DbContext.Set<galneTra.Academics.Models.Groups.Group>()
-            .ForInterTenancyOf<galneTra.Academics.Models.Groups.Group, Track>(this.DbContext.TenancyContext);
+        var tenancy = _repository.Of<Group>().AsQueryable();
 
         // Keys are group names, so two groups on the same track with the same name make
         // ToDictionaryAsync throw on the duplicate key. Passing a null trackId matches no groups.
@@ -295,27 +205,22 @@ public partial class GroupController(Factory factory) : ApiController<Group, Gro
     public async IAsyncEnumerable<EnrollmentModel> Enrolled([FromQuery] QueryFilter queryFilter,
         [EnumeratorCancellation] CancellationToken token)
     {
-        queryFilter.Filters ??= [];
-        // The group id from the query string is always appended, so a client cannot widen the
-        // listing to other groups. A null Id yields an empty-string value.
-        queryFilter.Filters.Add(new() { Field = "GroupId", Operator = "=", Value = queryFilter.Id.ToString() });
+        // The group id from the query string always narrows the listing, so a client cannot widen
+        // it to other groups.
+        var groupId = queryFilter.GroupId;
 
         // Campaign is included so the nested model can be filled, and it is mapped as null when
         // the enrollment has no term.
-        await foreach (var entry in DbContext.Set<Enrollment>().AsNoTracking().ApplyFilter(queryFilter).Include(v => v.Campaign).AsAsyncEnumerable().WithCancellation(token))
+        await foreach (var entry in _repository.Of<Enrollment>().Query(queryFilter, e => e.GroupId == groupId, q => q.Include(v => v.Campaign)).AsAsyncEnumerable().WithCancellation(token))
         {
             yield return new()
             {
                 Id = entry.Id,
                 Status = entry.Status,
                 CampaignId = entry.CampaignId,
-                Campaign = entry.Campaign != null ? new galneTra.Platform.ViewModels.Organizations.Campaigns.CampaignModel
-                {
-                    Id = entry.Campaign.Id,
-                    Name = entry.Campaign.Name,
-                    StartOn = entry.Campaign.StartOn,
-                    EndsOn = entry.Campaign.EndsOn,
-                } : null,
+                CampaignName = entry.Campaign?.Name,
+                StartOn = entry.Campaign?.StartOn?.DateTime,
+                EndsOn = entry.Campaign?.EndsOn?.DateTime,
             };
         }
     }
@@ -324,8 +229,8 @@ public partial class GroupController(Factory factory) : ApiController<Group, Gro
     public async IAsyncEnumerable<TrackGroupsModel> GroupThree([FromQuery] QueryFilter queryFilter,
         [EnumeratorCancellation] CancellationToken token)
     {
-        var campaignId = queryFilter.DataScope.CampaignId;
-        var schoolId = queryFilter.DataScope.SchoolId;
+        var campaignId = (long?)queryFilter.CampaignId ?? 0;
+        var schoolId = (long?)queryFilter.SchoolId ?? 0;
 
         // Both queries share this join chain. Rows with no classroom, term link, track or group
         // are dropped by the inner joins, so a teaching assignment without a classroom yields
@@ -377,10 +282,10 @@ public partial class GroupController(Factory factory) : ApiController<Group, Gro
 
         // The connection is fetched raw from the context and used outside Entity Framework, so it
         // must be open before the query runs.
-        await DbContext.Database.CheckConnectionAsync();
+        await _repository.Db().Database.OpenConnectionAsync(token);
 
-        var rows = await DbContext.Database.GetDbConnection()
-            .QueryAsync<TrackGroupsModel>(select + prefix, new { p0 = schoolId, p1 = campaignId, p2 = Submitter.Account.Id });
+        var rows = await _repository.Db().Database.GetDbConnection()
+            .QueryAsync<TrackGroupsModel>(select + prefix, new { p0 = schoolId, p1 = campaignId, p2 = _account!.Id });
 
         // The rows are fully materialized by QueryAsync before anything is yielded, so the
         // cancellation token is not observed during the query.
@@ -393,22 +298,19 @@ public partial class GroupController(Factory factory) : ApiController<Group, Gro
     public async IAsyncEnumerable<TrackGroupsModel> StaffGroupThree([FromQuery] QueryFilter queryFilter,
         [EnumeratorCancellation] CancellationToken token)
     {
-        var campaignId = queryFilter.DataScope.CampaignId;
-        var schoolId = queryFilter.DataScope.SchoolId;
+        var campaignId = (long?)queryFilter.CampaignId ?? 0;
+        var schoolId = (long?)queryFilter.SchoolId ?? 0;
 
-        var isFocused =
-            Submitter is { Kind: MemberKind.Staff or MemberKind.Instructor }
-            && Submitter?.Affiliation != null
-            && (Submitter.Affiliation.Kind == AffiliationKind.Homeroom 
-            || Submitter.Affiliation.Status == AffiliationStatus.Focused);
+        // This model keeps no homeroom or focused affiliation (nor an instructor kind) for a
+        // member, so no member is focused.
+        const bool isFocused = false;
 
         // Only added when a term is in scope; with CampaignId 0 the @p1 parameter is still sent
         // but the clause does not reference it.
         var campaignClause = campaignId > 0
             ? "AND campaign_reference.CAMPAIGN_ID = @p1" : string.Empty;
 
-        var staffClause = Submitter.Kind == MemberKind.Instructor
-            ? "AND msts_staff.EMPLOYEE_EXTERNAL = 0" : string.Empty;
+        var staffClause = string.Empty;
 
 
         // The group, term and instructor clauses apply only to a focused staff member or
@@ -446,17 +348,16 @@ public partial class GroupController(Factory factory) : ApiController<Group, Gro
             {groupClause}
             """;
 
-        await DbContext.Database.CheckConnectionAsync();
+        await _repository.Db().Database.OpenConnectionAsync(token);
 
-        // Affiliation may be null for members who are not focused, so p2 can be null. It is only
-        // referenced when groupClause is present, and that requires a non-null Affiliation.
-        var rows = await DbContext.Database.GetDbConnection()
+        // p2 (the affiliation's group) is only referenced when groupClause is present.
+        var rows = await _repository.Db().Database.GetDbConnection()
             .QueryAsync<TrackGroupsModel>(select, new
             {
                 p0 = schoolId,
                 p1 = campaignId,
-                p2 = Submitter.Affiliation?.GroupId,
-                p3 = Submitter.Account.Id,
+                p2 = (long?)null,
+                p3 = _account!.Id,
             });
 
         foreach (var entry in rows)

@@ -7,7 +7,6 @@ using galneTra.Academics.ViewModels.Admissions.EntranceRules;
 using galneTra.Academics.ViewModels.Branches.Tracks;
 using galneTra.Academics.ViewModels.Branches.Tracks.Forms;
 using galneTra.Academics.ViewModels.Schools.Enums;
-using galneTra.Academics.ViewModels.Schools.Enums.Educations;
 using galneTra.Platform.API;
 using galneTra.Platform.Standard.Constructs.Types;
 using galneTra.Platform.Standard.Extensions;
@@ -83,21 +82,18 @@ public class TrackController : ApiController<Track, TrackModel, TrackCreateForm,
     /// <returns>A collection of track models.</returns> 
     public async IAsyncEnumerable<TrackModel> Query([FromQuery] QueryFilter queryFilter, [EnumeratorCancellation] CancellationToken token)
     {
-        var query = from v in _repository.Query<Track>(v => v.EducationSystem)
+        var query = from v in _repository.AsQueryable().Include(v => v.EducationSystem)
                     where queryFilter.SchoolId!.Value == v.SchoolId
                     select v;
 
-        // The total is counted before paging, so it reflects the whole filtered set of the school
-        // and not just the returned page.
-        queryFilter.Pagination.Total = await query.CountAsync(token);
-        var result = query.Paginate(queryFilter.Pagination);
+        var result = query.Skip(queryFilter.Skip).Take(queryFilter.Take);
         foreach (var item in await result.ToListAsync(cancellationToken: token))
-            yield return item.Adapt<TrackModel>();
+            yield return Map<TrackModel>(item);
     }
 
     public async Task<int> Count(Id schoolId, CancellationToken token)
     {
-        var result = await _repository.Query<Track>()
+        var result = await _repository.AsQueryable()
             .Where(v => v.SchoolId == schoolId).CountAsync(token);
         return result;
     }
@@ -107,17 +103,18 @@ public class TrackController : ApiController<Track, TrackModel, TrackCreateForm,
     /// </summary>
     public async IAsyncEnumerable<TrackModel> EligibleTracks(Id studentId, [EnumeratorCancellation] CancellationToken token)
     {
-        var student = await _repository.FindAsync<Student>(studentId, v => v.Career!, token);
-        var enrollments = await _repository.FindManyAsync<Enrollment>(v => v.StudentId == student!.Id, v => v.Track!, token);
+        var student = await _repository.Of<Student>().FirstOrDefaultAsync(studentId, token);
+        var enrollments = await _repository.Of<Enrollment>().AsQueryable().Include(v => v.Group).Where(v => v.StudentId == student!.Id).ToListAsync(token);
 
-        var tracks = await _repository.Query<Track>()
+        var tracks = await _repository.AsQueryable()
             .Where(v => v.SchoolId == student!.SchoolId)
             .ToListAsync(cancellationToken: token);
 
-        var careerName = NormalizeStr(student?.Career?.Name);
+        // The student's career is the track of the latest education on the student's account.
+        var careerName = NormalizeStr(await _repository.Of<Education>().Where(e => e.AccountId == student!.AccountId).OrderByDescending(e => e.EndsOn).Select(e => e.Track).FirstOrDefaultAsync(token));
         // A set makes the enrolled-track check a constant-time lookup for each track, and several
         // enrollments in one track collapse to one entry.
-        var enrollmentTrackIds = new HashSet<Id>(enrollments.Select(e => e.TrackId));
+        var enrollmentTrackIds = new HashSet<Id>(enrollments.Select(e => (Id)e.Group.TrackId));
 
         var eligible = tracks.Where(t =>
         {
@@ -136,24 +133,24 @@ public class TrackController : ApiController<Track, TrackModel, TrackCreateForm,
 
         foreach (var track in eligible)
         {
-            yield return track.Adapt<TrackModel>();
+            yield return Map<TrackModel>(track);
         }
     }
 
     public async IAsyncEnumerable<EntranceRuleModel> TrackRules(Id schoolId, [EnumeratorCancellation] CancellationToken token)
     {
-        var query = from v in _repository.Query<EntranceRule>(v => v.Track!)
-                    where v.Track!.SchoolId == schoolId && v.Track!.EducationSystem!.Category == ViewModels.Schools.Enums.EducationCategory.HigherEducation
+        var query = from v in _repository.Of<EntranceRule>().AsQueryable().Include(v => v.Group.Track)
+                    where v.Group.Track.SchoolId == schoolId && v.Group.Track.EducationSystem!.Category == EducationCategory.HigherEducation
                     select v;
         // The rules are loaded in full before the first one is yielded.
         foreach (var item in await query.ToListAsync(cancellationToken: token))
-            yield return item.Adapt<EntranceRuleModel>();
+            yield return Map<EntranceRuleModel>(item);
     }
 
     public async Task<int> GroupsCount(Id id, CancellationToken token)
     {
         // Counts the groups attached to this track, whatever their school.
-        var count = await _repository.CountAsync<Group>(v => v.TrackId == id, token);
+        var count = await _repository.Of<Group>().CountAsync(v => v.TrackId == id, token);
         return count;
     }
 
@@ -163,13 +160,13 @@ public class TrackController : ApiController<Track, TrackModel, TrackCreateForm,
         // The combined mask passes a track only when every flag of its own category lies inside
         // Higher Education or Vocational Training; by the rules of HasFlag, a category value of
         // zero also passes.
-        var tracks = await _repository.FindManyAsync<Track>(v => v.SchoolId == schoolId && category.HasFlag(v.EducationSystem!.Category), e => e.EducationSystem!, token);
+        var tracks = await _repository.AsQueryable().Include(e => e.EducationSystem).Where(v => v.SchoolId == schoolId && category.HasFlag(v.EducationSystem!.Category)).ToListAsync(token);
         string[] diplomaTitles = [.. tracks.Select(v =>
             {
                 var eduSys = v.EducationSystem!;
                 // A track counts as the education system's own course when its name equals the
                 // name rebuilt from that system's acronym.
-                var car = v.Name == _transform.TransformToName(_transform.Acronym(eduSys.Name!)!) ;
+                var car = v.Name == eduSys.Name;
                 // Vocational own-course tracks get only the system name plus a trailing space;
                 // every other track gets "{system name} en {track name}", so a track "Y" under
                 // system "X" gives "X en Y".
@@ -182,12 +179,10 @@ public class TrackController : ApiController<Track, TrackModel, TrackCreateForm,
 
     public async Task<Dictionary<string, int>> Levels(Id id, CancellationToken token)
     {
-        var track = await _repository.FindAsync<Track>(id, v => v.EducationSystem, token);
-        var levels = await _repository.Query<EducationLevel>().Where(v => v.EducationSystemId == track!.EducationSystemId).Select(v => new
-        {
-            v.Name,
-            v.Order
-        }).ToDictionaryAsync(v => v.Name!, v => v.Order, token);
+        var track = await _repository.FirstOrDefaultAsync(id, token);
+        // The levels are those of the groups of the track's education system.
+        var levels = await _repository.Of<Group>().AsQueryable().Where(v => v.Track.EducationSystemId == track!.EducationSystemId).Select(v => v.Level).Distinct()
+            .ToDictionaryAsync(v => v.ToString(), v => v, token);
         // The result lists level names ordered by their level order.
         var result = levels.OrderBy(v => v.Value).Select((v, i) => new
         {
@@ -198,4 +193,15 @@ public class TrackController : ApiController<Track, TrackModel, TrackCreateForm,
     }
 
     public Task<IActionResult> NumberExist(Id number, CancellationToken token) => NumberExistAsync(number!);
+
+    // Trimmed, upper-cased and without accents, so names compare regardless of case and
+    // diacritics; null stays null.
+    private static string? NormalizeStr(string? value)
+    {
+        if (value is null)
+            return null;
+        var decomposed = value.Trim().Normalize(System.Text.NormalizationForm.FormD);
+        var letters = decomposed.Where(c => System.Globalization.CharUnicodeInfo.GetUnicodeCategory(c) != System.Globalization.UnicodeCategory.NonSpacingMark);
+        return new string([.. letters]).Normalize(System.Text.NormalizationForm.FormC).ToUpperInvariant();
+    }
 }

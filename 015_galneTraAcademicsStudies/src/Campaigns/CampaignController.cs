@@ -41,7 +41,7 @@ public class CampaignController(Factory factory) : ApiController<Campaign, Campa
             {
                 return Error(Lang.Campaign_with_same_section_can_not_overlap);
             }
-            return Ok();
+            return Ok;
         });
     }
 
@@ -93,9 +93,9 @@ public class CampaignController(Factory factory) : ApiController<Campaign, Campa
             // periods can be deleted despite started enrollments.
             if (entry.EndsOn > DateTimeOffset.UtcNow)
             {
-                if (entry.Enrollments.Any(e => !e.DeletedOn.HasValue && e.Status == EnrollmentStatus.Started))
+                if (_repository.Of<Enrollment>().Any(e => e.CampaignId == entry.Id && !e.DeletedOn.HasValue && e.Status == EnrollmentStatus.Accepted))
                 {
-                    int enrolledCount = entry.Enrollments.Count(e => !e.DeletedOn.HasValue && e.Status == EnrollmentStatus.Started);
+                    int enrolledCount = _repository.Of<Enrollment>().Count(e => e.CampaignId == entry.Id && !e.DeletedOn.HasValue && e.Status == EnrollmentStatus.Accepted);
                     return Error($"{string.Format(Lang.Can_not_delete__0___because__1__students_are_currently_enrolled_to_it_, entry.Name, enrolledCount)}");
                 }
             }
@@ -106,15 +106,15 @@ public class CampaignController(Factory factory) : ApiController<Campaign, Campa
     {
         // The search text is matched against the period name or the name of its section's parent.
         return _repository.Query<CampaignModel>(queryFilter
-            , campaign => campaign.Section!.Parent!.Name.Contains(queryFilter.Search!) || campaign.Name.Contains(queryFilter.Search!), token);
+            , campaign => campaign.Section!.Name.Contains(queryFilter.Search!) || campaign.Name.Contains(queryFilter.Search!), token: token);
     }
 
     public async IAsyncEnumerable<Platform.ViewModels.Organizations.Campaigns.Terms.TermModel> Terms(Id campaignId, DateTimeOffset? date, [EnumeratorCancellation] CancellationToken token)
     {
-        var terms = _factory.Repository<Platform.Models.Organizations.Campaigns.Term>();
+        var terms = _repository.Of<Platform.Models.Organizations.Campaigns.Term>();
         // A null date returns all of the period's terms; otherwise only terms whose range includes
         // the date, with both ends inclusive.
-        await foreach (var term in terms.QueryAsync<Platform.ViewModels.Organizations.Campaigns.Terms.TermModel>(campaign =>
+        await foreach (var term in terms.Query<Platform.ViewModels.Organizations.Campaigns.Terms.TermModel>(null, null, campaign =>
             campaign
                    .Where(term => term.CampaignId == campaignId && (!date.HasValue || term.StartOn <= date) &&
                    (!date.HasValue || term.EndsOn >= date))

@@ -30,7 +30,7 @@ namespace galneTra.Academics.Studies.Campaigns
 
 				if (sectionExist) return Error(SectionsService_Section_with_same_name_exist_);
 
-				return Ok();
+				return Ok;
 			});
 
 		public Task<IActionResult> Update(Id id, [FromBody] JsonPatchDocument<SectionModel> patchDocument, CancellationToken token)
@@ -67,16 +67,16 @@ namespace galneTra.Academics.Studies.Campaigns
 			 });
 
 		public Task<SectionModel> Get(Id id, CancellationToken token)
-			=> GetAsync(id);
+			=> GetAsync<SectionModel>(id);
 
 		public async IAsyncEnumerable<SectionModel> Query(Id schoolId, [FromQuery] QueryFilter queryFilter, 
 															[EnumeratorCancellation] CancellationToken token)
 		{
 			// Campaigns and their terms are included so each returned model can carry them, and
 			// results stream in name order.
-			await foreach (var e in QueryAsync(
+			await foreach (var e in Query<SectionModel>(queryFilter, null,
 				q => q.Include(e => e.Campaigns).ThenInclude(v => v.Terms)
-					 .OrderBy(v => v.Name), queryFilter, token))
+					 .OrderBy(v => v.Name)).WithCancellation(token))
 				yield return e;
 		}
 	}

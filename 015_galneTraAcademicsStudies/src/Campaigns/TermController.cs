@@ -30,7 +30,7 @@ namespace galneTra.Academics.Studies.Campaigns
         {
             // Including Terms lets the overlap check below see sibling terms; FirstAsync throws if
             // no campaign has the entry's CampaignId.
-            var campaign = await _repository.Of<Campaign>(track: true)
+            var campaign = await _repository.Of<Campaign>(true)
                 .Include(e => e.Terms)
                 .FirstAsync(e => e.Id == entry.CampaignId, token);
 
@@ -54,14 +54,14 @@ namespace galneTra.Academics.Studies.Campaigns
             ||  entry.EndsOn >= term.StartOn && entry.EndsOn <= term.EndsOn
             ||  entry.StartOn >= term.StartOn && entry.StartOn <= term.EndsOn))
             return Error(Lang.Campaign_year_terms_should_not_overlaps);
-            return Ok();
+            return Ok;
         });
         public Task<IActionResult> Update(Id id, [FromBody] JsonPatchDocument<TermUpdateForm> patchDocument, CancellationToken token)
         => UpdateAsync(id, patchDocument, 
         async (entry, _) =>  
         {
             // The range check uses the campaign named by the entry's CampaignId.
-            var campaign = await _repository.Of<Campaign>(track: true)
+            var campaign = await _repository.Of<Campaign>(true)
                 .FirstAsync(entry.CampaignId, token);
 
             if(entry.Name.IsEmpty())
@@ -73,7 +73,7 @@ namespace galneTra.Academics.Studies.Campaigns
             if(entry.StartOn < campaign.StartOn || entry.EndsOn > campaign.EndsOn)
             return Error(Lang.term_dates_should_be_in_campaign_year);
 
-            return Ok();
+            return Ok;
         });
         public Task<IActionResult> Delete(Id id, CancellationToken token) => DeleteAsync(id);
         public Task<TermModel> Get(Id id, CancellationToken token) => GetAsync<TermModel>(id);

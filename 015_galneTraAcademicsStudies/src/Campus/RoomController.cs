@@ -19,7 +19,6 @@ using Microsoft.AspNetCore.JsonPatch;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.EntityFrameworkCore;
 using System.Runtime.CompilerServices;
-using static galneTra.Platform.Standard.ModelFilter;
 
 namespace galneTra.Academics.Studies.Campus;
 

@@ -45,14 +45,9 @@ public class AssiduityController : ApiController<Assiduity, AssiduityModel, Assi
             var staff = await _repository.Of<Staff>(true)
                 .FirstAsync(e => e.Id == entry.StaffId && e.AccountId == _account.Id, token);
             await EnsureCanWrite(staff.OrganizationId);
-            var student = await _repository.Of<Student>(true)
-                .Include(e => e.Group).ThenInclude(e => e.Queues).ThenInclude(e => e.Supervisors)
-                .FirstAsync(e => e.Id == entry.StudentId, token);
-            if (entry.EventId != Id.Empty)
-            {
-                var queue = student.Group.Queues.First(e => e.Supervisors.Any(v => v.Id == staff.Id));
-                entry.QueueId = queue.Id;
-            }
+            // The attendee must be a student (FirstAsync throws otherwise).
+            await _repository.Of<Student>(true)
+                .FirstAsync(e => e.AccountId == entry.AccountId, token);
             return Ok;
         });
     }
@@ -104,7 +99,6 @@ public class AssiduityController : ApiController<Assiduity, AssiduityModel, Assi
         return await _repository.Of<Assiduity>(true)
             .AnyAsync(e => e.AccountId == id
                            && e.ScheduleId == scheduleId
-                           && e.Schedule.Provider == Schedule.EventProviderType.Schedule
                            && e.EventDate == date.Date, token);
     }
 
@@ -237,9 +231,8 @@ public class AssiduityController : ApiController<Assiduity, AssiduityModel, Assi
     {
         var accountId = _account.Id;
         WithLazyLoading(false);
-        var organizationId =
-            await _authz.GetOrganizationId<Assiduity>(EntityActionType.Read, token: token);
-        var canRead = await _authz.CanRead<Assiduity>(organizationId, token: token);
+        var organizationId = await GetOrganizationId<Schedule>(scheduleId);
+        var canRead = await _authz.CanRead<Assiduity>(organizationId, null, token);
 
         var entries = await _repository.Of<Assiduity>(true)
             .Include(e => e.Schedule)
@@ -315,7 +308,7 @@ public class AssiduityController : ApiController<Assiduity, AssiduityModel, Assi
     {
         var data = await _repository.Of<Assiduity>(true)
             .Where(e => e.AccountId == queryFilter.AccountId
-                        && e.Schedule.Supervisors.Select(v => v.Id).Contains(queryFilter.StaffId)
+                        && e.Schedule.Supervisors.Any(v => v.Id == queryFilter.StaffId)
                         && (queryFilter.StartOn == null || e.EventDate >= queryFilter.StartOn)
                         && (queryFilter.EndsOn == null || e.EventDate <= queryFilter.EndsOn)).CountAsync(token);
         return data;
@@ -458,8 +451,9 @@ public class AssiduityController : ApiController<Assiduity, AssiduityModel, Assi
         CancellationToken token)
     {
         WithLazyLoading(true);
-        var (accountId, organizationId) = await _repository.Of<Account>(true)
-           .FirstAsync(studentId, token);
+        // An account belongs to no single organization, so the schedules are not narrowed by one.
+        var (accountId, organizationId) = ((await _repository.Of<Account>(true)
+           .FirstAsync(studentId, token))!.Id, (long?)null);
         var schedules = await _schedules.Schedules(
             new QueryFilter
             {
@@ -474,8 +468,8 @@ public class AssiduityController : ApiController<Assiduity, AssiduityModel, Assi
         return new AssiduitySummary(
             await _schedules.AttendanceRate(schedules, default, token),
             await _schedules.TardinessRate(schedules, default, token),
-            schedules.SelectMany(e => e.Absents(studentId, startOn, endsOn)).Count(e => !e.IsExcused),
-            schedules.SelectMany(e => e.Tardiness(studentId, startOn, endsOn)).Count(e => !e.IsExcused)
+            schedules.SelectMany(e => e.Absents(new QueryFilter { AccountId = accountId, StartOn = startOn, EndsOn = endsOn })).Count(e => !e.IsExcused),
+            schedules.SelectMany(e => e.Tardiness(new QueryFilter { AccountId = accountId, StartOn = startOn, EndsOn = endsOn })).Count(e => !e.IsExcused)
         );
     }
 
@@ -571,7 +565,7 @@ public class AssiduityController : ApiController<Assiduity, AssiduityModel, Assi
     public async Task<IActionResult> StaffDisciplineLoad([FromQuery] QueryFilter queryFilter, CancellationToken token)
     {
         var data = await StaffDisciplineScheduleLoad(queryFilter, token);
-        return Ok(data);
+        return OkAt(data);
     }
 
     public async Task<double> StaffDisciplineTardinessRate([FromQuery] QueryFilter queryFilter, CancellationToken token)
@@ -616,11 +610,11 @@ public class AssiduityController : ApiController<Assiduity, AssiduityModel, Assi
         [FromQuery] QueryFilter queryFilter, CancellationToken token)
     {
         var totalCount = _schedules.Schedules(queryFilter)
-            .Sum(s => s.Assiduities.Count(v => v.Discipline == queryFilter.DisciplineId));
+            .Sum(s => s.Assiduities.Count(v => v.Schedule!.DisciplineId == queryFilter.DisciplineId));
         if (totalCount == 0)
             return double.NaN;
         var total = _schedules.Schedules(queryFilter)
-            .Sum(s => s.Assiduities.Count(v => v.Discipline == queryFilter.DisciplineId && v.Tardiness > TimeSpan.Zero));
+            .Sum(s => s.Assiduities.Count(v => v.Schedule!.DisciplineId == queryFilter.DisciplineId && v.Tardiness > TimeSpan.Zero));
 
         return total / (double)totalCount;
     }
@@ -638,17 +632,16 @@ public class AssiduityController : ApiController<Assiduity, AssiduityModel, Assi
             .WithLazyLoading(true)
             .FirstAsync(accountId, token);
         var schedules = await _repository.Of<Schedule>(true).WithLazyLoading(true)
-            .Where(e => e.Provider == Schedule.EventProviderType.Schedule)
             .Where(e => e.Discipline != null)
-            .Where(e => e.Discipline.Courses.Any(v => v.Group.Track.School.OrganizationId == account.OrganizationId))
+            .Where(e => queryFilter.OrganizationId == null || e.Discipline.Courses.Any(v => v.Group.Track.School.OrganizationId == queryFilter.OrganizationId))
             .Where(e => queryFilter.DisciplineId == null || e.DisciplineId == queryFilter.DisciplineId)
-            .Where(e => queryFilter.GroupId == null || e.GroupId == queryFilter.GroupId)
+            .Where(e => queryFilter.GroupId == null || e.Discipline.Courses.Any(c => c.GroupId == queryFilter.GroupId))
             .Where(e => queryFilter.TrackId == null || e.Discipline.Courses.Any(c => c.Group.Track.Id == queryFilter.TrackId))
-            .Where(e => queryFilter.StaffId == null || e.StaffId == queryFilter.StaffId)
+            .Where(e => queryFilter.StaffId == null || e.TeacherId == queryFilter.StaffId)
             .ToListAsync(token);
 
         return schedules
-            .SelectMany(e => { return queryFilter.Occurrences(e); })
+            .SelectMany(e => e.RRule.Occurrences(queryFilter).Select(date => (Date: date, StudySchedule: e.RRule, Attendants: e.Assiduities)))
             .Count(e => {
                 var date = e.Date;
                 var studySchedule = e.StudySchedule;
@@ -669,17 +662,15 @@ public class AssiduityController : ApiController<Assiduity, AssiduityModel, Assi
             .WithLazyLoading(true)
             .FirstAsync(accountId, token);
         var schedules = await _repository.Of<Schedule>(true).WithLazyLoading(true)
-            .Where(e => e.Provider == Schedule.EventProviderType.Schedule)
             .Where(e => e.Discipline != null)
-            .Where(e => e.Discipline.DisciplineId == null)
-            .Where(e => e.Discipline.Courses.Any(v => v.Group.Track.School.OrganizationId == account.OrganizationId))
+            .Where(e => queryFilter.OrganizationId == null || e.Discipline.Courses.Any(v => v.Group.Track.School.OrganizationId == queryFilter.OrganizationId))
             .Where(e => queryFilter.DisciplineId == null || e.DisciplineId == queryFilter.DisciplineId)
-            .Where(e => queryFilter.GroupId == null || e.GroupId == queryFilter.GroupId)
+            .Where(e => queryFilter.GroupId == null || e.Discipline.Courses.Any(c => c.GroupId == queryFilter.GroupId))
             .Where(e => queryFilter.TrackId == null || e.Discipline.Courses.Any(c => c.Group.Track.Id == queryFilter.TrackId))
-            .Where(e => queryFilter.StaffId == null || e.StaffId == queryFilter.StaffId)
+            .Where(e => queryFilter.StaffId == null || e.TeacherId == queryFilter.StaffId)
             .ToListAsync(token);
         return schedules
-            .SelectMany(e => queryFilter.Occurrences(e))
+            .SelectMany(e => e.RRule.Occurrences(queryFilter).Select(date => (Date: date, StudySchedule: e.RRule, Attendants: e.Assiduities)))
             .Count(e => {
                 var date = e.Date;
                 var studySchedule = e.StudySchedule;
@@ -705,11 +696,11 @@ public class AssiduityController : ApiController<Assiduity, AssiduityModel, Assi
     private async Task<(long accountId, long? organizationId)> GetAccountAndOrganization(QueryFilter queryFilter,
         CancellationToken token)
     {
-        var (accountId, organizationId) = queryFilter;
+        var (accountId, organizationId) = ((long?)queryFilter.AccountId ?? 0, (long?)queryFilter.OrganizationId);
         if (accountId != 0) return (accountId, organizationId);
 
-        var (id, _) = await _repository.Of<Staff>(true)
-            .FirstAsync(queryFilter.StaffId, token);
+        var id = (await _repository.Of<Staff>(true)
+            .FirstAsync(queryFilter.StaffId, token))!.AccountId;
         return (id, organizationId);
     }
 }

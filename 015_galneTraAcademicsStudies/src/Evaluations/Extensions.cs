@@ -16,11 +16,11 @@ public static class Extensions
         // Bands are sorted by Value, then by Max, and the first whose Max exceeds avg wins; for
         // example, with bands (Value 1, Max 10) and (Value 2, Max 14), avg 12 picks Value 2.
         var gradeScale = gradingSystem.Scales.OrderBy(e => e.Value).ThenBy(e => e.Max).FirstOrDefault(e => avg < e.Max);
-        bool isDecimal = isAvg ? gradingSystem.AverageMethod == GradeAverageMethod.ByPrecision
+        bool isDecimal = isAvg ? gradingSystem.AverageMethod == GradeAverageMethod.Gpa
             || gradingSystem.Precision % 1 > 0
             || gradingSystem.Scales.Any(e => e.Value % 1 > 0) : gradingSystem.Precision % 1 > 0;
 
-        if (gradingSystem.AverageMethod == GradeAverageMethod.ByIndication || gradeScale is null)
+        if (gradingSystem.AverageMethod == GradeAverageMethod.Avg || gradeScale is null)
             return X(avg);
         else if (isAvg)
         {
@@ -31,9 +31,13 @@ public static class Extensions
 
         return gradeScale.Alpha;
 
-        string X(double? number) => $"{((isDecimal ? $"{number:F2}" : $"{number:0}"))}" + (gradingSystem.AverageMethod == GradeAverageMethod.ByIndication
+        string X(double? number) => $"{((isDecimal ? $"{number:F2}" : $"{number:0}"))}" + (gradingSystem.AverageMethod == GradeAverageMethod.Avg
             ? isAvg ? ($" /{gradingSystem.Max}") : "" : "");
     }
 
-    
+    /// <summary>
+    /// The same day and offset at the given time of day; a null time leaves the date unchanged.
+    /// </summary>
+    public static DateTimeOffset SetTime(this DateTimeOffset date, TimeOnly? time)
+        => time is null ? date : new DateTimeOffset(date.Date + time.Value.ToTimeSpan(), date.Offset);
 }

@@ -192,30 +192,22 @@ public sealed class MarkController(
         var canRead = await CanRead(default);
         var accountId = _account.Id;
 
+        // A student reads its own marks; a reader with read access reads every mark.
         var models = _repository.Of<Mark>(true)
-            .Include(e => e.Schedule.Rooms)
-            .ThenInclude(e => e.Room.Building)
-            .Include(e => e.Schedule.Classes)
-            .ThenInclude(e => e.Class.ClassPatterns)
-            .ThenInclude(e => e.ClassPattern.ClassPatternDays)
-            .Include(e => e.Schedule.Activity)
-            .Where(e => (e.StudentId == _account.Id) ||
-                        e.Student.School.Accounts.Any(p =>
-                            p.AccountId == accountId && p.Account.Staffs.Any(e => e.Grant == Grant.ReadWrite)))
-            .Filter(queryFilter)
-            .Sort(queryFilter)
-            .Paginate(queryFilter)
+            .Query(queryFilter, e => (e.StudentId == accountId) || canRead,
+                q => q.Include(e => e.Schedule!.Activity).Include(e => e.Schedule!.Discipline).Include(e => e.Student!.Account))
             .AsAsyncEnumerable();
         var courses = new Dictionary<long, Course>();
         await foreach (var model in models)
         {
-            var course = courses.TryGetValue(model.Schedule.DisciplineId, out var c)
+            var disciplineId = model.Schedule!.DisciplineId ?? 0;
+            var course = courses.TryGetValue(disciplineId, out var c)
                 ? c
-                : courses[model.Schedule.DisciplineId] = await _repository
+                : courses[disciplineId] = await _repository
                     .Of<Course>(true)
                     .Include(e => e.Group.Track.EducationSystem.GradingSystem)
                     .Where(e => e.Group.Enrollments.Any(p => p.StudentId == model.StudentId))
-                    .Where(e => e.ScheduleId == model.ScheduleId)
+                    .Where(e => e.DisciplineId == disciplineId)
                     .FirstAsync(token);
 
             yield return new MarkModel
@@ -223,11 +215,7 @@ public sealed class MarkController(
                 Id = model.Id,
                 ScheduleId = model.ScheduleId,
                 StudentId = model.StudentId,
-                Student = new UserModel
-                {
-                    Username = model.Student.Tag,
-                    Account = new AccountModel { FullName = model.Student.Account.Profile.FullName }
-                },
+                FullName = model.Student!.FullName,
                 Score = model.Score,
                 Max = course.Group.Track.EducationSystem.GradingSystem.Max,
                 ScoreString = course.Group.Track.EducationSystem.GradingSystem.GradeValue(model.Score),
@@ -235,23 +223,16 @@ public sealed class MarkController(
                     course.Group.Track.EducationSystem.GradingSystem.Max),
                 Representation = course.Group.Track.EducationSystem.GradingSystem.Representation,
                 WeightString =
-                    (course.Group.Track.EducationSystem.StudySystem == StudySystem.EuropeCreditSystem
+                    (course.Group.Track.EducationSystem.StudySystem == StudySystem.PerModule
                         ? R.Credit__
                         : R.Coeff__) +
                     course.Weight,
                 Discipline = new DisciplineModel
                 {
-                    Name = model.Schedule.Discipline.Name,
-                    Abbreviation = model.Schedule.Discipline.Abbreviation,
+                    Name = model.Schedule.Discipline?.Name,
                     Courses = null,
                 },
-                Date = model.Date,
-                State = model.State,
-                Publishable = model.Publishable,
-                RegistrarId = model.RegistrarId,
                 StaffId = model.StaffId,
-                StartTime = model.Schedule.RRule?.StartAt ?? default,
-                EndTime = model.Schedule.RRule?.EndsAt ?? default,
                 Schedule = new ScheduleModel
                 {
                     Activity = new ActivityModel { Name = model.Schedule.Activity.Name },
@@ -262,7 +243,6 @@ public sealed class MarkController(
                     }
                 },
                 Description = model.Description,
-                NoInput = model.NoInput
             };
         }
     }
@@ -284,22 +264,13 @@ public sealed class MarkController(
 
     public async IAsyncEnumerable<MarkModel> ByEvaluation(Id id, [EnumeratorCancellation] CancellationToken token)
     {
-        var schedule = await schedules.Schedule(id, token);
-        var gradingSystem = await grading.GradingSystem(new QueryFilter { ScheduleId = id });
-        var studySystem = await academics.Determine<StudySystem?, Track>(id, selector: new Selector<Track>
-            {
-                Properties = [nameof(Track.StudySystem)]
-            },
-            token: token
-        );
-        var discipline = await schedules.Discipline(schedule.DisciplineId, new Selector<Discipline>()
-        {
-            Properties = [nameof(Discipline.Name), nameof(Discipline.Abbreviation)]
-        }, token);
+        var schedule = await _repository.Of<Schedule>(true).FirstAsync(id, token);
+        var gradingSystem = await grading.GetGradingSystem(new QueryFilter { ScheduleId = id }, token);
+        var discipline = await _repository.Of<Discipline>(true).FirstOrDefaultAsync(schedule!.DisciplineId, token);
 
         await foreach (var entry in _repository.Of<Mark>(true)
-                           .Include(x => x.Student.Account.Profile)
-                           .Include(x => x.Student.Enrollments)
+                           .Include(x => x.Student!.Account)
+                           .Include(x => x.Schedule)
                            .Where(x => x.ScheduleId == id)
                            .AsAsyncEnumerable()
                            .WithCancellation(token))
@@ -307,11 +278,12 @@ public sealed class MarkController(
             var course = (await _repository.Of<Course>(true)
                 .Include(x => x.Group.Track.EducationSystem.GradingSystem)
                 .Where(x => x.Group.Enrollments.Any(a => a.StudentId == entry.StudentId))
-                .Where(x => x.ScheduleId == entry.ScheduleId)
+                .Where(x => x.DisciplineId == schedule.DisciplineId)
                 .Select(e => new
                 {
                     e.Weight,
-                    GradingSystem = e.Group.Track.EducationSystem.GradingSystem
+                    GradingSystem = e.Group.Track.EducationSystem.GradingSystem,
+                    e.Group.Track.EducationSystem.StudySystem
                 })
                 .FirstAsync(token));
 
@@ -320,31 +292,28 @@ public sealed class MarkController(
                 Id = entry.Id,
                 ScheduleId = entry.ScheduleId,
                 StudentId = entry.StudentId,
-                Student = new UserModel
-                {
-                    Username = entry.Student.Tag,
-                    Account = new AccountModel { FullName = entry.Student.Account.Profile.FullName }
-                },
+                FullName = entry.Student!.FullName,
                 Score = entry.Score,
                 Max = course.GradingSystem.Max,
                 ScoreString = course.GradingSystem.GradeValue(entry.Score),
                 MaxString = course.GradingSystem.GradeValue(course.GradingSystem.Max),
                 Representation = course.GradingSystem.Representation,
-                WeightString = (studySystem == StudySystem.EuropeCreditSystem ? R.Credit__ : R.Coeff__) +
+                WeightString = (course.StudySystem == StudySystem.PerModule ? R.Credit__ : R.Coeff__) +
                                (course.Weight),
                 Discipline = new DisciplineModel
                 {
-                    Name = discipline!.Name,
-                    Abbreviation = discipline.Abbreviation
+                    Name = discipline?.Name,
                 },
-                Date = entry.Date,
-                State = entry.State,
                 StaffId = entry.StaffId,
-                Publishable = entry.Publishable,
-                StartTime = entry.Schedule.RRule?.StartAt ?? default,
-                EndTime = entry.Schedule.RRule?.EndsAt ?? default,
+                Schedule = new ScheduleModel
+                {
+                    RRule = new RRuleModel
+                    {
+                        StartAt = entry.Schedule?.RRule?.StartAt,
+                        EndsAt = entry.Schedule?.RRule?.EndsAt
+                    }
+                },
                 Description = entry.Description,
-                NoInput = entry.NoInput
             };
         }
     }
@@ -354,23 +323,22 @@ public sealed class MarkController(
     {
         var enrollments = _repository.Of<Enrollment>(true)
             .Where(e => e.StudentId == _account.Id);
+        // A group's courses are reached through the schedule's discipline.
         if (scheduleId.HasValue)
-            enrollments = enrollments.Where(e => e.Group.Course.ScheduleId == scheduleId.Value);
+            enrollments = enrollments.Where(e => e.Group.Courses.Any(c => c.Discipline!.Schedules.Any(v => v.Id == scheduleId.Value)));
         enrollments = enrollments
             .Where(e => e.DeletedOn == null &&
-                        e.Group.Course.DeletedOn == null &&
-                        e.Group.Course.Schedule.DeletedOn == null &&
-                        e.Group.Course.Schedule.Discipline.DeletedOn == null);
+                        e.Group.Courses.Any(c => c.DeletedOn == null &&
+                                                 c.Discipline!.DeletedOn == null));
 
         await foreach (var schedule in _repository.Of<Schedule>(true)
-                           .Where(e => ((!scheduleId.HasValue && e.RoundId == null) || e.RoundId == scheduleId) &&
-                                       e.Courses.Any(e => e.Enrollments.Any(e => e.Student.Account.SchoolId == schoolId)
-                                                          && e.Evaluator == Evaluator.Registrar))
-                           .Include(e => e.Discipline)
+                           .Where(e => (!scheduleId.HasValue || e.Id == scheduleId) &&
+                                       e.Discipline!.Courses.Any(e => e.Group.Enrollments.Any(e => e.Student.SchoolId == schoolId)))
+                           .Include(e => e.Discipline).ThenInclude(e => e!.Courses)
                            .AsAsyncEnumerable()
                            .WithCancellation(token))
         {
-            foreach (var enrollment in schedule.Courses.SelectMany(c => enrollments.Where(e => e.GroupId == c.GroupId)))
+            foreach (var enrollment in schedule.Discipline!.Courses.SelectMany(c => enrollments.Where(e => e.GroupId == c.GroupId)))
             {
                 yield return new KeyValue<int>
                 {
@@ -403,7 +371,7 @@ public sealed class MarkController(
         var dto = Map<MarkModel>(mark);
         dto.Max = gradingSystem.Max;
         dto.Representation = gradingSystem.Representation;
-        dto.WeightString = (studySystem == StudySystem.EuropeCreditSystem ? R.Credit__ : R.Coeff__) + course.Weight;
+        dto.WeightString = (studySystem == StudySystem.PerModule ? R.Credit__ : R.Coeff__) + course.Weight;
         dto.Group = course.Group?.Number;
         dto.ScoreString = gradingSystem.GradeValue(mark.Score);
         dto.MaxString = gradingSystem.GradeValue(gradingSystem.Max);

@@ -88,8 +88,8 @@ namespace galneTra.Academics.Studies.Fakes
                 Max = 20,
                 Precision = 0.25,
                 Representation = GradeRepresentation.Numeric,
-                AverageMethod = GradeAverageMethod.Numeric,
-                Country = Country.Ci,
+                AverageMethod = GradeAverageMethod.Avg,
+                Country = Country.CIV,
                 Scales =
                 [
                     new GradeScale { Max = 20, Name = R.Excellent },
@@ -157,7 +157,7 @@ namespace galneTra.Academics.Studies.Fakes
                 Max = 100,
                 Precision = 1,
                 Representation = GradeRepresentation.Alpha,
-                AverageMethod = GradeAverageMethod.Numeric,
+                AverageMethod = GradeAverageMethod.Avg,
                 Scales = new ObservableHashSet<GradeScale>
                 {
                     new() { Alpha = "A1", Max = 100, Name = R.Excellent },
@@ -175,13 +175,13 @@ namespace galneTra.Academics.Studies.Fakes
             // The Elementary and first High School systems both look up this "20N" entry.
             yield return new GradingSystem
             {
-                Name = string.Format(R.Twenty_Point__0__Numerical_Grading, GradeAverageMethod.Numeric.Humanize()),
+                Name = string.Format(R.Twenty_Point__0__Numerical_Grading, GradeAverageMethod.Avg.Humanize()),
                 Number = "20N",
                 Passing = 10,
                 Max = 20,
                 Precision = 0.25,
                 Representation = GradeRepresentation.Numeric,
-                AverageMethod = GradeAverageMethod.Numeric,
+                AverageMethod = GradeAverageMethod.Avg,
                 Scales = new ObservableHashSet<GradeScale>
                 {
                     new() { Max = 20, Name = R.Excellent },
@@ -195,13 +195,13 @@ namespace galneTra.Academics.Studies.Fakes
             // The Kindergarten education system looks up this "10N" entry.
             yield return new GradingSystem
             {
-                Name = string.Format(R.Ten_Point__0__Numerical_Grading, GradeAverageMethod.Numeric.Humanize()),
+                Name = string.Format(R.Ten_Point__0__Numerical_Grading, GradeAverageMethod.Avg.Humanize()),
                 Number = "10N",
                 Passing = 5,
                 Max = 10,
                 Precision = 0.25,
                 Representation = GradeRepresentation.Numeric,
-                AverageMethod = GradeAverageMethod.Numeric,
+                AverageMethod = GradeAverageMethod.Avg,
                 Scales = new ObservableHashSet<GradeScale>
                 {
                     new() { Name = R.Excellent, Max = 10 },
@@ -222,13 +222,13 @@ namespace galneTra.Academics.Studies.Fakes
             // averages here are numeric.
             yield return new GradingSystem
             {
-                Name = string.Format(R.Hundred_Point__0__Numerical_Grading, GradeAverageMethod.Numeric.Humanize()),
+                Name = string.Format(R.Hundred_Point__0__Numerical_Grading, GradeAverageMethod.Avg.Humanize()),
                 Number = "100N",
                 Passing = 50,
                 Max = 100,
                 Precision = 1,
                 Representation = GradeRepresentation.Numeric,
-                AverageMethod = GradeAverageMethod.Numeric,
+                AverageMethod = GradeAverageMethod.Avg,
                 Scales = new ObservableHashSet<GradeScale>
                 {
                     new() { Max = 100, Name = R.Excellent },
@@ -262,8 +262,8 @@ namespace galneTra.Academics.Studies.Fakes
             {
                 Name = R.Kindergarten,
                 Number = "Kindergarten",
-                Level = EducationLevel.KindergartenPreschoolandchildcare,
-                StudySystem = StudySystem.Linear,
+                Level = EducationLevel.Kindergarten,
+                StudySystem = StudySystem.PerClass,
                 Duration = 3,
                 GradingSystemId = gradingSystems.First(e => e.Number == "10N").Id
             };
@@ -272,8 +272,8 @@ namespace galneTra.Academics.Studies.Fakes
             {
                 Name = R.Elementary,
                 Number = "Elementary",
-                Level = EducationLevel.Elementary5,
-                StudySystem = StudySystem.Linear,
+                Level = EducationLevel.Elementary,
+                StudySystem = StudySystem.PerClass,
                 Duration = 5,
                 GradingSystemId = gradingSystems.First(e => e.Number == "20N").Id
             };
@@ -282,8 +282,8 @@ namespace galneTra.Academics.Studies.Fakes
             {
                 Name = R.College,
                 Number = "College",
-                Level = EducationLevel.College9,
-                StudySystem = StudySystem.Linear,
+                Level = EducationLevel.College,
+                StudySystem = StudySystem.PerClass,
                 Duration = 4,
                 Diploma = R.Certificat,
                 GradingSystemId = gradingSystems.First(e => e.Number == "100N").Id
@@ -294,7 +294,7 @@ namespace galneTra.Academics.Studies.Fakes
                 Name = R.High_School,
                 Number = $"{R.High_School} 01",
                 Level = EducationLevel.HighSchool,
-                StudySystem = StudySystem.Linear,
+                StudySystem = StudySystem.PerClass,
                 Duration = 3,
                 Diploma = R.Baccalaureate,
                 GradingSystemId = gradingSystems.First(e => e.Number == "20N").Id
@@ -305,7 +305,7 @@ namespace galneTra.Academics.Studies.Fakes
                 Name = R.High_School,
                 Number = $"{R.High_School} 02",
                 Level = EducationLevel.HighSchool,
-                StudySystem = StudySystem.Linear,
+                StudySystem = StudySystem.PerClass,
                 Duration = 3,
                 Diploma = R.Baccalaureate,
                 GradingSystemId = gradingSystems.First(e => e.Number == "100N").Id
@@ -318,8 +318,8 @@ namespace galneTra.Academics.Studies.Fakes
             {
                 Name = R.Bachelor,
                 Number = $"{R.Bachelor}",
-                Level = EducationLevel.Undergraduate17,
-                StudySystem = StudySystem.Modular,
+                Level = EducationLevel.University,
+                StudySystem = StudySystem.PerModule,
                 Duration = 3,
                 Diploma = R.Bachelor,
                 GradingSystemId = gradingSystems.First(e => e.Number == "5L").Id
@@ -329,8 +329,8 @@ namespace galneTra.Academics.Studies.Fakes
             {
                 Name = R.Master,
                 Number = $"{R.Master}",
-                Level = EducationLevel.Undergraduate17,
-                StudySystem = StudySystem.Modular,
+                Level = EducationLevel.University,
+                StudySystem = StudySystem.PerModule,
                 Duration = 2,
                 Diploma = R.Master,
                 GradingSystemId = gradingSystems.First(e => e.Number == "13L").Id
@@ -353,7 +353,7 @@ namespace galneTra.Academics.Studies.Fakes
                 SchoolId = schoolId,
                 Name = R.Kindergarten,
                 Number = R.Kindergarten,
-                EducationSystem = educationSystems.First(e => e.Level == EducationLevel.KindergartenPreschoolandchildcare)
+                EducationSystem = educationSystems.First(e => e.Level == EducationLevel.Kindergarten)
             };
 
             yield return new Track
@@ -361,7 +361,7 @@ namespace galneTra.Academics.Studies.Fakes
                 SchoolId = schoolId,
                 Name = R.Elementary,
                 Number = R.Elementary,
-                EducationSystem = educationSystems.First(e => e.Level == EducationLevel.Elementary5)
+                EducationSystem = educationSystems.First(e => e.Level == EducationLevel.Elementary)
             };
 
             yield return new Track
@@ -369,7 +369,7 @@ namespace galneTra.Academics.Studies.Fakes
                 SchoolId = schoolId,
                 Name = R.College,
                 Number = R.College,
-                EducationSystem = educationSystems.First(e => e.Level == EducationLevel.College9)
+                EducationSystem = educationSystems.First(e => e.Level == EducationLevel.College)
             };
 
             yield return new Track
@@ -386,7 +386,7 @@ namespace galneTra.Academics.Studies.Fakes
                 Name = R.Bachelor,
                 Number = "L",
                 EducationSystem = educationSystems
-                    .First(e => e.Level == EducationLevel.Undergraduate17 && e.Number == R.Bachelor)
+                    .First(e => e.Level == EducationLevel.University && e.Number == R.Bachelor)
             };
            
             // When tracksCount is at most 5, only the five fixed tracks are returned.
@@ -420,7 +420,7 @@ namespace galneTra.Academics.Studies.Fakes
                     SchoolId = schoolId,
                     Name = tracksNames[trackIndex, 0],
                     Number = tracksNames[trackIndex, 1],
-                    EducationSystem = educationSystems.Where(e => e.Level == EducationLevel.Undergraduate17).Random()
+                    EducationSystem = educationSystems.Where(e => e.Level == EducationLevel.University).Random()
                 };
             }
         }
@@ -437,7 +437,7 @@ namespace galneTra.Academics.Studies.Fakes
             // own EducationSystem decides the groups.
             var culture = CultureInfo.CurrentUICulture.Language();
             
-            if (culture == SupportedLanguage.Fr)
+            if (culture == SupportedLanguage.French)
             {
                 foreach (var g in GroupsFrenchSystem(track))
                 {
@@ -454,7 +454,7 @@ namespace galneTra.Academics.Studies.Fakes
             // Linear systems give one grade-style group per year of Duration with no credits.
             // Modular systems give one module per unit of Duration with 6 credits each. Any other
             // StudySystem throws.
-            if (lang.StudySystem == StudySystem.Linear)
+            if (lang.StudySystem == StudySystem.PerClass)
             {
                 for (var i = 1; i <= lang.Duration; i ++)
                 {
@@ -470,7 +470,7 @@ namespace galneTra.Academics.Studies.Fakes
                     };
                 }
             }
-            else if (lang.StudySystem == StudySystem.Modular)
+            else if (lang.StudySystem == StudySystem.PerModule)
             {
                 for (var i = 1; i <= lang.Duration; i ++)
                 {
@@ -499,7 +499,7 @@ namespace galneTra.Academics.Studies.Fakes
             // French groups use one Level sequence across stages: maternelle 1 to 3, primaire 4 to
             // 8, collège 9 to 12, lycée 13 to 15. Enrolls dedups and orders groups by Level, so
             // these values set the promotion order.
-            if (track.EducationSystem.Level == EducationLevel.KindergartenPreschoolandchildcare)
+            if (track.EducationSystem.Level == EducationLevel.Kindergarten)
             {
                 // Maternelle: PS, MS, GS
                 yield return new Group
@@ -529,7 +529,7 @@ namespace galneTra.Academics.Studies.Fakes
                     Capacity = 30
                 };
             }
-            else if (track.EducationSystem.Level == EducationLevel.Elementary5)
+            else if (track.EducationSystem.Level == EducationLevel.Elementary)
             {
                 // Primaire: CP, CE1, CE2, CM1, CM2
                 yield return new Group
@@ -577,7 +577,7 @@ namespace galneTra.Academics.Studies.Fakes
                     Capacity = 30
                 };
             }
-            else if (track.EducationSystem.Level == EducationLevel.College9)
+            else if (track.EducationSystem.Level == EducationLevel.College)
             {
                 // Collège: 6ème, 5ème, 4ème, 3ème
                 yield return new Group
@@ -651,7 +651,7 @@ namespace galneTra.Academics.Studies.Fakes
                 // Levels not listed above, such as undergraduate, use the same Linear or Modular
                 // numbering as Groups, starting again at level 1.
                 var lang = track.EducationSystem;
-                if (lang.StudySystem == StudySystem.Linear)
+                if (lang.StudySystem == StudySystem.PerClass)
                 {
                     for (var i = 1; i <= lang.Duration; i++)
                     {
@@ -667,7 +667,7 @@ namespace galneTra.Academics.Studies.Fakes
                         };
                     }
                 }
-                else if (lang.StudySystem == StudySystem.Modular)
+                else if (lang.StudySystem == StudySystem.PerModule)
                 {
                     for (var i = 1; i <= track.EducationSystem.Duration; i++)
                     {
@@ -985,7 +985,7 @@ namespace galneTra.Academics.Studies.Fakes
                         yield return new Enrollment
                         {
                             StudentId = student.Id,
-                            Status = EnrollmentStatus.Yes,
+                            Status = EnrollmentStatus.Accepted,
                             GroupId = group.Id,
                             CampaignId = campaign.Id,
                             Number = _faker.Random.AlphaNumeric(2).ToUpper() + "-" +
@@ -1090,7 +1090,7 @@ namespace galneTra.Academics.Studies.Fakes
             // Each week from the next business day adds two single-day graded sessions, from 14 to
             // 16 and from 16 to 18, on the same discipline and teacher. These have no fallback, so
             // rooms and graded activities must be present.
-            foreach (var weekDay in startOn.OnNextBusinessDay().EachWeek())
+            foreach (var weekDay in startOn.OnNextBusinessDay().EachWeek(endsOn))
             {
                 discipline = disciplines.Random();
                 staff = discipline.Specialists?.Random() ?? teachers.Random();
@@ -1161,7 +1161,7 @@ namespace galneTra.Academics.Studies.Fakes
                     CampaignId = campaign.Id,
                     TotalTime = TimeSpan.FromHours(_faker.Random.Number(2, 8)),
                     MaxDaily = TimeSpan.FromHours(_faker.Random.Number(1, 4)),
-                    TimePreference = TimePreference.Day
+                    TimePreference = TimePreference.Default
                 };
             }
         }

@@ -144,7 +144,7 @@ public class EconomatFaker
     private static readonly PaymentMethod[] _paymentMethods =
     [
         PaymentMethod.Cash,
-        PaymentMethod.BankTransfer,
-        PaymentMethod.DebitCard
+        PaymentMethod.Transfer,
+        PaymentMethod.BankCard
     ];
 }

@@ -94,7 +94,7 @@ public class Assiduity : RootEntity<Assiduity>, IUserEntity<Account>, IHaveStaff
         // NoAction on Staff stops deleting a staff member from cascading into attendance rows;
         // those rows must be cleared or reassigned first.
         builder.HasOne(e => e.Staff)
-               .WithMany()
+               .WithMany(e => e.Assiduities)
                .OnDelete(DeleteBehavior.NoAction);
         #endregion
         #region Indexes

@@ -42,6 +42,7 @@ namespace galneTra.Academics.Models.Groups
         public EducationLevel? Level { get; set; }
         public string? LevelName { get; set; }
         public StudySystem StudySystem { get; set; }
+        public EducationCategory Category { get; set; }
         public string? GradeNaming { get; set; }
         public string? Diploma { get; set; }
         public string? Language { get; set; }

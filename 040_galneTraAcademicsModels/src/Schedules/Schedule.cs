@@ -35,8 +35,10 @@ namespace galneTra.Academics.Models.Schedules
             // Supervisors and Graders are separate many-to-many joins on Staff, stored in their
             // own "Supervisors" and "Graders" tables, so one staff member can sit in both sets for
             // the same schedule.
-            _ = builder.HasMany(e => e.Supervisors).WithMany().UsingEntity(e => e.ToTable("Supervisors"));
-            _ = builder.HasMany(e => e.Graders).WithMany().UsingEntity(e => e.ToTable("Graders"));
+            _ = builder.HasMany(e => e.Supervisors).WithMany(e => e.Supervising).UsingEntity(e => e.ToTable("Supervisors"));
+            _ = builder.HasMany(e => e.Graders).WithMany(e => e.Grading).UsingEntity(e => e.ToTable("Graders"));
+            // The teacher's schedules (Staff.Schedules) follow this link.
+            _ = builder.HasOne(e => e.Teacher).WithMany(e => e.Schedules).HasForeignKey(e => e.TeacherId).IsRequired(false);
             // RRule is always loaded with the schedule because the timing fields below are
             // obsolete and the recurrence now lives only on RRule.
             builder.Navigation(e => e.RRule).AutoInclude();

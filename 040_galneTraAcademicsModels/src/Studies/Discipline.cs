@@ -98,10 +98,10 @@ namespace galneTra.Academics.Models.Studies
         /// </summary>
         public override void Configure(EntityTypeBuilder<Discipline> builder)
         {
-            // WithMany() has no inverse navigation, so Staff needs no property pointing back here.
+            // Staff.Disciplines is the other side: the disciplines a staff member is a specialist of.
             // The join table name "DisciplineSpecialists" is fixed and must match the database.
             builder.HasMany(e => e.Specialists)
-                .WithMany()
+                .WithMany(e => e.Disciplines)
                 .UsingEntity(e => e.ToTable("DisciplineSpecialists"));
         }
     }

@@ -11,10 +11,9 @@ using galneTra.Platform.Standard.Extensions;
 using galneTra.Platform.Standard.Models;
 using galneTra.Platform.Standard.Models.Entities;
 using galneTra.Platform.Standard.Models.Identifier;
-using galneTra.Platform.Standard.Models.Queries;
-using galneTra.Platform.Standard.Resources;
 using galneTra.Platform.ViewModels.Shared.Rules;
 using Microsoft.AspNetCore.Mvc;
+using Microsoft.EntityFrameworkCore;
 
 namespace galneTra.Academics.Campaigns
 {
@@ -28,7 +27,10 @@ namespace galneTra.Academics.Campaigns
             CancellationToken token)
         {
             // Only the matching rule setting's timestamp changes; no other field is touched here.
-            return await UpdateAsync(ruleNumber, queryFilter,
+            long? campaignId = queryFilter.CampaignId?.Value, zoneId = queryFilter.ZoneId?.Value;
+            var id = await _repository.Where(e => e.Number == ruleNumber && e.CampaignId == campaignId && e.ZoneId == zoneId)
+                .Select(e => e.Id).FirstOrDefaultAsync(token);
+            return await UpdateAsync(id,
                 async item =>
                 {
                     // A null DisabledOn marks the rule active; disabling stamps the current UTC
@@ -38,23 +40,19 @@ namespace galneTra.Academics.Campaigns
                 });
         }
 
-        public Task<RuleSettingModel> Get(Id id, CancellationToken token) => GetAsync((long)id);
+        public Task<RuleSettingModel> Get(Id id, CancellationToken token) => GetAsync<RuleSettingModel>((long)id);
 
         public async IAsyncEnumerable<EntityRuleSettingModel> Query([FromQuery] QueryFilter queryFilter,
             [EnumeratorCancellation] CancellationToken token)
         {
             // Ordering by display name and then by the enum text keeps output stable when two
             // kinds share a display name.
-            await foreach (var model in QueryAsync(
-                               queryFilter: queryFilter,
-                               query: (x, _, _) => x.OrderBy(v => EntityKindExtensions.GetName(v.EntityKind))
-                                   .ThenBy(v => v.EntityKind.ToString()),
-                               token: token))
+            await foreach (var model in Query(queryFilter, _ => true,
+                               x => x.OrderBy(v => EntityKindExtensions.GetName(v.EntityKind))
+                                   .ThenBy(v => v.EntityKind.ToString())))
             {
-                // Each stored setting fans out into one row per rule its entity type defines, so a
-                // type with no rules yields nothing.
-                foreach (var rule in model.EntityKind.EntityType.GetRules())
-                    yield return new EntityRuleSettingModel(model, rule.Key);
+                // Each stored setting is listed under its entity kind's name.
+                yield return new EntityRuleSettingModel { Name = EntityKindExtensions.GetName(model.EntityKind), Rules = [Map<RuleSettingModel>(model)] };
             }
         }
     }

@@ -73,19 +73,17 @@ namespace galneTra.Academics.Campaigns
             });
         }
 
-        public Task<SectionModel> Get(Id id, CancellationToken token) => GetAsync((long)id);
+        public Task<SectionModel> Get(Id id, CancellationToken token) => GetAsync<SectionModel>((long)id);
 
         public async IAsyncEnumerable<SectionModel> Query([FromQuery] QueryFilter queryFilter,
             [EnumeratorCancellation] CancellationToken token)
         {
             // Campaigns and their terms are eagerly included so the returned models carry them
             // without lazy loading.
-            await foreach (var model in QueryAsync(
-                               includes: x => x.Include(v => v.Campaigns
-                                   ).ThenInclude(v => v.Terms),
-                               queryFilter: queryFilter,
-                               query: (q, _, _) => q.OrderBy(v => v.Name),
-                               token: token).ConfigureAwait(false))
+            await foreach (var model in Query<SectionModel>(
+                               queryFilter, null,
+                               q => q.Include(v => v.Campaigns
+                                   ).ThenInclude(v => v.Terms).OrderBy(v => v.Name)).ConfigureAwait(false))
                 yield return model;
         }
     }

@@ -9,7 +9,6 @@ using galneTra.Platform.Standard.Constructs.Types;
 using galneTra.Platform.Standard.Extensions;
 using galneTra.Platform.Standard.Models.Definition;
 using galneTra.Platform.Standard.Models.Identifier;
-using galneTra.Platform.ViewModels.Organizations.Campaigns.Campaigns;
 using galneTra.Platform.ViewModels.Organizations.Campaigns.Terms;
 using Microsoft.AspNetCore.JsonPatch;
 using Microsoft.AspNetCore.Mvc;
@@ -52,7 +51,7 @@ public class TermController : ApiController<Term, TermModel, TermController>
     /// </summary>
     public Task<TermModel> Get(Id id, CancellationToken token)
     {
-        return GetAsync(id);
+        return GetAsync<TermModel>(id);
     }
 
     /// <summary>
@@ -62,9 +61,7 @@ public class TermController : ApiController<Term, TermModel, TermController>
     {
         // This replaces any orderer the caller set, so listings always come sorted by end date,
         // earliest first.
-        queryFilter.Orderer = e => e.Include(v => v.Campaign).OrderBy(v => v.EndsOn);
-
-        await foreach (var entry in QueryAsync(queryFilter, token: token))
+        await foreach (var entry in Query<TermModel>(queryFilter, null, e => e.Include(v => v.Campaign).OrderBy(v => v.EndsOn)))
             yield return entry;
     }
 

@@ -15,12 +15,10 @@ using galneTra.Platform.Models.Organizations;
 using galneTra.Platform.Models.Organizations.Campaigns;
 using galneTra.Platform.Models.Security.Identity;
 using galneTra.Platform.Models.Shared.Definition;
-using galneTra.Platform.Standard.Definition.Shared.Definitions;
 using galneTra.Platform.Standard.Extensions;
 using galneTra.Platform.Standard.Models;
 using galneTra.Platform.Standard.Models.Entities;
 using galneTra.Platform.Standard.Models.FileSystems;
-using galneTra.Platform.Standard.Models.Pagination;
 using galneTra.Platform.Telemetry;
 using galneTra.Platform.ViewModels.Finance;
 using Microsoft.AspNetCore.Mvc;
@@ -37,7 +35,8 @@ using System.Runtime.CompilerServices;
 using System.Text.RegularExpressions;
 using System.Threading;
 using System.Threading.Tasks;
-using ObservableHashSet = Microsoft.EntityFrameworkCore.ChangeTracking.ObservableHashSet<Student>;
+using ObservableHashSet = Microsoft.EntityFrameworkCore.ChangeTracking.ObservableHashSet<galneTra.Academics.Models.Schools.Student>;
+using Group = galneTra.Academics.Models.Groups.Group;
 using Lang = galneTra.Platform.Standard.Lang;
 using TaskExtensions = galneTra.Platform.Standard.Extensions.TaskExtensions;
 using galneTra.Platform.Standard.Models.Currencies;
@@ -48,7 +47,7 @@ namespace galneTra.Academics.Fakes;
 
 public partial class DbFaker : Fake, IDbFaker
 {
-    public async Task<IActionResult> GenerateData(long id, CancellationToken token)
+    public async Task<IActionResult> Create(long id, CancellationToken token = default)
     {
         try
         {
@@ -92,7 +91,7 @@ public partial class DbFaker : Fake, IDbFaker
                 {
                     e.Account = account;
                     e.School = school;
-                    e.UpdatedBy = (long)galneTra.Platform.Standard.Models.Credentials.Credential.DefaultUser;
+                    e.EditedBy = galneTra.Platform.Standard.Models.Security.IAccount.Platform.Id;
                 });
 
                 students.Add(student);
@@ -123,7 +122,7 @@ public partial class DbFaker : Fake, IDbFaker
 
                 // This call creates or fetches the student's account book, which later enrollments
                 // subscribe and bill against.
-                await _accountBooks.GetBook(_ => { _.Account = student; }, token);
+                await _accountBooks.GetBook(_ => { _.EntityKind = EntityKind.Of<Student>(); _.EntityId = student.Id; _.OwnerAccountId = student.AccountId; }, token);
             }
 
             #endregion Upload student biometric faces
@@ -147,7 +146,7 @@ public partial class DbFaker : Fake, IDbFaker
                 {
                     e.Account = account;
                     e.Organization = school.Organization;
-                    e.UpdatedBy = (long)galneTra.Platform.Standard.Models.Credentials.Credential.DefaultUser;
+                    e.EditedBy = galneTra.Platform.Standard.Models.Security.IAccount.Platform.Id;
                 });
 
                 teachers.Add(teacher);
@@ -249,10 +248,16 @@ public partial class DbFaker : Fake, IDbFaker
             context.Step(R.Adding_schedules____, 102 + groups.Count + 4);
             // One schedule is added per group of each of the school's tracks. The ToList calls run
             // the track query before the faker runs on each group.
+            // The study faker's RandomSchedules plans each group's disciplines over the latest
+            // academic year, with the school's activities and rooms and the generated teachers.
+            var scheduleActivities = await _repository.Of<Activity>().Where(e => e.SchoolId == school.Id).ToListAsync(token);
+            var scheduleRooms = await _repository.Of<Room>().Where(e => e.Building.SchoolId == school.Id).ToListAsync(token);
+            var scheduleYear = academics.OrderBy(e => e.StartOn).Last();
             await _repository.Of<Schedule>().AddAsync(_repository.Of<Track>()
                 .Where(e => e.SchoolId == school.Id)
                 .SelectMany(t => t.Groups).ToList()
-                .SelectMany(g => new List<Schedule> { _studyFaker.Schedule(g) }).ToList(), token);
+                .SelectMany(g => _studyFaker.RandomSchedules(g.Courses.Select(c => c.Discipline).ToList(), scheduleActivities, scheduleRooms,
+                    teachers, scheduleYear.StartOn ?? utcNow, scheduleYear.EndsOn ?? utcNow.AddYears(1))).ToList(), token);
 
             context.Step(R.Adding_transactions____, 102 + groups.Count + 5);
 
@@ -321,7 +326,7 @@ public partial class DbFaker : Fake, IDbFaker
                 context.Step(R.Generating_enrollments_to_ + track.Name, 102 + groups.Count + 11);
 
                 var enrolls = _studyFaker.Enrolls(groups.Where(e => e.TrackId == track.Id).ToList(),
-                    [.. buckets[tracks.IndexOf(track)]], academics).ToList();
+                    [.. buckets[tracks.IndexOf(track)]], academics, null).ToList();
 
                 // This is a separate repository scope for the track. Invoices and payments are
                 // added through it, and it is disposed at the end of each track iteration.

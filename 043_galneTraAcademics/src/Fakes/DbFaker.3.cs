@@ -18,7 +18,7 @@ using Microsoft.EntityFrameworkCore;
 namespace galneTra.Academics.Fakes;
 public partial class DbFaker : galneTra.Platform.Models.Shared.Definition.Fake, galneTra.Academics.Models.Shared.IDbFaker
 {
-    public async Task<IActionResult> Reset(long id, CancellationToken token)
+    public async Task<IActionResult> DeleteData(long id, CancellationToken token)
     {
         try
         {
@@ -31,7 +31,7 @@ public partial class DbFaker : galneTra.Platform.Models.Shared.Definition.Fake, 
                 .Where(e => e.Id == id)
                 .FirstOrDefaultAsync(token);
             // An unknown id returns Ok, so repeating a reset does no harm.
-            if (school is null) return Ok();
+            if (school is null) return new OkResult();
             var schoolId = school.Id;
             // Captured before anything is deleted, because the organization row goes later.
             // Student and Staff rows whose AccountId matches this value are kept.
@@ -128,7 +128,7 @@ public partial class DbFaker : galneTra.Platform.Models.Shared.Definition.Fake, 
 
         // ExecuteDeleteAsync runs set-based SQL and bypasses the change tracker, so entities
         // already loaded in this context are left stale.
-        async Task DeleteAsync<T>(Expression<Func<T, bool>> predicate) where T : class
+        async Task DeleteAsync<T>(Expression<Func<T, bool>> predicate) where T : class, galneTra.Platform.Standard.Models.Entities.IRootEntity, galneTra.Platform.Standard.Models.Entities.IHaveId
             => await _repository.Of<T>(true).Where(predicate).ExecuteDeleteAsync(token);
     }
 }

@@ -7,17 +7,12 @@ using galneTra.Academics.Models;
 using galneTra.Academics.Models.Finance;
 using galneTra.Academics.Models.Shared;
 using galneTra.Academics.Schools.Fakes;
-using galneTra.Academics.Shared.Fakes;
 using galneTra.Academics.Studies.Fakes;
 using galneTra.Academics.ViewModels.Schools;
 using galneTra.Academics.ViewModels.Studies;
 using galneTra.Academics.ViewModels.Studies.Activities;
 using galneTra.Academics.ViewModels.Studies.Lessons;
-using galneTra.Macros.Grading.GradingStrategies;
-using galneTra.Macros.Grading.Grouping;
-using galneTra.Platform.Attributes;
 using galneTra.Platform.Models.Shared.Definition;
-using galneTra.Platform.Shared.Extensions;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
 

@@ -1,11 +1,8 @@
-using galneTra.Academics.Database;
 using galneTra.Academics.Finance.Fakes;
 using galneTra.Academics.Models;
 using galneTra.Academics.Models.Schools;
 using galneTra.Academics.Models.Shared;
 using galneTra.Academics.Schools.Fakes;
-using galneTra.Academics.Shared.Fakes;
-using galneTra.Academics.Shared.Seeding;
 using galneTra.Academics.Studies.Fakes;
 using galneTra.Data;
 using galneTra.Data.Fakes;

@@ -44,6 +44,7 @@ public static class Extensions
             .AddTransient<IFactory<DataContext>, Factory<DataContext>>()
             .AddTransient<Factory>()
             .AddTransient(typeof(IRepository<>), typeof(Repository<>))
+            .AddTransient(typeof(Repository<>))
             .AddTransient<DbOpsService>();
     }
 }

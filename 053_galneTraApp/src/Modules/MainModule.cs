@@ -15,7 +15,6 @@ using galneTra.App.Network;
 using galneTra.Platform;
 using galneTra.Platform.Standard.Models.Settings;
 using galneTra.Portal.Sdk;
-using galneTra.Portal.ViewModels.Builders;
 using galneTra.Security.Auditing;
 using galneTra.Security.DataProtection;
 

@@ -12,6 +12,8 @@ public class ProgressController : INotifyPropertyChanged
     public double Progress { get; set => Set(ref field, value); }
     public double Maximum { get; set => Set(ref field, value); } = 100;
     public string Message { get; set => Set(ref field, value); }
+    /// <summary>The failure the task reports, if any.</summary>
+    public Exception Error { get; set => Set(ref field, value); }
 
     private void Set<T>(ref T field, T value, [CallerMemberName] string name = null)
     {

@@ -13,15 +13,12 @@ using galneTra.Academics.ViewModels.Schools.Forms;
 using galneTra.Academics.ViewModels.Students;
 using galneTra.Platform.Standard.Constructs.Types;
 using galneTra.Platform.Standard.Extensions;
-using galneTra.Platform.Models.API.Extensions;
-using galneTra.Platform.Standard.Models.Exceptions;
-using galneTra.Platform.Standard.Models.Extensions;
 using galneTra.Platform.Models.Organizations.Campaigns;
 using galneTra.Platform.Standard.Models.Entities;
-using galneTra.Portal.Sdk.Dtos;
 using Microsoft.AspNetCore.Mvc;
+using Microsoft.EntityFrameworkCore;
+using galneTra.Academics.ViewModels.Evaluations.Assiduity;
 using galneTra.Platform.Standard.Models.Identifier;
-using galneTra.Platform.ViewModels.Extensions;
 using galneTra.Academics.Models.Shared;
 
 namespace galneTra.Academics.Reporting.Reports.Bulletins;
@@ -57,7 +54,7 @@ public class BulletinReport : ReportBase<IBulletinBuilder>
 
     public override string Name => R.Student_Report_Card;
     public override string Description => R.Student_Report_Card;
-    public override EntityKind[] SupportedEntities => [EntityKind.Of<Student>(),EntityKind.Of<Models.Groups.Enrollment>()];
+    public override EntityKind[] SupportedEntities => [EntityKind.Of<Student>(),EntityKind.Of<Academics.Models.Groups.Enrollment>()];
 
     public override string[] SupportedModels
         => _builders
@@ -74,115 +71,62 @@ public class BulletinReport : ReportBase<IBulletinBuilder>
                       ?? _builders.FirstOrDefault()
                       ?? throw new SystemException("No bulletin builder found");
 
-        // Select enrollments
-        var enrollments = (queryFilter
-                           ?? throw new SystemException("QueryFilter is mandatory"))
-            .Into(_groups)
-            .As<QueryFilter<GroupFilter>>()
-            .Select(e => e.Id)
-            .FirstOrDefault() is Id groupId
-            ? (await _groups.ListEnrollmentsAsync(groupId, token)).Into(_groups)
-            : // by actual enrollment
-              (queryFilter)
-              .Into(_groups)
-              .As<QueryFilter<EnrollmentFilter>>()
-              .Select(e => e.Id)
-              .Where(e => e != default)
-              .Distinct()
-              .ToArray() is Id[] enrollmentIds && enrollmentIds.Length > 0
-                ? (await _groups.ListEnrollmentsAsync(enrollmentIds, token)).Into(_groups)
-                : // by student
-                  (queryFilter)
-                  .Into(_groups)
-                  .As<QueryFilter<StudentFilter>>()
-                  .Select(e => e.Id)
-                  .Distinct()
-                  .ToArray() is Id[] studentIds && studentIds.Length > 0
-                    ? (await _groups.ListEnrollmentsByStudentAsync(studentIds, token)).Into(_groups)
-                    : // by school
-                      (queryFilter)
-                      .Into(_groups)
-                      .As<QueryFilter<SchoolFilter>>()
-                      .Select(e => e.Id)
-                      .Distinct()
-                      .ToArray() is Id[] schoolIds && schoolIds.Length > 0
-                        ? (await _groups.ListEnrollmentsBySchoolAsync(schoolIds[0], token)).Into(_groups)
-                        : // default: current scope school
-                          (await _groups.ListEnrollmentsBySchoolAsync(default, token)).Into(_groups);
+        // Select enrollments: by group, else by enrollment, else by student, else by school, else
+        // every enrollment the repository scope allows.
+        IQueryable<Academics.Models.Groups.Enrollment> selection = _repository.Of<Academics.Models.Groups.Enrollment>()
+            .Include(e => e.Group)
+            .Include(e => e.Student).ThenInclude(e => e.Account);
 
-        Campaign? campaign = null;
-        List<Term> terms = [];
-        // An explicit term wins; otherwise the first term of the current campaign is used, and
-        // with neither the method throws, so a report is never built without a term.
-        var term = (queryFilter)
-            .Into(_groups)
-            .As<QueryFilter<TermFilter>>()
-            .Select(e => e.Id)
-            .Distinct()
-            .ToArray() is Id[] termIds &&
-            await _groups.FindTermAsync(termIds, token) is Term explicitTerm
-                ? explicitTerm
-                // when no term chosen, use campaign as scope temporal frame
-                : (campaign = await _groups.FindCampaignAsync(default, token)) is not null &&
-                  (terms = await _groups.ListGroupTermsAsync(campaign.Id, token)) is not null &&
-                  terms.FirstOrDefault() is Term groupTerm
-                    ? groupTerm
-                    : throw new IntegrityException("Missing temporal information to generate report", 9009, "Term", campaign?.Model?.Name);
+        selection = (queryFilter ?? throw new SystemException("QueryFilter is mandatory")).GroupId is Id groupId
+            ? selection.Where(e => e.GroupId == (long)groupId)
+            : queryFilter.EnrollmentId is Id enrollmentId
+                ? selection.Where(e => e.Id == (long)enrollmentId)
+                : queryFilter.StudentId is Id studentId
+                    ? selection.Where(e => e.StudentId == (long)studentId)
+                    : queryFilter.SchoolId is Id schoolId
+                        ? selection.Where(e => e.Student.SchoolId == (long)schoolId)
+                        : selection;
+
+        var enrollments = await selection.ToListAsync(token);
 
         // Group, school and grading come from the first enrollment only and are reused for every
         // enrollment in the loop, so all selected enrollments are assumed to share one group and
         // school. An empty selection fails here.
         var enrollment = enrollments.FirstOrDefault();
-        var group = await _groups.FindGroupAsync(enrollment!.GroupId, token);
-        var school = await _schools.FindSchoolAsync(enrollment.Group.SchoolId, token);
-        var grading = await _grading.FindBySchoolAsync(enrollment.Group.SchoolId, token);
+        var group = _mapper.Map<GroupModel>(enrollment!.Group);
+        var schoolEntity = await _repository.Of<School>()
+            .Include(e => e.Organization).ThenInclude(e => e.Principal)
+            .FirstAsync(e => e.Id == enrollment.Student.SchoolId, token);
+        var school = _mapper.Map<SchoolModel>(schoolEntity);
+        var grading = await _grading.GetGradingSystem(new QueryFilter { SchoolId = schoolEntity.Id, GroupId = enrollment.GroupId }, token);
 
-        var disciplineFilter = (queryFilter)
-            .Into(_groups)
-            .As<QueryFilter<StudyDisciplineFilter>>()
-            .Select(e => e.Id)
-            .Distinct()
-            .ToArray();
-        var activityFilter = (queryFilter)
-            .Into(_groups)
-            .As<QueryFilter<StudyActivityFilter>>()
-            .Select(e => e.Id)
-            .Distinct()
-            .ToArray();
+        // The term holding today in the enrollment's campaign, else its first term; with neither
+        // the method throws, so a report is never built without a term.
+        var terms = await _repository.Of<Term>()
+            .Where(e => e.CampaignId == enrollment.CampaignId)
+            .OrderBy(e => e.StartOn)
+            .ToListAsync(token);
+        var term = terms.FirstOrDefault(e => e.StartOn <= DateTimeOffset.Now && DateTimeOffset.Now <= e.EndsOn)
+                   ?? terms.FirstOrDefault()
+                   ?? throw new IntegrityException("Missing temporal information to generate report", 9009, "Term", enrollment.Campaign?.Name);
 
-        // If the builder exposes a date window setter (TeacherBulletinBuilder),
-        // forward the QueryFilter.From/To so SQL-side filtering matches the UI
-        // semantics of "From - To" instead of filtering in memory.
-        if (builder is TeacherBulletinBuilder teacherBuilder)
-        {
-            teacherBuilder.SetWindow(queryFilter.From, queryFilter.To);
-        }
+        Id[] disciplineFilter = queryFilter.DisciplineId is Id disciplineId ? [disciplineId] : [];
+        Id[] activityFilter = [];
 
         // One (name, content) entry per enrollment; the list becomes the zip returned at the end.
         var files = new List<(string, byte[])>();
         foreach (var enrol in enrollments)
         {
-            // Build bulletin context
-
-            BulletinContext context = new BulletinContext();
-            // The school is fetched again per enrollment and stored as a SchoolModel, while the
-            // school found before the loop supplies only its Id.
-            context.Schools[school!.Id] =
-                (await _schools.FindSchoolAsync(school!.Id, token)).As<School, SchoolModel>(_schools);
-            context.Groups[group!.Id] = group;
-            // Every enrollment must carry a StudentId; a null one throws here and stops the whole
-            // batch.
-            context.Students[enrol.StudentId!.Value] =
-                (await _students.FindStudentAsync(enrol.StudentId.Value, token)).As<Student, StudentModel>(_students);
-            context.Enrollments[enrol.Id] = enrol;
-            context.Grading = grading;
+            // A fresh builder per enrollment, so each file holds that student's card only.
+            var enrolBuilder = _factory.New<IEnumerable<IBulletinBuilder>>()
+                .First(e => e.ModelName == builder.ModelName);
 
             // Get marks of this enrollment
-            var marks = (await _marks.ListBySchoolAsync(school.Id, token))
-                .Where(m => m.EnrollmentId == enrol.Id &&
-                                m.GroupId == enrol.GroupId &&
-                                m.SchoolId == school.Id)
-                .ToList();
+            var marks = new List<MarkModel>();
+            await foreach (var mark in _marks.Query(new QueryFilter { StudentId = enrol.StudentId, GroupId = enrol.GroupId }, token))
+            {
+                marks.Add(mark);
+            }
 
             // Apply discipline filter if specified
             if (disciplineFilter.Length > 0)
@@ -191,48 +135,48 @@ public class BulletinReport : ReportBase<IBulletinBuilder>
                     .Where(m => disciplineFilter.Contains(m.DisciplineId))
                     .ToList();
             }
-            // Apply activity filter if specified
-            if (activityFilter.Length > 0)
-            {
-                marks = marks
-                    .Where(m => activityFilter.Contains(m.ActivityId))
-                    .ToList();
-            }
 
-            context.Marks[enrol.Id] = marks;
+            // Absences of the student's account within the term.
+            var absences = await _repository.Of<Academics.Models.Examinations.Assiduity>()
+                .Where(e => e.AccountId == enrol.Student.AccountId && !e.IsPresent &&
+                            e.EventDate >= term.StartOn && e.EventDate <= term.EndsOn)
+                .Select(e => e.IsExcused)
+                .ToListAsync(token);
 
-            // Get assiduity data for this enrollment
-            var assiduitySummary = await _assiduity.TrySummarizeAsync(enrol.Id, 0, term.Id, token);
-            context.Assiduity[enrol.Id] = assiduitySummary;
+            var context = new BulletinContext
+            {
+                Student = _mapper.Map<StudentModel>(enrol.Student),
+                Photo = await GetFile(enrol.Student.Account?.PhotoId, token),
+                Marks = marks,
+                Assiduity = new AssiduitySummary
+                {
+                    Id = enrol.Id,
+                    Total = absences.Count,
+                    Justified = absences.Count(e => e),
+                    Unjustified = absences.Count(e => !e)
+                },
+                Ranks =
+                [
+                    new RankContext
+                    {
+                        CampaignId = enrol.CampaignId,
+                        TermId = term.Id,
+                        Name = term.Name,
+                        Rank = await _grading.Rank(disciplineFilter, activityFilter,
+                            new QueryFilter { StudentId = enrol.StudentId, GroupId = enrol.GroupId }, token)
+                    }
+                ]
+            };
 
-            // Collect marks to calculate ranking
-            var allMarksForRanking = new Dictionary<Id, List<MarkModel>>();
-            // terms is filled only when no term was chosen in the filter; with an explicit term
-            // this loop does not run and no rank is added.
-            foreach (var rankingTerm in terms)
-            {
-                var enrolmentMarks = (await _marks.ListBySchoolAsync(school.Id, token))
-                    .Where(m => m.GroupId == enrol.GroupId &&
-                            m.EnrollmentId == enrol.Id &&
-                            m.SchoolId == school.Id)
-                    .ToList();
-                allMarksForRanking[enrol.Id] = enrolmentMarks;
-            }
-            if (allMarksForRanking.Any())
-            {
-                var enrolmentMarks = allMarksForRanking[enrol.Id];
-                // The rank is computed from this enrollment's marks alone, with an empty second
-                // argument, and is built from the unfiltered marks rather than the
-                // discipline/activity-filtered ones.
-                var rank = MarkHelper.CalculateStudentRank(enrolmentMarks, []);
-                // TryAdd keeps any rank already stored under this Id and does not throw on a
-                // duplicate key.
-                context.Ranks.TryAdd(enrol.Id, rank);
-            }
+            enrolBuilder.With(grading).With(activityFilter, disciplineFilter);
+            enrolBuilder.With(school).With(group);
+            enrolBuilder.With(await GetFile(schoolEntity.LogoId, token));
+            enrolBuilder.SetOption(_httpContextAccessor.HttpContext?.Request.Query);
 
             // Build bulletin file
-            var file = await builder.BuildAndPackAsync(term.Id, context, token);
-            files.Add((file.Name, file.Content));
+            using var pdf = new MemoryStream();
+            await enrolBuilder.Add(context).Export(pdf, token);
+            files.Add(($"{context.Student?.FullName ?? enrol.Number} - {term.Name}.pdf", pdf.ToArray()));
         }
 
         // The zip name carries only the term Id, so every batch for the same term gets the same

@@ -1,22 +1,17 @@
 using System.Net.Mime;
 using galneTra.Academics.Models.Groups;
-using galneTra.Academics.Models.Groups.Enums;
 using galneTra.Academics.Models.Schools;
 using galneTra.Academics.Reporting.Shared.Definition;
 using galneTra.Academics.Scheduling;
 using galneTra.Academics.ViewModels;
-using galneTra.Academics.ViewModels.Members;
 using galneTra.Academics.ViewModels.Reports;
 using galneTra.Academics.ViewModels.Resources;
 using galneTra.Academics.ViewModels.Scheduling;
 using galneTra.Academics.ViewModels.Scheduling.Enums;
 using galneTra.Platform.Models.Hr;
-using galneTra.Platform.Models.Organizations.Campaigns.Enums;
 using galneTra.Platform.Standard.Constructs.Types;
 using galneTra.Platform.Standard.Helpers;
 using galneTra.Platform.Standard.Models.Entities;
-using galneTra.Portal.Sdk.Forms;
-using galneTra.Portal.ViewModels.Campaign;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.EntityFrameworkCore;
 
@@ -61,148 +56,18 @@ public class TimetableReport(
     {
         var model = new List<ScheduleEvent>();
 
-        // The group is looked up by the filter id. If no group matches, no lessons are gathered
-        // and the request ends with the "no time available" response rather than a not-found
-        // result.
-        var group =
-            await GroupSet.AsNoTracking()
-                .Include(e => e.GroupSubjects)
-                .Include(e => e.Staffs)
-                .Include(e => e.Students)
-                .Where(e => e.GroupId.HasValue &&
-                            e.GroupId.Value.Equals(
-                                        queryFilter.Id))
-                .FirstOrDefaultAsync(token);
+        // The timetable covers the week (Monday to Sunday) holding the filter's start date, or
+        // today without one, for the requested student, staff member or group.
+        var start = (queryFilter.StartOn ?? DateTimeOffset.Now).Date;
+        var monday = new DateTimeOffset(start.AddDays(-(((int)start.DayOfWeek + 6) % 7)));
 
-        // Campaign ids are matched case-insensitively, and only within the current school's
-        // organization. The null-forgiving operator on School assumes the base report has resolved
-        // it before this runs.
-        var campaign = await Campaigns
-            .AsNoTracking()
-            .FirstOrDefaultAsync(e =>
-                 e.CampaignId.Equals(
-                        queryFilter.CampaignId,
-                        StringComparison.InvariantCultureIgnoreCase) &&
-                 e.OrganizationId.Equals(School!.OrganizationId),
-                 token);
-
-        if (campaign is null)
+        if ((queryFilter.EntityId ?? queryFilter.Id) is { } ownerId && queryFilter.Entity is { } entity)
         {
-            return new BadRequestObjectResult(
-                R.Campaign_not_found_Try_again_in_a_moment);
-        }
-
-        if (group is not null)
-        {
-            // For staff-type groups the timetable follows the group's teacher: a student sees
-            // every lesson that teacher gives, and a staff request sees the lessons booked against
-            // this group id.
-            if (group.Type.Equals(GroupType.Staff) ||
-                group.Type.Equals(GroupType.Staff2Student))
+            for (var day = 0; day < 7; day++)
             {
-                switch (queryFilter.Entity)
+                await foreach (var @event in _schedules.Query(ownerId, monday.AddDays(day), entity, token))
                 {
-                    case nameof(Student):
-                    {
-                        // The group's own StaffId wins. Otherwise the first staff entry that has
-                        // an id is used. If neither exists, the student request yields an empty
-                        // model.
-                        var member =
-                            group.StaffId ??
-                            group.Staffs
-                                .Select(s =>
-                                        s.StaffId)
-                                .FirstOrDefault(
-                                        id =>
-                                        id.HasValue);
-
-                        if (member is not null)
-                        {
-                            // The predicate dereferences StaffId with the null-forgiving operator,
-                            // so every event returned for this campaign is expected to carry a
-                            // staff id.
-                            await foreach (var @event in
-                                _schedules.Get(
-                                    group.InstituteId,
-                                    campaign.CampaignId,
-                                    e => e.StaffId!.Value
-                                        .Equals(
-                                            member.Value)))
-                            {
-                                model.Add(@event);
-                            }
-                        }
-
-                        break;
-                    }
-                    case nameof(Staff):
-                    {
-                        await foreach (var @event in
-                            _schedules.Get(
-                                group.InstituteId,
-                                    campaign.CampaignId,
-                                    e => e.GroupId!.Value
-                                    .Equals(
-                                        queryFilter.Id))
-                        )
-                        {
-                            model.Add(@event);
-                        }
-
-                        break;
-                    }
-                }
-            }
-            else
-            {
-                switch (queryFilter.Entity)
-                {
-                    case nameof(Student):
-                    {
-                        // With the && and || precedence, this matches the group's lessons when the
-                        // position kind is Students, or the first listed staff member's lessons
-                        // when it is Staffs. Position must be non-null here.
-                        await foreach (var @event in
-                            _schedules.Get(
-                                group.InstituteId,
-                                campaign.CampaignId,
-                                e => queryFilter.Position!.Kind.Equals(
-                                    PositionKinds.Students) &&
-                                     e.GroupId!.Value
-                                         .Equals(
-                                            group.GroupId!.Value) ||
-
-                                     queryFilter.Position!.Kind
-                                        .Equals(
-                                            PositionKinds.Staffs) &&
-                                     e.StaffId!.Value
-                                         .Equals(
-                                             group.Staffs
-                                                 .FirstOrDefault()
-                                                 ?.StaffId))
-                        )
-                        {
-                            model.Add(@event);
-                        }
-
-                        break;
-                    }
-                    case nameof(Staff):
-                    {
-                        await foreach (var @event in
-                            _schedules.Get(
-                                group.InstituteId,
-                                campaign.CampaignId,
-                                e => e.GroupId!.Value
-                                    .Equals(
-                                        queryFilter.Id))
-                        )
-                        {
-                            model.Add(@event);
-                        }
-
-                        break;
-                    }
+                    model.Add(@event);
                 }
             }
         }
@@ -228,43 +93,41 @@ public class TimetableReport(
                      .Select(e => e.EventDate.Date)
                      .Distinct())
         {
-            var scheduleDay = new DaySchedule
-            {
-                Date = day
-            };
-
-            // Each event becomes its own time slot, even when several share a start time. Merging
+            // Each event keeps its own time slot, even when several share a start time. Merging
             // overlapping lessons is left to the drawer.
-            foreach (var scheduleEvent in orderedStudyHours
-                         .Where(e =>
-                             e.EventDate.Date == day.Date))
+            timetableData.Add(new DaySchedule
             {
-                // Every gathered event is relabelled as a learning event whatever its stored type.
-                // This mutates the streamed instances.
-                scheduleEvent.EventType = ScheduleEventType.Learning;
-
-                scheduleDay.Schedules.Add(new TimeSchedule
-                {
-                    Start = scheduleEvent.StartAt,
-                    End = scheduleEvent.EndAt,
-                    Events = [scheduleEvent]
-                });
-            }
-
-            timetableData.Add(scheduleDay);
+                Name = day.ToString("dddd"),
+                Color = string.Empty,
+                ScheduleDate = day,
+                ScheduleEvents = new(orderedStudyHours.Where(e => e.EventDate.Date == day))
+            });
         }
 
-        var pdf = await _builder
-            .WithExportSettings(WithSchool(queryFilter!.CampaignId!))
-            .WithModel(timetableData)
-            .BuildAsync(Guid.CreateVersion7());
+        var campaign = queryFilter.CampaignId is { } campaignId
+            ? await _repository.Of<galneTra.Platform.Models.Organizations.Campaigns.Campaign>()
+                .FirstOrDefaultAsync(e => e.Id == (long)campaignId, token)
+            : null;
+
+        _builder.With(timetableData);
+        if (campaign is not null) _builder.With(_mapper.Map<galneTra.Platform.ViewModels.Organizations.Campaigns.CampaignModel>(campaign));
+        if (queryFilter.SchoolId is { } schoolId &&
+            await _repository.Of<School>().Include(e => e.Organization).FirstOrDefaultAsync(e => e.Id == (long)schoolId, token) is { } school)
+        {
+            _builder.With(_mapper.Map<galneTra.Academics.ViewModels.Schools.Forms.SchoolModel>(school));
+        }
+        _builder.SetOption(_httpContextAccessor.HttpContext?.Request.Query);
+
+        using var output = new MemoryStream();
+        await _builder.Export(output, token);
+        var pdf = output.ToArray();
 
         // The file name carries the entity id and the campaign, for example "Weekly
         // Timetable_42_2024-2025.pdf" when Name resolves to that text.
         return new FileContentResult(pdf, MediaTypeNames.Application.Pdf)
         {
             FileDownloadName =
-                $"{Name}_{queryFilter!.Id}_{queryFilter.Campaign}.pdf"
+                $"{Name}_{queryFilter!.Id}_{campaign?.Name}.pdf"
         };
     }
 }

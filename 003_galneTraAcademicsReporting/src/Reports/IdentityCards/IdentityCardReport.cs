@@ -2,6 +2,9 @@ using galneTra.Portal.Sdk.Licensing;
 using galneTra.Academics.Reporting.Shared.Definition;
 using galneTra.Academics.Schools;
 using galneTra.Academics.ViewModels;
+using galneTra.Academics.ViewModels.Resources;
+using galneTra.Academics.ViewModels.Schools.Forms;
+using Microsoft.EntityFrameworkCore;
 using galneTra.Academics.ViewModels.Finances.Pricings;
 using galneTra.Academics.ViewModels.Schools;
 using galneTra.Academics.ViewModels.Students;
@@ -59,35 +62,24 @@ public class IdentityCardReport(
         {
             // Student ids are the entity id, when present, followed by the explicit Ids list;
             // duplicates are kept as given.
-            List<long> studentIds = queryFilter.EntityId.IsEmpty ? [] : [queryFilter.EntityId.Number];
+            List<long> studentIds = queryFilter.EntityId is not { IsEmpty: false } entityId ? [] : [entityId];
             studentIds.AddRange(queryFilter.Ids.Select(id => (long)id));
 
             // queryFilter.Search carries the model name; First throws when no builder matches.
             var builder = _builders.First(e => e.ModelName == queryFilter.Search);
 
-            var filter = new QueryFilter
-            {
-                Entity = EntityKind.Of<StudentModel>(),
-                Ids = studentIds,
-                With =
-                {
-                    With.Account,
-                    With.Track,
-                    With.Group
-                }
-            };
-
             // Take caps the load at the number of requested ids.
-            var students = await _students.With(filter).Take(studentIds.Count).LoadAsync();
+            var students = await _repository.Of<Academics.Models.Schools.Student>()
+                .Include(e => e.Account)
+                .Include(e => e.School)
+                .Where(e => studentIds.Contains(e.Id))
+                .Take(studentIds.Count)
+                .ToListAsync(token);
 
             if (students.Any())
             {
-                var school = (await _schools.LoadFirstAsync()).Customize(this);
-                var license = await _license.LoadFirstAsync();
-                var pricing = license.Pricing.Customize(this);
-                // The first business logo's upload data is preferred; without upload data the
-                // pricing company's logo is used. First throws when no logos are configured.
-                var logo = _businessSetting.Logos.First().Upload?.Data ?? pricing.Company.Logo;
+                var school = _mapper.Map<SchoolModel>(students[0].School);
+                var logo = await GetFile(students[0].School?.LogoId, token);
 
                 var documents = new List<byte[]>();
 
@@ -95,14 +87,18 @@ public class IdentityCardReport(
                 {
                     // The single builder is reconfigured for each student and built before the
                     // next one, so builds run one at a time in student order.
-                    builder.With(student).With(logo).With(school).With(pricing);
+                    builder.WithStudents([_mapper.Map<StudentModel>(student)], [await GetFile(student.Account?.PhotoId, token)]);
+                    builder.With(logo).With(school);
+                    builder.SetOption(_httpContextAccessor.HttpContext?.Request.Query);
 
-                    documents.Add(await AddCaching(builder).Build());
+                    using var document = new MemoryStream();
+                    await builder.Export(document, token);
+                    documents.Add(document.ToArray());
                 }
 
                 // Per-student documents are merged in list order into one file, one card document
                 // after another.
-                var documentAll = await documents.Merge();
+                var documentAll = documents.Merge();
 
                 return new FileContentResult(documentAll, "application/pdf")
                 {

@@ -7,6 +7,8 @@ using galneTra.Platform.Standard.Constructs.Types;
 using galneTra.Platform.Standard.Extensions;
 using galneTra.Platform.Standard.Models.Entities;
 using Microsoft.AspNetCore.Mvc;
+using Microsoft.EntityFrameworkCore;
+using galneTra.Academics.ViewModels.Schools.Forms;
 
 namespace galneTra.Academics.Reporting.Reports.Invoices;
 
@@ -47,60 +49,36 @@ public class InvoiceReport(
     {
         if (SupportedEntities.Contains(queryFilter.Entity))
         {
-            // The entity id's number is reused as the account id to form the student code, e.g.
-            // account 42 gives "s42".
-            var accountId = queryFilter.EntityId.Number;
-            var filter = new QueryFilter
+            // The plan is loaded together with payments, student and staff, which the builder
+            // reads for the header, intro and invoice lines.
+            var model = await _paymentPlans.Invoice(queryFilter, token);
+
+            if (model is not null)
             {
-                EntityId = queryFilter.EntityId,
-                Simple = false
-            };
+                // A specific payment is passed only when the filter names one; otherwise the
+                // receipt covers the plan without a selected payment.
+                _builder.With(model, queryFilter.PaymentId);
 
-            // From an invoice the student is found by code; otherwise by the filter, falling back
-            // to staff when no student matches.
-            var student = queryFilter.Entity == EntityKind.Of<Invoice>()
-                ? null ?? await Schools.Students.Code("s" + accountId).Entity(queryFilter.Entity).LoadFirstByAsync<Academics.Models.Schools.Student>()
-                : null ?? await Schools.Students.With(filter).Entity(queryFilter.Entity).LoadFirstByAsync<Academics.Models.Schools.Student>()
-                  ?? await Schools.Staff.With(filter).Entity(queryFilter.Entity).LoadFirstByAsync<Academics.Models.Schools.Student>();
-
-            if (student.NotEmpty())
-            {
-                // The filter is rebuilt to load the plan together with payments, student and
-                // staff, which the builder reads for the header, intro and invoice lines.
-                filter = new QueryFilter
+                if (queryFilter.SchoolId is { } schoolId &&
+                    await _repository.Of<Academics.Models.Schools.School>()
+                        .Include(e => e.Organization)
+                        .FirstOrDefaultAsync(e => e.Id == (long)schoolId, token) is { } school)
                 {
-                    Id = queryFilter.Id,
-                    EntityId = queryFilter.EntityId,
-                    Entity = queryFilter.Entity,
-                    With =
-                    {
-                        With.Payment,
-                        With.Student,
-                        With.Staff
-                    }
-                };
-                var model = await _paymentPlans.With(filter).LoadFirstAsync();
-
-                if (model.Associated())
-                {
-                    // These builder members are enabled before With and Build so they take part in
-                    // the build.
-                    Enable<InvoiceBuilder>(e => e.From);
-                    Enable<InvoiceBuilder>(e => e.Student);
-                    Enable<InvoiceBuilder>(e => e.Staff);
-                    // A specific payment is passed only when the incoming filter is associated;
-                    // otherwise the receipt covers the plan without a selected payment.
-                    _builder.With(model, queryFilter.Associated() ? queryFilter.Id.Number : default);
-
-                    BuilderBag.AddCaching(_builder);
-
-                    // The download is named after the payment plan, e.g. a plan named "Term 1"
-                    // gives "Term 1.pdf".
-                    return new FileContentResult(await _builder.Build(), "application/pdf")
-                    {
-                        FileDownloadName = model.PaymentPlan.Name + ".pdf"
-                    };
+                    _builder.With(_mapper.Map<SchoolModel>(school));
+                    _builder.With(await GetFile(school.LogoId, token));
                 }
+
+                _builder.SetOption(_httpContextAccessor.HttpContext?.Request.Query);
+
+                using var pdf = new MemoryStream();
+                await _builder.Export(pdf, token);
+
+                // The download is named after the payment plan, e.g. a plan named "Term 1"
+                // gives "Term 1.pdf".
+                return new FileContentResult(pdf.ToArray(), "application/pdf")
+                {
+                    FileDownloadName = model.PaymentPlan.Name + ".pdf"
+                };
             }
         }
 

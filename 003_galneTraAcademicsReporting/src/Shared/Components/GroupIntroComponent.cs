@@ -1,3 +1,6 @@
+using galneTra.Platform.Standard.Extensions;
+using QuestPDF.Infrastructure;
+using QuestPDF.Fluent;
 using galneTra.Academics.ViewModels.Branches.Groups;
 
 namespace galneTra.Academics.Reporting.Shared.Components;

@@ -170,6 +170,13 @@ public abstract class PdfBuilder<TModel, TBuilder> : PdfComponent, IPdfBuilder, 
     };
 
 
+    public override void Compose(IContainer container) => container.Column(column =>
+    {
+        column.Item().Element(ComposeHeader);
+        column.Item().Element(ComposeBody);
+        column.Item().Element(ComposeFooter);
+    });
+
     public void Compose(IDocumentContainer container) => container.Page((page) =>
     {
         page.Margin(5);

@@ -1,3 +1,5 @@
+using QuestPDF.Infrastructure;
+using QuestPDF.Fluent;
 using galneTra.Academics.ViewModels.Schools.Forms;
 
 namespace galneTra.Academics.Reporting.Shared.Components;

@@ -1,3 +1,8 @@
+using QuestPDF.Helpers;
+using galneTra.Platform.Standard.Extensions;
+using galneTra.Academics.ViewModels.Resources;
+using QuestPDF.Infrastructure;
+using QuestPDF.Fluent;
 using galneTra.Platform.ViewModels.Hr.Staffs;
 using galneTra.Platform.ViewModels.Shared.Addresses;
 

@@ -1,3 +1,8 @@
+using galneTra.Platform.Standard;
+using galneTra.Platform.Standard.Extensions;
+using galneTra.Academics.ViewModels.Resources;
+using QuestPDF.Infrastructure;
+using QuestPDF.Fluent;
 using galneTra.Academics.ViewModels.Students;
 
 namespace galneTra.Academics.Reporting.Shared.Components;

@@ -96,7 +96,7 @@ public class StudentPresentationComponent : PdfComponent
             table
                 .Cell()
                 .PaddingLeft(5)
-                .Text(Extensions.DateTimeExtensions.ToBirthDay(_student.Account.DateOfBirth) + R.at_ + _student.Account.PlaceOfBirth);
+                .Text(_student.Account.DateOfBirth.ToBirthDay() + R.at_ + _student.Account.PlaceOfBirth);
         }
 
         if (_student.Account.Address.NotEmpty())

@@ -1,9 +1,19 @@
+using galneTra.Academics.Models.Groups;
+using galneTra.Academics.Models.Schools;
 using galneTra.Academics.Reporting.Shared.Components;
+using galneTra.Academics.ViewModels.Admissions.Enrollments;
+using galneTra.Academics.ViewModels.Branches.Groups;
+using galneTra.Academics.ViewModels.Schools.Forms;
+using galneTra.Academics.ViewModels.Students;
+using galneTra.Platform.ViewModels.Hr.Staffs;
+using Microsoft.EntityFrameworkCore;
+using galneTra.Academics.ViewModels;
 using galneTra.Academics.ViewModels.Reports;
 using galneTra.Platform.API;
 using galneTra.Platform.Files;
 using galneTra.Platform.Models.Security.Identity;
 using galneTra.Platform.Standard;
+using galneTra.Platform.Standard.Constructs;
 using galneTra.Platform.Standard.Constructs.Types;
 using galneTra.Platform.Standard.Culture;
 using galneTra.Platform.Standard.Extensions;
@@ -39,7 +49,7 @@ public abstract class ReportBase<TBuilder> : BaseAPI<Account, TBuilder>, IReport
     public virtual string Description { get; }
     public virtual EntityKind[] SupportedEntities => [];
     public virtual Country[] SupportedCountries => [];
-    public virtual FileFormat[] SupportedFormats => [FileFormat.Pdf, FileFormat.Image];
+    public virtual FileFormat[] SupportedFormats => [FileFormat.Pdf, FileFormat.Png];
     public virtual string[] SupportedModels => [Resources.R.Default];
     public virtual KeyValue<string, string>[] SupportedOptions =>
     [
@@ -51,6 +61,40 @@ public abstract class ReportBase<TBuilder> : BaseAPI<Account, TBuilder>, IReport
         new(Resources.R.Show_Qr_Code, "show_qrcode"),
         new(Resources.R.Show_Rank, "show_rank")
     ];
+
+    public abstract Task<IActionResult> GenerateAsync(QueryFilter queryFilter, IProgress<int> progress, CancellationToken token);
+
+    /// <summary>
+    /// Loads the student of an account (or the student itself when the id is a student's), its
+    /// newest enrollment, the school and the school organization's principal; null when none.
+    /// </summary>
+    protected async Task<ReportStudent?> LoadStudentAsync(long? accountId, long? studentId, CancellationToken token)
+    {
+        var student = await _repository.Of<Student>()
+            .Include(e => e.Account)
+            .Include(e => e.School).ThenInclude(e => e!.Organization).ThenInclude(e => e.Principal).ThenInclude(e => e!.Account)
+            .FirstOrDefaultAsync(e => (accountId != null && e.AccountId == accountId) || (studentId != null && e.Id == studentId), token);
+
+        if (student is null)
+        {
+            return null;
+        }
+
+        var enrollment = await _repository.Of<Enrollment>()
+            .Include(e => e.Group)
+            .Include(e => e.Campaign)
+            .Where(e => e.StudentId == student.Id)
+            .OrderByDescending(e => e.Id)
+            .FirstOrDefaultAsync(token);
+
+        return new ReportStudent(student, enrollment,
+            _mapper.Map<StudentModel>(student),
+            enrollment is null ? null : _mapper.Map<EnrollmentModel>(enrollment),
+            enrollment?.Group is null ? null : _mapper.Map<GroupModel>(enrollment.Group),
+            enrollment?.Campaign is null ? null : _mapper.Map<CampaignModel>(enrollment.Campaign),
+            student.School is null ? null : _mapper.Map<SchoolModel>(student.School),
+            student.School?.Organization?.Principal is null ? null : _mapper.Map<StaffModel>(student.School.Organization.Principal));
+    }
 
     /// <summary>
     /// Returns an empty array, never null, when logoId is null or not positive, the entry or
@@ -165,7 +209,7 @@ public abstract class ReportBase<TBuilder> : BaseAPI<Account, TBuilder>, IReport
     {
         if (request is null)
         {
-            return FileFormat.Image;
+            return FileFormat.Png;
         }
 
         var formatQuery = request.Query["format"].ToString();
@@ -181,7 +225,7 @@ public abstract class ReportBase<TBuilder> : BaseAPI<Account, TBuilder>, IReport
             return FileFormat.Pdf;
         }
 
-        return FileFormat.Image;
+        return FileFormat.Png;
     }
 
     private static byte[] ReadAllBytes(Stream stream)

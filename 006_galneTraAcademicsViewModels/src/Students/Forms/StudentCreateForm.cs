@@ -1,6 +1,7 @@
 using galneTra.Platform.Standard.Models.Identifier;
 using galneTra.Platform.ViewModels.Security.Accounts.Forms;
 using galneTra.Platform.ViewModels.Shared.Definitions;
+using galneTra.Platform.Models.Security.Identity;
 
 namespace galneTra.Academics.ViewModels.Students.Forms
 {
@@ -42,5 +43,13 @@ namespace galneTra.Academics.ViewModels.Students.Forms
             get => Get<AccountCreateForm>();
             set => Set(value);
         }
+
+        /// <summary>
+        /// The parent's account, looked up from ParentsId when the student is added.
+        /// </summary>
+        public Id? ParentsId { get; set; }
+
+        [System.Text.Json.Serialization.JsonIgnore, Newtonsoft.Json.JsonIgnore]
+        public Account? Parent { get; set; }
     }
 }

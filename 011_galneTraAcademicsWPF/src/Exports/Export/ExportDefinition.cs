@@ -1,7 +1,6 @@
 using System.Linq.Expressions;
 using System.Reflection;
 using System.Runtime.CompilerServices;
-using galneTra.Academics.Reporting.Definition;
 using galneTra.Academics.Reporting.Shared.Definition;
 using galneTra.Academics.ViewModels.Reports;
 using galneTra.Academics.ViewModels.Resources;

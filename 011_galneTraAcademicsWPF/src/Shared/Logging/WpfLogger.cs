@@ -263,7 +263,7 @@ public static class WpfLogger
     public static void Info<T>(this T type, string message, params (string name, string value)[] properties)
     {
         // Uses the full type name as the trace source, while the other calls use the short name.
-        EnqueueTrace(message, LogLevel.Information, typeof(T).FullName!, properties);
+        EnqueueTrace(message, Microsoft.Extensions.Logging.LogLevel.Information, typeof(T).FullName!, properties);
     }
 
     [MethodImpl(MethodImplOptions.AggressiveInlining)]
@@ -327,7 +327,7 @@ public static class WpfLogger
     }
 
     [MethodImpl(MethodImplOptions.AggressiveInlining)]
-    private static void EnqueueTrace(string message, LogLevel level, string source, params (string name, string value)[] properties)
+    private static void EnqueueTrace(string message, Microsoft.Extensions.Logging.LogLevel level, string source, params (string name, string value)[] properties)
     {
         if (!TryGetTelemetry(out var telemetry)) return;
 

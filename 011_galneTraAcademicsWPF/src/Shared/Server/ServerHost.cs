@@ -106,7 +106,7 @@ namespace galneTra.Academics.WPF.Shared.Server
             // Loops only for a local endpoint after a stop or failure. Complete, or cancelling the
             // token, ends it.
             for (; (_settings.ServerEndpoint?.IsLocal == true && (State.IsFailure() || State == ActionState.Stopped)) && 
-                   State != ActionState.Complete &&
+                   State != ActionState.Completed &&
                    !_cancellationTokenSource!.Token.IsCancellationRequested;)
             {
                 _logger.LogInformation($"Starting embedded server.");
@@ -136,7 +136,7 @@ namespace galneTra.Academics.WPF.Shared.Server
                     
                     // Exit code 409 marks the run Complete, which ends the loop without retrying.
                     // Any other code sets Stopped, so the server is launched again.
-                    State = exitCode == 409 ? ActionState.Complete : ActionState.Stopped; // 409: Address in use
+                    State = exitCode == 409 ? ActionState.Completed : ActionState.Stopped; // 409: Address in use
 
                     _logger.LogInformation($"Server ran for {{ElapsedTime}}. Exit code: {{ExitCode}}", stopwatch.Elapsed, exitCode);
                     

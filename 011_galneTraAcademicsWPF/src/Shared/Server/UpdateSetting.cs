@@ -1,7 +1,6 @@
 using System.Net.NetworkInformation;
 using System.Windows;
 using galneTra.Academics.ViewModels.Resources;
-using galneTra.Academics.WPF.Database.Entities;
 using galneTra.Academics.WPF.Shared.Logging;
 using galneTra.Platform.Standard.Helpers;
 using galneTra.Platform.Standard.Models.Settings;

@@ -4,10 +4,6 @@ using MaterialDesignThemes.Wpf;
 using galneTra.Platform.Standard.Models.Identifier;
 using galneTra.Platform.ViewModels.Security;
 using galneTra.Platform.ViewModels.Security.Accounts;
-using galneTra.Portal.Standard.Models.Identifier;
-using galneTra.Portal.Standard.Models.Identifier.Abstractions;
-using galneTra.Portal.ViewModels.Identifier;
-using galneTra.Portal.ViewModels.Identifier.Interfaces;
 
 namespace galneTra.Academics.WPF.Shared.Server;
 /// <summary>
@@ -52,7 +48,7 @@ public record WorkspaceView : OrganizationSpace
     } = [];
     public bool IsLeaf
     {
-        get => Get<bool>(false);
+        get => Get<bool>(defaultValue: false);
         set => Set(value);
     }
     /// <summary>

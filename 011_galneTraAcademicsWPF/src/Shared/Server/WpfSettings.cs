@@ -3,7 +3,6 @@ using System.Net;
 using System.Net.NetworkInformation;
 using System.Windows;
 using galneTra.Academics.ViewModels.Resources;
-using galneTra.Academics.WPF.Database.Entities;
 using galneTra.Academics.WPF.Shared.Logging;
 using galneTra.Platform.Standard.Helpers;
 using galneTra.Platform.Standard.Models.Settings;
@@ -26,8 +25,8 @@ public record WpfSettings : Settings
             // otherwise the local server address is used. A null name falls back to the URI host.
             if (field is null)
             {
-                var name = WindowsRegistry.Read("ServerEndpoint.Name");
-                var uri = WindowsRegistry.Read("ServerEndpoint.Uri");
+                var name = WindowsRegistry.Read("ServerEndpoint.Name", null);
+                var uri = WindowsRegistry.Read("ServerEndpoint.Uri", null);
                 field = Uri.TryCreate(uri, UriKind.Absolute, out var endpoint)
                     ? new ServerEndpoint(name ?? endpoint.Host ?? R.Server, endpoint)
                     : Shared.Server.ServerEndpoint.FromUri(LocalServerUri);

@@ -4,9 +4,9 @@
  */
 using Microsoft.Extensions.DependencyInjection;
 
-using galneTra.Platform.Beacon;
+using galneTra.App.Network;
 
-namespace galneTra.Platform.WPF.Shared.Server;
+namespace galneTra.Academics.WPF.Shared.Server;
 
 public static class Extensions
 {

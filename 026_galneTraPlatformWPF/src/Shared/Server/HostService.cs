@@ -8,11 +8,8 @@ using System.Threading.Tasks;
 
 using galneTra.Platform.Standard.Extensions;
 using galneTra.Platform.Standard.Models.Processing;
-using galneTra.Platform.WPF.Shared.Server;
 
-using galneTra.Platform.Beacon;
-
-namespace galneTra.Platform.WPF.Shared.Server;
+namespace galneTra.Academics.WPF.Shared.Server;
 
 public class HostService(ServerHost serverHost) : IHostService
 {
@@ -45,7 +42,7 @@ public class HostService(ServerHost serverHost) : IHostService
         catch (OperationCanceledException)
         {
         }
-        return ActionState.Faulted;
+        return ActionState.Failed;
     }
 
     public Task<ActionState> State()
@@ -66,7 +63,7 @@ public class HostService(ServerHost serverHost) : IHostService
         // disposed when the method ends.
         using var source = new CancellationTokenSource(timeout);
         await _serverHost.Start(source.Token);
-        await WaitForServerAsync(ActionState.Canceling, source.Token);
+        await WaitForServerAsync(ActionState.Cancelling, source.Token);
     }
 
     public async Task<ActionState> StopServer()

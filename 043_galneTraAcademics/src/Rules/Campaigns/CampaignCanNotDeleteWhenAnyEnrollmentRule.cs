@@ -1,3 +1,4 @@
+using galneTra.Academics.ViewModels.Studies.Enums;
 using System.ComponentModel.DataAnnotations;
 using galneTra.Academics.Models.Groups;
 using galneTra.Academics.ViewModels.Resources;
@@ -40,7 +41,7 @@ namespace galneTra.Academics.Rules.Campaigns
 
             // Only approved enrolments that are not soft-deleted count; the query is built once
             // and run up to twice.
-            var hasAnyEnrollment = _repository.Of<Enrollment>(true).Where(e => e.CampaignId == campaign.Id && e.DeletedOn == null && e.Status == EnrollmentStatus.Approved);
+            var hasAnyEnrollment = _repository.Of<Enrollment>(true).Where(e => e.CampaignId == campaign.Id && e.DeletedOn == null && e.Status == EnrollmentStatus.Accepted);
 
             // A campaign that has already ended can always be deleted; a running one is blocked
             // while any approved enrolment exists, and the message reports their count.

@@ -1,3 +1,4 @@
+using galneTra.Academics.ViewModels.Studies.Enums;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.EntityFrameworkCore;
 using galneTra.Academics.Models.Groups;
@@ -79,7 +80,7 @@ public class EnrollmentAdmissionRequirementRule : BaseRule<Enrollment>
             .AnyAsync(e =>
                 e.StudentId == entity.StudentId &&
                 e.DeletedOn == default &&
-                e.Status == EnrollmentStatus.Remove,
+                e.Status == EnrollmentStatus.Withdrawn,
                 token);
 
         // An open group without required admission returns Ok with a message. The message names

@@ -4,7 +4,6 @@ using Microsoft.AspNetCore.Mvc;
 using Microsoft.EntityFrameworkCore;
 using galneTra.Academics.ViewModels;
 using galneTra.Academics.ViewModels.Resources;
-using galneTra.Platform.Models.ViewModels.Shared;
 using galneTra.Platform.Standard;
 using galneTra.Platform.Standard.Extensions;
 using galneTra.Platform.Standard.Models;

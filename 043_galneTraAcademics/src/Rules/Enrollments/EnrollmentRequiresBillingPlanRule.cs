@@ -13,7 +13,6 @@ using galneTra.Platform.Standard.Models.Entities;
 using galneTra.Platform.Standard.Models.Entities.Rules;
 using System.ComponentModel.DataAnnotations;
 
-using galneTra.Platform.Models.ViewModels.Shared;
 
 using galneTra.Platform.Models.Shared.Rules;
 

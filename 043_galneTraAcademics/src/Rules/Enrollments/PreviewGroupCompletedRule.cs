@@ -3,6 +3,8 @@ using galneTra.Academics.Models.Groups;
 using galneTra.Academics.Models.Schools;
 using galneTra.Academics.ViewModels.Branches;
 using galneTra.Academics.ViewModels.Resources;
+using galneTra.Academics.ViewModels.Studies.Enums;
+using galneTra.Platform.Standard.Models;
 using galneTra.Platform.Models.Shared.Rules;
 using galneTra.Platform.Standard.Models.Definition.Shared;
 using Humanizer;
@@ -38,11 +40,11 @@ public class PreviewGroupCompletedRule(IRepository<Enrollment> repository) : DbR
 
         var utcNow = DateTimeOffset.UtcNow;
         // Loaded once and filtered in memory by both branches; only active enrollments count.
-        var enrollments = await _repository.Where(e => e.StudentId == entity.StudentId && e.Status == EcdStatuses.Active).Select(e => new { e.GroupId, e.Campaign.EndsOn }).ToListAsync(token);
+        var enrollments = await _repository.Where(e => e.StudentId == entity.StudentId && e.Status == EnrollmentStatus.Accepted).Select(e => new { e.GroupId, e.Campaign.EndsOn }).ToListAsync(token);
 
         switch (group.StudySystem)
         {
-            case StudySystem.NL:
+            case StudySystem.PerModule:
                 {
                     if (!group.PreviewGroupId.HasValue) return Error.Ok;
 
@@ -54,7 +56,7 @@ public class PreviewGroupCompletedRule(IRepository<Enrollment> repository) : DbR
                     return new OkObjectResult(string.Format(R.Completed__0_, group.PreviewGroupName ?? string.Empty));
                 }
 
-            case StudySystem.Standard:
+            case StudySystem.PerClass:
                 {
                     // For example, a level 3 group looks for level 2 groups on the same track.
                     var previewClassIds = await _repository.Of<Group>().Where(g => g.TrackId == group.TrackId && g.Level == group.Level - 1).Select(g => g.Id).ToListAsync(token);

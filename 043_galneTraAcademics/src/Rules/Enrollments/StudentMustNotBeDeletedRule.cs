@@ -39,7 +39,7 @@ public class StudentMustNotBeDeletedRule : BaseRule<Enrollment>
 
         // Only DeletedOn and the name are projected, so no full Student is loaded.
         var student = await _repository
-            .Of<Student>(apply: true)
+            .Of<Student>(true)
             .Where(s => s.Id == entity.StudentId)
             .Select(s => new
             {

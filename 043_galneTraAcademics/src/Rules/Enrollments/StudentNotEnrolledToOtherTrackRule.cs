@@ -1,3 +1,4 @@
+using galneTra.Academics.ViewModels.Studies.Enums;
 using galneTra.Academics.Models.Groups;
 using galneTra.Academics.Models.Schools;
 using galneTra.Academics.ViewModels;
@@ -64,7 +65,7 @@ namespace galneTra.Academics.Rules.Enrollments
 
 			// Get student current enrollments with the tracks
 			var studentExistingTracks = await _repository
-				.Where(e => e.StudentId == entity.StudentId && e.Group.Track.EducationSystem.StudySystem == group.StudySystem && e.Group.Track.EducationSystem.StudySystem != StudySystem.Free && e.Group.TrackId != group.TrackId && e.Status == (int)Enrollment.EnrollmentStatus.Active)
+				.Where(e => e.StudentId == entity.StudentId && e.Group.Track.EducationSystem.StudySystem == group.StudySystem && e.Group.Track.EducationSystem.StudySystem != StudySystem.PerModule && e.Group.TrackId != group.TrackId && e.Status == EnrollmentStatus.Accepted)
 				.Select(e => new { e.Group.TrackId, e.Group.Track.EducationSystem.StudySystem })
 				.ToListAsync(token);
 
@@ -96,7 +97,7 @@ namespace galneTra.Academics.Rules.Enrollments
 				// In a Levels track, completion means an active enrollment in the group with the
 				// highest Level whose campaign has already ended. A track with no groups never
 				// counts as completed.
-				if (trackInfo.StudySystem == StudySystem.Levels)
+				if (trackInfo.StudySystem == StudySystem.PerClass)
 				{
 					// Get the highest level group in the other track
 					var highestLevelGroupId = await _repository.Of<Group>()
@@ -109,18 +110,18 @@ namespace galneTra.Academics.Rules.Enrollments
 					add = highestLevelGroupId != null &&
 							await _repository
 								.AnyAsync(e => e.StudentId == entity.StudentId && e.Group.TrackId == trackInfo.TrackId
-									&& e.Campaign.EndsOn < utcNow && e.Status == (int)Enrollment.EnrollmentStatus.Active
+									&& e.Campaign.EndsOn < utcNow && e.Status == EnrollmentStatus.Accepted
 									&& e.GroupId == highestLevelGroupId.Value, token);
 				}
 				else
 				{
 					// the student must have finished all the required groups of the other track
 					var count = await _repository.Of<Group>()
-						.Where(g => g.TrackId == trackInfo.TrackId && g.Requirement != 2)
+						.Where(g => g.TrackId == trackInfo.TrackId && (int)g.Requirement != 2)
 						.CountAsync(token);
 
 					var enrolments = await _repository
-						.Where(e => e.StudentId == entity.StudentId && e.Group.TrackId == trackInfo.TrackId && e.Status == (int)Enrollment.EnrollmentStatus.Active && e.Campaign.EndsOn < utcNow)
+						.Where(e => e.StudentId == entity.StudentId && e.Group.TrackId == trackInfo.TrackId && e.Status == EnrollmentStatus.Accepted && e.Campaign.EndsOn < utcNow)
 						.CountAsync(token);
 
 					// A track counts as completed when the student's active enrollments there

@@ -52,8 +52,8 @@ public class StudentNotEnrolledToSameLevelAndTrackRule : BaseRule<Enrollment>
            {
                e.GroupId,
                e.Status,
-               e.GroupTrackId,
-               e.GroupLevel,
+               GroupTrackId = e.Group.TrackId,
+               GroupLevel = e.Group.Level,
                e.Group.Track.EducationSystem.StudySystem,
                CampaignEndsOn = e.Campaign.EndsOn,
                GroupName = e.Group.Name
@@ -61,9 +61,9 @@ public class StudentNotEnrolledToSameLevelAndTrackRule : BaseRule<Enrollment>
 
        // Online groups also conflict with any online enrollment whose campaign has not yet ended,
        // even in an unrelated group, level or track.
-       var enrollments = group.StudySystem == StudySystem.Online ?
-           existingEnrollments.Where(e => e.StudySystem == StudySystem.Online && (e.CampaignEndsOn > utcNow || e.GroupId == group.Id || (e.GroupTrackId == group.TrackId && e.GroupLevel == group.Level))).ToList() :
-           existingEnrollments.Where(e => e.StudySystem != StudySystem.Onsite && (e.GroupId == group.Id || (e.GroupTrackId == group.TrackId && e.GroupLevel == group.Level))).ToList();
+       var enrollments = group.StudySystem == StudySystem.PerModule ?
+           existingEnrollments.Where(e => e.StudySystem == StudySystem.PerModule && (e.CampaignEndsOn > utcNow || e.GroupId == group.Id || (e.GroupTrackId == group.TrackId && e.GroupLevel == group.Level))).ToList() :
+           existingEnrollments.Where(e => e.StudySystem != StudySystem.PerClass && (e.GroupId == group.Id || (e.GroupTrackId == group.TrackId && e.GroupLevel == group.Level))).ToList();
         
         if (!enrollments.Any())return Error.Ok;
 

@@ -1,3 +1,4 @@
+using galneTra.Academics.ViewModels.Studies.Enums;
 using System;
 using System.ComponentModel.DataAnnotations;
 using System.Linq;
@@ -40,7 +41,7 @@ public class StudentNotOnParallelSectionRule
         if (entity is null || entryId is not null)
             return Error.Ok;
 
-        var student = await _repository.Of<Student>(trackChanges: true)
+        var student = await _repository.Of<Student>(true)
             .Where(s => s.Id == entity.StudentId)
             .Select(s => new { s.Id, Name = s.Account.FirstName + " " + s.Account.LastName })
             .FirstOrDefaultAsync(token);
@@ -48,7 +49,7 @@ public class StudentNotOnParallelSectionRule
         if (student is null)
             return Error.Ok;
 
-        var group = await _repository.Of<Group>(trackChanges: true)
+        var group = await _repository.Of<Group>(true)
             .Where(g => g.Id == entity.GroupId)
             .Select(g => new { g.Id, g.Name, SectionId = g.SectionId, TrackId = g.TrackId })
             .FirstOrDefaultAsync(token);
@@ -64,7 +65,7 @@ public class StudentNotOnParallelSectionRule
         var currentEnrollments = await _repository.Where(
             e => e.StudentId == entity.StudentId &&
                  e.Group.SectionId != group.SectionId &&
-                 e.Status == EnrollmentStatus.Active &&
+                 e.Status == EnrollmentStatus.Accepted &&
                  e.DeletedOn == null)
             .Select(e => new
             {
@@ -83,7 +84,7 @@ public class StudentNotOnParallelSectionRule
             .Distinct()
             .ToList();
 
-        var tracks = await _repository.Of<Track>(trackChanges: true)
+        var tracks = await _repository.Of<Track>(true)
             .Where(t => trackIds.Contains(t.Id))
             .Select(t => new { t.Id })
             .ToListAsync(token);
@@ -97,11 +98,11 @@ public class StudentNotOnParallelSectionRule
             if (track is null)
                 continue;
 
-            if (enrollment.StudySystem == StudySystem.American)
+            if (enrollment.StudySystem == StudySystem.PerModule)
             {
                 // Takes the track's group with the greatest Level; ties in Level make the pick
                 // depend on database order.
-                var highestLevelGroup = await _repository.Of<Group>(trackChanges: true)
+                var highestLevelGroup = await _repository.Of<Group>(true)
                     .Where(g => g.TrackId == enrollment.TrackId)
                     .OrderByDescending(g => g.Level)
                     .Select(g => (long?)g.Id)
@@ -114,7 +115,7 @@ public class StudentNotOnParallelSectionRule
                         e => e.StudentId == entity.StudentId &&
                              e.Group.TrackId == enrollment.TrackId &&
                              e.Campaign.EndsOn < utcNow &&
-                             (int)e.Status == (int)EnrollmentStatus.Active &&
+                             (int)e.Status == (int)EnrollmentStatus.Accepted &&
                              e.GroupId == highestLevelGroup.Value,
                         token);
 
@@ -127,7 +128,7 @@ public class StudentNotOnParallelSectionRule
             }
             else
             {
-                var enrollmentCount = await _repository.Of<Group>(trackChanges: true)
+                var enrollmentCount = await _repository.Of<Group>(true)
                     .Where(g => g.TrackId == enrollment.TrackId && (int)g.Requirement != 2)
                     .CountAsync(token);
 
@@ -136,7 +137,7 @@ public class StudentNotOnParallelSectionRule
                 var completedCount = await _repository.Where(
                     e => e.StudentId == entity.StudentId &&
                          e.Group.TrackId == enrollment.TrackId &&
-                         (int)e.Status == (int)EnrollmentStatus.Active &&
+                         (int)e.Status == (int)EnrollmentStatus.Accepted &&
                          e.Campaign.EndsOn < utcNow)
                     .CountAsync(token);
 

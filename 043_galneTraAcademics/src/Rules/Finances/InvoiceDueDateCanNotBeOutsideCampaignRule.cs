@@ -24,7 +24,7 @@ namespace galneTra.Academics.Rules.Finances
             _repository = repository;
         }
 
-        public override string Number { get; } = nameof(InvoiceDueDateCanNotBeOutsideCampaignRule);
+        public override string Number { get; set; } = nameof(InvoiceDueDateCanNotBeOutsideCampaignRule);
 
         /// <summary>
         /// Unlike the other rules, this runs on both creation and edit, since entryId is never
@@ -38,7 +38,7 @@ namespace galneTra.Academics.Rules.Finances
             // Query filters are ignored so that a plan or campaign hidden by the default filters
             // still supplies its dates.
             var paymentPlan = await _repository
-                .Of<PaymentPlan>(ignoreQueryFilter: true)
+                .Of<PaymentPlan>(true)
                 .Where(e => e.Id == entity.PaymentPlanId)
                 .Select(e => new
                 {

@@ -28,7 +28,7 @@ namespace galneTra.Academics.Rules.Finances
             _repository = repository;
         }
 
-        public override string Number { get; } = nameof(InvoiceRequiresAccountBookToAcceptInvoicesRule);
+        public override string Number { get; set; } = nameof(InvoiceRequiresAccountBookToAcceptInvoicesRule);
 
         public override async Task<IActionResult> ValidateAsync(Invoice entity, long? entryId, CancellationToken token)
         {
@@ -37,7 +37,7 @@ namespace galneTra.Academics.Rules.Finances
             if (entity.AccountBookId.IsEmpty()) return Error.Ok;
 
             // FirstAsync throws when no account book matches the id, rather than returning null.
-            var info = await _repository.Of<AccountBook>(ignoreQueryFilter: true)
+            var info = await _repository.Of<AccountBook>(true)
                 .Where(e => e.Id == entity.AccountBookId)
                 .Select(e => new
                 {

@@ -23,7 +23,7 @@ namespace galneTra.Academics.Rules.Groups
             _repository = repository;
         }
 
-        public override string Number { get; } = nameof(GroupPaymentPlanCanNotCreateWithDuplicateNameRule);
+        public override string Number { get; set; } = nameof(GroupPaymentPlanCanNotCreateWithDuplicateNameRule);
 
         public override async Task<IActionResult> ValidateAsync(GroupPaymentPlan entity, long? entryId, CancellationToken token)
         {

@@ -1,9 +1,8 @@
+using galneTra.Academics.ViewModels.Studies.Enums;
 using galneTra.Academics.Models.Groups;
 using System.ComponentModel.DataAnnotations;
 using Microsoft.AspNetCore.Mvc;
-using galneTra.Platform.Models.Entities.Rules.Shared.Abstraction;
 using galneTra.Academics.ViewModels.Resources;
-using galneTra.Platform.Models.Rules;
 using galneTra.Platform.Models;
 using galneTra.Platform.Standard.Extensions;
 using galneTra.Platform.Standard.Models;
@@ -92,7 +91,7 @@ public class GroupCanNotDeleteWithActiveEnrollmentsRule(
         var activeCount = await repository.Of<Enrollment>(true)
             .CountAsync(e => e.GroupId == entryId &&
                              e.DeletedOn == null &&
-                             e.Status == EnrollmentStatus.Enrolled &&
+                             e.Status == EnrollmentStatus.Accepted &&
                              e.Campaign!.EndsOn > utcNow, token);
         if (activeCount > 0)
             return new Error(

@@ -1,3 +1,4 @@
+using galneTra.Academics.ViewModels.Studies.Enums;
 using System.ComponentModel.DataAnnotations;
 using galneTra.Academics.Models.Groups;
 using galneTra.Academics.Models.Schools;
@@ -49,7 +50,7 @@ public class StudentCanNotDeleteWithActiveEnrollmentRule(
         var enrolledGroups = await repository.Of<Enrollment>(true)
             .Where(e => e.StudentId == student.Id
                         && e.DeletedOn == null
-                        && e.Status == EnrollmentStatus.Enrolled)
+                        && e.Status == EnrollmentStatus.Accepted)
             .Select(e => e.Group.Name)
             .ToListAsync(token);
 

@@ -3,6 +3,7 @@ using Microsoft.EntityFrameworkCore.Metadata;
 
 using galneTra.Data.Standard;
 using galneTra.Platform.Standard.Constructs.Types;
+using galneTra.Platform.Standard.Extensions;
 
 namespace galneTra.App.Modules.Migrators;
 

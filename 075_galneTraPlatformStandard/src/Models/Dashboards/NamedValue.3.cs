@@ -39,5 +39,10 @@ namespace galneTra.Platform.Standard.Models.Dashboards
 
         [JsonPropertyName("Value")]
         public TValue Value { get; set; } = default!;
+
+        /// <summary>
+        /// Rank of the value in its list (debtors, payments), set by the caller.
+        /// </summary>
+        public int? Position { get; set; }
     }
 }

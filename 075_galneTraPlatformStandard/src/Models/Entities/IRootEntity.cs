@@ -1,4 +1,4 @@
-using Microsoft.EntityFrameworkCore.Metadata.Builders;
+using Microsoft.EntityFrameworkCore;
 using galneTra.Platform.Standard.Constructs.Ref;
 using galneTra.Platform.Standard.Models.Definition.Security;
 using System.ComponentModel.DataAnnotations;
@@ -31,7 +31,9 @@ public interface IRootEntity : IHaveId
     [JsonIgnore, AuditIgnore] public DateTimeOffset? DeletedOn { get; set; }
 }
 
-public interface IRootEntity<T> : IRootEntity, IComparable<T>, IComparable, IEquatable<T> where T : class
+/// <summary>
+/// An entity that configures its own table (Configure, applied to every entity by DbOpsService.ApplyConfigurations).
+/// </summary>
+public interface IRootEntity<T> : IRootEntity, IEntityTypeConfiguration<T>, IComparable<T>, IComparable, IEquatable<T> where T : class
 {
-    void Configure(EntityTypeBuilder<T> builder);
 }

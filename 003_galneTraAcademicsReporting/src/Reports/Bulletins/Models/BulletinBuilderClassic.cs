@@ -12,7 +12,6 @@ using galneTra.Academics.ViewModels.Students;
 using galneTra.Platform.Standard.Extensions;
 using galneTra.Platform.Standard.Models.Identifier;
 
-using galneTra.Shared;
 
 using QuestPDF.Fluent;
 using QuestPDF.Helpers;

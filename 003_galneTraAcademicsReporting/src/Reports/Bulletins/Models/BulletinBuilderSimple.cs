@@ -332,7 +332,7 @@ public class BulletinBuilderSimple(ExportSettings settings)
 
                     /* Average */
 
-                    if (_gradingSystem.AverageMethod == GradeAverageMethod.Average)
+                    if (_gradingSystem.AverageMethod == GradeAverageMethod.Avg)
                         header.Cell()
                             .AlignCenter()
                             .Text(R.Avg_)
@@ -420,7 +420,7 @@ public class BulletinBuilderSimple(ExportSettings settings)
                             // Marks are right-aligned for numeric averages and centred for
                             // grade-point systems, matching the Avg/GPA header choice.
                             if (_gradingSystem
-                                    .AverageMethod == GradeAverageMethod.Average)
+                                    .AverageMethod == GradeAverageMethod.Avg)
                                 table
                                     .Cell()
                                     .Element(CellStyle)
@@ -444,7 +444,7 @@ public class BulletinBuilderSimple(ExportSettings settings)
                         _gradingSystem.Grade(grades
                             .Average(e => e.Score));
 
-                    if (_gradingSystem.AverageMethod == GradeAverageMethod.Average)
+                    if (_gradingSystem.AverageMethod == GradeAverageMethod.Avg)
                         table.Cell()
                             .Element(CellStyle)
                             .AlignRight()

@@ -1,3 +1,4 @@
+using galneTra.Platform.Standard.Extensions;
 using galneTra.Academics.Reporting.Shared.Components;
 using galneTra.Academics.ViewModels.Branches.Groups;
 using galneTra.Academics.ViewModels.Finances.Shared;

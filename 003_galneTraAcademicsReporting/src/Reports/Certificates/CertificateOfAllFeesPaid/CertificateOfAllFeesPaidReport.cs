@@ -7,7 +7,6 @@ using galneTra.Academics.ViewModels.Reports;
 using galneTra.Academics.ViewModels.Resources;
 using galneTra.Platform.Standard.Constructs.Types;
 using galneTra.Platform.Standard.Models.Entities;
-using galneTra.Platform.Standard.Services.Singletons;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.EntityFrameworkCore;
 using System.Diagnostics.CodeAnalysis;
@@ -39,34 +38,24 @@ public class CertificateOfAllFeesPaidReport(
         [DisallowNull] IProgress<int> progress = default!,
         CancellationToken token = default!)
     {
-        var accountId = queryFilter["accountId"].AsLong();
+        var data = await LoadStudentAsync(queryFilter.AccountId, queryFilter.StudentId, token);
 
-        var student = await Context.Students
-                                   .FirstOrDefaultAsync(e => e.AccountId.Equals(accountId), token);
+        if (data is null)
+        {
+            return NotFound;
+        }
 
-        var balance = await _finances.GetStudentBalanceAsync(student.Id, token);
+        var balance = await _finances.Balance(new QueryFilter().WithStudent(data.Entity.Id), token);
 
-        Enrollment enrollment = null!;
-        if (student != null)
-            enrollment = await Context.Enrollments.Where(e =>
-                                                e.StudentId.Equals(student.Id))
-                                      .OrderByDescending(e => e.Campaign != null ?
-                                                             e.Campaign.StartOn :
-                                                             default)
-                                      .FirstOrDefaultAsync(token);
+        _builder.With(balance);
+        _builder.With(data.Student).With(data.Enrollment);
+        if (data.School is not null) _builder.With(data.School);
+        if (data.Group is not null) _builder.With(data.Group);
+        if (data.Campaign is not null) _builder.With(data.Campaign);
+        _builder.With(data.Principal);
+        _builder.With(await GetFile(data.Entity.School?.LogoId, token));
+        _builder.SetOption(_httpContextAccessor.HttpContext?.Request.Query);
 
-        var settings = await BuildSettingsAsync(token);
-
-        var staff = await Context.Staff
-                                 .Where(e => e.DutyId == settings.DutyId && e.SchoolId == enrollment!.SchoolId)
-                                 .FirstOrDefaultAsync(token);
-        using var invoiceBuilder =
-            _builder.Initialize(settings)
-                    .FillParameters(student!, enrollment!, staff!);
-
-        invoiceBuilder.InitializeComponents(student!, token);
-
-        return File(invoiceBuilder.BuildDocument(),
-                    MediaTypeOf.PDF);
+        return Negotiate(_builder);
     }
 }

@@ -4,7 +4,6 @@ using galneTra.Academics.Models.Schools;
 using galneTra.Academics.Reporting.Shared.Definition;
 using galneTra.Platform.Standard.Constructs.Types;
 using galneTra.Platform.Standard.Models.Entities;
-using galneTra.Platform.Standard.Models.Enums;
 
 namespace galneTra.Academics.Reporting.Reports.Certificates.CertificateOfCompletion;
 
@@ -14,7 +13,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using ViewModels.Finances;
 using galneTra.Academics.Models.Groups;
-using galneTra.Academics.Reporting.Reports.Metrics;
 using galneTra.Academics.Reporting.Shared.Components;
 using galneTra.Academics.ViewModels;
 using galneTra.Academics.ViewModels.Students;
@@ -24,13 +22,9 @@ using galneTra.Platform.Files;
 using galneTra.Platform.Models.Hr;
 using galneTra.Platform.Standard.Constructs;
 using galneTra.Platform.Standard.Extensions;
-using galneTra.Platform.Standard.Infrastructure.Files.Attachments.Extensions;
-using galneTra.Platform.Standard.ViewModels;
 using galneTra.Security;
-using galneTra.Security.Standard.Enums;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.EntityFrameworkCore;
-using galneTra.Platform.Standard.Extensions.Users;
 
 
 public class CertificateOfCompletionReport : ReportBase<CertificateOfCompletionBuilder>
@@ -58,59 +52,22 @@ public class CertificateOfCompletionReport : ReportBase<CertificateOfCompletionB
         CancellationToken token)
     {
         // The certificate is always built for the signed-in user's own student record.
-        var accountId = User.GetId();
-        // Only the newest enrollment is loaded with the student, whatever its status; FirstAsync
-        // throws when the account has no student record.
-        var student = await _factory.Query<Student>()
-            .Include(student => student.Account)
+        var accountId = _account?.Id;
+        var data = await LoadStudentAsync(accountId, null, token);
 
-            .Include(student => student.Enrollments.OrderByDescending(enrollment => enrollment.Id)
-                .Take(1))
-            .Include(student => student.Gender)
-            .Include(student => student.Nationality)
-            .Include(student => student.NationalIdentity)
-            .Include(student => student.Photo)
-            .Include(student => student.Reference)
-            .Include(student => student.ResidenceLocation)
+        if (data is null)
+        {
+            return NotFound;
+        }
+        // The principal of the school's organization signs the certificate.
+        _builder.With(data.Student).With(data.Enrollment);
+        if (data.School is not null) _builder.With(data.School);
+        if (data.Group is not null) _builder.With(data.Group);
+        if (data.Campaign is not null) _builder.With(data.Campaign);
+        _builder.With(data.Principal);
+        _builder.With(await GetFile(data.Entity.School?.LogoId, token));
+        _builder.SetOption(_httpContextAccessor.HttpContext?.Request.Query);
 
-            .Include(student => student.Parent).ThenInclude(parent => parent.Account)
-            .Include(student => student.Parent).ThenInclude(parent => parent.MaritalStatus)
-            .Include(student => student.Parent).ThenInclude(parent => parent.ResidenceLocation)
-            .Include(student => student.Parent).ThenInclude(parent => parent.Employment)
-            .Include(student => student.Parent).ThenInclude(parent => parent.Nationality)
-            .Include(student => student.Parent).ThenInclude(parent => parent.NationalIdentity)
-            .Include(student => student.Parent).ThenInclude(parent => parent.ReferenceCampaign)
-            .AsSplitQuery()
-            .AsNoTracking()
-            .OrderByDescending(account => account.Id)
-            .FirstAsync(account => account.AccountId == accountId, token);
-
-        // The latest enrollment is queried again through the repository to get its campaign, which
-        // then decides which principal signs.
-        var request = QueryRequest.Of<Enrollment>()
-            .LatestFirst().Take(1);
-        request.Equal(nameof(Enrollment.StudentId), student.Id);
-        var enrollment = await _factory.Repository<Enrollment>()
-            .First(request, token);
-        // Takes the newest principal of that campaign; FirstAsync throws if none is registered,
-        // and JobPosition is included because the builder prints its name.
-        var staff = await _factory.Query<Staff>()
-            .Include(staff => staff.Account)
-            .Include(staff => staff.JobPosition)
-            .Include(staff => staff.Level)
-            .AsSplitQuery()
-            .OrderByDescending(status => status.Id)
-            .AsNoTracking()
-            .Where(staff => staff.CampaignId == enrollment.CampaignId && staff.JobPosition.Privilege == Roles.Principal)
-            .FirstAsync(token);
-        // The principal's signature image is passed as a PDF item, together with the same staff
-        // record used in the certifying sentence.
-        return View(queryFilter,
-            _builder.ReportBuilder(student,
-                options: ReportView.PdfItems(
-                    new ReportItem(_factory.Translate(R.The_Principal),
-                        attachment: _factory.Image(staff.SignBase64)), false),
-                staff),
-            R.The_Principal, token: token);
+        return Negotiate(_builder);
     }
 }

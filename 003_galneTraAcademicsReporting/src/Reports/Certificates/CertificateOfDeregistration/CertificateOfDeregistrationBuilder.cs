@@ -120,7 +120,7 @@ public class CertificateOfDeregistrationBuilder : PdfBuilder<BalanceModel, Certi
             column.Item().AlignLeft().PaddingLeft(10)
                 .Text($"{
                     string.Format(R.has_been_de_registered_from__0__effective_on__1__,
-                        School.Organization?.Name, Enrollment?.EditedOn?.ToString("dd MMMM yyyy").ToLower() ?? DateTime.Now.ToString("dd MMMM yyyy").ToLower())
+                        School.Organization?.Name, Enrollment?.EditedOn.ToString("dd MMMM yyyy").ToLower() ?? DateTime.Now.ToString("dd MMMM yyyy").ToLower())
                 }{Environment.NewLine}{string.Format(R.And_is_in_good_standing_and_has_no_outstanding_financial_obligations_to__0__, School.Organization?.Name)}")
                 .FontSize(12).FontColor(ColorForeground);
 

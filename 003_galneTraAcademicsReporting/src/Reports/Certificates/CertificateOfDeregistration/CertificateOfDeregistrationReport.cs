@@ -5,14 +5,11 @@ using System.Threading.Tasks;
 using galneTra.Academics.Finance;
 using galneTra.Academics.Models.Groups;
 using galneTra.Academics.Models.Schools;
-using galneTra.Academics.Reporting.Reports.Metrics;
 using galneTra.Academics.Reporting.Shared.Components;
 using galneTra.Academics.Reporting.Shared.Definition;
 using galneTra.Academics.ViewModels;
-using galneTra.Academics.ViewModels.Finances.Forms;
 using galneTra.Academics.ViewModels.Resources;
 using galneTra.Academics.ViewModels.Students;
-using galneTra.Academics.ViewModels.Students.Shared;
 using galneTra.Academics.ViewModels.Studies.Enums;
 using galneTra.Platform.API;
 using galneTra.Platform.Files;
@@ -20,13 +17,8 @@ using galneTra.Platform.Models.Hr;
 using galneTra.Platform.Standard.Constructs;
 using galneTra.Platform.Standard.Constructs.Types;
 using galneTra.Platform.Standard.Extensions;
-using galneTra.Platform.Standard.Infrastructure.Files.Attachments.Extensions;
 using galneTra.Security;
-using galneTra.Security.Standard.Enums;
-using galneTra.Platform.Standard.Extensions.Users;
 using galneTra.Platform.Standard.Models.Entities;
-using galneTra.Platform.Standard.Models.Enums;
-using galneTra.Platform.Standard.ViewModels;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.EntityFrameworkCore;
 
@@ -62,61 +54,31 @@ public class CertificateOfDeregistrationReport : ReportBase<CertificateOfDeregis
     {
         // The certificate is always for the signed-in user's own student record, not for an entity
         // chosen in the query filter.
-        var accountId = User.GetId();
-        // The filtered include keeps at most the newest enrollment, and only if that one is
-        // deregistered; an older deregistration is not loaded when a newer enrollment exists.
-        var student = await _factory.Query<Student>()
-            .Include(student => student.Account)
-            .Include(student => student.Enrollments.OrderByDescending(enrollment => enrollment.Id)
-                .Take(1)
-                .Where(enrollment => enrollment.Status == EnrollmentStatus.Deregistered))
-                .ThenInclude(enrollment => enrollment.Campaign)
-            .Include(student => student.Gender)
-            .Include(student => student.Nationality)
-            .Include(student => student.NationalIdentity)
-            .Include(student => student.Photo)
-            .Include(student => student.Reference)
-            .Include(student => student.ResidenceLocation)
+        var accountId = _account?.Id;
+        var data = await LoadStudentAsync(accountId, null, token);
 
-            .Include(student => student.Parent).ThenInclude(parent => parent.Account)
-            .Include(student => student.Parent).ThenInclude(parent => parent.MaritalStatus)
-            .Include(student => student.Parent).ThenInclude(parent => parent.ResidenceLocation)
-            .Include(student => student.Parent).ThenInclude(parent => parent.Employment)
-            .Include(student => student.Parent).ThenInclude(parent => parent.Nationality)
-            .Include(student => student.Parent).ThenInclude(parent => parent.NationalIdentity)
-            .Include(student => student.Parent).ThenInclude(parent => parent.ReferenceCampaign)
-            .AsSplitQuery()
-            .AsNoTracking()
-            .Where(account => account.AccountId == accountId)
-            .OrderByDescending(account => account.Id)
-            .FirstOrDefaultAsync(token);
+        if (data is null)
+        {
+            return NotFound;
+        }
 
-        // First throws when no loaded enrollment is deregistered with a campaign ending in the
-        // future, and student is null here when no record matches the account.
-        var enrollment = student.Enrollments
-            .Where(enrollment => enrollment.Status == EnrollmentStatus.Deregistered &&
+        // First throws when the newest enrollment is not a withdrawal with a campaign ending in
+        // the future.
+        var enrollment = new[] { data.EnrollmentEntity }
+            .Where(enrollment => enrollment?.Status == EnrollmentStatus.Withdrawn &&
                                  enrollment.Campaign?.EndsOn > DateTimeOffset.Now)
             .First();
-        // Picks the newest principal of the enrollment's campaign; FirstAsync throws if that
-        // campaign has no principal, and JobPosition must be included because the builder reads
-        // its name.
-        var staff = await _factory.Query<Staff>()
-            .Include(staff => staff.Account)
-            .Include(staff => staff.JobPosition)
-            .Include(staff => staff.Level)
-            .AsSplitQuery()
-            .OrderByDescending(status => status.Id)
-            .AsNoTracking()
-            .Where(staff => staff.CampaignId == enrollment.CampaignId && staff.JobPosition.Privilege == Roles.Principal)
-            .FirstAsync(token);
-        // The principal's signature image goes in as a PDF item, and the same staff is handed to
-        // the builder for the certifying sentence.
-        return View(queryFilter,
-            _builder.ReportBuilder(student,
-                options: ReportView.PdfItems(
-                    new ReportItem(_factory.Translate(R.The_Principal),
-                        attachment: _factory.Image(staff.SignBase64)), false),
-                staff),
-            R.The_Principal, token: token);
+
+        _builder.With(await _finances.Balance(new QueryFilter().WithStudent(data.Entity.Id), token));
+        // The principal of the school's organization signs the certificate.
+        _builder.With(data.Student).With(data.Enrollment);
+        if (data.School is not null) _builder.With(data.School);
+        if (data.Group is not null) _builder.With(data.Group);
+        if (data.Campaign is not null) _builder.With(data.Campaign);
+        _builder.With(data.Principal);
+        _builder.With(await GetFile(data.Entity.School?.LogoId, token));
+        _builder.SetOption(_httpContextAccessor.HttpContext?.Request.Query);
+
+        return Negotiate(_builder);
     }
 }

@@ -5,11 +5,8 @@ using galneTra.Academics.Finance;
 using galneTra.Academics.Models.Schools;
 using galneTra.Academics.Reporting.Shared.Definition;
 using galneTra.Academics.ViewModels;
-using galneTra.Academics.ViewModels.Exceptions;
-using galneTra.Academics.ViewModels.Filters;
 using galneTra.Academics.ViewModels.Reports;
 using galneTra.Academics.ViewModels.Resources;
-using galneTra.Platform.Files.Options;
 using galneTra.Platform.Standard.Constructs.Types;
 using galneTra.Platform.Standard.Models.Entities;
 using Microsoft.AspNetCore.Mvc;
@@ -46,21 +43,24 @@ namespace galneTra.Academics.Reporting.Reports.Finance.StudentAccountStatement
     {
       // Exactly one student with a positive Id must match the filter; no match or an Id of zero or
       // less ends in a not-found exception.
-      if (await _factory.Get<Repository<Student>>().WithQueryFilter(queryFilter).SingleOrDefaultAsync(token) is not { Id: > 0 } student)
-        throw R.NotFound.AsException<Student>();
+      if (await LoadStudentAsync(queryFilter.AccountId, queryFilter.StudentId, token) is not { Entity.Id: > 0 } student)
+        throw new KeyNotFoundException(R.NotFound);
 
-      // The campaign from the report's dynamic settings replaces any campaign already on the
+      // The campaign of the student's newest enrollment replaces any campaign already on the
       // filter before the statement is fetched.
-      var settings = GetDynamicSettings();
-      queryFilter.CampaignId = settings.CampaignId;
+      queryFilter.CampaignId = student.EnrollmentEntity?.CampaignId;
 
       // The same builder instance is reused and With overwrites its model, so one report instance
       // renders only one statement at a time.
-      var processor = await _builder.With(
-            await _finance.GetStudentAccountStatementAsync(queryFilter, token)
-        ).Compile();
+      _builder.With(await _finance.Statement(queryFilter, token))
+              .With(student.Student)
+              .With(student.Enrollment);
+      if (student.School is not null) _builder.With(student.School);
+      if (student.Group is not null) _builder.With(student.Group);
+      if (student.Campaign is not null) _builder.With(student.Campaign);
+      _builder.SetOption(_httpContextAccessor.HttpContext?.Request.Query);
 
-      return await processor.ComposeAsync<FileResponse>(null);
+      return Negotiate(_builder);
     }
   }
 }

@@ -11,7 +11,6 @@ using galneTra.Platform.Standard;
 using galneTra.Platform.Standard.Models.Entities;
 using galneTra.Platform.ViewModels.Organizations.Campaigns;
 using galneTra.Platform.Standard.Extensions;
-using galneTra.Platform.Files.Filters;
 using galneTra.Academics.ViewModels.Reports;
 
 namespace galneTra.Academics.Reporting.Reports.Finance.StudentsInArrear;

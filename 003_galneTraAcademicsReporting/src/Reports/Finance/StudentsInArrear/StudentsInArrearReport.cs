@@ -1,16 +1,9 @@
 using galneTra.Academics.Finance;
 using galneTra.Academics.Reporting.Shared.Definition;
-using galneTra.Academics.Schools.Programs.Stages.Levels.Classes.Subjects;
-using galneTra.Academics.Schools.Programs.Stages.Levels.Classes;
 using galneTra.Academics.ViewModels.Branches;
-using galneTra.Academics.ViewModels.Branches.Classes;
 using galneTra.Academics.ViewModels.Branches.Groups;
 using galneTra.Academics.ViewModels.Finances;
 using galneTra.Academics.ViewModels.Resources;
-using galneTra.Academics.ViewModels.Schedules;
-using galneTra.Academics.ViewModels.Schools.Programs.Stages;
-using galneTra.Academics.ViewModels.Schools.Programs.Stages.Levels;
-using galneTra.Academics.ViewModels.Schools.Programs;
 using galneTra.Academics.ViewModels.Students;
 using galneTra.Academics.ViewModels.Studies;
 using galneTra.Platform.Standard.Models.Entities;
@@ -59,15 +52,13 @@ public class StudentsInArrearReport : ReportBase<StudentsInArrearBuilder>
     public override async Task<IActionResult> GenerateAsync(ViewModels.QueryFilter queryFilter, IProgress<int> progress, CancellationToken token)
     {
         // The filter selects the records; cancellation flows through each await.
-        var model = await _finance.GetRecordsAsync(queryFilter, token);
-
-        // The fetched group is not handed to the builder, so the intro's group line depends only
-        // on the builder's own Group.
-        var group = await Service.GetGroupAsync(queryFilter.SubId, token);
+        var model = await _finance.Statement(queryFilter, token);
 
         // With sets the builder's state before export; the same builder instance is reused for
         // each call.
-        var bytes = await Service.ExportToPdfAsync(_builder.With(model), queryFilter.Settings, token);
+        using var pdf = new MemoryStream();
+        await _builder.With(model).Export(pdf, token);
+        var bytes = pdf.ToArray();
 
         // Served as application/pdf with no download file name.
         return new FileContentResult(bytes, MediaTypeNames.Application.Pdf);

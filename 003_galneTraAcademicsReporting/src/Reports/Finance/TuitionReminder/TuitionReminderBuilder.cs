@@ -1,4 +1,3 @@
-using galneTra.Academics.Reporting.Domains;
 using galneTra.Academics.Reporting.Shared.Components;
 using galneTra.Academics.ViewModels.Branches.Groups;
 using galneTra.Academics.ViewModels.Finances;

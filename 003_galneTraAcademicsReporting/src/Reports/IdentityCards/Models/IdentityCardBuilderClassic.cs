@@ -8,7 +8,6 @@ using galneTra.Academics.ViewModels.Students;
 using galneTra.Platform.Standard;
 using galneTra.Platform.Standard.Extensions;
 using galneTra.Platform.Standard.Models.Definition.Shared;
-using galneTra.Platform.Standard.Sdk;
 using galneTra.Platform.ViewModels.Security.Accounts.Forms;
 
 namespace galneTra.Academics.Reporting.Reports.IdentityCards.Models;

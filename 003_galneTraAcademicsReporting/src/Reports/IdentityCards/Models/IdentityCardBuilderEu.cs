@@ -6,8 +6,6 @@ using galneTra.Academics.ViewModels.Students;
 using galneTra.Platform.Standard;
 using galneTra.Platform.Standard.Extensions;
 using galneTra.Platform.Standard.Models.Settings;
-using galneTra.Platform.Standard.Models.Settings.Lookups;
-using galneTra.Platform.ViewModels.Services.Myds.Request;
 using QRCoder;
 using QuestPDF.Fluent;
 using QuestPDF.Helpers;

@@ -1,0 +1,60 @@
+using galneTra.Academics.Models.Schedules;
+using galneTra.Academics.ViewModels;
+using galneTra.Academics.Models;
+using galneTra.Academics.ViewModels.Scheduling;
+using galneTra.Platform.API;
+using galneTra.Platform.Standard.Models;
+using Microsoft.EntityFrameworkCore;
+
+namespace galneTra.Academics.Scheduling;
+
+public partial class SchedulesService
+{
+    /// <summary>
+    /// The schedules that are not deleted, narrowed by each id the filter holds (schedule, discipline, room,
+    /// teacher, group, student) and to the ones whose recurrence overlaps the filter's dates.
+    /// </summary>
+    public IQueryable<Schedule> Schedules(QueryFilter? queryFilter = null)
+    {
+        var query = _repository.Of<Schedule>(true).Where(e => e.DeletedOn == null);
+        if (queryFilter is null)
+            return query;
+
+        long? scheduleId = queryFilter.ScheduleId, disciplineId = queryFilter.DisciplineId, roomId = queryFilter.RoomId,
+            staffId = queryFilter.StaffId, groupId = queryFilter.GroupId, studentId = queryFilter.StudentId;
+        var startOn = queryFilter.StartOn;
+        var endsOn = queryFilter.EndsOn;
+
+        if (scheduleId.HasValue) query = query.Where(e => e.Id == scheduleId);
+        if (disciplineId.HasValue) query = query.Where(e => e.DisciplineId == disciplineId);
+        if (roomId.HasValue) query = query.Where(e => e.RoomId == roomId);
+        if (staffId.HasValue) query = query.Where(e => e.TeacherId == staffId);
+        if (groupId.HasValue)
+            query = query.Where(e => e.Discipline!.Courses.Any(c => c.DeletedOn == null && c.GroupId == groupId));
+        if (studentId.HasValue)
+            query = query.Where(e => e.Discipline!.Courses.Any(c => c.DeletedOn == null && c.Group.Enrollments.Any(n => n.StudentId == studentId)));
+        if (endsOn.HasValue) query = query.Where(e => e.RRule!.StartOn == null || e.RRule.StartOn <= endsOn);
+        if (startOn.HasValue) query = query.Where(e => e.RRule!.EndsOn == null || e.RRule.EndsOn >= startOn);
+        return query;
+    }
+
+    /// <summary>
+    /// One event per occurrence of the schedule within the filter's dates.
+    /// </summary>
+    private IEnumerable<ScheduleEvent> ToScheduleEvents(Schedule schedule, SearchFilter? queryFilter, long? accountId) =>
+        schedule.RRule.Occurrences(queryFilter).Select(o => Event(schedule, o, accountId));
+
+    /// <summary>
+    /// The schedules of the filter's discipline (see <see cref="Schedules"/>).
+    /// </summary>
+    public IQueryable<Schedule> DisciplineSchedules(QueryFilter queryFilter) => Schedules(queryFilter);
+
+    /// <summary>
+    /// The attendance rate over the filter's discipline schedules; 0 when there are none.
+    /// </summary>
+    public async Task<double> DisciplineAttendanceRate(QueryFilter queryFilter, CancellationToken token)
+    {
+        var schedules = await DisciplineSchedules(queryFilter).ToListAsync(token);
+        return schedules.Count == 0 ? 0 : await AttendanceRate(schedules, queryFilter, token);
+    }
+}

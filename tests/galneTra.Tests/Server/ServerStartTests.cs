@@ -1,0 +1,40 @@
+using System.Net;
+using Xunit;
+
+namespace galneTra.Tests.Server;
+
+[Collection("server")]
+public class ServerStartTests(ServerFixture server)
+{
+    [Fact]
+    public async Task The_probes_answer_once_the_database_is_up()
+    {
+        Assert.Equal(HttpStatusCode.OK, (await server.Client.GetAsync("api/live")).StatusCode);
+        Assert.Equal(HttpStatusCode.OK, (await server.Client.SendAsync(new HttpRequestMessage(HttpMethod.Head, "api/live"))).StatusCode);
+        Assert.Equal(HttpStatusCode.OK, (await server.Client.GetAsync("api/ready")).StatusCode);
+    }
+
+    [Fact]
+    public async Task The_settings_are_served()
+    {
+        var setting = await server.Client.GetStringAsync("api/setting");
+        Assert.Contains("galneTra", setting);
+    }
+
+    [Fact]
+    public async Task Development_serves_the_swagger_document_and_ui()
+    {
+        var document = await server.Client.GetStringAsync("swagger/v1/swagger.json");
+        Assert.Contains("/api/setting", document);
+        Assert.Equal(HttpStatusCode.OK, (await server.Client.GetAsync("api/index.html")).StatusCode);
+    }
+
+    [Fact]
+    public async Task A_second_server_on_a_port_in_use_exits_with_409()
+    {
+        using var second = server.Start(server.BaseAddress);
+        Assert.True(second.WaitForExit(TimeSpan.FromMinutes(2)));
+        // Main returns 409; outside Windows the system keeps the low byte of an exit code.
+        Assert.Equal(OperatingSystem.IsWindows() ? 409 : 409 & 0xFF, second.ExitCode);
+    }
+}
