@@ -156,11 +156,9 @@ public class ModelMapper : Platform.Standard.Models.ModelMap
                 ? string.Format("{0} {1}", v.Name.GetName().Pluralize(false), Resources.R.Unlimited)
                 : string.Format(Resources.R.Up_to__0___1_, v.Value, v.Name.GetName().Pluralize(false).ToLower())));
             map.ForMember(e => e.Description, e => e.MapFrom(v => v.Name.Description()));
-            // Number uses the same unlimited rule as Name, so both stay consistent for a given
-            // limit.
-            map.ForMember(e => e.Number, e => e.MapFrom(v => v.Value == null || v.Value == int.MaxValue
-                ? "8"
-                : v.Value.ToString()));
+            // Number names the limited entity kind, as on a plan read from a licence key (the licence
+            // interceptor finds a limit by it).
+            map.ForMember(e => e.Number, e => e.MapFrom(v => v.Name.ToString()));
         });
         Map<PricingAttribute, PricingAttributeModel>(map =>
         {

@@ -14,17 +14,17 @@ public record WorkspaceView : OrganizationSpace
 {
     public Id SchoolId
     {
-        get => Get<Id>(default);
+        get => Get<Id>();
         set => Set(value);
     }
     public AccountModel? Account
     {
-        get => Get<AccountModel?>(null);
+        get => Get<AccountModel?>();
         set => Set(value);
     }
     public ModuleSpace? Module
     {
-        get => Get<ModuleSpace?>(null);
+        get => Get<ModuleSpace?>();
         set => Set(value);
     }
     /// <summary>

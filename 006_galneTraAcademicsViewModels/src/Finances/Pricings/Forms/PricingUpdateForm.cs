@@ -12,55 +12,55 @@ public record PricingUpdateForm : Model
 {
 	public string? Name
 	{
-		get => Get<string>(default);
+		get => Get<string>();
 		set => Set(value);
 	}
 
 	public string? SubTitle
 	{
-		get => Get<string>(default);
+		get => Get<string>();
 		set => Set(value);
 	}
 
 	public string? Description
 	{
-		get => Get<string>(default);
+		get => Get<string>();
 		set => Set(value);
 	}
 
 	public int Unit
 	{
-		get => Get<int>(default);
+		get => Get<int>();
 		set => Set(value);
 	}
 
 	public long? MaxUnit
 	{
-		get => Get<int>(default);
+		get => Get<int>();
 		set => Set(value);
 	}
 
 	public int? SavingPercentage
 	{
-		get => Get<int?>(default);
+		get => Get<int?>();
 		set => Set(value);
 	}
 
 	public TimeSpan? TimeSpan
 	{
-		get => Get<TimeSpan?>(default);
+		get => Get<TimeSpan?>();
 		set => Set(value);
 	}
 
 	public int? ListingOrder
 	{
-		get => Get<int>(default);
+		get => Get<int>();
 		set => Set(value);
 	}
 
 	public bool IsEnabled
 	{
-		get => Get<bool>(default);
+		get => Get<bool>();
 		set => Set(value);
 	}
 
@@ -101,13 +101,13 @@ public record PricingUpdateForm : Model
 
 	public DateTime? StartOn
 	{
-		get => Get<DateTime?>(default);
+		get => Get<DateTime?>();
 		set => Set(value);
 	}
 
 	public DateTime? EndsOn
 	{
-		get => Get<DateTime?>(default);
+		get => Get<DateTime?>();
 		set => Set(value);
 	}
 
