@@ -11,6 +11,7 @@ using galneTra.Platform.Standard.Constructs.Types;
 using galneTra.Platform.Standard.Culture;
 using galneTra.Platform.Standard.Models.Definition.Shared;
 using galneTra.Platform.Standard.Definitions;
+using galneTra.Platform.Standard.Extensions;
 using galneTra.Platform.Standard.Http;
 using galneTra.Platform.Standard.Models;
 using galneTra.Platform.Standard.Models.Definition.Jobs;
@@ -133,7 +134,44 @@ public partial class AccountController : ApiController<Account, AccountModel, Ac
 		Id id,
 		[FromBody] JsonPatchDocument<AccountUpdateForm> patchDocument, CancellationToken token)
 	{
-		return new StatusCodeResult(StatusCodes.Status304NotModified);
+		if (id != _account.Id)
+		{
+			await _authz.EnsureCanWrite<Account>(token);
+		}
+
+		var email = patchDocument.Operations.FirstOrDefault(x => x.path.ToLower().Equals("/email"))?.value?.ToString()?.ToLower();
+		if (email != null)
+		{
+			var response = await _accounts.ChangeEmailAsync(id, email, token);
+			if (response.IsFailure())
+			{
+				return response;
+			}
+		}
+
+		var newPassword = patchDocument.Operations.FirstOrDefault(x => x.path.ToLower().Equals("/password"))?.value?.ToString();
+		if (newPassword != null)
+		{
+			var response = await _accounts.ResetPasswordAsync(id, newPassword, token);
+			if (!response.Succeeded)
+			{
+				return Error(Lang.Failed_to_reset_your_password__please_try_again_later_, response.Errors.Select(x => x.Description).Join(Environment.NewLine));
+			}
+		}
+
+		/* handle lockout */
+		await _accounts.UnlockAsync(id, token);
+
+		/* handle other updates */
+		var form = new JsonPatchDocument<AccountUpdateForm>();
+		foreach (var op in patchDocument.Operations
+									.Where(x => !x.path.Equals("/email") &&
+												!x.path.Equals("/password"))) form.Operations.Add(op);
+
+		if (form.Operations.IsEmpty()) return Ok;
+
+		var reply = await base.UpdateAsync(id, form);
+		return reply;
 	}
 
 

@@ -1,5 +1,6 @@
 using System.Diagnostics;
 using System.Net;
+using System.Net.Http.Json;
 using System.Net.Sockets;
 using Xunit;
 
@@ -55,6 +56,21 @@ public sealed class ServerFixture : IAsyncLifetime
     }
 
     public List<string> Log { get; } = [];
+
+    /// <summary>Signs up an account with this e-mail (password <see cref="Password"/>), logs in and returns a client
+    /// that sends its bearer token.</summary>
+    public async Task<HttpClient> SignedInClient(string email)
+    {
+        (await Client.PostAsJsonAsync("api/account/signup", new { email, password = Password, firstName = "Test", lastName = "User" })).EnsureSuccessStatusCode();
+        var login = await Client.PostAsJsonAsync("api/account/login", new { email, password = Password });
+        login.EnsureSuccessStatusCode();
+        var token = (await login.Content.ReadFromJsonAsync<System.Text.Json.JsonElement>()).GetProperty("token").GetString();
+        var client = new HttpClient { BaseAddress = BaseAddress, Timeout = TimeSpan.FromSeconds(60) };
+        client.DefaultRequestHeaders.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue("Bearer", token);
+        return client;
+    }
+
+    public const string Password = "Passw0rd!x";
 
     /// <summary>The signing secret (the credential store that keeps it on Windows is not here).</summary>
     static readonly string JwtSecret = Convert.ToHexString(System.Security.Cryptography.RandomNumberGenerator.GetBytes(64));
