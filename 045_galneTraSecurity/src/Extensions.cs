@@ -126,6 +126,15 @@ namespace galneTra.Security
                 .AddRoles<IdentityRole<long>>()
                 .AddEntityFrameworkStores<TDb>()
                 .AddErrorDescriber<LocalizedIdentityErrorDescriber>();
+            // The store has a context of its own (contexts are transient), so its queries track nothing: an account
+            // loaded through a repository is then attached by UpdateAsync without clashing with the copy that the
+            // user validators look up by name and e-mail.
+            services.AddScoped<IUserStore<Account>>(provider =>
+            {
+                var db = provider.GetRequiredService<TDb>();
+                db.ChangeTracker.QueryTrackingBehavior = QueryTrackingBehavior.NoTracking;
+                return new Microsoft.AspNetCore.Identity.EntityFrameworkCore.UserStore<Account, IdentityRole<long>, TDb, long>(db, provider.GetService<IdentityErrorDescriber>());
+            });
 
             services.AddHttpContextAccessor();
             return services;

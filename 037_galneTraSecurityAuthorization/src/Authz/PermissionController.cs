@@ -84,7 +84,7 @@ public class PermissionController(Factory factory) : GenericController(factory) 
 		var isRootOrganization = organization is { ParentId : null };
 
 		if (teamId.NotEmpty()) {
-			var team = await _repository.Of<Team>(true).Where(e => e.Id == teamId).Select(e => new {
+			var team = await _repository.Of<Team>(true).Where(e => e.Id == (long?)teamId).Select(e => new {
 					e.Name,
 					e.MembershipId,
 					e.Description
@@ -158,8 +158,8 @@ public class PermissionController(Factory factory) : GenericController(factory) 
 	/// The organization of the team, else of the staff member.
 	/// </summary>
 	private async Task<Organization?> OrganizationOf(Id? teamId, Id? staffId, CancellationToken token) {
-		var organizationId = await _repository.Of<Team>(true).Where(e => e.Id == teamId).Select(e => (long?)e.OrganizationId).FirstOrDefaultAsync(token)
-		                     ?? await _repository.Of<Staff>(true).Where(e => e.Id == staffId).Select(e => (long?)e.OrganizationId).FirstOrDefaultAsync(token);
+		var organizationId = await _repository.Of<Team>(true).Where(e => e.Id == (long?)teamId).Select(e => (long?)e.OrganizationId).FirstOrDefaultAsync(token)
+		                     ?? await _repository.Of<Staff>(true).Where(e => e.Id == (long?)staffId).Select(e => (long?)e.OrganizationId).FirstOrDefaultAsync(token);
 		return await _repository.Of<Organization>(true).FirstOrDefaultAsync(organizationId, token);
 	}
 

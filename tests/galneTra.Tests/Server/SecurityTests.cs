@@ -1,0 +1,91 @@
+using System.Net;
+using System.Net.Http.Json;
+using System.Text.Json;
+using Xunit;
+
+namespace galneTra.Tests.Server;
+
+/// <summary>Accounts, sign-in, permissions, audits and backups through the real routes.</summary>
+[Collection("server")]
+public class SecurityTests(ServerFixture server)
+{
+    static string Email(string name) => $"{name}-{Guid.NewGuid():N}@security.test";
+
+    async Task<JsonElement> Login(string email, string password = ServerFixture.Password)
+    {
+        var response = await server.Client.PostAsJsonAsync("api/account/login", new { email, password });
+        Assert.Equal(HttpStatusCode.OK, response.StatusCode);
+        return await response.Content.ReadFromJsonAsync<JsonElement>();
+    }
+
+    [Fact]
+    public async Task Sign_up_log_in_and_read_the_account_by_header_query_and_cookie()
+    {
+        var email = Email("reader");
+        using var client = await server.SignedInClient(email);
+        var login = await Login(email);
+        var id = login.GetProperty("id").GetString();
+        var token = login.GetProperty("token").GetString();
+
+        var account = await client.GetFromJsonAsync<JsonElement>($"api/account?id={id}");
+        Assert.Equal(email, account.GetProperty("email").GetString());
+
+        Assert.Equal(HttpStatusCode.OK, (await server.Client.GetAsync($"api/account?id={id}&a={token}")).StatusCode);
+        var withCookie = new HttpRequestMessage(HttpMethod.Get, $"api/account?id={id}");
+        withCookie.Headers.Add("Cookie", $"a={token}");
+        Assert.Equal(HttpStatusCode.OK, (await server.Client.SendAsync(withCookie)).StatusCode);
+        Assert.Equal(HttpStatusCode.Unauthorized, (await server.Client.GetAsync($"api/account?id={id}")).StatusCode);
+
+        var byEmail = await client.GetFromJsonAsync<JsonElement>($"api/account/by_email?email={Uri.EscapeDataString(email)}");
+        Assert.Equal(id, byEmail.GetProperty("id").GetString());
+    }
+
+    [Fact]
+    public async Task A_second_sign_up_a_wrong_password_and_an_unknown_email_are_refused()
+    {
+        var email = Email("twice");
+        using var _ = await server.SignedInClient(email);
+
+        var again = await server.Client.PostAsJsonAsync("api/account/signup", new { email, password = ServerFixture.Password, firstName = "A", lastName = "B" });
+        Assert.Equal(HttpStatusCode.BadRequest, again.StatusCode);
+        Assert.Contains("already exists", await again.Content.ReadAsStringAsync());
+
+        foreach (var (who, password) in new[] { (email, "wrong-password"), (Email("nobody"), ServerFixture.Password) })
+        {
+            var refused = await server.Client.PostAsJsonAsync("api/account/login", new { email = who, password });
+            Assert.Equal(HttpStatusCode.BadRequest, refused.StatusCode);
+            Assert.Contains("incorrect", await refused.Content.ReadAsStringAsync());
+        }
+    }
+
+    [Fact]
+    public async Task Ten_failed_logins_lock_the_account_out()
+    {
+        var email = Email("locked");
+        using var _ = await server.SignedInClient(email);
+        for (var i = 0; i < 10; i++)
+            await server.Client.PostAsJsonAsync("api/account/login", new { email, password = "wrong-password" });
+
+        var login = await server.Client.PostAsJsonAsync("api/account/login", new { email, password = ServerFixture.Password });
+        Assert.Equal(HttpStatusCode.BadRequest, login.StatusCode);
+        Assert.Contains("locked out", await login.Content.ReadAsStringAsync());
+    }
+
+    [Fact]
+    public async Task Reloading_the_settings_needs_a_signed_in_account()
+    {
+        Assert.Equal(HttpStatusCode.Unauthorized, (await server.Client.PostAsync("api/setting/reload", null)).StatusCode);
+        using var client = await server.SignedInClient(Email("reload"));
+        Assert.Equal(HttpStatusCode.OK, (await client.PostAsync("api/setting/reload", null)).StatusCode);
+    }
+
+    [Fact]
+    public async Task An_account_without_permissions_is_refused_account_writes_permissions_and_backups()
+    {
+        using var client = await server.SignedInClient(Email("nobody-special"));
+        var update = await client.PutAsJsonAsync("api/account", new { firstName = "Changed" });
+        Assert.Equal(HttpStatusCode.Forbidden, update.StatusCode);
+        Assert.Equal(HttpStatusCode.Forbidden, (await client.GetAsync("api/permission?entity=Account")).StatusCode);
+        Assert.Equal(HttpStatusCode.Forbidden, (await client.GetAsync("api/backup_policies")).StatusCode);
+    }
+}
