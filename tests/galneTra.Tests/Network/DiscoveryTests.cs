@@ -15,8 +15,10 @@ public class DiscoveryTests
         Discovered.BeaconState? heard = null;
         try
         {
+            // A server started by other tests on this machine may be heard too.
             await foreach (var state in discovered.ListenAsync(timeout.Token))
             {
+                if (state.Name != "tests/server") continue;
                 heard = state;
                 break;
             }

@@ -33,7 +33,7 @@ public class SdkTests(ServerFixture server)
         var signedIn = await accounts.Login(email, "secret123");
         _http.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", signedIn.Token);
 
-        var account = await accounts.Get();
+        var account = await accounts.Get(e => e.Id = signedIn.Id);
         Assert.Equal(email, account.Email);
     }
 }
