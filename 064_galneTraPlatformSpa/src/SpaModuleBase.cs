@@ -2,6 +2,9 @@ using galneTra.Platform.API.Modules;
 using galneTra.Platform.Standard.Models.Settings;
 using galneTra.Platform.Standard.Modularity;
 using Microsoft.AspNetCore.StaticFiles;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.Extensions.DependencyInjection;
+using Microsoft.AspNetCore.Http;
 
 namespace galneTra.Platform.Spa;
 
@@ -17,7 +20,7 @@ public abstract class SpaModuleBase : AppModule
     /// </summary>
     public override void ConfigureServices(IServiceCollection services)
     {
-        if (AppSettings.IsDev)
+        if (SettingBase.IsDev)
             return;
 
         // Required by `UseSpaStaticFiles` (below) to locate the prebuilt SPA bundle.
@@ -31,7 +34,7 @@ public abstract class SpaModuleBase : AppModule
 
     public void Configure(IApplicationBuilder app, Settings settings)
     {
-        if (AppSettings.IsDev)
+        if (SettingBase.IsDev)
             return;
 
         // IMPORTANT: Use standard static files for bot access to avoid any SPA routing interference
@@ -43,7 +46,7 @@ public abstract class SpaModuleBase : AppModule
                 var path = response.File.PhysicalPath;
                 // The IsDev check always passes here, because Configure has already returned in
                 // development. The null check skips entries that have no physical file.
-                if (!AppSettings.IsDev && path != null)
+                if (!SettingBase.IsDev && path != null)
                 {
                     // Only these suffixes get year-long public caching. The match is ordinal and
                     // case-sensitive, so ".PNG" is not cached. HTML, including the index pages,

@@ -221,7 +221,11 @@ internal class JobQueue : BaseAPI, IJobQueue
             IsRecurring = options.CronExpression?.NotEmpty() == true,
             Tags = options.Tags,
             Timeout = options.Timeout,
-            StartOn = options.StartOnValue,
+            // A job without a start is due now (after its delay), or at its cron's next occurrence,
+            // since Pull only takes jobs whose StartOn comes before the next poll.
+            StartOn = options.StartOnValue ?? (options.CronExpression?.NotEmpty() == true
+                ? (DateTimeOffset?)Cronos.CronExpression.Parse(options.CronExpression).GetNextOccurrence(DateTime.UtcNow)
+                : DateTimeOffset.UtcNow.Add(options.Delay ?? TimeSpan.Zero)),
             EndsOn = options.EndsOnValue,
             AssemblyName = task.Method.ReflectedType?.Assembly.GetName().Name!,
             TypeName = task.Method.ReflectedType!.FullName,
@@ -287,7 +291,8 @@ internal class JobQueue : BaseAPI, IJobQueue
                     // for the following one. Example: a poll at 10:00 with a one-minute interval
                     // picks up jobs starting before 10:01.
                     var task1 = await dbContext.Set<BackgroundJob>().Where(e => e.StartOn < nextPull && (e.EndsOn == null || e.EndsOn >= utcNow))
-                        .Where(e => !e.History.Where(v => v.StartOn > e.StartOn).Any(v => (int)v.State == 32 || (int)v.State == 36))
+                        // A run the runner recorded as Succeeded or Failed ends the job; an interrupted one is taken again after its timeout.
+                        .Where(e => !e.History.Where(v => v.StartOn > e.StartOn).Any(v => v.State == ActionState.Succeeded || v.State == ActionState.Failed))
                         .OrderBy(e => e.Priority).ThenBy(e => e.StartOn).Select(e => new { Entry = e, Operation = e.History.OrderByDescending(v => v.StartOn).FirstOrDefault() }).ToListAsync(cancellationToken);
 
                     task = task1.Select(v => (v.Entry, v.Operation))

@@ -1,0 +1,111 @@
+using System.Net;
+using System.Net.Http.Headers;
+using System.Net.Http.Json;
+using System.Text.Json;
+using Microsoft.Data.Sqlite;
+using Xunit;
+
+namespace galneTra.Tests.Server;
+
+/// <summary>
+/// Background jobs, the task queue, dashboards, the request logger and maintenance rights on the started server
+/// (issue 14, and the background-work and maintenance jobs of issue 4).
+/// </summary>
+[Collection("server")]
+public class JobsTests(ServerFixture server)
+{
+    async Task<HttpClient> SignedIn(string name)
+    {
+        var email = $"{name}-{Guid.NewGuid():N}@jobs.invalid";
+        // Sign-up answers 400 although it creates the account (another issue); the login below is what counts.
+        await server.Client.PostAsJsonAsync("api/account/signup", new { email, password = "Passw0rd!x", firstName = "Job", lastName = "Tester" });
+        var login = await server.Client.PostAsJsonAsync("api/account/login", new { email, password = "Passw0rd!x" });
+        Assert.Equal(HttpStatusCode.OK, login.StatusCode);
+        var token = JsonDocument.Parse(await login.Content.ReadAsStringAsync()).RootElement.GetProperty("token").GetString();
+        var client = new HttpClient { BaseAddress = server.BaseAddress, Timeout = TimeSpan.FromSeconds(60) };
+        client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", token);
+        return client;
+    }
+
+    /// <summary>(Name, StartOn ticks, CronExpression) of every stored background job, read from the server's own database.</summary>
+    List<(string Name, long? StartOn, string Cron)> BackgroundJobs()
+    {
+        var file = Path.Combine(server.DataDirectory, ".data", "App", "db.data");
+        using var connection = new SqliteConnection($"Data Source={file};Mode=ReadOnly");
+        connection.Open();
+        using var command = connection.CreateCommand();
+        command.CommandText = "SELECT Name, StartOn, CronExpression FROM BackgroundJob";
+        using var reader = command.ExecuteReader();
+        var jobs = new List<(string, long?, string)>();
+        while (reader.Read())
+            jobs.Add((reader.GetString(0), reader.IsDBNull(1) ? null : reader.GetInt64(1), reader.IsDBNull(2) ? null : reader.GetString(2)));
+        return jobs;
+    }
+
+    [Fact]
+    public async Task The_task_queue_runs_the_modules_start_which_queues_the_monthly_cleanup_at_its_next_occurrence()
+    {
+        var deadline = DateTime.UtcNow.AddSeconds(30);
+        (string Name, long? StartOn, string Cron) cleanup = default;
+        while (DateTime.UtcNow < deadline && (cleanup = BackgroundJobs().FirstOrDefault(e => e.Name == "JobQueue.Cleanup")).Name is null)
+            await Task.Delay(500);
+
+        Assert.Equal("0 0 1 * *", cleanup.Cron);
+        var startOn = new DateTimeOffset(cleanup.StartOn!.Value, TimeSpan.Zero);
+        Assert.Equal(1, startOn.Day);
+        Assert.True(startOn > DateTimeOffset.UtcNow);
+    }
+
+    [Fact]
+    public async Task A_queued_job_is_persisted_due_now_so_the_runner_pulls_it()
+    {
+        using var client = await SignedIn("feedback");
+        var before = DateTimeOffset.UtcNow;
+
+        var response = await client.PostAsJsonAsync("api/feed_back", new { general_satisfaction = "good", rating_over5 = 4 });
+
+        Assert.Equal(HttpStatusCode.Created, response.StatusCode);
+        var job = BackgroundJobs().Last(e => e.Name == "BusinessSdkClient.FeedBack");
+        Assert.Null(job.Cron);
+        Assert.InRange(new DateTimeOffset(job.StartOn!.Value, TimeSpan.Zero), before.AddSeconds(-1), DateTimeOffset.UtcNow.AddSeconds(1));
+    }
+
+    [Fact]
+    public async Task A_widget_added_to_the_dashboard_is_listed()
+    {
+        using var client = await SignedIn("dashboard");
+
+        var added = await client.PostAsJsonAsync("api/dashboard", new { name = "enrolments", entity = "Student", x = 1, y = 2 });
+
+        Assert.Equal(HttpStatusCode.Created, added.StatusCode);
+        var widgets = await client.GetStringAsync("api/dashboard");
+        Assert.Contains("\"Enrolments\"", widgets);
+    }
+
+    [Fact]
+    public async Task The_request_logger_writes_each_request_in_development()
+    {
+        Assert.Equal(HttpStatusCode.OK, (await server.Client.GetAsync("api/setting")).StatusCode);
+
+        var deadline = DateTime.UtcNow.AddSeconds(10);
+        while (DateTime.UtcNow < deadline)
+        {
+            lock (server.Log)
+                if (server.Log.Any(e => e?.Contains("GET /api/setting => 200 in") == true)) return;
+            await Task.Delay(200);
+        }
+        Assert.Fail("The request was not logged.");
+    }
+
+    [Fact]
+    public async Task Maintenance_is_refused_without_write_rights_on_backup_policies()
+    {
+        using var client = await SignedIn("maintenance");
+
+        foreach (var action in new[] { "read_only", "stop", "restart", "reset" })
+            Assert.Equal(HttpStatusCode.Forbidden, (await client.PostAsync($"api/maintenance/{action}", null)).StatusCode);
+
+        // Refused before anything changed: the server still serves and accepts writes.
+        Assert.Equal(HttpStatusCode.OK, (await server.Client.GetAsync("api/ready")).StatusCode);
+    }
+}
