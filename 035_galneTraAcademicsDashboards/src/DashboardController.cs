@@ -124,10 +124,10 @@ public class DashboardController : ApiController<Dashboard, DashboardModel, Dash
         return CreatedAt(string.Empty, updated ?? added);
     }
     
-    [HttpDelete]
+    [HttpDelete("{dashboardId}/{widgetId}")]
     public async Task<IActionResult> Delete([FromRoute] Id dashboardId, [FromRoute] Id widgetId, CancellationToken token)
     {
-        var widget = await _widgets.FirstOrDefaultAsync(p => p.Id == widgetId, token);
+        var widget = await _widgets.FirstOrDefaultAsync(p => p.Id == (long)widgetId, token);
 
         if (widget == null)
         {

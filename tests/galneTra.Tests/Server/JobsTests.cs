@@ -71,15 +71,35 @@ public class JobsTests(ServerFixture server)
     }
 
     [Fact]
-    public async Task A_widget_added_to_the_dashboard_is_listed()
+    public async Task A_widget_added_to_the_dashboard_is_listed_and_deleted()
     {
         using var client = await SignedIn("dashboard");
+        var name = $"enrolments{Guid.NewGuid():N}";
 
-        var added = await client.PostAsJsonAsync("api/dashboard", new { name = "enrolments", entity = "Student", x = 1, y = 2 });
+        var added = await client.PostAsJsonAsync("api/dashboard", new { name, entity = "Student", x = 1, y = 2 });
 
         Assert.Equal(HttpStatusCode.Created, added.StatusCode);
-        var widgets = await client.GetStringAsync("api/dashboard");
-        Assert.Contains("\"Enrolments\"", widgets);
+        var title = "E" + name[1..];
+        Assert.Contains($"\"{title}\"", await client.GetStringAsync("api/dashboard"));
+
+        var (id, dashboardId) = Widget(title);
+        Assert.Equal(HttpStatusCode.Created, (await client.DeleteAsync($"api/dashboard/{dashboardId}/{id}")).StatusCode);
+        Assert.DoesNotContain($"\"{title}\"", await client.GetStringAsync("api/dashboard"));
+        // A widget that does not exist is refused.
+        Assert.Equal(HttpStatusCode.BadRequest, (await client.DeleteAsync($"api/dashboard/{dashboardId}/{id + 100000}")).StatusCode);
+    }
+
+    (long Id, long DashboardId) Widget(string name)
+    {
+        var file = Path.Combine(server.DataDirectory, ".data", "App", "db.data");
+        using var connection = new SqliteConnection($"Data Source={file};Mode=ReadOnly");
+        connection.Open();
+        using var command = connection.CreateCommand();
+        command.CommandText = "SELECT Id, DashboardId FROM Widget WHERE Name = $name";
+        command.Parameters.AddWithValue("$name", name);
+        using var reader = command.ExecuteReader();
+        Assert.True(reader.Read());
+        return (reader.GetInt64(0), reader.GetInt64(1));
     }
 
     [Fact]
