@@ -13,17 +13,17 @@ public static class DataExportExtensions
     /// Each call builds a new exporter over the same definitions, which works because enumeration
     /// restores them.
     /// </summary>
-    public static Task<int?> ExportToExcel(this DataExporter exporter, CancellationToken token)
+    public static Task<int?> ExportToExcel(this DataExporter exporter, CancellationToken token = default)
     {
         return new XlsExporter(exporter).Export(token);
     }
 
-    public static Task<int?> ExportToPdf(this DataExporter exporter, ExportSettings settings, CancellationToken token)
+    public static Task<int?> ExportToPdf(this DataExporter exporter, ExportSettings settings, CancellationToken token = default)
     {
         return new PdfExporter(exporter, settings).Export(token);
     }
 
-    public static Task<int?> ExportToPdf(this DataExporter exporter, ExportSettings settings, Stream fileStream, CancellationToken token)
+    public static Task<int?> ExportToPdf(this DataExporter exporter, ExportSettings settings, Stream fileStream, CancellationToken token = default)
     {
         return new PdfExporter(exporter, settings).Export(fileStream, token);
     }
@@ -31,7 +31,7 @@ public static class DataExportExtensions
     /// <summary>
     /// Renders the pages to images in memory and returns them together with a count.
     /// </summary>
-    public static Task<(int? Count, List<byte[]> Images)> GetImages(this DataExporter exporter, ExportSettings settings, CancellationToken token)
+    public static Task<(int? Count, List<byte[]> Images)> GetImages(this DataExporter exporter, ExportSettings settings, CancellationToken token = default)
     {
         return new PdfExporter(exporter, settings).GetImages(token);
     }
@@ -40,7 +40,7 @@ public static class DataExportExtensions
     /// Returns pages one at a time as they are rendered, so a preview can show before the whole
     /// document is finished.
     /// </summary>
-    public static IAsyncEnumerable<byte[]> Preview(this DataExporter exporter, ExportSettings settings, CancellationToken token)
+    public static IAsyncEnumerable<byte[]> Preview(this DataExporter exporter, ExportSettings settings, CancellationToken token = default)
     {
         return new PdfExporter(exporter, settings).Preview(token);
     }
@@ -48,7 +48,7 @@ public static class DataExportExtensions
     /// <summary>
     /// Writes XPS into the caller's stream. The stream stays owned by the caller.
     /// </summary>
-    public static Task<int?> GetXps(this DataExporter exporter, Stream fileStream, ExportSettings settings, CancellationToken token)
+    public static Task<int?> GetXps(this DataExporter exporter, Stream fileStream, ExportSettings settings, CancellationToken token = default)
     {
         return new PdfExporter(exporter, settings).GetXps(fileStream, token);
     }

@@ -5,19 +5,17 @@ using CommunityToolkit.Mvvm.ComponentModel;
 using galneTra.Academics.ViewModels.Resources;
 using galneTra.Academics.WPF.Shared.Logging;
 using galneTra.Academics.WPF.Shared.Server;
-using galneTra.Academics.WPF.Shared.ViewModels;
-using galneTra.Academics.WPF.Shared.ViewModels.Forms;
 using galneTra.Platform.Standard;
-using galneTra.Platform.Standard.Constants;
 using galneTra.Platform.Standard.Extensions;
 using galneTra.Platform.Standard.Models.Processing;
 using galneTra.Platform.Standard.Win32;
 using galneTra.Portal.ViewModels.Definitions;
-using galneTra.Platform.ViewModels.Resources.Equipment;
 using galneTra.Platform.ViewModels.Security.Accounts;
 using galneTra.Platform.ViewModels.Security.Accounts.Forms;
 using galneTra.UI.Desktop.Platform.Accounts;
 using galneTra.UI.Desktop.Shared.ViewModels.Enums;
+using galneTra.UI.Desktop.Shared.Extensions.Middlewares;
+using galneTra.App.Sdk.Security;
 using Humanizer;
 using ReactiveUI;
 
@@ -137,6 +135,28 @@ public partial class LoginView : IViewFor, IActivatableView, IDisposable
     /// An empty or null message hides the label; the tooltip falls back to the message. Either way
     /// the busy flag is cleared.
     /// </summary>
+    /// <summary>
+    /// Signs in on the chosen server; on success the e-mail is remembered and the account's workspace opens, otherwise
+    /// the failure is shown under the form.
+    /// </summary>
+    private async Task Authenticate(string email, string password)
+    {
+        IsBusy = true;
+        SetErrorState();
+        try
+        {
+            var account = await App.Get<AccountClient>().Login(email, password);
+            WindowsRegistry.Write(@"Email", email);
+            await App.UpdateAccount(email, account.Token);
+            IsBusy = false;
+        }
+        catch (Exception e)
+        {
+            var error = MessagingHandler.ToError(e);
+            SetErrorState(error.Detail ?? error.Message, error.Title);
+        }
+    }
+
     private void SetErrorState(string? message = null, string? tooltip = null)
     {
         if (message.IsEmpty())
@@ -160,7 +180,7 @@ public partial class LoginView : IViewFor, IActivatableView, IDisposable
         {
             var msg = (R.To_secure_your_data_ + R.Create_your_first_account).Humanize() + Environment.NewLine +
                                      R.All_your_data_is_saved_on_this_computer;
-            return App.ShowForm(new AddAccount(msg: msg), async _ => { WpfLogger.TrackEvent(this, "FirstAccount" , ("Email", ((AccountCreateForm)App.Settings.Workspace.Account)?.Email),("AccountName", ((AccountCreateForm)App.Settings.Workspace.Account)?.Email)); }, false, isDefaultDescription: false);
+            return App.ShowForm(new AddAccount(message: msg), async _ => { WpfLogger.TrackEvent(this, "FirstAccount" , ("Email", ((AccountCreateForm)App.Settings.Workspace.Account)?.Email),("AccountName", ((AccountCreateForm)App.Settings.Workspace.Account)?.Email)); }, false, isDefaultDescription: false);
         });
     }
 

@@ -3,8 +3,6 @@ using galneTra.App.Sdk.Portal;
 using galneTra.Academics.ViewModels.Finances.Pricings;
 using galneTra.Academics.ViewModels.Finances.Pricings.Forms;
 using galneTra.Academics.ViewModels.Resources;
-using galneTra.Academics.WPF.Auth;
-using galneTra.Academics.WPF.Pages;
 using galneTra.Academics.WPF.Shared.Logging;
 using galneTra.Academics.WPF.Shared.Server;
 using galneTra.Platform.Standard.Extensions;

@@ -12,10 +12,11 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using galneTra.Platform.Standard.Constructs;
-using galneTra.Platform.WPF.Shared.Telemetry;
-using galneTra.UI.Desktop.Components.Base;
+using galneTra.Academics.WPF.Shared.Logging;
+using galneTra.UI.Desktop.Shared.Components.Controls.Base;
+using galneTra.Platform.Standard.Extensions;
 
-namespace galneTra.UI.Desktop.Components
+namespace galneTra.UI.Desktop.Shared.Components.Controls
 {
   [DebuggerNonUserCode]
   internal partial class Iterator : UserControl
@@ -43,7 +44,7 @@ namespace galneTra.UI.Desktop.Components
 
     private void BackwardButton_OnClick(object sender, RoutedEventArgs a)
     {
-      Tracky.TrackClick(this, nameof(BackwardButton_OnClick));
+      this.TrackClick(nameof(BackwardButton_OnClick));
 
       if (_the_combo_box.SelectedIndex < 1)
         return;
@@ -56,7 +57,7 @@ namespace galneTra.UI.Desktop.Components
 
     private void ForwardButton_OnClick(object sender, RoutedEventArgs a)
     {
-      Tracky.TrackClick(this, nameof(ForwardButton_OnClick));
+      this.TrackClick(nameof(ForwardButton_OnClick));
 
       // With 3 items at index 2, 2 + 1 >= 3 stops the step. With no selection (-1) and 3 items, 0
       // >= 3 fails, so the first item gets selected.

@@ -1,43 +1,43 @@
 /*
- * Lists the school's study tracks for display. Each fetched track becomes a TrackGroupsModel that
- * goes through MapPrivileges. It takes its name, and its level and study system from the education
- * system, and starts with an empty Groups collection. A school id must be set, or the view goes to
- * Check.
+ * Lists the school's study tracks for display. Each fetched track becomes a TrackGroupsModel with its name and
+ * education system and an empty Groups collection. A school id must be set, or the view goes to Check.
+ * (From the older generation, joined to the current one's list base, settings and models.)
  */
+using galneTra.Academics.ViewModels.Branches.Tracks;
+using galneTra.Academics.ViewModels.Resources;
 using galneTra.App.Sdk.Branches;
-using galneTra.Platform;
-using galneTra.Platform.Models.Shared.Enums;
 using galneTra.Platform.Standard.Extensions;
-using galneTra.Platform.ViewModels.Branches.Tracks;
+using galneTra.Platform.Standard.Models.Shared.Enums;
+using galneTra.UI.Desktop.Shared.Extensions.Reactive;
 using System.Collections.ObjectModel;
 using ReactiveUI;
+using System.Reactive;
 using System.Reactive.Linq;
 
-namespace galneTra.UI.Desktop.ViewModels;
+namespace galneTra.UI.Desktop.Shared.ViewModels;
 
-public class TracksViewModel : ReactiveListView<TrackGroupsModel, TrackModel>
+public class TracksViewModel : ReactiveListView<TrackGroupsModel, TrackModel, TrackClient>
 {
     private string? _searchText;
 
     public TracksViewModel()
     {
-        Title = Lang.Tracks;
-        TitleText = Lang.No_Track_Yet;
-        DescriptionText = string.Format(Lang.One_you_add_tracks_you_will_see_them_here_, Environment.NewLine);
-        ActionText = Lang.New_Track;
+        Title = R.Tracks;
+        TitleText = R.No_Track_Yet;
+        DescriptionText = string.Format(R.One_you_add_tracks_you_will_see_them_here_, Environment.NewLine);
+        LeftActionText = R.New_Track;
 
-        Command = Of(() => App.Get<TrackClient>().Query(App.Settings.Account.SchoolId),
-            item => this.MapPrivileges<TrackModel, TrackGroupsModel>(new TrackGroupsModel
+        Command = Of(() => App.Get<TrackClient>().Query(e => e.SchoolId = App.Settings.Workspace.SchoolId),
+            item => new TrackGroupsModel
             {
                 Id = item.Id,
                 Name = item.Name,
-                Level = item.EducationSystem.LevelName,
-                StudySystem = item.EducationSystem.StudySystem,
-                Groups = new ObservableCollection<Platform.ViewModels.Branches.Groups.GroupModel>()
-            })
+                EducationSystem = item.EducationSystem,
+                Groups = new ObservableCollection<galneTra.Academics.ViewModels.Branches.Groups.GroupModel>()
+            }
             , this.WhenAnyValue(e => e.SearchText).Select((_) =>
             {
-                if (App.Settings.Account.SchoolId != Id.Empty)
+                if (App.Settings.Workspace.SchoolId != Id.Empty)
                     return true;
                 UxState = UxState.Check;
                 return false;

@@ -9,7 +9,6 @@ using galneTra.Platform.Standard.Models.Identifier;
 using galneTra.Platform.Standard.Models.Shared.Enums;
 using galneTra.UI.Desktop.Shared.Components.Controls.Base;
 using galneTra.UI.Desktop.Shared.Components.Controls.Inputs;
-using galneTra.UI.Desktop.Shared.Logging;
 using galneTra.UI.Desktop.Shared.ViewModels;
 using System;
 using System.Windows.Input;

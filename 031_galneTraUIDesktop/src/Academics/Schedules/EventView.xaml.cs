@@ -34,6 +34,7 @@ using galneTra.UI.Desktop.Platform.Staffs;
 using galneTra.UI.Desktop.Shared.Components.Controls.Base;
 using galneTra.UI.Desktop.Shared.ViewModels.Enums;
 using MaterialDesignThemes.Wpf;
+using galneTra.Academics.WPF;
 using IRefresh = galneTra.Platform.Standard.Models.Definition.Shared.IRefresh;
 
 namespace galneTra.UI.Desktop.Academics.Schedules;

@@ -26,7 +26,6 @@ using galneTra.Platform.Standard.Models.Identifier;
 using galneTra.Platform.Standard.Models.Shared;
 using galneTra.Platform.ViewModels;
 using galneTra.Platform.ViewModels.Communication.Deliveries.Details;
-using galneTra.Platform.ViewModels.Definitions;
 using galneTra.Platform.ViewModels.Security.Accounts.Forms;
 using galneTra.Portal.ViewModels.Definitions;
 using MaterialForms;

@@ -27,6 +27,7 @@ using galneTra.UI.Desktop.Academics.StudyPlans;
 using galneTra.UI.Desktop.Shared.Components.Controls.Base;
 using galneTra.UI.Desktop.Shared.ViewModels.Enums;
 using ReactiveUI;
+using galneTra.Academics.Calendar;
 
 namespace galneTra.UI.Desktop.Academics.Schedules;
 

@@ -4,7 +4,6 @@ namespace galneTra.UI.Desktop.Academics.Schedules;
 
 using galneTra.Academics.ViewModels.Scheduling.Enums;
 using galneTra.Academics.ViewModels.Scheduling.Schedules.Forms;
-using galneTra.Academics.ViewModels.Scheduling.Schedules.Views;
 
 using galneTra.App.Sdk.Scheduling;
 using galneTra.App.Sdk.Security;
@@ -12,7 +11,6 @@ using galneTra.App.Sdk.Security;
 using galneTra.App.Sdk;
 using Shared.Components.Controls;
 using Shared.Components.Controls.Base;
-using Shared.Components.Templates;
 using galneTra.Platform.ViewModels.Security.Accounts;
 using galneTra.Platform.ViewModels.Security.Accounts.Forms;
 

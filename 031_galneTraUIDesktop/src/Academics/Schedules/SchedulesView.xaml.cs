@@ -19,7 +19,6 @@ using galneTra.UI.Desktop.Shared.Extensions.Middlewares;
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using EventArgs = galneTra.UI.Desktop.Shared.Extensions.EventArgs;
 namespace galneTra.UI.Desktop.Academics.Schedules;
 public partial class SchedulesView : Page, IRefresh
 {
@@ -186,13 +185,13 @@ public partial class SchedulesView : Page, IRefresh
                 // Ask does not block; the early return below keeps the grader from being assigned
                 // twice, once here and once in the normal path.
                 App.Ask(R.SchedulesView_The_account_of_this_staff_is_disabled_are_you_sure_to_continue__,
-                    continueAction: async () =>
+                    onYes: async () =>
                     {
                         await App.ShowAlert(() => App.Get<ScheduleClient>().AddGrader(eventArgs.Result.Id, staffId),
                             R.SchedulesView_Assigned_Successful);
                         _schedule.Refresh();
                     },
-                    continueLabel:R.Continue.ToUpper());
+                    yesLabel:R.Continue.ToUpper());
                 return;
             }
 
@@ -222,13 +221,13 @@ public partial class SchedulesView : Page, IRefresh
                 // The return after this prompt keeps the supervisor from being added before the
                 // user answers.
                 App.Ask(R.SchedulesView_The_account_of_this_staff_is_disabled_are_you_sure_to_continue__,
-                    continueAction: async () =>
+                    onYes: async () =>
                     {
                         await App.ShowResult(
                             () => App.Get<ScheduleClient>().AddSupervisor(eventArgs.Result.Id, staffId),
                             R.SchedulesView_Assigned_Successful);
                         _schedule.Refresh();
-                    }, continueLabel: R.Continue.ToUpper());
+                    }, yesLabel: R.Continue.ToUpper());
                 return;
             }
             

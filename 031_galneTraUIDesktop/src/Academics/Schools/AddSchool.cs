@@ -1,6 +1,6 @@
 using System.Reactive.Linq;
 using System.Windows.Input;
-using galneTra.App.Sdk.Extensions;
+using static galneTra.App.Sdk.Extensions;
 using galneTra.App.Sdk.Schools;
 using galneTra.App.Sdk.Security;
 using galneTra.Platform.Standard;
@@ -17,7 +17,6 @@ using galneTra.UI.Desktop.Shared.Components;
 using Microsoft.Extensions.Logging;
 using galneTra.Academics.ViewModels.Schools.Forms;
 using galneTra.UI.Desktop.Shared.Components.Controls.Base;
-using galneTra.UI.Desktop.Shared.Components.Controls.Outputs;
 
 namespace galneTra.UI.Desktop.Academics.Schools;
 
@@ -104,7 +103,7 @@ public partial class AddSchool : FormBase<AddSchool, SchoolClient, SchoolModel, 
             {
                 // Reset before closing, so the form is no longer in a busy state once the window
                 // goes away.
-                UxState = Platform.Standard.Models.Shared.Enums.UxState.Initial;
+                UxState = galneTra.Platform.Standard.Models.Shared.Enums.UxState.Initial;
                 Close(createdItemId);
                 App.ShowAlert(
                     string.Format(R.Welcome_your_school___0___have_been_successfully_saved__1__Enjoy___, ((IHaveName)_form.DataContext).Name, Environment.NewLine));

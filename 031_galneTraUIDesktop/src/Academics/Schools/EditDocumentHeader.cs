@@ -1,7 +1,7 @@
 using galneTra.Platform.ViewModels.Organizations.Settings.Forms;
 using galneTra.UI.Desktop.Shared.Components.Controls.Base;
 using Microsoft.AspNetCore.JsonPatch;
-using galneTra.App.Sdk.Extensions;
+using static galneTra.App.Sdk.Extensions;
 using galneTra.Academics.WPF.Shared.Logging;
 using galneTra.Academics.ViewModels.Resources;
 using galneTra.Platform.Standard.Models.Identifier;

@@ -1,6 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
-using galneTra.App.Sdk.Extensions;
+using static galneTra.App.Sdk.Extensions;
 using galneTra.App.Sdk.Studies;
 using galneTra.Academics.WPF.Shared.Logging;
 using galneTra.Platform.ViewModels;

@@ -1,3 +1,10 @@
+using Microsoft.Extensions.Caching.Memory;
+using System.Windows.Media.Animation;
+using galneTra.Academics.WPF.Shared.Logging;
+using galneTra.App.Sdk.Schools;
+using galneTra.Platform.Standard.Extensions;
+using Humanizer;
+
 namespace galneTra.UI.Desktop.Academics.Schools;
 
 public partial class InitializeOption

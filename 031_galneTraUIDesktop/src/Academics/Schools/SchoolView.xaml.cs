@@ -1,3 +1,11 @@
+using galneTra.Academics.ViewModels.Schools.Forms;
+using galneTra.Academics.WPF.Shared.Logging;
+using galneTra.App.Sdk.Schools;
+using galneTra.App.Sdk.Security;
+using galneTra.Platform.ViewModels.Security.Accounts;
+using galneTra.Platform.ViewModels.Security.Accounts.Forms;
+using galneTra.UI.Desktop.Shared.Components.Controls.Base;
+
 namespace galneTra.UI.Desktop.Academics.Schools;
 
 public partial class SchoolView : FormBase<SchoolView, AccountClient, AccountModel, AccountCreateForm, AccountUpdateForm>

@@ -180,7 +180,7 @@ public partial class AddMark : FormBase<AddMark, MarkClient, MarkModel, MarkCrea
         {
             // Loading is set before the await; the finally block sets Success after both a saved
             // mark and a shown error.
-            UxState = Platform.Standard.Models.Shared.Enums.UxState.Loading;
+            UxState = galneTra.Platform.Standard.Models.Shared.Enums.UxState.Loading;
             await App.Get<MarkClient>().AddAsync
             (
                 new MarkCreateForm
@@ -208,7 +208,7 @@ public partial class AddMark : FormBase<AddMark, MarkClient, MarkModel, MarkCrea
         }
         finally
         {
-            UxState = Platform.Standard.Models.Shared.Enums.UxState.Success;
+            UxState = galneTra.Platform.Standard.Models.Shared.Enums.UxState.Success;
         }
     }
 }

@@ -82,7 +82,7 @@ namespace galneTra.UI.Desktop.Academics.Students
                     _email.IsEnabled = false;
                     _form.DataContext = student;
                 }
-                var countryList = new ObservableDictionary<string, Platform.Standard.Culture.Country>();
+                var countryList = new ObservableDictionary<string, galneTra.Platform.Standard.Culture.Country>();
                 _countries.ItemsSource = countryList;
                 // The short delay lets the form finish binding before the country list starts
                 // filling in the background.

@@ -16,6 +16,7 @@ using galneTra.Platform.Standard.Extensions;
 using galneTra.Platform.ViewModels.Security.Accounts;
 using galneTra.Platform.ViewModels.Security.Accounts.Forms;
 using galneTra.UI.Desktop.Shared.Components.Controls.Base;
+using galneTra.UI.Desktop.Shared.Extensions;
 using galneTra.UI.Desktop.Shared.Extensions.Middlewares;
 
 namespace galneTra.UI.Desktop.Academics.Students;
@@ -92,7 +93,7 @@ public partial class AddStudentByEmail : FormBase<AddStudentByEmail, StudentClie
 
         try
         {
-            UxState = Platform.Standard.Models.Shared.Enums.UxState.Busy;
+            UxState = galneTra.Platform.Standard.Models.Shared.Enums.UxState.Busy;
             var client = App.Get<StudentClient>();
             await client.AddAsync(new()
             {
@@ -105,7 +106,7 @@ public partial class AddStudentByEmail : FormBase<AddStudentByEmail, StudentClie
         finally
         {
             // Runs after errors too, so the form never stays busy.
-            UxState = Platform.Standard.Models.Shared.Enums.UxState.Completed;
+            UxState = galneTra.Platform.Standard.Models.Shared.Enums.UxState.Completed;
         }
     }
 }

@@ -7,15 +7,11 @@ using MaterialDesignThemes.Wpf;
 using System.Reactive.Linq;
 using ReactiveUI;
 
-using galneTra.Academics.WPF.Calendar;
 using galneTra.Platform.ViewModels;
-using galneTra.Platform.ViewModels.Organizations.Areas;
 
-using galneTra.UI.Desktop.Shared.Models;
 using galneTra.UI.Desktop.Shared.ViewModels;
 using galneTra.Platform.Standard.Extensions;
 using galneTra.Platform.Standard.Models.Identifier;
-using galneTra.Platform.Standard.Models.Definition.Operations;
 using galneTra.App.Sdk.Campaigns;
 using galneTra.App.Sdk.Evaluations;
 using galneTra.Academics.WPF.Shared.Logging;

@@ -28,6 +28,7 @@ using ReactiveUI;
 using System.Net;
 using Humanizer;
 using System.Windows.Controls;
+using galneTra.Academics.Scheduling;
 
 namespace galneTra.UI.Desktop.Academics.Students;
 

@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using galneTra.App.Sdk.Studies;
 using galneTra.UI.Desktop.Shared.ViewModels;
-using MisaVex.galneTra.NAcd.Studies.UI.Forms;
 using galneTra.Academics.WPF.Shared.Logging;
 using galneTra.Platform.Standard.Extensions;
 using galneTra.Platform.Standard.Models.Identifier;

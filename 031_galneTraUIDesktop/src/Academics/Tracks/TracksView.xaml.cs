@@ -28,11 +28,11 @@ using galneTra.Academics.ViewModels.Resources;
 using galneTra.Platform.Standard.Extensions;
 using ReactiveUI;
 using galneTra.Platform.Standard.Models.Definition.Shared;
-using galneTra.Platform.Standard.Lang;
-using Delete = galneTra.Platform.Standard.Lang.Delete;
+using static galneTra.Platform.Standard.Lang;
 using galneTra.App.Sdk.Portal;
 using galneTra.Academics.Models.Deliveries;
 using galneTra.Platform.Standard.Models.Identifier;
+using Humanizer;
 
 namespace galneTra.UI.Desktop.Academics.Tracks;
 
@@ -159,8 +159,8 @@ public partial class TracksView : IViewFor<TracksViewModel>, IRefresh
 
         // Deleting a track removes only that entry from the list. The other tracks and their
         // groups are not reloaded.
-        App.Ask($"{R.TracksView_Are_you_sure_to_delete__0__definitively__.FormatWith(track.Name)}", deny: null, accept: $"{Delete.ToUpper()}",
-            acceptCommand: async () =>
+        App.Ask($"{R.TracksView_Are_you_sure_to_delete__0__definitively__.FormatWith(track.Name)}", yesLabel: $"{Delete.ToUpper()}",
+            onYes: async () =>
             {
                 try
                 {
@@ -352,8 +352,8 @@ public partial class TracksView : IViewFor<TracksViewModel>, IRefresh
         if (data is not GroupModel group)
             return;
 
-        App.Ask($"{R.TracksView_Are_you_sure_to_delete__0__definitely__.FormatWith(group.Name)}", deny: null, accept: $"{Delete.ToUpper()}",
-            acceptCommand: async () =>
+        App.Ask($"{R.TracksView_Are_you_sure_to_delete__0__definitely__.FormatWith(group.Name)}", yesLabel: $"{Delete.ToUpper()}",
+            onYes: async () =>
             {
                 try
                 {

@@ -14,6 +14,7 @@ using System;
 using System.Reactive.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using galneTra.Academics.Scheduling;
 
 namespace galneTra.UI.Desktop.Platform.Accounts;
 

@@ -3,7 +3,6 @@ using System.Windows.Input;
 using System.Windows.Threading;
 using galneTra.App.Sdk.Hr;
 using galneTra.App.Sdk.Security;
-using galneTra.Platform.Standard.Enums;
 using galneTra.Platform.Standard.Extensions;
 using galneTra.Platform.Standard.Models.Identifier;
 using galneTra.Platform.Standard.Models.Shared.Enums;

@@ -15,6 +15,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reactive.Linq;
 using System.Reactive.Subjects;
+using galneTra.Academics.Scheduling;
 
 namespace galneTra.UI.Desktop.Platform.Accounts;
 

@@ -26,7 +26,7 @@ public partial class AuditCard : IViewFor<AuditCardViewModel>, IRefresh
 
         // Keeps ViewModel in step with DataContext, so assigning DataContext below also sets
         // ViewModel.
-        Academics.WPF.Shared.Logging.WpfLogger.TrackPageView(this); DataContextChanged += (_, _) => ViewModel = DataContext as AuditCardViewModel;
+        galneTra.Academics.WPF.Shared.Logging.WpfLogger.TrackPageView(this); DataContextChanged += (_, _) => ViewModel = DataContext as AuditCardViewModel;
         IsVisibleChanged += (_, _) =>
         {
             // Once the card has been visible, later visibility changes build no new view model or

@@ -5,6 +5,7 @@ using galneTra.Platform.Standard.Models.Definition.Shared;
 using galneTra.Platform.Standard.Models.Identifier;
 using ReactiveUI;
 using System.Windows.Controls;
+using galneTra.Academics.Scheduling;
 
 namespace galneTra.UI.Desktop.Platform.Accounts;
 
@@ -15,7 +16,7 @@ public partial class AuditView : UserControl, IView, IRefresh
     {
         InitializeComponent();
 
-        Academics.WPF.Shared.Logging.WpfLogger.TrackPageView(this);
+        galneTra.Academics.WPF.Shared.Logging.WpfLogger.TrackPageView(this);
         // WhenAnyValue emits the current values at once, so the operation list gets staff and
         // dates at construction and again whenever any of the three changes.
         this.WhenAnyValue(e => e.StaffId, e => e.StartOn, e => e.EndsOn)

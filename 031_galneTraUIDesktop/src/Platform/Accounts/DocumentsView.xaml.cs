@@ -15,6 +15,7 @@ using galneTra.Platform.Standard.Models.Entities;
 using galneTra.Platform.Standard.Models.Identifier;
 using galneTra.Platform.Standard.Models.Shared.Enums;
 using galneTra.UI.Desktop.Shared.Extensions.Middlewares;
+using galneTra.Academics.WPF;
 using CrudOperation = galneTra.Platform.Standard.Models.Processing.EntityAction;
 using ResourceKey = galneTra.Academics.ViewModels.Resources.R;
 using FileEntryModel = galneTra.Platform.ViewModels.Shared.Files.FileEntryModel;
@@ -109,7 +110,7 @@ public partial class DocumentsView : UserControl, IViewFor, IActivatableView, IR
                     else
                     {
                         e.EntityId = StudentId;
-                        e.Entity = EntityKind.Of<Academics.ViewModels.Students.StudentModel>();
+                        e.Entity = EntityKind.Of<galneTra.Academics.ViewModels.Students.StudentModel>();
                     }
                 });
                 App.ShowSuccess(string.Format(ResourceKey.Uploaded_successfully, fileModel.Name));
@@ -201,7 +202,7 @@ public partial class DocumentsView : UserControl, IViewFor, IActivatableView, IR
             if (StudentId.NotEmpty())
             {
                 e.EntityId = StudentId;
-                e.Entity = EntityKind.Of<Academics.ViewModels.Students.StudentModel>();
+                e.Entity = EntityKind.Of<galneTra.Academics.ViewModels.Students.StudentModel>();
             }
             else
             {

@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Input;
 using galneTra.Academics.WPF.Shared;
-using galneTra.Academics.WPF.Shared.Extensions;
 using galneTra.Academics.WPF.Shared.Logging;
 using galneTra.Academics.ViewModels.Resources;
 using galneTra.App.Sdk.Security;
@@ -11,8 +10,7 @@ using galneTra.Platform.ViewModels.Communication.Notifications;
 using galneTra.UI.Desktop.Shared.Extensions;
 using galneTra.UI.Desktop.Shared.Extensions.Middlewares;
 using galneTra.UI.Desktop.Shared.ViewModels;
-using MaterialForms.Interfaces;
-using MaterialForms.Services;
+using galneTra.Academics.Scheduling;
 
 namespace galneTra.UI.Desktop.Platform.Accounts;
 

@@ -16,6 +16,7 @@ using System.IO;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using galneTra.Academics.WPF;
 using static galneTra.Platform.Standard.Helpers.AssemblyHelper;
 
 namespace galneTra.UI.Desktop.Platform.Data

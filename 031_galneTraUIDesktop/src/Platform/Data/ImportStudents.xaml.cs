@@ -18,6 +18,7 @@ using galneTra.Platform.Standard.Models.Shared.Enums;
 using galneTra.Platform.ViewModels.Security.Accounts.Forms;
 using galneTra.Platform.ViewModels.Shared.Addresses;
 using galneTra.UI.Desktop.Shared.Extensions.Reactive;
+using QuestPDF.Fluent;
 
 namespace galneTra.UI.Desktop.Platform.Data;
 

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using galneTra.Academics.Reporting.Forms;
 using galneTra.Academics.ViewModels;
 using galneTra.Academics.ViewModels.Admissions.Enrollments;
 using galneTra.Academics.ViewModels.Finances;

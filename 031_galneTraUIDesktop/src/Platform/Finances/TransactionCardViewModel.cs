@@ -13,6 +13,7 @@ using galneTra.Platform.Standard.Extensions;
 using galneTra.Platform.Standard.Models;
 using galneTra.Platform.Standard.Models.Currencies;
 using galneTra.UI.Desktop.Shared.Extensions.Reactive;
+using galneTra.Academics.Scheduling;
 using R = galneTra.Academics.ViewModels.Resources.R;
 
 namespace galneTra.UI.Desktop.Platform.Finances

@@ -163,7 +163,7 @@ public partial class TransactionsCard : UserControl, IViewFor<TransactionCardVie
 
     private void OnTransfers_OnClick(object sender, RoutedEventArgs e)
     {
-        App.ShowForm(new TransfersView(), afterClose: () => { ViewModel?.Refresh(); });
+        App.ShowForm(new TransfersView(), onClosed: () => { ViewModel?.Refresh(); });
     }
 
     private void AccountBooks_OnSelectionChanged(object sender, SelectionChangedEventArgs e)

@@ -225,7 +225,7 @@ public partial class TransactionsView : UserControl, IViewFor<TransactionsViewMo
 
         // Deletion happens only after confirmation, and the list is refreshed only if the delete
         // succeeds.
-        App.Ask(ask: string.Format(format: R.Are_you_sure_to_delete__0___, arg0: context.Name), afterAccept: async () =>
+        App.Ask(message: string.Format(format: R.Are_you_sure_to_delete__0___, arg0: context.Name), onYes: async () =>
         {
             try
             {
@@ -237,7 +237,7 @@ public partial class TransactionsView : UserControl, IViewFor<TransactionsViewMo
             {
                 await App.ShowError(e);
             }
-        }, afterCancel: null, acceptText: Delete.ToUpper()
+        }, yesLabel: Delete.ToUpper()
         );
     }
 

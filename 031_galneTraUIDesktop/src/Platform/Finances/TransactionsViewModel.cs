@@ -6,12 +6,12 @@ using galneTra.Platform.Standard.Models.Shared.Enums;
 using galneTra.Academics.WPF.Shared.Logging;
 using galneTra.Academics.ViewModels.Resources;
 using galneTra.Academics.Calendar;
-using galneTra.Communication.Standard.Locators;
 using galneTra.Platform.Standard.Extensions;
 using galneTra.Platform.Standard.Models.Identifier;
 using galneTra.Academics.ViewModels;
 using galneTra.Platform.ViewModels.Finance;
 using galneTra.UI.Desktop.Shared.Extensions.Reactive;
+using galneTra.Academics.Scheduling;
 
 namespace galneTra.UI.Desktop.Platform.Finances;
 

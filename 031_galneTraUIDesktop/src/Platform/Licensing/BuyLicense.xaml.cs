@@ -44,10 +44,10 @@ public partial class BuyLicense : FormBase<BuyLicense, AccountClient, AccountMod
             {
                 WpfLogger.TrackSucess(this, nameof(Use_Paypal), 
                     ("OrderCreateForm", System.Text.Json.JsonSerializer.Serialize(orderCreateForm)));
-                App.ShowAlert(Academics.ViewModels.Resources.R.License_request_sent_successfully_, 
-                    string.Format(Academics.ViewModels.Resources.R.Please_check_your_email__0__for_a_receipt_from_PayPal_, 
+                App.ShowAlert(galneTra.Academics.ViewModels.Resources.R.License_request_sent_successfully_, 
+                    string.Format(galneTra.Academics.ViewModels.Resources.R.Please_check_your_email__0__for_a_receipt_from_PayPal_, 
                         ((AddressUpdateForm)orderCreateForm.Account.Address).Email), 
-                    string.Format(Academics.ViewModels.Resources.R.For_any_questions__please_contact__0__, 
+                    string.Format(galneTra.Academics.ViewModels.Resources.R.For_any_questions__please_contact__0__, 
                         App.Settings.Business.Email)
                 );
                 
@@ -62,9 +62,9 @@ public partial class BuyLicense : FormBase<BuyLicense, AccountClient, AccountMod
                 WpfLogger.Log(e);
                 WpfLogger.TrackFailure(this, nameof(Use_Paypal), 
                     ("OrderCreateForm", System.Text.Json.JsonSerializer.Serialize(orderCreateForm)));
-                await App.ShowError(Academics.ViewModels.Resources.R.Failed_to_send_license_request_, 
-                    Academics.ViewModels.Resources.R.Ensure_that_you_are_connected_to_the_internet_and_try_again_ + Environment.NewLine +
-                    Academics.ViewModels.Resources.R.If_the_problem_persists_please_contact_us_at_ + App.Settings.Business.Email);
+                await App.ShowError(galneTra.Academics.ViewModels.Resources.R.Failed_to_send_license_request_, 
+                    galneTra.Academics.ViewModels.Resources.R.Ensure_that_you_are_connected_to_the_internet_and_try_again_ + Environment.NewLine +
+                    galneTra.Academics.ViewModels.Resources.R.If_the_problem_persists_please_contact_us_at_ + App.Settings.Business.Email);
             });
     }
 

@@ -52,7 +52,7 @@ public partial class LimitationForm : UserControl
         });
     }
 
-    private static PricingModel ToPricingModel(Academics.Models.Finance.Pricing pricing)
+    private static PricingModel ToPricingModel(galneTra.Academics.Models.Finance.Pricing pricing)
     {
         // Null amount shows "contact us" and zero shows free; otherwise the period is appended, so
         // a yearly price reads like "120 /1 year" as Humanizer words it.

@@ -1,16 +1,11 @@
 using System.Windows;
 using System.Windows.Controls;
-using galneTra.Academics.ReportingService.Platform;
-using galneTra.Academics.ViewModels.Shared.Communication.Documents;
-using galneTra.Academics.WPF.Extensions;
-using galneTra.Academics.WPF.Shared.Controls.Validation;
-using galneTra.Academics.WPF.Shared.Extensions;
+using static galneTra.Academics.WPF.Extensions;
 using galneTra.Academics.WPF.Shared.Logging;
 using galneTra.App.Sdk.Communication;
 using galneTra.App.Sdk.Shared;
 using galneTra.Platform.Standard.Models.Shared.Enums;
 using galneTra.Platform.ViewModels.Communication.FeedBacks;
-using galneTra.UI.Core.API;
 using Microsoft.Win32;
 
 using Constants=galneTra.Platform.ViewModels.Constants;

@@ -3,14 +3,10 @@ using System.Windows.Controls;
 using CommunityToolkit.Mvvm.ComponentModel;
 using galneTra.Academics.ViewModels.Resources;
 using galneTra.Academics.ViewModels.Schools.Settings;
-using galneTra.Academics.WPF.Shared.Controls.Validation;
-using galneTra.Academics.WPF.Shared.Controls.Views;
-using galneTra.Academics.WPF.Shared.Extensions;
 using galneTra.Academics.WPF.Shared.Logging;
 using galneTra.App.Sdk.Communication;
 using galneTra.App.Sdk.Shared;
 using galneTra.Platform.Standard.Models;
-using galneTra.Platform.ViewModels.Graduations;
 using MaterialDesignThemes.Wpf;
 using R = galneTra.Academics.ViewModels.Resources.R;
 

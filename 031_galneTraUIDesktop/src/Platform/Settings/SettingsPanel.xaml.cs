@@ -1,31 +1,21 @@
 using galneTra.Academics.ViewModels.Resources;
-using galneTra.Academics.ViewModels.Schools.Events;
 using galneTra.Academics.ViewModels.Schools.Forms;
 using galneTra.Academics.WPF.Shared.Logging;
 using galneTra.Academics.WPF.Shared.Server;
-using galneTra.App.Sdk.Organizations;
-using galneTra.App.Sdk.Rules;
 using galneTra.App.Sdk.Scheduling;
 using galneTra.App.Sdk.Schools;
 using galneTra.App.Sdk.Security;
-using galneTra.Platform.Standard.Models.Filtering;
 using galneTra.Platform.Standard.Models.Processing;
-using galneTra.Platform.Standard.Models.Results;
 using galneTra.Platform.ViewModels.Organizations.Campaigns;
 using galneTra.Platform.ViewModels.Scheduling.DateSpans;
 using galneTra.Platform.ViewModels.Security.Accounts.Forms;
 using galneTra.Platform.ViewModels.Security.Backups;
 using galneTra.Platform.ViewModels.Shared.Rules;
-using galneTra.UI.Desktop.Platform.Settings.Deliveries;
 using galneTra.UI.Desktop.Platform.Settings.Holidays;
-using galneTra.UI.Desktop.Platform.Settings.Rules;
-using galneTra.UI.Desktop.Platform.Settings.Schools;
-using galneTra.UI.Desktop.Shared.Pickers;
 using System.Windows;
 using System.Windows.Controls;
 using galneTra.Academics.WPF.Shared.Server;
 using galneTra.UI.Desktop.Platform.Settings.Server;
-using galneTra.UI.Desktop.Platform.Settings.Data;
 
 namespace galneTra.UI.Desktop.Platform.Settings;
 
@@ -66,10 +56,10 @@ public partial class SettingsPanel : UserControl
         // appear together.
         _tab_data.Visibility = App.Has<SchoolModel>(EntityAction.Read) ? Visibility.Visible : Visibility.Collapsed;
         _tab_backups.Visibility = App.Has<BackupPolicyModel>(EntityAction.View) ? Visibility.Visible : Visibility.Collapsed;
-        _tab_cloud.Visibility = App.Has<Academics.Models.Deliveries.DeliveryBatchModel>(EntityAction.Read) ? Visibility.Visible : Visibility.Collapsed;
+        _tab_cloud.Visibility = App.Has<galneTra.Academics.Models.Deliveries.DeliveryBatchModel>(EntityAction.Read) ? Visibility.Visible : Visibility.Collapsed;
         // Cloud and Licensing share one DeliveryBatchModel Read check. Licensing can still be
         // hidden below when the other two checks apply.
-        _tab_licensing.Visibility = App.Has<Academics.Models.Deliveries.DeliveryBatchModel>(EntityAction.Read) ? Visibility.Visible : Visibility.Collapsed;
+        _tab_licensing.Visibility = App.Has<galneTra.Academics.Models.Deliveries.DeliveryBatchModel>(EntityAction.Read) ? Visibility.Visible : Visibility.Collapsed;
 
         // On a UWP install, Licensing is collapsed whatever the user's permissions are.
         if (App.Settings.Update.IsUwp)

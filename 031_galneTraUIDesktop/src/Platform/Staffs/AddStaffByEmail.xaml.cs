@@ -14,6 +14,7 @@ using galneTra.Platform.ViewModels.Security.Accounts;
 using galneTra.Platform.ViewModels.Security.Accounts.Forms;
 using galneTra.UI.Desktop.Shared.Components.Controls.Base;
 using galneTra.UI.Desktop.Shared.Extensions.Middlewares;
+using galneTra.UI.Desktop.Shared.Extensions;
 
 namespace galneTra.UI.Desktop.Platform.Staffs;
 

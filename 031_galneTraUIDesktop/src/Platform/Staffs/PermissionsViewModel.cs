@@ -6,12 +6,11 @@ using galneTra.App.Sdk.Security;
 using System.Reactive;
 using System.Reactive.Linq;
 using galneTra.Academics.ViewModels;
-using galneTra.Academics.ViewModels.Resources.Strings;
 using galneTra.Platform.Standard.Models.Shared.Enums;
 using galneTra.Platform.ViewModels.Security.Accounts;
 using galneTra.Platform.ViewModels.Security.Privileges;
 using galneTra.UI.Desktop.Shared.Extensions.Reactive;
-using galneTra.UI.Desktop.Shared.ViewModels.Extensions;
+using static galneTra.UI.Desktop.Shared.ViewModels.Extensions;
 using R = galneTra.Academics.ViewModels.Resources.R;
 
 namespace galneTra.UI.Desktop.Platform.Staffs;

@@ -1,3 +1,8 @@
+using galneTra.Academics.WPF.Shared.Logging;
+using galneTra.Platform.Standard.Models.Definition.Shared;
+using galneTra.UI.Desktop.Shared.ViewModels;
+using galneTra.UI.Desktop.Shared.Extensions;
+
 namespace galneTra.UI.Desktop.Platform.Staffs;
 
 public partial class SpecialtyTree : UserControl, IViewFor<SpecialtyTreeViewModel>, IRefresh

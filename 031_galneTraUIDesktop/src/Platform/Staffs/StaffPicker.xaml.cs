@@ -1,3 +1,8 @@
+using CommunityToolkit.Mvvm.ComponentModel;
+using galneTra.Academics.ViewModels.Resources;
+using galneTra.Academics.WPF.Shared.Logging;
+using galneTra.App.Sdk.Hr;
+
 namespace galneTra.UI.Desktop.Platform.Staffs;
 
 [ObservableObject]

@@ -4,7 +4,6 @@ using System.Reactive.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using galneTra.Academics.WPF.Shared.Logging;
-using galneTra.App.Sdk.Api;
 using galneTra.App.Sdk.Evaluations;
 using galneTra.App.Sdk.Hr;
 using galneTra.Platform.Standard.Models.Definition.Shared;

@@ -8,21 +8,13 @@ using galneTra.UI.Desktop.Platform.Accounts;
 using galneTra.UI.Desktop.Shared.Components.Controls;
 using galneTra.UI.Desktop.Academics.Schedules;
 using Humanizer;
-using static galneTra.UI.Desktop.Academics.Schedules.Helpers.ScheduleHelper;
 using galneTra.Academics.ViewModels.Scheduling.Enums;
 using galneTra.App.Sdk.Evaluations;
 using galneTra.App.Sdk.Scheduling;
-using galneTra.UI.Desktop.Shared.Evaluations.Components;
-using galneTra.UI.Desktop.Shared.Scheduling.Components;
 using MaterialDesignThemes.Wpf;
-using galneTra.Settings;
 using galneTra.App.Sdk.Security;
 using galneTra.UI.Desktop.Platform.Staffs.Security;
-using galneTra.Settings.Security;
 using galneTra.UI.Desktop.Shared.Extensions;
-using galneTra.UI.Desktop.Platform.Timekeeper.Personal;
-using galneTra.UI.Desktop.Shared.Timekeeper.Personal;
-using galneTra.UI.Desktop.Academics.Scheduling.Lessons;
 
 namespace galneTra.UI.Desktop.Platform.Staffs;
 

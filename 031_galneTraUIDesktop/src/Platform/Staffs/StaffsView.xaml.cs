@@ -3,7 +3,6 @@ using System.Linq;
 using CommunityToolkit.Mvvm.Messaging;
 using galneTra.Academics.ViewModels.Resources;
 using galneTra.Academics.ViewModels.Schools.Forms;
-using galneTra.Academics.WPF.Data;
 using galneTra.Academics.WPF.Exports;
 using galneTra.Academics.WPF.Shared.Logging;
 using galneTra.App.Sdk.Hr;
@@ -142,8 +141,8 @@ public partial class StaffsView : Page, IViewFor<StaffsViewModel>, IActivatableV
         // Deletion only happens after confirmation; a failed delete shows the error and leaves the
         // list as it was.
         App.Ask(string.Format(R.StaffsView_Are_you_sure_to_delete__0__from_the_database__, context.Account.FullName),
-            action: Lang.Delete.ToUpper(),
-            afterShow: async () =>
+            yesLabel: Lang.Delete.ToUpper(),
+            onYes: async () =>
             {
                 try
                 {

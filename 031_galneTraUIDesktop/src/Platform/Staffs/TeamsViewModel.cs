@@ -1,12 +1,9 @@
 using System.Reactive;
 using System.Reactive.Linq;
 using galneTra.UI.Desktop.Shared.Extensions.Reactive;
-using galneTra.Models;
 using galneTra.Platform.Standard;
 using galneTra.Platform.ViewModels.Security.Accounts;
 using galneTra.App.Sdk.Security;
-using galneTra.WPF.Shared.Components;
-using galneTra.Extensions;
 using galneTra.Platform.ViewModels.Hr.Staffs;
 using galneTra.Platform.ViewModels.Security.Privileges;
 using ReactiveUI;

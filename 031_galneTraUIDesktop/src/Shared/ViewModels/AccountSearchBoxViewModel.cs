@@ -9,6 +9,7 @@ using galneTra.Platform.Standard.Models.Shared;
 using galneTra.Platform.ViewModels.Security.Accounts;
 using galneTra.UI.Desktop.Shared.Extensions.Reactive;
 using ReactiveUI;
+using System.Reactive.Disposables;
 
 namespace galneTra.UI.Desktop.Shared.ViewModels;
 

@@ -7,6 +7,8 @@ using galneTra.Platform.Standard.Models.Identifier;
 using galneTra.Platform.Standard.Models.Shared.Enums;
 using galneTra.UI.Desktop.Shared.Extensions.Reactive;
 using ReactiveUI;
+using galneTra.Academics.Scheduling;
+using Humanizer;
 using R = galneTra.Academics.ViewModels.Resources.R;
 
 namespace galneTra.UI.Desktop.Shared.ViewModels;
@@ -27,7 +29,7 @@ public class AssiduityCardViewModel : ReactiveModelView
     /// </summary>
     public AssiduityCardViewModel(AssiduityClient client, bool isStudent)
     {
-        Title = Academics.ViewModels.Resources.R.AttendanceModelViewModel_Attendance;
+        Title = galneTra.Academics.ViewModels.Resources.R.AttendanceModelViewModel_Attendance;
 
         var canExecute = this.WhenAnyValue(x => x.OwnerId, x => x.StartOn, x => x.EndsOn)
             .Select(g =>

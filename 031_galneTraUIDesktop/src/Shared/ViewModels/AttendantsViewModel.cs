@@ -8,6 +8,7 @@ using galneTra.Platform.Standard.Extensions;
 using galneTra.Platform.Standard.Models.Identifier;
 using galneTra.Platform.Standard.Models.Shared.Enums;
 using galneTra.UI.Desktop.Shared.Extensions.Reactive;
+using galneTra.Academics.Reporting;
 
 namespace galneTra.UI.Desktop.Shared.ViewModels;
 

@@ -11,6 +11,7 @@ using System;
 using System.Reactive;
 using System.Reactive.Linq;
 using System.Threading;
+using Humanizer;
 using static galneTra.Platform.Standard.Models.Shared.Enums;
 
 namespace galneTra.UI.Desktop.Shared.ViewModels

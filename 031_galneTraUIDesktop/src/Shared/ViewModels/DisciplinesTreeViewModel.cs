@@ -39,7 +39,7 @@ public class DisciplinesTreeViewModel : ReactiveListView<TrackGroupsModel, Track
                     UxState = UxState. Empty;
                     return false;
                 }),
-            onLoaded: () => OnLoaded?.Invoke(this, EventArgs.Empty));
+            onCompleted: () => OnLoaded?.Invoke(this, EventArgs.Empty));
 
         Command.IsExecuting
             .Subscribe(e => {

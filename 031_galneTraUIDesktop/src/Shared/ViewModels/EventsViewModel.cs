@@ -52,7 +52,7 @@ public class EventsViewModel : ReactiveListView<TrackGroupsModel, TrackModel, Tr
                     UxState = UxState. Empty;
                     return false;
                 }), 
-            onLoaded: () => OnLoaded?.Invoke(this, EventArgs.Empty));
+            onCompleted: () => OnLoaded?.Invoke(this, EventArgs.Empty));
 
         Command.IsExecuting
             .Subscribe(e => {

@@ -8,6 +8,7 @@ using ReactiveUI;
 using System;
 using System.Reactive;
 using System.Reactive.Linq;
+using Humanizer;
 using R = galneTra.Academics.ViewModels.Resources.R;
 
 namespace galneTra.UI.Desktop.Shared.ViewModels;
@@ -136,7 +137,7 @@ public sealed class GroupAttendanceViewModel : ReactiveModelView
 
             // Data is set only after all five queries succeed. A failure part-way leaves the
             // earlier figures set and the remaining ones unchanged.
-            UxState = Platform.Standard.Models.Shared.Enums.UxState.Data;
+            UxState = galneTra.Platform.Standard.Models.Shared.Enums.UxState.Data;
         },
         this.WhenAnyValue(
             x => x.GroupId,
@@ -149,7 +150,7 @@ public sealed class GroupAttendanceViewModel : ReactiveModelView
                 if (groupId.IsEmpty == false && startOn != default && endsOn != default) return true;
                 else
                 {
-                    UxState = Platform.Standard.Models.Shared.Enums.UxState.Idle;
+                    UxState = galneTra.Platform.Standard.Models.Shared.Enums.UxState.Idle;
                     return false;
                 }
             }));
@@ -161,7 +162,7 @@ public sealed class GroupAttendanceViewModel : ReactiveModelView
         .SubscribeOn(RxSchedulers.TaskpoolScheduler)
         .Subscribe(exception =>
         {
-            UxState = Platform.Standard.Models.Shared.Enums.UxState.Error;
+            UxState = galneTra.Platform.Standard.Models.Shared.Enums.UxState.Error;
 
             ErrorText = exception.Message;
             exception.Log();
@@ -173,7 +174,7 @@ public sealed class GroupAttendanceViewModel : ReactiveModelView
         {
             // Only the start of a run sets Loading. The end state comes from the command body
             // (Data) or the exception handler (Error).
-            if (b == true) UxState = Platform.Standard.Models.Shared.Enums.UxState.Loading;
+            if (b == true) UxState = galneTra.Platform.Standard.Models.Shared.Enums.UxState.Loading;
         });
 
         // A 500 ms throttle merges quick edits, so changing the group and both dates within half a

@@ -6,7 +6,6 @@ using galneTra.Platform.Standard.Extensions;
 using galneTra.Platform.Standard.Models.Identifier;
 using galneTra.Platform.Standard.Models.Shared.Enums;
 using galneTra.UI.Desktop.Shared.Extensions.Reactive;
-using galneTra.UI.Desktop.Shared.ViewModels.Items;
 using Humanizer;
 using ReactiveUI;
 using System;
@@ -27,7 +26,7 @@ public class GroupDisciplinesViewModel : ReactiveListView<CourseModel, Disciplin
         DescriptionText = string.Format(R.When_you_add__0__they_will_show_up_here, R.Discipline.Pluralize().ToLower());
 
         Command = Of(() => client.Query(false, false, false, e => { e.GroupId = _groupId; }),
-              WhenAnyValue(e => e.GroupId).Select(e =>
+              this.WhenAnyValue(e => e.GroupId).Select(e =>
               {
                   // An empty GroupId disables the command and switches to the empty state rather
                   // than querying.
@@ -39,7 +38,7 @@ public class GroupDisciplinesViewModel : ReactiveListView<CourseModel, Disciplin
               }),
               null, null);
 
-        Command.InvokeCommand(WhenAnyValue(e => e.GroupId)
+        Command.InvokeCommand(this.WhenAnyValue(e => e.GroupId)
                      .Throttle(TimeSpan.FromMilliseconds(500), ReactiveUI.RxSchedulers.MainThreadScheduler)
                      .DistinctUntilChanged()
                      .Do(l =>
@@ -48,9 +47,9 @@ public class GroupDisciplinesViewModel : ReactiveListView<CourseModel, Disciplin
                          // still arrive after the command's own guard. The boolean from the next
                          // Select is dropped in favour of Unit, so the command's guard alone
                          // decides whether a load happens.
-                         if (l == Platform.Standard.Models.Identifier.Id.Empty)
+                         if (l == galneTra.Platform.Standard.Models.Identifier.Id.Empty)
                              UxState = UxState.Empty;
-                     }).Select(g => g != Platform.Standard.Models.Identifier.Id.Empty)
+                     }).Select(g => g != galneTra.Platform.Standard.Models.Identifier.Id.Empty)
                      .Select(_ => Unit.Default));
     }
     public string? SearchText

@@ -9,7 +9,6 @@ using galneTra.Platform.Standard.Extensions;
 using galneTra.Platform.Standard.Models.Identifier;
 using galneTra.Platform.Standard.Models.Shared.Enums;
 using galneTra.UI.Desktop.Shared.Extensions.Reactive;
-using galneTra.UI.Desktop.Shared.ViewModels.Items;
 using ReactiveUI;
 using System;
 using System.Net.Http;
@@ -34,7 +33,7 @@ public class GroupEnrollViewModel : ReactiveListView<EnrollmentModel, Enrollment
         RightActionText = R.Enroll_A_Student;
 
         Command = Of(() => client.Enrolled(e => { e.GroupId = _groupId; }, e => { e.CampaignId = _campaignId; }),
-                WhenAnyValue(e => e.CampaignId, e => e.GroupId)
+                this.WhenAnyValue(e => e.CampaignId, e => e.GroupId)
                     .Select(e => !e.Item1.IsEmpty && !e.Item2.IsEmpty),
                 item =>
                 {
@@ -55,7 +54,7 @@ public class GroupEnrollViewModel : ReactiveListView<EnrollmentModel, Enrollment
                 }
                 , null);
 
-        Command.InvokeCommand(WhenAnyValue(e => e.CampaignId, e => e.GroupId)
+        Command.InvokeCommand(this.WhenAnyValue(e => e.CampaignId, e => e.GroupId)
                         .Throttle(TimeSpan.FromMilliseconds(500), ReactiveUI.RxSchedulers.MainThreadScheduler)
                         .DistinctUntilChanged()
                         .Do(async e =>

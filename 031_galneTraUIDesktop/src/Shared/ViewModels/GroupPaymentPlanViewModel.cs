@@ -5,7 +5,6 @@ using galneTra.Platform.Standard.Extensions;
 using galneTra.Platform.Standard.Models.Identifier;
 using galneTra.Platform.Standard.Models.Shared.Enums;
 using galneTra.UI.Desktop.Shared.Extensions.Reactive;
-using galneTra.UI.Desktop.Shared.ViewModels.Items;
 using ReactiveUI;
 using System;
 using System.Collections.Generic;
@@ -34,7 +33,7 @@ public class GroupPaymentPlanViewModel : ReactiveListView<GroupPaymentPlanModel,
         LeftActionText = R.Add_A_Billing;
 
         Command = Of(() => client.Query(e => { e.CampaignId = _campaignId; }, e => { e.GroupId = _groupId; }),
-                WhenAnyValue(e => e.GroupId, e => e.CampaignId)
+                this.WhenAnyValue(e => e.GroupId, e => e.CampaignId)
                 .Select(e =>
                 {
                     // GroupId must be non-null and non-empty; a null CampaignId counts as empty
@@ -57,7 +56,7 @@ public class GroupPaymentPlanViewModel : ReactiveListView<GroupPaymentPlanModel,
 
         // Throttling waits 500 ms after the last change, so setting class and term together
         // triggers one query, and DistinctUntilChanged skips repeats of the same pair.
-        Command.InvokeCommand(WhenAnyValue(e => e.GroupId, e => e.CampaignId)
+        Command.InvokeCommand(this.WhenAnyValue(e => e.GroupId, e => e.CampaignId)
             .Throttle(TimeSpan.FromMilliseconds(500), ReactiveUI.RxSchedulers.MainThreadScheduler)
             .DistinctUntilChanged()
             .Select(_ => Unit.Default));

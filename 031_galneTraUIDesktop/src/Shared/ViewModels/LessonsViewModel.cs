@@ -6,7 +6,6 @@ using galneTra.Platform.Standard.Models.Identifier;
 using galneTra.Platform.Standard.Models.Processing;
 using galneTra.Platform.Standard.Models.Shared.Enums;
 using galneTra.UI.Desktop.Shared.Extensions.Reactive;
-using galneTra.UI.Desktop.Shared.ViewModels.Items;
 using ReactiveUI;
 using System;
 using System.Reactive;
@@ -30,7 +29,7 @@ public class LessonsViewModel : ReactiveListView<LessonModel, LessonClient>
         UxState = UxState.Empty;
 
         Command = Of(() => client.Query(e => { e.DisciplineId = _disciplineId; }, e => { e.CampaignId = _campaignId; }),
-                WhenAnyValue(e => e.DisciplineId, e => e.CampaignId)
+                this.WhenAnyValue(e => e.DisciplineId, e => e.CampaignId)
                     .Select(e =>
                     {
                         // Both ids must be non-empty; either missing keeps the command disabled
@@ -57,7 +56,7 @@ public class LessonsViewModel : ReactiveListView<LessonModel, LessonClient>
                 });
 
         // The 500 ms throttle merges a discipline and term change made together into one query.
-        Command.InvokeCommand(WhenAnyValue(e => e.DisciplineId, e => e.CampaignId)
+        Command.InvokeCommand(this.WhenAnyValue(e => e.DisciplineId, e => e.CampaignId)
             .Throttle(TimeSpan.FromMilliseconds(500), ReactiveUI.RxSchedulers.MainThreadScheduler)
             .DistinctUntilChanged()
             .Select(_ => Unit.Default));

@@ -12,6 +12,7 @@ using galneTra.App.Sdk.Branches;
 using galneTra.App.Sdk.Scheduling;
 using galneTra.Platform.Standard.Extensions;
 using galneTra.Platform.Standard.Models.Shared.Enums;
+using galneTra.Academics.Reporting;
 
 namespace galneTra.UI.Desktop.Shared.ViewModels;
 

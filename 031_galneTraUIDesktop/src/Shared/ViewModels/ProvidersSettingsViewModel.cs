@@ -31,7 +31,7 @@ public class ProvidersSettingsViewModel : ReactiveModelView
 
         // The command can run only while OrganizationId is non-default. A default id switches the
         // view to Empty during this check instead of reading.
-        var command = Of(ReadFunc, WhenAnyValue(e => e.OrganizationId)
+        var command = Of(ReadFunc, this.WhenAnyValue(e => e.OrganizationId)
               .Select(e =>
               {
                   if (e != default) { return true; }
@@ -65,7 +65,7 @@ public class ProvidersSettingsViewModel : ReactiveModelView
 
         // OrganizationId changes are throttled for one second on the main thread, so rapid
         // selection changes cause a single read of the latest id.
-        WhenAnyValue(a => a.OrganizationId).Throttle(TimeSpan.FromMilliseconds(1000), RxSchedulers.MainThreadScheduler)
+        this.WhenAnyValue(a => a.OrganizationId).Throttle(TimeSpan.FromMilliseconds(1000), RxSchedulers.MainThreadScheduler)
            .Select(_ => Unit.Default)
            .InvokeCommand(command);
     }

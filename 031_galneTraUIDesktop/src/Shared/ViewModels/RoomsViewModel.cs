@@ -10,14 +10,14 @@ namespace galneTra.UI.Desktop.Shared.ViewModels;
 /// Lists a school's buildings and their rooms. The school is fixed when the view model is
 /// constructed.
 /// </summary>
-public class RoomsViewModel : ReactiveListView<BuildingModel, Academics.ViewModels.Campus.Rooms.RoomModel, RoomClient>
+public class RoomsViewModel : ReactiveListView<BuildingModel, galneTra.Academics.ViewModels.Campus.Rooms.RoomModel, RoomClient>
 {
     public RoomsViewModel(Id schoolId, RoomClient client)
     {
-        Title = Academics.ViewModels.Resources.R.Classrooms;
-        TitleText = Academics.ViewModels.Resources.R.No_Room_Yet;
-        DescriptionText = Academics.ViewModels.Resources.R.When_you_add_rooms_they_will_show_up_here;
-        LeftActionText = Academics.ViewModels.Resources.R.Add_A_Room;
+        Title = galneTra.Academics.ViewModels.Resources.R.Classrooms;
+        TitleText = galneTra.Academics.ViewModels.Resources.R.No_Room_Yet;
+        DescriptionText = galneTra.Academics.ViewModels.Resources.R.When_you_add_rooms_they_will_show_up_here;
+        LeftActionText = galneTra.Academics.ViewModels.Resources.R.Add_A_Room;
 
         Command = Of(ReadFunc, null);
 

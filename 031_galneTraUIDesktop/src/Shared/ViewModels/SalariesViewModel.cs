@@ -26,7 +26,7 @@ public class SalariesViewModel : ReactiveListView<SalaryModel, SalaryClient>
 
         // The command can execute only for a non-default StaffId. A default id switches the view
         // to Empty instead.
-        Command = Of(ReadFunc, WhenAnyValue(e => e.StaffId)
+        Command = Of(ReadFunc, this.WhenAnyValue(e => e.StaffId)
                 .Select(e =>
                 {
                     if (e != default) { return true; }
@@ -40,7 +40,7 @@ public class SalariesViewModel : ReactiveListView<SalaryModel, SalaryClient>
 
         // The list reloads 500 ms after the last StaffId change. If the settled id equals the
         // previous one, DistinctUntilChanged drops it and no reload happens.
-        WhenAnyValue(e => e.StaffId).Throttle(TimeSpan.FromMilliseconds(500), RxSchedulers.MainThreadScheduler)
+        this.WhenAnyValue(e => e.StaffId).Throttle(TimeSpan.FromMilliseconds(500), RxSchedulers.MainThreadScheduler)
             .DistinctUntilChanged()
             .Select(_ => Unit.Default)
             .InvokeCommand(Command);

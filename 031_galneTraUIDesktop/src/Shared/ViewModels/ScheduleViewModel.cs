@@ -24,6 +24,7 @@ using galneTra.UI.Desktop.Shared.Extensions.Reactive;
 using galneTra.Academics.WPF.Shared.Logging;
 using Humanizer;
 using ReactiveUI;
+using galneTra.Academics.Calendar;
 
 namespace galneTra.UI.Desktop.Shared.ViewModels;
 

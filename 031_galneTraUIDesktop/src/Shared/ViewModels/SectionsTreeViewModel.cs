@@ -20,6 +20,6 @@ public sealed class SectionsTreeViewModel : ReactiveListView<SectionModel, Secti
 
         // The query is scoped to the workspace id read when the command runs, so reloading follows
         // a workspace switch without rebuilding the view model.
-        Command = Of(() => App.Get<SectionClient>().Query(e => e.OrganizationId = App.Settings.Workspace.Id), onLoaded: () => OnLoaded?.Invoke(this, EventArgs.Empty));
+        Command = Of(() => App.Get<SectionClient>().Query(e => e.OrganizationId = App.Settings.Workspace.Id), onCompleted: () => OnLoaded?.Invoke(this, EventArgs.Empty));
     }
 }

@@ -8,6 +8,7 @@ using galneTra.Platform.Standard.Models.Identifier;
 using galneTra.Platform.Standard.Models.Shared;
 using galneTra.Platform.Standard.Models.Shared.Enums;
 using galneTra.UI.Desktop.Shared.Extensions.Reactive;
+using galneTra.Academics.ViewModels.Resources;
 
 namespace galneTra.UI.Desktop.Shared.ViewModels;
 
@@ -40,7 +41,7 @@ public class SpecialtyTreeViewModel : ReactiveListView<HierarchicalModel, Discip
                 UxState = UxState.Empty;
                 return false;
             }),
-            onLoaded: () => OnLoaded?.Invoke(this, EventArgs.Empty));
+            onCompleted: () => OnLoaded?.Invoke(this, EventArgs.Empty));
 
         // Changes are throttled to one second on the main thread, so only the last pick in a quick
         // run of selections reloads; empty ids never trigger a load.

@@ -9,6 +9,7 @@ using System;
 using System.Reactive;
 using System.Reactive.Concurrency;
 using System.Reactive.Linq;
+using Humanizer;
 
 
 namespace galneTra.UI.Desktop.Shared.ViewModels;
@@ -37,7 +38,7 @@ public sealed class StaffDisciplineAttendanceViewModel : ReactiveModelView
 
     public StaffDisciplineAttendanceViewModel(AssiduityClient service)
     {
-        Title = Academics.ViewModels.Resources.R.Attendances_Rate;
+        Title = galneTra.Academics.ViewModels.Resources.R.Attendances_Rate;
         // The queries run one after another, and each display property is set as soon as its own
         // result arrives, so the figures appear on screen one by one while the command runs.
         Command = ReactiveCommand.CreateFromTask(
@@ -66,7 +67,7 @@ public sealed class StaffDisciplineAttendanceViewModel : ReactiveModelView
 
                 TotalHoursTaught = totalLoad.Humanize();
 
-                var timesLabel = Academics.ViewModels.Resources.R.Model__0__times;
+                var timesLabel = galneTra.Academics.ViewModels.Resources.R.Model__0__times;
 
                 var staffAbsentCount = await service.DisciplineAbsentCount(new Action<QueryFilter>[]
                     {
@@ -92,7 +93,7 @@ public sealed class StaffDisciplineAttendanceViewModel : ReactiveModelView
                 // shows as "87.50 %", or "87,50 %" under a culture that uses a decimal comma.
                 StaffAttendanceRate = $"{staffAttendanceRate:F2} %";
 
-                var rTimesLabel = Academics.ViewModels.Resources.R.Model__0__times;
+                var rTimesLabel = galneTra.Academics.ViewModels.Resources.R.Model__0__times;
 
                 var rStaffCount = await service.StaffDisciplineTardinessCount(new Action<QueryFilter>[]
                     {
@@ -122,7 +123,7 @@ public sealed class StaffDisciplineAttendanceViewModel : ReactiveModelView
                         queryFilter => queryFilter.EndsOn = _endsOn
                     });
 
-                var aTimesLabel = Academics.ViewModels.Resources.R.Model__0__times;
+                var aTimesLabel = galneTra.Academics.ViewModels.Resources.R.Model__0__times;
 
                 StudentsAbsents = string.Format(aTimesLabel, aStudentCount);
 
@@ -136,7 +137,7 @@ public sealed class StaffDisciplineAttendanceViewModel : ReactiveModelView
 
                 StudentsAttendanceRate = $"{studentsAttendanceRate:F2} %";
 
-                var tmwTimesLabel = Academics.ViewModels.Resources.R.Model__0__times;
+                var tmwTimesLabel = galneTra.Academics.ViewModels.Resources.R.Model__0__times;
 
                 var tmwTimesCount = await service.StaffDisciplineTardinessCount(new Action<QueryFilter>[]
                     {
@@ -198,7 +199,7 @@ public sealed class StaffDisciplineAttendanceViewModel : ReactiveModelView
             {
                 UxState = UxState.Exception;
                 ErrorText = exception.Message;
-                Academics.WPF.Shared.Logging.WpfLogger.Log(exception);
+                galneTra.Academics.WPF.Shared.Logging.WpfLogger.Log(exception);
             });
 
         // IsExecuting drives the busy indicator: OnGoing while the command runs, and Loaded again

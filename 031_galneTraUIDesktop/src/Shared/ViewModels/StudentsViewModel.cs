@@ -11,6 +11,7 @@ using galneTra.App.Sdk.Schools;
 using galneTra.Platform.Standard.Extensions;
 using galneTra.Platform.Standard.Models.Shared.Enums;
 using ReactiveUI;
+using System.Reactive.Disposables;
 
 namespace galneTra.UI.Desktop.Shared.ViewModels;
 

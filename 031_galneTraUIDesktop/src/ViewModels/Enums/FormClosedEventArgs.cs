@@ -5,7 +5,7 @@
 using MaterialDesignThemes.Wpf;
 using System.Windows;
 
-namespace galneTra.UI.Desktop.ViewModels.Enums;
+namespace galneTra.UI.Desktop.Shared.ViewModels.Enums;
 
 public class FormClosedEventArgs : DialogClosedEventArgs
 {

@@ -10,6 +10,7 @@ using galneTra.UI.Desktop.Shared.Components.Controls;
 using galneTra.UI.Desktop.Workspaces.Charts.Finance;
 using galneTra.UI.Desktop.Workspaces.Charts.Staffs;
 using galneTra.UI.Desktop.Workspaces.Charts.Students;
+using galneTra.Platform.Standard.Extensions;
 
 namespace galneTra.UI.Desktop.Workspaces.Admin;
 

@@ -6,6 +6,7 @@ using galneTra.Academics.WPF.Shared.Logging;
 using galneTra.Platform.ViewModels.Security;
 using galneTra.Platform.Standard.Extensions;
 using galneTra.Platform.Standard.Models.Identifier;
+using galneTra.Academics.Calendar;
 
 namespace galneTra.UI.Desktop.Workspaces.Staff;
 

@@ -1,5 +1,4 @@
 using System.Windows;
-using Elysium.Controls;
 using galneTra.App.Sdk;
 using galneTra.Academics.WPF.Shared.Logging;
 using galneTra.Platform.ViewModels.Security;

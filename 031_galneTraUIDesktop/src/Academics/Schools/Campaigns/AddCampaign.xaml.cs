@@ -6,7 +6,6 @@ using galneTra.UI.Desktop.Shared.Components.Controls.Base;
 using galneTra.Academics.ViewModels.Resources;
 using galneTra.Academics.ViewModels.Studies.Activities;
 using galneTra.App.Sdk.Studies;
-using galneTra.Academics.WPF.Shared.Extensions;
 using galneTra.Academics.WPF.Shared.Logging;
 using galneTra.Platform.Standard;
 using galneTra.Platform.Standard.Extensions;

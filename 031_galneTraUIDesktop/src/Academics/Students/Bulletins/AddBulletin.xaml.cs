@@ -10,7 +10,6 @@ using galneTra.Academics.ViewModels.Admissions.Enrollments;
 using galneTra.Academics.ViewModels.Admissions.Enrollments.Forms;
 using galneTra.Academics.ViewModels.Reports;
 using galneTra.Academics.ViewModels.Resources;
-using galneTra.Academics.ViewModels.Sets;
 using galneTra.Academics.ViewModels.Studies.Activities;
 using galneTra.Academics.ViewModels.Studies.Courses;
 using galneTra.Academics.WPF.Shared.Logging;
@@ -30,7 +29,6 @@ using galneTra.Platform.ViewModels.Security.Accounts.Forms;
 using galneTra.UI.Desktop.Shared.Components.Controls;
 using galneTra.UI.Desktop.Shared.Components.Controls.Base;
 using galneTra.UI.Desktop.Shared.Extensions;
-using galneTra.UI.Desktop.Shared.Statics;
 using Humanizer;
 using CheckBox = System.Windows.Controls.CheckBox;
 
@@ -57,8 +55,8 @@ public partial class AddBulletin : FormBase<AddBulletin, AccountClient, AccountM
 		// With no enrollments the form closes straight away and the remaining fields stay unset.
 		if (enrollments == null || enrollments.Count == 0)
 		{
-			global::galneTra.UI.Desktop.Shared.Statics.App.ShowAlert(R.No_student_found, null);
-			global::galneTra.UI.Desktop.Shared.Statics.App.CloseForm(this);
+			App.ShowAlert(R.No_student_found, null);
+			App.CloseForm(this);
 			return;
 		}
 
@@ -67,7 +65,7 @@ public partial class AddBulletin : FormBase<AddBulletin, AccountClient, AccountM
 		Title = R.Student_Report_Card;
 		_state.UxState = UxState.None;
 
-		global::galneTra.UI.Desktop.Shared.Statics.App.Run<TermModel>(() => global::galneTra.UI.Desktop.Shared.Statics.App.Get<CampaignClient>().Terms(_enrollment.CampaignId), term =>
+		App.Run<TermModel>(() => App.Get<CampaignClient>().Terms(_enrollment.CampaignId), term =>
 			{
 				_allTerms.Add(term);
 			},
@@ -85,8 +83,8 @@ public partial class AddBulletin : FormBase<AddBulletin, AccountClient, AccountM
 						? string.Format(R.Please_add_terms_to__0__first_, _campaign?.Name)
 						: $"{Environment.NewLine}{string.Format(R.The_term__0__starts__1__, nextStarted.Name, nextStarted.StartOn.GetValueOrDefault().Humanize())}";
 
-					global::galneTra.UI.Desktop.Shared.Statics.App.ShowError(baseMessage + detail);
-					global::galneTra.UI.Desktop.Shared.Statics.App.CloseForm(this);
+					App.ShowError(baseMessage + detail);
+					App.CloseForm(this);
 					return;
 				}
 
@@ -96,8 +94,8 @@ public partial class AddBulletin : FormBase<AddBulletin, AccountClient, AccountM
 				_terms.ItemsSource = _allTerms.ToObservableDictionary(e => (object?)e.Id, e => e.Name);
 				_activities.ItemsSource = _activityItems;
 
-				global::galneTra.UI.Desktop.Shared.Statics.App.Run<ActivityModel>(
-					() => global::galneTra.UI.Desktop.Shared.Statics.App.Get<ActivityClient>().All(e => { e.SchoolId = global::galneTra.UI.Desktop.Shared.Statics.App.Settings.Workspace.SchoolId; }), activity =>
+				App.Run<ActivityModel>(
+					() => App.Get<ActivityClient>().All(e => { e.SchoolId = App.Settings.Workspace.SchoolId; }), activity =>
 					{
 						var item = new SelectableListItem<ActivityModel>(activity, true);
 						_activityItems.Add(item);
@@ -105,14 +103,14 @@ public partial class AddBulletin : FormBase<AddBulletin, AccountClient, AccountM
 
 				_subjects.ItemsSource = _subjectItems;
 
-				global::galneTra.UI.Desktop.Shared.Statics.App.Run<CourseModel>(() => global::galneTra.UI.Desktop.Shared.Statics.App.Get<CourseClient>().Query(e => { e.GroupId = _enrollment.GroupId; }), course =>
+				App.Run<CourseModel>(() => App.Get<CourseClient>().Query(e => { e.GroupId = _enrollment.GroupId; }), course =>
 				{
 					var item = new SelectableListItem<CourseModel>(course, true);
 					_subjectItems.Add(item);
 				});
 
-				global::galneTra.UI.Desktop.Shared.Statics.App.Run<ReportDescriptor>(
-					async () => await global::galneTra.UI.Desktop.Shared.Statics.App.Get<ReportingClient>().Get("Student.ReportCard"),
+				App.Run<ReportDescriptor>(
+					async () => await App.Get<ReportingClient>().Get("Student.ReportCard"),
 					descriptor =>
 					{
 						// A descriptor without models leaves the list empty and the selected model
@@ -130,8 +128,8 @@ public partial class AddBulletin : FormBase<AddBulletin, AccountClient, AccountM
 						_options.ItemsSource = options;
 					});
 
-				global::galneTra.UI.Desktop.Shared.Statics.App.Run<CampaignModel>(
-					async () => await global::galneTra.UI.Desktop.Shared.Statics.App.Get<CampaignClient>().ByIdAsync(_enrollment.CampaignId),
+				App.Run<CampaignModel>(
+					async () => await App.Get<CampaignClient>().ByIdAsync(_enrollment.CampaignId),
 					campaign =>
 					{
 						_campaign = campaign;
@@ -159,8 +157,8 @@ public partial class AddBulletin : FormBase<AddBulletin, AccountClient, AccountM
 		_state.UxState = UxState.None;
 		_bulletin_image.Source = null;
 
-		global::galneTra.UI.Desktop.Shared.Statics.App.Run<byte[]>(
-			() => global::galneTra.UI.Desktop.Shared.Statics.App.Get<ReportingClient>().GeneratePages("Student.ReportCard", queryFilters, query => { query.Format = FileFormat.Jpeg; }),
+		App.Run<byte[]>(
+			() => App.Get<ReportingClient>().GeneratePages("Student.ReportCard", queryFilters, query => { query.Format = FileFormat.Jpeg; }),
 			pageBytes =>
 			{
 				if (pageBytes is not { Length: > 0 })

@@ -31,6 +31,7 @@ using galneTra.App.Sdk.Finances;
 using galneTra.App.Sdk.Schools;
 using galneTra.App.Sdk.Studies;
 using Humanizer;
+using galneTra.Academics.Reporting;
 
 namespace galneTra.UI.Desktop.Academics.Tracks.Groups;
 
@@ -171,7 +172,7 @@ public partial class AddEnroll
         // The UI culture is set to the resource culture before Humanizer builds the quantity
         // phrase, for example "three students".
         System.Globalization.CultureInfo.CurrentUICulture = R.Culture;
-        App.Ask2(
+        App.Ask(
             $"{R.AddEnroll_Are_you_sure_to_enroll_} {R.Student.ToLower().ToQuantity(SelectedStudents.Count, ShowQuantityAs.Words)} {Lang.To.ToLower()} {_group.Name} {R._QuestionMarq}",
             null,
             R.Enroll.ToUpper(),

@@ -97,8 +97,8 @@ namespace galneTra.UI.Desktop.Academics.Tracks.Groups
             // Deletion waits for confirmation, and the confirm label is the upper-cased Delete
             // text.
             App.Ask(string.Format(R.TracksView_Are_you_sure_to_delete__0__definitely__, group.Name),
-            onConfirm: galneTra.Platform.Standard.Lang.Delete.ToUpper(),
-            onConfirmed: async () =>
+            yesLabel: galneTra.Platform.Standard.Lang.Delete.ToUpper(),
+            onYes: async () =>
                         {
                             try
                             {

@@ -8,7 +8,6 @@ using CommunityToolkit.Mvvm.ComponentModel;
 using ReactiveUI;
 using galneTra.Academics.WPF.Shared.Logging;
 using galneTra.Academics.ViewModels.Resources;
-using galneTra.Academics.WPF.Shared.Helpers;
 using galneTra.App.Sdk;
 using galneTra.App.Sdk.Finances;
 using galneTra.UI.Desktop.Shared.Components.Controls.Base;

@@ -9,15 +9,13 @@ using CommunityToolkit.Mvvm.ComponentModel;
 using ReactiveUI;
 using galneTra.Academics.ViewModels.Finances;
 using galneTra.Academics.ViewModels.Resources;
-using galneTra.Academics.WPF.Extensions;
+using static galneTra.Academics.WPF.Extensions;
 using galneTra.Academics.WPF.Shared.Logging;
 using galneTra.Platform.Standard.Models.Definition.Shared;
 using galneTra.Platform.Standard.Models.Shared.Enums;
 using galneTra.App.Sdk.Finances;
-using galneTra.UI.Desktop.Shared.Components.Cards;
 using galneTra.UI.Desktop.Shared.Components.Controls;
 using galneTra.UI.Desktop.Shared.Components.Controls.Base;
-using galneTra.UI.Desktop.Shared.Components.Macros;
 using galneTra.UI.Desktop.Shared.Extensions.Middlewares;
 using galneTra.Platform.Standard.Extensions;
 

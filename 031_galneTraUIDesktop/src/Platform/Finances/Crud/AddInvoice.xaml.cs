@@ -10,7 +10,6 @@ using galneTra.Platform.Standard.Models.Currencies;
 using galneTra.Platform.Standard.Models;
 using Lang = galneTra.Platform.Standard.Lang;
 using galneTra.Academics.ViewModels.Resources;
-using galneTra.Platform.Standard.Extensions.Enums;
 using System.Windows.Input;
 using galneTra.Academics.ViewModels;
 

@@ -20,7 +20,7 @@ public partial class AddPayment : FormBase<AddPayment, galneTra.App.Sdk.Finances
     {
         InitializeComponent();
 
-        Academics.WPF.Shared.Logging.WpfLogger.TrackPageView(this);
+        galneTra.Academics.WPF.Shared.Logging.WpfLogger.TrackPageView(this);
 
         _ = Dispatcher.InvokeAsync(async () =>
         {
@@ -36,7 +36,7 @@ public partial class AddPayment : FormBase<AddPayment, galneTra.App.Sdk.Finances
             {
                 App.CloseForm(this);
 
-                await App.ShowError(Academics.ViewModels.Resources.R.Select_a_student);
+                await App.ShowError(galneTra.Academics.ViewModels.Resources.R.Select_a_student);
 
                 return;
             }
@@ -60,7 +60,7 @@ public partial class AddPayment : FormBase<AddPayment, galneTra.App.Sdk.Finances
             {
                 App.CloseForm(this);
 
-                await App.ShowError(Academics.ViewModels.Resources.R.Fees_already_paid);
+                await App.ShowError(galneTra.Academics.ViewModels.Resources.R.Fees_already_paid);
 
                 return;
             }
@@ -68,7 +68,7 @@ public partial class AddPayment : FormBase<AddPayment, galneTra.App.Sdk.Finances
             var invoice = await App.Get<galneTra.App.Sdk.Finances.InvoiceClient>().ByIdAsync(invoiceId);
 
             SubTitle =
-                string.Format(Academics.ViewModels.Resources.R.Payment_for__0__by__1_, invoice?.Name,
+                string.Format(galneTra.Academics.ViewModels.Resources.R.Payment_for__0__by__1_, invoice?.Name,
                     student?.FullName);
 
             // Prefills the full outstanding amount, which is also the editor's upper limit, with
@@ -98,7 +98,7 @@ public partial class AddPayment : FormBase<AddPayment, galneTra.App.Sdk.Finances
     {
         // Saving happens only after the user confirms; failures are caught and shown because an
         // async void callback cannot pass exceptions back.
-        App.Ask2(Academics.ViewModels.Resources.R.Are_you_sure_to_confirm__, null,
+        App.Ask(galneTra.Academics.ViewModels.Resources.R.Are_you_sure_to_confirm__, null,
             R.PAY, async void () =>
             {
                 try

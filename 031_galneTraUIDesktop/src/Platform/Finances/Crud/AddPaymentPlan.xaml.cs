@@ -13,7 +13,6 @@ using galneTra.Platform.Standard.Models;
 using galneTra.Platform.Standard.Models.Identifier;
 using galneTra.Platform.ViewModels.Organizations.Campaigns;
 using galneTra.UI.Desktop.Shared.Components.Controls.Base;
-using galneTra.UI.Desktop.Shared.Settings;
 
 namespace galneTra.UI.Desktop.Platform.Finances.Crud;
 

@@ -8,7 +8,6 @@ using galneTra.Platform.Standard;
 using galneTra.Platform.ViewModels.Finance;
 using galneTra.Platform.ViewModels.Security.Accounts.Forms;
 using galneTra.UI.Desktop.Shared.Components.Controls.Base;
-using galneTra.UI.Desktop.Shared.Settings;
 
 namespace galneTra.UI.Desktop.Platform.Finances.Crud;
 

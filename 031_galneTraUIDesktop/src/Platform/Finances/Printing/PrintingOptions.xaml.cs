@@ -29,6 +29,8 @@ using galneTra.Platform.ViewModels.Security;
 using System.ComponentModel;
 using MaterialDesignThemes.Wpf;
 using galneTra.Platform.Standard.Models;
+using galneTra.Platform.Standard.Constructs;
+using Humanizer;
 using static System.DateTime;
 
 namespace galneTra.UI.Desktop.Platform.Finances.Printing;

@@ -1,5 +1,4 @@
 using galneTra.Academics.ViewModels.Resources;
-using galneTra.Academics.ViewModels.Schools.Events;
 using galneTra.Academics.WPF.Shared.Logging;
 using galneTra.App.Sdk.Scheduling;
 using galneTra.Platform.Standard.Extensions;
@@ -7,7 +6,6 @@ using galneTra.Platform.ViewModels.Scheduling.DateSpans;
 using galneTra.Platform.ViewModels.Scheduling.DateSpans.Forms;
 using galneTra.Platform.ViewModels.Scheduling.RRules.Forms;
 using galneTra.Platform.ViewModels.Security.Accounts.Forms;
-using galneTra.UI.Desktop.Branding.Themes;
 using galneTra.UI.Desktop.Shared.Components.Controls;
 using galneTra.UI.Desktop.Shared.Components.Controls.Base;
 using ReactiveUI;
@@ -16,6 +14,7 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
+using galneTra.Academics.Scheduling;
 
 namespace galneTra.UI.Desktop.Platform.Settings.Holidays;
 

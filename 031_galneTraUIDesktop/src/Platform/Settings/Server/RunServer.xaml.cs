@@ -1,10 +1,7 @@
 using galneTra.Academics.ViewModels.Resources;
-using galneTra.Academics.ViewModels.Resources.EventHandlers;
-using galneTra.Academics.ViewModels.Schools.Events;
 using galneTra.Academics.WPF.Shared.Logging;
 using galneTra.Academics.WPF.Shared.Server;
 using galneTra.App.Network;
-using galneTra.Platform.ViewModels.Schools.Forms.Dates;
 using System;
 using System.Runtime;
 using System.Threading.Tasks;

@@ -3,7 +3,6 @@ using galneTra.Academics.WPF.Shared.Logging;
 using galneTra.Academics.WPF.Shared.Server;
 using galneTra.App.Network;
 using galneTra.Platform.Standard.Models.Definition.Shared;
-using galneTra.Platform.Standard.Models.Results;
 using System;
 using System.Threading.Tasks;
 using System.Windows;

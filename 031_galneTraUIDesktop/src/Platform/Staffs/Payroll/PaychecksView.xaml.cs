@@ -11,7 +11,6 @@ using galneTra.Platform.Standard.Extensions;
 using galneTra.Platform.Standard.Models.Definition.Shared;
 using galneTra.Platform.Standard.Models.Identifier;
 using galneTra.UI.Desktop.Shared.Components.Controls;
-using galneTra.UI.Desktop.Shared.Services;
 using galneTra.UI.Desktop.Shared.ViewModels;
 using galneTra.UI.Desktop.Shared.ViewModels.Enums;
 using ReactiveUI;

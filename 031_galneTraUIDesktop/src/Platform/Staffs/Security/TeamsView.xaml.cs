@@ -9,13 +9,10 @@ using galneTra.Platform.ViewModels.Security.Privileges.Forms;
 using galneTra.Platform.Standard.Models.Definition.Shared;
 using galneTra.App.Sdk.Security;
 using galneTra.Academics.WPF.Shared.Logging;
-using galneTra.WPF.Shared.Components;
 using ReactiveUI;
-using galneTra.Settings;
 using galneTra.UI.Desktop.Platform.Accounts;
 using galneTra.UI.Desktop.Shared;
 using galneTra.UI.Desktop.Shared.ViewModels.Enums;
-using galneTra.Exceptions;
 using MaterialDesignThemes.Wpf;
 
 namespace galneTra.UI.Desktop.Platform.Staffs.Security;

@@ -129,17 +129,17 @@ public partial class ControlState : UserControl
 		state._illustation_image.Visibility = Visibility.Hidden;
 		switch ((UxState)args.NewValue)
 		{
-			case Platform.Standard.Models.Shared.Enums.UxState.Idle:
+			case galneTra.Platform.Standard.Models.Shared.Enums.UxState.Idle:
 				state.IsBusy = false;
 				state.IsEmpty = false;
 				state.IsError = false;
 				break;
-			case Platform.Standard.Models.Shared.Enums.UxState.Busy:
+			case galneTra.Platform.Standard.Models.Shared.Enums.UxState.Busy:
 				state.IsBusy = true;
 				state.IsEmpty = false;
 				state.IsError = false;
 				break;
-			case Platform.Standard.Models.Shared.Enums.UxState.Error:
+			case galneTra.Platform.Standard.Models.Shared.Enums.UxState.Error:
 				state.IsBusy = false;
 				state.IsEmpty = false;
 				state.IsError = true;
@@ -147,7 +147,7 @@ public partial class ControlState : UserControl
 				// must set it again after leaving Error.
 				state.LeftButtonText = string.Empty;
 				break;
-			case Platform.Standard.Models.Shared.Enums.UxState.Empty:
+			case galneTra.Platform.Standard.Models.Shared.Enums.UxState.Empty:
 				state.IsBusy = false;
 				state.IsEmpty = true;
 				state.IsError = false;
@@ -155,9 +155,9 @@ public partial class ControlState : UserControl
 				// callback, so setting it later does not reload the image.
 				LoadIllustration(state, state.Illustration);
 				break;
-			case Platform.Standard.Models.Shared.Enums.UxState.NotFound:
-			case Platform.Standard.Models.Shared.Enums.UxState.Unauthorized:
-			case Platform.Standard.Models.Shared.Enums.UxState.ServerError:
+			case galneTra.Platform.Standard.Models.Shared.Enums.UxState.NotFound:
+			case galneTra.Platform.Standard.Models.Shared.Enums.UxState.Unauthorized:
+			case galneTra.Platform.Standard.Models.Shared.Enums.UxState.ServerError:
 				// These states leave the three flags as they were; only the image is hidden.
 				return;
 			default:

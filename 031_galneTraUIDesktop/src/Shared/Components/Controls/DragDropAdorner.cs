@@ -2,6 +2,7 @@ using System;
 using System.Windows;
 using System.Windows.Documents;
 using System.Windows.Media;
+using System.Windows.Media.Imaging;
 
 namespace galneTra.UI.Desktop.Shared.Components.Controls;
 

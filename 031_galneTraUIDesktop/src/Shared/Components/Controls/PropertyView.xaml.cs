@@ -93,7 +93,7 @@ namespace galneTra.UI.Desktop.Shared.Components.Controls
                 DateTime => (DataTemplate)Resources["_date_time_template"],
                 DateTimeOffset => (DataTemplate)Resources["_date_time_template"],
                 bool => (DataTemplate)Resources["_bool_template"],
-                Platform.Standard.Models.Currencies.MoneyModel => (DataTemplate)Resources["_money_template"],
+                galneTra.Platform.Standard.Models.Currencies.MoneyModel => (DataTemplate)Resources["_money_template"],
 
                 _ => (DataTemplate)Resources["_string_template"]
             };

@@ -1,4 +1,3 @@
-using galneTra.UI.Desktop.Resources;
 using galneTra.Platform.Standard.Models.Processing;
 using System.Globalization;
 using System.Windows.Markup;

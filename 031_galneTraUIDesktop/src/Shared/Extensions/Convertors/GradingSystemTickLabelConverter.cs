@@ -4,6 +4,7 @@ using galneTra.Platform.Standard.Models.Shared;
 using System.Globalization;
 using System.Windows.Data;
 using System.Windows.Markup;
+using galneTra.Platform.Standard.Constructs;
 
 namespace galneTra.UI.Desktop.Shared.Extensions.Convertors;
 
@@ -24,7 +25,7 @@ public class GradingSystemTickLabelConverter : MarkupExtension, IMultiValueConve
 
         // Value representation shows the raw tick. Otherwise the tick must exactly match a key in
         // Values, or no label is shown.
-        if (((GradingSystemCreateForm)gradingSystemModel).Representation == Academics.ViewModels.Studies.GradeRepresentation.Value)
+        if (((GradingSystemCreateForm)gradingSystemModel).Representation == galneTra.Academics.ViewModels.Studies.GradeRepresentation.Value)
             return tick.ToString();
 
         if (gradingSystemModel.Values.TryGetValue(tick, out KeyValue<string, double> v))

@@ -9,8 +9,6 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using galneTra.App.Sdk;
 using galneTra.App.Sdk.Shared;
-using galneTra.Academics.Models.Features.Infos;
-using galneTra.Academics.Models.Features.Resources;
 using galneTra.Academics.WPF.Shared;
 using galneTra.Platform.Standard.Extensions;
 using galneTra.Platform.Standard.Models.Definition;
@@ -24,6 +22,7 @@ using galneTra.Platform.ViewModels.Security.Accounts.Forms;
 using galneTra.Platform.ViewModels.Shared.Definitions;
 using galneTra.Platform.ViewModels.Shared.Files;
 using galneTra.Academics.ViewModels.Schools.Forms;
+using galneTra.Academics.WPF;
 
 namespace galneTra.UI.Desktop.Shared.Extensions.Convertors;
 

@@ -1,6 +1,5 @@
 using galneTra.Platform.Standard.Models.Processing;
 using galneTra.Platform.ViewModels.Security.Approvals;
-using Humanizer.Localisation;
 using System.Windows.Markup;
 
 namespace galneTra.UI.Desktop.Shared.Extensions.Convertors;

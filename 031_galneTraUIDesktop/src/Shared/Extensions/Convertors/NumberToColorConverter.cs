@@ -1,5 +1,4 @@
 using System.Globalization;
-using galneTra.UI.Desktop.Resources;
 using System.Windows.Markup;
 
 namespace galneTra.UI.Desktop.Shared.Extensions.Convertors;

@@ -2,7 +2,6 @@ using galneTra.Platform.Standard;
 using galneTra.Platform.Standard.Models.Processing;
 using galneTra.Platform.ViewModels.Shared.Operations;
 using galneTra.Platform.ViewModels.Shared.Operations.Forms;
-using galneTra.UI.Desktop.Shared.Resources;
 using System;
 using System.Globalization;
 using System.Windows.Markup;

@@ -1,7 +1,6 @@
 using galneTra.Academics.WPF.Shared.Logging;
 using galneTra.Platform.Standard.Models.Shared;
 using galneTra.Platform.Standard.Models.Shared.Enums;
-using galneTra.Platform.Standard.Models.Technical;
 
 namespace galneTra.UI.Desktop.Shared.Extensions.Reactive;
 
@@ -20,11 +19,10 @@ using galneTra.Platform.Standard.Http;
 using galneTra.Platform.Standard.Models;
 using galneTra.Platform.Standard.Models.Definition.Shared;
 using galneTra.Platform.Standard.Models.Entities;
-using galneTra.Platform.Standard.Models.Items;
-using galneTra.Platform.Standard.Models.Items.Enums;
-using galneTra.Platform.Standard.Models.Items.Page;
 using galneTra.Platform.Standard.Models.Processing;
 using System.Reactive;
+using System.Reactive.Disposables;
+using Disposable = galneTra.Platform.Standard.Constructs.Types.Disposable;
 
 /// <summary>
 /// A reactive list view model that exposes a flat observable collection

@@ -9,6 +9,8 @@ using galneTra.Platform.Standard.Models;
 using galneTra.Platform.Standard.Models.Processing;
 using galneTra.Platform.Standard.Models.Shared.Enums;
 using galneTra.Academics.WPF.Shared.Logging;
+using System.Reactive.Disposables;
+using Disposable = galneTra.Platform.Standard.Constructs.Types.Disposable;
 
 namespace galneTra.UI.Desktop.Shared.Extensions.Reactive;
 

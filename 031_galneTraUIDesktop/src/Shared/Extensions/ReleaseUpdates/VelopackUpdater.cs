@@ -164,7 +164,7 @@ namespace galneTra.UI.Desktop.Shared.Extensions.ReleaseUpdates
 				{
 					App.Ask(
 						string.Format(R.New_updates_are_available__0_Restart_galneTra_to_apply_updates_, Environment.NewLine),
-						$"{Platform.Standard.Lang.AppName} v{_updateInfo.TargetFullRelease?.Version?.ToString() ?? "unknown"}",
+						$"{galneTra.Platform.Standard.Lang.AppName} v{_updateInfo.TargetFullRelease?.Version?.ToString() ?? "unknown"}",
 						R.Restart.ToUpper(),
 						() =>
 						{

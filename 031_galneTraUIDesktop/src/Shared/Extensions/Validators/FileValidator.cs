@@ -4,6 +4,7 @@ using System.Windows.Controls;
 using galneTra.Academics.ViewModels.Resources;
 using galneTra.Academics.WPF.Shared;
 using galneTra.Platform.Standard.Extensions;
+using galneTra.Academics.WPF;
 
 namespace galneTra.UI.Desktop.Shared.Extensions.Validators;
 

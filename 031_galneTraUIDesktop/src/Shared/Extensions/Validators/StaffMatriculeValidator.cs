@@ -4,10 +4,7 @@ using galneTra.Platform.ViewModels.Hr.Staffs;
 using galneTra.Academics.ViewModels.Resources;
 using MaterialForms.Controls;
 using galneTra.Platform.Standard.Extensions;
-using galneTra.Platform.ViewModels.Announcements;
 using System.Threading.Tasks;
-using galneTra.UI.Desktop.Super.Features.Context;
-using galneTra.UI.Desktop.Agent.Features.Messages.Send;
 using galneTra.Platform.Standard.Models.Identifier;
 
 namespace galneTra.UI.Desktop.Shared.Extensions.Validators;

@@ -6,8 +6,6 @@ using MaterialForms.Controls;
 using galneTra.Platform.Standard.Models.Identifier;
 using galneTra.Platform.Standard.Extensions;
 using System.Threading.Tasks;
-using galneTra.UI.Desktop.Super.Features.Context;
-using galneTra.Academics.ViewModels.Branches.Teachings;
 using galneTra.Academics.ViewModels.Branches.Tracks;
 
 namespace galneTra.UI.Desktop.Shared.Extensions.Validators;

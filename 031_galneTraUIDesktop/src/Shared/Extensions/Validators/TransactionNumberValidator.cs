@@ -6,7 +6,6 @@ using MaterialForms.Controls;
 using galneTra.Platform.Standard.Extensions;
 using galneTra.Platform.Standard.Models.Identifier;
 using System.Threading.Tasks;
-using galneTra.UI.Desktop.Super.Features.Context;
 using galneTra.Platform.ViewModels.Finance;
 
 namespace galneTra.UI.Desktop.Shared.Extensions.Validators;

@@ -90,7 +90,7 @@ namespace galneTra.UI.Desktop.Workspaces.Charts.Finance {
             catch (Exception ex)
             {
                 Dispatcher.Invoke(() => UxState = UxState.Error);
-                Academics.WPF.Shared.Logging.WpfLogger.Log(ex);
+                galneTra.Academics.WPF.Shared.Logging.WpfLogger.Log(ex);
             }
         }
     }

@@ -10,7 +10,6 @@ using galneTra.Platform.Standard.Models.Identifier;
 using galneTra.Platform.Standard.Models.Shared.Enums;
 using galneTra.UI.Desktop.Shared.Extensions;
 using galneTra.App.Sdk;
-using galneTra.Platform.Standard.Interfaces;
 using galneTra.Platform.Standard.Models.Definition.Shared;
 using galneTra.Academics.WPF.Shared.Logging;
 

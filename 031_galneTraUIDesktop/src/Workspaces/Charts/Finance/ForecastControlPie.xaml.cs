@@ -4,7 +4,6 @@ using galneTra.Academics.WPF.Shared.Logging;
 using galneTra.App.Sdk.Campaigns;
 using galneTra.App.Sdk.Finances;
 using galneTra.Platform.Standard.Models.Definition.Shared;
-using galneTra.Platform.Standard.Models.Financial;
 using galneTra.Platform.Standard.Models.Identifier;
 using galneTra.Platform.Standard.Models.Shared.Enums;
 using galneTra.UI.Desktop.Shared.Components.Controls;
@@ -35,7 +34,7 @@ namespace galneTra.UI.Desktop.Workspaces.Charts.Finance
         [ObservableProperty]
         private UxState _uxState;
 
-        public DrawnLabelVisual Title { get; set; } = ChartHelpers.MakeTitle( Academics.ViewModels.Resources.R.Forecast___Control_by_End_of_Campaign );
+        public DrawnLabelVisual Title { get; set; } = ChartHelpers.MakeTitle( galneTra.Academics.ViewModels.Resources.R.Forecast___Control_by_End_of_Campaign );
 
         public ForecastControlPie()
         {

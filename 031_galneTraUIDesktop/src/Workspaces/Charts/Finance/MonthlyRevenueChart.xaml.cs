@@ -20,7 +20,7 @@ using SkiaSharp;
 namespace galneTra.UI.Desktop.Workspaces.Charts.Finance
 {
     [ObservableObject]
-    public partial class MonthlyRevenueChart : UserControl, Platform.Standard.Models.Definition.Shared.IRefresh
+    public partial class MonthlyRevenueChart : UserControl, galneTra.Platform.Standard.Models.Definition.Shared.IRefresh
     {
         public DrawnLabelVisual Title { get; set; }
         [ObservableProperty] private Id _campaignId;

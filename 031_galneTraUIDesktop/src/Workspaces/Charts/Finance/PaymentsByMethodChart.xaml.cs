@@ -7,7 +7,6 @@ using LiveChartsCore.Painting;
 using LiveChartsCore.SkiaSharpView;
 using LiveChartsCore.SkiaSharpView.Painting;
 using LiveChartsCore.SkiaSharpView.VisualElements;
-using galneTra.Academics.ViewModels.Finances.Invoices;
 using galneTra.Academics.ViewModels.Resources;
 using galneTra.Academics.WPF.Shared.Logging;
 using galneTra.App.Sdk.Finances;
@@ -20,6 +19,7 @@ using galneTra.UI.Desktop.Shared.Components.Controls;
 using galneTra.UI.Desktop.Shared.Extensions;
 using SkiaSharp;
 using ReactiveUI;
+using galneTra.Platform.Standard.Constructs;
 
 namespace galneTra.UI.Desktop.Workspaces.Charts.Finance;
 

@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using CommunityToolkit.Mvvm.ComponentModel;
 using galneTra.Academics.ViewModels;
 using galneTra.Academics.ViewModels.Finances.Shared;
-using galneTra.Academics.WPF.Shared.Collections;
 using galneTra.Academics.WPF.Shared.Logging;
 using galneTra.Academics.ViewModels.Resources;
 using galneTra.App.Sdk.Finances;

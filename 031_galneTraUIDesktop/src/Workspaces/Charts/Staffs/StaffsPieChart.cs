@@ -6,7 +6,6 @@ using galneTra.Platform.Standard.Models.Identifier;
 using galneTra.Platform.Standard.Models.Shared;
 using galneTra.UI.Desktop.Shared.Components.Controls;
 using galneTra.UI.Desktop.Shared.Extensions.Reactive;
-using galneTra.UI.Desktop.Shared.Extensions.Wpf;
 using Humanizer;
 using LiveChartsCore;
 using LiveChartsCore.Kernel;
@@ -21,6 +20,7 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using System.Windows.Media;
+using galneTra.Platform.Standard.Constructs;
 using Wpf = galneTra.UI.Desktop.Shared.Extensions.Wpf;
 
 namespace galneTra.UI.Desktop.Workspaces.Charts.Staffs;

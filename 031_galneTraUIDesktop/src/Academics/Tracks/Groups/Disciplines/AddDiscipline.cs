@@ -10,7 +10,6 @@ using galneTra.Academics.WPF.Shared.Logging;
 using galneTra.App.Sdk.Evaluations;
 using galneTra.App.Sdk.Studies;
 using galneTra.Platform.Standard;
-using galneTra.Platform.Standard.Bases.Definition.Web.JsonPatchs;
 using galneTra.Platform.Standard.Models.Identifier;
 using galneTra.Platform.Standard.Models.Shared.Enums;
 using galneTra.UI.Desktop.Shared.Components.Controls.Base;

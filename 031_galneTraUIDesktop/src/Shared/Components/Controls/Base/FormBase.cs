@@ -25,6 +25,7 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Input;
 using System.Windows.Media.Imaging;
+using Humanizer;
 using static galneTra.UI.Desktop.Shared.Extensions.Wpf;
 
 namespace galneTra.UI.Desktop.Shared.Components.Controls.Base;
