@@ -88,4 +88,47 @@ public class SecurityTests(ServerFixture server)
         Assert.Equal(HttpStatusCode.Forbidden, (await client.GetAsync("api/permission?entity=Account")).StatusCode);
         Assert.Equal(HttpStatusCode.Forbidden, (await client.GetAsync("api/backup_policies")).StatusCode);
     }
+
+    [Fact]
+    public async Task The_password_is_reset_with_the_signed_in_token_and_changed_by_a_patch()
+    {
+        var email = Email("reset");
+        using var client = await server.SignedInClient(email);
+        var id = (await Login(email)).GetProperty("id").GetString();
+
+        var reset = await client.PatchAsJsonAsync("api/account/reset_password", new { password = "Second1!x" });
+        Assert.Equal(HttpStatusCode.OK, reset.StatusCode);
+        Assert.Equal(HttpStatusCode.BadRequest, (await server.Client.PostAsJsonAsync("api/account/login", new { email, password = ServerFixture.Password })).StatusCode);
+        await Login(email, "Second1!x");
+
+        var patch = new HttpRequestMessage(HttpMethod.Patch, $"api/account?id={id}")
+        {
+            Content = new StringContent("""[{"op":"replace","path":"/password","value":"Third1!x"}]""", System.Text.Encoding.UTF8, "application/json-patch+json"),
+        };
+        Assert.Equal(HttpStatusCode.OK, (await client.SendAsync(patch)).StatusCode);
+        await Login(email, "Third1!x");
+    }
+
+    [Fact]
+    public async Task Forgot_password_answers_a_known_email_and_refuses_an_unknown_one()
+    {
+        var email = Email("forgot");
+        using var _ = await server.SignedInClient(email);
+        Assert.Equal(HttpStatusCode.OK, (await server.Client.PatchAsJsonAsync("api/account/forgot_password", new { email })).StatusCode);
+        Assert.Equal(HttpStatusCode.NotFound, (await server.Client.PatchAsJsonAsync("api/account/forgot_password", new { email = Email("unknown") })).StatusCode);
+    }
+
+    [Fact]
+    public async Task A_google_credential_that_does_not_validate_is_refused()
+    {
+        var response = await server.Client.PostAsJsonAsync("api/account/google_auth", new { credential = "not-a-google-id-token" });
+        Assert.Equal(HttpStatusCode.BadRequest, response.StatusCode);
+        Assert.Contains("Google", await response.Content.ReadAsStringAsync());
+    }
+
+    [Fact]
+    public void The_data_protection_keys_are_kept_in_the_local_data_folder()
+    {
+        Assert.NotEmpty(Directory.GetFiles(server.DataDirectory, "key-*.xml", SearchOption.AllDirectories));
+    }
 }
