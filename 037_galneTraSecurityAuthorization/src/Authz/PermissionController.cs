@@ -116,7 +116,7 @@ public class PermissionController(Factory factory) : GenericController(factory) 
 		[EnumeratorCancellation] CancellationToken token) {
 		Organization? organization = null;
 		if (queryFilter.MembershipId.NotEmpty()) {
-			var staff = await _repository.Of<Staff>(true).FirstOrDefaultAsync(e => e.Account.MembershipId == queryFilter.MembershipId, token);
+			var staff = await _repository.Of<Staff>(true).FirstOrDefaultAsync(e => e.Account.MembershipId == (long?)queryFilter.MembershipId, token);
 			organization = staff != null ? await _repository.Of<Organization>(true).Include(e => e.Parent)
 				.FirstOrDefaultAsync(e => e.Id == staff.OrganizationId, token) : null;
 		} else if (queryFilter.TeamId != null) {
@@ -142,8 +142,8 @@ public class PermissionController(Factory factory) : GenericController(factory) 
 				                                               e.Entity.Has(PermissionScope.Platform)))) &&
 			                                               e.Entity.Has(PermissionScope.Module));
 
-		if (await _repository.Of<Membership>().Include(e => e.SubGroups).Where(e => e.Id == queryFilter.MembershipId)
-			.Select(e => e.SubGroups).AnyAsync(e => e != null && e.Any(v => v.Id == queryFilter.MembershipId), token)) {
+		if (await _repository.Of<Membership>().Include(e => e.SubGroups).Where(e => e.Id == (long?)queryFilter.MembershipId)
+			.Select(e => e.SubGroups).AnyAsync(e => e.Any(v => v.Id == (long?)queryFilter.MembershipId), token)) {
 			yield return new() {
 				Entity = appModule.Entity
 			};

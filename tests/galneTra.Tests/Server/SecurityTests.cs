@@ -131,4 +131,42 @@ public class SecurityTests(ServerFixture server)
     {
         Assert.NotEmpty(Directory.GetFiles(server.DataDirectory, "key-*.xml", SearchOption.AllDirectories));
     }
+
+    /// <summary>Only the first account may create an organization (it is made its administrator), so this test has a
+    /// server and database of its own.</summary>
+    [Fact]
+    public async Task An_organization_administrator_grants_reads_and_denies_a_team_permission_and_reads_the_audit_trail()
+    {
+        var own = new ServerFixture();
+        await own.InitializeAsync();
+        try
+        {
+            await Administer(own);
+        }
+        finally
+        {
+            await own.DisposeAsync();
+        }
+    }
+
+    static async Task Administer(ServerFixture own)
+    {
+        using var client = await own.SignedInClient(Email("admin"));
+        var organization = await client.PostAsJsonAsync("api/organization", new { name = $"Security {Guid.NewGuid():N}" });
+        Assert.Equal(HttpStatusCode.Created, organization.StatusCode);
+        var organizationId = (await organization.Content.ReadFromJsonAsync<JsonElement>()).GetProperty("id").GetString();
+        var team = await client.PostAsJsonAsync($"api/team?organizationId={organizationId}", new { name = "Teachers", description = "Teachers" });
+        Assert.Equal(HttpStatusCode.Created, team.StatusCode);
+        var teamId = (await team.Content.ReadFromJsonAsync<JsonElement>()).GetProperty("id").GetString();
+
+        foreach (var (action, shown) in new[] { ("Read", "View"), ("Deny", "Deny") })
+        {
+            Assert.Equal(HttpStatusCode.OK, (await client.PatchAsync($"api/permission?team_id={teamId}&entity=School&action={action}", null)).StatusCode);
+            var permission = await client.GetFromJsonAsync<JsonElement>($"api/permission?team_id={teamId}&entity=School");
+            Assert.Equal(shown, permission.GetProperty("children")[0].GetProperty("action").GetString());
+        }
+
+        Assert.True(await client.GetFromJsonAsync<int>($"api/audit/count?organization_id={organizationId}") > 0);
+        Assert.Contains("\"Team\"", await client.GetStringAsync($"api/audit/dictionary?organization_id={organizationId}"));
+    }
 }

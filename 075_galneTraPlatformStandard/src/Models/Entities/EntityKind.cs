@@ -392,6 +392,19 @@ public class EntityKindSerializer : System.Text.Json.Serialization.JsonConverter
     {
         writer.WriteStringValue(value);
     }
+
+    /// <summary>
+    /// As a dictionary key (the audit dictionary is keyed by kind) the kind is its name.
+    /// </summary>
+    public override EntityKind ReadAsPropertyName(ref System.Text.Json.Utf8JsonReader reader, Type typeToConvert, System.Text.Json.JsonSerializerOptions options)
+    {
+        return reader.GetString();
+    }
+
+    public override void WriteAsPropertyName(System.Text.Json.Utf8JsonWriter writer, EntityKind value, System.Text.Json.JsonSerializerOptions options)
+    {
+        writer.WritePropertyName((string)value);
+    }
 }
 
 public class NewtonsoftEntityKindConverter : Newtonsoft.Json.JsonConverter<EntityKind>
