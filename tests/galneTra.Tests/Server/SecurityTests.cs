@@ -88,4 +88,85 @@ public class SecurityTests(ServerFixture server)
         Assert.Equal(HttpStatusCode.Forbidden, (await client.GetAsync("api/permission?entity=Account")).StatusCode);
         Assert.Equal(HttpStatusCode.Forbidden, (await client.GetAsync("api/backup_policies")).StatusCode);
     }
+
+    [Fact]
+    public async Task The_password_is_reset_with_the_signed_in_token_and_changed_by_a_patch()
+    {
+        var email = Email("reset");
+        using var client = await server.SignedInClient(email);
+        var id = (await Login(email)).GetProperty("id").GetString();
+
+        var reset = await client.PatchAsJsonAsync("api/account/reset_password", new { password = "Second1!x" });
+        Assert.Equal(HttpStatusCode.OK, reset.StatusCode);
+        Assert.Equal(HttpStatusCode.BadRequest, (await server.Client.PostAsJsonAsync("api/account/login", new { email, password = ServerFixture.Password })).StatusCode);
+        await Login(email, "Second1!x");
+
+        var patch = new HttpRequestMessage(HttpMethod.Patch, $"api/account?id={id}")
+        {
+            Content = new StringContent("""[{"op":"replace","path":"/password","value":"Third1!x"}]""", System.Text.Encoding.UTF8, "application/json-patch+json"),
+        };
+        Assert.Equal(HttpStatusCode.OK, (await client.SendAsync(patch)).StatusCode);
+        await Login(email, "Third1!x");
+    }
+
+    [Fact]
+    public async Task Forgot_password_answers_a_known_email_and_refuses_an_unknown_one()
+    {
+        var email = Email("forgot");
+        using var _ = await server.SignedInClient(email);
+        Assert.Equal(HttpStatusCode.OK, (await server.Client.PatchAsJsonAsync("api/account/forgot_password", new { email })).StatusCode);
+        Assert.Equal(HttpStatusCode.NotFound, (await server.Client.PatchAsJsonAsync("api/account/forgot_password", new { email = Email("unknown") })).StatusCode);
+    }
+
+    [Fact]
+    public async Task A_google_credential_that_does_not_validate_is_refused()
+    {
+        var response = await server.Client.PostAsJsonAsync("api/account/google_auth", new { credential = "not-a-google-id-token" });
+        Assert.Equal(HttpStatusCode.BadRequest, response.StatusCode);
+        Assert.Contains("Google", await response.Content.ReadAsStringAsync());
+    }
+
+    [Fact]
+    public void The_data_protection_keys_are_kept_in_the_local_data_folder()
+    {
+        Assert.NotEmpty(Directory.GetFiles(server.DataDirectory, "key-*.xml", SearchOption.AllDirectories));
+    }
+
+    /// <summary>Only the first account may create an organization (it is made its administrator), so this test has a
+    /// server and database of its own.</summary>
+    [Fact]
+    public async Task An_organization_administrator_grants_reads_and_denies_a_team_permission_and_reads_the_audit_trail()
+    {
+        var own = new ServerFixture();
+        await own.InitializeAsync();
+        try
+        {
+            await Administer(own);
+        }
+        finally
+        {
+            await own.DisposeAsync();
+        }
+    }
+
+    static async Task Administer(ServerFixture own)
+    {
+        using var client = await own.SignedInClient(Email("admin"));
+        var organization = await client.PostAsJsonAsync("api/organization", new { name = $"Security {Guid.NewGuid():N}" });
+        Assert.Equal(HttpStatusCode.Created, organization.StatusCode);
+        var organizationId = (await organization.Content.ReadFromJsonAsync<JsonElement>()).GetProperty("id").GetString();
+        var team = await client.PostAsJsonAsync($"api/team?organizationId={organizationId}", new { name = "Teachers", description = "Teachers" });
+        Assert.Equal(HttpStatusCode.Created, team.StatusCode);
+        var teamId = (await team.Content.ReadFromJsonAsync<JsonElement>()).GetProperty("id").GetString();
+
+        foreach (var (action, shown) in new[] { ("Read", "View"), ("Deny", "Deny") })
+        {
+            Assert.Equal(HttpStatusCode.OK, (await client.PatchAsync($"api/permission?team_id={teamId}&entity=School&action={action}", null)).StatusCode);
+            var permission = await client.GetFromJsonAsync<JsonElement>($"api/permission?team_id={teamId}&entity=School");
+            Assert.Equal(shown, permission.GetProperty("children")[0].GetProperty("action").GetString());
+        }
+
+        Assert.True(await client.GetFromJsonAsync<int>($"api/audit/count?organization_id={organizationId}") > 0);
+        Assert.Contains("\"Team\"", await client.GetStringAsync($"api/audit/dictionary?organization_id={organizationId}"));
+    }
 }
