@@ -208,6 +208,7 @@ public class TeamController : ApiController<Team, TeamModel, TeamCreateForm, Tea
     /// <param name="token"></param>
     /// <returns></returns>
     [Produces<NamedValue[]>]
+    [HttpGet("[action]/{teamId}")]
     public async IAsyncEnumerable<NamedValue> Members([FromRoute] Id teamId,
         [FromQuery] PagingFilter pagingFilter, [EnumeratorCancellation] CancellationToken token)
     {

@@ -259,8 +259,12 @@ namespace galneTra.Academics
       .Add<GroupActivity>(PermissionScope.None)
       .Add<Admission>(PermissionScope.None)
       .Add<Availability>(PermissionScope.None)
-      .Add<Paycheck>(PermissionScope.None)
-      .Add<Salary>(PermissionScope.None);
+      // Granted with the organization (Administrator grants the Organization scope): a paycheck
+      // or a salary belongs to the organization of its staff member.
+      .Add<Paycheck>(PermissionScope.Organization, null, null, async (entry, context, token) =>
+        await context.Set<galneTra.Platform.Models.Hr.Staff>().Where(e => e.Id == entry.StaffId).Select(e => (long?)e.OrganizationId).FirstOrDefaultAsync(token))
+      .Add<Salary>(PermissionScope.Organization, null, null, async (entry, context, token) =>
+        await context.Set<galneTra.Platform.Models.Hr.Staff>().Where(e => e.Id == entry.StaffId).Select(e => (long?)e.OrganizationId).FirstOrDefaultAsync(token));
     })
     {
     }

@@ -21,7 +21,10 @@ public class ModelMapper : Standard.Models.ModelMap
             StaffCreateForm,
             StaffUpdateForm>()
 		.Map<Staff, StaffModel>	(map => map
-			.ForMember(e => e.Status, e => e.MapFrom(e => e.ApprovalState())));
+			.ForMember(e => e.Status, e => e.MapFrom(e => e.ApprovalState())))
+		// A staff member's department, named after it (StaffController.Departments).
+		.Map<Staff, DepartmentModel>(map => map
+			.ForMember(e => e.Name, e => e.MapFrom(e => e.Department)));
        
 		// View models of Jobs 
 		Map<JobPosition,

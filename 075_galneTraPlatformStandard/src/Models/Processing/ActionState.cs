@@ -144,7 +144,8 @@ namespace galneTra.Platform.Standard.Models.Processing
         Everything = Write,
         ModifyContent = Update,
         Manage = Write,
-        REGISTERED = Default,
+        // A team's own membership (TeamController.Add): its members are registered to read it.
+        REGISTERED = Read,
     }
 
     /// <summary>
