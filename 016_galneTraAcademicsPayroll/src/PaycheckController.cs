@@ -2,7 +2,7 @@
  * Handles staff paychecks. Add checks a submitted form against the staff's last undeleted payday
  * and its salary lines, inserts the paycheck, and then links the staff's existing Salary entities
  * to it. Delete refuses while a later undeleted paycheck exists. Last and Next load the staff with
- * lazy loading and apply the date extensions. Preview asks PayrollService for a draft form that a
+ * their paychecks and apply the date extensions. Preview asks PayrollService for a draft form that a
  * client can send back to Add.
  */
 using galneTra.Platform.API;
@@ -125,7 +125,7 @@ public class PaycheckController : ApiController<Paycheck, PaycheckModel, Paychec
     /// undeleted paycheck.
     /// </summary>
     public Task<DateTimeOffset?> Last(Id staffId,CancellationToken token)
-        => _repository.Of<Staff>(true).WithLazyLoading()
+        => _repository.Of<Staff>(true).Include(e=>e.Paychecks)
                 .FirstAsync(staffId, token)
                 .Then(e=>e.LastPaycheck());
 
@@ -139,7 +139,7 @@ public class PaycheckController : ApiController<Paycheck, PaycheckModel, Paychec
     /// The result is null when there is no undeleted paycheck to count from.
     /// </summary>
     public Task<DateTimeOffset?> Next(Id staffId,CancellationToken token)
-        => _repository.Of<Staff>(true).WithLazyLoading()
+        => _repository.Of<Staff>(true).Include(e=>e.Paychecks)
                 .FirstAsync(staffId, token)
                 .Then(e=>e.NextPaycheck());
 }

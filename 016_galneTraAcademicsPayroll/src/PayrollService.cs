@@ -32,8 +32,9 @@ public class PayrollService:BaseAPI<Paycheck,PayrollService>
     {
         Staff staff = await _repository
             .Of<Staff>(true)
-            .WithLazyLoading()
-            .FirstAsync(staffId, token);
+            .Include(e => e.Paychecks)
+            .Include(e => e.Salaries)
+            .FirstAsync(e => e.Id == staffId, token);
 
         // A default payDay is replaced by the computed next payday. If there is none, it stays
         // default, and the check below then returns null.

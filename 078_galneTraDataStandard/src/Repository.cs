@@ -35,7 +35,7 @@ using Lang = galneTra.Platform.Standard.Lang;
 namespace galneTra.Data.Standard;
 
 /// <inheritdoc cref="IRepository{TEntity}" />
-public class Repository<TEntity> : BaseAPI, IRepository<TEntity> where TEntity : class, IRootEntity, IHaveId
+public class Repository<TEntity> : BaseAPI, IRepository<TEntity>, IAsyncEnumerable<TEntity> where TEntity : class, IRootEntity, IHaveId
 {
     private readonly DbContext _db;
     private readonly Lazy<IEnumerable<RepositoryInterceptor<TEntity>>> _interceptors;
@@ -1234,6 +1234,12 @@ public class Repository<TEntity> : BaseAPI, IRepository<TEntity> where TEntity :
     IEnumerator IEnumerable.GetEnumerator()
     {
         return _db.Set<TEntity>().AsQueryable().GetEnumerator();
+    }
+
+    /// <summary>Streams the set, so asynchronous queries (AsAsyncEnumerable, ToListAsync) can start from the repository itself.</summary>
+    IAsyncEnumerator<TEntity> IAsyncEnumerable<TEntity>.GetAsyncEnumerator(CancellationToken token)
+    {
+        return _db.Set<TEntity>().AsAsyncEnumerable().GetAsyncEnumerator(token);
     }
 
     /// <inheritdoc />

@@ -202,6 +202,9 @@ public class OrganizationTests(ServerFixture server, OrganizationServer own) : I
 
         var paycheck = await Json(await Post("api/paycheck", new { name = "November", staff_id = staffId, pay_day = "2026-11-30T00:00:00Z", salaries = new[] { new { id = Id(salary), name = "base pay", staff_id = staffId, amount = new { value = 1000, currency = "EUR" } } } }), HttpStatusCode.Created);
         Assert.Equal(1000, (await Json(await _admin.GetAsync($"api/paycheck?id={Id(paycheck)}"), HttpStatusCode.OK)).GetProperty("total").GetProperty("value").GetDecimal());
+        Assert.StartsWith("2026-11-30", (await Json(await _admin.GetAsync($"api/paycheck/last?staffId={staffId}"), HttpStatusCode.OK)).GetString());
+        // A later paycheck must come after the last one.
+        await Json(await Post("api/paycheck", new { name = "Again", staff_id = staffId, pay_day = "2026-11-15T00:00:00Z", salaries = new[] { new { id = Id(salary), name = "base pay", staff_id = staffId, amount = new { value = 1000, currency = "EUR" } } } }), HttpStatusCode.BadRequest);
         await Json(await _admin.DeleteAsync($"api/paycheck?id={Id(paycheck)}"), HttpStatusCode.OK);
 
         await Json(await _admin.DeleteAsync($"api/salary?id={Id(salary)}"), HttpStatusCode.OK);
