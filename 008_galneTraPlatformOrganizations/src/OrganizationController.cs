@@ -199,6 +199,10 @@ public partial class OrganizationController : ApiController<Organization, Organi
                 && form.LogoId.NotEmpty())
                 await _repository.Of<FileEntry>(true).EnsureExistAsync(form.LogoId, token);
 
+            // As in Add: an organization without an address gets an empty address id from the
+            // form's empty address; it is set back to default so it points at no address.
+            if (entry.AddressId.IsEmpty()) entry.AddressId = default;
+
             return Ok;
         }
     }

@@ -86,7 +86,8 @@ public class OrganizationTests(ServerFixture server, OrganizationServer own) : I
     {
         await Json(await _admin.DeleteAsync($"api/organization?id={_root}"), HttpStatusCode.BadRequest);
 
-        await Json(await Post("api/organization", new { name = "Horg Twin" }), HttpStatusCode.Created);
+        var twin = await Json(await Post("api/organization", new { name = "Horg Twin" }), HttpStatusCode.Created);
+        await Json(await Patch($"api/organization?id={Id(twin)}", "/description", "No address"), HttpStatusCode.OK);
         var twice = await Json(await Post("api/organization", new { name = "Horg Twin" }), HttpStatusCode.BadRequest);
         Assert.Contains("same name", twice.GetProperty("detail").GetString());
     }
