@@ -62,7 +62,9 @@ namespace galneTra.Platform.Finance
                     ArgumentNullException.ThrowIfNull(haveAccountBook, nameof(haveAccountBook));
 
                     var definition = dbEntry.Define();
-                    var organizationId = await definition.GetOrganizationById.Invoke(accountBookOptions.EntityId, repository.Db(), token);
+                    // Asked of the loaded entry: the by-id lookup hands the definitions a stub that
+                    // carries only the id, so a definition reading the entry's own OrganizationId got 0.
+                    var organizationId = await definition.GetOrganization.Invoke(dbEntry, repository.Db(), token);
                     ArgumentNullException.ThrowIfNull(organizationId, nameof(organizationId));
 
                     var organization = await repository

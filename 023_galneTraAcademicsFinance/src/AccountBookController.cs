@@ -23,7 +23,7 @@ public abstract class AccountBookController(IAccountBookService accountBooks, Fa
     {
         var entry = await _repository.Of<AccountBook>()
             .Include(e => e.Bank)
-            .FirstAsync(e => e.Id == id, token);
+            .FirstAsync(e => e.Id == (long)id, token);
 
         var canRead = await CanRead(entry);
 

@@ -187,15 +187,16 @@ public sealed partial class FinanceController : ApiController<Payment, PaymentMo
     public async IAsyncEnumerable<KeyValue<string, int>> StaffPerYear(Id schoolId,int numberOfYear, [EnumeratorCancellation] CancellationToken token)
     {
         // Staff of the school counted by the year they joined, the latest years first.
-        var query = from v in _repository.Of<Platform.Models.Hr.Staff>(true).Where(v=> v.SchoolId== (long)schoolId)
-                    group v by v.CreatedOn.Year into g
+        // The dates are grouped here: stored as ticks, their year cannot be read in SQL.
+        var joined = await _repository.Of<Platform.Models.Hr.Staff>(true).Where(v=> v.SchoolId== (long)schoolId).Select(v => v.CreatedOn).ToListAsync(token);
+        var club = from v in joined
+                    group v by v.Year into g
                     orderby g.Key descending
                     select new
                     {
                         Year = g.Key,
                         Total=g.Count(),
                     };
-        var club = await query.ToListAsync(token);
 
         foreach (var c in club.Take(numberOfYear))
             yield return new KeyValue<string, int>(c.Year.ToString(), c.Total);

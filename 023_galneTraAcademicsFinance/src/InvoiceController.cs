@@ -191,7 +191,7 @@ namespace galneTra.Academics.Finance
             {
                 // Rejects the update when a live payment plan with this id already has the
                 // invoice's name.
-                if (await _repository.Of<PaymentPlan>(true).AnyAsync(e => e.Name == entry.Name && e.Id == (long)entry.PaymentPlanId && e.DeletedOn == null, token))
+                if (await _repository.Of<PaymentPlan>(true).AnyAsync(e => e.Name == entry.Name && e.Id == entry.PaymentPlanId && e.DeletedOn == null, token))
                 {
                     return Error(galneTra.Academics.ViewModels.Resources.R.Fee_with_same_name_exist_for_this_bill);
                 }

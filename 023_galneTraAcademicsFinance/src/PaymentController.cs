@@ -184,9 +184,10 @@ public abstract class PaymentController : galneTra.Platform.API.ApiController<
 
     public async Task<PaymentPlanModel> Invoice(Id id, CancellationToken token)
     {
-        var entity = await _repository.WithLazyLoading(true).FirstAsync(id, token);
+        var entity = await _repository.Of<Payment>(true).Include(e => e.AccountBook).Include(e => e.Invoice).ThenInclude(e => e!.PaymentPlan).FirstAsync(e => e.Id == (long)id, token);
         await _authz.EnsureCanRead<Payment>(entity.AccountBook!.OrganizationId, token: token);
-        return this.Map<PaymentPlanModel>(entity);
+        // The plan the payment's invoice belongs to; none for a payment outside a plan.
+        return this.Map<PaymentPlanModel>(entity.Invoice?.PaymentPlan);
     }
 
     public async IAsyncEnumerable<KeyValue<DateTimeOffset, MoneyModel>> ByStudent([FromQuery] QueryFilter queryFilter,

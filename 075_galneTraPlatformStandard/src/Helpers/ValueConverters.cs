@@ -315,13 +315,12 @@ public class NullableIdToLongConverter() : ValueConverter<Id?, long>(v => v!.Val
 }
 
 /// <summary>
-/// Stores names in lower case, e.g. a member named Page becomes "page". Reading upper-cases the
-/// first letter before Enum.Parse, so this only round-trips member names whose only capital is the
-/// first letter. Unknown text throws.
+/// Stores names in lower case, e.g. a kind named Page becomes "page". Reading upper-cases the
+/// first letter back, so this only round-trips names whose only capital is the first letter.
 /// </summary>
 public class EntityKindToStringConverter() : ValueConverter<EntityKind, string>(
     v => v.ToString().ToLowerInvariant(),
-    v => (EntityKind)Enum.Parse(typeof(EntityKind), v.FirstCharToUpperInvariant()), false)
+    v => new EntityKind(v.FirstCharToUpperInvariant()), false)
 {
     public static ValueConverterInfo DefaultInfo { get; }
         = new(
