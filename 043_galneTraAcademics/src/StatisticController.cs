@@ -65,7 +65,7 @@ public class StatisticController : ApiController<StatisticController>
                 var definition = EntityKind.Get((EntityKind)entity) ?? throw new InvalidCastException(entity);
 
                 var value = await _factory.New<DbContext>().Set<IHaveOrganization>(definition.Type!)
-                    .Where(e => e.OrganizationId == organizationId)
+                    .Where(e => e.OrganizationId == (long)organizationId)
                     .CountAsync(token);
                 var total = new StatisticValue(Lang.Total, value, null, null, null);
                 return OkAt(new List<StatisticValue>(1) { total });
@@ -152,7 +152,7 @@ public class StatisticController : ApiController<StatisticController>
         if (await authz.Has<Staff>(organizationId, EntityAction.Read, token))
         {
             var seriesData = await repository.Of<Staff>().AsNoTracking()
-                    .Where(e => e.OrganizationId == organizationId && e.DeletedOn == null)
+                    .Where(e => e.OrganizationId == (long)organizationId && e.DeletedOn == null)
                     .GroupBy(e => e.Account.Gender)
                     .Select(e => new NamedValue
                     {
@@ -176,7 +176,7 @@ public class StatisticController : ApiController<StatisticController>
         if (await authz.Has<Staff>(organizationId, EntityAction.Read, token))
         {
             var results = await repository.Of<Staff>().AsNoTracking()
-                .Where(e => e.OrganizationId == organizationId && e.DeletedOn == null)
+                .Where(e => e.OrganizationId == (long)organizationId && e.DeletedOn == null)
                 .GroupBy(e => e.Approval!.Operation.State)
                 .Select(e => new NamedValue
                 {
@@ -200,7 +200,7 @@ public class StatisticController : ApiController<StatisticController>
         if (await authz.Has<Staff>(organizationId, EntityAction.Read, token))
         {
             var results = await repository.Of<Staff>().AsNoTracking()
-                .Where(e => e.OrganizationId == organizationId && e.DeletedOn == null)
+                .Where(e => e.OrganizationId == (long)organizationId && e.DeletedOn == null)
                 .GroupBy(e => e.Approval!.Operation.State == ActionState.Approved ? "Approved" : "Disapproved")
                 .Select(e => new NamedValue
                 {
@@ -224,7 +224,7 @@ public class StatisticController : ApiController<StatisticController>
         if (await authz.Has<Staff>(organizationId, EntityAction.Read, token))
         {
             var seriesData = await repository.Of<Staff>().AsNoTracking()
-                        .Where(e => e.OrganizationId == organizationId && e.DeletedOn == null && e.Department != null)
+                        .Where(e => e.OrganizationId == (long)organizationId && e.DeletedOn == null && e.Department != null)
                         .GroupBy(e => e.Department)
                         .Select(e => new NamedValue
                         {
@@ -245,7 +245,7 @@ public class StatisticController : ApiController<StatisticController>
     /// </summary>
     public async IAsyncEnumerable<KeyValue> StaffsByCampaign(Id campaignId, [EnumeratorCancellation] CancellationToken token)
     {
-        var campaign = await repository.Of<Campaign>().AsNoTracking().FirstOrDefaultAsync(e => e.Id == campaignId, token);
+        var campaign = await repository.Of<Campaign>().AsNoTracking().FirstOrDefaultAsync(e => e.Id == (long)campaignId, token);
         if (campaign is null)
             yield break;
 

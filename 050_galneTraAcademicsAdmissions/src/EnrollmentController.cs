@@ -153,7 +153,7 @@ public sealed partial class EnrollmentController : ApiController<Enrollment, Enr
 	public async Task<IActionResult> Level(Id studentId, DateTimeOffset? asOfDate, CancellationToken token)
 	{
 		var student = await _repository.Of<Student>(true)
-			.Where(s => s.Id == studentId)
+			.Where(s => s.Id == (long)studentId)
 			.Select(s => new { s.Id, s.AccountBookId, CurrentEnrollment = s.Enrollments.OrderByDescending(e => e.Group.Level).Select(e => new { e.Group.Level, e.GroupId }).FirstOrDefault() })
 			.FirstAsync(token);
 
@@ -249,7 +249,7 @@ public sealed partial class EnrollmentController : ApiController<Enrollment, Enr
 	[Produces<TreeNode>]
 	public async Task<IActionResult> Breakdown(Id campaignId, CancellationToken token)
 	{
-		var campaign = await _repository.Of<Enrollment>(true).Where(e => e.CampaignId == campaignId).Select(e => e.Campaign.Name).FirstOrDefaultAsync(token);
+		var campaign = await _repository.Of<Enrollment>(true).Where(e => e.CampaignId == (long)campaignId).Select(e => e.Campaign.Name).FirstOrDefaultAsync(token);
 		// The campaign id is converted to long so the query compares it with CampaignId as a plain
 		// value.
 		var campaignIndex = (long)campaignId;

@@ -81,8 +81,9 @@ public class SchoolController(OrganizationController organizations,
       },
       async errorResult =>
       {
-        await _repository.DeleteAsync(errorResult.Item2.Id, token).NoThrow();
-        await _repository.Of<Platform.Models.Organizations.Organization>(true).DeleteAsync(errorResult.Item2.OrganizationId, token).NoThrow();
+        // The entry is null when the form could not be mapped: nothing was written then.
+        await _repository.DeleteAsync(errorResult.Item2?.Id, token).NoThrow();
+        await _repository.Of<Platform.Models.Organizations.Organization>(true).DeleteAsync(errorResult.Item2?.OrganizationId, token).NoThrow();
         return errorResult.Item1;
       });
   }
@@ -131,7 +132,7 @@ public class SchoolController(OrganizationController organizations,
 
   public async Task<IActionResult> ByOrganization(Id organizationId, CancellationToken token)
   {
-    var entry = await _repository.Of<School>(true).Where(e => e.OrganizationId == organizationId)
+    var entry = await _repository.Of<School>(true).Where(e => e.OrganizationId == (long)organizationId)
       .Select(e => new { e.Id, e.OrganizationId })
       .FirstOrDefaultAsync(token);
     if (entry == null) return NotFound;
@@ -210,7 +211,7 @@ public class SchoolController(OrganizationController organizations,
   [HttpDelete("[action]/{schoolId}")]
   public async Task<IActionResult> ResetData(Id schoolId, CancellationToken token)
   {
-    var school = await _repository.Where(e => e.Id == schoolId)
+    var school = await _repository.Where(e => e.Id == (long)schoolId)
       .Select(e => new { e.Id, e.OrganizationId }).FirstOrDefaultAsync(token);
 
     _taskQueue.Enqueue<IDbFaker>((dbFaker, cancellationToken) =>

@@ -64,7 +64,7 @@ public class StudentController(Fake fakes, IFilesService files, AcademicService 
 
             return e;
         }),
-        async entry =>
+        onSucceeded: async entry =>
         {
             // The student book is a child of the organization book and only takes invoices and
             // subscriptions; payments and transfers in or out are turned off, so money for a
@@ -119,7 +119,7 @@ public class StudentController(Fake fakes, IFilesService files, AcademicService 
 
     public async Task<IActionResult> Get(Id id, CancellationToken token)
     {
-        return OkAt(await _repository.FirstEagerAsync(_repository.Include(_repository.Where(e => e.Id == id), e => new
+        return OkAt(await _repository.FirstEagerAsync(_repository.Include(_repository.Where(e => e.Id == (long)id), e => new
         {
             e.Account.Photo,
             e.Account.Address,
@@ -192,7 +192,7 @@ public class StudentController(Fake fakes, IFilesService files, AcademicService 
     public async IAsyncEnumerable<CampaignModel> Campaigns(Id studentId, [EnumeratorCancellation] CancellationToken token)
     {
         Student? student = await _repository
-            .Where<Student>(str => str.Id == studentId)
+            .Where<Student>(str => str.Id == (long)studentId)
             .FirstObjectAsync(token);
 
         // An unknown student yields an empty sequence rather than an error.
@@ -201,7 +201,7 @@ public class StudentController(Fake fakes, IFilesService files, AcademicService 
 
         // Campaigns are read without tracking because they are only projected to models, and
         // ordered by name for a stable listing.
-        List<long> campaignIds = await _repository.Of<galneTra.Academics.Models.Groups.Enrollment>(true).Where(e => e.StudentId == studentId).Select(e => e.CampaignId).ToListAsync(token);
+        List<long> campaignIds = await _repository.Of<galneTra.Academics.Models.Groups.Enrollment>(true).Where(e => e.StudentId == (long)studentId).Select(e => e.CampaignId).ToListAsync(token);
         List<Campaign> campaigns = await _repository.Of<Campaign>(true)
             .AsNoTracking()
             .Where(camp => campaignIds.Contains(camp.Id))

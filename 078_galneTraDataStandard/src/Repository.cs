@@ -1378,7 +1378,10 @@ public class Repository<TEntity> : BaseAPI, IRepository<TEntity> where TEntity :
                     if (entry == null)
                         return new Error(title: $"{Lang.Error_setting__1__Could_not_find_entity_with_id__2_.Replace("{1}", typeof(TEntity).Kind().GetName()).Replace("{2}", $"{entity.Id}")}", detail: null);
 
-                    var entryEntity = repository.Db().Entry(entry);
+                    // A row the context already tracks (added or read earlier in this request) is
+                    // set on that instance: a second instance with the same key cannot be attached.
+                    var entryEntity = repository.Db().ChangeTracker.Entries<TEntity>().FirstOrDefault(e => e.Entity.Id == entity.Id)
+                                      ?? repository.Db().Entry(entry);
                     var entityType = entry.GetType();
                     // Assumes at least one Set call. With no maps, _maps is null and this throws.
                     foreach (var map in _maps!)

@@ -28,11 +28,12 @@ using galneTra.Platform.Standard.Models.Definition;
 
 namespace galneTra.Platform.Models.Hr
 {
-	public partial class Staff : RootEntity<Staff>, IUserEntity<Account>, IApprovable, IHaveNumber, IHaveSchool
+	public partial class Staff : RootEntity<Staff>, IUserEntity<Account>, IApprovable, IHaveNumber, IHaveSchool<long?>
 	{
 		#region Attributes
 
-		public long SchoolId { get; set; }
+		/// <summary>Null for the staff of an organization that is not a school.</summary>
+		public long? SchoolId { get; set; }
 
 
 		/// <summary>

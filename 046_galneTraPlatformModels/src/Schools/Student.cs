@@ -19,7 +19,7 @@ namespace galneTra.Academics.Models.Schools;
 
 [Approvable]
 [Auditable]
-public partial class Student : RootEntity<Student>, IHaveAccount, IHaveSchool
+public partial class Student : RootEntity<Student>, IHaveAccount, IHaveSchool, IHaveNumber, galneTra.Platform.Models.Finance.Payments.Shared.IHaveAccountBook<long?>
 {
     /// <summary>
     /// This is null when no account is attached; the auto-include below makes queried students

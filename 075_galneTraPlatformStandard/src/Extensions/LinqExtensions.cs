@@ -53,7 +53,7 @@ public static class LinqExtensions
     {
         return (IQueryable<object>)context
             .GetType()
-            .GetMethod("Set")
+            .GetMethod("Set", Type.EmptyTypes)
             ?.MakeGenericMethod(type)
             .Invoke(context, null);
     }
@@ -62,7 +62,7 @@ public static class LinqExtensions
     {
         return (IQueryable<TIType>)context
             .GetType()
-            .GetMethod("Set")
+            .GetMethod("Set", Type.EmptyTypes)
             ?.MakeGenericMethod(type)
             .Invoke(context, null);
     }
