@@ -114,9 +114,9 @@ public class CampaignController(Factory factory) : ApiController<Campaign, Campa
         var terms = _repository.Of<Platform.Models.Organizations.Campaigns.Term>();
         // A null date returns all of the period's terms; otherwise only terms whose range includes
         // the date, with both ends inclusive.
-        await foreach (var term in terms.Query<Platform.ViewModels.Organizations.Campaigns.Terms.TermModel>(null, null, campaign =>
+        await foreach (var term in terms.Query<Platform.ViewModels.Organizations.Campaigns.Terms.TermModel>(null, null, null, campaign =>
             campaign
-                   .Where(term => term.CampaignId == campaignId && (!date.HasValue || term.StartOn <= date) &&
+                   .Where(term => term.CampaignId == (long)campaignId && (!date.HasValue || term.StartOn <= date) &&
                    (!date.HasValue || term.EndsOn >= date))
                    .OrderByDescending(c => c.EndsOn), token))
         {

@@ -138,6 +138,8 @@ public class AcademicsTests(ServerFixture server)
         var sections = await Lines(await client.GetAsync($"api/sections?organization_id={organizationId}"));
         var listed = Assert.Single(sections, e => Id(e) == Id(section));
         Assert.Equal("First term", listed.GetProperty("campaigns")[0].GetProperty("terms")[0].GetProperty("name").GetString());
+        Assert.Equal("First term", Assert.Single(await Lines(await client.GetAsync($"api/campaign/terms?campaignId={Id(campaign)}&date=2026-10-01T00:00:00Z"))).GetProperty("name").GetString());
+        Assert.Empty(await Lines(await client.GetAsync($"api/campaign/terms?campaignId={Id(campaign)}&date=2027-03-01T00:00:00Z")));
     }
 
     [Fact]
