@@ -106,6 +106,7 @@ namespace galneTra.Academics.Studies
             return await OkAsync();
         });
 
+        [HttpPost("{id}/{roomId}")]
         public async Task<IActionResult> Add(Id id, Id roomId, CancellationToken token)
         {
             var room = await _repository.Of<Room>().FirstOrDefaultAsync(a => a.Id == roomId, token);
@@ -133,6 +134,7 @@ namespace galneTra.Academics.Studies
             return await OkAsync();
         }
 
+        [HttpDelete("{id}/{roomId}")]
         public async Task<IActionResult> Delete(Id id, Id roomId, CancellationToken token)
         {
             var room = await _repository.Of<Room>().FirstOrDefaultAsync(a => a.Id == roomId, token);

@@ -18,6 +18,7 @@ public class ClassController(Factory factory) : ApiController<Class, ClassModel,
     /// </summary>
     public Task<IActionResult> Delete(Id id, CancellationToken token) => DeleteAsync((long?)id);
     public Task<ClassModel> Get(Id id, CancellationToken token) => GetAsync<ClassModel>((long)id);
+    [HttpGet("{disciplineId}/{activityId}")]
     public async Task<IActionResult> Get(Id disciplineId, Id activityId, CancellationToken token)
     {
         // The two ids are passed as a pair in this order, so swapping disciplineId and activityId

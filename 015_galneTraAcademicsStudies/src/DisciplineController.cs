@@ -203,7 +203,7 @@ public class DisciplineController(Platform.Standard.Constructs.Types.Factory fac
 		[EnumeratorCancellation] CancellationToken token)
 	{
 		foreach (string? discipline in _repository.Of<Discipline>(true)
-			.Where(e => !e.StudyLanguage.IsEmpty()).Select(
+			.Where(e => !string.IsNullOrWhiteSpace(e.StudyLanguage)).Select(
 				m => m.StudyLanguage).Distinct())
 			yield return discipline;
 		yield return R.English;

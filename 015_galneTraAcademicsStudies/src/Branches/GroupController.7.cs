@@ -18,6 +18,8 @@ namespace galneTra.Academics.Studies.Branches;
 public partial class GroupController : ApiController<Group, GroupModel, GroupCreateForm, GroupUpdateForm, GroupController>
 {
     /// <inheritdoc />
+    // Its own route: by MVC's name it would be "get", which Get(id) answers.
+    [HttpGet("get_async")]
     public async IAsyncEnumerable<GroupModel> GetAsync([FromQuery] GroupFilter? queryFilter, [EnumeratorCancellation] CancellationToken token)
     {
         // When TrackId is null, Entity Framework Core turns the comparison into an IS NULL test,

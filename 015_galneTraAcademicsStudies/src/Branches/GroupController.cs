@@ -11,7 +11,7 @@ using galneTra.Academics.ViewModels.Branches.Tracks;
 using galneTra.Academics.ViewModels.Studies.Enums;
 using galneTra.Platform.API;
 using System.Linq.Expressions;
-using Dapper;
+using galneTra.Academics.Models.Schedules;
 using galneTra.Platform.Models.Organizations;
 using galneTra.Platform.Models.Organizations.Campaigns;
 using galneTra.Platform.Standard.Constructs.Types;
@@ -226,143 +226,67 @@ public partial class GroupController(Factory factory) : ApiController<Group, Gro
     }
 
     //# GROUP THREE
+    // The tree is read from this database's tracks, groups, courses and schedules (the tables of
+    // the older schema's teaching assignments are not here).
     public async IAsyncEnumerable<TrackGroupsModel> GroupThree([FromQuery] QueryFilter queryFilter,
         [EnumeratorCancellation] CancellationToken token)
     {
-        var campaignId = (long?)queryFilter.CampaignId ?? 0;
-        var schoolId = (long?)queryFilter.SchoolId ?? 0;
+        var campaignId = (long?)queryFilter.CampaignId;
+        var schoolId = (long?)queryFilter.SchoolId;
 
-        // Both queries share this join chain. Rows with no classroom, term link, track or group
-        // are dropped by the inner joins, so a teaching assignment without a classroom yields
-        // nothing.
-        const string select =
-            """
-            SELECT 
-            	system_group.group_id,
-            	system_group.group_name AS "Group",
-            	Track.record_id AS "TrackId",
-            	Track.track_name AS "Track",
-            	Campaign.record_id AS "CampaignId",
-            	Campaign.campaign_name AS "Campaign",
-            	Classroom.CLASSROOM_ID AS "ClassroomId",
-            	Classroom.CLASSROOM_NAME AS "Classroom"
-            FROM SIMS_CLASS_STAFF AS assignment
-            INNER JOIN SIMS_CLASSES AS section ON assignment.CLASS_ID = section.CLASS_ID
-            INNER JOIN SIMS_CLASSROOM AS Classroom ON section.CLASSROOM_ID = Classroom.CLASSROOM_ID 
-            INNER JOIN SIMS_CLASSROOM_CAMPAIGN AS campaign_reference ON Classroom.CLASSROOM_ID = campaign_reference.CLASSROOM_ID
-            INNER JOIN SIMS_INSTITUTION_CAMPAIGN AS Campaign ON campaign_reference.CAMPAIGN_ID = Campaign.record_id
-            INNER JOIN msts_staff ON assignment.STAFF_ID = msts_staff.record_id
-            INNER JOIN system_profile ON msts_staff.profile_id = system_profile.profile_id
-            INNER JOIN SIMS_INSTITUTION_TRACK AS Track ON Classroom.track_id = Track.record_id
-            INNER JOIN SIMS_INSTITUTION_CAMPAIGN AS campaign_catalog ON Track.track_campaign = campaign_catalog.record_id
-            INNER JOIN system_group ON Classroom.CLASSROOM_GROUP = system_group.group_id
-            """;
+        // The school's tracks, each with its groups; a term keeps the groups with an enrollment
+        // in it.
+        var tracks = await _repository.Of<Track>().AsQueryable()
+            .Where(t => schoolId == null || t.SchoolId == schoolId)
+            .Include(t => t.EducationSystem)
+            .Include(t => t.Groups.Where(g => campaignId == null || g.Enrollments.Any(e => e.CampaignId == campaignId)))
+            .OrderBy(t => t.Name)
+            .ToListAsync(token);
 
-        // The tuple match is ordered from most specific to least, so a scope of (0, 0) filters on
-        // the account alone. Parameters @p0 and @p1 are always passed but only appear in the
-        // matching clause. Example: schoolId 5, campaignId 0 picks the school-only branch.
-        var prefix = (schoolId, campaignId) switch
-        {
-            (0, 0) =>
-                @"WHERE assignment.STAFF_ID in (SELECT memb.record_id FROM SIMS_STAFF_AFFILIATION memb WHERE [memb].[account_id] = @p2)",
-
-            (_, 0) =>
-                @"WHERE assignment.STAFF_ID in (SELECT memb.record_id FROM SIMS_STAFF_AFFILIATION memb WHERE [memb].[school_id] = @p0
-                AND [memb].[account_id] = @p2)",
-
-            (0, _) =>
-                @"WHERE assignment.STAFF_ID in (SELECT memb.record_id FROM SIMS_STAFF_AFFILIATION memb WHERE [memb].[campaign_id] = @p1 
-                AND [memb].[account_id] = @p2)",
-
-            (_, _) =>
-                @"WHERE assignment.STAFF_ID in (SELECT memb.record_id FROM SIMS_STAFF_AFFILIATION memb WHERE [memb].[school_id] = @p0 
-                AND [memb].[campaign_id] = @p1
-                AND [memb].[account_id] = @p2)",
-        };
-
-        // The connection is fetched raw from the context and used outside Entity Framework, so it
-        // must be open before the query runs.
-        await _repository.Db().Database.OpenConnectionAsync(token);
-
-        var rows = await _repository.Db().Database.GetDbConnection()
-            .QueryAsync<TrackGroupsModel>(select + prefix, new { p0 = schoolId, p1 = campaignId, p2 = _account!.Id });
-
-        // The rows are fully materialized by QueryAsync before anything is yielded, so the
-        // cancellation token is not observed during the query.
-        foreach (var entry in rows)
-        {
-            yield return entry;
-        }
+        foreach (var track in tracks)
+            yield return TrackGroups(track);
     }
 
     public async IAsyncEnumerable<TrackGroupsModel> StaffGroupThree([FromQuery] QueryFilter queryFilter,
         [EnumeratorCancellation] CancellationToken token)
     {
-        var campaignId = (long?)queryFilter.CampaignId ?? 0;
-        var schoolId = (long?)queryFilter.SchoolId ?? 0;
+        var campaignId = (long?)queryFilter.CampaignId;
+        var schoolId = (long?)queryFilter.SchoolId;
+        var accountId = _account!.Id;
 
-        // This model keeps no homeroom or focused affiliation (nor an instructor kind) for a
-        // member, so no member is focused.
-        const bool isFocused = false;
+        // Every group the caller's account teaches at the school: a group is taught when one of
+        // its courses' disciplines has a schedule whose teacher is the caller.
+        var taught = _repository.Of<Schedule>().AsQueryable()
+            .Where(s => s.Teacher!.AccountId == accountId)
+            .Select(s => s.DisciplineId);
 
-        // Only added when a term is in scope; with CampaignId 0 the @p1 parameter is still sent
-        // but the clause does not reference it.
-        var campaignClause = campaignId > 0
-            ? "AND campaign_reference.CAMPAIGN_ID = @p1" : string.Empty;
+        var tracks = await _repository.Of<Track>().AsQueryable()
+            .Where(t => schoolId == null || t.SchoolId == schoolId)
+            .Where(t => t.Groups.Any(g => g.Courses.Any(c => taught.Contains(c.DisciplineId))
+                && (campaignId == null || g.Enrollments.Any(e => e.CampaignId == campaignId))))
+            .Include(t => t.EducationSystem)
+            .Include(t => t.Groups.Where(g => g.Courses.Any(c => taught.Contains(c.DisciplineId))
+                && (campaignId == null || g.Enrollments.Any(e => e.CampaignId == campaignId))))
+            .OrderBy(t => t.Name)
+            .ToListAsync(token);
 
-        var staffClause = string.Empty;
-
-
-        // The group, term and instructor clauses apply only to a focused staff member or
-        // instructor. Everyone else gets every group they teach at the school, because
-        // campaignClause and staffClause are only spliced in here.
-        var groupClause = isFocused
-            ? $"AND Classroom.CLASSROOM_GROUP = @p2 {campaignClause} {staffClause}"
-            : string.Empty;
-
-        var select =
-            $"""
-            SELECT 
-            	system_group.group_id,
-            	system_group.group_name AS "Group",
-            	Track.record_id AS "TrackId",
-            	Track.track_name AS "Track",
-            	Campaign.record_id AS "CampaignId",
-            	Campaign.campaign_name AS "Campaign",
-            	Classroom.CLASSROOM_ID AS "ClassroomId",
-            	Classroom.CLASSROOM_NAME AS "Classroom"
-            FROM SIMS_CLASS_STAFF AS assignment
-            INNER JOIN SIMS_CLASSES AS section ON assignment.CLASS_ID = section.CLASS_ID
-            INNER JOIN SIMS_CLASSROOM AS Classroom ON section.CLASSROOM_ID = Classroom.CLASSROOM_ID 
-            INNER JOIN SIMS_CLASSROOM_CAMPAIGN AS campaign_reference ON Classroom.CLASSROOM_ID = campaign_reference.CLASSROOM_ID
-            INNER JOIN SIMS_INSTITUTION_CAMPAIGN AS Campaign ON campaign_reference.CAMPAIGN_ID = Campaign.record_id
-            INNER JOIN msts_staff ON assignment.STAFF_ID = msts_staff.record_id
-            INNER JOIN system_profile ON msts_staff.profile_id = system_profile.profile_id
-            INNER JOIN SIMS_INSTITUTION_TRACK AS Track ON Classroom.track_id = Track.record_id
-            INNER JOIN SIMS_INSTITUTION_CAMPAIGN AS campaign_catalog ON Track.track_campaign = campaign_catalog.record_id
-            INNER JOIN system_group ON Classroom.CLASSROOM_GROUP = system_group.group_id
-            WHERE 
-            campaign_catalog.INSTITUTION_ID = @p0
-            AND system_profile.account_id = @p3
-            AND msts_staff.EMPLOYEE_EXTERNAL = 0
-            {groupClause}
-            """;
-
-        await _repository.Db().Database.OpenConnectionAsync(token);
-
-        // p2 (the affiliation's group) is only referenced when groupClause is present.
-        var rows = await _repository.Db().Database.GetDbConnection()
-            .QueryAsync<TrackGroupsModel>(select, new
-            {
-                p0 = schoolId,
-                p1 = campaignId,
-                p2 = (long?)null,
-                p3 = _account!.Id,
-            });
-
-        foreach (var entry in rows)
-        {
-            yield return entry;
-        }
+        foreach (var track in tracks)
+            yield return TrackGroups(track);
     }
+
+    private TrackGroupsModel TrackGroups(Track track) => new()
+    {
+        Id = track.Id,
+        Name = track.Name,
+        EducationSystem = track.EducationSystem is null ? null : Map<ViewModels.Branches.EducationSystems.EducationSystemModel>(track.EducationSystem),
+        Groups = new(track.Groups.OrderBy(g => g.Level).ThenBy(g => g.Name).Select(g => new GroupModel
+        {
+            Id = g.Id,
+            Name = g.Name,
+            Number = g.Number,
+            Description = g.Description,
+            Level = g.Level,
+            TrackId = g.TrackId,
+        })),
+    };
 }

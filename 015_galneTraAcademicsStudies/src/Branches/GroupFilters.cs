@@ -1,13 +1,16 @@
+using galneTra.Platform.Standard.Models;
 using Microsoft.AspNetCore.Mvc;
 
 namespace galneTra.Academics.Studies.Branches;
 
 /// <summary>
-/// Query of GroupController.Index: the school whose tracks are listed and an optional campaign.
+/// Query of GroupController.Index (snake_case names, as QueryFilter): the school whose tracks are listed and an optional campaign.
 /// </summary>
 public record FilterForm
 {
+    [FromQueryCase(nameof(SchoolId))]
     public Id? SchoolId { get; set; }
+    [FromQueryCase(nameof(CampaignId))]
     public Id? CampaignId { get; set; }
 }
 
@@ -16,6 +19,7 @@ public record FilterForm
 /// </summary>
 public record GroupFilter
 {
+    [FromQueryCase(nameof(TrackId))]
     public Id? TrackId { get; set; }
 }
 
@@ -25,7 +29,9 @@ public record GroupFilter
 /// </summary>
 public record GroupIdFilter
 {
+    [FromQueryCase(nameof(CampaignId))]
     public Id? CampaignId { get; set; }
+    [FromQueryCase(nameof(StaffId))]
     public Id? StaffId { get; set; }
 }
 

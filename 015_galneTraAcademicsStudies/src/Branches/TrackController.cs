@@ -65,7 +65,7 @@ public class TrackController : ApiController<Track, TrackModel, TrackCreateForm,
 
     public Task<IActionResult> Delete(Id id, CancellationToken token) => DeleteAsync(id, async entry =>
     {
-        return default!;
+        return Ok;
     });
 
     public Task<TrackModel> Get(Id id, CancellationToken token) => GetAsync<TrackModel>(id,
@@ -160,7 +160,10 @@ public class TrackController : ApiController<Track, TrackModel, TrackCreateForm,
         // The combined mask passes a track only when every flag of its own category lies inside
         // Higher Education or Vocational Training; by the rules of HasFlag, a category value of
         // zero also passes.
-        var tracks = await _repository.AsQueryable().Include(e => e.EducationSystem).Where(v => v.SchoolId == schoolId && category.HasFlag(v.EducationSystem!.Category)).ToListAsync(token);
+        // Categories are stored by name, so the flag test runs on the loaded tracks (in SQL it
+        // would AND two names); a track without an education system has no diploma.
+        var tracks = (await _repository.AsQueryable().Include(e => e.EducationSystem).Where(v => v.SchoolId == schoolId).ToListAsync(token))
+            .Where(v => v.EducationSystem is not null && category.HasFlag(v.EducationSystem.Category)).ToList();
         string[] diplomaTitles = [.. tracks.Select(v =>
             {
                 var eduSys = v.EducationSystem!;

@@ -116,7 +116,7 @@ public class AssiduityController : ApiController<Assiduity, AssiduityModel, Assi
         if (!authorized) return Forbid;
 
         existing.IsExcused = isExcused;
-        return await base.UpdateAsync(ticketId, new JsonPatchDocument<AssiduityModel>().Replace(e => e.IsExcused, isExcused));
+        return await base.UpdateAsync(ticketId, new JsonPatchDocument<AssiduityUpdateForm>().Replace(e => e.IsExcused, isExcused));
     }
 
     public async IAsyncEnumerable<AssiduityModel> Query(
@@ -234,7 +234,9 @@ public class AssiduityController : ApiController<Assiduity, AssiduityModel, Assi
         var organizationId = await GetOrganizationId<Schedule>(scheduleId);
         var canRead = await _authz.CanRead<Assiduity>(organizationId, null, token);
 
+        // Tracked, since the includes run into the courses' auto-included discipline (a cycle).
         var entries = await _repository.Of<Assiduity>(true)
+            .AsTracking()
             .Include(e => e.Schedule)
             .ThenInclude(e => e.Discipline)
             .ThenInclude(e => e.Courses)
@@ -334,7 +336,7 @@ public class AssiduityController : ApiController<Assiduity, AssiduityModel, Assi
     {
         WithLazyLoading(true);
         return _schedules.Schedules(queryFilter)
-            .Sum(e => e.Absents(queryFilter).Count());
+            .AsEnumerable().Sum(e => e.Absents(queryFilter).Count());
     }
 
     public async Task<double> StaffAttendanceRate([FromQuery] QueryFilter queryFilter, CancellationToken token)
@@ -360,7 +362,7 @@ public class AssiduityController : ApiController<Assiduity, AssiduityModel, Assi
         return group == null
             ? 0
             : _schedules.Schedules(queryFilter)
-                .Sum(e => e.Tardiness(queryFilter).Count());
+                .AsEnumerable().Sum(e => e.Tardiness(queryFilter).Count());
     }
 
     public async Task<double> StaffTardinessRate([FromQuery] QueryFilter queryFilter, CancellationToken token)
@@ -400,7 +402,7 @@ public class AssiduityController : ApiController<Assiduity, AssiduityModel, Assi
     {
         WithLazyLoading(true);
         return _schedules.Schedules(queryFilter)
-            .Sum(s => s.Absents(queryFilter).Count());
+            .AsEnumerable().Sum(s => s.Absents(queryFilter).Count());
     }
 
     public async Task<double> StudentAttendanceRate([FromQuery] QueryFilter queryFilter, CancellationToken token)
@@ -426,7 +428,7 @@ public class AssiduityController : ApiController<Assiduity, AssiduityModel, Assi
         return group == null
             ? 0
             : _schedules.Schedules(queryFilter)
-                .Sum(s => s.Tardiness(queryFilter).Count());
+                .AsEnumerable().Sum(s => s.Tardiness(queryFilter).Count());
     }
 
     public async Task<double> StudentTardinessRate([FromQuery] QueryFilter queryFilter, CancellationToken token)
@@ -486,7 +488,7 @@ public class AssiduityController : ApiController<Assiduity, AssiduityModel, Assi
         var group = await _repository.Of<Group>(true).WithLazyLoading(true)
             .FirstOrDefaultAsync(queryFilter.GroupId, token);
         return _schedules.Schedules(queryFilter)
-            .Sum(e => e.Absents(queryFilter).Count());
+            .AsEnumerable().Sum(e => e.Absents(queryFilter).Count());
     }
 
     public async Task<double> GroupAttendanceRate([FromQuery] QueryFilter queryFilter, CancellationToken token)
@@ -509,7 +511,7 @@ public class AssiduityController : ApiController<Assiduity, AssiduityModel, Assi
         var group = await _repository.Of<Group>(true).WithLazyLoading(true)
             .FirstOrDefaultAsync(queryFilter.GroupId, token);
         return _schedules.Schedules(queryFilter)
-            .Sum(e => e.Tardiness(queryFilter).Count());
+            .AsEnumerable().Sum(e => e.Tardiness(queryFilter).Count());
     }
 
     public async Task<double> GroupTardinessRate([FromQuery] QueryFilter queryFilter, CancellationToken token)
@@ -536,14 +538,14 @@ public class AssiduityController : ApiController<Assiduity, AssiduityModel, Assi
     {
         WithLazyLoading(true);
         return _schedules.DisciplineSchedules(queryFilter)
-            .Sum(e => e.Absents(queryFilter).Count());
+            .AsEnumerable().Sum(e => e.Absents(queryFilter).Count());
     }
 
     public async Task<int> DisciplineTardinessCount([FromQuery] QueryFilter queryFilter, CancellationToken token)
     {
         WithLazyLoading(true);
         return _schedules.DisciplineSchedules(queryFilter)
-            .Sum(e => e.Tardiness(queryFilter).Count());
+            .AsEnumerable().Sum(e => e.Tardiness(queryFilter).Count());
     }
 
     public async Task<double> DisciplineTardinessRate([FromQuery] QueryFilter queryFilter, CancellationToken token)
@@ -580,7 +582,7 @@ public class AssiduityController : ApiController<Assiduity, AssiduityModel, Assi
     {
         WithLazyLoading(true);
         return _schedules.Schedules(queryFilter)
-            .Sum(e => e.Absents(queryFilter).Count());
+            .AsEnumerable().Sum(e => e.Absents(queryFilter).Count());
     }
 
     public async Task<double> DisciplineAttendanceRate([FromQuery] QueryFilter queryFilter, CancellationToken token)
@@ -592,7 +594,7 @@ public class AssiduityController : ApiController<Assiduity, AssiduityModel, Assi
     {
         WithLazyLoading(true);
         return _schedules.Schedules(queryFilter)
-            .Sum(e => e.Absents(queryFilter).Count());
+            .AsEnumerable().Sum(e => e.Absents(queryFilter).Count());
     }
 
     public async Task<double> StaffDisciplineAttendanceRate([FromQuery] QueryFilter queryFilter, CancellationToken token)
@@ -625,7 +627,8 @@ public class AssiduityController : ApiController<Assiduity, AssiduityModel, Assi
         return 0;
     }
 
-    public async Task<int> DisciplineAbsentsCount(Id accountId, [FromQuery] QueryFilter queryFilter,
+    [HttpGet("discipline_absent_count/{accountId}")]
+    public async Task<int> DisciplineAbsentCount(Id accountId, [FromQuery] QueryFilter queryFilter,
         CancellationToken token)
     {
         var account = await _repository.Of<Account>(true)

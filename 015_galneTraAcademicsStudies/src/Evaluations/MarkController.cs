@@ -189,7 +189,7 @@ public sealed class MarkController(
     public async IAsyncEnumerable<MarkModel> Query([FromQuery] QueryFilter queryFilter,
         [EnumeratorCancellation] CancellationToken token)
     {
-        var canRead = await CanRead(default);
+        var canRead = await CanRead(queryFilter.OrganizationId);
         var accountId = _account.Id;
 
         // A student reads its own marks; a reader with read access reads every mark.
@@ -265,7 +265,6 @@ public sealed class MarkController(
     public async IAsyncEnumerable<MarkModel> ByEvaluation(Id id, [EnumeratorCancellation] CancellationToken token)
     {
         var schedule = await _repository.Of<Schedule>(true).FirstAsync(id, token);
-        var gradingSystem = await grading.GetGradingSystem(new QueryFilter { ScheduleId = id }, token);
         var discipline = await _repository.Of<Discipline>(true).FirstOrDefaultAsync(schedule!.DisciplineId, token);
 
         await foreach (var entry in _repository.Of<Mark>(true)

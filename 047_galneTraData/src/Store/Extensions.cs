@@ -36,6 +36,10 @@ public static class Extensions
                 options.UseSqlServer(connectionStrings);
 
             options.AddInterceptors(provider.GetServices<SaveChangesInterceptor>());
+
+            // Navigations load on first use where a repository turns lazy loading on (WithLazyLoading); it stays
+            // off by default (Repository sets LazyLoadingEnabled = false).
+            options.UseLazyLoadingProxies(e => e.IgnoreNonVirtualNavigations());
         }, ServiceLifetime.Transient);
 
         return services

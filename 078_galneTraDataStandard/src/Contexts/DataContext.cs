@@ -54,6 +54,9 @@ public abstract class DataContext : IdentityDbContext<Account, IdentityRole<long
             .HaveConversion<IdToLongConverter>();
         configurationBuilder.Properties<Id?>()
             .HaveConversion<NullableIdToLongConverter>();
+        // Lets queries compare a long column with an Id value (the column is converted to Id).
+        configurationBuilder.DefaultTypeMapping<Id>()
+            .HasConversion<IdToLongConverter>();
 
         // SQLite cannot order or compare DateTimeOffset or decimal natively, so these map to UTC
         // ticks and double; double loses precision beyond about 15 significant digits.

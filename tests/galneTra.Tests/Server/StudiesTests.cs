@@ -1,0 +1,182 @@
+using System.Net;
+using System.Net.Http.Headers;
+using System.Net.Http.Json;
+using System.Text;
+using System.Text.Json.Nodes;
+using Xunit;
+
+namespace galneTra.Tests.Server;
+
+/// <summary>
+/// Studies (015) through the real routes: tracks, groups, disciplines and courses, activities, grading and
+/// attendance figures, each run by its own signed-up account in its own organization and school.
+/// </summary>
+[Collection("server")]
+public class StudiesTests(ServerFixture server)
+{
+    /// <summary>A signed-in client with an organization and a school of its own.</summary>
+    sealed record School(HttpClient Client, string OrganizationId, string SchoolId);
+
+    async Task<HttpClient> NewUser()
+    {
+        var email = $"studies-{Guid.NewGuid():N}@example.invalid";
+        var client = new HttpClient { BaseAddress = server.BaseAddress, Timeout = TimeSpan.FromSeconds(60) };
+        // Sign-up answers 400 while it still creates the account (another issue); logging in is what counts.
+        await client.PostAsJsonAsync("api/account/signup", new { email, password = "Passw0rd!x", firstName = "Stu", lastName = "Dies" });
+        var login = await Json(await client.PostAsJsonAsync("api/account/login", new { email, password = "Passw0rd!x" }));
+        client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", (string)login["token"]!);
+        return client;
+    }
+
+    async Task<School> NewSchool()
+    {
+        var client = await NewUser();
+        var school = await Json(await client.PostAsJsonAsync("api/school",
+            new { academy = "Academy", organization = new { name = $"Org {Guid.NewGuid():N}", description = "Studies" } }));
+        return new School(client, (string)school["organization_id"]!, (string)school["id"]!);
+    }
+
+    static async Task<JsonNode> Json(HttpResponseMessage response)
+    {
+        var text = await response.Content.ReadAsStringAsync();
+        Assert.True(response.IsSuccessStatusCode, $"{response.RequestMessage!.Method} {response.RequestMessage.RequestUri}: {(int)response.StatusCode} {text}");
+        return JsonNode.Parse(text)!;
+    }
+
+    /// <summary>The lines of a streamed (NDJSON) answer.</summary>
+    static async Task<List<JsonNode>> Lines(HttpClient client, string uri)
+    {
+        var response = await client.GetAsync(uri);
+        var text = await response.Content.ReadAsStringAsync();
+        Assert.True(response.IsSuccessStatusCode, $"GET {uri}: {(int)response.StatusCode} {text}");
+        return text.Split('\n', StringSplitOptions.RemoveEmptyEntries).Select(e => JsonNode.Parse(e)!).ToList();
+    }
+
+    static Task<HttpResponseMessage> Patch(HttpClient client, string uri, string path, object value) =>
+        client.PatchAsync(uri, new StringContent(new JsonArray(new JsonObject { ["op"] = "replace", ["path"] = path, ["value"] = JsonValue.Create(value) }).ToJsonString(),
+            Encoding.UTF8, "application/json-patch+json"));
+
+    static async Task<string> NewTrack(School s, string name, int gradingSystem = 6) => (string)(await Json(await s.Client.PostAsJsonAsync("api/track", new
+    {
+        name, school_id = s.SchoolId,
+        education_system = new { name = $"System {name}", level_name = "Form", duration = 7, level = "CycleTwo", study_system = "PerModule", grading_system_id = $"{gradingSystem}" },
+    })))["id"]!;
+
+    static async Task<string> NewGroup(School s, string trackId, string name, int level) =>
+        (string)(await Json(await s.Client.PostAsJsonAsync("api/group", new { name, level, capacity = 30, track_id = trackId })))["id"]!;
+
+    [Fact]
+    public async Task Tracks_are_created_read_counted_updated_and_deleted()
+    {
+        var s = await NewSchool();
+        var trackId = await NewTrack(s, "Sciences");
+        await NewGroup(s, trackId, "6e A", 1);
+        await NewGroup(s, trackId, "5e A", 2);
+
+        Assert.Equal("Sciences", (string)(await Json(await s.Client.GetAsync($"api/track?id={trackId}")))["name"]!);
+        Assert.Equal("1", await s.Client.GetStringAsync($"api/track/count?schoolId={s.SchoolId}"));
+        Assert.Single(await Lines(s.Client, $"api/tracks?school_id={s.SchoolId}"));
+        Assert.Equal("2", await s.Client.GetStringAsync($"api/track/groups_count?id={trackId}"));
+        Assert.Equal("{\"1\":1,\"2\":2}", await s.Client.GetStringAsync($"api/track/levels?id={trackId}"));
+        Assert.Equal("System Sciences en Sciences", (string)(await Lines(s.Client, $"api/track/diplomas?schoolId={s.SchoolId}")).Single()!);
+        Assert.Empty(await Lines(s.Client, $"api/track/track_rules?schoolId={s.SchoolId}"));
+
+        Assert.True((await Patch(s.Client, $"api/track?id={trackId}", "/name", "Letters")).IsSuccessStatusCode);
+        Assert.Equal("Letters", (string)(await Json(await s.Client.GetAsync($"api/track?id={trackId}")))["name"]!);
+
+        var other = await NewTrack(s, "Arts");
+        Assert.True((await s.Client.DeleteAsync($"api/track?id={other}")).IsSuccessStatusCode);
+        Assert.Equal("1", await s.Client.GetStringAsync($"api/track/count?schoolId={s.SchoolId}"));
+    }
+
+    [Fact]
+    public async Task A_track_name_is_unique_within_its_school()
+    {
+        var s = await NewSchool();
+        await NewTrack(s, "Sciences");
+        var again = await s.Client.PostAsJsonAsync("api/track", new { name = "Sciences", school_id = s.SchoolId });
+        Assert.False(again.IsSuccessStatusCode);
+        Assert.Equal("1", await s.Client.GetStringAsync($"api/track/count?schoolId={s.SchoolId}"));
+    }
+
+    [Fact]
+    public async Task Groups_are_listed_by_track_and_as_the_school_tree()
+    {
+        var s = await NewSchool();
+        var trackId = await NewTrack(s, "Sciences");
+        var a = await NewGroup(s, trackId, "6e A", 1);
+        var b = await NewGroup(s, trackId, "6e B", 1);
+
+        var group = await Json(await s.Client.GetAsync($"api/group?id={a}"));
+        Assert.Equal("6e A", (string)group["name"]!);
+        Assert.Equal(new[] { "6e A", "6e B" }, (await Lines(s.Client, $"api/group/by?track_id={trackId}")).Select(e => (string)e["name"]!).Order());
+        Assert.Equal(2, (await Lines(s.Client, $"api/groups?school_id={s.SchoolId}")).Count);
+        Assert.Equal(2, (await Lines(s.Client, $"api/group/get_async?track_id={trackId}")).Count);
+        Assert.Equal(a, (string)(await Json(await s.Client.GetAsync($"api/group/groups_dictionary?trackId={trackId}")))["6e A"]!);
+        Assert.StartsWith("G", await s.Client.GetStringAsync("api/group/next_number"));
+
+        var tree = (await Lines(s.Client, $"api/group/group_three?school_id={s.SchoolId}")).Single();
+        Assert.Equal("Sciences", (string)tree["name"]!);
+        Assert.Equal(2, tree["groups"]!.AsArray().Count);
+        // The caller teaches no group yet.
+        Assert.Empty(await Lines(s.Client, $"api/group/staff_group_three?school_id={s.SchoolId}"));
+
+        Assert.True((await Patch(s.Client, $"api/group?id={b}", "/name", "6e C")).IsSuccessStatusCode);
+        Assert.Equal("6e C", (string)(await Json(await s.Client.GetAsync($"api/group?id={b}")))["name"]!);
+        Assert.True((await s.Client.DeleteAsync($"api/group?id={b}")).IsSuccessStatusCode);
+        Assert.Single(await Lines(s.Client, $"api/group/by?track_id={trackId}"));
+    }
+
+    [Fact]
+    public async Task Disciplines_carry_their_courses_and_study_languages()
+    {
+        var s = await NewSchool();
+        var groupId = await NewGroup(s, await NewTrack(s, "Sciences"), "6e A", 1);
+        var discipline = await Json(await s.Client.PostAsJsonAsync("api/discipline", new
+        {
+            name = "Maths", sessions_per_week = 3, group_id = groupId, study_language = "Ewe",
+            courses = new[] { new { name = "Maths", weight = 2, group_id = groupId } },
+        }));
+        var disciplineId = (string)discipline["id"]!;
+
+        var course = (await Json(await s.Client.GetAsync($"api/discipline?id={disciplineId}")))["courses"]!.AsArray().Single()!;
+        Assert.Equal(2, (int)course["weight"]!);
+        Assert.Equal("Maths", (string)(await Json(await s.Client.GetAsync($"api/course/{groupId}/{disciplineId}")))["name"]!);
+        Assert.Single(await Lines(s.Client, $"api/courses?organization_id={s.OrganizationId}&group_id={groupId}"));
+        Assert.Contains("Ewe", (await Lines(s.Client, "api/discipline/study_languages")).Select(e => (string)e!));
+
+        Assert.True((await s.Client.DeleteAsync($"api/course/{groupId}/{disciplineId}")).IsSuccessStatusCode);
+        Assert.Empty(await Lines(s.Client, $"api/courses?organization_id={s.OrganizationId}&group_id={groupId}"));
+    }
+
+    [Fact]
+    public async Task Activities_are_seeded_created_and_refuse_an_unknown_room()
+    {
+        var s = await NewSchool();
+        Assert.NotEmpty(await Lines(s.Client, $"api/activity/seed?schoolId={s.SchoolId}"));
+
+        var activityId = (string)(await Json(await s.Client.PostAsJsonAsync("api/activity", new { name = "Football", school_id = s.SchoolId })))["id"]!;
+        Assert.Equal("Football", (string)(await Json(await s.Client.GetAsync($"api/activity?id={activityId}")))["name"]!);
+        Assert.Single(await Lines(s.Client, $"api/activities?organization_id={s.OrganizationId}"));
+        Assert.Empty(await Lines(s.Client, $"api/activity/rooms?activityId={activityId}"));
+        // Linking a room has its own route beside the activity's own add.
+        Assert.False((await s.Client.PostAsync($"api/activity/{activityId}/ZZZZ", null)).IsSuccessStatusCode);
+    }
+
+    [Fact]
+    public async Task Grading_systems_are_served()
+    {
+        var systems = await Lines(await NewUser(), "api/grading_systems");
+        Assert.Contains(systems, e => (int)e["max"]! == 20);
+    }
+
+    [Fact]
+    public async Task Attendance_figures_count_over_the_schedules()
+    {
+        var s = await NewSchool();
+        var groupId = await NewGroup(s, await NewTrack(s, "Sciences"), "6e A", 1);
+        Assert.Equal("0", await s.Client.GetStringAsync($"api/assiduity/student_absents_count?group_id={groupId}"));
+        Assert.Equal("0", await s.Client.GetStringAsync($"api/assiduity/group_tardiness_count?group_id={groupId}"));
+        Assert.Equal("0", await s.Client.GetStringAsync($"api/assiduity/discipline_absents_count?group_id={groupId}"));
+    }
+}
