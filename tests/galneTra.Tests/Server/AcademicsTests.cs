@@ -13,8 +13,10 @@ namespace galneTra.Tests.Server;
 /// so one principal (the first to add an organization on this server) adds every school of these tests.
 /// </summary>
 [Collection("server")]
-public class AcademicsTests(ServerFixture server)
+public class AcademicsTests(OwnServer own) : IClassFixture<OwnServer>
 {
+    readonly ServerFixture server = own.Server;
+
     const string Password = "Passw0rd!xyz";
     static readonly SemaphoreSlim Gate = new(1, 1);
     static HttpClient? _principal;

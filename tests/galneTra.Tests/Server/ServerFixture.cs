@@ -105,3 +105,14 @@ public sealed class ServerFixture : IAsyncLifetime
 
 [CollectionDefinition("server")]
 public class ServerCollection : ICollectionFixture<ServerFixture>;
+
+/// <summary>
+/// A server of the test class's own: the first organization on a server is its root, and later ones need the
+/// root's write rights, so classes that build their own organizations run apart from the shared server.
+/// </summary>
+public sealed class OwnServer : IAsyncLifetime
+{
+    public ServerFixture Server { get; } = new();
+    public Task InitializeAsync() => Server.InitializeAsync();
+    public Task DisposeAsync() => Server.DisposeAsync();
+}

@@ -12,12 +12,25 @@ namespace galneTra.Tests.Server;
 /// attendance figures, each run by its own signed-up account in its own organization and school.
 /// </summary>
 [Collection("server")]
-public class StudiesTests(ServerFixture server)
+public class StudiesTests(OwnServer own) : IClassFixture<OwnServer>
 {
+    readonly ServerFixture server = own.Server;
+
     /// <summary>A signed-in client with an organization and a school of its own.</summary>
     sealed record School(HttpClient Client, string OrganizationId, string SchoolId);
 
+    static readonly SemaphoreSlim Gate = new(1, 1);
+    static HttpClient? _principal;
+
+    /// <summary>The server's first account: only it may add organizations (the first is the root).</summary>
     async Task<HttpClient> NewUser()
+    {
+        await Gate.WaitAsync();
+        try { return _principal ??= await SignUp(); }
+        finally { Gate.Release(); }
+    }
+
+    async Task<HttpClient> SignUp()
     {
         var email = $"studies-{Guid.NewGuid():N}@example.invalid";
         var client = new HttpClient { BaseAddress = server.BaseAddress, Timeout = TimeSpan.FromSeconds(60) };
