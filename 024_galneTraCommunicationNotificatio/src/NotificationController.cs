@@ -82,7 +82,7 @@ namespace galneTra.Communication.Notifications
             var notification = await _repository.Include(e => e.Operation)
                                                  .Include(e => e.Account)
                                                  .Where(e => e.AccountId == _account.Id
-                                                             && e.OperationId == operationId)
+                                                             && e.OperationId == (long)operationId)
                                                  .OrderByDescending(e => e.Operation.EditedOn)
                                                  .FirstOrDefaultAsync(token);
 

@@ -79,7 +79,7 @@ public class ProviderController(Factory factory) :
 
     public async Task<IActionResult> SetDefault(Id providerId, CancellationToken token)
     {
-        var entry = await _repository.FirstOrDefaultAsync(providerId, token);
+        var entry = await _repository.WithTracking().FirstOrDefaultAsync(providerId, token);
         if (entry is null)
         {
             return OkAt(Lang.Provider_not_found);

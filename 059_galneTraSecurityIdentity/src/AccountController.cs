@@ -281,7 +281,7 @@ public partial class AccountController : ApiController<Account, AccountModel, Ac
 			return NotFound;
 
 		var message = await _emails.Value.Enqueue(
-			account.Id, EmailTemplate.PasswordReset, token);
+			account.Id, EmailTemplate.ForgetPassword, token);
 
 		if (message.Succeeded)
 		{

@@ -1372,9 +1372,11 @@ public class Repository<TEntity> : BaseAPI, IRepository<TEntity> where TEntity :
                 try
                 {
                     if (_id == null) firstId = entity.Id;
-                    // Each row is reloaded without tracking, then its entry is obtained, so only
-                    // the set properties are marked modified.
-                    var entry = await _repository.WithoutTracking().FirstOrDefaultAsync(entity.Id, token);
+                    // Each row is reloaded without tracking (or, when the context already tracks
+                    // it, that instance is taken, since a second one could not be attached), then
+                    // its entry is obtained, so only the set properties are marked modified.
+                    var entry = repository.Db().ChangeTracker.Entries<TEntity>().FirstOrDefault(e => e.Entity.Id == entity.Id)?.Entity
+                                ?? await _repository.WithoutTracking().FirstOrDefaultAsync(entity.Id, token);
                     if (entry == null)
                         return new Error(title: $"{Lang.Error_setting__1__Could_not_find_entity_with_id__2_.Replace("{1}", typeof(TEntity).Kind().GetName()).Replace("{2}", $"{entity.Id}")}", detail: null);
 

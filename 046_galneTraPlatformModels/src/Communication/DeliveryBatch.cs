@@ -161,7 +161,7 @@ public class DeliveryItem: RootEntity<DeliveryItem>, IHaveName, IHaveDelivery<lo
 /// <summary>
 /// The settings for an SMTP-style provider in an organization.
 /// </summary>
-public class EmailServiceProvider: RootEntity<EmailServiceProvider>, IHaveName, IHaveDescription
+public class EmailServiceProvider: RootEntity<EmailServiceProvider>, IHaveName, IHaveDescription, IHaveOrganization<long>
 {
 	public long OrganizationId { get; set; }
 

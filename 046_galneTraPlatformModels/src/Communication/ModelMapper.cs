@@ -2,6 +2,7 @@ using galneTra.Platform.Models.Communication.Socials;
 using galneTra.Platform.Standard.Models;
 using galneTra.Platform.ViewModels.Communication.Deliveries;
 using galneTra.Platform.ViewModels.Communication.FeedBacks;
+using galneTra.Platform.ViewModels.Communication.ServiceProviders;
 
 namespace galneTra.Platform.Models.Communication;
 
@@ -15,5 +16,6 @@ public class ModelMapper : ModelMap
 	{
 		Map<FeedBack, FeedBackModel, FeedBackCreateForm, FeedBackUpdateForm>();
         Map<DeliveryItem, DeliveryItemModel, DeliveryItemCreateForm, DeliveryItemUpdateForm>();
+        Map<EmailServiceProvider, ServiceProviderModel>();
 	}
 }

@@ -28,11 +28,14 @@ using galneTra.Platform.Standard.Models.Definition;
 
 namespace galneTra.Platform.Models.Hr
 {
-	public partial class Staff : RootEntity<Staff>, IUserEntity<Account>, IApprovable, IHaveNumber, IHaveSchool
+	public partial class Staff : RootEntity<Staff>, IUserEntity<Account>, IApprovable, IHaveNumber, IHaveSchool<long?>
 	{
 		#region Attributes
 
-		public long SchoolId { get; set; }
+		/// <summary>
+		/// Null for staff of an organization that no school has yet (the organization's first staff).
+		/// </summary>
+		public long? SchoolId { get; set; }
 
 
 		/// <summary>

@@ -316,12 +316,12 @@ public class NullableIdToLongConverter() : ValueConverter<Id?, long>(v => v!.Val
 
 /// <summary>
 /// Stores names in lower case, e.g. a member named Page becomes "page". Reading upper-cases the
-/// first letter before Enum.Parse, so this only round-trips member names whose only capital is the
-/// first letter. Unknown text throws.
+/// first letter before EntityKind.Parse, which matches the known kinds ignoring case. Unknown text
+/// throws.
 /// </summary>
 public class EntityKindToStringConverter() : ValueConverter<EntityKind, string>(
     v => v.ToString().ToLowerInvariant(),
-    v => (EntityKind)Enum.Parse(typeof(EntityKind), v.FirstCharToUpperInvariant()), false)
+    v => EntityKind.Parse(v.FirstCharToUpperInvariant(), null), false)
 {
     public static ValueConverterInfo DefaultInfo { get; }
         = new(

@@ -34,7 +34,8 @@ public sealed class ServerFixture : IAsyncLifetime
         return ((IPEndPoint)listener.LocalEndpoint).Port;
     }
 
-    public Process Start(Uri url, string environment = "Development")
+    /// <param name="variables">Environment variables set last (settings as ASPNETCORE_Section__Key, or another data folder).</param>
+    public Process Start(Uri url, string environment = "Development", IReadOnlyDictionary<string, string>? variables = null)
     {
         var start = new ProcessStartInfo("dotnet", [AppDll, "--urls", url.ToString()])
         {
@@ -46,6 +47,7 @@ public sealed class ServerFixture : IAsyncLifetime
         start.Environment["ASPNETCORE_Auth__Jwt__Secret"] = JwtSecret;
         start.Environment["XDG_DATA_HOME"] = DataDirectory;
         start.Environment["HOME"] = DataDirectory;
+        foreach (var (name, value) in variables ?? new Dictionary<string, string>()) start.Environment[name] = value;
         var process = Process.Start(start)!;
         process.OutputDataReceived += (_, e) => { lock (Log) Log.Add(e.Data); };
         process.ErrorDataReceived += (_, e) => { lock (Log) Log.Add(e.Data); };

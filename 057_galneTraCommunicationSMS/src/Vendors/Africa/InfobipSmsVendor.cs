@@ -42,9 +42,9 @@ public class InfobipSmsVendor : BaseAPI<InfobipSmsVendor>, ISmsVendor
             // The profile secret is sent as an "App" authorization header and profile.From is the
             // sender; the from argument only appears in the error detail.
             var message = await _httpClient.To(_smsSetting.Value.InfoBip.Uri, "/sms/2/text/advanced").WithHeader("Authorization", $"App {profile.Secret}")
-                                  .WithBody(new { messages = new[] { new { sender = profile.From, destinations = new[] { new { to = number } }, content = body } } })
+                                  .WithBody(System.Text.Json.JsonSerializer.SerializeToNode(new { messages = new[] { new { sender = profile.From, destinations = new[] { new { to = number } }, content = body } } }))
                                   .With(cancellation)
-                                  .PostAsync<InfobipSmsResult>();
+                                  .PostAsync<InfobipSmsResult>(string.Empty);
             // An empty Messages array throws and is reported as a failure rather than a success.
             var result = message.Messages.First();
             delivery.Reference = result.MessageId;

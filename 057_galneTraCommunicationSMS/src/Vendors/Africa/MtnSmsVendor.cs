@@ -49,13 +49,13 @@ public class MtnSmsVendor(ISetting<BusinessSetting> businessSetting, ISetting<Sm
 
       // The recipient number doubles as the client correlator, so two sends to the same number
       // carry the same correlator.
-      var response = await httpClient.To(smsSetting.Value.Mtn.Uri, "/messages/sms/outbound").WithBearerToken(token.AccessToken).WithBody(new
+      var response = await httpClient.To(smsSetting.Value.Mtn.Uri, "/messages/sms/outbound").WithBearerToken(token.AccessToken).WithBody(System.Text.Json.JsonSerializer.SerializeToNode(new
       {
         senderAddress = from,
         receiverAddress = new[] { number },
         message = body,
         clientCorrelator = number
-      }).With(cancellation).PostAsync<MtnSmsResult>(string.Empty);
+      })).With(cancellation).PostAsync<MtnSmsResult>(string.Empty);
 
       // Success is judged by the status code inside the response body rather than by the HTTP
       // status alone.

@@ -1,0 +1,314 @@
+using System.Diagnostics;
+using System.Net;
+using System.Net.Http.Headers;
+using System.Net.Http.Json;
+using System.Text.Json;
+using galneTra.Communication.Mailer.Vendors;
+using galneTra.Communication.SMS;
+using galneTra.Communication.SMS.Vendors.Africa;
+using galneTra.Communication.Standard.Settings;
+using galneTra.Platform.Models.Geo;
+using galneTra.Platform.Standard.Constructs.Types;
+using galneTra.Platform.Standard.Culture;
+using galneTra.Platform.Standard.Http;
+using galneTra.Platform.Standard.Models.Definition.Entities;
+using galneTra.Platform.Standard.Models.Processing;
+using galneTra.Platform.Standard.Models.Settings;
+using galneTra.Platform.Standard.Models.Shared.Enums;
+using galneTra.Platform.Models.Communication;
+using Microsoft.Extensions.DependencyInjection;
+using Xunit;
+
+namespace galneTra.Tests.Server;
+
+/// <summary>
+/// Notifications, chats, e-mail, SMS and feedback (issue 12). The e-mail and SMS gateways are the stand-in server
+/// (stubs/galneTra.StandIns), started once for this class with a server of its own pointed at them (Emailing:Infobip,
+/// Sdk:Uri) in its own data folder, whose first account creates the first organization (the platform's owner); the SMS
+/// vendors, which no route reaches, are built the way the server's CommunicationModule registers them.
+/// </summary>
+[Collection("server")]
+public class CommunicationTests(ServerFixture server, CommunicationTests.Gateways gateways) : IClassFixture<CommunicationTests.Gateways>
+{
+    const string Uganda = "+256 772 123456";
+
+    async Task<(HttpClient Client, string Email)> SignUp(Uri baseAddress, string name)
+    {
+        using var anonymous = new HttpClient { BaseAddress = baseAddress };
+        var email = $"{name}-{Guid.NewGuid():N}@example.org";
+        var signup = await anonymous.PostAsJsonAsync("api/account/signup", new { email, password = "Passw0rd!x", firstName = "Comm", lastName = "Tester" });
+        Assert.Equal(HttpStatusCode.OK, signup.StatusCode);
+        var login = await anonymous.PostAsJsonAsync("api/account/login", new { email, password = "Passw0rd!x" });
+        var token = (await login.Content.ReadFromJsonAsync<JsonElement>()).GetProperty("token").GetString();
+        var client = new HttpClient { BaseAddress = baseAddress, Timeout = TimeSpan.FromSeconds(60) };
+        client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", token);
+        return (client, email);
+    }
+
+    async Task<HttpClient> SignedIn(string name) => (await SignUp(server.BaseAddress, name)).Client;
+
+    /// <summary>The owner of this class's own server and the id of the organization it created.</summary>
+    Task<(HttpClient Owner, long OrganizationId)> Owner() => gateways.Owner(server, this);
+
+    static async Task<T> Eventually<T>(Func<Task<T>> read, Func<T, bool> done, int seconds = 30)
+    {
+        var deadline = DateTime.UtcNow.AddSeconds(seconds);
+        var value = await read();
+        while (!done(value) && DateTime.UtcNow < deadline)
+        {
+            await Task.Delay(250);
+            value = await read();
+        }
+        return value;
+    }
+
+    [Fact]
+    public async Task The_notification_routes_answer_for_the_signed_in_account()
+    {
+        // A new account has no notifications: an organization's operations reach its readers only once the listener
+        // of the notification module has expanded them, after the organization's permissions are granted.
+        using var client = await SignedIn("notified");
+        Assert.Equal("", (await client.GetStringAsync("api/notifications")).Trim());
+        Assert.Equal(0, await client.GetFromJsonAsync<int>("api/notification/count"));
+        Assert.Equal(HttpStatusCode.Created, (await client.GetAsync("api/notification/read")).StatusCode);
+        Assert.Equal(HttpStatusCode.NotFound, (await client.GetAsync("api/notification/by?operationId=1")).StatusCode);
+        Assert.Equal(HttpStatusCode.Unauthorized, (await server.Client.GetAsync("api/notifications")).StatusCode);
+    }
+
+    [Fact]
+    public async Task Chats_need_a_parent_entity_and_messages_a_text()
+    {
+        using var client = await SignedIn("chat");
+        var chat = await client.PostAsJsonAsync("api/chat", new { membership = new { } });
+        Assert.Equal(HttpStatusCode.BadRequest, chat.StatusCode);
+        Assert.Contains("Entity is required", await chat.Content.ReadAsStringAsync());
+
+        var message = await client.PostAsJsonAsync("api/message", new { text = " " });
+        Assert.Equal(HttpStatusCode.BadRequest, message.StatusCode);
+        Assert.Contains("Message text cannot be empty", await message.Content.ReadAsStringAsync());
+    }
+
+    [Fact]
+    public async Task An_organizations_email_providers_are_added_read_without_password_made_default_and_deleted()
+    {
+        var (client, organizationId) = await Owner();
+        async Task<string> Add(string name)
+        {
+            var added = await client.PostAsJsonAsync("api/provider", new { name, provider = "SendGrid", login = "apikey", password = "secret", organization_id = organizationId });
+            Assert.Equal(HttpStatusCode.Created, added.StatusCode);
+            return (await added.Content.ReadFromJsonAsync<JsonElement>()).GetProperty("id").GetString()!;
+        }
+        Task<JsonElement> Get(string id) => client.GetFromJsonAsync<JsonElement>($"api/provider?id={id}");
+        bool IsDefault(JsonElement provider) => provider.TryGetProperty("is_enabled", out var enabled) && enabled.GetBoolean();
+
+        string first = await Add("First"), second = await Add("Second");
+        var read = await Get(first);
+        Assert.Equal("", read.GetProperty("password").GetString());
+        Assert.Equal("smtp.SendGrid.com", read.GetProperty("server").GetString());
+        Assert.False(IsDefault(read));
+
+        Assert.Equal(HttpStatusCode.OK, (await client.GetAsync($"api/provider/set_default?providerId={second}")).StatusCode);
+        Assert.True(IsDefault(await Get(second)));
+        Assert.Equal(HttpStatusCode.OK, (await client.GetAsync($"api/provider/set_default?providerId={first}")).StatusCode);
+        Assert.True(IsDefault(await Get(first)));
+        Assert.False(IsDefault(await Get(second)));
+
+        Assert.Equal(HttpStatusCode.OK, (await client.DeleteAsync($"api/provider?id={second}")).StatusCode);
+        Assert.Equal(HttpStatusCode.NoContent, (await client.GetAsync($"api/provider?id={second}")).StatusCode);
+    }
+
+    [Fact]
+    public async Task A_forgotten_password_queues_the_reset_email_where_a_vendor_is_configured()
+    {
+        using var unconfigured = await SignedIn("unconfigured");
+        Assert.False(await unconfigured.GetFromJsonAsync<bool>("api/email/is_configured"));
+
+        var (owner, _) = await Owner();
+        var (client, email) = await SignUp(owner.BaseAddress!, "forgot");
+        using var _ = client;
+        Assert.True(await client.GetFromJsonAsync<bool>("api/email/is_configured"));
+        var forgot = await client.PatchAsJsonAsync("api/account/forgot_password", new { email });
+        Assert.Equal(HttpStatusCode.OK, forgot.StatusCode);
+        var unknown = await client.PatchAsJsonAsync("api/account/forgot_password", new { email = "nobody-" + email });
+        Assert.Equal(HttpStatusCode.NotFound, unknown.StatusCode);
+    }
+
+    [Fact]
+    public async Task Feedback_is_accepted_anonymously()
+    {
+        var sent = await server.Client.PostAsJsonAsync("api/feed_back", new { general_satisfaction = "Good", problems = "None", email = "visitor@example.org" });
+        Assert.Equal(HttpStatusCode.Created, sent.StatusCode);
+    }
+
+    [Fact]
+    public async Task The_infobip_and_azure_email_vendors_deliver_to_their_gateways()
+    {
+        var emailing = new EmailingSetting
+        {
+            Infobip = new InfobipSetting { Uri = gateways.At("infobip"), Secret = "infobip-key" },
+            AzureCommunication = new AzureCommunicationSetting { Key = gateways.At("azure").AbsoluteUri, Secret = Convert.ToBase64String("azure-key"u8.ToArray()) },
+        };
+        using var services = Services(emailing);
+        var factory = services.GetRequiredService<Factory>();
+        Address from = new() { Name = "School", Email = "school@example.org" }, to = new() { Name = "Ann", Email = $"ann-{Guid.NewGuid():N}@example.org" };
+
+        Assert.True((await new InfobipVendor(emailing, factory).SendAsync("Infobip subject", "<p>Infobip</p>", from, to)).IsOk());
+        Assert.True((await new AzureCommunicationVendor(emailing, factory).SendAsync("Azure subject", "<p>Azure</p>", from, to)).IsOk());
+
+        var kept = (await gateways.Read("emails")).Where(e => e.GetProperty("to").GetString() == to.Email).ToList();
+        Assert.Equal(["infobip", "azure"], kept.Select(e => e.GetProperty("gateway").GetString()));
+        Assert.Equal(["Infobip subject", "Azure subject"], kept.Select(e => e.GetProperty("subject").GetString()));
+
+        // A gateway that refuses the key comes back as a failed result, not an exception.
+        emailing.Infobip.Secret = " ";
+        Assert.True((await new InfobipVendor(emailing, factory).SendAsync("s", "b", from, to)).IsFailure());
+    }
+
+    [Fact]
+    public async Task Each_sms_vendor_sends_through_its_gateway()
+    {
+        var number = "+25677" + Random.Shared.Next(1000000, 9999999);
+        var sms = SmsSettings();
+        using var services = Services(new EmailingSetting(), sms);
+        var vendors = new Dictionary<SmsProvider, Func<Task<ActionDelivery>>>
+        {
+            [SmsProvider.InfoBip] = () => services.GetRequiredService<InfobipSmsVendor>().Send(number, "", "Infobip text", default),
+            [SmsProvider.KingSmsPro] = () => services.GetRequiredService<KingSmsProVendor>().Send(number, "", "King text", default),
+            [SmsProvider.Mtn] = () => services.GetRequiredService<MtnSmsVendor>().Send(number, "", "Mtn text", default),
+            [SmsProvider.Twilio] = () => services.GetRequiredService<TwilioSmsVendor>().Send(number, null, "Twilio text", default),
+        };
+        foreach (var (vendor, send) in vendors)
+        {
+            sms.Profiles[0].Vendor = vendor;
+            var delivery = await send();
+            Assert.True(delivery.State != ActionState.Failed, $"{vendor}: {delivery.Error?.Detail}");
+        }
+
+        var kept = (await gateways.Read("sms")).Where(e => e.GetProperty("to").GetString()!.EndsWith(number[4..])).ToList();
+        Assert.Equal(["infobip", "kingsmspro", "mtn", "twilio"], kept.Select(e => e.GetProperty("gateway").GetString()));
+        Assert.Equal(["Infobip text", "King text", "Mtn text", "Twilio text"], kept.Select(e => e.GetProperty("body").GetString()));
+    }
+
+    [Fact]
+    public async Task An_sms_is_refused_unless_its_number_is_valid_its_country_in_a_profile_and_its_text_one_part()
+    {
+        using var services = Services(new EmailingSetting(), SmsSettings());
+        var sms = services.GetRequiredService<SmsService>();
+        DeliveryItem Item(string phone, string body) => new() { SmsDetails = new SmsDeliveryDetails { PhoneNumber = phone, Body = body } };
+
+        var valid = Item(Uganda, "Hello");
+        Assert.True((await sms.Validate(valid, default)).IsOk());
+        Assert.Equal(Country.UGA, valid.SmsDetails.Country);
+
+        Assert.True((await sms.Validate(Item("12345", "Hello"), default)).IsFailure());            // no country
+        Assert.True((await sms.Validate(Item("+33 6 12 34 56 78", "Hello"), default)).IsFailure()); // France: in no profile
+        Assert.True((await sms.Validate(Item(Uganda, new string('a', 161)), default)).IsFailure()); // two parts
+        Assert.True((await sms.Validate(Item(Uganda, ""), default)).IsFailure());
+        Assert.Equal((162, 2), sms.CalculateLength(new string('{', 81)));
+    }
+
+    SmsSetting SmsSettings() => new()
+    {
+        InfoBip = new InfobipSetting { Uri = gateways.At("infobip") },
+        KingSmsPro = new KingSmsProSetting { Uri = gateways.At("kingsmspro") },
+        Mtn = new MtnSetting { Uri = gateways.At("mtn"), Aauth2Uri = gateways.At("mtn/oauth2/token") },
+        Twilio = new TwillioSetting { Uri = gateways.At("twilio") },
+        Profiles = [new SmsSetting.SmsProfileSetting { Vendor = SmsProvider.InfoBip, From = "+256700000000", Key = "AC-key", Secret = "secret", Countries = [Country.UGA] }],
+    };
+
+    /// <summary>The services the vendors take, as the server registers them (CommunicationModule, settings, HTTP).</summary>
+    static ServiceProvider Services(EmailingSetting emailing, SmsSetting? sms = null)
+    {
+        var services = new ServiceCollection().AddLogging().AddMemoryCache();
+        services.AddSingleton(emailing).AddSingleton(sms ?? new SmsSetting()).AddSingleton(new BusinessSetting())
+            .AddSingleton(typeof(ISetting<>), typeof(SettingOf<>))
+            .AddTransient(e => new Factory(e))
+            .AddTransient(_ => new ResilientHttpClient(new HttpClient(), new Settings().JsonSetting))
+            .AddTransient<SmsService>().AddTransient<InfobipSmsVendor>().AddTransient<KingSmsProVendor>()
+            .AddTransient<MtnSmsVendor>().AddTransient<TwilioSmsVendor>();
+        return services.BuildServiceProvider();
+    }
+
+    sealed class SettingOf<T>(IServiceProvider services) : ISetting<T> where T : class
+    {
+        public T Value => services.GetRequiredService<T>();
+    }
+
+    /// <summary>The stand-in gateways (stubs/galneTra.StandIns), started from their built dll on a free port, and a server of
+    /// this class's own pointed at them.</summary>
+    public sealed class Gateways : IAsyncLifetime
+    {
+        Process _process = null!, _server;
+        Task<(HttpClient, long)> _owner;
+        readonly HttpClient _client = new();
+        readonly string _data = Directory.CreateTempSubdirectory("galneTra-comm").FullName;
+        public Uri BaseAddress { get; private set; } = null!;
+
+        public Uri At(string path) => new(BaseAddress, path);
+
+        public async Task<List<JsonElement>> Read(string kind) => await _client.GetFromJsonAsync<List<JsonElement>>(At($"stand-in/{kind}")) ?? [];
+
+        public Task<(HttpClient, long)> Owner(ServerFixture fixture, CommunicationTests tests)
+        {
+            lock (this) return _owner ??= StartServer(fixture, tests);
+        }
+
+        async Task<(HttpClient, long)> StartServer(ServerFixture fixture, CommunicationTests tests)
+        {
+            var url = new Uri($"http://127.0.0.1:{ServerFixture.FreePort()}/");
+            _server = fixture.Start(url, variables: new Dictionary<string, string>
+            {
+                ["XDG_DATA_HOME"] = _data, ["HOME"] = _data, ["LOCALAPPDATA"] = _data,
+                ["ASPNETCORE_Emailing__Infobip__Uri"] = At("infobip").AbsoluteUri, ["ASPNETCORE_Emailing__Infobip__Secret"] = "infobip-key",
+                ["ASPNETCORE_Emailing__From"] = "school@example.org", ["ASPNETCORE_Sdk__Uri"] = BaseAddress.AbsoluteUri,
+            });
+            var ready = await Eventually(async () =>
+            {
+                try { return (await _client.GetAsync(new Uri(url, "api/ready"))).StatusCode; }
+                catch (HttpRequestException) { return HttpStatusCode.ServiceUnavailable; }
+            }, e => e == HttpStatusCode.OK || _server.HasExited, 180);
+            Assert.Equal(HttpStatusCode.OK, ready);
+
+            var (owner, _) = await tests.SignUp(url, "owner");
+            var organization = await owner.PostAsJsonAsync("api/organization", new { name = "Comm School" });
+            Assert.Equal(HttpStatusCode.Created, organization.StatusCode);
+            return (owner, long.Parse((await organization.Content.ReadFromJsonAsync<JsonElement>()).GetProperty("id").GetString()!));
+        }
+
+        public async Task InitializeAsync()
+        {
+            BaseAddress = new Uri($"http://127.0.0.1:{ServerFixture.FreePort()}/");
+            // The App's output folder is projects/galneTra.App/bin/Debug/net10.0, five folders under the root.
+            var dll = Path.Combine(Path.GetDirectoryName(ServerFixture.AppDll)!, "..", "..", "..", "..", "..",
+                "stubs", "galneTra.StandIns", "bin", "Debug", "net10.0", "galneTra.StandIns.dll");
+            _process = Process.Start(new ProcessStartInfo("dotnet", [Path.GetFullPath(dll), "--urls", BaseAddress.ToString()])
+            {
+                RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false,
+            })!;
+            _process.BeginOutputReadLine();
+            _process.BeginErrorReadLine();
+            var deadline = DateTime.UtcNow.AddMinutes(1);
+            while (DateTime.UtcNow < deadline && !_process.HasExited)
+            {
+                try
+                {
+                    if ((await _client.GetAsync(At("stand-in/sms"))).IsSuccessStatusCode) return;
+                }
+                catch (HttpRequestException) { }
+                await Task.Delay(200);
+            }
+            throw new InvalidOperationException("The stand-in server did not start.");
+        }
+
+        public Task DisposeAsync()
+        {
+            foreach (var process in new[] { _server, _process }.Where(e => e is { HasExited: false }))
+            {
+                process!.Kill(true);
+                process.WaitForExit();
+            }
+            _client.Dispose();
+            return Task.CompletedTask;
+        }
+    }
+}
