@@ -316,12 +316,12 @@ public class NullableIdToLongConverter() : ValueConverter<Id?, long>(v => v!.Val
 
 /// <summary>
 /// Stores names in lower case, e.g. a member named Page becomes "page". Reading upper-cases the
-/// first letter before EntityKind.Parse, which matches the known kinds ignoring case. Unknown text
-/// throws.
+/// first letter and takes it as the kind's name (EntityKind is not an enum: Enum.Parse refuses it),
+/// so this only round-trips names whose only capital is the first letter.
 /// </summary>
 public class EntityKindToStringConverter() : ValueConverter<EntityKind, string>(
     v => v.ToString().ToLowerInvariant(),
-    v => EntityKind.Parse(v.FirstCharToUpperInvariant(), null), false)
+    v => (EntityKind)v.FirstCharToUpperInvariant(), false)
 {
     public static ValueConverterInfo DefaultInfo { get; }
         = new(
