@@ -316,8 +316,7 @@ public class NullableIdToLongConverter() : ValueConverter<Id?, long>(v => v!.Val
 
 /// <summary>
 /// Stores names in lower case, e.g. a member named Page becomes "page". Reading upper-cases the
-/// first letter and takes it as the kind's name (EntityKind is not an enum: Enum.Parse refuses it),
-/// so this only round-trips names whose only capital is the first letter.
+/// first letter of the stored name (EntityKind compares names ignoring case, and takes any name).
 /// </summary>
 public class EntityKindToStringConverter() : ValueConverter<EntityKind, string>(
     v => v.ToString().ToLowerInvariant(),
