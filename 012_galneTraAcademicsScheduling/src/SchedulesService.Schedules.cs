@@ -16,7 +16,8 @@ public partial class SchedulesService
     /// </summary>
     public IQueryable<Schedule> Schedules(QueryFilter? queryFilter = null)
     {
-        var query = _repository.Of<Schedule>(true).Where(e => e.DeletedOn == null);
+        // Written as !HasValue: "DeletedOn == null" beside the model's own DeletedOn filter made EF Core compile WHERE 0.
+        var query = _repository.Of<Schedule>(true).Where(e => !e.DeletedOn.HasValue);
         if (queryFilter is null)
             return query;
 

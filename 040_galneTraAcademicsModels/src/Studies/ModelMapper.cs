@@ -61,6 +61,7 @@ namespace galneTra.Academics.Models.Studies
             });
 
             this.Map<Class, ClassModel, ClassCreateForm, ClassUpdateForm>();
+            this.Map<Schedule, galneTra.Academics.ViewModels.Scheduling.Schedules.ScheduleModel, galneTra.Academics.ViewModels.Scheduling.Schedules.Forms.ScheduleCreateForm, galneTra.Academics.ViewModels.Scheduling.Schedules.Forms.ScheduleUpdateForm>();
             this.Map<Activity, ActivityCreateForm, ActivityUpdateForm>()
                 .Map<Activity, ActivityModel>(map =>
                 {
