@@ -238,7 +238,7 @@ public partial class ScheduleController
             .SelectMany(e => e.groups, (e, group) => new { e.schedule, group })
             .ToList();
 
-        foreach (var schedule in channel)
+        foreach (var schedule in channel.Where(e => e.Discipline != null))
         {
             var group = schedule.Discipline!.Courses.Where(e => !e.DeletedOn.HasValue).Select(e => e.Group)
                 .FirstOrDefault(e => !e.DeletedOn.HasValue);

@@ -55,6 +55,19 @@ public class SchedulingTests(ServerFixture server)
     }
 
     [Fact]
+    public async Task Teaching_lists_pass_over_a_schedule_without_discipline()
+    {
+        var client = await server.SignedInClient("sched-teaching@tests.invalid");
+        var id = await AddWeekly(client, 2032);
+
+        // Groups taught: a schedule with no discipline names no group (it once threw).
+        Assert.Empty(await Events(client, $"api/schedule/groups_teaching?schedule_id={id}"));
+        // Disciplines taught: the schedule's entry has no teacher and no group.
+        var disciplines = await Events(client, $"api/schedule/disciplines_teaching?schedule_id={id}");
+        Assert.Equal("", Assert.Single(disciplines).GetProperty("description").GetString());
+    }
+
+    [Fact]
     public async Task Schedule_routes_refuse_without_grant_or_group()
     {
         var client = await server.SignedInClient("sched-refuse@tests.invalid");
