@@ -48,6 +48,10 @@ namespace galneTra.Academics.Models.Studies
         public ModelMapper() : base()
         {
             this.Map<Lesson, LessonModel, LessonCreateForm, LessonUpdateForm>();
+            // The schedules that marks and attendance hang on, with the scheduling forms of 006.
+            this.Map<Schedule, galneTra.Academics.ViewModels.Scheduling.Schedules.ScheduleModel,
+                galneTra.Academics.ViewModels.Scheduling.Schedules.Forms.ScheduleCreateForm,
+                galneTra.Academics.ViewModels.Scheduling.Schedules.Forms.ScheduleUpdateForm>();
             this.Map<Discipline, DisciplineModel, DisciplineCreateForm, DisciplineUpdateForm>();
 
 
@@ -61,7 +65,6 @@ namespace galneTra.Academics.Models.Studies
             });
 
             this.Map<Class, ClassModel, ClassCreateForm, ClassUpdateForm>();
-            this.Map<Schedule, galneTra.Academics.ViewModels.Scheduling.Schedules.ScheduleModel, galneTra.Academics.ViewModels.Scheduling.Schedules.Forms.ScheduleCreateForm, galneTra.Academics.ViewModels.Scheduling.Schedules.Forms.ScheduleUpdateForm>();
             this.Map<Activity, ActivityCreateForm, ActivityUpdateForm>()
                 .Map<Activity, ActivityModel>(map =>
                 {
