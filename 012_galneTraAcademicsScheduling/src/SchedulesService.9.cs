@@ -67,9 +67,9 @@ public partial class SchedulesService
                 .AnyAsync(e => e.RoomId == k.RoomId && e.RRule!.ByDay!.Any(d => d == k.Date.DayOfWeek)
                     && e.RRule.StartAt < k.EndsAt && e.RRule.EndsAt > k.StartAt, token);
 
-            // The callback returns true only when an existing appointment is found and the room id
-            // is present and non-zero.
-            return appointementExists && k.RoomId.HasValue && k.RoomId != 0;
+            // The room is free (true) unless an existing appointment is found and the room id is
+            // present and non-zero.
+            return !(appointementExists && k.RoomId.HasValue && k.RoomId != 0);
         });
         scheduler = scheduler.IsTeacherFree(async k =>
         {
@@ -80,7 +80,7 @@ public partial class SchedulesService
                     && e.RRule.StartAt < k.EndsAt && e.RRule.EndsAt > k.StartAt, token);
 
             // Same rule as for rooms, applied to the teacher id.
-            return appointementExists && k.TeacherId.HasValue && k.TeacherId != 0;
+            return !(appointementExists && k.TeacherId.HasValue && k.TeacherId != 0);
         });
         
         // These four lookups cover the whole school or organisation and are used only to resolve
