@@ -766,7 +766,7 @@ namespace galneTra.Platform.Standard {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to .doc.
+        ///   Looks up a localized string similar to application/msword.
         /// </summary>
         public static string application_msword {
             get {
@@ -775,7 +775,7 @@ namespace galneTra.Platform.Standard {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to .pdf.
+        ///   Looks up a localized string similar to application/pdf.
         /// </summary>
         public static string application_pdf {
             get {
@@ -784,7 +784,7 @@ namespace galneTra.Platform.Standard {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to .xls.
+        ///   Looks up a localized string similar to application/vnd.ms-excel.
         /// </summary>
         public static string application_vnd_ms_excel {
             get {
@@ -793,7 +793,7 @@ namespace galneTra.Platform.Standard {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to .ppt.
+        ///   Looks up a localized string similar to application/vnd.ms-powerpoint.
         /// </summary>
         public static string application_vnd_ms_powerpoint {
             get {
@@ -802,7 +802,7 @@ namespace galneTra.Platform.Standard {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to .pptx.
+        ///   Looks up a localized string similar to application/vnd.openxmlformats-officedocument.presentationml.presentation.
         /// </summary>
         public static string application_vnd_openxmlformats_officedocument_presentationml_presentation {
             get {
@@ -811,7 +811,7 @@ namespace galneTra.Platform.Standard {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to .xlsx.
+        ///   Looks up a localized string similar to application/vnd.openxmlformats-officedocument.spreadsheetml.sheet.
         /// </summary>
         public static string application_vnd_openxmlformats_officedocument_spreadsheetml_sheet {
             get {
@@ -820,7 +820,7 @@ namespace galneTra.Platform.Standard {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to .docx.
+        ///   Looks up a localized string similar to application/vnd.openxmlformats-officedocument.wordprocessingml.document.
         /// </summary>
         public static string application_vnd_openxmlformats_officedocument_wordprocessingml_document {
             get {
@@ -829,7 +829,7 @@ namespace galneTra.Platform.Standard {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to .zip.
+        ///   Looks up a localized string similar to application/zip.
         /// </summary>
         public static string application_zip {
             get {

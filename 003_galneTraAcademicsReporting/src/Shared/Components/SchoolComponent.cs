@@ -29,7 +29,7 @@ public class SchoolComponent(SchoolModel school) : PdfComponent
          });
          // The city is shown when it is set and the state otherwise. If both are null the line
          // begins with a bare ", ".
-         column.Item().Text($"{_school?.Organization.Address?.City ?? _school?.Organization.Address.State}, {_school?.Organization.Address?.Country}");
+         column.Item().Text($"{_school?.Organization.Address?.City ?? _school?.Organization.Address?.State}, {_school?.Organization.Address?.Country}");
          column.Item().Text(text =>
          {
             text.Span(_school?.Organization.Address?.Email);

@@ -38,7 +38,7 @@ public class SigningComponent(StaffModel staff, AddressModel address, string tit
 
              // When no city is set, only today's date is printed. Otherwise the city is printed
              // before the date, joined by the localized word between them.
-             if (_address.City.IsEmpty())
+             if ((_address?.City).IsEmpty())
              {
                 column.Item().AlignCenter()
                   .Text(text => text.Span($"{DateTimeOffset.Now.ToShortDate()}")

@@ -39,7 +39,7 @@ public class StudentNotEnrolledToSameLevelAndTrackRule : BaseRule<Enrollment>
        // Get target group's level and track
        var group = await _repository.Of<Group>(true)
            .Where(g => g.Id == entity.GroupId)
-           .Select(g => new { g.Id, g.Name, g.Level, g.TrackId, g.Track.EducationSystem.StudySystem })
+           .Select(g => new { g.Id, g.Name, g.Level, g.TrackId, StudySystem = (StudySystem?)g.Track.EducationSystem.StudySystem })
            .FirstOrDefaultAsync(token);
        // A group id that matches no group is left to other validation and passes here.
        if (group == null) return Error.Ok;
@@ -54,7 +54,7 @@ public class StudentNotEnrolledToSameLevelAndTrackRule : BaseRule<Enrollment>
                e.Status,
                GroupTrackId = e.Group.TrackId,
                GroupLevel = e.Group.Level,
-               e.Group.Track.EducationSystem.StudySystem,
+               StudySystem = (StudySystem?)e.Group.Track.EducationSystem.StudySystem,
                CampaignEndsOn = e.Campaign.EndsOn,
                GroupName = e.Group.Name
            }).ToListAsync(token);

@@ -67,7 +67,7 @@ namespace galneTra.Academics.Reporting.Reports.Finance.StudentAccountStatement
       {
         column.Spacing(5);
         column.Item().Element(e => ComposeIntro(e, Student,
-                       title: Model.Name,
+                       title: Model.Name ?? R.Student_Account_Statement,
                        footer: Campaign?.Name));
         column.Item().Component(new InvoiceStatementComponent(Model));
         column.Item().PaddingTop(25).AlignCenter().Element(e => ComposeSigning(e,
