@@ -18,7 +18,7 @@ public class ReportsTests(OwnServer own) : IClassFixture<OwnServer>
     readonly ServerFixture server = own.Server;
 
     static readonly SemaphoreSlim Gate = new(1, 1);
-    static (HttpClient Client, string StudentId)? _school;
+    static (HttpClient Client, string StudentId, string SchoolId, string CampaignId, string GroupId)? _school;
 
     static async Task<JsonElement> Json(HttpResponseMessage response)
     {
@@ -30,7 +30,7 @@ public class ReportsTests(OwnServer own) : IClassFixture<OwnServer>
     static string Id(JsonElement entry) => entry.GetProperty("id").GetString()!;
 
     /// <summary>A school with one student enrolled in a group of a campaign (the certificates name the group and campaign).</summary>
-    async Task<(HttpClient Client, string StudentId)> EnrolledStudent()
+    async Task<(HttpClient Client, string StudentId, string SchoolId, string CampaignId, string GroupId)> EnrolledStudent()
     {
         await Gate.WaitAsync();
         try
@@ -54,7 +54,7 @@ public class ReportsTests(OwnServer own) : IClassFixture<OwnServer>
             var group = await Json(await client.PostAsJsonAsync("api/group", new { name = "Grade 7B", section_id = Id(section), track_id = Id(track), level = 1, capacity = 30, description = "d" }));
             // The track has no education system: the enrollment rule reads its study system as none.
             await Json(await client.PostAsJsonAsync("api/enrollment", new { student_id = Id(student), campaign_id = Id(campaign), group_id = Id(group), status = "Accepted", description = "d" }));
-            _school = (client, Id(student));
+            _school = (client, Id(student), Id(created), Id(campaign), Id(group));
             return _school.Value;
         }
         finally { Gate.Release(); }
@@ -74,7 +74,7 @@ public class ReportsTests(OwnServer own) : IClassFixture<OwnServer>
     [Fact]
     public async Task The_eleven_reports_are_listed_and_described_by_number()
     {
-        var (client, _) = await EnrolledStudent();
+        var (client, _, _, _, _) = await EnrolledStudent();
         var reports = await Json(await client.GetAsync("api/reportings"));
         Assert.Equal(11, reports.GetArrayLength());
 
@@ -90,24 +90,40 @@ public class ReportsTests(OwnServer own) : IClassFixture<OwnServer>
     [InlineData("Finance.StudentAccountStatement")]
     public async Task A_student_report_is_a_pdf(string number)
     {
-        var (client, studentId) = await EnrolledStudent();
+        var (client, studentId, _, _, _) = await EnrolledStudent();
         await AssertPdf(await client.GetAsync($"api/reporting/generate/{number}?student_id={studentId}&format=Pdf"));
     }
 
     [Fact]
     public async Task An_identity_card_is_a_pdf()
     {
-        var (client, studentId) = await EnrolledStudent();
+        var (client, studentId, _, _, _) = await EnrolledStudent();
         await AssertPdf(await client.GetAsync($"api/reporting/generate/Student.IdentityCard?entity=Student&entity_id={studentId}&search=Model%2001&format=Pdf"));
     }
 
     [Fact]
     public async Task A_report_without_its_student_or_with_an_unknown_model_is_refused()
     {
-        var (client, studentId) = await EnrolledStudent();
+        var (client, studentId, _, _, _) = await EnrolledStudent();
         Assert.Equal(HttpStatusCode.NotFound, (await client.GetAsync("api/reporting/generate/Certificate.Attendance?student_id=999999&format=Pdf")).StatusCode);
         // The identity card takes its students from the entity id; without the entity it is a bad request.
         Assert.Equal(HttpStatusCode.BadRequest, (await client.GetAsync("api/reporting/generate/Student.IdentityCard?format=Pdf")).StatusCode);
         Assert.Equal(HttpStatusCode.BadRequest, (await client.GetAsync($"api/reporting/generate/Student.IdentityCard?entity=Student&entity_id={studentId}&search=Model%2099")).StatusCode);
+    }
+
+    [Fact]
+    public async Task The_signed_in_students_certificates_of_completion_and_deregistration_are_pdfs()
+    {
+        var (client, _, schoolId, campaignId, groupId) = await EnrolledStudent();
+        // A student added without an account is the signed-in account's own student record, which these two certificates are for.
+        var own = await Json(await client.PostAsJsonAsync("api/student", new { school_id = schoolId, status = "Candidate" }));
+        var enrollment = await Json(await client.PostAsJsonAsync("api/enrollment", new { student_id = Id(own), campaign_id = campaignId, group_id = groupId, status = "Accepted", description = "d" }));
+        await AssertPdf(await client.GetAsync("api/reporting/generate/Certificate.Completion?format=Pdf"));
+
+        // De-registration needs the newest enrollment withdrawn (the report's First finds none: not found).
+        Assert.Equal(HttpStatusCode.NotFound, (await client.GetAsync("api/reporting/generate/Certificate.Deregistration?format=Pdf")).StatusCode);
+        var withdraw = new StringContent("""[{"op":"replace","path":"/status","value":"Withdrawn"}]""", Encoding.UTF8, "application/json-patch+json");
+        Assert.True((await client.PatchAsync($"api/enrollment?id={Id(enrollment)}", withdraw)).IsSuccessStatusCode);
+        await AssertPdf(await client.GetAsync("api/reporting/generate/Certificate.Deregistration?format=Pdf"));
     }
 }
