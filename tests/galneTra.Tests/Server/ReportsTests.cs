@@ -10,7 +10,7 @@ namespace galneTra.Tests.Server;
 
 /// <summary>
 /// The PDF reports through api/reporting (issue 11), on a server of their own: one principal adds a school, a student
-/// and the student's enrollment (section, campaign, track and group) once; each report is then generated for it.
+/// and the student's enrollment (section, campaign, track, group and payment plan) once; each report is then generated for it.
 /// </summary>
 [Collection("server")]
 public class ReportsTests(OwnServer own) : IClassFixture<OwnServer>
@@ -52,8 +52,10 @@ public class ReportsTests(OwnServer own) : IClassFixture<OwnServer>
             }));
             var track = await Json(await client.PostAsJsonAsync("api/track", new { name = "Sciences", school_id = Id(created) }));
             var group = await Json(await client.PostAsJsonAsync("api/group", new { name = "Grade 7B", section_id = Id(section), track_id = Id(track), level = 1, capacity = 30, description = "d" }));
+            // The tuition reminder lists the plans the student is enrolled on.
+            var plan = await Json(await client.PostAsJsonAsync("api/group_payment_plan", new { group_id = Id(group), payment_plan = new { name = "Tuition 2026", description = "d", campaign_id = Id(campaign) } }));
             // The track has no education system: the enrollment rule reads its study system as none.
-            await Json(await client.PostAsJsonAsync("api/enrollment", new { student_id = Id(student), campaign_id = Id(campaign), group_id = Id(group), status = "Accepted", description = "d" }));
+            await Json(await client.PostAsJsonAsync("api/enrollment", new { student_id = Id(student), campaign_id = Id(campaign), group_id = Id(group), plan_id = Id(plan), status = "Accepted", description = "d" }));
             _school = (client, Id(student), Id(created), Id(campaign), Id(group));
             return _school.Value;
         }
@@ -88,6 +90,7 @@ public class ReportsTests(OwnServer own) : IClassFixture<OwnServer>
     [InlineData("Certificate.Attendance")]
     [InlineData("Certificate.AllFeesPaid")]
     [InlineData("Finance.StudentAccountStatement")]
+    [InlineData("Certificate.TuitionReminder")]
     public async Task A_student_report_is_a_pdf(string number)
     {
         var (client, studentId, _, _, _) = await EnrolledStudent();
