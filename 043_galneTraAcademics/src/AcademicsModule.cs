@@ -257,7 +257,12 @@ namespace galneTra.Academics
       })
       .Add<Examination>(PermissionScope.None)
       .Add<GroupActivity>(PermissionScope.None)
-      .Add<Admission>(PermissionScope.None)
+      // Granted with the organization, like enrollments: an admission belongs to the
+      // organization of the group it applies to.
+      .Add<Admission>(PermissionScope.Organization, null, null, async (entry, context, token) =>
+        entry.GroupId.NotEmpty()
+          ? await EntityKind.Get<Group>().GetOrganizationById(entry.GroupId, context, token)
+          : await context.Set<Admission>().Where(v => v.Id == entry.Id).Select(v => (long?)v.Group.Track.School.OrganizationId).FirstOrDefaultAsync(token))
       .Add<Availability>(PermissionScope.None)
       // Granted with the organization (Administrator grants the Organization scope): a paycheck
       // or a salary belongs to the organization of its staff member.

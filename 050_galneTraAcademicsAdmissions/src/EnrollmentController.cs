@@ -142,6 +142,7 @@ public sealed partial class EnrollmentController : ApiController<Enrollment, Enr
 	}
 
 	/// <summary>Gets the enrollment for a student in a specific group.</summary>
+	[HttpGet("by/{studentId}/{groupId}")]
 	public async Task<IActionResult> By(Id studentId, Id groupId, CancellationToken token)
 	{
 		var student = await _repository.Of<Student>(true).WithLazyLoading(true).FirstAsync(studentId, token);

@@ -10,30 +10,6 @@ namespace galneTra.Academics.ViewModels.Admissions;
 
 public record AdmissionModel : AdmissionCreateForm
 {
-  /// <summary>
-  /// StudentId may be null, while GroupId and CampaignId are always present.
-  /// </summary>
-  [Id]
-  public Id? StudentId
-  {
-    get;
-    set;
-  }
-
-  [Id]
-  public Id GroupId
-  {
-    get;
-    set;
-  }
-
-  [Id]
-  public Id CampaignId
-  {
-    get;
-    set;
-  }
-
   public string? Track
   {
     get;

@@ -1,5 +1,7 @@
 using System.ComponentModel.DataAnnotations;
 using System.Text;
+using galneTra.Platform.Standard.Models.Attributes;
+using galneTra.Platform.Standard.Models.Identifier;
 
 namespace galneTra.Academics.ViewModels.Admissions.Forms;
 
@@ -8,6 +10,30 @@ namespace galneTra.Academics.ViewModels.Admissions.Forms;
 /// </summary>
 public record AdmissionCreateForm : AdmissionUpdateForm
 {
+    /// <summary>
+    /// StudentId may be null, while GroupId and CampaignId are always present.
+    /// </summary>
+    [Id]
+    public Id? StudentId
+    {
+        get;
+        set;
+    }
+
+    [Id]
+    public Id GroupId
+    {
+        get;
+        set;
+    }
+
+    [Id]
+    public Id CampaignId
+    {
+        get;
+        set;
+    }
+
     #region PO. String conversion
     /// <summary>
     /// Same layout as AdmissionUpdateForm, but labelled with this record's name because the label

@@ -1,0 +1,131 @@
+using System.Net;
+using System.Net.Http.Headers;
+using System.Net.Http.Json;
+using System.Text.Json;
+using Xunit;
+
+namespace galneTra.Tests.Server;
+
+/// <summary>
+/// Admissions and enrollments (issue 7) through the real routes: a school with a track, a group, a section, a
+/// campaign and a student, then an admission and an enrollment of that student. One principal (the first to add an
+/// organization on this server) adds every school of these tests.
+/// </summary>
+[Collection("server")]
+public class EnrollmentTests(OwnServer own) : IClassFixture<OwnServer>
+{
+    readonly ServerFixture server = own.Server;
+
+    const string Password = "Passw0rd!xyz";
+    static readonly SemaphoreSlim Gate = new(1, 1);
+    static HttpClient? _principal;
+
+    sealed record Setup(HttpClient Client, string SchoolId, string GroupId, string CampaignId, string StudentId);
+
+    async Task<HttpClient> Principal()
+    {
+        await Gate.WaitAsync();
+        try
+        {
+            if (_principal is not null) return _principal;
+            var email = $"{Guid.NewGuid():N}@enrollment.invalid";
+            // Sign-up's answer is not checked (mended elsewhere); logging in is what counts.
+            await server.Client.PostAsJsonAsync("api/account/signup", new { email, password = Password, firstName = "Test", lastName = "Enrollment" });
+            var login = await Json(await server.Client.PostAsJsonAsync("api/account/login", new { email, password = Password }));
+            var client = new HttpClient { BaseAddress = server.BaseAddress, Timeout = server.Client.Timeout };
+            client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", login.GetProperty("token").GetString());
+            return _principal = client;
+        }
+        finally { Gate.Release(); }
+    }
+
+    static async Task<JsonElement> Json(HttpResponseMessage response)
+    {
+        var text = await response.Content.ReadAsStringAsync();
+        Assert.True(response.IsSuccessStatusCode, $"{response.RequestMessage!.Method} {response.RequestMessage.RequestUri}: {(int)response.StatusCode} {text}");
+        return text.Length == 0 ? default : JsonDocument.Parse(text).RootElement;
+    }
+
+    static async Task<List<JsonElement>> Lines(HttpClient client, string uri)
+    {
+        var response = await client.GetAsync(uri);
+        var text = await response.Content.ReadAsStringAsync();
+        Assert.True(response.IsSuccessStatusCode, $"GET {uri}: {(int)response.StatusCode} {text}");
+        return text.Split('\n', StringSplitOptions.RemoveEmptyEntries).Select(e => JsonDocument.Parse(e).RootElement).ToList();
+    }
+
+    static string Id(JsonElement entry, string name = "id") => entry.GetProperty(name).GetString()!;
+
+    static async Task<string> NewStudent(HttpClient client, string schoolId) => Id(await Json(await client.PostAsJsonAsync("api/student", new
+    {
+        school_id = schoolId, status = "Candidate",
+        account = new { first_name = "Ada", last_name = "Student", email = $"{Guid.NewGuid():N}@student.invalid" },
+    })));
+
+    async Task<Setup> NewSetup()
+    {
+        var client = await Principal();
+        var school = await Json(await client.PostAsJsonAsync("api/school", new { academy = "Academy", organization = new { name = $"Org {Guid.NewGuid():N}", description = "d" } }));
+        var (schoolId, organizationId) = (Id(school), Id(school, "organization_id"));
+        var track = await Json(await client.PostAsJsonAsync("api/track", new
+        {
+            name = "Sciences", school_id = schoolId,
+            education_system = new { name = "System", level_name = "Form", duration = 7, level = "CycleTwo", study_system = "PerModule", grading_system_id = "6" },
+        }));
+        var group = await Json(await client.PostAsJsonAsync("api/group", new { name = "6e A", level = 1, capacity = 30, track_id = Id(track) }));
+        var section = await Json(await client.PostAsJsonAsync("api/section", new { name = $"Section {Guid.NewGuid():N}"[..20], description = "d", organization_id = organizationId }));
+        var campaign = await Json(await client.PostAsJsonAsync("api/campaign", new
+        {
+            name = "2026-2027", section_id = Id(section), organization_id = organizationId,
+            start_on = "2026-09-01T00:00:00Z", ends_on = "2027-06-30T00:00:00Z",
+        }));
+        return new Setup(client, schoolId, Id(group), Id(campaign), await NewStudent(client, schoolId));
+    }
+
+    Task<HttpResponseMessage> Enroll(Setup s, string studentId) =>
+        s.Client.PostAsJsonAsync("api/enrollment", new { student_id = studentId, group_id = s.GroupId, campaign_id = s.CampaignId, status = "Accepted" });
+
+    [Fact]
+    public async Task An_admission_of_a_student_to_a_group_is_added()
+    {
+        var s = await NewSetup();
+        Assert.StartsWith("A", await s.Client.GetStringAsync("api/admission/next_number"));
+
+        var admission = await Json(await s.Client.PostAsJsonAsync("api/admission", new { student_id = s.StudentId, group_id = s.GroupId, campaign_id = s.CampaignId }));
+
+        Assert.Equal(s.StudentId, Id(admission, "student_id"));
+        Assert.Equal(s.GroupId, Id(admission, "group_id"));
+    }
+
+    [Fact]
+    public async Task A_student_is_enrolled_listed_and_shown_in_history_levels_and_breakdown()
+    {
+        var s = await NewSetup();
+        Assert.Matches("^E[0-9]{4,}$", await s.Client.GetStringAsync("api/enrollment/next_number"));
+
+        var enrollment = await Json(await Enroll(s, s.StudentId));
+        Assert.Equal("6e A", enrollment.GetProperty("group_name").GetString());
+
+        Assert.Contains(await Lines(s.Client, $"api/enrollments?group_id={s.GroupId}"), e => Id(e) == Id(enrollment));
+        Assert.Contains(await Lines(s.Client, $"api/enrollment/levels?studentId={s.StudentId}"), e => Id(e) == Id(enrollment));
+        var history = await Json(await s.Client.GetAsync($"api/enrollment/history?studentId={s.StudentId}"));
+        Assert.Equal("6e A", history.GetProperty("groups")[0].GetProperty("title").GetString());
+        var breakdown = await Json(await s.Client.GetAsync($"api/enrollment/breakdown?campaignId={s.CampaignId}"));
+        Assert.Equal(1, breakdown[0].GetProperty("value").GetInt32());
+        Assert.True((await s.Client.GetAsync($"api/enrollment/eligible/{s.GroupId}/{s.CampaignId}")).IsSuccessStatusCode);
+    }
+
+    [Fact]
+    public async Task A_second_enrollment_of_a_student_in_the_same_group_is_refused()
+    {
+        var s = await NewSetup();
+        await Json(await Enroll(s, s.StudentId));
+
+        var again = await Enroll(s, s.StudentId);
+
+        Assert.Equal(HttpStatusCode.BadRequest, again.StatusCode);
+        Assert.Contains("already enrolled", await again.Content.ReadAsStringAsync());
+        // Another student still enrolls in that group.
+        await Json(await Enroll(s, await NewStudent(s.Client, s.SchoolId)));
+    }
+}
