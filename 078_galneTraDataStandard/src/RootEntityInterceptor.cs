@@ -51,7 +51,7 @@ namespace galneTra.Data.Standard
                 {
                     rootEntity.EditedBy = account.Id;
                 }
-                else if (rootEntity.EditedBy.IsEmpty() || rootEntity.CreatedBy.IsEmpty())
+                else if (account?.Id == default && (rootEntity.EditedBy.IsEmpty() || rootEntity.CreatedBy.IsEmpty()))
                 {
                     System.Diagnostics.Debugger.Break();
                     throw new Error(Lang.Failed_to_resolve_user_context_)
