@@ -103,6 +103,10 @@ public partial class DbFaker : galneTra.Platform.Models.Shared.Definition.Fake, 
 
             // Organization-scoped entities (no schoolId FK)
             await DeleteAsync<Invoice>(e => e.AccountBook.OrganizationId == organizationId);
+            // The organization, its students and its staff point at their books: those links go first.
+            await _repository.Of<Organization>(true).Where(e => e.Id == organizationId).ExecuteUpdateAsync(s => s.SetProperty(e => e.AccountBookId, (long?)null), token);
+            await _repository.Of<Student>(true).Where(e => e.SchoolId == schoolId).ExecuteUpdateAsync(s => s.SetProperty(e => e.AccountBookId, (long?)null), token);
+            await _repository.Of<Staff>(true).Where(e => e.OrganizationId == organizationId).ExecuteUpdateAsync(s => s.SetProperty(e => e.AccountBookId, (long?)null), token);
             await DeleteAsync<AccountBook>(e => e.OrganizationId == organizationId);
             await DeleteAsync<Student>(e => e.SchoolId == schoolId && e.AccountId != principalAccountId);
             await DeleteAsync<Staff>(e => e.OrganizationId == organizationId && e.AccountId != principalAccountId);

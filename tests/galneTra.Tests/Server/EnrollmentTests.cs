@@ -128,4 +128,24 @@ public class EnrollmentTests(OwnServer own) : IClassFixture<OwnServer>
         // Another student still enrolls in that group.
         await Json(await Enroll(s, await NewStudent(s.Client, s.SchoolId)));
     }
+
+    [Fact]
+    public async Task Resetting_a_school_deletes_its_data_with_its_account_books()
+    {
+        // The first organization is the root the principal adds the others under: it is left alone.
+        await NewSetup();
+        var s = await NewSetup();
+        await Json(await Enroll(s, s.StudentId));
+
+        await Json(await s.Client.DeleteAsync($"api/school/reset_data/{s.SchoolId}"));
+
+        // The reset runs queued: the school goes once it is done.
+        var status = HttpStatusCode.OK;
+        for (var i = 0; i < 60 && status != HttpStatusCode.NotFound; i++)
+        {
+            await Task.Delay(500);
+            status = (await s.Client.GetAsync($"api/school?id={s.SchoolId}")).StatusCode;
+        }
+        Assert.Equal(HttpStatusCode.NotFound, status);
+    }
 }
