@@ -50,9 +50,10 @@ namespace galneTra.Platform.Standard.Http
         {
             HttpClient = httpClient;
             // This changes the timeout on the HttpClient passed in, which affects every other user
-            // of that same instance. HttpClient throws if its timeout is changed after it has sent
-            // its first request.
-            HttpClient.Timeout = TimeSpan.FromMinutes(30);
+            // of that same instance. HttpClient throws if its timeout is set after it has sent its
+            // first request, so it is set only while it differs (each typed client comes here
+            // again with the shared instance, often after the first request).
+            if (HttpClient.Timeout != TimeSpan.FromMinutes(30)) HttpClient.Timeout = TimeSpan.FromMinutes(30);
             _jsonSerializerOptions = jsonSerializerOptions ?? new System.Text.Json.JsonSerializerOptions();
             WithControllerName(controllerName);
         }
@@ -225,9 +226,12 @@ namespace galneTra.Platform.Standard.Http
             .With(cancellation)
             .GetStringAsync(callerMemberName);
 
+        /// <summary>
+        /// The server's Get(Id id) actions take the id as a query value (an Id is not a primitive, so it is not a path segment).
+        /// </summary>
         public virtual Task<TEntity> ByIdAsync<TEntity>(Id? id, CancellationToken cancellation = default) =>
             Http
-            .To(id)
+            .With(id)
             .With(cancellation)
             .GetAsync<TEntity>();
 
@@ -243,8 +247,8 @@ namespace galneTra.Platform.Standard.Http
     public class ResilientHttpClient<T> : ResilientHttpClient
     {
         /// <summary>
-        /// The derived client shares the underlying HttpClient, which means the base constructor
-        /// sets the 30 minute timeout on that shared instance again.
+        /// The derived client shares the underlying HttpClient; the base constructor finds the 30
+        /// minute timeout already set on that shared instance.
         /// </summary>
         public ResilientHttpClient(ResilientHttpClient httpClient, System.Text.Json.JsonSerializerOptions jsonSerializerOptions) : base(httpClient.HttpClient, jsonSerializerOptions)
         {

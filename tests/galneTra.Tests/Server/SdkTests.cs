@@ -1,26 +1,75 @@
 using System.Net.Http.Headers;
+using galneTra.Academics.ViewModels.Schools.Forms;
+using galneTra.Academics.ViewModels.Students.Forms;
 using galneTra.App.Sdk;
+using galneTra.App.Sdk.Hr;
+using galneTra.App.Sdk.Schools;
 using galneTra.App.Sdk.Security;
 using galneTra.Platform.Standard.Http;
 using galneTra.Platform.Standard.Models.Settings;
+using galneTra.Platform.ViewModels.Hr.Jobs.Forms;
+using galneTra.Platform.ViewModels.Hr.Staffs;
+using galneTra.Platform.ViewModels.Organizations;
 using galneTra.Platform.ViewModels.Security.Accounts.Forms;
 using Microsoft.Extensions.DependencyInjection;
 using Xunit;
 
 namespace galneTra.Tests.Server;
 
-/// <summary>The desktop's HTTP client SDK (007) against the started server, joined as AddSdk joins it.</summary>
+/// <summary>
+/// The desktop's HTTP client SDK (007) against the started server, joined as AddSdk joins it. The first account on
+/// a server adds its root organization and later schools go under it, so this class has a server of its own and one
+/// principal (signed up through the SDK) adds every school.
+/// </summary>
 [Collection("server")]
-public class SdkTests(ServerFixture server)
+public class SdkTests(OwnServer own) : IClassFixture<OwnServer>
 {
-    readonly HttpClient _http = new() { BaseAddress = new Uri(server.BaseAddress, "api/") };
+    readonly HttpClient _http = new() { BaseAddress = new Uri(own.Server.BaseAddress, "api/") };
 
+    static readonly SemaphoreSlim Gate = new(1, 1);
+    static string? _principalToken;
+
+    ServiceProvider? _services;
+
+    /// <summary>Clients are resolved when first used, as the desktop resolves them: often after earlier requests.</summary>
     T Client<T>() where T : notnull
     {
-        var services = new ServiceCollection();
-        services.AddSingleton(new Settings().JsonSetting);
-        services.AddSingleton(provider => new ResilientHttpClient(_http, provider.GetRequiredService<System.Text.Json.JsonSerializerOptions>()));
-        return services.AddSdk().BuildServiceProvider().GetRequiredService<T>();
+        if (_services is null)
+        {
+            var services = new ServiceCollection();
+            services.AddSingleton(new Settings().JsonSetting);
+            services.AddSingleton(provider => new ResilientHttpClient(_http, provider.GetRequiredService<System.Text.Json.JsonSerializerOptions>()));
+            _services = services.AddSdk().BuildServiceProvider();
+        }
+        return _services.GetRequiredService<T>();
+    }
+
+    async Task<string> SignUpAndLogIn()
+    {
+        var accounts = Client<AccountClient>();
+        var email = $"sdk-{Guid.NewGuid():N}@example.com";
+        await accounts.Signup(new AccountCreateForm { Email = email, Password = "secret123", FirstName = "Sam", LastName = "Sdk" });
+        return (await accounts.Login(email, "secret123")).Token;
+    }
+
+    /// <summary>Sends the principal's token from now on.</summary>
+    async Task AsPrincipal()
+    {
+        await Gate.WaitAsync();
+        try { _principalToken ??= await SignUpAndLogIn(); }
+        finally { Gate.Release(); }
+        _http.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", _principalToken);
+    }
+
+    static string Unique(string name) => $"{name} {Guid.NewGuid():N}"[..20];
+
+    async Task<SchoolModel> NewSchool()
+    {
+        await AsPrincipal();
+        return await Client<SchoolClient>().AddAsync(new SchoolCreateForm
+        {
+            Academy = "Academy", Organization = new OrganizationCreateForm { Name = Unique("Sdk school"), Description = "d" },
+        });
     }
 
     [Fact]
@@ -35,5 +84,45 @@ public class SdkTests(ServerFixture server)
 
         var account = await accounts.Get(e => e.Id = signedIn.Id);
         Assert.Equal(email, account.Email);
+    }
+
+    [Fact]
+    public async Task The_school_client_adds_a_school_and_reads_it_back()
+    {
+        var school = await NewSchool();
+
+        var read = await Client<SchoolClient>().ByIdAsync(school.Id);
+        Assert.Equal(school.OrganizationId, read.OrganizationId);
+        Assert.StartsWith("Sdk school", read.Organization!.Name);
+    }
+
+    [Fact]
+    public async Task The_student_client_adds_a_student_and_reads_it_back()
+    {
+        var school = await NewSchool();
+        var students = Client<StudentClient>();
+        var student = await students.AddAsync(new StudentCreateForm
+        {
+            SchoolId = school.Id,
+            Account = new AccountCreateForm { FirstName = "Ada", LastName = "Student", Email = $"{Guid.NewGuid():N}@student.invalid" },
+        });
+
+        Assert.Equal("Ada", (await students.ByIdAsync(student.Id)).Account.FirstName);
+    }
+
+    [Fact]
+    public async Task The_staff_client_adds_a_staff_member_and_reads_it_back()
+    {
+        var school = await NewSchool();
+        var staff = Client<StaffClient>();
+        var email = $"{Guid.NewGuid():N}@staff.invalid";
+        var added = await staff.AddAsync(new StaffCreateForm
+        {
+            OrganizationId = school.OrganizationId,
+            Account = new AccountCreateForm { Email = email, UserName = email, FirstName = "Ada", LastName = "Byron" },
+            JobPosition = new JobPositionCreateForm { Name = "Teacher", Department = "Maths", Qualification = "MSc" },
+        });
+
+        Assert.Equal("Teacher", (await staff.ByIdAsync(added.Id)).JobPosition.Name);
     }
 }

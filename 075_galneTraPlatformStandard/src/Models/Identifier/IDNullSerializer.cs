@@ -17,6 +17,8 @@ public class IdNullSerializer : JsonConverter<Id?>
     public override Id? Read(ref Utf8JsonReader reader, Type typeToConvert, JsonSerializerOptions options)
     {
         if (reader.TokenType == JsonTokenType.Null) return null;
+        // Long keys (accounts, account books) come from the server as JSON numbers.
+        if (reader.TokenType == JsonTokenType.Number) return reader.GetInt64();
         return new Id(reader.GetString());
     }
 

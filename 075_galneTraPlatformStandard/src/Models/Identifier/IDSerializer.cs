@@ -12,6 +12,8 @@ public class IdSerializer : JsonConverter<Id>
     {
         // A JSON null reads as Id.Empty rather than failing, since Id is non-nullable here.
         if (reader.TokenType == JsonTokenType.Null) return Id.Empty;
+        // Identity entities (accounts) keep long keys, which the server writes as JSON numbers.
+        if (reader.TokenType == JsonTokenType.Number) return reader.GetInt64();
         return (Id)reader.GetString()!;
     }
 
