@@ -1,11 +1,15 @@
 using System.Net.Http.Headers;
+using galneTra.Academics.ViewModels.Finances;
 using galneTra.Academics.ViewModels.Schools.Forms;
 using galneTra.Academics.ViewModels.Students.Forms;
 using galneTra.App.Sdk;
+using galneTra.App.Sdk.Finances;
 using galneTra.App.Sdk.Hr;
 using galneTra.App.Sdk.Schools;
 using galneTra.App.Sdk.Security;
+using galneTra.Platform.Standard.Culture;
 using galneTra.Platform.Standard.Http;
+using galneTra.Platform.Standard.Models.Currencies;
 using galneTra.Platform.Standard.Models.Settings;
 using galneTra.Platform.ViewModels.Hr.Jobs.Forms;
 using galneTra.Platform.ViewModels.Hr.Staffs;
@@ -124,5 +128,23 @@ public class SdkTests(OwnServer own) : IClassFixture<OwnServer>
         });
 
         Assert.Equal("Teacher", (await staff.ByIdAsync(added.Id)).JobPosition.Name);
+    }
+
+    [Fact]
+    public async Task The_invoice_client_adds_an_invoice_to_the_school_book_and_reads_it_back()
+    {
+        var school = await NewSchool();
+        // The SDK has no call for an organization's own book; the route the finance tests use gives it.
+        var book = await System.Net.Http.Json.HttpClientJsonExtensions.GetFromJsonAsync<System.Text.Json.JsonElement>(_http, $"account_book/Organization/{school.OrganizationId}");
+        var invoices = Client<InvoiceClient>();
+        var invoice = await invoices.AddAsync(new InvoiceCreateForm
+        {
+            Name = "Sdk fee", Description = "d", Amount = new MoneyModel { Value = 120, Currency = Currency.USD },
+            DueOn = new DateTime(2026, 10, 1, 0, 0, 0, DateTimeKind.Utc), AccountBookId = (Id)book.GetProperty("id").GetString()!,
+        });
+
+        var read = await invoices.ByIdAsync(invoice.Id);
+        Assert.Equal("Sdk fee", read.Name);
+        Assert.Equal(120, read.Amount.Value);
     }
 }
