@@ -11,6 +11,7 @@ using galneTra.Platform.Standard.Culture;
 using galneTra.Platform.Standard.Http;
 using galneTra.Platform.Standard.Models.Currencies;
 using galneTra.Platform.Standard.Models.Settings;
+using galneTra.Platform.ViewModels.Finance;
 using galneTra.Platform.ViewModels.Hr.Jobs.Forms;
 using galneTra.Platform.ViewModels.Hr.Staffs;
 using galneTra.Platform.ViewModels.Organizations;
@@ -131,7 +132,7 @@ public class SdkTests(OwnServer own) : IClassFixture<OwnServer>
     }
 
     [Fact]
-    public async Task The_invoice_client_adds_an_invoice_to_the_school_book_and_reads_it_back()
+    public async Task The_invoice_and_payment_clients_add_an_invoice_and_its_payment_and_read_them_back()
     {
         var school = await NewSchool();
         // The SDK has no call for an organization's own book; the route the finance tests use gives it.
@@ -146,5 +147,15 @@ public class SdkTests(OwnServer own) : IClassFixture<OwnServer>
         var read = await invoices.ByIdAsync(invoice.Id);
         Assert.Equal("Sdk fee", read.Name);
         Assert.Equal(120, read.Amount.Value);
+
+        var payments = Client<PaymentClient>();
+        var payment = await payments.AddAsync(new PaymentCreateForm
+        {
+            Name = "Sdk fee paid", Method = PaymentMethod.Cash, AccountBookId = invoice.AccountBookId, InvoiceId = invoice.Id,
+            Amount = new MoneyModel { Value = 50, Currency = Currency.USD },
+        });
+        // The server reads payments back only in the organization's list (no payment by id route), with the invoices.
+        var paid = await payments.All(false, q => q.OrganizationId = school.OrganizationId).SingleAsync(e => e.Id == payment.Id && e.InvoiceId == invoice.Id);
+        Assert.Equal(50, paid.Amount!.Value);
     }
 }
