@@ -788,7 +788,8 @@ public class Repository<TEntity> : BaseAPI, IRepository<TEntity>, IAsyncEnumerab
     /// <inheritdoc />
     public async Task<int> CountAsync(CancellationToken token)
     {
-        var count = await Set().CountAsync(e => e.DeletedOn == null, token);
+        // The model's query filter already leaves out soft-deleted rows (an explicit DeletedOn test here was read as false).
+        var count = await Set().CountAsync(token);
         return count;
     }
     /// <inheritdoc />
