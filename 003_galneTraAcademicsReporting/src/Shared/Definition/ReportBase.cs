@@ -137,6 +137,25 @@ public abstract class ReportBase<TBuilder> : BaseAPI<Account, TBuilder>, IReport
     }
 
     /// <summary>
+    /// Fills a student's document with the student, the newest enrollment, its school, group and campaign, the
+    /// principal, the school logo and the request's options, then answers it in the requested format.
+    /// </summary>
+    protected async Task<IActionResult> NegotiateStudent<TModel, TStudentBuilder>(PdfBuilder<TModel, TStudentBuilder> builder, ReportStudent data, CancellationToken token)
+        where TStudentBuilder : class
+    {
+        builder.With(data.Student);
+        builder.With(data.Enrollment);
+        if (data.School is not null) builder.With(data.School);
+        if (data.Group is not null) builder.With(data.Group);
+        if (data.Campaign is not null) builder.With(data.Campaign);
+        builder.With(data.Principal);
+        builder.With(await GetFile(data.Entity.School?.LogoId, token));
+        builder.SetOption(_httpContextAccessor.HttpContext?.Request.Query);
+
+        return Negotiate(builder);
+    }
+
+    /// <summary>
     /// PDF requests get a single file stream, everything else gets every page as an image in a
     /// multipart result. When lastModified is given, ETag and Last-Modified are set and a matching
     /// conditional request gets 304 with no body. Any failure is logged and turned into an error

@@ -60,14 +60,6 @@ public class CertificateOfCompletionReport : ReportBase<CertificateOfCompletionB
             return NotFound;
         }
         // The principal of the school's organization signs the certificate.
-        _builder.With(data.Student).With(data.Enrollment);
-        if (data.School is not null) _builder.With(data.School);
-        if (data.Group is not null) _builder.With(data.Group);
-        if (data.Campaign is not null) _builder.With(data.Campaign);
-        _builder.With(data.Principal);
-        _builder.With(await GetFile(data.Entity.School?.LogoId, token));
-        _builder.SetOption(_httpContextAccessor.HttpContext?.Request.Query);
-
-        return Negotiate(_builder);
+        return await NegotiateStudent(_builder, data, token);
     }
 }
