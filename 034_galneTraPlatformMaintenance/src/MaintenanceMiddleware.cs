@@ -43,10 +43,10 @@ public class MaintenanceMiddleware
         {
             var controller = (string?)context.GetRouteData()
                 .Values["Controller"];
-            // Controllers whose route name starts with "Maintenance" stay reachable, so staff can
-            // still leave read-only mode. A missing route value counts as non-maintenance and is
-            // refused.
-            if (!(controller?.StartsWith("Maintenance") ?? false))
+            // Controllers whose route name starts with "Maintenance" (in any case: the routes are
+            // snake_cased) stay reachable, so staff can still leave read-only mode. A missing route
+            // value counts as non-maintenance and is refused.
+            if (!(controller?.StartsWith("Maintenance", StringComparison.OrdinalIgnoreCase) ?? false))
             {
                 var ex = Error.Maintenance;
                 _logger.Warn(ex);

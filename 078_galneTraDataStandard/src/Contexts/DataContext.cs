@@ -26,12 +26,15 @@ public abstract class DataContext : IdentityDbContext<Account, IdentityRole<long
     IdentityUserRole<long>, IdentityUserLogin<long>, IdentityRoleClaim<long>, IdentityUserToken<long>>, IDataProtectionKeyContext
 {
     private readonly Lazy<DbOpsService> _lazyDbOps;
+    private readonly Lazy<IEncryptionProvider> _lazyEncryption;
 
     protected DataContext(DbContextOptions options, Factory factory) : base(options)
     {
         // Lazy so DbOpsService is only built when model creation first needs it, not per context
         // instance.
         _lazyDbOps = new(factory.New<DbOpsService>);
+        // Scoped (AddSecurity), so it comes from a scope of its own whichever provider built this context.
+        _lazyEncryption = new(factory.NewScoped<IEncryptionProvider>);
     }
 
     private DbOpsService _dbOps => _lazyDbOps.Value;
@@ -128,6 +131,8 @@ public abstract class DataContext : IdentityDbContext<Account, IdentityRole<long
         // ClientCascade deletes tracked dependents in memory instead of relying on database
         // cascades.
         _dbOps.ApplyConfigurations(modelBuilder, DeleteBehavior.ClientCascade);
+        // [Encrypted] columns are stored encrypted by the registered provider and read back plain.
+        modelBuilder.UseEncryption(_lazyEncryption.Value);
 
         // Seeded platform account with Id 1 references itself as creator and editor, so these
         // audit fields never point to a missing account.
