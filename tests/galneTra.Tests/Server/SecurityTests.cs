@@ -170,3 +170,103 @@ public class SecurityTests(ServerFixture server)
         Assert.Contains("\"Team\"", await client.GetStringAsync($"api/audit/dictionary?organization_id={organizationId}"));
     }
 }
+
+/// <summary>A server of its own whose first account made the first (root) organization, and so administers it
+/// (accounts, backups and maintenance are root-scoped rights).</summary>
+public sealed class RootServer : IAsyncLifetime
+{
+    public ServerFixture Server { get; } = new();
+    public HttpClient Admin { get; private set; }
+    public string Email { get; } = $"root-{Guid.NewGuid():N}@security.test";
+    public string OrganizationId { get; private set; }
+
+    public async Task InitializeAsync()
+    {
+        await Server.InitializeAsync();
+        Admin = await Server.SignedInClient(Email);
+        var organization = await Admin.PostAsJsonAsync("api/organization", new { name = "Root" });
+        Assert.Equal(HttpStatusCode.Created, organization.StatusCode);
+        OrganizationId = (await organization.Content.ReadFromJsonAsync<JsonElement>()).GetProperty("id").GetString();
+    }
+
+    public Task DisposeAsync() => Server.DisposeAsync();
+
+    public static async Task<List<JsonElement>> Lines(HttpClient client, string uri) =>
+        (await client.GetStringAsync(uri)).Split('\n', StringSplitOptions.RemoveEmptyEntries).Select(e => JsonDocument.Parse(e).RootElement).ToList();
+}
+
+/// <summary>What the root organization's administrator may do: update accounts, back up and restore the database,
+/// approve, and keep [Encrypted] columns encrypted.</summary>
+public class RootSecurityTests(RootServer root) : IClassFixture<RootServer>
+{
+    HttpClient Admin => root.Admin;
+
+    async Task<string> FirstName() => (await Admin.GetFromJsonAsync<JsonElement>($"api/account/by_email?email={Uri.EscapeDataString(root.Email)}")).TryGetProperty("first_name", out var v) ? v.GetString() : null;
+
+    [Fact]
+    public async Task The_root_administrator_updates_the_account_with_a_put()
+    {
+        var put = await Admin.PutAsJsonAsync("api/account", new { first_name = "Renamed", last_name = "Admin" });
+        Assert.Equal(HttpStatusCode.OK, put.StatusCode);
+        Assert.Equal("Renamed", await FirstName());
+    }
+
+    [Fact]
+    public async Task A_backup_is_created_listed_downloaded_restored_and_deleted()
+    {
+        await Admin.PutAsJsonAsync("api/account", new { first_name = "Before" });
+        Assert.Equal(HttpStatusCode.OK, (await Admin.PostAsync("api/backup_policy", null)).StatusCode);
+        var date = Uri.EscapeDataString(Assert.Single(await RootServer.Lines(Admin, "api/backup_policies?take=10")).GetProperty("created_on").GetString());
+
+        var download = await Admin.GetAsync($"api/backup_policy/download?date_time={date}");
+        Assert.Equal("application/zip", download.Content.Headers.ContentType?.MediaType);
+        Assert.Equal("PK"u8.ToArray(), (await download.Content.ReadAsByteArrayAsync())[..2]);
+
+        await Admin.PutAsJsonAsync("api/account", new { first_name = "After" });
+        await Task.Delay(1100); // the restore first backs up the current state, named to the second
+        Assert.Equal(HttpStatusCode.OK, (await Admin.PatchAsync($"api/backup_policy/restore?date_time={date}", null)).StatusCode);
+        Assert.Equal("Before", await FirstName());
+
+        Assert.Equal(HttpStatusCode.OK, (await Admin.DeleteAsync($"api/backup_policy?date_time={date}")).StatusCode);
+        Assert.DoesNotContain(await RootServer.Lines(Admin, "api/backup_policies?take=10"), e => Uri.EscapeDataString(e.GetProperty("created_on").GetString()) == date);
+    }
+
+    [Fact]
+    public async Task A_legal_profile_approval_is_rejected_and_approved_and_refused_to_an_account_without_rights()
+    {
+        Assert.Equal(HttpStatusCode.Created, (await Admin.PostAsJsonAsync("api/legal_profile", new { organization_id = root.OrganizationId, name = "Root Ltd" })).StatusCode);
+        async Task<JsonElement> Profile() => Assert.Single(await RootServer.Lines(Admin, $"api/legal_profiles?organization_id={root.OrganizationId}"));
+        var approvalId = (await Profile()).GetProperty("approval_id").GetString();
+
+        Assert.Equal(HttpStatusCode.OK, (await Admin.PatchAsync($"api/approval/{approvalId}/Rejected?message=incomplete", null)).StatusCode);
+        Assert.Equal("Rejected", (await Profile()).GetProperty("state").GetString());
+        Assert.Equal(HttpStatusCode.OK, (await Admin.PutAsync($"api/approval/approve?id={approvalId}", null)).StatusCode);
+        Assert.Equal("Approved", (await Profile()).GetProperty("state").GetString());
+
+        using var other = await root.Server.SignedInClient($"other-{Guid.NewGuid():N}@security.test");
+        Assert.Equal(HttpStatusCode.Forbidden, (await other.PutAsync($"api/approval/reject?id={approvalId}", null)).StatusCode);
+        Assert.Equal(HttpStatusCode.OK, (await Admin.PutAsync($"api/approval/reject?id={approvalId}&message=no", null)).StatusCode);
+        Assert.Equal("Rejected", (await Profile()).GetProperty("state").GetString());
+    }
+
+    [Fact]
+    public async Task An_encrypted_column_is_stored_encrypted_and_read_back_plain()
+    {
+        var login = $"mailer-{Guid.NewGuid():N}@school.test";
+        var added = await Admin.PostAsJsonAsync("api/provider", new { organization_id = root.OrganizationId, provider = "Custom", login, password = "s3cret" });
+        Assert.Equal(HttpStatusCode.Created, added.StatusCode);
+        var id = (await added.Content.ReadFromJsonAsync<JsonElement>()).GetProperty("id").GetString();
+
+        Assert.Equal(login, (await Admin.GetFromJsonAsync<JsonElement>($"api/provider?id={id}")).GetProperty("login").GetString());
+        var db = Directory.GetFiles(root.Server.DataDirectory, "db.data", SearchOption.AllDirectories).Single();
+        using var connection = new Microsoft.Data.Sqlite.SqliteConnection($"Data Source={db};Mode=ReadOnly");
+        connection.Open();
+        using var command = connection.CreateCommand();
+        command.CommandText = "SELECT Login, Password FROM EmailServiceProvider WHERE Id = $id";
+        command.Parameters.AddWithValue("$id", long.Parse(id));
+        using var reader = command.ExecuteReader();
+        Assert.True(reader.Read());
+        Assert.NotEqual(login, reader.GetString(0));
+        Assert.NotEqual("s3cret", reader.GetString(1));
+    }
+}
