@@ -412,6 +412,7 @@ public partial class AccountController : ApiController<Account, AccountModel, Ac
 				idToken?.ToString(), new GoogleJsonWebSignature.ValidationSettings
 				{
 					Audience = [_authSetting.Value.Google.Key!],
+					HttpClientFactory = GoogleCertificates.Factory(_authSetting.Value.Google.CertificatesUrl),
 				});
 
 			if (userInfo.EmailVerified == false)

@@ -270,3 +270,44 @@ public class RootSecurityTests(RootServer root) : IClassFixture<RootServer>
         Assert.NotEqual("s3cret", reader.GetString(1));
     }
 }
+
+/// <summary>Google sign-in against the Google stand-in (stubs/galneTra.StandIns), on a server of its own whose
+/// Auth:Google settings name the stand-in's client id and signing keys.</summary>
+public class GoogleSignInTests(CommunicationTests.Gateways standIns) : IClassFixture<CommunicationTests.Gateways>
+{
+    [Fact]
+    public async Task A_google_id_token_makes_a_local_account_then_signs_it_in()
+    {
+        var url = new Uri($"http://127.0.0.1:{ServerFixture.FreePort()}/");
+        using var process = new ServerFixture().Start(url, variables: new Dictionary<string, string>
+        {
+            ["ASPNETCORE_Auth__Google__Key"] = "galnetra-client", ["ASPNETCORE_Auth__Google__CertificatesUrl"] = standIns.At("google/certs").AbsoluteUri,
+        });
+        using var client = new HttpClient { BaseAddress = url, Timeout = TimeSpan.FromSeconds(60) };
+        try
+        {
+            for (var i = 0; i < 360 && !process.HasExited; i++)
+            {
+                try { if ((await client.GetAsync("api/ready")).IsSuccessStatusCode) break; } catch (HttpRequestException) { }
+                await Task.Delay(500);
+            }
+            var email = $"ada-{Guid.NewGuid():N}@gmail.test";
+            var token = await (await client.PostAsJsonAsync(standIns.At("google/id_token"), new { email, aud = "galnetra-client", givenName = "Ada", familyName = "Lovelace" })).Content.ReadAsStringAsync();
+
+            Assert.True((await client.PostAsJsonAsync("api/account/google_auth", new { credential = token })).IsSuccessStatusCode);
+            var signedIn = await client.PostAsJsonAsync("api/account/google_auth", new { credential = token });
+            Assert.Equal(HttpStatusCode.OK, signedIn.StatusCode);
+            var account = await signedIn.Content.ReadFromJsonAsync<JsonElement>();
+            Assert.Equal(email, account.GetProperty("email").GetString());
+            Assert.Equal("Ada", account.GetProperty("first_name").GetString());
+            Assert.False(string.IsNullOrEmpty(account.GetProperty("token").GetString()));
+
+            var foreign = await (await client.PostAsJsonAsync(standIns.At("google/id_token"), new { email, aud = "another-client" })).Content.ReadAsStringAsync();
+            Assert.Equal(HttpStatusCode.BadRequest, (await client.PostAsJsonAsync("api/account/google_auth", new { credential = foreign })).StatusCode);
+        }
+        finally
+        {
+            process.Kill(true);
+        }
+    }
+}

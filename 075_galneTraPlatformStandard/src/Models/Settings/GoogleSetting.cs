@@ -16,4 +16,10 @@ public record GoogleSetting
 	/// Separate secret for reCAPTCHA, apart from the sign-in key and secret.
 	/// </summary>
 	public string? RecaptchaSecret { get; set; }
+
+	/// <summary>
+	/// Where the sign-in token's signing keys are fetched; unset, Google's own address (a stand-in on this machine
+	/// otherwise).
+	/// </summary>
+	public string? CertificatesUrl { get; set; }
 }
