@@ -376,7 +376,7 @@ public class NotificationService : BaseAPI<Platform.Models.Communication.Notific
 
                         if (operation.EntityId.IsEmpty())
                         {
-                            _logger.LogWarning("Operation {OperationId} has no EntityId. Skipping notification.", operation.Id);
+                            ((NotificationService)notifications)._logger.LogWarning("Operation {OperationId} has no EntityId. Skipping notification.", operation.Id);
                             return;
                         }
 

@@ -74,8 +74,9 @@ public record SdkSetting : SettingBase
     {
         // Each value is stored under the key "<AppName>.SdkSetting.<Property>"; changing
         // Lang.AppName or the class or property name makes earlier stored values unreachable.
-        get => WebCredentials.Get($"{Lang.AppName}.{nameof(SdkSetting)}.{nameof(Token)}").Item2;
-        set => WebCredentials.Set($"{Lang.AppName}.{nameof(SdkSetting)}.{nameof(Token)}", nameof(Token), value);
+        // A value set through the setter (the Sdk:Token setting) is read first, as JwtSetting's secret.
+        get => field.NotEmpty() ? field : WebCredentials.Get($"{Lang.AppName}.{nameof(SdkSetting)}.{nameof(Token)}").Item2;
+        set => WebCredentials.Set($"{Lang.AppName}.{nameof(SdkSetting)}.{nameof(Token)}", nameof(Token), field = value);
     }
 
     public string Email

@@ -16,6 +16,7 @@ using galneTra.Platform.Standard.Models.Processing;
 using galneTra.Platform.Standard.Models.Settings;
 using galneTra.Platform.Standard.Models.Shared.Enums;
 using galneTra.Platform.Models.Communication;
+using Microsoft.AspNetCore.SignalR.Client;
 using Microsoft.Extensions.DependencyInjection;
 using Xunit;
 
@@ -28,7 +29,7 @@ namespace galneTra.Tests.Server;
 /// vendors, which no route reaches, are built the way the server's CommunicationModule registers them.
 /// </summary>
 [Collection("server")]
-public class CommunicationTests(ServerFixture server, CommunicationTests.Gateways gateways) : IClassFixture<CommunicationTests.Gateways>
+public class CommunicationTests(ServerFixture server, CommunicationTests.Gateways gateways) : IClassFixture<CommunicationTests.Gateways>, IClassFixture<Portal>
 {
     const string Uganda = "+256 772 123456";
 
@@ -131,6 +132,53 @@ public class CommunicationTests(ServerFixture server, CommunicationTests.Gateway
         Assert.Equal(HttpStatusCode.OK, forgot.StatusCode);
         var unknown = await client.PatchAsJsonAsync("api/account/forgot_password", new { email = "nobody-" + email });
         Assert.Equal(HttpStatusCode.NotFound, unknown.StatusCode);
+
+        // The job runner starts pulling half a minute after the server (JobsSetting.StartupWait in Development).
+        var sent = await Eventually(() => gateways.Read("emails"), e => e.Any(v => v.GetProperty("to").GetString() == email), 180);
+        Assert.Equal("infobip", sent.Single(e => e.GetProperty("to").GetString() == email).GetProperty("gateway").GetString());
+    }
+
+    [Fact]
+    public async Task An_added_entity_is_pushed_to_the_accounts_that_read_it_over_the_notification_hub()
+    {
+        var (owner, organizationId) = await Owner();
+        await using var hub = new HubConnectionBuilder().WithUrl(new Uri(owner.BaseAddress!, "events"),
+            e => e.AccessTokenProvider = () => Task.FromResult(owner.DefaultRequestHeaders.Authorization!.Parameter)).Build();
+        await hub.StartAsync();
+        using var cancel = new CancellationTokenSource(TimeSpan.FromMinutes(3));
+        var events = hub.StreamAsync<JsonElement>("Events", cancel.Token).GetAsyncEnumerator(cancel.Token);
+        var next = events.MoveNextAsync().AsTask();
+
+        // The notification listener starts with the task queue, half a minute after the server; operations saved
+        // before it listens reach no one, so providers are added until one is pushed.
+        while (!next.IsCompleted)
+        {
+            var added = await owner.PostAsJsonAsync("api/provider", new { name = "Pushed", provider = "SendGrid", login = "apikey", password = "p", organization_id = organizationId });
+            Assert.Equal(HttpStatusCode.Created, added.StatusCode);
+            await Task.WhenAny(next, Task.Delay(5000));
+        }
+        Assert.True(await next);
+        Assert.Equal("Add", events.Current.GetProperty("operation").GetProperty("action").GetString());
+        Assert.Equal(HttpStatusCode.Unauthorized, (await server.Client.PostAsync("events/negotiate", null)).StatusCode);
+    }
+
+    [Fact]
+    public async Task An_sms_batch_to_staff_reaches_the_portal_with_the_portal_token_and_needs_a_recipient()
+    {
+        var (owner, organizationId) = await Owner();
+        var phone = "+25677" + Random.Shared.Next(1000000, 9999999);
+        var staff = await owner.PostAsJsonAsync("api/staff", new { organization_id = organizationId, account = new { email = $"sms-{Guid.NewGuid():N}@example.org", first_name = "Sam", last_name = "Staff", address = new { phone } } });
+        Assert.Equal(HttpStatusCode.Created, staff.StatusCode);
+        var staffId = (await staff.Content.ReadFromJsonAsync<JsonElement>()).GetProperty("id").GetString();
+
+        var batch = await owner.PostAsJsonAsync("api/delivery_batch", new { staffs = new[] { staffId }, sms_details = new { body = "Meeting at 5" } });
+        Assert.Equal(HttpStatusCode.Created, batch.StatusCode);
+        var kept = (await Portal.Read("delivery_batches")).Select(e => e.GetProperty("body")).Last(e => e.GetProperty("items").EnumerateArray().Any(v => v.GetProperty("sms_details").GetProperty("phone_number").GetString() == phone));
+        Assert.Equal("Meeting at 5", kept.GetProperty("sms_details").GetProperty("body").GetString());
+        Assert.Contains("\"delivered\"", await owner.GetStringAsync("api/delivery_batch/report"));
+
+        var nobody = await owner.PostAsJsonAsync("api/delivery_batch", new { students = new[] { "999999" }, sms_details = new { body = "Nobody" } });
+        Assert.Equal(HttpStatusCode.BadRequest, nobody.StatusCode);
     }
 
     [Fact]
@@ -260,7 +308,7 @@ public class CommunicationTests(ServerFixture server, CommunicationTests.Gateway
             {
                 ["XDG_DATA_HOME"] = _data, ["HOME"] = _data, ["LOCALAPPDATA"] = _data,
                 ["ASPNETCORE_Emailing__Infobip__Uri"] = At("infobip").AbsoluteUri, ["ASPNETCORE_Emailing__Infobip__Secret"] = "infobip-key",
-                ["ASPNETCORE_Emailing__From"] = "school@example.org", ["ASPNETCORE_Sdk__Uri"] = BaseAddress.AbsoluteUri,
+                ["ASPNETCORE_Emailing__From"] = "school@example.org", ["ASPNETCORE_Sdk__Token"] = "portal-token",
             });
             var ready = await Eventually(async () =>
             {

@@ -12,7 +12,7 @@ namespace galneTra.Tests.Server;
 /// (issue 14, and the background-work and maintenance jobs of issue 4).
 /// </summary>
 [Collection("server")]
-public class JobsTests(ServerFixture server)
+public class JobsTests(ServerFixture server) : IClassFixture<Portal>
 {
     async Task<HttpClient> SignedIn(string name)
     {
@@ -57,17 +57,24 @@ public class JobsTests(ServerFixture server)
     }
 
     [Fact]
-    public async Task A_queued_job_is_persisted_due_now_so_the_runner_pulls_it()
+    public async Task A_queued_job_is_persisted_due_now_and_run_so_feedback_reaches_the_portal()
     {
         using var client = await SignedIn("feedback");
         var before = DateTimeOffset.UtcNow;
+        var problems = $"none {Guid.NewGuid():N}";
 
-        var response = await client.PostAsJsonAsync("api/feed_back", new { general_satisfaction = "good", rating_over5 = 4 });
+        var response = await client.PostAsJsonAsync("api/feed_back", new { general_satisfaction = "good", rating_over5 = 4, problems });
 
         Assert.Equal(HttpStatusCode.Created, response.StatusCode);
         var job = BackgroundJobs().Last(e => e.Name == "BusinessSdkClient.FeedBack");
         Assert.Null(job.Cron);
         Assert.InRange(new DateTimeOffset(job.StartOn!.Value, TimeSpan.Zero), before.AddSeconds(-1), DateTimeOffset.UtcNow.AddSeconds(1));
+
+        // The runner pulls half a minute after the server starts (JobsSetting.StartupWait in Development), one job a pull.
+        bool Mine(JsonElement e) => e.GetProperty("body").TryGetProperty("problems", out var text) && text.GetString() == problems;
+        for (var i = 0; i < 360 && !(await Portal.Read("feed_backs")).Any(Mine); i++)
+            await Task.Delay(500);
+        Assert.Contains(await Portal.Read("feed_backs"), Mine);
     }
 
     [Fact]

@@ -1,4 +1,3 @@
-using System.Diagnostics;
 using System.Net;
 using System.Net.Http.Json;
 using System.Text.Json;
@@ -11,32 +10,9 @@ namespace galneTra.Tests.Server;
 /// stand-in vendor portal, which listens where SdkSetting.Uri points in Development (issue 13).
 /// </summary>
 [Collection("server")]
-public class LicenceTests(OwnServer own) : IClassFixture<OwnServer>, IAsyncLifetime
+public class LicenceTests(OwnServer own) : IClassFixture<OwnServer>, IClassFixture<Portal>
 {
     readonly ServerFixture server = own.Server;
-    static readonly Uri PortalUri = new("http://localhost:5000");
-    Process? _portal;
-
-    public async Task InitializeAsync()
-    {
-        var dll = Path.Combine(Path.GetDirectoryName(ServerFixture.AppDll)!, "..", "..", "..", "..", "..", "stubs", "galneTra.StandIns", "bin", "Debug", "net10.0", "galneTra.StandIns.dll");
-        // Another run's stand-in may hold the address already: it is the same stand-in, so it serves as well.
-        _portal = Process.Start(new ProcessStartInfo("dotnet", [dll, "--urls", PortalUri.ToString()]) { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true });
-        using var client = new HttpClient();
-        for (var i = 0; i < 60; i++)
-        {
-            try { if ((await client.GetAsync(new Uri(PortalUri, "stand-in/orders"))).IsSuccessStatusCode) return; }
-            catch (HttpRequestException) { }
-            await Task.Delay(250);
-        }
-    }
-
-    public Task DisposeAsync()
-    {
-        if (_portal is { HasExited: false }) _portal.Kill(true);
-        return Task.CompletedTask;
-    }
-
     static async Task<JsonElement> Json(HttpResponseMessage response)
     {
         var text = await response.Content.ReadAsStringAsync();
@@ -44,11 +20,7 @@ public class LicenceTests(OwnServer own) : IClassFixture<OwnServer>, IAsyncLifet
         return text.Length == 0 ? default : JsonDocument.Parse(text).RootElement;
     }
 
-    static async Task<List<JsonElement>> StandIn(string kind)
-    {
-        using var client = new HttpClient();
-        return (await client.GetFromJsonAsync<List<JsonElement>>(new Uri(PortalUri, $"stand-in/{kind}")))!;
-    }
+    static Task<List<JsonElement>> StandIn(string kind) => Portal.Read(kind);
 
     static readonly SemaphoreSlim Gate = new(1, 1);
     static (HttpClient Client, string SchoolId, string OrganizationId)? _principal;
@@ -121,6 +93,8 @@ public class LicenceTests(OwnServer own) : IClassFixture<OwnServer>, IAsyncLifet
         var orders = await StandIn("orders");
         Assert.True(orders.Count > before, "the portal got no order");
         Assert.False(orders[^1].GetProperty("paid").GetBoolean());
+        // Ordering buys nothing until the portal has the payment: the server stays on the free plan.
+        Assert.Equal("Free", (await Json(await client.GetAsync("api/license"))).GetProperty("name").GetString());
     }
 
     /// <summary>A key signed by a key pair of the test's own, read back as the validator reads the portal's text.</summary>

@@ -25,9 +25,9 @@ public record JobsSetting : SettingBase
 	public TimeSpan? PullInterval { get; set; }
 
 	/// <summary>
-	/// Both branches give five minutes, so the dev flag changes nothing here.
+	/// Computed, no setting: half a minute in development (as TasksSetting), five minutes otherwise.
 	/// </summary>
-	public TimeSpan StartupWait => IsDev ? TimeSpan.FromSeconds(300) : TimeSpan.FromMinutes(5);
+	public TimeSpan StartupWait => IsDev ? TimeSpan.FromSeconds(30) : TimeSpan.FromMinutes(5);
 
 	public TimeSpan? Retention { get; set; }
 
