@@ -131,12 +131,12 @@ namespace galneTra.Platform.Organizations
                                     return organizationId;
                             }
 
-                            // For non-directories, or when no organization was found, the
-                            // membership of the matching organization is returned instead of its
-                            // id.
+                            // For non-directories, or when no organization was found, the id of
+                            // the matching organization is returned (its callers and the audit
+                            // trail take an organization id).
                             var organizationMembershipId = await context.Set<Organization>()
                                 .Where(o => o.Id == currentParentId || (o.Staffs != null && o.Staffs.Any()))
-                                .Select(o => o.MembershipId)
+                                .Select(o => (long?)o.Id)
                                 .FirstOrDefaultAsync(token);
 
                             return organizationMembershipId;

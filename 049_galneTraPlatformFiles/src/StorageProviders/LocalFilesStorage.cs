@@ -142,7 +142,8 @@ public class LocalFilesStorage : Standard.Constructs.API.BaseAPI,
 			return NotFound;
 		}
 		var display = fileEntry.Type.GetDisplay();
-		return new PhysicalFileResult(fileEntry.Uri().LocalPath,
+		// The path itself: on Linux a rooted path makes a relative Uri, which has no LocalPath.
+		return new PhysicalFileResult(Path.Combine(fileEntry.Partition, fileEntry.Number),
 			display?.GetGroupName() ?? throw new ArgumentNullException("GroupName"))
 		{
 			FileDownloadName = fileEntry.Name ??  fileEntry.Number,
