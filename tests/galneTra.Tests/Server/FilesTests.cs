@@ -1,0 +1,80 @@
+using System.Net;
+using System.Net.Http.Json;
+using System.Text.Json;
+using Xunit;
+
+namespace galneTra.Tests.Server;
+
+/// <summary>
+/// Files (049) and data counts (053 DataController) need rights on an organization: the root organization's account
+/// of a server of the class's own runs them (issue 14).
+/// </summary>
+[Collection("server")]
+public class FilesTests(OwnServer own) : IClassFixture<OwnServer>
+{
+    readonly ServerFixture server = own.Server;
+    static readonly SemaphoreSlim Gate = new(1, 1);
+    static (HttpClient Client, string OrganizationId)? _root;
+
+    async Task<(HttpClient Client, string OrganizationId)> Root()
+    {
+        await Gate.WaitAsync();
+        try
+        {
+            if (_root is { } root && root.Client.BaseAddress == server.BaseAddress) return root;
+            var client = await server.SignedInClient($"{Guid.NewGuid():N}@files.invalid");
+            var school = await client.PostAsJsonAsync("api/school", new { academy = "Academy", organization = new { name = "Files School", description = "d" } });
+            Assert.Equal(HttpStatusCode.Created, school.StatusCode);
+            _root = (client, (await school.Content.ReadFromJsonAsync<JsonElement>()).GetProperty("organization_id").GetString()!);
+            return _root.Value;
+        }
+        finally { Gate.Release(); }
+    }
+
+    static MultipartFormDataContent File(byte[] bytes, string name) => new() { { new ByteArrayContent(bytes), "file", name } };
+
+    [Fact]
+    public async Task A_file_is_uploaded_into_the_organizations_folder_read_back_and_deleted()
+    {
+        var (client, organizationId) = await Root();
+        var bytes = System.Text.Encoding.UTF8.GetBytes($"Term report {Guid.NewGuid()}");
+
+        var upload = await client.PostAsync($"api/file?entity=Organization&entity_id={organizationId}", File(bytes, "report.txt"));
+
+        Assert.Equal(HttpStatusCode.Created, upload.StatusCode);
+        var id = upload.Headers.Location!.OriginalString;
+        Assert.Equal(bytes, await client.GetByteArrayAsync($"api/file?id={id}"));
+        Assert.Equal(HttpStatusCode.OK, (await client.DeleteAsync($"api/file?id={id}")).StatusCode);
+        Assert.Equal(HttpStatusCode.NotFound, (await client.GetAsync($"api/file?id={id}")).StatusCode);
+    }
+
+    [Fact]
+    public async Task An_upload_is_refused_without_write_rights_past_10_MB_or_of_an_unknown_kind()
+    {
+        var (client, organizationId) = await Root();
+        var url = $"api/file?entity=Organization&entity_id={organizationId}";
+        using var outsider = await server.SignedInClient($"{Guid.NewGuid():N}@files.invalid");
+
+        Assert.Equal(HttpStatusCode.Forbidden, (await outsider.PostAsync(url, File("x"u8.ToArray(), "report.txt"))).StatusCode);
+        Assert.Equal(HttpStatusCode.BadRequest, (await client.PostAsync(url, File("x"u8.ToArray(), "report.unknown"))).StatusCode);
+        // Sent once the server asks for the body: it refuses the size from the headers and closes the connection.
+        var big = await client.SendAsync(new HttpRequestMessage(HttpMethod.Post, url) { Content = File(new byte[10_100_000], "big.txt"), Headers = { ExpectContinue = true } });
+        Assert.Equal(HttpStatusCode.BadRequest, big.StatusCode);
+        Assert.Contains("too large", await big.Content.ReadAsStringAsync());
+    }
+
+    [Fact]
+    public async Task The_data_counts_list_created_and_deleted_entities_for_an_organizations_readers_only()
+    {
+        var (client, organizationId) = await Root();
+
+        var counts = (await client.GetStringAsync($"api/datas?organization_id={organizationId}"))
+            .Split('\n', StringSplitOptions.RemoveEmptyEntries).Select(e => JsonDocument.Parse(e).RootElement).ToList();
+
+        var organizations = counts.Single(e => e.GetProperty("name").GetString() == "Organizations");
+        Assert.StartsWith("1 ", organizations.GetProperty("created_count").GetString());
+        Assert.Contains(counts, e => e.GetProperty("name").GetString() == "Staff");
+        using var outsider = await server.SignedInClient($"{Guid.NewGuid():N}@files.invalid");
+        Assert.Equal(HttpStatusCode.Forbidden, (await outsider.GetAsync($"api/datas?organization_id={organizationId}")).StatusCode);
+    }
+}
