@@ -99,6 +99,19 @@ namespace galneTra.Academics.Studies
             return Map<ViewModels.Branches.GradingSystems.GradingSystemModel>(e!);
         }
 
+        /// <summary>
+        /// The grading system of the school's tracks (the first track that has an education system).
+        /// </summary>
+        public async Task<ViewModels.Branches.GradingSystems.GradingSystemModel> FindBySchoolAsync(Id schoolId, CancellationToken token)
+        {
+            var e = await _repository.Of<Track>(true)
+                .Where(t => t.SchoolId == (long)schoolId && t.EducationSystem != null)
+                .OrderBy(t => t.Id)
+                .Select(t => t.EducationSystem.GradingSystem)
+                .FirstAsync(token);
+            return Map<ViewModels.Branches.GradingSystems.GradingSystemModel>(e!);
+        }
+
         public async Task<ViewModels.Branches.GradingSystems.GradingSystemModel> GetGradingSystemByEvent(Id eventId, CancellationToken token)
         {
             var db = _repository.Of<GradingSystem>(true).WithLazyLoading(true);

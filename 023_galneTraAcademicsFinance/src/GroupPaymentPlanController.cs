@@ -151,10 +151,11 @@ public class GroupPaymentPlanController(FinanceService finances, Platform.Standa
 
         foreach (var enrollment in enrollments)
         {
-            var invoices = await _finances.Invoices(new QueryFilter { AccountBookId = student.AccountBookId })
+            // A plan's invoices stand on the organization's book; the student's payments go to their copies on the student's book.
+            var invoices = await _repository.Of<Invoice>(true)
                 .Where(e => e.PaymentPlanId == enrollment.Plan.PaymentPlanId && e.ParentId == null)
                 .Include(e => e.Installments)
-                .Include(e => e.Children).ThenInclude(e => e.Installments)
+                .Include(e => e.Children.Where(v => v.AccountBookId == student.AccountBookId)).ThenInclude(e => e.Installments)
                 .OrderBy(e => e.DueOn)
                 .ToListAsync(token);
 

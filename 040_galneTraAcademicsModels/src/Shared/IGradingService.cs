@@ -47,5 +47,7 @@ public interface IGradingService
 	/// </summary>
 	Task<GradingSystemModel> GetGradingSystemByEvent(Id eventId, CancellationToken token);
 
+	Task<GradingSystemModel> FindBySchoolAsync(Id schoolId, CancellationToken token);
+
 	IAsyncEnumerable<GradingSystemModel> QueryGradingSystems(QueryFilter queryFilter, CancellationToken token);
 }

@@ -98,7 +98,7 @@ public class BulletinReport : ReportBase<IBulletinBuilder>
             .Include(e => e.Organization).ThenInclude(e => e.Principal)
             .FirstAsync(e => e.Id == enrollment.Student.SchoolId, token);
         var school = _mapper.Map<SchoolModel>(schoolEntity);
-        var grading = await _grading.GetGradingSystem(new QueryFilter { SchoolId = schoolEntity.Id, GroupId = enrollment.GroupId }, token);
+        var grading = await _grading.FindBySchoolAsync(schoolEntity.Id, token);
 
         // The term holding today in the enrollment's campaign, else its first term; with neither
         // the method throws, so a report is never built without a term.
