@@ -442,7 +442,7 @@ internal sealed class Table : Element
         if (headH > h + Eps)
             return Plan.Wrap;
         if (_cache.Heights == null || _cache.W != w || _cache.H != h - headH)
-            _cache = (w, h - headH, Heights(c, Body, _bodyRows, lefts, h - headH));
+            _cache = (w, h - headH, Heights(c, [.. Body.Where(k => !_drawn.Contains(k))], _bodyRows, lefts, h - headH));
         var heights = _cache.Heights;
         var open = new int[_bodyRows + 1];
         foreach (var cell in Body)
@@ -458,9 +458,9 @@ internal sealed class Table : Element
             if (open[r + 1] == 0)
                 (end, used) = (r + 1, total);
         }
-        if (end == _first && _first < _bodyRows)
-            return Plan.Wrap;
         var width = Columns.Any(k => k.Relative) ? w : lefts[^1];
+        if (end == _first && _first < _bodyRows)
+            return Split(c, x, y, w, h, draw, lefts, headHeights, headH, width);
         if (draw)
         {
             void Put(Cell cell, float[] rowHeights, int from, float top)
@@ -472,11 +472,40 @@ internal sealed class Table : Element
             }
             foreach (var cell in Head)
                 Put(cell, headHeights, 0, y);
-            foreach (var cell in Body.Where(k => k.Row - 1 >= _first && k.Row - 1 < end))
+            foreach (var cell in Body.Where(k => k.Row - 1 >= _first && k.Row - 1 < end && !_drawn.Contains(k)))
                 Put(cell, heights, _first, y + headH);
             _first = end >= _bodyRows ? 0 : end;
+            _drawn.Clear();
+            _cache = default;
         }
         return new(end >= _bodyRows ? Fit.Full : Fit.Partial, width, used);
+    }
+
+    private readonly HashSet<Cell> _drawn = [];
+
+    // A row taller than the room left on an empty page is split, as QuestPDF does: its one-row cells draw what
+    // fits and go on on the next page, where the cells already drawn in full stay empty.
+    private Plan Split(Ctx c, float x, float y, float w, float h, bool draw, float[] lefts, float[] headHeights, float headH, float width)
+    {
+        var cells = Body.Where(k => k.Row - 1 == _first && !_drawn.Contains(k)).ToList();
+        if (cells.Count == 0 || cells.Any(k => k.RowSpan > 1 || k.Measure(c, Width(k, lefts), h - headH).Fit == Fit.Wrap))
+            return Plan.Wrap;
+        if (draw)
+        {
+            foreach (var cell in Head)
+            {
+                var r = (int)cell.Row - 1;
+                cell.Draw(c, x + lefts[cell.Col - 1], y + headHeights[..r].Sum(), Width(cell, lefts), headHeights[r..Math.Min(r + (int)Math.Max(cell.RowSpan, 1), headHeights.Length)].Sum());
+            }
+            foreach (var cell in cells)
+            {
+                if (cell.Measure(c, Width(cell, lefts), h - headH).Fit == Fit.Full)
+                    _drawn.Add(cell);
+                cell.Draw(c, x + lefts[cell.Col - 1], y + headH, Width(cell, lefts), h - headH);
+            }
+            _cache = default;
+        }
+        return new(Fit.Partial, width, h);
     }
 }
 

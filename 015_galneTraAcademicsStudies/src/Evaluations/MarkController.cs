@@ -235,7 +235,7 @@ public sealed class MarkController(
                 StaffId = model.StaffId,
                 Schedule = new ScheduleModel
                 {
-                    Activity = new ActivityModel { Name = model.Schedule.Activity.Name },
+                    Activity = new ActivityModel { Name = model.Schedule.Activity?.Name },
                     RRule = new RRuleModel
                     {
                         StartAt = model.Schedule.RRule?.StartAt,

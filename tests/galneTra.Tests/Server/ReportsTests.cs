@@ -1,3 +1,5 @@
+using System.Diagnostics;
+using System.IO.Compression;
 using System.Net;
 using System.Net.Http.Headers;
 using System.Net.Http.Json;
@@ -62,8 +64,65 @@ public class ReportsTests(OwnServer own) : IClassFixture<OwnServer>
         finally { Gate.Release(); }
     }
 
-    /// <summary>Asserts a PDF came back (media type, %PDF header) that PDFsharp opens with at least one page.</summary>
-    static async Task AssertPdf(HttpResponseMessage response)
+    /// <summary>A second school of the same principal, filled for the reports on marks, schedules and payments: a student
+    /// enrolled on a track with a grading system, a term, a discipline with a weekly lesson and a mark, a plan invoice paid
+    /// in part and an invoice of the student's own book paid in part.</summary>
+    async Task<(HttpClient Client, string School, string Student, string Group, string Payment)> FilledSchool()
+    {
+        var (client, _, _, _, _) = await EnrolledStudent();
+        await Gate.WaitAsync();
+        try
+        {
+            if (_filled is { } filled) return filled;
+            async Task<JsonElement> Post(string url, object body) => await Json(await client.PostAsJsonAsync(url, body));
+            async Task<string> Add(string url, object body) => Id(await Post(url, body));
+            var created = await Post("api/school", new { academy = "Academy", organization = new { name = "Hrep Marks School", description = "d" } });
+            var (organization, school) = (created.GetProperty("organization_id").GetString(), Id(created));
+            var student = await Add("api/student", new { school_id = school, status = "Candidate", account = new { first_name = "Belisar", last_name = "Okwuosa", email = $"{Guid.NewGuid():N}@student.invalid" } });
+            var section = await Add("api/section", new { name = "Marks Section", description = "d", organization_id = organization });
+            var campaign = await Add("api/campaign", new { name = "2026-2027", section_id = section, organization_id = organization, start_on = "2026-09-01T00:00:00Z", ends_on = "2027-06-30T00:00:00Z" });
+            await Add("api/term", new { name = "First term", weight = 1, campaign_id = campaign, start_on = "2026-09-01T00:00:00Z", ends_on = "2026-12-31T00:00:00Z" });
+            var grading = (await client.GetStringAsync("api/grading_systems")).Split('\n', StringSplitOptions.RemoveEmptyEntries)
+                .Select(e => JsonDocument.Parse(e).RootElement).First(e => e.GetProperty("max").GetDouble() == 20);
+            var track = await Add("api/track", new { name = "Sciences", school_id = school, education_system = new { name = "General", grading_system_id = Id(grading), study_system = "PerClass" } });
+            var group = await Add("api/group", new { name = "Grade 8C", section_id = section, track_id = track, level = 1, capacity = 30, description = "d" });
+            var plan = await Add("api/group_payment_plan", new { group_id = group, payment_plan = new { name = "Tuition 2026", description = "d", campaign_id = campaign } });
+            await Add("api/enrollment", new { student_id = student, campaign_id = campaign, group_id = group, plan_id = plan, status = "Accepted", description = "d" });
+            var discipline = await Add("api/discipline", new { name = "Quantum Botany", sessions_per_week = 3, group_id = group, courses = new[] { new { name = "Quantum Botany", weight = 2, group_id = group } } });
+            var activity = await Add("api/activity", new { name = "Written exam", school_id = school });
+            var schedule = await Add("api/schedule", new { discipline_id = discipline, activity_id = activity, r_rule = new { freq = "Weekly", by_day = new[] { "Monday" }, start_on = "2026-12-14T00:00:00Z", ends_on = "2026-12-31T00:00:00Z", start_at = "2026-12-14T08:00:00Z", ends_at = "2026-12-14T10:00:00Z" } });
+            await Add("api/mark", new { schedule_id = schedule, student_id = student, score = 15.25 });
+
+            var book = (await Json(await client.GetAsync($"api/student?id={student}"))).GetProperty("account_book_id").GetRawText().Trim('"');
+            var paymentPlan = (await Json(await client.GetAsync($"api/group_payment_plan?id={plan}"))).GetProperty("payment_plan_id").GetString();
+            object Money(decimal value) => new { value, currency = "USD" };
+            // A plan invoice stands on the organization's book; paying it for the student makes the student's copy.
+            var tuition = await Add("api/invoice", new { name = "Tuition October", amount = Money(350), due_on = "2026-10-01T00:00:00Z", account_book_id = book, payment_plan_id = paymentPlan });
+            var payment = await Add("api/payment", new { name = "First instalment", method = "Cash", account_book_id = book, invoice_id = tuition, amount = Money(120) });
+            var library = await Add("api/invoice", new { name = "Library fee", amount = Money(80), due_on = "2026-10-01T00:00:00Z", account_book_id = book });
+            await Add("api/payment", new { name = "Library part", method = "Cash", account_book_id = book, invoice_id = library, amount = Money(30) });
+            _filled = (client, school, student, group, payment);
+            return _filled.Value;
+        }
+        finally { Gate.Release(); }
+    }
+
+    static (HttpClient, string, string, string, string)? _filled;
+
+    /// <summary>The text of a PDF as poppler's pdftotext reads it.</summary>
+    static string Text(byte[] pdf)
+    {
+        var file = Path.GetTempFileName();
+        File.WriteAllBytes(file, pdf);
+        using var process = Process.Start(new ProcessStartInfo("pdftotext", ["-layout", file, "-"]) { RedirectStandardOutput = true })!;
+        var text = process.StandardOutput.ReadToEnd();
+        process.WaitForExit();
+        File.Delete(file);
+        return text;
+    }
+
+    /// <summary>Asserts a PDF came back (media type, %PDF header) that PDFsharp opens with at least one page; returns its text.</summary>
+    static async Task<string> AssertPdf(HttpResponseMessage response)
     {
         var bytes = await response.Content.ReadAsByteArrayAsync();
         Assert.True(response.IsSuccessStatusCode, $"{(int)response.StatusCode} {Encoding.UTF8.GetString(bytes)}");
@@ -71,6 +130,7 @@ public class ReportsTests(OwnServer own) : IClassFixture<OwnServer>
         Assert.Equal("%PDF", Encoding.ASCII.GetString(bytes, 0, 4));
         using var document = PdfReader.Open(new MemoryStream(bytes), PdfDocumentOpenMode.Import);
         Assert.True(document.PageCount > 0);
+        return Text(bytes);
     }
 
     [Fact]
@@ -128,5 +188,54 @@ public class ReportsTests(OwnServer own) : IClassFixture<OwnServer>
         var withdraw = new StringContent("""[{"op":"replace","path":"/status","value":"Withdrawn"}]""", Encoding.UTF8, "application/json-patch+json");
         Assert.True((await client.PatchAsync($"api/enrollment?id={Id(enrollment)}", withdraw)).IsSuccessStatusCode);
         await AssertPdf(await client.GetAsync("api/reporting/generate/Certificate.Deregistration?format=Pdf"));
+    }
+
+    [Fact]
+    public async Task Report_cards_of_a_group_are_a_zip_of_one_pdf_a_student_in_both_models()
+    {
+        var (client, _, _, group, _) = await FilledSchool();
+        foreach (var model in new[] { "Simple", "Classic" })
+        {
+            var response = await client.GetAsync($"api/reporting/generate/Student.ReportCard?group_id={group}&search={model}&format=Pdf");
+            Assert.Equal("application/zip", response.Content.Headers.ContentType?.MediaType);
+            using var zip = new ZipArchive(await response.Content.ReadAsStreamAsync());
+            using var entry = new MemoryStream();
+            await Assert.Single(zip.Entries).Open().CopyToAsync(entry);
+            var text = Text(entry.ToArray());
+            Assert.Contains("Belisar Okwuosa", text);
+            Assert.Contains("Quantum Botany", text);
+            Assert.Contains("15.25", text);
+        }
+    }
+
+    [Fact]
+    public async Task A_groups_weekly_timetable_shows_its_lessons()
+    {
+        var (client, _, _, group, _) = await FilledSchool();
+        var text = await AssertPdf(await client.GetAsync($"api/reporting/generate/Timetable?entity=Group&entity_id={group}&start_on=2026-12-16&format=Pdf"));
+        Assert.Contains("Monday", text);
+        Assert.Contains("Quantum Botany", text);
+        Assert.Contains("08:00", text);
+    }
+
+    [Fact]
+    public async Task A_payment_receipt_shows_the_plan_invoice_what_was_paid_and_what_is_left()
+    {
+        var (client, school, student, _, payment) = await FilledSchool();
+        var text = await AssertPdf(await client.GetAsync($"api/reporting/generate/Invoice.Receipt?entity=Student&student_id={student}&payment_id={payment}&school_id={school}&format=Pdf"));
+        Assert.Contains("Belisar Okwuosa", text);
+        Assert.Contains("TUITION OCTOBER", text);
+        Assert.Contains("$120.00", text);
+        Assert.Contains("$230.00", text);
+    }
+
+    [Fact]
+    public async Task Students_in_arrear_list_the_schools_invoices_left_unpaid()
+    {
+        var (client, school, _, _, _) = await FilledSchool();
+        var text = await AssertPdf(await client.GetAsync($"api/reporting/generate/Finance.StudentsInArrear?school_id={school}&format=Pdf"));
+        Assert.Contains("Library fee", text);
+        Assert.Contains("$50.00", text);
+        Assert.Contains("37.500%", text);
     }
 }

@@ -593,7 +593,7 @@ internal class BulletinBuilderClassic
                                       g.OrderBy(e => e.ExamDate)
                                        .ToList(),
                                   Teacher =
-                                      first.Corrector.RemovePrefix(
+                                      first.Corrector?.RemovePrefix(
                                           R.Graded_by),
                               };
                           })
