@@ -116,10 +116,27 @@ public sealed partial class FinanceController : ApiController<Payment, PaymentMo
         long? schoolId = queryFilter.SchoolId;
         if (schoolId != null)
         {
-            var school = await _repository.Of<School>(true).FirstAsync(e => e.Id == schoolId, token);
+            var school = await _repository.Of<School>(true).Include(e => e.Organization).FirstAsync(e => e.Id == schoolId, token);
             statement.School = Map<Academics.ViewModels.Schools.Forms.SchoolModel>(school);
             statement.Name = school.Name;
         }
+        return statement;
+    }
+
+    /// <summary>
+    /// The statement of the students who still owe (the school's, the group's or the student's): their invoices with a
+    /// balance left, each with the student's name, number and phone, with the totals of these invoices and the school.
+    /// </summary>
+    [NonAction]
+    public async Task<FinancialStatement> GetRecordsAsync(QueryFilter queryFilter, CancellationToken token)
+    {
+        var statement = await StatementBySchool(queryFilter, token);
+        statement.Records = [.. await ByStudents(queryFilter, true, false, token).ToListAsync(token)];
+        decimal amount = statement.Records.Sum(e => e.Amount?.Value ?? 0), paid = statement.Records.Sum(e => e.AmountPaid?.Value ?? 0);
+        var first = statement.Records.Select(e => e.Amount).FirstOrDefault(e => e != null);
+        statement.Amount = new MoneyModel { Value = amount, Country = first?.Country ?? default, Currency = first?.Currency ?? default };
+        statement.AmountPaid = new MoneyModel { Value = paid, Country = first?.Country ?? default, Currency = first?.Currency ?? default };
+        statement.Advancement = amount > 0 ? (double)decimal.Clamp(paid / amount, 0, 1) : 0;
         return statement;
     }
 

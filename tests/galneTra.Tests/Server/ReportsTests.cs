@@ -234,6 +234,7 @@ public class ReportsTests(OwnServer own) : IClassFixture<OwnServer>
     {
         var (client, school, _, _, _) = await FilledSchool();
         var text = await AssertPdf(await client.GetAsync($"api/reporting/generate/Finance.StudentsInArrear?school_id={school}&format=Pdf"));
+        Assert.Contains("Hrep Marks School", text);
         Assert.Contains("Library fee", text);
         Assert.Contains("$50.00", text);
         Assert.Contains("37.500%", text);

@@ -52,7 +52,7 @@ public class StudentsInArrearReport : ReportBase<StudentsInArrearBuilder>
     public override async Task<IActionResult> GenerateAsync(ViewModels.QueryFilter queryFilter, IProgress<int> progress, CancellationToken token)
     {
         // The filter selects the records; cancellation flows through each await.
-        var model = await _finance.Statement(queryFilter, token);
+        var model = await _finance.GetRecordsAsync(queryFilter, token);
 
         // With sets the builder's state before export; the same builder instance is reused for
         // each call.
