@@ -173,10 +173,22 @@ public class GroupPaymentPlanController(FinanceService finances, Platform.Standa
             groupPaymentPlan.Group = Map<Academics.ViewModels.Branches.Groups.GroupModel>(enrollment.Group);
             groupPaymentPlan.PaymentPlan = plan;
             groupPaymentPlan.Amount = (MoneyModel)invoices.Sum(e => e.Amount);
-            groupPaymentPlan.AmountPaid = plan.Invoices.Select(e => e.AmountPaid).Aggregate(MoneyModel.Zero, (sum, v) => sum + (v ?? MoneyModel.Zero));
+            // In the plan's own currency and country, so the amount due (Amount - AmountPaid) can be taken.
+            groupPaymentPlan.AmountPaid = new MoneyModel { Value = plan.Invoices.Sum(e => e.AmountPaid?.Value ?? 0), Currency = groupPaymentPlan.Amount.Currency, Country = groupPaymentPlan.Amount.Country };
 
             yield return groupPaymentPlan;
         }
+    }
+
+    /// <summary>
+    /// The plans of the student's enrollments that are still owed on: their invoices ask more than was paid.
+    /// </summary>
+    [NonAction]
+    async public IAsyncEnumerable<GroupPaymentPlanModel> GetEnrollmentDuesAsync(QueryFilter queryFilter, [EnumeratorCancellation] CancellationToken token = default)
+    {
+        await foreach (var plan in Invoices(queryFilter, token))
+            if (plan.AmountDue > MoneyModel.Zero)
+                yield return plan;
     }
 
     async public IAsyncEnumerable<GroupPaymentPlanModel> Query([FromQuery] QueryFilter queryFilter, [EnumeratorCancellation] CancellationToken token)

@@ -94,6 +94,27 @@ public class AssiduityController : ApiController<Assiduity, AssiduityModel, Assi
         });
     }
 
+    /// <summary>
+    /// The absences of an enrollment's student within a term (in one discipline when disciplineId is not 0), with those
+    /// excused and those not; an unknown enrollment or term gives an empty summary.
+    /// </summary>
+    [NonAction]
+    public async Task<AssiduitySummary> TrySummarizeAsync(Id enrollmentId, Id disciplineId, Id termId, CancellationToken token)
+    {
+        long enrollment = enrollmentId, discipline = disciplineId, termKey = termId;
+        var accountId = await _repository.Of<Enrollment>(true).Where(e => e.Id == enrollment).Select(e => (long?)e.Student.AccountId).FirstOrDefaultAsync(token);
+        var term = await _repository.Of<galneTra.Platform.Models.Organizations.Campaigns.Term>(true).FirstOrDefaultAsync(e => e.Id == termKey, token);
+        if (accountId is null || term is null)
+            return new AssiduitySummary { Id = enrollmentId };
+
+        var absences = await _repository.Of<Assiduity>(true)
+            .Where(e => e.AccountId == accountId && !e.IsPresent && e.EventDate >= term.StartOn && e.EventDate <= term.EndsOn)
+            .Where(e => discipline == 0 || e.Schedule!.DisciplineId == discipline)
+            .Select(e => e.IsExcused)
+            .ToListAsync(token);
+        return new AssiduitySummary { Id = enrollmentId, Total = absences.Count, Justified = absences.Count(e => e), Unjustified = absences.Count(e => !e) };
+    }
+
     public async Task<bool> Exist(Id id, Id scheduleId, DateTimeOffset date, CancellationToken token)
     {
         return await _repository.Of<Assiduity>(true)

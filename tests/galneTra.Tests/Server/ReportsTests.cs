@@ -150,7 +150,6 @@ public class ReportsTests(OwnServer own) : IClassFixture<OwnServer>
     [InlineData("Certificate.Attendance")]
     [InlineData("Certificate.AllFeesPaid")]
     [InlineData("Finance.StudentAccountStatement")]
-    [InlineData("Certificate.TuitionReminder")]
     public async Task A_student_report_is_a_pdf(string number)
     {
         var (client, studentId, _, _, _) = await EnrolledStudent();
@@ -238,5 +237,17 @@ public class ReportsTests(OwnServer own) : IClassFixture<OwnServer>
         Assert.Contains("Library fee", text);
         Assert.Contains("$50.00", text);
         Assert.Contains("37.500%", text);
+    }
+
+    [Fact]
+    public async Task A_tuition_reminder_lists_what_is_still_owed_and_none_is_made_without_dues()
+    {
+        var (client, _, student, _, _) = await FilledSchool();
+        var text = await AssertPdf(await client.GetAsync($"api/reporting/generate/Certificate.TuitionReminder?student_id={student}&format=Pdf"));
+        Assert.Contains("Tuition 2026", text);
+        Assert.Contains("$230.00", text);
+        // The first school's student is enrolled on a plan without invoices: nothing is owed.
+        var (other, owesNothing, _, _, _) = await EnrolledStudent();
+        Assert.Equal(HttpStatusCode.BadRequest, (await other.GetAsync($"api/reporting/generate/Certificate.TuitionReminder?student_id={owesNothing}&format=Pdf")).StatusCode);
     }
 }

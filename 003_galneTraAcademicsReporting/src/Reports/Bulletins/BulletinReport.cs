@@ -136,25 +136,15 @@ public class BulletinReport : ReportBase<IBulletinBuilder>
                     .ToList();
             }
 
-            // Absences of the student's account within the term.
-            var absences = await _repository.Of<Academics.Models.Examinations.Assiduity>()
-                .Where(e => e.AccountId == enrol.Student.AccountId && !e.IsPresent &&
-                            e.EventDate >= term.StartOn && e.EventDate <= term.EndsOn)
-                .Select(e => e.IsExcused)
-                .ToListAsync(token);
+            // Get assiduity data for this enrollment
+            var assiduitySummary = await _assiduity.TrySummarizeAsync(enrol.Id, 0, term.Id, token);
 
             var context = new BulletinContext
             {
                 Student = _mapper.Map<StudentModel>(enrol.Student),
                 Photo = await GetFile(enrol.Student.Account?.PhotoId, token),
                 Marks = marks,
-                Assiduity = new AssiduitySummary
-                {
-                    Id = enrol.Id,
-                    Total = absences.Count,
-                    Justified = absences.Count(e => e),
-                    Unjustified = absences.Count(e => !e)
-                },
+                Assiduity = assiduitySummary,
                 Ranks =
                 [
                     new RankContext

@@ -51,7 +51,7 @@ namespace galneTra.Academics.Reporting.Reports.Finance.TuitionReminder
             // Later lookups use the student's id, so the filter is rewritten here.
             queryFilter.StudentId = student.Entity.Id;
 
-            await foreach (var paymentPlan in _paymentPlans.Invoices(queryFilter, token))
+            await foreach (var paymentPlan in _paymentPlans.GetEnrollmentDuesAsync(queryFilter))
                 paymentPlans.Add(paymentPlan);
 
             // A student with no dues gets the same not-found error as an unmatched account, so no
