@@ -164,9 +164,8 @@ public class BulletinReport : ReportBase<IBulletinBuilder>
             enrolBuilder.SetOption(_httpContextAccessor.HttpContext?.Request.Query);
 
             // Build bulletin file
-            using var pdf = new MemoryStream();
-            await enrolBuilder.Add(context).Export(pdf, token);
-            files.Add(($"{context.Student?.FullName ?? enrol.Number} - {term.Name}.pdf", pdf.ToArray()));
+            var file = await enrolBuilder.BuildAndPackAsync(term.Id, context, token);
+            files.Add((file.Name, file.Content));
         }
 
         // The zip name carries only the term Id, so every batch for the same term gets the same

@@ -98,7 +98,7 @@ public class IdentityCardReport(
 
                 // Per-student documents are merged in list order into one file, one card document
                 // after another.
-                var documentAll = documents.Merge();
+                var documentAll = await documents.Merge();
 
                 return new FileContentResult(documentAll, "application/pdf")
                 {

@@ -8,7 +8,9 @@ namespace galneTra.Academics.Reporting.Shared.Definition;
 /// </summary>
 public static class PdfMerge
 {
-    public static byte[] Merge(this IEnumerable<byte[]> documents)
+    public static Task<byte[]> Merge(this IEnumerable<byte[]> documents) => Task.Run(() => MergeAll(documents));
+
+    private static byte[] MergeAll(IEnumerable<byte[]> documents)
     {
         using var merged = new PdfDocument();
 

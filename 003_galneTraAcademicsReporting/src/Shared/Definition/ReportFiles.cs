@@ -1,5 +1,8 @@
 using System.IO.Compression;
 using Microsoft.AspNetCore.Mvc;
+using galneTra.Academics.Reporting.Reports.Bulletins;
+using galneTra.Academics.ViewModels.Reports;
+using galneTra.Platform.Standard.Models.Identifier;
 
 namespace galneTra.Academics.Reporting.Shared.Definition;
 
@@ -22,6 +25,20 @@ public static class ReportFiles
         }
 
         return new FileContentResult(memory.ToArray(), "application/zip") { FileDownloadName = fileName };
+    }
+}
+
+/// <summary>
+/// Packs one student's report card: the context is added to the builder and the card comes back as a PDF named
+/// after the student and the term.
+/// </summary>
+public static class BulletinFiles
+{
+    public static async Task<(string Name, byte[] Content)> BuildAndPackAsync(this IBulletinBuilder builder, Id termId, BulletinContext context, CancellationToken token)
+    {
+        using var pdf = new MemoryStream();
+        await builder.Add(context).Export(pdf, token);
+        return ($"{context.Student?.FullName} - {termId}.pdf", pdf.ToArray());
     }
 }
 
