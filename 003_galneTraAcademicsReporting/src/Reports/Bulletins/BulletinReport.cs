@@ -98,7 +98,7 @@ public class BulletinReport : ReportBase<IBulletinBuilder>
             .Include(e => e.Organization).ThenInclude(e => e.Principal)
             .FirstAsync(e => e.Id == enrollment.Student.SchoolId, token);
         var school = _mapper.Map<SchoolModel>(schoolEntity);
-        var grading = await _grading.GetGradingSystem(new QueryFilter { SchoolId = schoolEntity.Id, GroupId = enrollment.GroupId }, token);
+        var grading = await _grading.FindBySchoolAsync(schoolEntity.Id, token);
 
         // The term holding today in the enrollment's campaign, else its first term; with neither
         // the method throws, so a report is never built without a term.
@@ -136,25 +136,15 @@ public class BulletinReport : ReportBase<IBulletinBuilder>
                     .ToList();
             }
 
-            // Absences of the student's account within the term.
-            var absences = await _repository.Of<Academics.Models.Examinations.Assiduity>()
-                .Where(e => e.AccountId == enrol.Student.AccountId && !e.IsPresent &&
-                            e.EventDate >= term.StartOn && e.EventDate <= term.EndsOn)
-                .Select(e => e.IsExcused)
-                .ToListAsync(token);
+            // Get assiduity data for this enrollment
+            var assiduitySummary = await _assiduity.TrySummarizeAsync(enrol.Id, 0, term.Id, token);
 
             var context = new BulletinContext
             {
                 Student = _mapper.Map<StudentModel>(enrol.Student),
                 Photo = await GetFile(enrol.Student.Account?.PhotoId, token),
                 Marks = marks,
-                Assiduity = new AssiduitySummary
-                {
-                    Id = enrol.Id,
-                    Total = absences.Count,
-                    Justified = absences.Count(e => e),
-                    Unjustified = absences.Count(e => !e)
-                },
+                Assiduity = assiduitySummary,
                 Ranks =
                 [
                     new RankContext
@@ -174,9 +164,8 @@ public class BulletinReport : ReportBase<IBulletinBuilder>
             enrolBuilder.SetOption(_httpContextAccessor.HttpContext?.Request.Query);
 
             // Build bulletin file
-            using var pdf = new MemoryStream();
-            await enrolBuilder.Add(context).Export(pdf, token);
-            files.Add(($"{context.Student?.FullName ?? enrol.Number} - {term.Name}.pdf", pdf.ToArray()));
+            var file = await enrolBuilder.BuildAndPackAsync(term.Id, context, token);
+            files.Add((file.Name, file.Content));
         }
 
         // The zip name carries only the term Id, so every batch for the same term gets the same
