@@ -1,5 +1,6 @@
 using galneTra.Data.Sqlite;
 using galneTra.Data.SqlServer;
+using galneTra.Data.Standard;
 using galneTra.Data.Standard.Contexts;
 using galneTra.Platform.Standard.Constructs.Types;
 using galneTra.Platform.Standard.Models.Definition;
@@ -19,7 +20,9 @@ public abstract class DbContextFactoryBase<TDb>(DbLocation store, string? migrat
     public TDb CreateDbContext(string[] args)
     {
         var connectionStrings = new ConnectionStringsSetting { Store = store, MigrationAssemblyName = migrationAssemblyName };
-        var provider = new ServiceCollection().AddSingleton(connectionStrings).BuildServiceProvider();
+        // OnModelCreating asks the Factory for DbOpsService (identity tables, entity configurations).
+        var provider = new ServiceCollection().AddSingleton(connectionStrings).AddLogging().AddTransient<Factory>().AddTransient<DbOpsService>()
+            .BuildServiceProvider();
         var options = new DbContextOptionsBuilder<TDb>();
 
         if (connectionStrings.IsSqLite)

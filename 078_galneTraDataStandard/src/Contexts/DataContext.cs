@@ -136,7 +136,9 @@ public abstract class DataContext : IdentityDbContext<Account, IdentityRole<long
             Id = 1,
             CreatedBy = 1,
             EditedBy = 1,
-            FirstName = "Platform"
+            FirstName = "Platform",
+            // A fixed stamp (the one M003 gives this row) keeps the model the same each time it is built.
+            ConcurrencyStamp = "c672fcba-54f2-492c-8bf5-d7bd0821bdb6"
         });
     }
 }
