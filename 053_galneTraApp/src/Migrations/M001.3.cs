@@ -104,7 +104,7 @@ namespace galneTra.App.Migrations
                         onDelete: ReferentialAction.Cascade);
                 });
 
-            // The tables of the first schema that the three join tables above link (M006, M009 and M010 add theirs).
+            // The tables of the first schema that the three join tables above link (M005, M006, M009 and M010 make their own changes).
             migrationBuilder.CreateTable(
                 name: "Error",
                 columns: table => new
@@ -590,7 +590,7 @@ namespace galneTra.App.Migrations
                     AccountId = table.Column<long>(type: "INTEGER", nullable: true),
                     StaffId = table.Column<long>(type: "INTEGER", nullable: true),
                     ErrorId = table.Column<long>(type: "INTEGER", nullable: true),
-                    CorrelationId = table.Column<long>(type: "INTEGER", nullable: true),
+                    CorrelationId = table.Column<long>(type: "INTEGER", nullable: false),
                     Name = table.Column<string>(type: "TEXT", nullable: true),
                     CreatedBy = table.Column<long>(type: "INTEGER", nullable: false),
                     CreatedOn = table.Column<long>(type: "BIGINT", nullable: false),
@@ -3993,6 +3993,7 @@ namespace galneTra.App.Migrations
                     EmailDetails_Host = table.Column<string>(type: "TEXT", nullable: true),
                     EmailDetails_Id = table.Column<long>(type: "INTEGER", nullable: true),
                     DeliveryId = table.Column<long>(type: "INTEGER", nullable: true),
+                    DeliveryBatchId = table.Column<long>(type: "INTEGER", nullable: true),
                     Name = table.Column<string>(type: "TEXT", nullable: true),
                     OrganizationId = table.Column<long>(type: "INTEGER", nullable: true),
                     SchoolId = table.Column<long>(type: "INTEGER", nullable: true),
@@ -4032,8 +4033,8 @@ namespace galneTra.App.Migrations
                         principalTable: "BackgroundJob",
                         principalColumn: "Id");
                     table.ForeignKey(
-                        name: "FK_DeliveryItem_DeliveryBatch_DeliveryId",
-                        column: x => x.DeliveryId,
+                        name: "FK_DeliveryItem_DeliveryBatch_DeliveryBatchId",
+                        column: x => x.DeliveryBatchId,
                         principalTable: "DeliveryBatch",
                         principalColumn: "Id");
                 });
@@ -7200,8 +7201,7 @@ namespace galneTra.App.Migrations
             migrationBuilder.CreateIndex(
                 name: "IX_DeliveryBatch_ErrorId",
                 table: "DeliveryBatch",
-                column: "ErrorId",
-                unique: true);
+                column: "ErrorId");
 
             migrationBuilder.CreateIndex(
                 name: "IX_DeliveryItem_AccountId",
@@ -7225,9 +7225,9 @@ namespace galneTra.App.Migrations
                 column: "DeletedBy");
 
             migrationBuilder.CreateIndex(
-                name: "IX_DeliveryItem_DeliveryId",
+                name: "IX_DeliveryItem_DeliveryBatchId",
                 table: "DeliveryItem",
-                column: "DeliveryId");
+                column: "DeliveryBatchId");
 
             migrationBuilder.CreateIndex(
                 name: "IX_DeliveryItem_EditedBy",

@@ -1,5 +1,6 @@
 using galneTra.Data;
 using Microsoft.EntityFrameworkCore.Infrastructure;
+using Microsoft.EntityFrameworkCore.Metadata;
 using Microsoft.EntityFrameworkCore.Migrations;
 
 #nullable disable
@@ -11,6 +12,12 @@ namespace galneTra.App.Migrations
     [Migration("20251018132738_M005")]
     public partial class M005 : Migration
     {
+        /// <summary>
+        /// SQLite rebuilds DeliveryItem and DeliveryBatch for these steps from the target model; no later migration
+        /// touches either table, so the current model (the snapshot) is theirs.
+        /// </summary>
+        public override IModel TargetModel => new DbModelSnapshot().Model;
+
         /// <inheritdoc />
         protected override void Up(MigrationBuilder migrationBuilder)
         {
