@@ -104,7 +104,7 @@ namespace galneTra.App.Migrations
                         onDelete: ReferentialAction.Cascade);
                 });
 
-            // The tables of the first schema that the three join tables above link (M005, M006, M009 and M010 make their own changes).
+            // The tables of the first schema that the three join tables above link (M005, M006, M008, M009 and M010 make their own changes).
             migrationBuilder.CreateTable(
                 name: "Error",
                 columns: table => new
@@ -621,47 +621,6 @@ namespace galneTra.App.Migrations
                         name: "FK_DeliveryBatch_Error_ErrorId",
                         column: x => x.ErrorId,
                         principalTable: "Error",
-                        principalColumn: "Id");
-                });
-
-            migrationBuilder.CreateTable(
-                name: "DocumentHeader",
-                columns: table => new
-                {
-                    Id = table.Column<long>(type: "INTEGER", nullable: false)
-                        .Annotation("Sqlite:Autoincrement", true),
-                    LeftLine1 = table.Column<string>(type: "TEXT", nullable: true),
-                    LeftLine2 = table.Column<string>(type: "TEXT", nullable: true),
-                    LeftLine3 = table.Column<string>(type: "TEXT", nullable: true),
-                    LeftLine4 = table.Column<string>(type: "TEXT", nullable: true),
-                    RightLine1 = table.Column<string>(type: "TEXT", nullable: true),
-                    RightLine2 = table.Column<string>(type: "TEXT", nullable: true),
-                    RightLine3 = table.Column<string>(type: "TEXT", nullable: true),
-                    RightLine4 = table.Column<string>(type: "TEXT", nullable: true),
-                    CreatedBy = table.Column<long>(type: "INTEGER", nullable: false),
-                    CreatedOn = table.Column<long>(type: "BIGINT", nullable: false),
-                    EditedBy = table.Column<long>(type: "INTEGER", nullable: false),
-                    EditedOn = table.Column<long>(type: "BIGINT", nullable: false),
-                    DeletedBy = table.Column<long>(type: "INTEGER", nullable: true),
-                    DeletedOn = table.Column<long>(type: "BIGINT", nullable: true)
-                },
-                constraints: table =>
-                {
-                    table.PrimaryKey("PK_DocumentHeader", x => x.Id);
-                    table.ForeignKey(
-                        name: "FK_DocumentHeader_Accounts_CreatedBy",
-                        column: x => x.CreatedBy,
-                        principalTable: "Accounts",
-                        principalColumn: "Id");
-                    table.ForeignKey(
-                        name: "FK_DocumentHeader_Accounts_DeletedBy",
-                        column: x => x.DeletedBy,
-                        principalTable: "Accounts",
-                        principalColumn: "Id");
-                    table.ForeignKey(
-                        name: "FK_DocumentHeader_Accounts_EditedBy",
-                        column: x => x.EditedBy,
-                        principalTable: "Accounts",
                         principalColumn: "Id");
                 });
 
@@ -1462,7 +1421,6 @@ namespace galneTra.App.Migrations
                     Id = table.Column<long>(type: "INTEGER", nullable: false)
                         .Annotation("Sqlite:Autoincrement", true),
                     CultureId = table.Column<long>(type: "INTEGER", nullable: true),
-                    DocumentHeaderId = table.Column<long>(type: "INTEGER", nullable: true),
                     CreatedBy = table.Column<long>(type: "INTEGER", nullable: false),
                     CreatedOn = table.Column<long>(type: "BIGINT", nullable: false),
                     EditedBy = table.Column<long>(type: "INTEGER", nullable: false),
@@ -1492,11 +1450,6 @@ namespace galneTra.App.Migrations
                         name: "FK_OrganizationSetting_CulturePreference_CultureId",
                         column: x => x.CultureId,
                         principalTable: "CulturePreference",
-                        principalColumn: "Id");
-                    table.ForeignKey(
-                        name: "FK_OrganizationSetting_DocumentHeader_DocumentHeaderId",
-                        column: x => x.DocumentHeaderId,
-                        principalTable: "DocumentHeader",
                         principalColumn: "Id");
                 });
 
@@ -7314,21 +7267,6 @@ namespace galneTra.App.Migrations
                 column: "PricingsId");
 
             migrationBuilder.CreateIndex(
-                name: "IX_DocumentHeader_CreatedBy",
-                table: "DocumentHeader",
-                column: "CreatedBy");
-
-            migrationBuilder.CreateIndex(
-                name: "IX_DocumentHeader_DeletedBy",
-                table: "DocumentHeader",
-                column: "DeletedBy");
-
-            migrationBuilder.CreateIndex(
-                name: "IX_DocumentHeader_EditedBy",
-                table: "DocumentHeader",
-                column: "EditedBy");
-
-            migrationBuilder.CreateIndex(
                 name: "IX_Draft_CreatedBy",
                 table: "Draft",
                 column: "CreatedBy");
@@ -8456,12 +8394,6 @@ namespace galneTra.App.Migrations
                 name: "IX_OrganizationSetting_DeletedBy",
                 table: "OrganizationSetting",
                 column: "DeletedBy");
-
-            migrationBuilder.CreateIndex(
-                name: "IX_OrganizationSetting_DocumentHeaderId",
-                table: "OrganizationSetting",
-                column: "DocumentHeaderId",
-                unique: true);
 
             migrationBuilder.CreateIndex(
                 name: "IX_OrganizationSetting_EditedBy",
