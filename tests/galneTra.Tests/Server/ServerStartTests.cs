@@ -1,4 +1,5 @@
 using System.Net;
+using System.Net.Http.Json;
 using Xunit;
 
 namespace galneTra.Tests.Server;
@@ -27,6 +28,35 @@ public class ServerStartTests(ServerFixture server)
         var document = await server.Client.GetStringAsync("swagger/v1/swagger.json");
         Assert.Contains("/api/setting", document);
         Assert.Equal(HttpStatusCode.OK, (await server.Client.GetAsync("api/index.html")).StatusCode);
+    }
+
+    [Fact]
+    public async Task Production_migrates_an_empty_database_serves_writes_and_starts_again_on_it()
+    {
+        var own = new ServerFixture();
+        var url = new Uri($"http://127.0.0.1:{ServerFixture.FreePort()}");
+        using var client = new HttpClient { BaseAddress = url, Timeout = TimeSpan.FromSeconds(60) };
+        foreach (var email in new[] { "prod1@galnetra.invalid", "prod2@galnetra.invalid" })
+        {
+            using var process = own.Start(url, "Production");
+            try
+            {
+                var deadline = DateTime.UtcNow.AddMinutes(3);
+                while (!await Ready(client))
+                {
+                    Assert.True(!process.HasExited && DateTime.UtcNow < deadline, string.Join(Environment.NewLine, own.Log));
+                    await Task.Delay(500);
+                }
+                (await client.PostAsJsonAsync("api/account/signup", new { email, password = ServerFixture.Password, firstName = "Pro", lastName = "Duction" })).EnsureSuccessStatusCode();
+            }
+            finally { process.Kill(true); process.WaitForExit(); }
+        }
+    }
+
+    static async Task<bool> Ready(HttpClient client)
+    {
+        try { return (await client.GetAsync("api/ready")).StatusCode == HttpStatusCode.OK; }
+        catch (HttpRequestException) { return false; }
     }
 
     [Fact]
