@@ -71,9 +71,10 @@ public class LicenceTests(OwnServer own) : IClassFixture<OwnServer>, IClassFixtu
         var (client, _, _) = await Principal();
         var before = (await StandIn("licence_requests")).Count;
 
-        // A signed-in read queues the restore from the portal.
+        // A signed-in read queues the restore from the portal (the task queue hands out nothing in the server's first
+        // half minute: TasksSetting.StartupWait in Development).
         Assert.Equal("Free", (await Json(await client.GetAsync("api/license"))).GetProperty("name").GetString());
-        for (var i = 0; i < 40 && (await StandIn("licence_requests")).Count == before; i++) await Task.Delay(250);
+        for (var i = 0; i < 240 && (await StandIn("licence_requests")).Count == before; i++) await Task.Delay(250);
 
         Assert.True((await StandIn("licence_requests")).Count > before, "the portal was not asked for a key");
         Assert.Equal("Free", (await Json(await client.GetAsync("api/license"))).GetProperty("name").GetString());
