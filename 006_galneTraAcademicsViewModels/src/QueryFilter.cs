@@ -137,6 +137,17 @@ public record QueryFilter : SearchFilter
         return this;
     }
 
+    /// <summary>
+    /// Sets the entity and its kind, leaving the action as it is.
+    /// </summary>
+    public QueryFilter With(Id? entityId, EntityKind entity)
+    {
+        EntityId = entityId;
+        Entity = entity;
+
+        return this;
+    }
+
     public QueryFilter With(Id? entityId, EntityKind entity, EntityAction action)
     {
         EntityId = entityId;

@@ -20,9 +20,4 @@ public static class ScheduleQueryExtensions
 
     public static Task<List<Schedule>> BetweenAsync(this IQueryable<Schedule> schedules, SearchFilter queryFilter, CancellationToken token = default) =>
         schedules.Between(queryFilter.StartOn, queryFilter.EndsOn).ToListAsync(token);
-
-    /// <summary>
-    /// The last tick of the date's day.
-    /// </summary>
-    public static DateTime EndOfDay(this DateTime date) => date.Date.AddDays(1).AddTicks(-1);
 }

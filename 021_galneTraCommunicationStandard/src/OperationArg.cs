@@ -55,4 +55,10 @@ public struct OperationArg() :
     /// subscriber.
     /// </summary>
     public Action<Exception>? OnError { get; set; }
+
+    /// <summary>
+    /// The operation's id, the kind of entity it is about and what was done to it.
+    /// </summary>
+    public readonly void Deconstruct(out long? id, out Entities.EntityKind entity, out EntityAction action)
+        => (id, entity, action) = (Id, Entity, Action);
 }

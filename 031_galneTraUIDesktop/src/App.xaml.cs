@@ -232,6 +232,10 @@ public partial class App : Application
         bool topDialog = false, bool isDialog = false, bool isDefaultDescription = true)
         => Current.Dispatcher.Invoke(() => Main.ShowForm(form, null, onClosed, closeOnClickAway, topDialog || isDialog));
 
+    /// <summary>Shows the form; <paramref name="onClosing"/> sees the closing first and may cancel it (args.Cancel()).</summary>
+    public static Task ShowForm(UserControl form, DialogClosingEventHandler onClosing, bool closeOnClickAway = true)
+        => Current.Dispatcher.Invoke(() => Main.ShowForm(form, onClosing, null, closeOnClickAway));
+
     public static Task ShowForm(UserControl form, Action onClosed, bool closeOnClickAway = true, bool topDialog = false)
         => ShowForm(form, _ => onClosed?.Invoke(), closeOnClickAway, topDialog);
 
@@ -244,6 +248,36 @@ public partial class App : Application
     public static Task ShowForm(Func<UserControl> form, Action<FormClosedEventArgs> onClosed = null, bool closeOnClickAway = true,
         bool topDialog = false, bool isDialog = false)
         => ShowForm(form(), onClosed, closeOnClickAway, topDialog, isDialog);
+
+    /// <summary>
+    /// Opens a chat: the one given, else the chat of the groups or of the accounts named (the server finds it by its members);
+    /// ChatViewModel loads its messages.
+    /// </summary>
+    internal static Task ShowChat(Id chatId, Shared.Extensions.ReceivorType receivorType, Id[] ids) => Run(async () =>
+    {
+        var chats = Get<ChatClient>();
+        var chat = !chatId.IsEmpty ? await chats.ChatById(chatId)
+            : receivorType == Shared.Extensions.ReceivorType.Groups ? await chats.ChatByGroups(ids) : await chats.ChatByPeoples(ids);
+        var viewModel = new Shared.ViewModels.ChatViewModel { ChatId = chat.Id };
+        await Current.Dispatcher.Invoke(() => ShowForm(new UserControl
+        {
+            DataContext = viewModel,
+            Content = new ListBox { ItemsSource = viewModel.Items, DisplayMemberPath = "Text" }
+        }));
+    });
+
+    /// <summary>Asks for one line of text, <paramref name="question"/> being its label; <paramref name="onAccept"/> gets the text, and
+    /// <paramref name="onCancel"/> runs when the dialog is cancelled.</summary>
+    public static async Task ShowForm(string title, string message, string value, string question, string positiveAction,
+        Action<string> onAccept, string cancel = null, Func<Task> onCancel = null)
+    {
+        var field = new StringSchema { Name = question, Value = value };
+        var dialog = new MaterialDialog { Title = title, Message = message, Form = new MaterialForm { field } };
+        if (await Current.Dispatcher.Invoke(() => dialog.Show("RootDialog", positiveAction, cancel ?? R.CANCEL)))
+            onAccept?.Invoke(field.Value);
+        else if (onCancel is not null)
+            await onCancel();
+    }
 
     /// <summary>Shows a form built from field schemas; <paramref name="onAccept"/> gets the filled form.</summary>
     public static async Task ShowForm(MaterialDialog dialog, string title, string positiveAction, Action<MaterialForm> onAccept,
@@ -267,10 +301,13 @@ public partial class App : Application
         }).Task;
     }
 
-    public static void ShowToast(string message, bool promote = false, bool inError = false, bool background = false)
-        => Main?.ShowToast(message, promote);
+    public static Task ShowToast(string message, bool promote = false, bool inError = false, bool background = false)
+    {
+        Main?.ShowToast(message, promote);
+        return Task.CompletedTask;
+    }
 
-    public static void ShowToast(string title, string detail, bool promote = false) => ShowToast($"{title} {detail}".Trim(), promote);
+    public static Task ShowToast(string title, string detail, bool promote = false) => ShowToast($"{title} {detail}".Trim(), promote);
 
     public static Task ShowAlert(params string[] lines) => ShowAlert(string.Join(Environment.NewLine, lines.Where(l => !l.IsEmpty())));
 
@@ -296,15 +333,22 @@ public partial class App : Application
 
     public static Task ShowSuccess(string message = null) { ShowToast(message ?? Lang.Saved); return Task.CompletedTask; }
 
-    public static Task ShowError(Exception exception = null, bool silent = false)
+    /// <summary>
+    /// Shows the failure: with <paramref name="manualShutdown"/> in a dialog the user closes, else as a toast that goes by itself.
+    /// </summary>
+    public static Task ShowError(Exception exception = null, bool manualShutdown = true)
     {
         exception?.Log();
         var error = exception is null ? null : MessagingHandler.ToError(exception);
-        return silent ? Task.CompletedTask : ShowError(error ?? new Error { Title = Lang.Something_went_wrong });
+        return ShowError(error ?? new Error { Title = Lang.Something_went_wrong }, manualShutdown);
     }
 
-    public static Task ShowError(Error error, bool silent = false)
-        => silent ? Task.CompletedTask : ShowAlert(error?.Title, error?.Detail);
+    public static Task ShowError(Error error, bool manualShutdown = true)
+    {
+        if (manualShutdown) return ShowAlert(error?.Title, error?.Detail);
+        ShowToast(error?.Title, error?.Detail);
+        return Task.CompletedTask;
+    }
 
     public static Task ShowError(string message, bool silent = false)
         => silent ? Task.CompletedTask : ShowAlert(message);
@@ -312,11 +356,15 @@ public partial class App : Application
     public static Task ShowError(string title, string detail) => ShowAlert(title, detail);
 
     /// <summary>Asks for a confirmation; <paramref name="onYes"/> runs when it is given.</summary>
-    public static async Task Ask(string message, string title = null, string yesLabel = null, Func<Task> onYes = null)
+    public static async Task Ask(string message, string title = null, string yesLabel = null, Func<Task> onYes = null,
+        string noLabel = null, Func<Task> onNo = null)
     {
         var dialog = new MaterialDialog { Title = title, Message = message };
-        if (await Current.Dispatcher.Invoke(() => dialog.Show("RootDialog", yesLabel ?? R.Continue.ToUpper(), R.CANCEL)) && onYes is not null)
-            await onYes();
+        if (await Current.Dispatcher.Invoke(() => dialog.Show("RootDialog", yesLabel ?? R.Continue.ToUpper(), noLabel ?? R.CANCEL)))
+        {
+            if (onYes is not null) await onYes();
+        }
+        else if (onNo is not null) await onNo();
     }
 
     public static Task Ask(string message, string title, string yesLabel, Action onYes)
@@ -343,8 +391,8 @@ public partial class App : Application
     public static Task Run(Action work) => Run(() => { work(); return Task.CompletedTask; });
 
     /// <summary>Runs a request; its result goes to <paramref name="onSuccess"/>, then <paramref name="onCompleted"/> runs; a failure goes
-    /// to <paramref name="onError"/> (else it is shown).</summary>
-    public static async Task Run<T>(Func<Task<T>> request, Action<T> onSuccess = null, Action onCompleted = null, Action onStarting = null,
+    /// to <paramref name="onError"/> (else it is shown). The result is handed back too (default after a failure).</summary>
+    public static async Task<T> Run<T>(Func<Task<T>> request, Action<T> onSuccess = null, Action onCompleted = null, Action onStarting = null,
         Action<Error> onError = null)
     {
         try
@@ -352,10 +400,12 @@ public partial class App : Application
             if (onStarting is not null) await Current.Dispatcher.InvokeAsync(onStarting);
             var result = await request();
             if (onSuccess is not null) await Current.Dispatcher.InvokeAsync(() => onSuccess(result));
+            return result;
         }
         catch (Exception e)
         {
             await Fail(e, onError);
+            return default;
         }
         finally
         {
@@ -366,6 +416,23 @@ public partial class App : Application
     public static Task Run<T>(Task<T> request, Action<T> onSuccess = null, Action onCompleted = null, Action onStarting = null,
         Action<Error> onError = null)
         => Run(() => request, onSuccess, onCompleted, onStarting, onError);
+
+    /// <summary>Runs the requests together; their results go to <paramref name="onSuccess"/> once all are in (a failure is shown).</summary>
+    public static Task Run<T1, T2>(Func<Task<T1>> first, Func<ValueTask<T2>> second, Action<(T1, T2)> onSuccess)
+        => Run(async () =>
+        {
+            var firstTask = first();
+            var secondTask = second().AsTask();
+            return (await firstTask, await secondTask);
+        }, onSuccess);
+
+    public static Task Run<T1, T2, T3, T4>(Func<Task<T1>> first, Func<Task<T2>> second, Func<Task<T3>> third, Func<Task<T4>> fourth,
+        Action<(T1, T2, T3, T4)> onSuccess)
+        => Run(async () =>
+        {
+            var tasks = (first(), second(), third(), fourth());
+            return (await tasks.Item1, await tasks.Item2, await tasks.Item3, await tasks.Item4);
+        }, onSuccess);
 
     /// <summary>Streams a list: each item goes to <paramref name="response"/>, then <paramref name="onCompleted"/> runs.</summary>
     public static async Task Run<T>(Func<IAsyncEnumerable<T>> request, Action<T> response = null, Action onCompleted = null,
@@ -395,8 +462,10 @@ public partial class App : Application
     /// </summary>
     public static async Task Run<T>(ItemsControl control, Func<IAsyncEnumerable<T>> request, IList<T> items = null,
         Action<IList<T>> onBefore = null, Func<T, bool> add = null, Action<IList<T>> onCompleted = null, Action<Error> onError = null,
-        Action<T> onItem = null, Action<IList<T>> onAfter = null, Action<IList<T>> onDone = null, Action<IList<T>> onSuccess = null,
-        Action<IList<T>> select = null, Action<IList<T>> load = null, Action<IList<T>> load2 = null, Action<IList<T>> selected = null)
+        Func<T, bool> onItem = null, Action<IList<T>> onAfter = null, Action<IList<T>> onDone = null, Action<IList<T>> onSuccess = null,
+        Action<IList<T>> select = null, Action<IList<T>> load = null, Action<IList<T>> load2 = null, Action<IList<T>> selected = null,
+        Func<T, bool> predicate = null, Action<IList<T>> callback = null, Action<IList<T>> fetchCompleted = null,
+        Action<IList<T>> finished = null, Action<IList<T>> fetched = null, Action<IList<T>> fetchOnSuccess = null)
     {
         var list = items ?? new ObservableCollection<T>();
         await Current.Dispatcher.InvokeAsync(() =>
@@ -410,14 +479,13 @@ public partial class App : Application
             {
                 await Current.Dispatcher.InvokeAsync(() =>
                 {
-                    onItem?.Invoke(item);
-                    if (add?.Invoke(item) != false)
+                    if (onItem?.Invoke(item) != false && add?.Invoke(item) != false && predicate?.Invoke(item) != false)
                         list.Add(item);
                 });
             }
             await Current.Dispatcher.InvokeAsync(() =>
             {
-                foreach (var then in new[] { onCompleted, onAfter, onSuccess, select, load, load2, selected })
+                foreach (var then in new[] { callback, fetchCompleted, onCompleted, onAfter, onSuccess, select, load, load2, selected, finished, fetched, fetchOnSuccess })
                     then?.Invoke(list);
             });
         }
@@ -430,6 +498,11 @@ public partial class App : Application
             if (onDone is not null) await Current.Dispatcher.InvokeAsync(() => onDone(list));
         }
     }
+
+    /// <summary>Streams a list into an items control; <paramref name="add"/> then adds its own entries to the filled list and
+    /// <paramref name="select"/> picks one.</summary>
+    public static Task Run<T>(ItemsControl control, Func<IAsyncEnumerable<T>> request, Action<IList<T>> add, Action<IList<T>> select)
+        => Run(control, request, onCompleted: list => { add?.Invoke(list); select?.Invoke(list); });
 
     private static async Task Fail(Exception e, Action<Error> onError)
     {
@@ -457,6 +530,39 @@ public partial class App : Application
             await ShowError(e);
         }
     }
+
+    /// <summary>Shows a progress dialog while the items are handled one at a time: <paramref name="handle"/> says whether it took each
+    /// one, and <paramref name="onDone"/> gets the number taken once the dialog has closed. <paramref name="source"/> names the screen
+    /// in the log when the run fails.</summary>
+    public static Task ShowProgress<T>(IAsyncEnumerable<T> items, Func<T, ProgressController, Task<bool>> handle, Action<int> onDone,
+        string title, int maximum, string source = null)
+    {
+        var count = 0;
+        return ShowProgress(async controller =>
+        {
+            try
+            {
+                await foreach (var item in items)
+                {
+                    if (await handle(item, controller)) count++;
+                    controller.Progress++;
+                }
+            }
+            catch (Exception e)
+            {
+                WpfLogger.Log(new InvalidOperationException(source, e));
+                throw;
+            }
+        }, () =>
+        {
+            Current.Dispatcher.Invoke(() => onDone(count));
+            return Task.CompletedTask;
+        }, title, maximum: maximum);
+    }
+
+    /// <summary>Shows a progress dialog while the request runs; <paramref name="onDone"/> gets its result and the dialog's controller.</summary>
+    public static Task ShowProgress<T>(Task<T> request, Action<T, ProgressController> onDone, string title = null, string message = null)
+        => ShowProgress(async controller => onDone(await request, controller), null, title, message);
 
     /// <summary>Shows a progress dialog while the work runs; <paramref name="onFinished"/> gets the failure, or null.</summary>
     public static Task ShowProgress(Func<Task> work, Func<Error, Task> onFinished = null, string title = null, string message = null)
@@ -519,7 +625,7 @@ public partial class App : Application
     }
 
     /// <summary>Adds, replaces or removes the item of that id in the list, as the action says.</summary>
-    public static void UpdateItem<T>(IList<T> items, Id? id, T updated, EntityAction action, Action<T> update = null) where T : Model
+    public static void UpdateItem<T>(IList<T> items, Id? id, T updated, EntityAction action, Func<T, T> update = null) where T : Model
     {
         var existing = items.FirstOrDefault(e => e.Id == id);
         if (update is not null)

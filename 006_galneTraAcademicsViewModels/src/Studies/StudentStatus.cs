@@ -29,5 +29,9 @@ public enum StudentStatus
     Suspended,
 
     [Display(Description = nameof(L.Graduated), ResourceType = typeof(L))]
-    Graduated
+    Graduated,
+
+    // Other names the callers use for the same status.
+    Active = Enrolled,
+    Current = Enrolled
 }

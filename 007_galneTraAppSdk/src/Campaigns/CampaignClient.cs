@@ -22,6 +22,6 @@ public class CampaignClient(ResilientHttpClient resilientHttpClient,
     /// A default date means the caller gave none, and it is still passed to With; how that value is
     /// handled is left to With.
     /// </summary>
-    public IAsyncEnumerable<TermModel> Terms(Id campaignId, DateTimeOffset date = default)
+    public IAsyncEnumerable<TermModel> Terms(Id? campaignId, DateTimeOffset date = default)
         => Http.To(campaignId).With(date).EnumerateAsync<TermModel>(nameof(Terms));
 }

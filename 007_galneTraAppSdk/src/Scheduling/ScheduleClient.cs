@@ -26,7 +26,7 @@ namespace galneTra.App.Sdk.Scheduling
         /// <summary>
         /// The date travels as a query parameter next to the id in the path.
         /// </summary>
-        public Task Delete(Id? id, DateTimeOffset? date) => Http.To(id)
+        public Task Delete(Id? id, DateTimeOffset? date = null) => Http.To(id)
                                                                 .With(date, nameof(date))
                                                                 .DeleteAsync();
 
@@ -53,15 +53,15 @@ namespace galneTra.App.Sdk.Scheduling
         /// The ids go on the query string and the Supervisors route name picks the target, so
         /// AddSupervisor and RemoveSupervisor differ only in the verb.
         /// </summary>
-        public Task AddSupervisor(Id scheduleId, Id[] ids) => Http.To(scheduleId).With(nameof(ids), ids).PutAsync(nameof(Supervisors));
-        public Task RemoveSupervisor(Id scheduleId, Id[] ids) => Http.To(scheduleId).With(nameof(ids), ids).DeleteAsync(nameof(Supervisors));
+        public Task AddSupervisor(Id scheduleId, params Id[] ids) => Http.To(scheduleId).With(nameof(ids), ids).PutAsync(nameof(Supervisors));
+        public Task RemoveSupervisor(Id scheduleId, params Id[] ids) => Http.To(scheduleId).With(nameof(ids), ids).DeleteAsync(nameof(Supervisors));
         public IAsyncEnumerable<StaffModel> Graders(Id scheduleId) => Http.To(scheduleId).EnumerateAsync<StaffModel>();
         /// <summary>
         /// Same pattern as supervisors: PUT adds and DELETE removes the listed ids on the Graders
         /// route.
         /// </summary>
-        public Task AddGrader(Id scheduleId, Id[] ids) => Http.To(scheduleId).With(nameof(ids), ids).PutAsync(nameof(Graders));
-        public Task RemoveGrader(Id scheduleId, Id[] ids) => Http.To(scheduleId).With(nameof(ids), ids).DeleteAsync(nameof(Graders));
+        public Task AddGrader(Id scheduleId, params Id[] ids) => Http.To(scheduleId).With(nameof(ids), ids).PutAsync(nameof(Graders));
+        public Task RemoveGrader(Id scheduleId, params Id[] ids) => Http.To(scheduleId).With(nameof(ids), ids).DeleteAsync(nameof(Graders));
 
 
         /// <summary>

@@ -39,6 +39,13 @@ public class FileClient : ResilientHttpClient<FileClient>
         => Http.With(queryFilterFuncs).UploadAsync(file, fileName, string.Empty);
 
     /// <summary>
+    /// The same, with the one filter that says whose file it is.
+    /// </summary>
+    public Task<Id> Upload(Stream file, string fileName, Action<QueryFilter> media) => Upload(file, fileName, [media]);
+
+    public Task<Id> Upload(Uri fileUri, Action<QueryFilter> fileMedia) => Upload(fileUri, null, fileMedia);
+
+    /// <summary>
     /// Any failure, including a missing file, a network error or a denied request, gives back an
     /// empty array, so callers cannot tell that from an empty file.
     /// </summary>

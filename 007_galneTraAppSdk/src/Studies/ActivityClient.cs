@@ -44,6 +44,12 @@ public class ActivityClient : ResilientHttpClient<ActivityModel, ActivityCreateF
                .EnumerateAsync<ActivityModel>(nameof(this.All));
 
     /// <summary>
+    /// All the activities the filters name, none left out by the flags above.
+    /// </summary>
+    public IAsyncEnumerable<ActivityModel> All(params Action<QueryFilter>[] queryFilterFuncs)
+        => All(false, false, false, false, false, false, queryFilterFuncs);
+
+    /// <summary>
     /// The id is nullable and is passed through as-is; the SDK does no null check before the
     /// request.
     /// </summary>

@@ -28,6 +28,12 @@ public class CourseClient : ResilientHttpClient<CourseModel, CourseCreateForm, C
                .With(queryFilterFuncs)
                .EnumerateAsync<CourseModel>(nameof(this.Query));
 
+    /// <summary>
+    /// All the courses the filters name, none left out by the flags above.
+    /// </summary>
+    public IAsyncEnumerable<CourseModel> Query(params Action<QueryFilter>[] queryFilterFuncs)
+        => Query(false, false, false, queryFilterFuncs);
+
     public Task<CourseModel> Get(Id groupId, Id disciplineId)
         => Http.To(groupId, disciplineId).GetAsync<CourseModel>(nameof(this.Get));
 

@@ -31,5 +31,8 @@ public enum OrderChannel
     [Display(Description = "WesternUnion" , ResourceType = typeof(Lang))]
     WesternUnion          ,
     [Display(Description = "StripeSubscription" , ResourceType = typeof(Lang))]
-    StripeSubscription    
+    StripeSubscription,
+
+    // Another name the callers use for the same channel.
+    PayPal = PayPalInvoice
 }

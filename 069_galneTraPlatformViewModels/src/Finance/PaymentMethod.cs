@@ -42,4 +42,13 @@ public enum PaymentMethod
     Paystack                    ,
     [Display(Name = "Others"           , ResourceType = typeof(Lang))]
     Others                      ,
+
+    // Methods the desktop's payment forms offer beside the ones above.
+    Zelle,
+    MobileWallet,
+
+    // Other names the callers use for the same methods.
+    Card = BankCard,
+    Cheque = Check,
+    Bank = Transfer,
 }

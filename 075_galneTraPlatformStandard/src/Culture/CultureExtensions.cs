@@ -19,6 +19,11 @@ public static class CultureExtensions
     }
 
     /// <summary>
+    /// The same for the current culture.
+    /// </summary>
+    public static (string IetfLanguageTag, Country Code, Currency Currency) Get() => CultureInfo.CurrentCulture.Get();
+
+    /// <summary>
     /// Only French is recognised; every other language, including regional variants of French's
     /// neighbours, falls back to English.
     /// </summary>

@@ -11,6 +11,11 @@ namespace galneTra.Platform.Standard.Extensions;
 public static class StringExtensions
 {
     /// <summary>
+    /// The format filled with the arguments, in the current culture (string.Format).
+    /// </summary>
+    public static string FormatWith(this string format, params object?[] args) => string.Format(format, args);
+
+    /// <summary>
     /// Joins a collection of strings into a single string, using the specified separator between each element.
     /// </summary>
     /// <remarks>The order of the concatenated strings in the resulting string is determined by the order of

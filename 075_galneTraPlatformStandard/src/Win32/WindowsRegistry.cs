@@ -24,7 +24,7 @@ public static class WindowsRegistry
     /// Always returns a string. It falls back to defaultValue when the key or value is missing or
     /// empty, or when reading throws.
     /// </summary>
-    public static string Read(string keyName, object defaultValue)
+    public static string Read(string keyName, object defaultValue = null)
     {
         try
         {

@@ -23,9 +23,9 @@ public interface IPdfBuilder : IDocument, IHaveName, IDisposable
     string ModelName { get; }
 
     void Export(Uri filePath, CancellationToken token);
-    Task Export(Stream stream, CancellationToken token);
+    Task Export(Stream stream, CancellationToken token = default);
     byte[] GetImage();
-    IAsyncEnumerable<byte[]> GetImages(CancellationToken token);
+    IAsyncEnumerable<byte[]> GetImages(CancellationToken token = default);
     Task GetXps(Stream stream, CancellationToken token);
     Stream Stream();
     /// <summary>

@@ -8,7 +8,12 @@ public enum ScheduleOwner
     Group,
     Staff,
     Student,
-    Preview
+    Preview,
+
+    // Other names the callers use for the same owners.
+    Section = Group,
+    Account = Staff,
+    ByStudent = Student
 };
 
 public enum ScheduleType

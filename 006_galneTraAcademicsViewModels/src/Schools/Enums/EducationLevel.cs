@@ -102,5 +102,9 @@ public enum EducationLevel
     TrainingCenter,
 
     [Display(Description = nameof(R.Mixed), ResourceType = typeof(R))]
-    Mixed
+    Mixed,
+
+    // The first university degree, the level a new track defaults to (AddTrack).
+    [Display(Description = nameof(R.Bachelor), ResourceType = typeof(R))]
+    Bachelors
 }

@@ -46,5 +46,9 @@ public enum EnrollmentStatus
     Transferred,
 
     [Display(Description = nameof(R.Dropped), ResourceType = typeof(R))]
-    Dropped
+    Dropped,
+
+    // Other names the callers use: an enrollment not yet decided, and one accepted and under way.
+    Signing = Waiting,
+    Passed = Accepted
 }

@@ -100,7 +100,7 @@ public partial class SchedulesView : Page, IRefresh
         await App.ShowForm(new PlanningGenView(eventArgs.Result), args =>
         {
             if (args.IsCancelled is false) _schedule.Refresh();
-        }, validate: false);
+        });
     }
 
     private void OnEventDoubleClick(object sender, EventArgs<ScheduleEvent?> eventArgs)

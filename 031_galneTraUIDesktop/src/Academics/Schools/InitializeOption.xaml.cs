@@ -118,7 +118,7 @@ public partial class InitializeOption
         // Open AddSchool form
         await App.ShowForm
         (
-            new AddSchool(initializeMessage: galneTra.Academics.ViewModels.Resources.R.Enter_your_school_informations), async _ =>
+            new AddSchool(message: galneTra.Academics.ViewModels.Resources.R.Enter_your_school_informations), async _ =>
             {
                 // Closes the onboarding screen only after the AddSchool form reports success, then
                 // reloads the account so the new school is picked up.

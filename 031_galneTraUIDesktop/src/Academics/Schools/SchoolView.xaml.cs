@@ -5,6 +5,8 @@ using galneTra.App.Sdk.Security;
 using galneTra.Platform.ViewModels.Security.Accounts;
 using galneTra.Platform.ViewModels.Security.Accounts.Forms;
 using galneTra.UI.Desktop.Shared.Components.Controls.Base;
+using galneTra.Platform.Standard.Models.Entities;
+using galneTra.Platform.Standard.Models.Shared.Enums;
 
 namespace galneTra.UI.Desktop.Academics.Schools;
 

@@ -76,10 +76,8 @@ namespace galneTra.UI.Desktop.Academics.Students
         
         public ReactiveCommand<Unit, Unit> RefreshCharts { get; }
 
-        public AccountingCardViewModels()
+        public AccountingCardViewModels(InvoiceClient invoiceClient, PaymentClient paymentClient)
         {
-            var invoiceClient = new InvoiceClient(App.TokenedClient);
-            var paymentClient = new PaymentClient(App.TokenedClient);
 
             RefreshCharts = ReactiveCommand.CreateFromTask(async () =>
             {
@@ -153,7 +151,7 @@ namespace galneTra.UI.Desktop.Academics.Students
                         
                         App.Run(() =>
                         {
-                            barSeries.Values = new MoneyArray<MoneyModel>(values.ToArray());
+                            barSeries.Values = values.ToArray();
                            
                             int count = values.Count;
                             // Shows about twelve date labels at most; with 30 payments step is 2,

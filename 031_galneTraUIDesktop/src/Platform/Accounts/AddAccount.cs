@@ -12,7 +12,6 @@ using galneTra.Platform.ViewModels.Security.Accounts.Forms;
 using galneTra.Platform.ViewModels.Shared.EmailPreferences.Forms;
 using galneTra.Platform.ViewModels.Shared.Preferences.Forms;
 using galneTra.UI.Desktop.Shared.Components.Controls.Base;
-using Microsoft.AspNetCore.Mvc;
 using static galneTra.Academics.ViewModels.Resources.R;
 using static galneTra.Portal.ViewModels.Definitions.SdkSetting;
 
@@ -86,26 +85,35 @@ public partial class AddAccount : FormBase<AddAccount, AccountClient, AccountMod
 
 	protected override async void Executed(object sender, ExecutedRoutedEventArgs e)
 	{
-		// Stops here when OnExecute reports false, leaving the form open.
-		if (await OnExecute() is false)
+		// A new account's form, or the staff member's account loaded at start.
+		if (_form.DataContext is not AccountCreateForm account)
 			return;
 
 		// One checkbox drives both newsletter and software-update preferences, overriding the
 		// defaults of true set at load.
-		Model.Preference          = new PreferenceCreateForm { Email = new EmailPreferenceCreateForm { Newsletters = _news_box.IsChecked is true, SoftwareUpdates = _news_box.IsChecked is true } };
-		var account               = new AccountModel { ParentAccountId = App.Settings.Workspace.Account.Id };
-		var actionResult          = await App.Get<StaffClient>().AddAccountAsync(_staffId, account, application: ApplicationType.OnlineExam);
-		Model.ParentAccountId     = App.Settings.Workspace.Account.Id;
+		account.Preference        = new PreferenceCreateForm { Email = new EmailPreferenceCreateForm { Newsletters = _news_box.IsChecked is true, SoftwareUpdates = _news_box.IsChecked is true } };
+		account.Password          = _pass.Password;
+		account.ConfirmPassword   = _com_pass.Password;
 
-
-		// Any result other than OkObjectResult, including null, is shown in the footer and keeps
-		// the form open.
-		if (actionResult is not OkObjectResult okObjectResult)
+		try
 		{
-			_footer.ErrorMessage = actionResult?.FormatResult("Error:") ?? this.WhenError();
-			_footer.StatusCode   = (actionResult as StatusCodeResult)?.StatusCode;
-
+			UxState = UxState.FormSubmitting;
+			// A new account signs up (on a server with no account yet, it is the first one); a staff
+			// member's account that exists is updated.
+			if (account.Id.IsEmpty)
+				await App.Get<AccountClient>().Signup(account);
+			else
+				await App.Get<AccountClient>().PatchAsync((AccountUpdateForm)account);
+		}
+		catch (Exception exception)
+		{
+			// The failure is shown and the form stays open.
+			await App.ShowError(exception);
 			return;
+		}
+		finally
+		{
+			UxState = UxState.Default;
 		}
 
 		if (_showSuccessMessage)
@@ -114,11 +122,7 @@ public partial class AddAccount : FormBase<AddAccount, AccountClient, AccountMod
             MessageBox.Show($"Account successfully created..\nWelcome to galneTra.awo", "Success", MessageBoxButton.OK, MessageBoxImage.None);
         }
 
-		EventHandler = args =>
-		{
-		};
-
-		OnClose();
+		Close(account);
 	}
 
 	private void Hyperlink_Terms(object sender, RoutedEventArgs e)
@@ -126,14 +130,14 @@ public partial class AddAccount : FormBase<AddAccount, AccountClient, AccountMod
 		galneTra.Academics.WPF.Shared.Logging.WpfLogger.TrackClick(this);
 		// Both links resolve relative to the configured base Uri; Handled stops further routing of
 		// the click.
-		App.OpenUrl(new(Uri, "/terms"));
+		App.OpenUrl(new(galneTra.Portal.ViewModels.Definitions.SdkSetting.Uri, "/terms"));
 		e.Handled = true;
 	}
 
 	private void Hyperlink_Privacy(object sender, RoutedEventArgs e)
 	{
 		galneTra.Academics.WPF.Shared.Logging.WpfLogger.TrackClick(this);
-		App.OpenUrl(new(Uri, "/privacy"));
+		App.OpenUrl(new(galneTra.Portal.ViewModels.Definitions.SdkSetting.Uri, "/privacy"));
 		e.Handled = true;
 	}
 }

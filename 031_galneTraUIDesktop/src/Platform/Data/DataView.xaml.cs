@@ -148,8 +148,8 @@ namespace galneTra.UI.Desktop.Platform.Data
 						q.Take = int.MaxValue;
 					}))
 					.Map(m => m
-						.Property(galneTra.Academics.ViewModels.Resources.R.FirstName, e => e.Account.FirstName)
-						.Property(galneTra.Academics.ViewModels.Resources.R.LastName, e => e.Account.LastName)
+						.Property(galneTra.Academics.ViewModels.Resources.R.First_Name, e => e.Account.FirstName)
+						.Property(galneTra.Academics.ViewModels.Resources.R.Last_Name, e => e.Account.LastName)
 						.Property(galneTra.Academics.ViewModels.Resources.R.Identity_Number, e => e.Account.Number)
 						.Property(galneTra.Academics.ViewModels.Resources.R.StudentNumber, e => e.Number)
 						.Property(galneTra.Academics.ViewModels.Resources.R.Nationality, e => e.Account.Nationality)

@@ -59,7 +59,7 @@ public partial class ImportStudents : UserControl, IDisposable
         // DistinctUntilChanged stops the handler from reloading the same sheet when the property
         // is set again with an equal value. Throttle folds quick successive changes into one call
         // about 100 ms after the last change.
-        OnChanged(e => e.SelectedSheet)
+        this.OnChanged(e => e.SelectedSheet)
            .DistinctUntilChanged()
            .Throttle(TimeSpan.FromMilliseconds(100), ReactiveUI.RxSchedulers.TaskpoolScheduler)
            .Subscribe(OnSheet_SelectionChanged);
@@ -67,7 +67,7 @@ public partial class ImportStudents : UserControl, IDisposable
         // Changing the header row reloads the header names and remaps every field. A reload that
         // resets the value to 1 and then to the first used row therefore starts this pipeline more
         // than once.
-        OnChanged(e => e.SelectedHeaderRow)
+        this.OnChanged(e => e.SelectedHeaderRow)
            .DistinctUntilChanged()
            .Throttle(TimeSpan.FromMilliseconds(100), ReactiveUI.RxSchedulers.TaskpoolScheduler)
            .Subscribe(UpdateHeaderRow);
@@ -77,7 +77,7 @@ public partial class ImportStudents : UserControl, IDisposable
     {
         // Errors the importer reports while reading are collected in _importResult by row and
         // column. ImportResultView shows them after a successful import.
-        _importer = new XlsImporter<StudentModel>(fileName, error => _importResult.AddError(error.Row, error.Column, error.Error));
+        _importer = new XlsImporter<StudentModel>(fileName, error => _importResult.AddError(error.rowNumber, error.columnNumber, error.error));
 
         await Task.Run(async () =>
         {
@@ -300,6 +300,29 @@ public partial class ImportStudents : UserControl, IDisposable
         catch (Exception e)
         {
             await App.ShowError(e, true);
+        }
+    }
+
+    /// <summary>
+    /// Saves one row's student and, when the screen was opened for a group, enrolls it there for the campaign; a row the server
+    /// refuses goes to the import result with the server's error.
+    /// </summary>
+    private async Task<bool> ImportStudentAsync((int rowNumber, StudentModel model) row, MaterialForms.Tasks.ProgressController controller)
+    {
+        try
+        {
+            var studentId = (await App.Get<galneTra.App.Sdk.Schools.StudentClient>().AddAsync(row.model)).Id;
+            if (!_groupId.IsEmpty)
+                await App.Get<galneTra.App.Sdk.Admissions.EnrollmentClient>().AddAsync(new galneTra.Academics.ViewModels.Admissions.Enrollments.Forms.EnrollmentCreateForm
+                {
+                    StudentId = studentId, GroupId = _groupId, CampaignId = _campaignId
+                });
+            return true;
+        }
+        catch (Exception e)
+        {
+            _importResult.AddError(row.rowNumber, null, Shared.Extensions.Middlewares.MessagingHandler.ToError(e));
+            return false;
         }
     }
 

@@ -307,7 +307,7 @@ public static class Paperwork
     /// <summary>Print Student Card</summary>
     /// <param name="title">Title</param>
     /// <param name="studentIds">Students Ids</param>
-    public static async Task PrintStudentCard (string title, Id[] studentIds)
+    public static async Task PrintStudentCard (string title, params Id[] studentIds)
     {
         try
         {

@@ -305,7 +305,7 @@ public partial class ReportViewer : IViewFor
                     using var stream = new MemoryStream();
                     encoder.Save(stream);
 
-                    using var pageImage = Image.FromStream(stream);
+                    using var pageImage = System.Drawing.Image.FromStream(stream);
                     args.Draw(pageImage);
                 }
                 catch (Exception e)

@@ -132,7 +132,7 @@ public partial class TransactionsView : UserControl, IViewFor<TransactionsViewMo
             Number = await App.Get<PaymentClient>().NextNumberAsync()
         };
 
-        await App.ShowForm(new AddTransaction(context, heading: R.New_Expense, false, isExpense: true), async (_, args) =>
+        await App.ShowForm(new AddTransaction(context, title: R.New_Expense, false, excludeIncomes: true), async (_, args) =>
         {
             try
             {
@@ -182,7 +182,7 @@ public partial class TransactionsView : UserControl, IViewFor<TransactionsViewMo
             Number = await App.Get<PaymentClient>().NextNumberAsync()
         };
 
-        await App.ShowForm(new AddTransaction(context, heading: R.New_Income, true, isExpense: false), async (_, args) =>
+        await App.ShowForm(new AddTransaction(context, title: R.New_Income, true, excludeIncomes: false), async (_, args) =>
         {
             try
             {
@@ -249,8 +249,8 @@ public partial class TransactionsView : UserControl, IViewFor<TransactionsViewMo
     private void Transfer_OnClick(object sender, RoutedEventArgs e)
     {
         // The current book is passed as both source and destination.
-        App.ShowForm(new Accounting.TransferView(source: _accountBook, destination: _accountBook),
-            afterClose: () => { ViewModel?.Refresh(); });
+        App.ShowForm(new Accounting.TransferView(fromAccountBook: _accountBook, toAccountBook: _accountBook),
+            () => { ViewModel?.Refresh(); });
     }
 
     public void Refresh()

@@ -34,7 +34,7 @@ public class TransactionsViewModel : ReactiveListView<PaymentModel, PaymentClien
         
         // The command fetches at most 100 payments per run for the current book and range; the
         // predicate blocks execution and sets NoData when no non-empty book is chosen.
-        Command = Of(() => Get<PaymentClient>().All(query: [x => x.AccountBookId = _accountBookId!, _ => _.StartOn = _startOn!, _ => _.EndsOn = _endsOn!, d => d.Take = 100]),
+        Command = Of(() => Get<PaymentClient>().All(queryFilterFuncs: [x => x.AccountBookId = _accountBookId!, _ => _.StartOn = _startOn!, _ => _.EndsOn = _endsOn!, d => d.Take = 100]),
             this.WhenAnyValue(x => x.AccountBookId, x => x.StartOn, x => x.EndsOn).Select(_ =>
             {
                 var accountBookId = _.Item1;

@@ -47,7 +47,7 @@ public partial class AboutPanel
 
                 // Progress arrives off the UI thread; ObserveOn(Dispatcher) is needed before
                 // touching the button.
-                AppUpdater.Observer.ObserveOn(Dispatcher)
+                AppUpdater.Observer.ObserveOn(RxApp.MainThreadScheduler)
                     .Subscribe(percent =>
                     {
                         _check_for_update_button.IsEnabled = false;

@@ -8,7 +8,6 @@ using galneTra.Platform.Standard.Models.Shared.Enums;
 using galneTra.Platform.ViewModels.Communication.FeedBacks;
 using Microsoft.Win32;
 
-using Constants=galneTra.Platform.ViewModels.Constants;
 using R = galneTra.Academics.ViewModels.Resources.R;
 
 namespace galneTra.UI.Desktop.Platform.Settings;
@@ -43,5 +42,9 @@ public partial class DocumentsSetting : UserControl, galneTra.Platform.Standard.
 
 			});
 		};
+	}
+
+	public void Refresh()
+	{
 	}
 }

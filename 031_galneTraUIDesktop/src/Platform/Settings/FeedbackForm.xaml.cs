@@ -61,4 +61,8 @@ public partial class FeedBackForm : FormBase<FeedBackForm, FeedBackClient, FeedB
 			UxState = galneTra.Platform.Standard.Models.Shared.Enums.UxState.Default;
 		}
 	}
+
+	public void Refresh()
+	{
+	}
 }

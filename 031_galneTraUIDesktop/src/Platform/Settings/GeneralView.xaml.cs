@@ -7,6 +7,7 @@ using galneTra.Academics.WPF.Shared.Logging;
 using galneTra.App.Sdk.Communication;
 using galneTra.App.Sdk.Shared;
 using galneTra.Platform.Standard.Models;
+using galneTra.Platform.Standard.Extensions;
 using MaterialDesignThemes.Wpf;
 using R = galneTra.Academics.ViewModels.Resources.R;
 
@@ -43,5 +44,27 @@ public partial class GeneralView : UserControl, galneTra.Platform.Standard.Model
 			_isLoaded = true;
 			Refresh();
 		};
+	}
+
+	/// <summary>
+	/// Reads whether the enrollment rule that asks for a billing plan is on (the server's
+	/// EnrollmentRequiresBillingPlanRule, kept as a rule setting).
+	/// </summary>
+	public async void Refresh()
+	{
+		var rules = await App.Get<galneTra.App.Sdk.Schools.RuleSettingClient>().Query().ToListAsync().NoThrow();
+		var rule = rules?.SelectMany(e => e.Rules).FirstOrDefault(e => e.Name == RequiresBillingPlanRule);
+		SchoolSetting = new() { Billing = new() { RequiresPlanOnEnrollment = rule?.IsEnabled ?? false } };
+	}
+
+	private const string RequiresBillingPlanRule = "EnrollmentRequiresBillingPlanRule";
+
+	private async void RequiresBillingPlan_OnClick(object sender, RoutedEventArgs arg)
+	{
+		await App.Get<galneTra.App.Sdk.Schools.RuleSettingClient>()
+			.Enable(RequiresBillingPlanRule, (sender as CheckBox)?.IsChecked ?? false)
+			.NoThrow();
+
+		Refresh();
 	}
 }

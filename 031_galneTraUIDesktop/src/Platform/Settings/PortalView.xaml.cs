@@ -41,7 +41,7 @@ public partial class PortalView : IRefresh
 
     private async void Login_OnClick(object sender, RoutedEventArgs e)
     {
-        WpfLogger.TrackClick<PortalView>();
+        WpfLogger.TrackClick<PortalView>(this);
 
         // Connecting happens in the browser, so this view changes only when it is next refreshed.
         App.OpenUrl(SdkSetting.OpenDesktopPage);
@@ -49,7 +49,7 @@ public partial class PortalView : IRefresh
 
     private async void Logout_OnClick(object sender, RoutedEventArgs e)
     {
-        WpfLogger.TrackClick<PortalView>();
+        WpfLogger.TrackClick<PortalView>(this);
 
         App.Settings.Portal.Disconnect();
 
@@ -62,7 +62,7 @@ public partial class PortalView : IRefresh
 
     private void Open_Portal_OnClick(object sender, RoutedEventArgs e)
     {
-        WpfLogger.TrackClick<PortalView>();
+        WpfLogger.TrackClick<PortalView>(this);
 
         App.OpenUrl(SdkSetting.SmsPage);
     }

@@ -14,7 +14,6 @@ using galneTra.UI.Desktop.Platform.Accounts;
 using galneTra.UI.Desktop.Shared.Extensions;
 using galneTra.UI.Desktop.Shared.ViewModels.Enums;
 using ReactiveUI;
-using ViewModelModel = galneTra.Platform.ViewModels.Shared.Model;
 
 namespace galneTra.UI.Desktop.Platform.Staffs;
 

@@ -50,7 +50,7 @@ public partial class SpecialtyTree : UserControl, IViewFor<SpecialtyTreeViewMode
 		await App.ShowForm(new SpecialtyPicker(StaffId), _ =>
 		{
 			ViewModel?.Refresh();
-		}, space: false);
+		});
 	}
 
 	public void Refresh()

@@ -12,7 +12,6 @@ using galneTra.Platform.Standard.Models.Shared.Enums;
 using galneTra.UI.Desktop.Shared.Extensions;
 using galneTra.UI.Desktop.Shared.ViewModels;
 using ReactiveUI;
-using Notifications = galneTra.UI.Desktop.Shared.Notifications.Notifications;
 namespace galneTra.UI.Desktop.Platform.Staffs;
 
 /// <summary>

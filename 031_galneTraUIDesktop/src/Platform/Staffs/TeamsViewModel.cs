@@ -25,13 +25,13 @@ public class TeamsViewModel : ReactiveListView<ModuleSpace, PermissionModel, Per
             // A null staff sends a request with no StaffId filter.
             e.StaffId = _staff?.Id;
         }),
-            model =>
+            onItem: model =>
             {
                 // Each module gets an empty Permissions list if it has none, because the view adds
                 // rows to it as the tree node loads.
                 model.Permissions ??= [];
                 Items.Add(model);
-            }, () =>
+            }, onCompleted: () =>
             {
                 // An empty module list means the staff member has no account, so the activation
                 // prompt is shown.

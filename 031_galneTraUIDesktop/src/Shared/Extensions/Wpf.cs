@@ -273,7 +273,7 @@ public static class Wpf
         });
     }
 
-    public static void DownloadReport(FrameworkElement form, string subTitle, string reportNumber, string selectedModel, Action<QueryFilter>[] queryFilterActions)
+    public static void DownloadReport(this FrameworkElement form, string subTitle, string reportNumber, string selectedModel, Action<QueryFilter>[] queryFilterActions)
     {
         // With no filter actions there is no report to request, so nothing is closed or shown.
         if (queryFilterActions.IsEmpty()) return;

@@ -12,7 +12,7 @@ using System.Reactive;
 using System.Reactive.Linq;
 using System.Threading;
 using Humanizer;
-using static galneTra.Platform.Standard.Models.Shared.Enums;
+using galneTra.Platform.Standard.Models.Shared.Enums;
 
 namespace galneTra.UI.Desktop.Shared.ViewModels
 {

@@ -49,9 +49,9 @@ public sealed class StaffSummaryViewModel : ReactiveModelView
             var lastOn = await paycheck.Last(_staffId);
             // A missing date shows R.Never. Otherwise the local time is formatted as weekday, day,
             // month and two-digit year, e.g. "Mon 03-Feb-25".
-            LastPaycheck = lastOn.HasValue ? lastOn.LocalDateTime().ToString("ddd dd-MMM-yy") : R.Never;
+            LastPaycheck = lastOn.HasValue ? lastOn.Value.LocalDateTime().ToString("ddd dd-MMM-yy") : R.Never;
             var nextOn = await paycheck.Next(_staffId);
-            NextPaycheck = nextOn.HasValue ? nextOn.LocalDateTime().ToString("ddd dd-MMM-yy") : R.Never;
+            NextPaycheck = nextOn.HasValue ? nextOn.Value.LocalDateTime().ToString("ddd dd-MMM-yy") : R.Never;
 
             TotalExamCorrected = string.Format(R._0__exams, (await assiduity.TotalExamCorrected(
                 e => e.StaffId = _staffId,

@@ -52,7 +52,7 @@ public record AccountModel : AccountCreateForm, IHaveDescription, IHaveBiometric
         set => Set(value, nameof(SecurityPin));
     }
 
-    public ObservableCollection<EntityAttributeModel>? Attributes
+    public new ObservableCollection<EntityAttributeModel>? Attributes
     {
         get => Get<ObservableCollection<EntityAttributeModel>?>(nameof(Attributes));
         set => Set(value, nameof(Attributes));

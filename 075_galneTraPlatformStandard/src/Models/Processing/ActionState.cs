@@ -133,6 +133,8 @@ namespace galneTra.Platform.Standard.Models.Processing
         Open = 13,
         Send = 14,
         Deny = 15,
+        // Activating an entity (an account or an operation), apart from adding or executing it.
+        Activate = 16,
 
         // Other names the callers use for the same actions.
         Self = Default,
@@ -146,6 +148,14 @@ namespace galneTra.Platform.Standard.Models.Processing
         Manage = Write,
         // A team's own membership (TeamController.Add): its members are registered to read it.
         REGISTERED = Read,
+        Create = Add,
+        Edited = Update,
+        Deleted = Delete,
+        activate = Activate,
+        approve = Approve,
+        create = Add,
+        destroy = Delete,
+        SmsSend = Send,
     }
 
     /// <summary>
@@ -278,6 +288,8 @@ namespace galneTra.Platform.Standard.Models.Processing
         WriteUpdate,
         Billed,
         Program,
+        Conflict,
+        Consublated,
 
         // Other names the callers use for the same states.
         None = Default,
@@ -291,5 +303,12 @@ namespace galneTra.Platform.Standard.Models.Processing
         Submit = Requested,
         Occupied = Requested,
         Past = Requested,
+        Awaiting = Pending,
+        Wait = Waiting,
+        Suspend = Suspended,
+        Success = Succeeded,
+        Reject = Rejected,
+        Error = Failed,
+        Cancel = Cancelled,
     }
 }

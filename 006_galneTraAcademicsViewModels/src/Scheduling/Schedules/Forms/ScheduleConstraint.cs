@@ -7,4 +7,10 @@ namespace galneTra.Academics.ViewModels.Scheduling.Schedules.Forms;
 /// Priority and TimePreference are applied by whatever consumes the form; this record only carries
 /// them.
 /// </summary>
-public record ScheduleConstraint(Id Id, Id[] Items , TimePreference TimePreference, int Priority){}
+public record ScheduleConstraint(Id Id, Id[] Items , TimePreference TimePreference, int Priority)
+{
+    /// <summary>
+    /// A teacher or room picked with no further constraint: no items, no time preference, priority 0.
+    /// </summary>
+    public ScheduleConstraint(Id id) : this(id, [], default, 0) { }
+}

@@ -64,7 +64,7 @@ public partial class AddCampaign : FormBase<AddCampaign, CampaignClient, Campaig
         },
             e =>
             {
-                _form.DataContext = e.Result.Reset();
+                _form.DataContext = e.Reset();
             } );
     }
 

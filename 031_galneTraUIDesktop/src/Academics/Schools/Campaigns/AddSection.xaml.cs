@@ -43,7 +43,7 @@ public partial class AddSection : FormBase<AddSection, SectionClient, SectionMod
         },
             e =>
             {
-                var (creating, model) = e.Result;
+                var (creating, model) = e;
                     
                 SubTitle = creating;
                 // The model is reset before it becomes the DataContext, so the form binds to the

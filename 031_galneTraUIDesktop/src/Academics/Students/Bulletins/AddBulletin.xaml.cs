@@ -55,7 +55,7 @@ public partial class AddBulletin : FormBase<AddBulletin, AccountClient, AccountM
 		// With no enrollments the form closes straight away and the remaining fields stay unset.
 		if (enrollments == null || enrollments.Count == 0)
 		{
-			App.ShowAlert(R.No_student_found, null);
+			App.ShowAlert(R.No_student_found);
 			App.CloseForm(this);
 			return;
 		}

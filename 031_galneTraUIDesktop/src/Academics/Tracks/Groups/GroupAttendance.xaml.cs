@@ -83,7 +83,7 @@ public partial class GroupAttendance : UserControl, IViewFor<GroupAttendanceView
                 .Get<CampaignClient>()
                 .Terms(value)
                 .ToListAsync())
-                .ToObservableDictionary(t => t.Id,
+                .ToObservableDictionary(t => (object)t.Id,
                     t => t.Name);
         });
     }

@@ -388,7 +388,7 @@ public partial class GroupEnrolls : IRefresh, IViewFor<GroupEnrollViewModel>
             {
                 // The fetched student is attached to a copy of the enrollment record, leaving the
                 // list item itself unchanged.
-                await Paperwork.PrintCertificateOfCompletion(enrollment with { Student = student });
+                await Paperwork.PrintCertificateOfCompletion(((EnrollmentLevel)enrollment) with { Student = student });
             });
     }
 
@@ -403,7 +403,7 @@ public partial class GroupEnrolls : IRefresh, IViewFor<GroupEnrollViewModel>
         App.Run(() => App.Get<StudentClient>().ByIdAsync(enrollment.StudentId),
             async student =>
             {
-                await Paperwork.PrintCertificateOfAttendance(enrollment with { Student = student });
+                await Paperwork.PrintCertificateOfAttendance(((EnrollmentLevel)enrollment) with { Student = student });
             });
     }
 
@@ -418,7 +418,7 @@ public partial class GroupEnrolls : IRefresh, IViewFor<GroupEnrollViewModel>
         App.Run(() => App.Get<StudentClient>().ByIdAsync(enrollment.StudentId),
             async student =>
             {
-                await Paperwork.PrintCertificateOfAllFeesPaid(enrollment with { Student = student });
+                await Paperwork.PrintCertificateOfAllFeesPaid(((EnrollmentLevel)enrollment) with { Student = student });
             });
     }
 
@@ -433,7 +433,7 @@ public partial class GroupEnrolls : IRefresh, IViewFor<GroupEnrollViewModel>
         App.Run(() => App.Get<StudentClient>().ByIdAsync(enrollment.StudentId),
             async student =>
             {
-                await Paperwork.PrintTuitionReminder(enrollment with { Student = student });
+                await Paperwork.PrintTuitionReminder(((EnrollmentLevel)enrollment) with { Student = student });
             });
     }
 
@@ -448,7 +448,7 @@ public partial class GroupEnrolls : IRefresh, IViewFor<GroupEnrollViewModel>
         App.Run(() => App.Get<StudentClient>().ByIdAsync(enrollment.StudentId),
             async student =>
             {
-                await Paperwork.PrintCertificateOfDeregistration(enrollment with { Student = student });
+                await Paperwork.PrintCertificateOfDeregistration(((EnrollmentLevel)enrollment) with { Student = student });
             });
     }
 

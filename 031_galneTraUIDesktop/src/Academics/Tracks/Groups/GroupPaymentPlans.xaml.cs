@@ -92,7 +92,7 @@ namespace galneTra.UI.Desktop.Academics.Tracks.Groups
                 return;
 
             await App.ShowForm(
-                new AddInvoice(invoiceId: invoiceModel.Id),
+                new AddInvoice(idEdit: invoiceModel.Id),
                 args =>
                 {
                     if (args.IsCancelled)
@@ -170,9 +170,9 @@ namespace galneTra.UI.Desktop.Academics.Tracks.Groups
                  // the query string, which stays empty.
                  await App.ShowForm(
                 () => new ReportViewer(
-                    reportName: "Finance.StudentsInArrear",
+                    reportNumber: "Finance.StudentsInArrear",
                     title: R.List_of_students_in_arrears,
-                    query: string.Empty,
+                    subTitle: string.Empty,
                     new Action<QueryFilter>(e => e.CampaignId = CampaignId),
                     new Action<QueryFilter>(e => e.GroupId = GroupId)
                 ));

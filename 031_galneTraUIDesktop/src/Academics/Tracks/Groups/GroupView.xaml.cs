@@ -80,11 +80,11 @@ public partial class GroupView : Page, IRefresh
                     return (group, track, campaigns);
                }, result =>
                {
-                    (GroupModel? group, TrackModel? track, List<CampaignModel>? campaigns) =  result.Result;
+                    (GroupModel? group, TrackModel? track, List<CampaignModel>? campaigns) =  result;
                     
                     // A missing group or track leaves its half of the title empty.
                     _page_header.Title = $"{group?.Name} - {track?.Name}";
-                    _year_selector.ItemsSource =  campaigns.ToObservableDictionary(item => item.Id,item => item.Name);
+                    _year_selector.ItemsSource =  campaigns.ToObservableDictionary(item => (object)item.Id,item => item.Name);
                });
           });
      }

@@ -44,7 +44,7 @@ namespace galneTra.UI.Desktop.Academics.Tracks.Groups
             _state.UxState = UxState.Loading;
 
             App.Run<TrackGroupsModel>(_main_three,
-                requestBuilder: () =>
+                () =>
                 {
                     // An empty StaffId means the whole school's tree for the workspace school;
                     // otherwise only the groups of that staff member. CampaignId may be null in

@@ -432,7 +432,7 @@ public partial class PrintingOptions : IViewFor, IActivatableView
                     .Property(R.Paid_To, v => v.CreatedByName)
                     .Property(R.Debit, v => v.Amount < MoneyModel.Zero ? -v.Amount : null)
                     .Property(R.Credit_Finance, v => v.Amount > MoneyModel.Zero ? v.Amount : null)
-                    .Property(Lang.Balance, (v, total) => total + v.Amount))
+                    .Property<MoneyModel?>(Lang.Balance, (v, total) => total + v.Amount))
         );
 
     /// <summary>
@@ -462,7 +462,7 @@ public partial class PrintingOptions : IViewFor, IActivatableView
                         .Property(R.Amount, v => v.AmountString)
                         .Property(R.Debit, v => v.Amount < MoneyModel.Zero ? -v.Amount : null)
                         .Property(R.Credit_Finance, v => v.Amount > MoneyModel.Zero ? v.Amount : null)
-                        .Property(Lang.Balance, (v, total) => total + v.Amount))
+                        .Property<MoneyModel?>(Lang.Balance, (v, total) => total + v.Amount))
         );
 
     /// <summary>

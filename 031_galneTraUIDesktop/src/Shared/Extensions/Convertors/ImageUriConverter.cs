@@ -7,6 +7,7 @@ using System.Windows.Markup;
 using System.Windows.Media.Imaging;
 using System.Drawing;
 using System.Drawing.Drawing2D;
+using FontStyle = System.Drawing.FontStyle;
 using galneTra.App.Sdk;
 using galneTra.App.Sdk.Shared;
 using galneTra.Academics.WPF.Shared;

@@ -44,7 +44,7 @@ public static class ReactiveExtensions
             // handler.
             _element.Unloaded += OnUnloaded;
             
-            return new Disposable(onDispose: () =>
+            return new Disposable(() =>
             {
                 subscription.Dispose();
                 _element.Unloaded -= OnUnloaded;
@@ -199,7 +199,7 @@ public static class ReactiveExtensions
 
 internal static class CollectionOps
 {
-    internal static void Upsert<TItem>(ObservableCollection<TItem> items, TItem item) where TItem : Model
+    internal static void Upsert<TItem>(this ObservableCollection<TItem> items, TItem item) where TItem : Model
     {
         // An item with an empty Id is always appended and never replaces another. A non-empty Id
         // replaces the first match found, and a new Id is appended.
@@ -321,7 +321,6 @@ internal static class CollectionOps
                 await App.Run(() =>
                 {
                     setUxState(UxState.Idle);
-                    return true;
                 });
             }
             catch (OperationCanceledException)
@@ -406,7 +405,6 @@ internal static class CollectionOps
                 await App.Run(() =>
                 {
                     setUxState(UxState.Idle);
-                    return true;
                 });
             }
             catch (OperationCanceledException)

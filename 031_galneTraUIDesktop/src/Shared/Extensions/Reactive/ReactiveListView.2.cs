@@ -473,7 +473,7 @@ public abstract class ReactiveListView<T, TPermission, TClient> : ReactiveModelV
 
         ErrorText = exception.Message;
 
-        _ = WpfLogger.Log(exception);
+        WpfLogger.Log(exception);
     }
 
 }

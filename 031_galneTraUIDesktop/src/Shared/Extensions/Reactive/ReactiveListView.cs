@@ -92,13 +92,13 @@ public abstract class ReactiveListView<T, TClient>: ReactiveModelView<T> where T
             if (onItem is not null)
             {
                 await CollectionOps.PopulateOnBackgroundWithAction(
-                    asyncEnumerable: asyncEnumerable,
-                    collection: Items,
-                    action: onItem,
+                    source: asyncEnumerable,
+                    items: Items,
+                    onItem: onItem,
                     observer: observer,
                     setUxState: state => UxState = state,
                     setErrorText: err => ErrorText = err,
-                    onComplete: () =>
+                    onCompleted: () =>
                     {
                         SubscribeRealtime();
                         onCompleted?.Invoke();
@@ -109,13 +109,13 @@ public abstract class ReactiveListView<T, TClient>: ReactiveModelView<T> where T
             }
 
             await CollectionOps.PopulateOnBackground(
-                asyncEnumerable: asyncEnumerable,
-                collection: Items,
-                project: item => MapPrivileges(item),
+                source: asyncEnumerable,
+                items: Items,
+                mapItem: item => MapPrivileges(item),
                 observer: observer,
                 setUxState: state => UxState = state,
                 setErrorText: err => ErrorText = err,
-                onComplete: () =>
+                onCompleted: () =>
                 {
                     SubscribeRealtime();
                     onCompleted?.Invoke();

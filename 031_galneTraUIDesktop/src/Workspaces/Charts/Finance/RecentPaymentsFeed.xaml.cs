@@ -31,13 +31,13 @@ namespace galneTra.UI.Desktop.Workspaces.Charts.Finance
             // The server is asked for at most 4 payments and the InvoiceId filter runs afterwards,
             // so the card can show fewer than 4 when some of them have no invoice.
             this.From(
-                from: () => _client.All(
+                asyncEnumerable: () => _client.All(
                     false,
-                    e => e.AccountBookId = ((Platform.ViewModels.Security.OrganizationSpace)
+                    e => e.AccountBookId = ((galneTra.Platform.ViewModels.Security.OrganizationSpace)
                         App.Settings.Workspace!).AccountBookId,
                     e => e.Take = 4)
                     .Where(e => e.InvoiceId.HasValue),
-                owner: this)
+                control: this)
                 .OnItem(item => item)
                     .SubscribeWhenVisible(e => e.CampaignId);
         }

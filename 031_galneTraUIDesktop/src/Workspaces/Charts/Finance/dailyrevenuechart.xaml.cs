@@ -20,6 +20,7 @@ using LiveChartsCore.SkiaSharpView.Painting;
 using LiveChartsCore.SkiaSharpView.VisualElements;
 using ReactiveUI;
 using SkiaSharp;
+using Identifier = galneTra.Platform.Standard.Models.Identifier;
 
 namespace galneTra.UI.Desktop.Workspaces.Charts.Finance
 {

@@ -64,6 +64,15 @@ public record AccountUpdateForm : Model, IHaveOptionalPhoto
     }
 
     /// <summary>
+    /// The account's own extra fields (name and text value); null when none are given.
+    /// </summary>
+    public System.Collections.ObjectModel.ObservableCollection<galneTra.Platform.ViewModels.Shared.EntityAttributes.Forms.EntityAttributeUpdateForm>? Attributes
+    {
+        get => Get<System.Collections.ObjectModel.ObservableCollection<galneTra.Platform.ViewModels.Shared.EntityAttributes.Forms.EntityAttributeUpdateForm>?>(nameof(Attributes));
+        set => Set(value, nameof(Attributes));
+    }
+
+    /// <summary>
     /// User's personal information 
     /// </summary>
     [Display(ResourceType = typeof(Lang), Name = nameof(FirstName))]

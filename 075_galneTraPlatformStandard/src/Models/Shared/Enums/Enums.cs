@@ -46,7 +46,10 @@ namespace galneTra.Platform.Standard.Models.Shared.Enums
         Female = 1,
 
         [Display(Name = "Others", ResourceType = typeof(Lang))]
-        Others = 2
+        Others = 2,
+
+        // Another name the callers use (an unset gender on import).
+        None = Default
     }
 
     public enum MaritalStatus
@@ -126,7 +129,10 @@ namespace galneTra.Platform.Standard.Models.Shared.Enums
         [Display(Name = "Text", ShortName = "txt", GroupName = "text_plain", ResourceType = typeof(Lang))]
         Txt,
         [Display(Name = "Html", ShortName = "html", GroupName = "text_html", ResourceType = typeof(Lang))]
-        Html
+        Html,
+
+        // Another name the callers use: page images handed on as one archive.
+        ZippedPng = Zip
     }
 
     [Flags]
@@ -166,7 +172,10 @@ namespace galneTra.Platform.Standard.Models.Shared.Enums
         Optional = 1 << 1,
 
         [Display(Description = "Additional", ResourceType = typeof(Lang))]
-        Additional = 1 << 2
+        Additional = 1 << 2,
+
+        // Another name the callers use for the same requirement.
+        Required = Compulsory
     }
 
     public enum SmsProvider
@@ -189,7 +198,26 @@ namespace galneTra.Platform.Standard.Models.Shared.Enums
 
     public enum UxState
     {
-        Busy, Empty, Error, Waiting, TimedOut, Unauthorized, NoConnection, Ok
+        Busy, Empty, Error, Waiting, TimedOut, Unauthorized, NoConnection, Ok,
+        // The desktop's state panel (ControlState) tells these apart from Busy, Empty and Error.
+        NotFound, ServerError,
+        // A form on view, apart from the states a load or a save goes through (StaffSummary).
+        ViewingForm,
+
+        // Other names the desktop's screens use for the same states.
+        // Nothing running, content shown:
+        Idle = Ok, Default = Ok, Normal = Ok, Initial = Ok, Ready = Ok, Initialized = Ok, Success = Ok, Done = Ok,
+        Finished = Ok, Completed = Ok, Loaded = Ok, Data = Ok, Content = Ok, Items = Ok, Result = Ok, Found = Ok,
+        Available = Ok, IsPopulated = Ok, Acceptable = Ok, AllItemsHaveBeenLoaded = Ok, Display = Ok, View = Ok,
+        Visible = Ok, Enabled = Ok, Fulfill = Ok, Edit = Ok, Editing = Ok, Form = Ok,
+        // A load or a save under way:
+        Loading = Busy, IsLoading = Busy, Load = Busy, Processing = Busy, Progress = Busy, Working = Busy,
+        Saving = Busy, FormSubmitting = Busy, Navigating = Busy, OnGoing = Busy,
+        // Nothing to show (nothing found, or what a load needs is not chosen yet):
+        None = Empty, NoData = Empty, NoResult = Empty, EmptyResult = Empty, NoMatches = Empty, NoneMatched = Empty,
+        Void = Empty, Unavailable = Empty, Warning = Empty, Check = Empty, Activation = Empty,
+        // A load or a save that failed:
+        Failed = Error, Failure = Error, Exception = Error, Unsuccessful = Error, Reject = Error,
     }
 
     public enum MonthOfYear
@@ -211,6 +239,10 @@ namespace galneTra.Platform.Standard.Models.Shared.Enums
         [Display(Description = "Normal", ResourceType = typeof(Lang))]
         Normal,
         [Display(Description = "Handicapped", ResourceType = typeof(Lang))]
-        Handicapped
+        Handicapped,
+
+        // Other names the callers use for the same state.
+        Good = Normal,
+        Healthy = Normal
     }
 }

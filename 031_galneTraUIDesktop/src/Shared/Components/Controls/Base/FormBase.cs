@@ -232,7 +232,7 @@ public abstract class FormBase<TCodeBehind, TClient, TEntity, TCreateForm, TUpda
 
 				if (organizationId is not null)
 					queryFilter.With(organizationId, EntityKind.Of<OrganizationModel>());
-				else if (model is IHaveId<Id> iHaveId && iHaveId.Id.IsNotEmpty())
+				else if (model is IHaveId<Id> iHaveId && iHaveId.Id.IsNotEmpty)
 					queryFilter.With(iHaveId.Id, model.GetType().Kind());
 			}
 		);

@@ -25,13 +25,13 @@ public partial class ComboField
             typeof(ComboField));
 
     /// <summary>
-    /// IsNullable, Min and Max are registered with TextField as the owner type, not ComboField.
+    /// IsNullable, Min and Max are registered with ComboField as the owner type.
     /// </summary>
     public static readonly DependencyProperty IsNullableProperty = DependencyProperty
         .Register(
             nameof(IsNullable),
             typeof(bool),
-            typeof(TextField),
+            typeof(ComboField),
             new PropertyMetadata(false));
 
     /// <summary>
@@ -41,14 +41,14 @@ public partial class ComboField
         .Register(
             nameof(Min),
             typeof(int),
-            typeof(TextField),
+            typeof(ComboField),
             new PropertyMetadata(2));
 
     public static readonly DependencyProperty MaxProperty = DependencyProperty
         .Register(
             nameof(Max),
             typeof(int),
-            typeof(TextField),
+            typeof(ComboField),
             new PropertyMetadata(0));
 
     public ComboField()
