@@ -17,14 +17,5 @@ public enum StudySystem
     PerClass,
 
     [Display(Description = nameof(R.Modular), ResourceType = typeof(R))]
-    PerModule,
-
-    // Other names the callers use: the traditional system of yearly classes, and the modular one
-    // (LMD, by semesters).
-    Conventional = PerClass,
-    College = PerClass,
-    Years = PerClass,
-    MLD = PerModule,
-    Mld = PerModule,
-    Semesters = PerModule
+    PerModule
 }

@@ -20,7 +20,4 @@ public enum TermType
 
     [Display(Description = nameof(R.Special), ResourceType = typeof(R))]
     Special,
-
-    // Another name the callers use for the same term type.
-    Academic = Curricular,
 }

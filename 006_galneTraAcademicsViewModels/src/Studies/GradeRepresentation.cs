@@ -15,9 +15,5 @@ public enum GradeRepresentation
     Numeric,
 
     [Display(ResourceType = typeof(R), Name = nameof(R.Alphabetical))]
-    Alpha,
-
-    // Other names the callers use: grades picked from the system's own list, or a plain value.
-    Predefined = Alpha,
-    Value = Numeric
+    Alpha
 }

@@ -29,9 +29,5 @@ public enum StudentStatus
     Suspended,
 
     [Display(Description = nameof(L.Graduated), ResourceType = typeof(L))]
-    Graduated,
-
-    // Other names the callers use for the same status.
-    Active = Enrolled,
-    Current = Enrolled
+    Graduated
 }

@@ -31,8 +31,5 @@ public enum OrderChannel
     [Display(Description = "WesternUnion" , ResourceType = typeof(Lang))]
     WesternUnion          ,
     [Display(Description = "StripeSubscription" , ResourceType = typeof(Lang))]
-    StripeSubscription,
-
-    // Another name the callers use for the same channel.
-    PayPal = PayPalInvoice
+    StripeSubscription    
 }

@@ -46,9 +46,4 @@ public enum PaymentMethod
     // Methods the desktop's payment forms offer beside the ones above.
     Zelle,
     MobileWallet,
-
-    // Other names the callers use for the same methods.
-    Card = BankCard,
-    Cheque = Check,
-    Bank = Transfer,
 }

@@ -8,12 +8,7 @@ public enum ScheduleOwner
     Group,
     Staff,
     Student,
-    Preview,
-
-    // Other names the callers use for the same owners.
-    Section = Group,
-    Account = Staff,
-    ByStudent = Student
+    Preview
 };
 
 public enum ScheduleType

@@ -46,9 +46,5 @@ public enum EnrollmentStatus
     Transferred,
 
     [Display(Description = nameof(R.Dropped), ResourceType = typeof(R))]
-    Dropped,
-
-    // Other names the callers use: an enrollment not yet decided, and one accepted and under way.
-    Signing = Waiting,
-    Passed = Accepted
+    Dropped
 }

@@ -299,7 +299,7 @@ public partial class EventView : FormBase<EventView, AccountClient, AccountModel
                                        {
                                            Membership = new MembershipCreateForm
                                                         {
-                                                            EntityId = Schedule.Id, Entity = EntityKind.Of<ScheduleModel>(), Action = EntityAction.Create
+                                                            EntityId = Schedule.Id, Entity = EntityKind.Of<ScheduleModel>(), Action = EntityAction.Add
                                                         }
                                        });
             }

@@ -86,7 +86,7 @@ public partial class MarkingItem : UserControl, IViewFor
                 Color = mark.Color;
                 Description = mark.Description;
 
-                if (GradingSystem is { Representation: GradeRepresentation.Predefined })
+                if (GradingSystem is { Representation: GradeRepresentation.Alpha })
                 {
                     // For a predefined grading system, Score holds the key of the grade whose
                     // stored value lies within Precision of the saved score. If no grade matches,
@@ -111,7 +111,7 @@ public partial class MarkingItem : UserControl, IViewFor
 
                 // This reverses the load: the key held in Score becomes that grade's numeric value
                 // before saving. A key that is not in Values is saved as the raw number.
-                if (_grading.Representation == GradeRepresentation.Predefined
+                if (_grading.Representation == GradeRepresentation.Alpha
                     && _grading.Values.TryGetValue(score, out var result))
                 {
                     score = result.Value;

@@ -28,7 +28,7 @@ public partial class SchedulesView : Page, IRefresh
         WpfLogger.TrackPageView(this);
         // The schedule is owned by a section, so OwnerId must be a group id, set when a group is
         // selected.
-        _schedule.For(ScheduleOwner.Section);
+        _schedule.For(ScheduleOwner.Group);
         _schedule.IsReadOnly = false;
         _groups_tree.Refresh();
         // Activities refresh only after rooms have refreshed, so the rooms list drives the

@@ -42,12 +42,12 @@ namespace galneTra.UI.Desktop.Academics.Students
                     _form.DataContext = new StudentCreateForm
                     {
                         Number = await App.Get<StudentClient>().NextNumberAsync(),
-                        Status = StudentStatus.Active,
+                        Status = StudentStatus.Enrolled,
                         SchoolId = App.Settings.Workspace.SchoolId,
                         Account = new AccountCreateForm
                         {
                             Gender = Gender.Male,
-                            Health = HealthStates.Good,
+                            Health = HealthStates.Normal,
                             Nationality = App.Settings.Workspace.Culture.Country,
                             DateOfBirth = DateTime.Now.AddYears(-20),
                             Attributes = [new EntityAttributeUpdateForm()],

@@ -99,7 +99,7 @@ public partial class AddStudentByEmail : FormBase<AddStudentByEmail, StudentClie
             {
                 Number = model.Number,
                 SchoolId = App.Settings.Workspace.SchoolId,
-                Status = StudentStatus.Current,
+                Status = StudentStatus.Enrolled,
                 Account = model,
             }).ShowResult();
         }

@@ -97,7 +97,7 @@ public partial class StudentView : Page, IRefresh
                     if (this._schedule_view.ViewModel is null)
                     {
                         this._schedule_view.IsReadOnly = true;
-                        this._schedule_view.For(galneTra.Academics.ViewModels.Scheduling.Enums.ScheduleOwner.ByStudent, null);
+                        this._schedule_view.For(galneTra.Academics.ViewModels.Scheduling.Enums.ScheduleOwner.Student, null);
                     }
 
                     if (eventArgs.NewValue is true

@@ -43,7 +43,7 @@ public partial class AddTrack : FormBase<AddTrack, TrackClient, TrackModel, Trac
                     SchoolId = App.Settings.Workspace.SchoolId,
                     EducationSystem = new EducationSystemModel
                     {
-                        StudySystem = StudySystem.Years,
+                        StudySystem = StudySystem.PerClass,
                         Level = EducationLevel.Bachelors,
                         LevelName = EducationLevel.Bachelors.Humanize(),
                         Duration = 3,
@@ -83,10 +83,10 @@ public partial class AddTrack : FormBase<AddTrack, TrackClient, TrackModel, Trac
         await Save(_form);
 
     private void EducationSystem_OnSelectionChanged(object sender, SelectionChangedEventArgs e) =>
-        HintAssist.SetHint(_durations, ((StudySystem?)((ComboBox)e.Source).SelectedValue ?? StudySystem.Semesters) switch
+        HintAssist.SetHint(_durations, ((StudySystem?)((ComboBox)e.Source).SelectedValue ?? StudySystem.PerModule) switch
         {
-            StudySystem.Years => R.Duration,
-            StudySystem.Semesters => R.Number_of_Semesters,
+            StudySystem.PerClass => R.Duration,
+            StudySystem.PerModule => R.Number_of_Semesters,
             _ => R.Number_of_Months
         });
 

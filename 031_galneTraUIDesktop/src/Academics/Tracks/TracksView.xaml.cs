@@ -263,7 +263,7 @@ public partial class TracksView : IViewFor<TracksViewModel>, IRefresh
         // void handler.
         switch (track.EducationSystem.StudySystem)
         {
-            case StudySystem.College:
+            case StudySystem.PerClass:
                 await App.ShowForm
                 (
                     new AddGroup(track.Id),
@@ -277,7 +277,7 @@ public partial class TracksView : IViewFor<TracksViewModel>, IRefresh
                 );
 
                 break;
-            case StudySystem.Mld:
+            case StudySystem.PerModule:
                 await App.ShowForm
                 (
                     new AddGroupMld(track.Id),
@@ -310,7 +310,7 @@ public partial class TracksView : IViewFor<TracksViewModel>, IRefresh
         // track's education system.
         switch (group.Track.EducationSystem.StudySystem)
         {
-            case StudySystem.College:
+            case StudySystem.PerClass:
                 await App.ShowForm
                 (
                     new AddGroup(group.TrackId, group.Id),
@@ -324,7 +324,7 @@ public partial class TracksView : IViewFor<TracksViewModel>, IRefresh
                 );
 
                 break;
-            case StudySystem.Mld:
+            case StudySystem.PerModule:
                 await App.ShowForm
                 (
                     new AddGroupMld(group.TrackId, group.Id),

@@ -257,7 +257,7 @@ public partial class ImportStudents : UserControl, IDisposable
                                                                                                                : s.GetString().ToLower().Contains(R.Feminine.ToLower())    ? Gender.Female
                                                                                                                : s.GetString().ToLower().Contains(R.Mr.ToLower())          ? Gender.Male
                                                                                                                : s.GetString().ToLower().Contains(R.Mme.ToLower())         ? Gender.Female
-                                                                                                               : Gender.None))
+                                                                                                               : Gender.Default))
                                             .Map(e => e.Account.Email,       options => options.ColumnNumber(_email.SelectedValue as int?))
                                             .Map(e => e.Account.Number,      options => options.ColumnNumber(_identity_number.SelectedValue as int?))
                                             .Map(e => e.Number,              options => options.ColumnNumber(_number.SelectedValue as int?))

@@ -256,7 +256,7 @@ public static class Paperwork
             {
                 // Any enrolment that has passed and has not yet ended blocks deregistration. Every
                 // enrolment is checked, not only the latest one.
-                if (enrollList.Any (e => e.Status == EnrollmentStatus.Passed && e.EndsOn > DateTime.Now))
+                if (enrollList.Any (e => e.Status == EnrollmentStatus.Accepted && e.EndsOn > DateTime.Now))
                 {
                     await App.ShowError (string.Format (R.Can_not_issue_a_certificate_of_deregistration_to__0__,
                                                          student.Account?.FullName) +

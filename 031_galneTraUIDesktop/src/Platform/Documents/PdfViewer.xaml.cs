@@ -660,6 +660,6 @@ public partial class PdfViewer : UserControl, IViewFor
 		}
 
 		// Reported as ZippedPng, yet each stream holds one plain PNG page.
-		return (memoryStreams, FileFormat.ZippedPng);
+		return (memoryStreams, FileFormat.Zip);
 	}
 }

@@ -39,7 +39,7 @@ public partial class BuyLicense : FormBase<BuyLicense, AccountClient, AccountMod
         // Assumes the workspace account is an AccountCreateForm; the cast throws otherwise.
         var organizationId = ((AccountCreateForm)App.Settings.Workspace.Account).OrganizationId;
         await client.AddAsync(organizationId, 
-                orderCreateForm with { Channel = OrderChannel.PayPal })
+                orderCreateForm with { Channel = OrderChannel.PayPalInvoice })
             .Then(() =>
             {
                 WpfLogger.TrackSucess(this, nameof(Use_Paypal), 

@@ -62,7 +62,7 @@ public partial class AddStaff : FormBase<
                     {       
                         Gender = 0,
                         Nationality = App.Settings.Workspace.Culture.Country,
-                        Health = HealthStates.Healthy,
+                        Health = HealthStates.Normal,
                         DateOfBirth = DateTime.Now.AddYears(-20),
                         Attributes =
                         [

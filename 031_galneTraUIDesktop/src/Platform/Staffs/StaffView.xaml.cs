@@ -35,7 +35,7 @@ public partial class StaffView : Page
             _header.Title = staff.Account.FullName;
 
             //Resource
-            _schedule_view.For(ScheduleOwner.Account);
+            _schedule_view.For(ScheduleOwner.Staff);
             // The timetable is shown for viewing only, and lessons cannot be edited from this
             // page.
             _schedule_view.IsReadOnly = true;

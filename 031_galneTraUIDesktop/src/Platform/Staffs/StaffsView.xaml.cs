@@ -184,7 +184,7 @@ public partial class StaffsView : Page, IViewFor<StaffsViewModel>, IActivatableV
             return;
 
         // Opens a chat with this staff member's account as the only recipient.
-        App.ShowChat(Id.Empty, ReceivorType.User, [context.AccountId]);
+        App.ShowChat(Id.Empty, ReceivorType.Accounts, [context.AccountId]);
     }
 
     void ActivateAccount_OnClick(object sender, RoutedEventArgs a)

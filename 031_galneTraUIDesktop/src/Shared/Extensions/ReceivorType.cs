@@ -27,8 +27,5 @@ enum ReceivorType {
 
     [Display(ResourceType = typeof(Lang), Description = nameof(Lang.Chat))]
     Chat,
-
-    // Another name the callers use for the same receivers.
-    User = Accounts,
 }
 #endregion

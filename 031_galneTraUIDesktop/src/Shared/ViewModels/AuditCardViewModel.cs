@@ -40,12 +40,12 @@ public sealed class AuditCardViewModel : ReactiveModelView
             AddsCount = a2.ToString();
 
             var a3 = await App.GetOrDefault<AuditClient>().Count(e => e.StaffId = Staff?.Id,
-                e => e.Action = EntityAction.Edited, e => e.StartOn = _startOn,
+                e => e.Action = EntityAction.Update, e => e.StartOn = _startOn,
                 e => e.EndsOn = _endsOn.AddDays(1));
             EditsCount = a3.ToString();
 
             var a4 = await App.GetOrDefault<AuditClient>().Count(e => e.StaffId = Staff?.Id,
-                e => e.Action = EntityAction.Deleted, e => e.StartOn = _startOn,
+                e => e.Action = EntityAction.Delete, e => e.StartOn = _startOn,
                 e => e.EndsOn = _endsOn.AddDays(1));
             DeletesCount = a4.ToString();
         });

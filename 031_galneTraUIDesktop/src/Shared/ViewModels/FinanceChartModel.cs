@@ -20,7 +20,7 @@ public class FinanceChartModel
     /// <summary>
     /// Defaults to a monthly period until a view sets another span.
     /// </summary>
-    private TimeInterval _span = TimeInterval.Month;
+    private TimeInterval _span = TimeInterval.Monthly;
 
     /// <summary>
     /// The clients are accepted but not kept; only the title is set here.

@@ -148,14 +148,6 @@ namespace galneTra.Platform.Standard.Models.Processing
         Manage = Write,
         // A team's own membership (TeamController.Add): its members are registered to read it.
         REGISTERED = Read,
-        Create = Add,
-        Edited = Update,
-        Deleted = Delete,
-        activate = Activate,
-        approve = Approve,
-        create = Add,
-        destroy = Delete,
-        SmsSend = Send,
     }
 
     /// <summary>
@@ -303,12 +295,5 @@ namespace galneTra.Platform.Standard.Models.Processing
         Submit = Requested,
         Occupied = Requested,
         Past = Requested,
-        Awaiting = Pending,
-        Wait = Waiting,
-        Suspend = Suspended,
-        Success = Succeeded,
-        Reject = Rejected,
-        Error = Failed,
-        Cancel = Cancelled,
     }
 }

@@ -51,7 +51,7 @@ public partial class AddTerm
                 {
                     Name = null,
                     CampaignId = campaignId,
-                    Category = TermType.Academic.GetName(),
+                    Category = TermType.Curricular.GetName(),
                     Weight = 1,
                     StartOn = campaign.StartOn,
                     EndsOn = campaign.EndsOn

@@ -69,7 +69,7 @@ public partial class AddGroupMld
                     TrackId = trackId,
                     Credit = 1,
                     Capacity = 30,
-                    Requirement = Requirement.Required,
+                    Requirement = Requirement.Compulsory,
                     PreviewGroupId = Id.Empty,
                     Id = Id.Empty,
                 };

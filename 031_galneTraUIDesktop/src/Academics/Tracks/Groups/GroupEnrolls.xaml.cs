@@ -189,7 +189,7 @@ public partial class GroupEnrolls : IRefresh, IViewFor<GroupEnrollViewModel>
         // Enrollments still in Signing are left off the printed list; the rest are sorted by full
         // name so the numbering column follows alphabetical order.
         var enrollments = ViewModel?.Items
-            .Where(e => e.Status != EnrollmentStatus.Signing)
+            .Where(e => e.Status != EnrollmentStatus.Waiting)
             .OrderBy(e => e.FullName).ToList() ?? [];
         // NoThrow keeps the click from throwing when the group lookup fails; group.FullName is
         // then read directly below.

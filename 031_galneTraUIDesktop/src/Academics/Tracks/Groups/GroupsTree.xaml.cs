@@ -132,7 +132,7 @@ namespace galneTra.UI.Desktop.Academics.Tracks.Groups
             // and inside async void that exception is not caught here.
             switch (group.Track.EducationSystem.StudySystem)
             {
-                case StudySystem.Conventional:
+                case StudySystem.PerClass:
                     await App.ShowForm(new AddGroup(trackId: group.TrackId, id: group.Id),
                         args =>
                         {
@@ -142,7 +142,7 @@ namespace galneTra.UI.Desktop.Academics.Tracks.Groups
                             Refresh();
                         });
                     break;
-                case StudySystem.MLD:
+                case StudySystem.PerModule:
                     await App.ShowForm(new AddGroupMld(trackId: group.TrackId, id: group.Id),
                         args =>
                         {

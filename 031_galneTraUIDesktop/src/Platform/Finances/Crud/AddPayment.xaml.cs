@@ -128,7 +128,7 @@ public partial class AddPayment : FormBase<AddPayment, galneTra.App.Sdk.Finances
                 _row_1.Height = new GridLength(0);
                 _row_2.Height = new GridLength(0);
                 break;
-            case PaymentMethod.Card:
+            case PaymentMethod.BankCard:
                 _row_1.Height = new GridLength(0);
                 _row_2.Height = new GridLength(0);
                 break;

@@ -52,7 +52,7 @@ public partial class AddTransaction
                 _row_1.Height = new GridLength(0);
                 _row_2.Height = new GridLength(0);
                 break;
-            case PaymentMethod.Bank:
+            case PaymentMethod.Transfer:
                 _row_1.Height = new GridLength(0);
                 _row_2.Height = new GridLength(0);
                 break;

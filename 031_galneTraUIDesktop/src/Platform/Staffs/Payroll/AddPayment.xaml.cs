@@ -42,11 +42,11 @@ public partial class AddPayment : FormBase<AddPayment, PaymentClient, PaymentMod
                 _row_1.Height = new GridLength(0);
                 _row_2.Height = new GridLength(0);
                 break;
-            case PaymentMethod.Cheque:
+            case PaymentMethod.Check:
                 _row_1.Height = new GridLength(0);
                 _row_2.Height = new GridLength(0);
                 break;
-            case PaymentMethod.Card:
+            case PaymentMethod.BankCard:
                 _row_1.Height = new GridLength(0);
                 _row_2.Height = new GridLength(0);
                 break;

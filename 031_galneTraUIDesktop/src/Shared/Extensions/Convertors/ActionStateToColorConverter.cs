@@ -13,8 +13,8 @@ public class ActionStateToColorConverter : MarkupExtension, IValueConverter
         if (value is ActionState state)
             return state switch
             {
-                ActionState.Awaiting => new SolidColorBrush(Colors.DarkOrange),
-                ActionState.Success => new SolidColorBrush(Colors.DarkGreen),
+                ActionState.Pending => new SolidColorBrush(Colors.DarkOrange),
+                ActionState.Succeeded => new SolidColorBrush(Colors.DarkGreen),
                 _ => new SolidColorBrush(Colors.DarkRed),
             };
         // Reached for null or any type other than ActionState.

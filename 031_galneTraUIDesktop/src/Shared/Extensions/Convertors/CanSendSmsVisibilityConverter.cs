@@ -49,7 +49,7 @@ public sealed class CanSendSmsVisibilityConverter : MarkupExtension, IValueConve
 
             var spaceModel = (OrganizationSpace)App.Settings.Workspace;
             var isSmsEnabled = spaceModel?.Settings?.IsSmsEnabled ?? false;
-            var canSendSms = isSmsEnabled && App.Has<DeliveryBatchModel>(EntityAction.SmsSend);
+            var canSendSms = isSmsEnabled && App.Has<DeliveryBatchModel>(EntityAction.Send);
             cached = canSendSms;
             _cachedResult = cached;
             return cached.Value ? True : False;

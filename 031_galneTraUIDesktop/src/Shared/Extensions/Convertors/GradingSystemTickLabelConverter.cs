@@ -25,7 +25,7 @@ public class GradingSystemTickLabelConverter : MarkupExtension, IMultiValueConve
 
         // Value representation shows the raw tick. Otherwise the tick must exactly match a key in
         // Values, or no label is shown.
-        if (((GradingSystemCreateForm)gradingSystemModel).Representation == galneTra.Academics.ViewModels.Studies.GradeRepresentation.Value)
+        if (((GradingSystemCreateForm)gradingSystemModel).Representation == galneTra.Academics.ViewModels.Studies.GradeRepresentation.Numeric)
             return tick.ToString();
 
         if (gradingSystemModel.Values.TryGetValue(tick, out KeyValue<string, double> v))

@@ -18,9 +18,9 @@ public class OperationApprovalToVisibilityConverter : MarkupExtension, IValueCon
         if (value is ActionModel model && model.Operation is not null
                 && (model.Operation.StartOn is null || model.Operation.StartOn <= DateTimeOffset.UtcNow)
                 && (model.Operation.EndsOn is null || model.Operation.EndsOn >= DateTimeOffset.UtcNow)
-                && App.Has(model.Operation.Entity, EntityAction.approve)
-                && model.Operation.Action == EntityAction.activate
-                && model.Operation.State == ActionState.Suspend)
+                && App.Has(model.Operation.Entity, EntityAction.Approve)
+                && model.Operation.Action == EntityAction.Activate
+                && model.Operation.State == ActionState.Suspended)
         {
             return Visibility.Visible;
         }

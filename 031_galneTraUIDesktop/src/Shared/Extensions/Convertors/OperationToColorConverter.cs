@@ -18,16 +18,16 @@ public class OperationToColorConverter : MarkupExtension, IValueConverter
         // whose EndsOn has passed (local time) shows gray instead of orange.
         SolidColorBrush SolidColorBrush(ActionState state) => state switch
         {
-            ActionState.Awaiting when (operation?.EndsOn is not null && operation.EndsOn < DateTime.Now) => new SolidColorBrush(Colors.DarkGray),
-            ActionState.Awaiting => new SolidColorBrush(Colors.DarkOrange),
-            ActionState.Wait => new SolidColorBrush(Colors.DarkOrange),
-            ActionState.Suspend => new SolidColorBrush(Colors.Green),
-            ActionState.Success => new SolidColorBrush(Colors.DarkGreen),
-            ActionState.Reject => new SolidColorBrush(Colors.DarkGreen),
+            ActionState.Pending when (operation?.EndsOn is not null && operation.EndsOn < DateTime.Now) => new SolidColorBrush(Colors.DarkGray),
+            ActionState.Pending => new SolidColorBrush(Colors.DarkOrange),
+            ActionState.Waiting => new SolidColorBrush(Colors.DarkOrange),
+            ActionState.Suspended => new SolidColorBrush(Colors.Green),
+            ActionState.Succeeded => new SolidColorBrush(Colors.DarkGreen),
+            ActionState.Rejected => new SolidColorBrush(Colors.DarkGreen),
             ActionState.Consublated => new SolidColorBrush(Colors.Gray),
-            ActionState.Error => new SolidColorBrush(Colors.DarkGray),
+            ActionState.Failed => new SolidColorBrush(Colors.DarkGray),
             ActionState.Conflict => new SolidColorBrush(Colors.DarkGray),
-            ActionState.Cancel => new SolidColorBrush(Colors.DarkRed),
+            ActionState.Cancelled => new SolidColorBrush(Colors.DarkRed),
             _ => new SolidColorBrush(Colors.DarkRed),
         };
 
@@ -36,13 +36,13 @@ public class OperationToColorConverter : MarkupExtension, IValueConverter
         // gray.
         return operation is not null ? operation.Action switch
         {
-            EntityAction.activate => operation.State == ActionState.Success
+            EntityAction.Activate => operation.State == ActionState.Succeeded
                                             ? new SolidColorBrush(Colors.DarkGreen)
                                             : SolidColorBrush(operation.State),
-            EntityAction.create => operation.State == ActionState.Success
+            EntityAction.Add => operation.State == ActionState.Succeeded
                                             ? new SolidColorBrush(Colors.Gray)
                                             : SolidColorBrush(operation.State),
-            EntityAction.destroy => operation.State == ActionState.Success
+            EntityAction.Delete => operation.State == ActionState.Succeeded
                                             ? new SolidColorBrush(Colors.DarkRed)
                                             : SolidColorBrush(operation.State),
             _ => SolidColorBrush(operation.State),

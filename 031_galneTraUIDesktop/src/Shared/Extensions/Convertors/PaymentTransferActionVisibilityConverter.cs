@@ -20,14 +20,14 @@ public class PaymentTransferActionVisibilityConverter : MarkupExtension, IValueC
             // awaiting.
             if (parameter as string == R.Accept)
             {
-                if (transfer.Operation.State == ActionState.Awaiting && App.CanWrite(transfer.Target))
+                if (transfer.Operation.State == ActionState.Pending && App.CanWrite(transfer.Target))
                     return Visibility.Visible;
                 else
                     return Visibility.Collapsed;
             }
             else if (parameter as string == R.l_Cancel)
             {
-                if (transfer.Operation.State == ActionState.Awaiting && (App.CanWrite(transfer.Source) || App.CanWrite(transfer.Target)))
+                if (transfer.Operation.State == ActionState.Pending && (App.CanWrite(transfer.Source) || App.CanWrite(transfer.Target)))
                     return Visibility.Visible;
                 else
                     return Visibility.Collapsed;

@@ -69,7 +69,7 @@ namespace galneTra.UI.Desktop.Workspaces.Charts.Finance
                                        e.StartOn = startDate;
                                    }, e =>
                                    {
-                                       e.Freq = TimeInterval.Day;
+                                       e.Freq = TimeInterval.Daily;
                                    }))
                 {
                     labels.Add(value.Name);

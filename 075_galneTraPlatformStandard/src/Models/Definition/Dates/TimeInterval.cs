@@ -66,8 +66,4 @@ public enum TimeInterval
 
     [Display(Description = nameof(Lang.Bi_Weekly), ResourceType = typeof(Lang))]
     BiWeekly = 14,
-
-    // Other names the callers use for the same intervals.
-    Day = Daily,
-    Month = Monthly,
 }

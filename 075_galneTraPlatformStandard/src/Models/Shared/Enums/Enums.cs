@@ -46,10 +46,7 @@ namespace galneTra.Platform.Standard.Models.Shared.Enums
         Female = 1,
 
         [Display(Name = "Others", ResourceType = typeof(Lang))]
-        Others = 2,
-
-        // Another name the callers use (an unset gender on import).
-        None = Default
+        Others = 2
     }
 
     public enum MaritalStatus
@@ -129,10 +126,7 @@ namespace galneTra.Platform.Standard.Models.Shared.Enums
         [Display(Name = "Text", ShortName = "txt", GroupName = "text_plain", ResourceType = typeof(Lang))]
         Txt,
         [Display(Name = "Html", ShortName = "html", GroupName = "text_html", ResourceType = typeof(Lang))]
-        Html,
-
-        // Another name the callers use: page images handed on as one archive.
-        ZippedPng = Zip
+        Html
     }
 
     [Flags]
@@ -172,10 +166,7 @@ namespace galneTra.Platform.Standard.Models.Shared.Enums
         Optional = 1 << 1,
 
         [Display(Description = "Additional", ResourceType = typeof(Lang))]
-        Additional = 1 << 2,
-
-        // Another name the callers use for the same requirement.
-        Required = Compulsory
+        Additional = 1 << 2
     }
 
     public enum SmsProvider
@@ -239,10 +230,6 @@ namespace galneTra.Platform.Standard.Models.Shared.Enums
         [Display(Description = "Normal", ResourceType = typeof(Lang))]
         Normal,
         [Display(Description = "Handicapped", ResourceType = typeof(Lang))]
-        Handicapped,
-
-        // Other names the callers use for the same state.
-        Good = Normal,
-        Healthy = Normal
+        Handicapped
     }
 }

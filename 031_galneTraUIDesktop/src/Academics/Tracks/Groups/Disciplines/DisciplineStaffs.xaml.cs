@@ -33,7 +33,7 @@ public partial class DisciplineStaffs : IViewFor
                 // Button visibility is recomputed on every DisciplineId change, including empty
                 // ones, but only non-empty ids pass the filter and trigger a refresh.
                 _add_staff.Visibility = !_isReadOnly && e.NotEmpty()
-                    && App.Has<LessonModel>(EntityAction.Create) ?
+                    && App.Has<LessonModel>(EntityAction.Add) ?
                         Visibility.Visible : Visibility.Collapsed;
                 return e.NotEmpty();
             })
@@ -70,7 +70,7 @@ public partial class DisciplineStaffs : IViewFor
                 fetchOnSuccess: _ =>
                 {
                     _add_staff.Visibility = !_isReadOnly && DisciplineId.NotEmpty()
-                            && App.Has<LessonModel>(EntityAction.Create) ?
+                            && App.Has<LessonModel>(EntityAction.Add) ?
                         Visibility.Visible : Visibility.Hidden;
                     // No assigned teachers shows the empty state; otherwise the list is editable.
                     _state.UxState = _staffs.Items.Count == 0 ? UxState.Empty : UxState.Edit;
