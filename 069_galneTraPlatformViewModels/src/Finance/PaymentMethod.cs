@@ -42,4 +42,8 @@ public enum PaymentMethod
     Paystack                    ,
     [Display(Name = "Others"           , ResourceType = typeof(Lang))]
     Others                      ,
+
+    // Methods the desktop's payment forms offer beside the ones above.
+    Zelle,
+    MobileWallet,
 }

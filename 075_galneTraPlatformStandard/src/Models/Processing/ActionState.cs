@@ -133,6 +133,8 @@ namespace galneTra.Platform.Standard.Models.Processing
         Open = 13,
         Send = 14,
         Deny = 15,
+        // Activating an entity (an account or an operation), apart from adding or executing it.
+        Activate = 16,
 
         // Other names the callers use for the same actions.
         Self = Default,
@@ -278,6 +280,8 @@ namespace galneTra.Platform.Standard.Models.Processing
         WriteUpdate,
         Billed,
         Program,
+        Conflict,
+        Consublated,
 
         // Other names the callers use for the same states.
         None = Default,

@@ -44,7 +44,7 @@ namespace galneTra.UI.Desktop.Academics.Tracks.Groups
             _state.UxState = UxState.Loading;
 
             App.Run<TrackGroupsModel>(_main_three,
-                requestBuilder: () =>
+                () =>
                 {
                     // An empty StaffId means the whole school's tree for the workspace school;
                     // otherwise only the groups of that staff member. CampaignId may be null in
@@ -132,7 +132,7 @@ namespace galneTra.UI.Desktop.Academics.Tracks.Groups
             // and inside async void that exception is not caught here.
             switch (group.Track.EducationSystem.StudySystem)
             {
-                case StudySystem.Conventional:
+                case StudySystem.PerClass:
                     await App.ShowForm(new AddGroup(trackId: group.TrackId, id: group.Id),
                         args =>
                         {
@@ -142,7 +142,7 @@ namespace galneTra.UI.Desktop.Academics.Tracks.Groups
                             Refresh();
                         });
                     break;
-                case StudySystem.MLD:
+                case StudySystem.PerModule:
                     await App.ShowForm(new AddGroupMld(trackId: group.TrackId, id: group.Id),
                         args =>
                         {

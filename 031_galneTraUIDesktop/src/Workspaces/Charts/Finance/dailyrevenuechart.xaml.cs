@@ -20,6 +20,7 @@ using LiveChartsCore.SkiaSharpView.Painting;
 using LiveChartsCore.SkiaSharpView.VisualElements;
 using ReactiveUI;
 using SkiaSharp;
+using Identifier = galneTra.Platform.Standard.Models.Identifier;
 
 namespace galneTra.UI.Desktop.Workspaces.Charts.Finance
 {
@@ -68,7 +69,7 @@ namespace galneTra.UI.Desktop.Workspaces.Charts.Finance
                                        e.StartOn = startDate;
                                    }, e =>
                                    {
-                                       e.Freq = TimeInterval.Day;
+                                       e.Freq = TimeInterval.Daily;
                                    }))
                 {
                     labels.Add(value.Name);

@@ -189,7 +189,26 @@ namespace galneTra.Platform.Standard.Models.Shared.Enums
 
     public enum UxState
     {
-        Busy, Empty, Error, Waiting, TimedOut, Unauthorized, NoConnection, Ok
+        Busy, Empty, Error, Waiting, TimedOut, Unauthorized, NoConnection, Ok,
+        // The desktop's state panel (ControlState) tells these apart from Busy, Empty and Error.
+        NotFound, ServerError,
+        // A form on view, apart from the states a load or a save goes through (StaffSummary).
+        ViewingForm,
+
+        // Other names the desktop's screens use for the same states.
+        // Nothing running, content shown:
+        Idle = Ok, Default = Ok, Normal = Ok, Initial = Ok, Ready = Ok, Initialized = Ok, Success = Ok, Done = Ok,
+        Finished = Ok, Completed = Ok, Loaded = Ok, Data = Ok, Content = Ok, Items = Ok, Result = Ok, Found = Ok,
+        Available = Ok, IsPopulated = Ok, Acceptable = Ok, AllItemsHaveBeenLoaded = Ok, Display = Ok, View = Ok,
+        Visible = Ok, Enabled = Ok, Fulfill = Ok, Edit = Ok, Editing = Ok, Form = Ok,
+        // A load or a save under way:
+        Loading = Busy, IsLoading = Busy, Load = Busy, Processing = Busy, Progress = Busy, Working = Busy,
+        Saving = Busy, FormSubmitting = Busy, Navigating = Busy, OnGoing = Busy,
+        // Nothing to show (nothing found, or what a load needs is not chosen yet):
+        None = Empty, NoData = Empty, NoResult = Empty, EmptyResult = Empty, NoMatches = Empty, NoneMatched = Empty,
+        Void = Empty, Unavailable = Empty, Warning = Empty, Check = Empty, Activation = Empty,
+        // A load or a save that failed:
+        Failed = Error, Failure = Error, Exception = Error, Unsuccessful = Error, Reject = Error,
     }
 
     public enum MonthOfYear
