@@ -86,6 +86,10 @@ public sealed class MarkController(
                 return ForbidBy(R.You_are_not_authorized_to_do_this_operation_);
 
             entry.StaffId = staff.Id;
+            // A mark weighs as its discipline's course in the student's group (the coefficient its models show).
+            entry.Weight = await _repository.Of<Course>(true)
+                .Where(c => c.Discipline!.Schedules.Any(e => e.Id == entry.ScheduleId) && c.Group.Enrollments.Any(p => p.StudentId == entry.StudentId))
+                .Select(c => c.Weight).FirstOrDefaultAsync(token);
 
             if (entry.Description.IsEmpty() || entry.Description.StartsWith(schedule.Activity.Name))
                 entry.Description =
