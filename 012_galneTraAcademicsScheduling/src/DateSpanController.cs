@@ -53,8 +53,10 @@ IAsyncEnumerable<DateSpanModel> Query
 ( [FromQuery] QueryFilter queryFilter,
 	[EnumeratorCancellation] CancellationToken token )
 {
+	// The holidays are those of the school's organization (the desktop sends the school).
+	queryFilter.OrganizationId ??= await GetOrganizationId<galneTra.Academics.Models.Schools.School>( queryFilter.SchoolId );
 	IActionResult result =
-		await EnsureCanRead( queryFilter.SchoolId );
+		await EnsureCanRead( queryFilter.OrganizationId );
 
 	await foreach( DateSpan entry in
 		_schedules.Holidays( queryFilter, token ) )

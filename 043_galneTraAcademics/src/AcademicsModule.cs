@@ -264,6 +264,10 @@ namespace galneTra.Academics
           ? await EntityKind.Get<Group>().GetOrganizationById(entry.GroupId, context, token)
           : await context.Set<Admission>().Where(v => v.Id == entry.Id).Select(v => (long?)v.Group.Track.School.OrganizationId).FirstOrDefaultAsync(token))
       .Add<Availability>(PermissionScope.None)
+      // A holiday (date span, api/date_span) belongs to the organization it names.
+      .Add<galneTra.Platform.Models.Calendar.DateSpan>(PermissionScope.Organization, null, null, async (entry, context, token) =>
+        entry.OrganizationId.NotEmpty() ? entry.OrganizationId
+          : await context.Set<galneTra.Platform.Models.Calendar.DateSpan>().Where(e => e.Id == entry.Id).Select(e => (long?)e.OrganizationId).FirstOrDefaultAsync(token))
       // Granted with the organization (Administrator grants the Organization scope): a paycheck
       // or a salary belongs to the organization of its staff member.
       .Add<Paycheck>(PermissionScope.Organization, null, null, async (entry, context, token) =>
