@@ -35,11 +35,10 @@ public partial class ScheduleController(
         return AddAsync(
             form,
             async schedule => {
-                var current = schedule.RRule.StartOn;
-                // One copy is inserted per week from StartOn until EndsOn is reached. A null
-                // StartOn compares against the current UTC time. Without an EndsOn the loop never
-                // runs, so no copies are made.
-                while (schedule.RRule.EndsOn.HasValue && schedule.RRule.EndsOn.Value > (current ?? DateTime.UtcNow))
+                // One copy is inserted per week from StartOn (today when it has none) until EndsOn
+                // is reached. Without an EndsOn the loop never runs, so no copies are made.
+                var current = schedule.RRule.StartOn ?? DateTimeOffset.UtcNow.Date;
+                while (schedule.RRule.EndsOn.HasValue && schedule.RRule.EndsOn.Value > current)
                 {
                     var passive = new Schedule
                     {
@@ -55,9 +54,8 @@ public partial class ScheduleController(
                     // strategy, no update strategy and no end.
                     passive.RRule.Count = 1;
                     await _repository.AddAsync(passive, token);
-                    // This advances one week. If StartOn is null, current stays null and the loop
-                    // keeps comparing EndsOn to the moving clock.
-                    current = passive.RRule.StartOn?.AddDays(7);
+                    // This advances one week.
+                    current = current.AddDays(7);
                 }
                 return null!;
             }
