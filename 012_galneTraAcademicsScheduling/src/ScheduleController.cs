@@ -150,8 +150,9 @@ public partial class ScheduleController(
         var teacher = await _repository.Of<Staff>()
             .Where(e => e.OrganizationId == orgId)
             .FirstAsync(staffId, token);
-        schedule.Teacher = teacher;
-        await _repository.Update(schedule).Set(e => e.Teacher).SaveAsync(token);
+        // The key is what the update writes (a navigation is no column of its own).
+        schedule.TeacherId = teacher.Id;
+        await _repository.Update(schedule).Set(e => e.TeacherId).SaveAsync(token);
         return Ok;
     }
 

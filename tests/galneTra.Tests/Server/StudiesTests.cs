@@ -155,11 +155,12 @@ public class StudiesTests(OwnServer own) : IClassFixture<OwnServer>
         var course = (await Json(await s.Client.GetAsync($"api/discipline?id={disciplineId}")))["courses"]!.AsArray().Single()!;
         Assert.Equal(2, (int)course["weight"]!);
         Assert.Equal("Maths", (string)(await Json(await s.Client.GetAsync($"api/course/{groupId}/{disciplineId}")))["name"]!);
-        Assert.Single(await Lines(s.Client, $"api/courses?organization_id={s.OrganizationId}&group_id={groupId}"));
+        // The list holds the courses of every organization the principal administers: this group's is one.
+        Assert.Single(await Lines(s.Client, $"api/courses?organization_id={s.OrganizationId}&group_id={groupId}"), e => (string)e["group_id"]! == groupId);
         Assert.Contains("Ewe", (await Lines(s.Client, "api/discipline/study_languages")).Select(e => (string)e!));
 
         Assert.True((await s.Client.DeleteAsync($"api/course/{groupId}/{disciplineId}")).IsSuccessStatusCode);
-        Assert.Empty(await Lines(s.Client, $"api/courses?organization_id={s.OrganizationId}&group_id={groupId}"));
+        Assert.DoesNotContain(await Lines(s.Client, $"api/courses?organization_id={s.OrganizationId}&group_id={groupId}"), e => (string)e["group_id"]! == groupId);
     }
 
     [Fact]
@@ -170,10 +171,106 @@ public class StudiesTests(OwnServer own) : IClassFixture<OwnServer>
 
         var activityId = (string)(await Json(await s.Client.PostAsJsonAsync("api/activity", new { name = "Football", school_id = s.SchoolId })))["id"]!;
         Assert.Equal("Football", (string)(await Json(await s.Client.GetAsync($"api/activity?id={activityId}")))["name"]!);
-        Assert.Single(await Lines(s.Client, $"api/activities?organization_id={s.OrganizationId}"));
+        Assert.Single(await Lines(s.Client, $"api/activities?organization_id={s.OrganizationId}"), e => (string)e["id"]! == activityId);
         Assert.Empty(await Lines(s.Client, $"api/activity/rooms?activityId={activityId}"));
         // Linking a room has its own route beside the activity's own add.
         Assert.False((await s.Client.PostAsync($"api/activity/{activityId}/ZZZZ", null)).IsSuccessStatusCode);
+    }
+
+    [Fact]
+    public async Task Rooms_are_added_to_their_school_buildings_and_listed()
+    {
+        var s = await NewSchool();
+        var activityId = (string)(await Json(await s.Client.PostAsJsonAsync("api/activity", new { name = "Lab", school_id = s.SchoolId })))["id"]!;
+        Task<HttpResponseMessage> AddRoom(HttpClient client, string name, string building, params object[] activities) =>
+            client.PostAsJsonAsync("api/room", new { name, capacity = 30, building = new { name = building, school_id = s.SchoolId }, activities });
+
+        var roomId = (string)(await Json(await AddRoom(s.Client, "B12", "Main", new { id = activityId })))["id"]!;
+        await Json(await AddRoom(s.Client, "B13", "Main"));
+        await Json(await AddRoom(s.Client, "C1", "Annex"));
+
+        var buildings = await Lines(s.Client, $"api/room/buildings?school_id={s.SchoolId}");
+        Assert.Equal(2, buildings.Single(e => (string)e["name"]! == "Main")["rooms"]!.AsArray().Count);
+        Assert.Equal(60, (int)buildings.Single(e => (string)e["name"]! == "Main")["capacity"]!);
+        Assert.Equal(3, (await Lines(s.Client, $"api/rooms?school_id={s.SchoolId}")).Count);
+        Assert.Equal(roomId, (string)(await Lines(s.Client, $"api/activity/rooms?activityId={activityId}")).Single()["id"]!);
+
+        // A name is taken once per school; a blank name and an account without the school's rights are refused.
+        Assert.Equal(HttpStatusCode.BadRequest, (await AddRoom(s.Client, "B13", "Annex")).StatusCode);
+        Assert.Equal(HttpStatusCode.BadRequest, (await AddRoom(s.Client, "", "Main")).StatusCode);
+        var stranger = await SignUp();
+        Assert.Equal(HttpStatusCode.Forbidden, (await AddRoom(stranger, "D1", "Main")).StatusCode);
+        Assert.Equal(HttpStatusCode.Forbidden, (await AddRoom(stranger, "D1", "Tower")).StatusCode);
+        Assert.Equal(2, (await Lines(s.Client, $"api/room/buildings?school_id={s.SchoolId}")).Count);
+    }
+
+    /// <summary>A section and a campaign of the school's organization; returns the campaign's id.</summary>
+    static async Task<string> NewCampaign(School s) => (string)(await Json(await s.Client.PostAsJsonAsync("api/campaign", new
+    {
+        name = "2026-2027", organization_id = s.OrganizationId, start_on = "2026-09-01T00:00:00Z", ends_on = "2027-06-30T00:00:00Z",
+        section_id = (string)(await Json(await s.Client.PostAsJsonAsync("api/section", new { name = $"S{Guid.NewGuid():N}"[..20], description = "d", organization_id = s.OrganizationId })))["id"]!,
+    })))["id"]!;
+
+    static async Task<string> NewDiscipline(School s, string groupId, string name, int weight) => (string)(await Json(await s.Client.PostAsJsonAsync("api/discipline",
+        new { name, sessions_per_week = 1, group_id = groupId, courses = new[] { new { name, weight, group_id = groupId } } })))["id"]!;
+
+    [Fact]
+    public async Task Lessons_are_created_updated_and_deleted()
+    {
+        var s = await NewSchool();
+        var disciplineId = await NewDiscipline(s, await NewGroup(s, await NewTrack(s, "Sciences"), "6e A", 1), "Maths", 1);
+        var campaignId = await NewCampaign(s);
+        Task<HttpResponseMessage> Add(HttpClient client, string name, string campaign) =>
+            client.PostAsJsonAsync("api/lesson", new { name, discipline_id = disciplineId, campaign_id = campaign });
+
+        var lessonId = (string)(await Json(await Add(s.Client, "Fractions", campaignId)))["id"]!;
+        Assert.True((await Patch(s.Client, $"api/lesson?id={lessonId}", "/name", "Decimals")).IsSuccessStatusCode);
+        Assert.Equal("Decimals", (string)(await Json(await s.Client.GetAsync($"api/lesson?id={lessonId}")))["name"]!);
+
+        // A title is required (also when patched), the campaign must exist, and the writer needs the organization's rights.
+        Assert.Equal(HttpStatusCode.BadRequest, (await Add(s.Client, "", campaignId)).StatusCode);
+        Assert.Equal(HttpStatusCode.BadRequest, (await Patch(s.Client, $"api/lesson?id={lessonId}", "/name", "")).StatusCode);
+        Assert.Equal(HttpStatusCode.NotFound, (await Add(s.Client, "Sets", "99999")).StatusCode);
+        Assert.Equal(HttpStatusCode.Forbidden, (await Add(await SignUp(), "Sets", campaignId)).StatusCode);
+
+        Assert.True((await s.Client.DeleteAsync($"api/lesson?id={lessonId}")).IsSuccessStatusCode);
+        Assert.Equal(HttpStatusCode.NotFound, (await s.Client.GetAsync($"api/lesson?id={lessonId}")).StatusCode);
+    }
+
+    [Fact]
+    public async Task Marks_weigh_as_their_course_in_averages_and_rank()
+    {
+        var s = await NewSchool();
+        var groupId = await NewGroup(s, await NewTrack(s, "Sciences"), "6e A", 1);
+        var campaignId = await NewCampaign(s);
+        var activityId = (string)(await Json(await s.Client.PostAsJsonAsync("api/activity", new { name = "Exam", school_id = s.SchoolId, is_graded = true })))["id"]!;
+        async Task<string> Schedule(int weight) => (string)(await Json(await s.Client.PostAsJsonAsync("api/schedule", new
+        {
+            discipline_id = await NewDiscipline(s, groupId, $"D{weight}", weight), activity_id = activityId,
+            r_rule = new { freq = "Weekly", by_day = new[] { "Monday" }, start_on = "2026-10-05T00:00:00Z", ends_on = "2026-10-06T00:00:00Z", start_at = "2026-10-05T08:00:00Z", ends_at = "2026-10-05T10:00:00Z" },
+        })))["id"]!;
+        async Task<string> Student(string name)
+        {
+            var id = (string)(await Json(await s.Client.PostAsJsonAsync("api/student", new
+            {
+                school_id = s.SchoolId, status = "Candidate", account = new { first_name = name, last_name = "S", email = $"{Guid.NewGuid():N}@student.invalid" },
+            })))["id"]!;
+            await Json(await s.Client.PostAsJsonAsync("api/enrollment", new { student_id = id, group_id = groupId, campaign_id = campaignId, status = "Accepted" }));
+            return id;
+        }
+        var (heavy, light) = (await Schedule(3), await Schedule(1));
+        var (ada, bob) = (await Student("Ada"), await Student("Bob"));
+        foreach (var (student, schedule, score) in new[] { (ada, heavy, 16), (ada, light, 4), (bob, heavy, 10), (bob, light, 20) })
+            Assert.Equal(score == 4 || score == 20 ? 1 : 3, (int)(await Json(await s.Client.PostAsJsonAsync("api/mark", new { student_id = student, schedule_id = schedule, score })))["weight"]!);
+
+        // (16×3 + 4×1) / 4 = 13 against (10×3 + 20×1) / 4 = 12.5.
+        var filter = $"group_id={groupId}&campaign_id={campaignId}&start_on=2026-09-01&ends_on=2027-06-30";
+        Assert.Equal(13, (double)(await Json(await s.Client.GetAsync($"api/mark/average?student_id={ada}&{filter}")))["key"]!);
+        Assert.Equal(12.5, (double)(await Json(await s.Client.GetAsync($"api/mark/gpa?student_id={bob}&{filter}")))["key"]!);
+        Assert.Equal(2, (int)(await Json(await s.Client.GetAsync($"api/mark/rank?student_id={bob}&{filter}")))["rank"]!);
+        Assert.Equal("13", (string)(await Lines(s.Client, $"api/mark/avg?{filter}")).Single(e => (int)e["rank"]! == 1)["avg"]!);
+        // A student has one mark per schedule.
+        Assert.False((await s.Client.PostAsJsonAsync("api/mark", new { student_id = ada, schedule_id = heavy, score = 1 })).IsSuccessStatusCode);
     }
 
     [Fact]
