@@ -163,6 +163,16 @@ public partial class OrganizationController : ApiController<Organization, Organi
             if (executed.IsFailure())
                 return executed;
 
+            // Each rule that can be switched off gets its setting row for the new organization, switched on:
+            // such a rule only runs where its row exists and is not disabled (DbRule.IsEnabled).
+            result = await _repository.Of<Models.Shared.Rules.RuleSetting>(true).AddAsync(_rules.Entities()
+                .SelectMany(kind => _rules.Rules(kind).Where(e => e.CanBeDisabled)
+                    .Select(e => new Models.Shared.Rules.RuleSetting { OrganizationId = entry.Id, EntityKind = kind, Number = e.Number }))
+                .ToList(), token);
+
+            if (result.IsFailure())
+                return result;
+
             return await Get(entry.Id, token);
         }
 

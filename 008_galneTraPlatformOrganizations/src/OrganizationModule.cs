@@ -132,11 +132,10 @@ namespace galneTra.Platform.Organizations
                             }
 
                             // For non-directories, or when no organization was found, the
-                            // membership of the matching organization is returned instead of its
-                            // id.
+                            // matching organization's id is returned.
                             var organizationMembershipId = await context.Set<Organization>()
                                 .Where(o => o.Id == currentParentId || (o.Staffs != null && o.Staffs.Any()))
-                                .Select(o => o.MembershipId)
+                                .Select(o => (long?)o.Id)
                                 .FirstOrDefaultAsync(token);
 
                             return organizationMembershipId;

@@ -151,6 +151,7 @@ public class SalaryController(Factory factory, PayrollService payroll) : ApiCont
     {
         var staff = await _repository.Of<Staff>().FirstAsync(staffId, token);
 
-        return staff.Period;
+        // The pay period the payroll dates paychecks by is the job position's salary frequency.
+        return staff.JobPosition?.SalaryFrequency ?? staff.Period;
     }
 }

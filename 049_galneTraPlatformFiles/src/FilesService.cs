@@ -167,7 +167,8 @@ public class FilesService : BaseAPI<FileEntry, FilesService>
       Size = stream.Length
     };
 
-    await using var repository = _repository.Of<FileEntry>();
+    // The same repository (and context) as this service's: it is not disposed here, later calls still use it.
+    var repository = _repository.Of<FileEntry>();
 
     await repository.AddAsync(entry, token).Throw();
     _repository.Clear();

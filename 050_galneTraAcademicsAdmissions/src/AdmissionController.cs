@@ -42,8 +42,9 @@ public class AdmissionController : ApiController<Admission, AdmissionModel, Admi
             return this.Error(Messages.Admission_not_found, null);
         }
 
-        // The update uses the same long key as the lookup above.
-        return await UpdateAsync((long)id, new JsonPatchDocument<AdmissionModel>(), null);
+        // The update uses the same long key as the lookup above. It carries no patch (an empty one is
+        // refused): it runs the write check and the admission rules, saves and tells of the edit.
+        return await UpdateAsync((long)id);
     }
 
     public Task<IActionResult> NextNumber(CancellationToken token)
@@ -59,6 +60,6 @@ public class AdmissionController : ApiController<Admission, AdmissionModel, Admi
     public async Task<IActionResult> ByNumber(string number, CancellationToken token)
     {
         var entry = await ByNumberAsync(number);
-        return OkAt(entry);
+        return OkAt(Map<AdmissionModel>(entry));
     }
 }

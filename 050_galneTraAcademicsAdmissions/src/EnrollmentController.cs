@@ -94,8 +94,8 @@ public sealed partial class EnrollmentController : ApiController<Enrollment, Enr
 		});
 
 	/// <summary>Gets an enrollment.</summary>
-	public Task<Enrollment> Get(Id id, CancellationToken token)
-		=> GetAsync(id);
+	public Task<EnrollmentModel> Get(Id id, CancellationToken token)
+		=> GetAsync<EnrollmentModel>((long)id);
 
 	/// <summary>Updates an enrollment.</summary>
 	public Task<IActionResult> Update(Id id, [FromBody] JsonPatchDocument<EnrollmentUpdateForm> patchDocument, CancellationToken token)
@@ -138,7 +138,7 @@ public sealed partial class EnrollmentController : ApiController<Enrollment, Enr
 			.Where(e => e.Status == EnrollmentStatus.Accepted)
 			.MaxBy(e => e.Group.Level);
 
-		return OkAt(current);
+		return OkAt(Map<EnrollmentModel>(current));
 	}
 
 	/// <summary>Gets the enrollment for a student in a specific group.</summary>
@@ -147,7 +147,7 @@ public sealed partial class EnrollmentController : ApiController<Enrollment, Enr
 	{
 		var student = await _repository.Of<Student>(true).WithLazyLoading(true).FirstAsync(studentId, token);
 
-		return OkAt(student?.Enrollments.FirstOrDefault(e => e.GroupId == groupId));
+		return OkAt(Map<EnrollmentModel>(student?.Enrollments.FirstOrDefault(e => e.GroupId == groupId)));
 	}
 
 	/// <summary>Gets the current enrollment level for a student.</summary>

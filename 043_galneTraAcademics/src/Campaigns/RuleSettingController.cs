@@ -27,8 +27,10 @@ namespace galneTra.Academics.Campaigns
             CancellationToken token)
         {
             // Only the matching rule setting's timestamp changes; no other field is touched here.
-            long? campaignId = queryFilter.CampaignId?.Value, zoneId = queryFilter.ZoneId?.Value;
-            var id = await _repository.Where(e => e.Number == ruleNumber && e.CampaignId == campaignId && e.ZoneId == zoneId)
+            long? campaignId = queryFilter.CampaignId?.Value, zoneId = queryFilter.ZoneId?.Value, organizationId = queryFilter.OrganizationId?.Value;
+            // The organization the client names picks its own row: each organization has a row per rule.
+            var id = await _repository.Where(e => e.Number == ruleNumber && e.CampaignId == campaignId && e.ZoneId == zoneId
+                    && (organizationId == null || e.OrganizationId == organizationId))
                 .Select(e => e.Id).FirstOrDefaultAsync(token);
             return await UpdateAsync(id,
                 async item =>
@@ -45,11 +47,11 @@ namespace galneTra.Academics.Campaigns
         public async IAsyncEnumerable<EntityRuleSettingModel> Query([FromQuery] QueryFilter queryFilter,
             [EnumeratorCancellation] CancellationToken token)
         {
-            // Ordering by display name and then by the enum text keeps output stable when two
-            // kinds share a display name.
+            // Ordered in the store by the kind as stored and then by the rule number (a kind's display
+            // name is not known to the database), which keeps the output stable.
             await foreach (var model in Query(queryFilter, _ => true,
-                               x => x.OrderBy(v => EntityKindExtensions.GetName(v.EntityKind))
-                                   .ThenBy(v => v.EntityKind.ToString())))
+                               x => x.OrderBy(v => v.EntityKind)
+                                   .ThenBy(v => v.Number)))
             {
                 // Each stored setting is listed under its entity kind's name.
                 yield return new EntityRuleSettingModel { Name = EntityKindExtensions.GetName(model.EntityKind), Rules = [Map<RuleSettingModel>(model)] };

@@ -110,11 +110,11 @@ public partial class DbFaker : Fake, IDbFaker
 
                 const string fileName = "file.png";
 
-                var resource = (Image)R.ResourceManager.GetObject($"portrait{Int(1, 22)}", CultureInfo.InvariantCulture);
-                var content = resource?.AsByteArray() ?? throw new ArgumentException();
+                // The portraits are kept as PNG bytes (a Bitmap cannot be made off Windows).
+                var content = R.ResourceManager.GetObject($"portrait{Int(1, 22)}", CultureInfo.InvariantCulture) as byte[] ?? throw new ArgumentException();
                 await using var stream = new MemoryStream(content);
 
-                var file = await _files.Save(student, stream, fileName, token);
+                var file = await _files.Save(account, stream, fileName, token);
                 // The face file id is written onto the biometric record of the student's account.
                 await _repository.Of<BiometricInfo>().Update(account.BiometricId)
                     .Set(e => e.FaceId, file.Id).SaveAsync(token)
@@ -122,7 +122,7 @@ public partial class DbFaker : Fake, IDbFaker
 
                 // This call creates or fetches the student's account book, which later enrollments
                 // subscribe and bill against.
-                await _accountBooks.GetBook(_ => { _.EntityKind = EntityKind.Of<Student>(); _.EntityId = student.Id; _.OwnerAccountId = student.AccountId; }, token);
+                await _accountBooks.GetBook(_ => { _.EntityKind = EntityKind.Of<Student>(); _.EntityId = student.Id; _.OwnerAccountId = student.AccountId; _.AcceptsSubscriptions = true; _.AcceptsInvoices = true; }, token);
             }
 
             #endregion Upload student biometric faces
@@ -163,11 +163,11 @@ public partial class DbFaker : Fake, IDbFaker
 
                 const string fileName = "file.png";
 
-                var resource = (Image)R.ResourceManager.GetObject($"portrait{Int(1, 22)}", CultureInfo.InvariantCulture);
-                var content = resource?.AsByteArray() ?? throw new ArgumentException();
+                // The portraits are kept as PNG bytes (a Bitmap cannot be made off Windows).
+                var content = R.ResourceManager.GetObject($"portrait{Int(1, 22)}", CultureInfo.InvariantCulture) as byte[] ?? throw new ArgumentException();
                 await using var stream = new MemoryStream(content);
 
-                var file = await _files.Save(teacher, stream, fileName, token);
+                var file = await _files.Save(teacherAccount, stream, fileName, token);
                 await _repository.Of<BiometricInfo>().Update(teacherAccount.BiometricId)
                     .Set(e => e.FaceId, file.Id).SaveAsync(token)
                     .Throw();
@@ -253,6 +253,9 @@ public partial class DbFaker : Fake, IDbFaker
             var scheduleActivities = await _repository.Of<Activity>().Where(e => e.SchoolId == school.Id).ToListAsync(token);
             var scheduleRooms = await _repository.Of<Room>().Where(e => e.Building.SchoolId == school.Id).ToListAsync(token);
             var scheduleYear = academics.OrderBy(e => e.StartOn).Last();
+            // The Clear above left the teachers untracked: they are attached again, unchanged, so the
+            // schedules link them as graders and supervisors instead of inserting them anew.
+            _repository.Db().AttachRange(teachers);
             await _repository.Of<Schedule>().AddAsync(_repository.Of<Track>()
                 .Where(e => e.SchoolId == school.Id)
                 .SelectMany(t => t.Groups).ToList()
@@ -295,7 +298,9 @@ public partial class DbFaker : Fake, IDbFaker
                     await _repository.Of<Lesson>().AddAsync(_studyFaker.RandomLessons(discipline, campaign, Int(1, 3), token), token);
 
                 context.Step(R.Adding_classes____, 102 + groups.Count + 9);
-                var activities = school.Activities;
+                // The school was loaded before the Clear above, so its Activities no longer load: the
+                // school's activities read back for the schedules are used.
+                var activities = scheduleActivities;
 
                 var studyClasses = activities.SelectMany(e => e.Disciplines).ToList();
 

@@ -322,7 +322,7 @@ public static class LinqExtensions
     {
         // A null count returns the whole source, and zero returns an empty sequence.
         return (count is { } v)
-            ? v == 0 ? [] : source.Take(count!.Value)
+            ? v == 0 ? [] : Enumerable.Take(source, v)
             : source;
     }
     

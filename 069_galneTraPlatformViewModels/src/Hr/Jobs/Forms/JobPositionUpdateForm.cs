@@ -84,6 +84,15 @@ public record JobPositionUpdateForm : Model, IHaveDescription, IHaveName, IDateR
     }
     
     /// <summary>
+    /// How often the salary is paid: the payroll names and dates the next paycheck by it.
+    /// </summary>
+    public TimeInterval SalaryFrequency
+    {
+        get => Get<TimeInterval>();
+        set => Set( value );
+    }
+    
+    /// <summary>
     /// Start and end are both nullable to satisfy the nullable date range interface; an open range
     /// leaves one of them null.
     /// </summary>
