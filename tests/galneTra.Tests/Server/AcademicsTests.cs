@@ -102,6 +102,25 @@ public class AcademicsTests(OwnServer own) : IClassFixture<OwnServer>
     }
 
     [Fact]
+    public async Task Initializing_a_school_queues_its_demo_data()
+    {
+        var client = await Principal();
+        var name = Unique("Demo");
+        await Json(await client.PutAsync($"api/school/initialize/{Uri.EscapeDataString(name)}", null));
+        var schoolId = Id(await Json(await client.GetAsync($"api/school/by_name?name={Uri.EscapeDataString(name)}")));
+
+        // The generator runs queued (some minutes): its enrollments come after its students, staff, tracks and groups.
+        var enrollments = new List<JsonElement>();
+        for (var i = 0; i < 120 && enrollments.Count == 0; i++)
+        {
+            await Task.Delay(5000);
+            enrollments = await Lines(await client.GetAsync($"api/enrollments?school_id={schoolId}"));
+        }
+        Assert.NotEmpty(enrollments);
+        Assert.False(string.IsNullOrEmpty(enrollments[0].GetProperty("group_name").GetString()));
+    }
+
+    [Fact]
     public async Task A_student_is_created_read_numbered_listed_and_deleted()
     {
         var (client, schoolId, _, _) = await NewSchool();

@@ -20,7 +20,7 @@ public class EnrollmentTests(OwnServer own) : IClassFixture<OwnServer>
     static readonly SemaphoreSlim Gate = new(1, 1);
     static HttpClient? _principal;
 
-    sealed record Setup(HttpClient Client, string SchoolId, string GroupId, string CampaignId, string StudentId);
+    sealed record Setup(HttpClient Client, string SchoolId, string GroupId, string CampaignId, string StudentId, string OrganizationId);
 
     async Task<HttpClient> Principal()
     {
@@ -62,7 +62,7 @@ public class EnrollmentTests(OwnServer own) : IClassFixture<OwnServer>
         account = new { first_name = "Ada", last_name = "Student", email = $"{Guid.NewGuid():N}@student.invalid" },
     })));
 
-    async Task<Setup> NewSetup()
+    async Task<Setup> NewSetup(int capacity = 30)
     {
         var client = await Principal();
         var school = await Json(await client.PostAsJsonAsync("api/school", new { academy = "Academy", organization = new { name = $"Org {Guid.NewGuid():N}", description = "d" } }));
@@ -72,14 +72,14 @@ public class EnrollmentTests(OwnServer own) : IClassFixture<OwnServer>
             name = "Sciences", school_id = schoolId,
             education_system = new { name = "System", level_name = "Form", duration = 7, level = "CycleTwo", study_system = "PerModule", grading_system_id = "6" },
         }));
-        var group = await Json(await client.PostAsJsonAsync("api/group", new { name = "6e A", level = 1, capacity = 30, track_id = Id(track) }));
+        var group = await Json(await client.PostAsJsonAsync("api/group", new { name = "6e A", level = 1, capacity, track_id = Id(track) }));
         var section = await Json(await client.PostAsJsonAsync("api/section", new { name = $"Section {Guid.NewGuid():N}"[..20], description = "d", organization_id = organizationId }));
         var campaign = await Json(await client.PostAsJsonAsync("api/campaign", new
         {
             name = "2026-2027", section_id = Id(section), organization_id = organizationId,
             start_on = "2026-09-01T00:00:00Z", ends_on = "2027-06-30T00:00:00Z",
         }));
-        return new Setup(client, schoolId, Id(group), Id(campaign), await NewStudent(client, schoolId));
+        return new Setup(client, schoolId, Id(group), Id(campaign), await NewStudent(client, schoolId), organizationId);
     }
 
     Task<HttpResponseMessage> Enroll(Setup s, string studentId) =>
@@ -113,6 +113,45 @@ public class EnrollmentTests(OwnServer own) : IClassFixture<OwnServer>
         var breakdown = await Json(await s.Client.GetAsync($"api/enrollment/breakdown?campaignId={s.CampaignId}"));
         Assert.Equal(1, breakdown[0].GetProperty("value").GetInt32());
         Assert.True((await s.Client.GetAsync($"api/enrollment/eligible/{s.GroupId}/{s.CampaignId}")).IsSuccessStatusCode);
+    }
+
+    [Fact]
+    public async Task An_admission_is_numbered_admitted_and_found_by_its_number()
+    {
+        var s = await NewSetup();
+        var number = await s.Client.GetStringAsync("api/admission/next_number");
+        var admission = await Json(await s.Client.PostAsJsonAsync("api/admission", new { student_id = s.StudentId, group_id = s.GroupId, campaign_id = s.CampaignId, number }));
+
+        await Json(await s.Client.PostAsync($"api/admission/admit?id={Id(admission)}", null));
+        Assert.Equal(HttpStatusCode.BadRequest, (await s.Client.PostAsync("api/admission/admit?id=ZZZZZZ", null)).StatusCode);
+        Assert.Equal(s.StudentId, Id(await Json(await s.Client.GetAsync($"api/admission/by_number?number={number}")), "student_id"));
+    }
+
+    [Fact]
+    public async Task An_enrollment_is_read_and_found_by_its_student_and_group()
+    {
+        var s = await NewSetup();
+        var id = Id(await Json(await Enroll(s, s.StudentId)));
+
+        Assert.Equal("6e A", (await Json(await s.Client.GetAsync($"api/enrollment?id={id}"))).GetProperty("group_name").GetString());
+        Assert.Equal(id, Id(await Json(await s.Client.GetAsync($"api/enrollment/by?studentId={s.StudentId}"))));
+        Assert.Equal(id, Id(await Json(await s.Client.GetAsync($"api/enrollment/by/{s.StudentId}/{s.GroupId}"))));
+    }
+
+    [Fact]
+    public async Task A_full_group_refuses_an_enrollment_until_its_capacity_rule_is_switched_off()
+    {
+        var s = await NewSetup(capacity: 1);
+        await Json(await Enroll(s, s.StudentId));
+        var other = await NewStudent(s.Client, s.SchoolId);
+
+        var refused = await Enroll(s, other);
+        Assert.Equal(HttpStatusCode.BadRequest, refused.StatusCode);
+        Assert.Contains("Capacity of 1", await refused.Content.ReadAsStringAsync());
+
+        // Each organization gets a setting per rule that can be switched off, switched on: this one switches it off.
+        await Json(await s.Client.PatchAsync($"api/rule_setting/enable?rule_number=GroupCapacityNotExceededRule&enabled=false&organization_id={s.OrganizationId}", null));
+        await Json(await Enroll(s, other));
     }
 
     [Fact]

@@ -213,6 +213,22 @@ public class OrganizationTests(ServerFixture server, OrganizationServer own) : I
     }
 
     [Fact]
+    public async Task The_next_paycheck_is_drafted_and_dated_by_the_salary_frequency_of_the_job()
+    {
+        var staff = await Json(await Post("api/staff", new { organization_id = _root, account = new { email = "horg-month@galnetra.invalid", user_name = "horg-month@galnetra.invalid", first_name = "Mon", last_name = "Thly" }, job_position = new { name = "Teacher", start_on = "2026-01-01T00:00:00Z", salary_frequency = "Monthly" } }), HttpStatusCode.Created);
+        var staffId = Id(staff);
+        await Json(await Post("api/salary", new { name = "base pay", staff_id = staffId, amount = new { value = 900, currency = "EUR" }, salary_type = "SalaryOnly" }), HttpStatusCode.Created);
+        Assert.Equal("Monthly", (await Json(await _admin.GetAsync($"api/salary/frequency?staffId={staffId}"), HttpStatusCode.OK)).GetString());
+        // No draft for a pay day before the job starts.
+        await Json(await _admin.GetAsync($"api/paycheck/preview?staffId={staffId}&payDay=2025-12-31T00:00:00Z"), HttpStatusCode.NoContent);
+
+        var draft = await Json(await _admin.GetAsync($"api/paycheck/preview?staffId={staffId}&payDay=2026-01-31T00:00:00Z"), HttpStatusCode.OK);
+        Assert.Single(draft.GetProperty("salaries").EnumerateArray());
+        await Json(await Post("api/paycheck", draft), HttpStatusCode.Created);
+        Assert.StartsWith("2026-02-28", (await Json(await _admin.GetAsync($"api/paycheck/next?staffId={staffId}"), HttpStatusCode.OK)).GetString());
+    }
+
+    [Fact]
     public async Task Zones_nest_under_each_other_and_list_their_divisions()
     {
         var region = await Json(await Post("api/zone", new { name = "North", organization_id = _root, administrative_division = "Region" }), HttpStatusCode.Created);
