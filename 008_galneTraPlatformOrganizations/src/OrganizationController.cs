@@ -163,11 +163,11 @@ public partial class OrganizationController : ApiController<Organization, Organi
             if (executed.IsFailure())
                 return executed;
 
-            // Each rule that can be switched off gets its setting row for the new organization, switched on:
-            // such a rule only runs where its row exists and is not disabled (DbRule.IsEnabled).
+            // Each rule that can be switched off gets its setting row for the new organization, switched off as
+            // it was without a row: such a rule only runs where its row exists and is not disabled (DbRule.IsEnabled).
             result = await _repository.Of<Models.Shared.Rules.RuleSetting>(true).AddAsync(_rules.Entities()
                 .SelectMany(kind => _rules.Rules(kind).Where(e => e.CanBeDisabled)
-                    .Select(e => new Models.Shared.Rules.RuleSetting { OrganizationId = entry.Id, EntityKind = kind, Number = e.Number }))
+                    .Select(e => new Models.Shared.Rules.RuleSetting { OrganizationId = entry.Id, EntityKind = kind, Number = e.Number, DisabledOn = DateTimeOffset.UtcNow }))
                 .ToList(), token);
 
             if (result.IsFailure())

@@ -139,18 +139,20 @@ public class EnrollmentTests(OwnServer own) : IClassFixture<OwnServer>
     }
 
     [Fact]
-    public async Task A_full_group_refuses_an_enrollment_until_its_capacity_rule_is_switched_off()
+    public async Task A_full_group_refuses_an_enrollment_while_its_capacity_rule_is_switched_on()
     {
         var s = await NewSetup(capacity: 1);
         await Json(await Enroll(s, s.StudentId));
         var other = await NewStudent(s.Client, s.SchoolId);
+        // Each organization gets a setting per rule that can be switched off, switched off.
+        string Switch(bool on) => $"api/rule_setting/enable?rule_number=GroupCapacityNotExceededRule&enabled={on}&organization_id={s.OrganizationId}";
+        Assert.False((await Json(await s.Client.PatchAsync(Switch(true), null))).TryGetProperty("disabled_on", out _));
 
         var refused = await Enroll(s, other);
         Assert.Equal(HttpStatusCode.BadRequest, refused.StatusCode);
         Assert.Contains("Capacity of 1", await refused.Content.ReadAsStringAsync());
 
-        // Each organization gets a setting per rule that can be switched off, switched on: this one switches it off.
-        await Json(await s.Client.PatchAsync($"api/rule_setting/enable?rule_number=GroupCapacityNotExceededRule&enabled=false&organization_id={s.OrganizationId}", null));
+        await Json(await s.Client.PatchAsync(Switch(false), null));
         await Json(await Enroll(s, other));
     }
 

@@ -35,7 +35,7 @@ public class PreviewGroupCompletedRule(IRepository<Enrollment> repository) : DbR
         var student = await _repository.Of<Student>().Where(s => s.Id == entity.StudentId).Select(s => new { s.Id, Name = s.Account.FirstName + " " + s.Account.LastName }).FirstOrDefaultAsync(token);
         if (student == null) return Error.Ok;
 
-        var group = await _repository.Of<Group>().Where(g => g.Id == entity.GroupId).Select(g => new { g.Id, g.Name, g.Level, g.PreviewGroupId, PreviewGroupName = g.PreviewGroup.Name, g.Track.EducationSystem.StudySystem, TrackId = g.Track.Id }).FirstOrDefaultAsync(token);
+        var group = await _repository.Of<Group>().Where(g => g.Id == entity.GroupId).Select(g => new { g.Id, g.Name, g.Level, g.PreviewGroupId, PreviewGroupName = g.PreviewGroup.Name, StudySystem = (StudySystem?)g.Track.EducationSystem.StudySystem, TrackId = g.Track.Id }).FirstOrDefaultAsync(token);
         if (group == null) return Error.Ok;
 
         var utcNow = DateTimeOffset.UtcNow;

@@ -48,7 +48,7 @@ namespace galneTra.Academics.Rules.Enrollments
 
 			var group = await _repository.Of<Group>()
 				.Where(g => g.Id == entity.GroupId)
-				.Select(e => new { e.Id, e.Name, e.TrackId, StudySystem = e.Track.EducationSystem.StudySystem })
+				.Select(e => new { e.Id, e.Name, e.TrackId, StudySystem = (StudySystem?)e.Track.EducationSystem.StudySystem })
 				.FirstOrDefaultAsync(token);
 
 			// group not found
@@ -80,7 +80,7 @@ namespace galneTra.Academics.Rules.Enrollments
 			// Get track info for the other enrollment tracks
 			var trackInfos = await _repository.Of<Track>()
 					.Where(t => distinctTrackIds.Contains(t.Id))
-					.Select(t => new { TrackId = t.Id, t.EducationSystem.StudySystem })
+					.Select(t => new { TrackId = t.Id, StudySystem = (StudySystem?)t.EducationSystem.StudySystem })
 					.ToListAsync(token);
 
 			// no track info found

@@ -71,7 +71,7 @@ public class StudentNotOnParallelSectionRule
             {
                 GroupId = e.GroupId,
                 TrackId = e.Group.TrackId,
-                StudySystem = e.Group.Track.EducationSystem.StudySystem,
+                StudySystem = (StudySystem?)e.Group.Track.EducationSystem.StudySystem,
                 CampaignEndsOn = e.Campaign.EndsOn
             })
             .ToListAsync(token);
