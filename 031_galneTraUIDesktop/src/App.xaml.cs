@@ -91,6 +91,7 @@ public partial class App : Application
                     .AddSingleton(Settings)
                     .AddSingleton<galneTra.Platform.Standard.Models.Settings.Settings>(Settings)
                     .AddSingleton<JsonSerializerOptions>(Settings.JsonSetting)
+                    .AddMemoryCache()
                     .AddResilientHttpClient(setting => setting.OnHttpRequestException = e => e.Log());
                 services.AddHttpClient<ResilientHttpClient>(client =>
                 {

@@ -54,7 +54,7 @@ public record WpfSettings : Settings
             WindowsRegistry.Write("ServerEndpoint.Uri", value.Uri.AbsoluteUri);
         }
     }
-    public string ServerExecutableName => "App.exe";
+    public string ServerExecutableName => "galneTra.App.exe";
     public FileInfo ServerProcessPath
     {
         get
