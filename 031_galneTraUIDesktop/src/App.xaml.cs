@@ -95,7 +95,8 @@ public partial class App : Application
                     .AddResilientHttpClient(setting => setting.OnHttpRequestException = e => e.Log());
                 services.AddHttpClient<ResilientHttpClient>(client =>
                 {
-                    client.BaseAddress = Settings.ServerEndpoint?.Uri ?? Settings.LocalServerUri;
+                    // The SDK clients' routes ("account/login", ...) are relative to the server's API root.
+                    client.BaseAddress = new Uri(Settings.ServerEndpoint?.Uri ?? Settings.LocalServerUri, "api/");
                     if (Settings.Workspace.Account?.Token is { Length: > 0 } token)
                         client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", token);
                 });
