@@ -91,10 +91,12 @@ public partial class App : Application
                     .AddSingleton(Settings)
                     .AddSingleton<galneTra.Platform.Standard.Models.Settings.Settings>(Settings)
                     .AddSingleton<JsonSerializerOptions>(Settings.JsonSetting)
+                    .AddMemoryCache()
                     .AddResilientHttpClient(setting => setting.OnHttpRequestException = e => e.Log());
                 services.AddHttpClient<ResilientHttpClient>(client =>
                 {
-                    client.BaseAddress = Settings.ServerEndpoint?.Uri ?? Settings.LocalServerUri;
+                    // The SDK clients' routes ("account/login", ...) are relative to the server's API root.
+                    client.BaseAddress = new Uri(Settings.ServerEndpoint?.Uri ?? Settings.LocalServerUri, "api/");
                     if (Settings.Workspace.Account?.Token is { Length: > 0 } token)
                         client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", token);
                 });
