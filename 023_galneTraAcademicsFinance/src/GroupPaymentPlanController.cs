@@ -151,10 +151,12 @@ public class GroupPaymentPlanController(FinanceService finances, Platform.Standa
 
         foreach (var enrollment in enrollments)
         {
-            var invoices = await _finances.Invoices(new QueryFilter { AccountBookId = student.AccountBookId })
+            // The plan's invoices stand in the organization's book; the student's payments go to their copies
+            // (children) in the student's book.
+            var invoices = await _finances.Invoices(new QueryFilter())
                 .Where(e => e.PaymentPlanId == enrollment.Plan.PaymentPlanId && e.ParentId == null)
                 .Include(e => e.Installments)
-                .Include(e => e.Children).ThenInclude(e => e.Installments)
+                .Include(e => e.Children.Where(v => v.AccountBookId == student.AccountBookId)).ThenInclude(e => e.Installments)
                 .OrderBy(e => e.DueOn)
                 .ToListAsync(token);
 

@@ -164,6 +164,8 @@ public abstract class PaymentController : galneTra.Platform.API.ApiController<
         return Ok;
     });
 
+    public Task<PaymentModel> Get(Id id, CancellationToken token) => GetAsync<PaymentModel>(id);
+
     public Task<IActionResult> NextNumber(CancellationToken token) => NextNumberAsync();
 
     public async Task<string[]> Labels(Id organizationId,

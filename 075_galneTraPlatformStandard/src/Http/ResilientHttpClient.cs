@@ -314,7 +314,7 @@ namespace galneTra.Platform.Standard.Http
         public virtual async Task PatchAsync<TUpdateForm>(TUpdateForm entity = null, CancellationToken cancellation = default) where TUpdateForm : Model
         {
             await Http
-                .To(entity.Id)
+                .With(entity.Id, "id")
                 .With(cancellation)
                 .PatchAsync(entity.GetDiff(_jsonSerializerOptions));
             // The change tracking is reset only after the PATCH has completed. If the request
@@ -332,7 +332,7 @@ namespace galneTra.Platform.Standard.Http
             updatedEntityAction(updatedEntity);
 
             await Http
-                .To(entity.Id)
+                .With(entity.Id, "id")
                 .With(cancellation)
                 .PatchAsync(new Differ<TUpdateForm>(_jsonSerializerOptions, Lang.Culture).Build(entity, updatedEntity));
             // The original entity, not the changed copy, is reset. The changes made in the
@@ -345,14 +345,14 @@ namespace galneTra.Platform.Standard.Http
             var jsonPatchDocument = new JsonPatchDocument<TUpdateForm>();
             patchDocument(jsonPatchDocument);
             return Http
-                .To(id)
+                .With(id)
                 .With(cancellation)
                 .PatchAsync(jsonPatchDocument);
         }
 
         public virtual Task DeleteByIdAsync(Id? id, CancellationToken cancellation = default) =>
             Http
-            .To(id)
+            .With(id)
             .With(cancellation)
             .DeleteAsync();
 
@@ -447,7 +447,7 @@ namespace galneTra.Platform.Standard.Http
             var jsonPatchDocument = new JsonPatchDocument<TUpdateForm>();
             patchAction(jsonPatchDocument);
             return Http
-                .To(entityId)
+                .With(entityId, "id")
                 .With(cancellation)
                 .PatchAsync(jsonPatchDocument);
         }
@@ -457,7 +457,7 @@ namespace galneTra.Platform.Standard.Http
             var jsonPatchDocument = new JsonPatchDocument<TPatchUpdateForm>();
             patchAction(jsonPatchDocument);
             return Http
-                .To(entityId)
+                .With(entityId, "id")
                 .With(cancellation)
                 .PatchAsync(jsonPatchDocument, callerMemberName);
         }
@@ -469,7 +469,7 @@ namespace galneTra.Platform.Standard.Http
         public virtual async Task<TModel> PatchAsync(TUpdateForm entity = null, CancellationToken cancellation = default)
         {
             TModel returnEntity = await Http
-                .To(entity.Id)
+                .With(entity.Id, "id")
                 .With(cancellation)
                 .PatchAsync<TModel>(entity.GetDiff(_jsonSerializerOptions));
             entity.Reset();

@@ -85,11 +85,17 @@ public class Differ<T>
                 return type.ParsePrimitive(value, culture ?? CultureInfo.CurrentCulture, _onError);
             }
 
-            // Only strings are parsed as JSON; any other non-matching value falls through and is
-            // returned unconverted.
+            // Strings and the JSON objects and arrays of a patch read by the Newtonsoft formatter
+            // are parsed as JSON; any other non-matching value falls through and is returned
+            // unconverted.
             if (value is string jsonStr)
             {
                 return JsonSerializer.Deserialize(jsonStr, type, jsonSerializerOptions);
+            }
+
+            if (value is Newtonsoft.Json.Linq.JToken jsonToken)
+            {
+                return JsonSerializer.Deserialize(jsonToken.ToString(Newtonsoft.Json.Formatting.None), type, jsonSerializerOptions);
             }
 
             return value;
