@@ -89,6 +89,9 @@ public class FinanceTests(ServerFixture _, FinanceServer own) : IClassFixture<Fi
 
         await Json(await Patch($"api/invoice?id={id}", "/name", "Hfin fee 2"), HttpStatusCode.OK);
         Assert.Equal("Hfin fee 2", (await Json(await _admin.GetAsync($"api/invoice?id={id}"), HttpStatusCode.OK)).GetProperty("name").GetString());
+        // An object value (the amount) is applied too.
+        await Json(await Patch($"api/invoice?id={id}", "/amount", Money(150)), HttpStatusCode.OK);
+        Assert.Equal(150m, (await Json(await _admin.GetAsync($"api/invoice?id={id}"), HttpStatusCode.OK)).GetProperty("amount").GetProperty("value").GetDecimal());
 
         await Json(await _admin.DeleteAsync($"api/invoice?id={id}"), HttpStatusCode.OK);
         Assert.NotEqual(HttpStatusCode.OK, (await _admin.GetAsync($"api/invoice?id={id}")).StatusCode);
@@ -185,5 +188,55 @@ public class FinanceTests(ServerFixture _, FinanceServer own) : IClassFixture<Fi
 
         var overview = await Json(await _admin.GetAsync($"api/finance/overview?entity=Organization&entityId={_organization}"), HttpStatusCode.OK);
         Assert.True(overview.GetProperty("total").GetProperty("value").GetDecimal() >= 40);
+    }
+
+    async Task<string> Post(string url, object body) => Id(await Json(await _admin.PostAsJsonAsync(url, body), HttpStatusCode.Created));
+
+    /// <summary>A group of the school with a campaign (September to June) and a student; returns their ids.</summary>
+    async Task<(string Group, string Campaign, string Student)> GroupCampaignStudent()
+    {
+        var track = await Post("api/track", new { name = $"T {Guid.NewGuid():N}"[..10], school_id = own.SchoolId, education_system = new { name = "System", level_name = "Form", duration = 7, level = "CycleTwo", study_system = "PerModule", grading_system_id = "6" } });
+        var group = await Post("api/group", new { name = $"G {Guid.NewGuid():N}"[..10], level = 1, capacity = 30, track_id = track });
+        var section = await Post("api/section", new { name = $"S {Guid.NewGuid():N}"[..10], description = "d", organization_id = _organization });
+        var campaign = await Post("api/campaign", new { name = $"C {Guid.NewGuid():N}"[..10], section_id = section, organization_id = _organization, start_on = "2026-09-01T00:00:00Z", ends_on = "2027-06-30T00:00:00Z" });
+        var student = await Post("api/student", new { school_id = own.SchoolId, status = "Candidate", account = new { first_name = "Ada", last_name = "Fin", email = $"{Guid.NewGuid():N}@student.invalid" } });
+        return (group, campaign, student);
+    }
+
+    [Fact]
+    public async Task A_group_payment_plan_is_created_renamed_read_invoiced_to_its_student_and_deleted_once_empty()
+    {
+        var (group, campaign, student) = await GroupCampaignStudent();
+        var plan = await Json(await _admin.PostAsJsonAsync("api/group_payment_plan", new { group_id = group, payment_plan = new { name = "Hfin tuition", description = "d", campaign_id = campaign } }), HttpStatusCode.Created);
+        await Json(await Patch($"api/group_payment_plan?id={Id(plan)}", "/payment_plan/name", "Hfin tuition 2"), HttpStatusCode.OK);
+        Assert.Equal("Hfin tuition 2", (await Json(await _admin.GetAsync($"api/group_payment_plan?id={Id(plan)}"), HttpStatusCode.OK)).GetProperty("payment_plan").GetProperty("name").GetString());
+        Assert.Contains(await List($"api/group_payment_plans?group_id={group}"), e => Id(e) == Id(plan));
+
+        var invoice = await Post("api/invoice", new { name = "Term 1", amount = Money(100), due_on = "2026-10-01T00:00:00Z", account_book_id = _book, payment_plan_id = plan.GetProperty("payment_plan_id").GetString() });
+        await Post("api/enrollment", new { student_id = student, campaign_id = campaign, group_id = group, plan_id = Id(plan), status = "Accepted", description = "d" });
+        var studentBook = (await Json(await _admin.GetAsync($"api/student?id={student}"), HttpStatusCode.OK)).GetProperty("account_book_id").ToString();
+        var payment = await Post("api/payment", new { name = "t", method = "Cash", account_book_id = studentBook, invoice_id = invoice, amount = Money(30) });
+
+        // The student's plan lists the plan's invoice with the student's payment on it, as does the payment's own plan.
+        var invoices = Assert.Single(await List($"api/group_payment_plan/invoices?student_id={student}")).GetProperty("payment_plan").GetProperty("invoices");
+        Assert.Equal(payment, Id(Assert.Single(Assert.Single(invoices.EnumerateArray(), e => Id(e) == invoice).GetProperty("installments").EnumerateArray())));
+        Assert.Equal(Id(plan), Id(await Json(await _admin.GetAsync($"api/group_payment_plan/invoice?student_id={student}&payment_id={payment}"), HttpStatusCode.OK)));
+
+        await Json(await _admin.DeleteAsync($"api/group_payment_plan?id={Id(plan)}"), HttpStatusCode.BadRequest);
+        var empty = await Post("api/group_payment_plan", new { group_id = group, payment_plan = new { name = "Hfin books", description = "d", campaign_id = campaign } });
+        await Json(await _admin.DeleteAsync($"api/group_payment_plan?id={empty}"), HttpStatusCode.OK);
+    }
+
+    [Fact]
+    public async Task An_invoice_is_refused_outside_its_campaign_or_on_a_book_that_takes_no_invoices()
+    {
+        var (group, campaign, _) = await GroupCampaignStudent();
+        var plan = (await Json(await _admin.PostAsJsonAsync("api/group_payment_plan", new { group_id = group, payment_plan = new { name = "Hfin late", description = "d", campaign_id = campaign } }), HttpStatusCode.Created)).GetProperty("payment_plan_id").GetString();
+        var late = await Json(await _admin.PostAsJsonAsync("api/invoice", new { name = "Late", amount = Money(10), due_on = "2027-08-01T00:00:00Z", account_book_id = _book, payment_plan_id = plan }), HttpStatusCode.BadRequest);
+        Assert.Equal("Invalid Due Date", late.GetProperty("title").GetString());
+
+        // The cashier's (staff) book takes payments, not invoices.
+        var staffBook = (await Pay("Hfin staff book", 5)).GetProperty("account_book_id").GetString();
+        await Json(await _admin.PostAsJsonAsync("api/invoice", new { name = "Staff", amount = Money(10), due_on = "2026-10-01T00:00:00Z", account_book_id = staffBook }), HttpStatusCode.NotFound);
     }
 }
