@@ -3,7 +3,13 @@ using galneTra.Academics.ViewModels.Finances;
 using galneTra.Academics.ViewModels.Schools.Forms;
 using galneTra.Academics.ViewModels.Students.Forms;
 using galneTra.App.Sdk;
+using galneTra.App.Sdk.Branches;
 using galneTra.App.Sdk.Finances;
+using galneTra.Academics.ViewModels.Branches;
+using galneTra.Academics.ViewModels.Branches.Groups.Forms;
+using galneTra.Academics.ViewModels.Branches.Tracks.Forms;
+using galneTra.Academics.ViewModels.Branches.EducationSystems.Forms;
+using galneTra.Academics.ViewModels.Schools.Enums;
 using galneTra.App.Sdk.Hr;
 using galneTra.App.Sdk.Schools;
 using galneTra.App.Sdk.Security;
@@ -154,8 +160,30 @@ public class SdkTests(OwnServer own) : IClassFixture<OwnServer>
             Name = "Sdk fee paid", Method = PaymentMethod.Cash, AccountBookId = invoice.AccountBookId, InvoiceId = invoice.Id,
             Amount = new MoneyModel { Value = 50, Currency = Currency.USD },
         });
-        // The server reads payments back only in the organization's list (no payment by id route), with the invoices.
-        var paid = await payments.All(false, q => q.OrganizationId = school.OrganizationId).SingleAsync(e => e.Id == payment.Id && e.InvoiceId == invoice.Id);
-        Assert.Equal(50, paid.Amount!.Value);
+        Assert.Equal(50, (await payments.ByIdAsync(payment.Id)).Amount!.Value);
+        Assert.Contains(await payments.All(false, q => q.OrganizationId = school.OrganizationId).ToListAsync(), e => e.Id == payment.Id && e.InvoiceId == invoice.Id);
+
+        // The desktop's edit form patches the amount through the client; a paid invoice's amount is refused.
+        read.Reset();
+        read.Amount = new MoneyModel { Value = 150, Currency = Currency.USD };
+        await Assert.ThrowsAnyAsync<Exception>(() => invoices.PatchAsync((InvoiceUpdateForm)read));
+        await payments.DeleteByIdAsync(payment.Id);
+        await invoices.PatchAsync((InvoiceUpdateForm)read);
+        Assert.Equal(150, (await invoices.ByIdAsync(invoice.Id)).Amount.Value);
+    }
+
+    [Fact]
+    public async Task The_track_and_group_clients_add_a_group_and_read_it_back()
+    {
+        var school = await NewSchool();
+        var track = await Client<TrackClient>().AddAsync(new TrackCreateForm
+        {
+            Name = "Sciences", SchoolId = school.Id,
+            EducationSystem = new EducationSystemCreateForm { Name = "System", LevelName = "Form", Duration = 7, Level = EducationLevel.CycleTwo, StudySystem = StudySystem.PerModule, GradingSystemId = (Id)"6" },
+        });
+        var groups = Client<GroupClient>();
+        var group = await groups.AddAsync(new GroupCreateForm { Name = "6e A", Level = 1, Capacity = 30, TrackId = track.Id });
+
+        Assert.Equal("6e A", (await groups.ByIdAsync(group.Id)).Name);
     }
 }
