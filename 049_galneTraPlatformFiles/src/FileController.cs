@@ -10,6 +10,8 @@ using galneTra.Platform.Standard.Models;
 using galneTra.Platform.Standard.Models.Entities;
 using galneTra.Platform.Standard.Models.FileSystems;
 using galneTra.Platform.Standard.Models.Security;
+using galneTra.Platform.Standard.Models.Processing;
+using galneTra.Platform.Standard.Extensions;
 using galneTra.Platform.Standard.Models.Identifier;
 using galneTra.Platform.Standard.Constructs.Types;
 using galneTra.Platform.ViewModels.Shared.Files;
@@ -49,6 +51,8 @@ public class FileController : ApiController<FileEntry, FileEntryModel, FileContr
         await EnsureCanWrite(folder);
         await using var readStream = file.OpenReadStream();
         var item = await _files.Save(folder!.Id, readStream, file.FileName, token);
+        // The list shows the files its reader holds a read right on: the uploader gets one on the file.
+        await _authz.Grant(item, _account.Id, EntityAction.Read, token).Throw();
         await _notifications.Created(item, token);
         return CreatedAt(item.Id);
     }

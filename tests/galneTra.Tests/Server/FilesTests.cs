@@ -44,6 +44,8 @@ public class FilesTests(OwnServer own) : IClassFixture<OwnServer>
         Assert.Equal(HttpStatusCode.Created, upload.StatusCode);
         var id = upload.Headers.Location!.OriginalString;
         Assert.Equal(bytes, await client.GetByteArrayAsync($"api/file?id={id}"));
+        // The list, as the desktop asks for it: the entity's folder under its organization.
+        Assert.Contains($"\"id\":\"{id}\"", await client.GetStringAsync($"api/files?entity=Organization&entity_id={organizationId}&organization_id={organizationId}"));
         Assert.Equal(HttpStatusCode.OK, (await client.DeleteAsync($"api/file?id={id}")).StatusCode);
         Assert.Equal(HttpStatusCode.NotFound, (await client.GetAsync($"api/file?id={id}")).StatusCode);
     }
@@ -56,6 +58,7 @@ public class FilesTests(OwnServer own) : IClassFixture<OwnServer>
         using var outsider = await server.SignedInClient($"{Guid.NewGuid():N}@files.invalid");
 
         Assert.Equal(HttpStatusCode.Forbidden, (await outsider.PostAsync(url, File("x"u8.ToArray(), "report.txt"))).StatusCode);
+        Assert.Equal(HttpStatusCode.Forbidden, (await outsider.GetAsync(url.Replace("file?", "files?") + $"&organization_id={organizationId}")).StatusCode);
         Assert.Equal(HttpStatusCode.BadRequest, (await client.PostAsync(url, File("x"u8.ToArray(), "report.unknown"))).StatusCode);
         // Sent once the server asks for the body: it refuses the size from the headers and closes the connection.
         var big = await client.SendAsync(new HttpRequestMessage(HttpMethod.Post, url) { Content = File(new byte[10_100_000], "big.txt"), Headers = { ExpectContinue = true } });
