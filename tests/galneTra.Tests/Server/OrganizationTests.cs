@@ -82,6 +82,10 @@ public class OrganizationTests(ServerFixture server, OrganizationServer own) : I
     }
 
     [Fact]
+    public async Task A_school_is_added_under_the_initialized_root_and_its_account_book()
+        => await Json(await Post("api/school", new { academy = "Academy", organization = new { name = "Horg School", description = "d" } }), HttpStatusCode.Created);
+
+    [Fact]
     public async Task The_root_cannot_be_deleted_and_a_name_cannot_be_taken_twice()
     {
         await Json(await _admin.DeleteAsync($"api/organization?id={_root}"), HttpStatusCode.BadRequest);
