@@ -22,6 +22,20 @@ using galneTra.Platform.ViewModels.Hr.Jobs.Forms;
 using galneTra.Platform.ViewModels.Hr.Staffs;
 using galneTra.Platform.ViewModels.Organizations;
 using galneTra.Platform.ViewModels.Security.Accounts.Forms;
+using System.Net.Http.Json;
+using galneTra.Academics.ViewModels.Admissions.Enrollments.Forms;
+using galneTra.Academics.ViewModels.Evaluations.Marks.Forms;
+using galneTra.Academics.ViewModels.Scheduling.Schedules.Forms;
+using galneTra.App.Sdk.Admissions;
+using galneTra.App.Sdk.Communication;
+using galneTra.App.Sdk.Evaluations;
+using galneTra.App.Sdk.Scheduling;
+using galneTra.App.Sdk.Shared;
+using galneTra.Communication.Standard;
+using galneTra.Platform.Standard.Models.Definition.Dates;
+using galneTra.Platform.Standard.Models.Entities;
+using galneTra.Platform.Standard.Models.Processing;
+using galneTra.Platform.Standard.Models.Shared.Enums;
 using Microsoft.Extensions.DependencyInjection;
 using Xunit;
 
@@ -50,7 +64,8 @@ public class SdkTests(OwnServer own) : IClassFixture<OwnServer>
             var services = new ServiceCollection();
             services.AddSingleton(new Settings().JsonSetting);
             services.AddSingleton(provider => new ResilientHttpClient(_http, provider.GetRequiredService<System.Text.Json.JsonSerializerOptions>()));
-            _services = services.AddSdk().BuildServiceProvider();
+            services.AddLogging();
+            _services = services.AddSdk().AddRealtime(() => new Uri(own.Server.BaseAddress, "events"), () => _principalToken ?? "").BuildServiceProvider();
         }
         return _services.GetRequiredService<T>();
     }
@@ -185,5 +200,73 @@ public class SdkTests(OwnServer own) : IClassFixture<OwnServer>
         var group = await groups.AddAsync(new GroupCreateForm { Name = "6e A", Level = 1, Capacity = 30, TrackId = track.Id });
 
         Assert.Equal("6e A", (await groups.ByIdAsync(group.Id)).Name);
+    }
+
+    async Task<Id> Post(string route, object body) => (Id)(await (await _http.PostAsJsonAsync(route, body)).EnsureSuccessStatusCode().Content.ReadFromJsonAsync<System.Text.Json.JsonElement>()).GetProperty("id").GetString()!;
+
+    [Fact]
+    public async Task The_enrollment_schedule_and_mark_clients_add_them_and_read_them_back()
+    {
+        var school = await NewSchool();
+        var group = await Post("group", new { name = "6e A", level = 1, capacity = 30, track_id = await Post("track", new
+        {
+            name = "Sciences", school_id = school.Id,
+            education_system = new { name = "System", level_name = "Form", duration = 7, level = "CycleTwo", study_system = "PerModule", grading_system_id = "6" },
+        }) });
+        var campaign = await Post("campaign", new
+        {
+            name = "2026-2027", organization_id = school.OrganizationId, start_on = "2026-09-01T00:00:00Z", ends_on = "2027-06-30T00:00:00Z",
+            section_id = await Post("section", new { name = Unique("S"), description = "d", organization_id = school.OrganizationId }),
+        });
+        var student = await Post("student", new { school_id = school.Id, status = "Candidate", account = new { first_name = "Ada", last_name = "S", email = $"{Guid.NewGuid():N}@student.invalid" } });
+        var enrollments = Client<EnrollmentClient>();
+        var enrollment = await enrollments.AddAsync(new EnrollmentCreateForm { StudentId = student, GroupId = group, CampaignId = campaign, Status = galneTra.Academics.ViewModels.Studies.Enums.EnrollmentStatus.Accepted });
+        Assert.Equal(group, (await enrollments.ByIdAsync(enrollment.Id)).GroupId);
+
+        var schedules = Client<ScheduleClient>();
+        var schedule = await schedules.AddAsync(new ScheduleCreateForm
+        {
+            DisciplineId = await Post("discipline", new { name = "Maths", sessions_per_week = 1, group_id = group, courses = new[] { new { name = "Maths", weight = 3, group_id = group } } }),
+            ActivityId = await Post("activity", new { name = "Exam", school_id = school.Id, is_graded = true }),
+            RRule = new() { Freq = TimeInterval.Weekly, ByDay = [DayOfWeek.Monday], StartOn = new DateTime(2026, 10, 5), EndsOn = new DateTime(2026, 10, 6), StartAt = new DateTime(2026, 10, 5, 8, 0, 0), EndsAt = new DateTime(2026, 10, 5, 10, 0, 0) },
+        });
+        Assert.Equal(schedule.DisciplineId, (await schedules.ByIdAsync(schedule.Id)).DisciplineId);
+
+        var marks = Client<MarkClient>();
+        var mark = await marks.AddAsync(new MarkCreateForm { StudentId = student, ScheduleId = schedule.Id, Score = 16 });
+        Assert.Equal(16, (await marks.ByIdAsync(mark.Id)).Score);
+    }
+
+    [Fact]
+    public async Task The_report_file_and_notification_clients_reach_their_routes()
+    {
+        var school = await NewSchool();
+        var reports = Client<ReportingClient>();
+        Assert.Equal("Student.IdentityCard", (await reports.Get("student.identitycard"))!.Number);
+
+        var files = Client<FileClient>();
+        var id = await files.Upload(new MemoryStream("hello"u8.ToArray()), "hello.txt", q => q.With(school.OrganizationId, EntityKind.Organization));
+        Assert.Equal("hello"u8.ToArray(), await files.Download(id));
+
+        var notifications = Client<NotificationClient>();
+        Assert.Equal(await notifications.Count(), (await notifications.All().ToListAsync()).Count(e => e.ReadOn is null));
+    }
+
+    [Fact]
+    public async Task AddRealtime_connects_with_the_token_and_receives_a_changed_entity()
+    {
+        var school = await NewSchool();
+        var pushed = new TaskCompletionSource<OperationArg>();
+        using var subscription = Client<OperationHub>().On(e => { pushed.TrySetResult(e); });
+        using var cancel = new CancellationTokenSource(TimeSpan.FromMinutes(3));
+        var listening = Client<NotificationClient>().StartAsync(cancel.Token);
+        // The server's listener starts half a minute after it; changes made before reach no one.
+        while (!pushed.Task.IsCompleted)
+        {
+            await Post("provider", new { name = "Pushed", provider = "SendGrid", login = "apikey", password = "p", organization_id = school.OrganizationId });
+            await Task.WhenAny(pushed.Task, Task.Delay(5000, cancel.Token));
+        }
+        Assert.Equal(EntityAction.Add, (await pushed.Task).Action);
+        cancel.Cancel();
     }
 }
