@@ -177,16 +177,28 @@ public class StudentController(Fake fakes, IFilesService files, AcademicService 
                 }
             ]);
 
+        // Read rights are checked against the organization of the filter's school (or other id)
+        // before any student is listed.
+        await EnsureCanRead(await _academics.GetOrganizationId(queryFilter, token));
         query = await SearchByString(query, queryFilter, token);
 
-        // The sequence ends without yielding, so callers currently receive an empty list.
-        yield break;
+        // Students of the filter's school, newest first; notEnrolled keeps those with no
+        // enrollment (in the filter's campaign, when one is given).
+        long? schoolId = queryFilter.SchoolId, campaignId = queryFilter.CampaignId;
+        foreach (var student in query.Where(e => (schoolId == null || e.SchoolId == schoolId) && (notEnrolled != true || !e.Enrollments.Any(v => campaignId == null || v.CampaignId == campaignId)))
+            .OrderByDescending(e => e.CreatedOn).Skip(queryFilter.Skip).Take(queryFilter.Take))
+            yield return Map<StudentModel>(student);
     }
 
     [NonAction]
     private Task<IQueryable<Student>> SearchByString(IQueryable<Student> query, [FromQuery] QueryFilter queryFilter, CancellationToken token)
     {
-        return Task.FromResult(query);
+        var search = queryFilter.Search;
+        return Task.FromResult(string.IsNullOrEmpty(search) ? query : query.Where(v =>
+            EF.Functions.Like(v.Account.FirstName, $"%{search}%") ||
+            EF.Functions.Like(v.Account.LastName, $"%{search}%") ||
+            EF.Functions.Like(v.Number, $"%{search}%") ||
+            EF.Functions.Like(v.Account.Email, $"%{search}%")));
     }
 
     public async IAsyncEnumerable<CampaignModel> Campaigns(Id studentId, [EnumeratorCancellation] CancellationToken token)
