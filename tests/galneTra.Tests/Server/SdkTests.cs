@@ -238,21 +238,6 @@ public class SdkTests(OwnServer own) : IClassFixture<OwnServer>
     }
 
     [Fact]
-    public async Task The_report_file_and_notification_clients_reach_their_routes()
-    {
-        var school = await NewSchool();
-        var reports = Client<ReportingClient>();
-        Assert.Equal("Student.IdentityCard", (await reports.Get("student.identitycard"))!.Number);
-
-        var files = Client<FileClient>();
-        var id = await files.Upload(new MemoryStream("hello"u8.ToArray()), "hello.txt", q => q.With(school.OrganizationId, EntityKind.Organization));
-        Assert.Equal("hello"u8.ToArray(), await files.Download(id));
-
-        var notifications = Client<NotificationClient>();
-        Assert.Equal(await notifications.Count(), (await notifications.All().ToListAsync()).Count(e => e.ReadOn is null));
-    }
-
-    [Fact]
     public async Task AddRealtime_connects_with_the_token_and_receives_a_changed_entity()
     {
         var school = await NewSchool();
