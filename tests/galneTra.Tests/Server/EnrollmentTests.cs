@@ -86,6 +86,18 @@ public class EnrollmentTests(OwnServer own) : IClassFixture<OwnServer>
         s.Client.PostAsJsonAsync("api/enrollment", new { student_id = studentId, group_id = s.GroupId, campaign_id = s.CampaignId, status = "Accepted" });
 
     [Fact]
+    public async Task A_schools_students_are_listed_to_its_readers_and_refused_to_others()
+    {
+        var s = await NewSetup();
+        var other = await NewStudent(s.Client, s.SchoolId);
+        var listed = await s.Client.GetStringAsync($"api/students?school_id={s.SchoolId}");
+        Assert.Contains($"\"id\":\"{s.StudentId}\"", listed);
+        Assert.Contains($"\"id\":\"{other}\"", listed);
+        var outsider = await server.SignedInClient($"{Guid.NewGuid():N}@outsider.invalid");
+        Assert.Equal(HttpStatusCode.Forbidden, (await outsider.GetAsync($"api/students?school_id={s.SchoolId}")).StatusCode);
+    }
+
+    [Fact]
     public async Task An_admission_of_a_student_to_a_group_is_added()
     {
         var s = await NewSetup();
