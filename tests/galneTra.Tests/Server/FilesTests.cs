@@ -66,6 +66,42 @@ public class FilesTests(OwnServer own) : IClassFixture<OwnServer>
         Assert.Contains("too large", await big.Content.ReadAsStringAsync());
     }
 
+    static async Task<string[]> Search(HttpClient client, object query) =>
+        (await (await client.PostAsJsonAsync("api/search/files", query)).Content.ReadFromJsonAsync<JsonElement>()).EnumerateArray().Select(e => e.GetProperty("name").GetString()!).ToArray();
+
+    async Task<string> Uploaded(params string[] names)
+    {
+        var (client, organizationId) = await Root();
+        var tag = $"t{Guid.NewGuid():N}";
+        foreach (var (name, i) in names.Select((e, i) => (e.Replace("tag", tag), i)))
+            Assert.Equal(HttpStatusCode.Created, (await client.PostAsync($"api/file?entity=Organization&entity_id={organizationId}", File(new byte[4 * i + 1], name))).StatusCode);
+        return tag;
+    }
+
+    [Fact]
+    public async Task A_search_finds_the_files_whose_name_holds_the_term_most_hits_first_for_their_readers_only()
+    {
+        var tag = await Uploaded("tag.txt", "tag-tag.txt", "other.txt");
+        using var outsider = await server.SignedInClient($"{Guid.NewGuid():N}@files.invalid");
+
+        Assert.Equal([$"{tag}-{tag}.txt", $"{tag}.txt"], await Search((await Root()).Client, new { term = tag }));
+        Assert.Empty(await Search(outsider, new { term = tag }));
+    }
+
+    [Fact]
+    public async Task A_searchs_context_conditions_chain_on_the_named_file_fields()
+    {
+        // Sizes 1, 5 and 9 bytes; a Range value reads "low..high".
+        var tag = await Uploaded("tag-a.txt", "tag-b.txt", "tag-c.txt");
+        var client = (await Root()).Client;
+        var range = new { type = "field", field = "size", value = "2..9", comparator = "Range" };
+
+        Assert.Equal([$"{tag}-b.txt", $"{tag}-c.txt"], (await Search(client, new { term = tag, context = range })).Order());
+        var chain = new { type = "context", left = new { type = "field", field = "name", value = "-a", comparator = "Contains" }, @operator = "Or",
+            right = new { type = "context", left = new { type = "field", field = "size", value = "5" }, @operator = "And", right = range } };
+        Assert.Equal([$"{tag}-a.txt", $"{tag}-b.txt"], (await Search(client, new { term = tag, context = chain })).Order());
+    }
+
     [Fact]
     public async Task The_data_counts_list_created_and_deleted_entities_for_an_organizations_readers_only()
     {
