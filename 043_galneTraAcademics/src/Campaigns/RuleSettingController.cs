@@ -47,9 +47,13 @@ namespace galneTra.Academics.Campaigns
         public async IAsyncEnumerable<EntityRuleSettingModel> Query([FromQuery] QueryFilter queryFilter,
             [EnumeratorCancellation] CancellationToken token)
         {
+            // The organization's own rows, behind its read right on rule settings (as Get and Enable check
+            // it): the rows seeded with the organization carry no per-row right for the read-scoped query.
+            long? organizationId = queryFilter.OrganizationId?.Value;
+            await EnsureCanRead(organizationId);
             // Ordered in the store by the kind as stored and then by the rule number (a kind's display
             // name is not known to the database), which keeps the output stable.
-            await foreach (var model in Query(queryFilter, _ => true,
+            foreach (var model in Query((PagingFilter)queryFilter, e => e.OrganizationId == organizationId,
                                x => x.OrderBy(v => v.EntityKind)
                                    .ThenBy(v => v.Number)))
             {
