@@ -159,6 +159,12 @@ public class EnrollmentTests(OwnServer own) : IClassFixture<OwnServer>
         // Each organization gets a setting per rule that can be switched off, switched off.
         string Switch(bool on) => $"api/rule_setting/enable?rule_number=GroupCapacityNotExceededRule&enabled={on}&organization_id={s.OrganizationId}";
         Assert.False((await Json(await s.Client.PatchAsync(Switch(true), null))).TryGetProperty("disabled_on", out _));
+        // The query lists the organization's own settings, the switched one on; an outsider is refused.
+        var rules = (await Lines(s.Client, $"api/rule_settings?organization_id={s.OrganizationId}")).Select(e => e.GetProperty("rules")[0]).ToList();
+        Assert.All(rules, e => Assert.Equal(s.OrganizationId, Id(e, "organization_id")));
+        Assert.True(rules.Single(e => Id(e, "number") == "GroupCapacityNotExceededRule").GetProperty("is_enabled").GetBoolean());
+        var outsider = await server.SignedInClient($"{Guid.NewGuid():N}@outsider.invalid");
+        Assert.Equal(HttpStatusCode.Forbidden, (await outsider.GetAsync($"api/rule_settings?organization_id={s.OrganizationId}")).StatusCode);
 
         var refused = await Enroll(s, other);
         Assert.Equal(HttpStatusCode.BadRequest, refused.StatusCode);
