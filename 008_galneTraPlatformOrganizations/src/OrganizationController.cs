@@ -384,7 +384,7 @@ public partial class OrganizationController : ApiController<Organization, Organi
 
         // The old demo data is cleared first, so seeding again replaces it rather than adding to
         // it.
-        await _faker.DeleteData(organizationId, token);
+        await _faker.DeleteData(organizationId, token, keepOrganization: true);
 
         var result = await _faker.Create(organizationId, token);
 
@@ -399,7 +399,7 @@ public partial class OrganizationController : ApiController<Organization, Organi
 
         await EnsureCanWrite(entry);
 
-        var result = await _faker.DeleteData(organizationId, token);
+        var result = await _faker.DeleteData(organizationId, token, keepOrganization: true);
 
         return result;
     }

@@ -12,7 +12,11 @@ namespace galneTra.Academics.Models.Shared;
 public interface IDbFaker
 {
 	Task<IActionResult> Create(long id, CancellationToken token = default);
-	Task<IActionResult> DeleteData(long id, CancellationToken token);
+	/// <summary>
+	/// Wipes a school's data, then the school and its organization; with keepOrganization the id is an organization's,
+	/// and its school and the organization stay.
+	/// </summary>
+	Task<IActionResult> DeleteData(long id, CancellationToken token, bool keepOrganization = false);
 	IAsyncEnumerable<ActivityModel> RandomActivities(long schoolId);
 	IEnumerable<T> Of<T>(CancellationToken token) where T : class;
 	T Of<T>() where T : class;

@@ -18,7 +18,7 @@ using Microsoft.EntityFrameworkCore;
 namespace galneTra.Academics.Fakes;
 public partial class DbFaker : galneTra.Platform.Models.Shared.Definition.Fake, galneTra.Academics.Models.Shared.IDbFaker
 {
-    public async Task<IActionResult> DeleteData(long id, CancellationToken token)
+    public async Task<IActionResult> DeleteData(long id, CancellationToken token, bool keepOrganization = false)
     {
         try
         {
@@ -28,7 +28,7 @@ public partial class DbFaker : galneTra.Platform.Models.Shared.Definition.Fake, 
             // wiped.
             School? school = await ra
                 .IgnoreQueryFilters()
-                .Where(e => e.Id == id)
+                .Where(e => (keepOrganization ? e.OrganizationId : e.Id) == id)
                 .FirstOrDefaultAsync(token);
             // An unknown id returns Ok, so repeating a reset does no harm.
             if (school is null) return new OkResult();
@@ -38,15 +38,18 @@ public partial class DbFaker : galneTra.Platform.Models.Shared.Definition.Fake, 
             var principalAccountId = school.Organization?.Principal?.AccountId;
 
             var organizationId = school.OrganizationId;
+            // A kept organization keeps its own account book, under which new books are made.
+            var organizationBookId = keepOrganization ? school.Organization?.AccountBookId : null;
 
             // Payment -> Invoice -> AccountBook(OrganizationId)
-            await DeleteAsync<GroupPaymentPlan>(e => e.Group.Track.SchoolId == schoolId);
             // Payments go before their invoices. Payments without an invoice are not matched here.
             await DeleteAsync<Payment>(e => e.Invoice != null
                 && e.Invoice.AccountBook.OrganizationId == organizationId);
 
             // Enrollment, Mark, Assiduity
             await DeleteAsync<Enrollment>(e => e.Student.SchoolId == schoolId);
+            // Enrollments point at their group's plan, so the plans go after them.
+            await DeleteAsync<GroupPaymentPlan>(e => e.Group.Track.SchoolId == schoolId);
             await DeleteAsync<Mark>(e => e.Student.SchoolId == schoolId);
             // Attendance rows refer to schedules, so they are deleted before Schedule.
             await DeleteAsync<Assiduity>(e => e.Schedule.Activity.SchoolId == schoolId);
@@ -103,21 +106,24 @@ public partial class DbFaker : galneTra.Platform.Models.Shared.Definition.Fake, 
 
             // Organization-scoped entities (no schoolId FK)
             await DeleteAsync<Invoice>(e => e.AccountBook.OrganizationId == organizationId);
-            // The organization, its students and its staff point at their books: those links go first.
-            await _repository.Of<Organization>(true).Where(e => e.Id == organizationId).ExecuteUpdateAsync(s => s.SetProperty(e => e.AccountBookId, (long?)null), token);
+            // The organization (unless kept), its students and its staff point at their books: those links go first.
+            if (!keepOrganization) await _repository.Of<Organization>(true).Where(e => e.Id == organizationId).ExecuteUpdateAsync(s => s.SetProperty(e => e.AccountBookId, (long?)null), token);
             await _repository.Of<Student>(true).Where(e => e.SchoolId == schoolId).ExecuteUpdateAsync(s => s.SetProperty(e => e.AccountBookId, (long?)null), token);
             await _repository.Of<Staff>(true).Where(e => e.OrganizationId == organizationId).ExecuteUpdateAsync(s => s.SetProperty(e => e.AccountBookId, (long?)null), token);
-            await DeleteAsync<AccountBook>(e => e.OrganizationId == organizationId);
+            // Subscriptions hold their books, as payment plans hold their years: each goes first.
+            await DeleteAsync<PaymentPlanSubscription>(e => e.AccountBook.OrganizationId == organizationId);
+            await DeleteAsync<AccountBook>(e => e.OrganizationId == organizationId && e.Id != organizationBookId);
             await DeleteAsync<Student>(e => e.SchoolId == schoolId && e.AccountId != principalAccountId);
             await DeleteAsync<Staff>(e => e.OrganizationId == organizationId && e.AccountId != principalAccountId);
 
+            await DeleteAsync<PaymentPlan>(e => e.Campaign.OrganizationId == organizationId);
             await DeleteAsync<Campaign>(e => e.OrganizationId == organizationId);
 
-            // Finally delete School
-            await DeleteAsync<School>(e => e.OrganizationId == organizationId);
+            // Finally delete School, unless the organization's demo data alone is cleared.
+            if (!keepOrganization) await DeleteAsync<School>(e => e.OrganizationId == organizationId);
 
             // The organization goes last, after every row scoped to it.
-            await DeleteAsync<Organization>(e => e.Id == organizationId);
+            if (!keepOrganization) await DeleteAsync<Organization>(e => e.Id == organizationId);
 
             // Authorization is reset only after every delete has completed.
             return await _authz.Reset(organizationId, token);

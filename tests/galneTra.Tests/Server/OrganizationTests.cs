@@ -30,7 +30,8 @@ public sealed class OrganizationServer : IAsyncLifetime
     {
         await Server.Client.PostAsJsonAsync("api/account/signup", new { email, password = "Passw0rd!x", firstName = "Test", lastName = "Admin" });
         var login = await OrganizationTests.Json(await Server.Client.PostAsJsonAsync("api/account/login", new { email, password = "Passw0rd!x" }), HttpStatusCode.OK);
-        var client = new HttpClient { BaseAddress = Server.BaseAddress, Timeout = TimeSpan.FromSeconds(60) };
+        // Seeding demo data runs the generator inside the request (some minutes).
+        var client = new HttpClient { BaseAddress = Server.BaseAddress, Timeout = TimeSpan.FromMinutes(10) };
         client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", login.GetProperty("token").GetString());
         return client;
     }
@@ -110,6 +111,21 @@ public class OrganizationTests(ServerFixture server, OrganizationServer own) : I
     [Fact]
     public async Task Demo_data_of_an_organization_without_demo_data_is_reset()
         => await Json(await _admin.DeleteAsync($"api/organization/reset_data/{_root}"), HttpStatusCode.OK);
+
+    [Fact]
+    public async Task Demo_data_is_seeded_into_an_organizations_school_and_reset_with_both_kept()
+    {
+        var school = await Json(await Post("api/school", new { academy = "Academy", organization = new { name = "Horg Demo", description = "d" } }), HttpStatusCode.Created);
+        var (schoolId, organizationId) = (Id(school), school.GetProperty("organization_id").GetString());
+
+        await Json(await _admin.PutAsync($"api/organization/seed/{organizationId}", null), HttpStatusCode.OK);
+        Assert.Contains("\"id\"", await _admin.GetStringAsync($"api/students?school_id={schoolId}"));
+
+        await Json(await _admin.DeleteAsync($"api/organization/reset_data/{organizationId}"), HttpStatusCode.OK);
+        Assert.Equal("", await _admin.GetStringAsync($"api/students?school_id={schoolId}"));
+        await Json(await _admin.GetAsync($"api/school?id={schoolId}"), HttpStatusCode.OK);
+        await Json(await Patch($"api/organization?id={organizationId}", "/motto", "Demo"), HttpStatusCode.OK);
+    }
 
     [Fact]
     public async Task Legal_profile_is_added_updated_and_listed()
