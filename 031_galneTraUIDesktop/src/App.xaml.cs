@@ -158,7 +158,9 @@ public partial class App : Application
         }
 
         var previous = Settings.Workspace.Account;
-        var account = await Get<AccountClient>().Get(organizationId is null ? null : e => e.OrganizationId = organizationId.Value);
+        // The server reads an account by its id; a session begun from an e-mail and a token finds it by the e-mail.
+        var id = previous?.Id is { IsEmpty: false } known ? known : (await Get<AccountClient>().ByEmail(previous?.Email)).Id;
+        var account = await Get<AccountClient>().Get(e => { e.Id = id; e.OrganizationId = organizationId; });
         account.Token ??= previous?.Token;
         Settings.Workspace.Account = account;
         Settings.Workspace.Load(account.Organization);
@@ -168,7 +170,10 @@ public partial class App : Application
                 Main._buttons_panel.Visibility = Visibility.Visible;
             Main?.UpdateNotificationsBadge();
             Main?.UpdateUpgradeButtonVisibility();
-            Navigate(account.Organization?.Modules?.FirstOrDefault());
+            // A sign-in or an organization switch opens the workspace's first space; a refresh stays where it is
+            // (the home space refreshes the account as it opens).
+            if (token is not null || organizationId is not null)
+                Navigate(account.Organization?.Modules?.FirstOrDefault());
         });
     }
 
@@ -203,6 +208,8 @@ public partial class App : Application
     private static object SpaceOf(ModuleSpace module)
     {
         bool Is(UxSpace space) => module.Entity == (EntityKind)space;
+        // The school spaces' screens read the school from the workspace: a space standing for a school names it.
+        if (module.EntityName == (EntityKind)"School") Settings.Workspace.SchoolId = module.EntityId ?? default;
         if (Is(UxSpace.AdminUx)) return new Workspaces.Admin.AdminSpace();
         if (Is(UxSpace.StaffUx)) return new Workspaces.Staff.StaffSpace();
         if (Is(UxSpace.StudyUx)) return new Workspaces.Study.StudySpace();

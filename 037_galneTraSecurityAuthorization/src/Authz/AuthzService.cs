@@ -5,6 +5,7 @@ using galneTra.Platform.Models.Hr;
 using galneTra.Platform.Models.Organizations;
 using galneTra.Platform.Models.Security.Authorization;
 using galneTra.Platform.Models.Security.Identity;
+using UxSpace = galneTra.Platform.Models.Security.Authorization.Enums.UxSpace;
 using galneTra.Platform.Standard;
 using galneTra.Platform.Standard.Constructs.API;
 using galneTra.Platform.Standard.Constructs.Types;
@@ -913,11 +914,24 @@ public partial class AuthzService(AppModuleList _modules, Factory _factory) : Ba
             ParentId = organization.ParentId, LogoId = organization.LogoId, AccountBookId = organization.AccountBookId,
             StaffId = staffId,
             Modules = [.. spaces.Where(e => e.OrganizationId == organization.Id).Select(e => new ModuleSpace
-                { Name = e.Name, Description = e.Description, EntityName = e.Entity, Entity = e.Entity, EntityId = e.EntityId })],
+                { Name = e.Name, Description = e.Description, EntityName = e.Entity, Entity = SpaceOf(e.Entity), EntityId = e.EntityId })],
             Children = [.. spaces.Where(e => e.OrganizationId != organization.Id).DistinctBy(e => e.OrganizationId)
                 .Select(e => new OrganizationSpace { Id = e.OrganizationId, Name = e.Name, Description = e.Description })]
         };
     }
+
+    /// <summary>
+    /// The workspace a space opens in the client, by the kind of the record it stands for (EntityName keeps that kind
+    /// and EntityId its id): a school opens the admin space, a staff member the staff space, a student the student
+    /// space, any other the home space.
+    /// </summary>
+    private static EntityKind SpaceOf(EntityKind kind) => (string)kind switch
+    {
+        "School" => UxSpace.AdminUx,
+        EntityKind.Staff => UxSpace.StaffUx,
+        "Student" => UxSpace.StudentUx,
+        _ => UxSpace.HomeUx
+    };
 
     public Task<OrganizationSpace> Workspace(long? organizationId, CancellationToken token)
     {
