@@ -184,7 +184,9 @@ public partial class App : Application
     public static bool Has(EntityKind entity, EntityAction action, Id? entityId = default)
         => Settings.Workspace.Permissions?.Any(p => p.Entity == entity
                                                     && (entityId is null || p.EntityId is null || p.EntityId == entityId)
-                                                    && (p.Action == action || p.AllowedActions?.Contains(action) == true)) == true;
+                                                    && (p.Action == action || p.AllowedActions?.Contains(action) == true
+                                                        // As on the server, a right to everything includes reading.
+                                                        || action == EntityAction.Read && p.Action == EntityAction.Everything)) == true;
 
     public static bool CanWrite<T>() => Has<T>(EntityAction.Write);
 

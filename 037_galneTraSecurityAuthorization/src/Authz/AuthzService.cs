@@ -21,6 +21,7 @@ using galneTra.Platform.Telemetry;
 using galneTra.Platform.ViewModels.Security;
 using galneTra.Platform.ViewModels.Security.Accounts;
 using galneTra.Platform.ViewModels.Security.Memberships.Forms;
+using galneTra.Platform.ViewModels.Security.Privileges;
 using galneTra.Platform.ViewModels.Shared.CulturePreferences;
 using galneTra.Security.Standard;
 using Microsoft.AspNetCore.Mvc;
@@ -913,6 +914,9 @@ public partial class AuthzService(AppModuleList _modules, Factory _factory) : Ba
             Id = organization.Id, Name = organization.Name, Description = organization.Description,
             ParentId = organization.ParentId, LogoId = organization.LogoId, AccountBookId = organization.AccountBookId,
             StaffId = staffId,
+            // The account's rights in the organization: the client shows what they allow (App.Has).
+            Permissions = [.. (await AccountPermissions(accountId ?? 0, organization.Id, token: token).ToListAsync(token))
+                .Select(e => new PermissionModel { OrganizationId = organization.Id, Entity = e.Entity, EntityId = e.EntityId, Action = e.Action })],
             Modules = [.. spaces.Where(e => e.OrganizationId == organization.Id).Select(e => new ModuleSpace
                 { Name = e.Name, Description = e.Description, EntityName = e.Entity, Entity = SpaceOf(e.Entity), EntityId = e.EntityId })],
             Children = [.. spaces.Where(e => e.OrganizationId != organization.Id).DistinctBy(e => e.OrganizationId)

@@ -68,18 +68,18 @@ public class AcademicsTests(OwnServer own) : IClassFixture<OwnServer>
         return text.Split('\n', StringSplitOptions.RemoveEmptyEntries).Select(e => JsonDocument.Parse(e).RootElement).ToList();
     }
 
-    /// <summary>The desktop opens a space by the UxSpace its workspace's module names; the record's kind and id stay
-    /// beside it (issue 18).</summary>
+    /// <summary>The desktop opens a space by the UxSpace its workspace's module names (the record's kind and id stay
+    /// beside it) and shows what the workspace's rights allow (issue 18).</summary>
     [Fact]
-    public async Task The_workspace_of_a_school_names_the_admin_space_for_the_school_and_the_staff_space_for_its_staff()
+    public async Task The_workspace_of_a_school_names_the_admin_and_staff_spaces_and_carries_the_account_rights()
     {
         var (client, id, organizationId, _) = await NewSchool();
-        var staff = Assert.Single(await Lines(await client.GetAsync($"api/staffs?organization_id={organizationId}")));
-        var modules = (await Json(await client.GetAsync($"api/account?id={Id(staff, "account_id")}&organization_id={organizationId}")))
-            .GetProperty("organization").GetProperty("modules").EnumerateArray()
-            .Select(e => (Id(e, "entity"), Id(e, "entity_name"), Id(e, "entity_id"))).ToList();
+        var staff = (await Lines(await client.GetAsync($"api/staffs?organization_id={organizationId}"))).First(e => Id(e, "organization_id") == organizationId);
+        var workspace = (await Json(await client.GetAsync($"api/account?id={Id(staff, "account_id")}&organization_id={organizationId}"))).GetProperty("organization");
+        var modules = workspace.GetProperty("modules").EnumerateArray().Select(e => (Id(e, "entity"), Id(e, "entity_name"), Id(e, "entity_id"))).ToList();
         Assert.Contains(("AdminUx", "School", id), modules);
         Assert.Contains(("StaffUx", "Staff", Id(staff)), modules);
+        Assert.Contains(workspace.GetProperty("permissions").EnumerateArray(), e => Id(e, "entity").Equals("School", StringComparison.OrdinalIgnoreCase) && Id(e, "action") == "Everything");
     }
 
     [Fact]
