@@ -5,6 +5,7 @@ using galneTra.Platform.Models.Hr;
 using galneTra.Platform.Models.Organizations;
 using galneTra.Platform.Models.Security.Authorization;
 using galneTra.Platform.Models.Security.Identity;
+using UxSpace = galneTra.Platform.Models.Security.Authorization.Enums.UxSpace;
 using galneTra.Platform.Standard;
 using galneTra.Platform.Standard.Constructs.API;
 using galneTra.Platform.Standard.Constructs.Types;
@@ -20,6 +21,7 @@ using galneTra.Platform.Telemetry;
 using galneTra.Platform.ViewModels.Security;
 using galneTra.Platform.ViewModels.Security.Accounts;
 using galneTra.Platform.ViewModels.Security.Memberships.Forms;
+using galneTra.Platform.ViewModels.Security.Privileges;
 using galneTra.Platform.ViewModels.Shared.CulturePreferences;
 using galneTra.Security.Standard;
 using Microsoft.AspNetCore.Mvc;
@@ -912,12 +914,28 @@ public partial class AuthzService(AppModuleList _modules, Factory _factory) : Ba
             Id = organization.Id, Name = organization.Name, Description = organization.Description,
             ParentId = organization.ParentId, LogoId = organization.LogoId, AccountBookId = organization.AccountBookId,
             StaffId = staffId,
+            // The account's rights in the organization: the client shows what they allow (App.Has).
+            Permissions = [.. (await AccountPermissions(accountId ?? 0, organization.Id, token: token).ToListAsync(token))
+                .Select(e => new PermissionModel { OrganizationId = organization.Id, Entity = e.Entity, EntityId = e.EntityId, Action = e.Action })],
             Modules = [.. spaces.Where(e => e.OrganizationId == organization.Id).Select(e => new ModuleSpace
-                { Name = e.Name, Description = e.Description, EntityName = e.Entity, Entity = e.Entity, EntityId = e.EntityId })],
+                { Name = e.Name, Description = e.Description, EntityName = e.Entity, Entity = SpaceOf(e.Entity), EntityId = e.EntityId })],
             Children = [.. spaces.Where(e => e.OrganizationId != organization.Id).DistinctBy(e => e.OrganizationId)
                 .Select(e => new OrganizationSpace { Id = e.OrganizationId, Name = e.Name, Description = e.Description })]
         };
     }
+
+    /// <summary>
+    /// The workspace a space opens in the client, by the kind of the record it stands for (EntityName keeps that kind
+    /// and EntityId its id): a school opens the admin space, a staff member the staff space, a student the student
+    /// space, any other the home space.
+    /// </summary>
+    private static EntityKind SpaceOf(EntityKind kind) => (string)kind switch
+    {
+        "School" => UxSpace.AdminUx,
+        EntityKind.Staff => UxSpace.StaffUx,
+        "Student" => UxSpace.StudentUx,
+        _ => UxSpace.HomeUx
+    };
 
     public Task<OrganizationSpace> Workspace(long? organizationId, CancellationToken token)
     {
