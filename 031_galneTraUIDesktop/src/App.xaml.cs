@@ -170,9 +170,9 @@ public partial class App : Application
                 Main._buttons_panel.Visibility = Visibility.Visible;
             Main?.UpdateNotificationsBadge();
             Main?.UpdateUpgradeButtonVisibility();
-            // A sign-in or an organization switch opens the workspace's first space; a refresh stays where it is
-            // (the home space refreshes the account as it opens).
-            if (token is not null || organizationId is not null)
+            // A sign-in, an organization switch or a first organization opens the workspace's first space; a refresh
+            // stays where it is (the home space refreshes the account as it opens).
+            if (token is not null || organizationId is not null || previous?.Organization?.Id != account.Organization?.Id)
                 Navigate(account.Organization?.Modules?.FirstOrDefault());
         });
     }

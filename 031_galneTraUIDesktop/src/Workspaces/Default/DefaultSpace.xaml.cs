@@ -23,6 +23,8 @@ public partial class DefaultSpace : Page
             // and picks up what App.UpdateAccount loads.
             mainWindow._account_panel.DataContext = App.Settings.Workspace.Account;
             await App.UpdateAccount();
+            // An account that works in no organization yet starts with its first school (or the demo data).
+            if (App.Settings.Workspace.Account?.Organization is null) await App.ShowForm(new Academics.Schools.InitializeOption());
         });
     }
 }
