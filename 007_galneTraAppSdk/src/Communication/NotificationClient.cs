@@ -38,7 +38,7 @@ namespace galneTra.App.Sdk.Communication
         }
 
         public async Task Read(Id? notificationId = null) => await Http.With(notificationId, nameof(notificationId)).GetAsync(nameof(Read));
-        public async Task<ActionModel> By(Id operationId) => await Http.To(operationId).GetAsync<ActionModel>(nameof(By));
+        public async Task<ActionModel> By(Id operationId) => await Http.With(operationId).GetAsync<ActionModel>(nameof(By));
         public Task<int> Count() => Http.GetAsync<int>(nameof(Count));
 
         public IAsyncEnumerable<ActionModel> All(params Action<QueryFilter>[] queryFilterFuncs) => Http.With(queryFilterFuncs).EnumerateAsync<ActionModel>(nameof(All));

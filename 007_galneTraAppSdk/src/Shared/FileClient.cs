@@ -65,7 +65,7 @@ public class FileClient : ResilientHttpClient<FileClient>
     /// headers. It holds only the token present on the client when this is called.
     /// </summary>
     public Uri Uri(Id? fileId)
-        => Http.To(fileId).WithQuery("a", HttpClient.DefaultRequestHeaders.Authorization?.Parameter).Uri;
+        => Http.With(fileId, "id").WithQuery("a", HttpClient.DefaultRequestHeaders.Authorization?.Parameter).Uri;
 
     public IAsyncEnumerable<FileEntryModel> All(params Action<QueryFilter>[] queryFilterFuncs)
         => Http.With(queryFilterFuncs).EnumerateAsync<FileEntryModel>(nameof(this.All));

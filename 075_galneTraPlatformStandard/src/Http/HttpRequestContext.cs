@@ -158,12 +158,13 @@ namespace galneTra.Platform.Standard.Http {
         }
         public HttpRequestContext With(SearchFilter searchFilter) {
             // FileFormat values are kept out of the query; the format is sent as an Accept header
-            // instead. Array values expand into one repeated key per element.
+            // instead. Array values expand into one repeated key per element. Keys go in snake_case, the
+            // names the server's filter properties bind from (FromQueryCase).
             foreach (var (Key, Value) in searchFilter.Filters.Except(new Func<(string Key, object Value), bool>(e => e.Value is FileFormat))) {
                 if (Value is Array values) {
-                    foreach (object e in values) WithQuery(Key, e);
+                    foreach (object e in values) WithQuery(Key.ToSnakeCase(), e);
                 }
-                else WithQuery(Key, Value);
+                else WithQuery(Key.ToSnakeCase(), Value);
             }
             var (_, format) = searchFilter.Filters.FirstOrDefault(e => e.Name == "Format");
             if (format is FileFormat f) {
@@ -476,9 +477,9 @@ namespace galneTra.Platform.Standard.Http {
             // A null or empty Id returns an empty array without a request.
             if (fileId == null || fileId == Id.Empty) return [];
             var token = CancellationToken;
-            // To adds the Id as a path segment on this context, so the segment stays in place for
+            // The server's Get(Id id) takes the id as a query value; it stays on this context for
             // later calls on it.
-            var response = await _httpClient.GetAsync(To(fileId).Uri, HttpCompletionOption.ResponseHeadersRead, token).ConfigureAwait(false);
+            var response = await _httpClient.GetAsync(With(fileId, "id").Uri, HttpCompletionOption.ResponseHeadersRead, token).ConfigureAwait(false);
             await response.EnsureSuccess(_jsonSerializerOptions, token, _throw).ConfigureAwait(false);
             return await response.Content.ReadAsByteArrayAsync(token).ConfigureAwait(false);
         }
