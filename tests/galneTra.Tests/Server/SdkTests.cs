@@ -238,6 +238,38 @@ public class SdkTests(OwnServer own) : IClassFixture<OwnServer>
     }
 
     [Fact]
+    public async Task The_file_client_uploads_and_reads_back_and_the_notification_client_lists_the_upload()
+    {
+        var school = await NewSchool();
+        var (files, notifications) = (Client<FileClient>(), Client<NotificationClient>());
+        // The server's listener starts half a minute after it and hands on the notices of later uploads alone: upload again till one comes.
+        for (var tries = 40; ; tries--)
+        {
+            var id = await files.Upload(new MemoryStream("hello"u8.ToArray()), "hello.txt", q => q.With(school.OrganizationId, EntityKind.Organization));
+            Assert.Equal("hello"u8.ToArray(), await files.Download(id));
+            await Task.Delay(3000);
+            if ((await notifications.All().ToListAsync()).FirstOrDefault(e => e.Operation!.EntityId == id) is { } upload)
+            {
+                Assert.Equal(upload.Id, (await notifications.By(upload.Operation!.Id)).Id);
+                break;
+            }
+            Assert.True(tries > 0);
+        }
+    }
+
+    [Fact]
+    public async Task The_report_client_describes_and_generates_a_report()
+    {
+        var school = await NewSchool();
+        var student = await Post("student", new { school_id = school.Id, status = "Candidate", account = new { first_name = "Ada", last_name = "S", email = $"{Guid.NewGuid():N}@student.invalid" } });
+        var reports = Client<ReportingClient>();
+        Assert.Equal("Student.IdentityCard", (await reports.Get("student.identitycard"))!.Number);
+
+        using var pdf = new StreamReader(await reports.Generate("Student.IdentityCard", [q => q.With(student, "Student")], q => { q.Search = "Model 01"; q.Format = FileFormat.Pdf; }));
+        Assert.StartsWith("%PDF", await pdf.ReadToEndAsync());
+    }
+
+    [Fact]
     public async Task AddRealtime_connects_with_the_token_and_receives_a_changed_entity()
     {
         var school = await NewSchool();
