@@ -162,7 +162,7 @@ namespace galneTra.Academics
         await context.Set<Room>().Where(e => e.Id == entry.Id).Select(e => e.Building.School.OrganizationId).FirstOrDefaultAsync(token)
       )
       .Add<Building>(PermissionScope.Organization, b => b
-        .Add<Room>(PermissionScope.Organization, null, null, null, (entity, _, _) => entity.BuildingId.NotEmpty() ? Task.FromResult((long?)entity.BuildingId) : null)
+        .Add<Room>(PermissionScope.Organization, null, null, null, (entity, _, _) => entity.BuildingId.NotEmpty() ? Task.FromResult((long?)entity.BuildingId) : Task.FromResult<long?>(null))
       , null, async (entry, context, token) =>
       {
         if (entry.SchoolId.NotEmpty())

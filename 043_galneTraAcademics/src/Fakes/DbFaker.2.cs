@@ -191,11 +191,14 @@ public partial class DbFaker : Fake, IDbFaker
                 .ToListAsync(token);
 
             context.Step(R.Adding_tracks____, 99);
-            await _repository.Of<GradingSystem>().AddAsync(_studyFaker.GradingSystems(), token);
+            // The EducationSystemMigrator seeds the same catalogue at startup: numbers already
+            // stored are skipped, as there.
+            var storedNumbers = await _repository.Of<GradingSystem>().Set().Select(e => e.Number).Concat(_repository.Of<EducationSystem>().Set().Select(e => e.Number)).ToListAsync(token);
+            await _repository.Of<GradingSystem>().AddAsync(_studyFaker.GradingSystems().Where(e => !storedNumbers.Contains(e.Number)), token);
             // Education systems are built from the grading systems as stored, so grading systems
             // must be added first.
             await _repository.Of<EducationSystem>(false).AddAsync(_studyFaker.EducationSystems(
-                await _repository.Of<GradingSystem>().ToListAsync(token)), token);
+                await _repository.Of<GradingSystem>().ToListAsync(token)).Where(e => !storedNumbers.Contains(e.Number)), token);
 
             // The tracker is cleared after grading and education systems are added, so the track
             // insert below starts from freshly queried education systems rather than tracked
