@@ -282,9 +282,8 @@ public partial class DbFaker : Fake, IDbFaker
             {
                 context.Step(R.Adding_bills____, 102 + groups.Count + 7);
 
-                // All groups in the repository are loaded, not only this school's, so plans may be
-                // added to other schools' groups.
-                var allGroups = await _repository.Of<Group>().Set().ToListAsync(token);
+                // The school's groups get the plans of its organization's year.
+                var allGroups = await _repository.Of<Group>().Set().Where(e => e.Track.SchoolId == school.Id).ToListAsync(token);
 
                 foreach (var group in allGroups)
                 {
