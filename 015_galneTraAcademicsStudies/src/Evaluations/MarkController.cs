@@ -195,11 +195,16 @@ public sealed class MarkController(
     {
         var canRead = await CanRead(queryFilter.OrganizationId);
         var accountId = _account.Id;
+        long? studentId = queryFilter.StudentId is Id s ? (long)s : null;
+        long? groupId = queryFilter.GroupId is Id g ? (long)g : null;
 
-        // A student reads its own marks; a reader with read access reads every mark.
+        // A student reads its own marks; a reader with read access reads every mark; the student and group asked narrow them.
         var models = _repository.Of<Mark>(true)
-            .Query(queryFilter, e => (e.StudentId == accountId) || canRead,
-                q => q.Include(e => e.Schedule!.Activity).Include(e => e.Schedule!.Discipline).Include(e => e.Student!.Account))
+            .Query(queryFilter, e => ((e.StudentId == accountId) || canRead)
+                    && (studentId == null || e.StudentId == studentId)
+                    && (groupId == null || e.Schedule!.Discipline!.Courses.Any(c => c.GroupId == groupId)),
+                q => q.Include(e => e.Schedule!.Activity).Include(e => e.Schedule!.Discipline).Include(e => e.Student!.Account)
+                    .OrderByDescending(e => e.CreatedOn))
             .AsAsyncEnumerable();
         var courses = new Dictionary<long, Course>();
         await foreach (var model in models)
@@ -219,6 +224,8 @@ public sealed class MarkController(
                 Id = model.Id,
                 ScheduleId = model.ScheduleId,
                 StudentId = model.StudentId,
+                DisciplineId = disciplineId,
+                Weight = course.Weight,
                 FullName = model.Student!.FullName,
                 Score = model.Score,
                 Max = course.Group.Track.EducationSystem.GradingSystem.Max,

@@ -20,5 +20,26 @@ public class ModelMapper : galneTra.Platform.Standard.Models.ModelMap
                                 && typeof(SchoolUpdateForm).IsAssignableFrom(e.TypeMap.SourceType), (_, e) => e.Ignore());
 
         Map<Student, StudentModel, StudentCreateForm, StudentUpdateForm>();
+        this.Internal().ForAllMaps((map, e) =>
+        {
+            if (map.SourceType == typeof(Student) && map.DestinationType == typeof(StudentModel))
+                e.AfterMap((student, model) => AcademicsMap((Student)student, (StudentModel)model));
+        });
+    }
+
+    /// <summary>The student's latest campaign (of its loaded enrollments): its years, and a card that expires three
+    /// days after it ends; with none, a year from now.</summary>
+    private static void AcademicsMap(Student student, StudentModel model)
+    {
+        var campaign = student.Enrollments
+            .Where(e => !e.DeletedOn.HasValue && e.Campaign is not null)
+            .Select(e => e.Campaign)
+            .MaxBy(e => e.CreatedOn);
+        model.Academics = new AcademicDetails
+        {
+            ExpiryDate = campaign?.EndsOn.GetValueOrDefault().AddDays(3) ?? DateTimeOffset.UtcNow.AddYears(1),
+            Campaign = $"{campaign?.StartOn:yyyy}/{campaign?.EndsOn:yyyy}",
+            CampaignId = campaign?.Id,
+        };
     }
 }

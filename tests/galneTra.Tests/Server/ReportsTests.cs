@@ -92,6 +92,10 @@ public class ReportsTests(OwnServer own) : IClassFixture<OwnServer>
             var activity = await Add("api/activity", new { name = "Written exam", school_id = school });
             var schedule = await Add("api/schedule", new { discipline_id = discipline, activity_id = activity, r_rule = new { freq = "Weekly", by_day = new[] { "Monday" }, start_on = "2026-12-14T00:00:00Z", ends_on = "2026-12-31T00:00:00Z", start_at = "2026-12-14T08:00:00Z", ends_at = "2026-12-14T10:00:00Z" } });
             await Add("api/mark", new { schedule_id = schedule, student_id = student, score = 15.25 });
+            // A classmate's mark, which the first student's report card must not show.
+            var classmate = await Add("api/student", new { school_id = school, status = "Candidate", account = new { first_name = "Corvin", last_name = "Thale", email = $"{Guid.NewGuid():N}@student.invalid" } });
+            await Add("api/enrollment", new { student_id = classmate, campaign_id = campaign, group_id = group, status = "Accepted", description = "d" });
+            await Add("api/mark", new { schedule_id = schedule, student_id = classmate, score = 9.75 });
 
             var book = (await Json(await client.GetAsync($"api/student?id={student}"))).GetProperty("account_book_id").GetRawText().Trim('"');
             var paymentPlan = (await Json(await client.GetAsync($"api/group_payment_plan?id={plan}"))).GetProperty("payment_plan_id").GetString();
@@ -160,7 +164,9 @@ public class ReportsTests(OwnServer own) : IClassFixture<OwnServer>
     public async Task An_identity_card_is_a_pdf()
     {
         var (client, studentId, _, _, _) = await EnrolledStudent();
-        await AssertPdf(await client.GetAsync($"api/reporting/generate/Student.IdentityCard?entity=Student&entity_id={studentId}&search=Model%2001&format=Pdf"));
+        var text = await AssertPdf(await client.GetAsync($"api/reporting/generate/Student.IdentityCard?entity=Student&entity_id={studentId}&search=Model%2001&format=Pdf"));
+        // The card runs to three days after the enrollment's campaign ends (2027-06-30).
+        Assert.Contains("Card expiration date Jul 2027", text);
     }
 
     [Fact]
@@ -171,6 +177,7 @@ public class ReportsTests(OwnServer own) : IClassFixture<OwnServer>
         // The identity card takes its students from the entity id; without the entity it is a bad request.
         Assert.Equal(HttpStatusCode.BadRequest, (await client.GetAsync("api/reporting/generate/Student.IdentityCard?format=Pdf")).StatusCode);
         Assert.Equal(HttpStatusCode.BadRequest, (await client.GetAsync($"api/reporting/generate/Student.IdentityCard?entity=Student&entity_id={studentId}&search=Model%2099")).StatusCode);
+        Assert.Equal(HttpStatusCode.NotFound, (await client.GetAsync("api/reporting/generate/Student.ReportCard?group_id=999999&format=Pdf")).StatusCode);
     }
 
     [Fact]
@@ -190,7 +197,7 @@ public class ReportsTests(OwnServer own) : IClassFixture<OwnServer>
     }
 
     [Fact]
-    public async Task Report_cards_of_a_group_are_a_zip_of_one_pdf_a_student_in_both_models()
+    public async Task Report_cards_of_a_group_are_a_zip_of_one_pdf_a_student_with_its_own_marks_in_both_models()
     {
         var (client, _, _, group, _) = await FilledSchool();
         foreach (var model in new[] { "Simple", "Classic" })
@@ -198,12 +205,21 @@ public class ReportsTests(OwnServer own) : IClassFixture<OwnServer>
             var response = await client.GetAsync($"api/reporting/generate/Student.ReportCard?group_id={group}&search={model}&format=Pdf");
             Assert.Equal("application/zip", response.Content.Headers.ContentType?.MediaType);
             using var zip = new ZipArchive(await response.Content.ReadAsStreamAsync());
-            using var entry = new MemoryStream();
-            await Assert.Single(zip.Entries).Open().CopyToAsync(entry);
-            var text = Text(entry.ToArray());
-            Assert.Contains("Belisar Okwuosa", text);
+            Assert.Equal(2, zip.Entries.Count);
+            var texts = new List<string>();
+            foreach (var file in zip.Entries)
+            {
+                using var entry = new MemoryStream();
+                await file.Open().CopyToAsync(entry);
+                texts.Add(Text(entry.ToArray()));
+            }
+            var text = Assert.Single(texts, e => e.Contains("Belisar Okwuosa"));
             Assert.Contains("Quantum Botany", text);
             Assert.Contains("15.25", text);
+            Assert.DoesNotContain("9.75", text);
+            // The Classic model weighs the mark by its course (coefficient 2).
+            if (model == "Classic") Assert.Contains("30.50", text);
+            Assert.Contains("9.75", Assert.Single(texts, e => e.Contains("Corvin Thale")));
         }
     }
 
@@ -212,6 +228,8 @@ public class ReportsTests(OwnServer own) : IClassFixture<OwnServer>
     {
         var (client, _, _, group, _) = await FilledSchool();
         var text = await AssertPdf(await client.GetAsync($"api/reporting/generate/Timetable?entity=Group&entity_id={group}&start_on=2026-12-16&format=Pdf"));
+        Assert.Contains("WEEKLY TIMETABLE", text);
+        Assert.Contains("Sciences - Grade 8C", text);
         Assert.Contains("Monday", text);
         Assert.Contains("Quantum Botany", text);
         Assert.Contains("08:00", text);

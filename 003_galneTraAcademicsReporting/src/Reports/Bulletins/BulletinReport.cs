@@ -91,8 +91,9 @@ public class BulletinReport : ReportBase<IBulletinBuilder>
 
         // Group, school and grading come from the first enrollment only and are reused for every
         // enrollment in the loop, so all selected enrollments are assumed to share one group and
-        // school. An empty selection fails here.
+        // school. An empty selection answers not found.
         var enrollment = enrollments.FirstOrDefault();
+        if (enrollment is null) return NotFound;
         var group = _mapper.Map<GroupModel>(enrollment!.Group);
         var schoolEntity = await _repository.Of<School>()
             .Include(e => e.Organization).ThenInclude(e => e.Principal)

@@ -110,6 +110,12 @@ public class TimetableReport(
             : null;
 
         _builder.With(timetableData);
+        // The title block shows with the group asked for, or the group whose timetable this is.
+        if ((queryFilter.GroupId ?? (queryFilter.Entity == EntityKind.Of<Group>() ? queryFilter.EntityId ?? queryFilter.Id : null)) is { } groupId &&
+            await _repository.Of<Group>().Include(e => e.Track).FirstOrDefaultAsync(e => e.Id == (long)groupId, token) is { } group)
+        {
+            _builder.With(_mapper.Map<galneTra.Academics.ViewModels.Branches.Groups.GroupModel>(group));
+        }
         if (campaign is not null) _builder.With(_mapper.Map<galneTra.Platform.ViewModels.Organizations.Campaigns.CampaignModel>(campaign));
         if (queryFilter.SchoolId is { } schoolId &&
             await _repository.Of<School>().Include(e => e.Organization).FirstOrDefaultAsync(e => e.Id == (long)schoolId, token) is { } school)

@@ -72,6 +72,7 @@ public class IdentityCardReport(
             var students = await _repository.Of<Academics.Models.Schools.Student>()
                 .Include(e => e.Account)
                 .Include(e => e.School)
+                .Include(e => e.Enrollments).ThenInclude(e => e.Campaign)
                 .Where(e => studentIds.Contains(e.Id))
                 .Take(studentIds.Count)
                 .ToListAsync(token);
