@@ -49,7 +49,7 @@ public class TrackController : ApiController<Track, TrackModel, TrackCreateForm,
                 token);
             return exist
                 ? Error(Track_with_same_name_and_cycle_exist)
-                : default!;
+                : Ok;
         }
         );
 
