@@ -81,8 +81,10 @@ namespace galneTra.Academics.Studies.Branches
 
             foreach (var item in result)
             {
-                if (token.IsCancellationRequested || !item.Groups.Any())
+                if (token.IsCancellationRequested)
                     yield break;
+                if (!item.Groups.Any())
+                    continue;
 
                 // Rebuilds a detached Track from the projected values so the entity-to-model
                 // mapping can be reused. Fields that were not projected keep their default values.
