@@ -146,7 +146,7 @@ namespace galneTra.Academics
         .Add<Class>(PermissionScope.Organization, null, null, null, (entity, _, _) => Task.FromResult((long?)entity.DisciplineId))
       , null, async (entry, context, token) => entry.Courses?.FirstOrDefault()?.GroupId is { } groupId && groupId.NotEmpty() ? 
           await EntityKind.Get<Group>().GetOrganizationById(groupId, context, token)
-        : await context.Set<Discipline>().Where(v => v.Id == entry.Id).Select(v => v.Courses.FirstOrDefault().Group.Track.School.OrganizationId).FirstOrDefaultAsync(token))
+        : await context.Set<Discipline>().Where(v => v.Id == entry.Id).Select(v => (long?)v.Courses.FirstOrDefault().Group.Track.School.OrganizationId).FirstOrDefaultAsync(token))
       .Add<Mark>(PermissionScope.Organization, null, null, async (entry, context, token) =>
       {
         if (entry.ScheduleId.NotEmpty())
@@ -257,6 +257,12 @@ namespace galneTra.Academics
       })
       .Add<Examination>(PermissionScope.None)
       .Add<GroupActivity>(PermissionScope.None)
+      // An education system belongs to its school's organization; one with no school, like a grade scale,
+      // resolves to none and is granted by the root organization.
+      .Add<EducationSystem>(PermissionScope.Organization, null, null, async (entry, context, token) =>
+        entry.SchoolId.NotEmpty() ? await EntityKind.Get<School>().GetOrganizationById(entry.SchoolId, context, token)
+          : await context.Set<EducationSystem>().Where(e => e.Id == entry.Id).Select(e => (long?)e.School.OrganizationId).FirstOrDefaultAsync(token))
+      .Add<GradeScale>(PermissionScope.Organization, null, null, (_, _, _) => Task.FromResult<long?>(null))
       // Granted with the organization, like enrollments: an admission belongs to the
       // organization of the group it applies to.
       .Add<Admission>(PermissionScope.Organization, null, null, async (entry, context, token) =>
