@@ -17,7 +17,7 @@ public partial class SchedulesService
     public IQueryable<Schedule> Schedules(QueryFilter? queryFilter = null)
     {
         // Written as !HasValue: "DeletedOn == null" beside the model's own DeletedOn filter made EF Core compile WHERE 0.
-        var query = _repository.Of<Schedule>(true).Where(e => !e.DeletedOn.HasValue);
+        var query = _repository.Of<Schedule>(true).Include(e => e.Assiduities).Where(e => !e.DeletedOn.HasValue);
         if (queryFilter is null)
             return query;
 

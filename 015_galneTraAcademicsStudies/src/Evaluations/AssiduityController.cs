@@ -132,7 +132,7 @@ public class AssiduityController : ApiController<Assiduity, AssiduityModel, Assi
             .FirstAsync(ticketId, token);
         var editingStaff = await _repository.Of<Staff>(true)
             .FirstAsync(existing.StaffId, token);
-        var authorized = await _authz.CanWrite<Assiduity>(editingStaff.OrganizationId, token: token)
+        var authorized = await _authz.CanWrite<Assiduity>(editingStaff.OrganizationId, null, token)
                          || existing.Schedule.Supervisors.Any(e => e.AccountId == _account.Id);
         if (!authorized) return Forbid;
 
@@ -147,7 +147,7 @@ public class AssiduityController : ApiController<Assiduity, AssiduityModel, Assi
         WithLazyLoading(false);
         var (accountId, organizationId) = await GetAccountAndOrganization(queryFilter, token);
         var currentAccountId = _account.Id;
-        var canRead = await _authz.CanRead<Assiduity>(organizationId, token: token);
+        var canRead = await _authz.CanRead<Assiduity>(organizationId, null, token);
 
         var data = await Query(
             queryFilter,
@@ -186,7 +186,7 @@ public class AssiduityController : ApiController<Assiduity, AssiduityModel, Assi
         var staff = await _repository.Of<Staff>(true)
             .FirstAsync(queryFilter.StaffId, token);
 
-        var canRead = await _authz.CanRead<Mark>(staff.OrganizationId, token: token);
+        var canRead = await _authz.CanRead<Mark>(staff.OrganizationId, null, token);
         var tracks = (await _repository.Of<Track>(true)
              .Include(e => e.Groups).ThenInclude(e => e.Courses)
              .ThenInclude(e => e.Discipline).ThenInclude(e => e.Schedules.Where(v =>
@@ -475,8 +475,8 @@ public class AssiduityController : ApiController<Assiduity, AssiduityModel, Assi
     {
         WithLazyLoading(true);
         // An account belongs to no single organization, so the schedules are not narrowed by one.
-        var (accountId, organizationId) = ((await _repository.Of<Account>(true)
-           .FirstAsync(studentId, token))!.Id, (long?)null);
+        var (accountId, organizationId) = ((await _repository.Of<Student>(true)
+           .FirstAsync(studentId, token))!.AccountId, (long?)null);
         var schedules = await _schedules.Schedules(
             new QueryFilter
             {
@@ -489,8 +489,8 @@ public class AssiduityController : ApiController<Assiduity, AssiduityModel, Assi
         ).ToListAsync(token);
 
         return new AssiduitySummary(
-            await _schedules.AttendanceRate(schedules, default, token),
-            await _schedules.TardinessRate(schedules, default, token),
+            await _schedules.AttendanceRate(schedules, new QueryFilter { AccountId = accountId, StartOn = startOn, EndsOn = endsOn }, token),
+            await _schedules.TardinessRate(schedules, new QueryFilter { AccountId = accountId, StartOn = startOn, EndsOn = endsOn }, token),
             schedules.SelectMany(e => e.Absents(new QueryFilter { AccountId = accountId, StartOn = startOn, EndsOn = endsOn })).Count(e => !e.IsExcused),
             schedules.SelectMany(e => e.Tardiness(new QueryFilter { AccountId = accountId, StartOn = startOn, EndsOn = endsOn })).Count(e => !e.IsExcused)
         );
@@ -632,11 +632,11 @@ public class AssiduityController : ApiController<Assiduity, AssiduityModel, Assi
     public async Task<double> StudentDisciplineTardinessRate(
         [FromQuery] QueryFilter queryFilter, CancellationToken token)
     {
-        var totalCount = _schedules.Schedules(queryFilter)
+        var totalCount = _schedules.Schedules(queryFilter).AsEnumerable()
             .Sum(s => s.Assiduities.Count(v => v.Schedule!.DisciplineId == queryFilter.DisciplineId));
         if (totalCount == 0)
             return double.NaN;
-        var total = _schedules.Schedules(queryFilter)
+        var total = _schedules.Schedules(queryFilter).AsEnumerable()
             .Sum(s => s.Assiduities.Count(v => v.Schedule!.DisciplineId == queryFilter.DisciplineId && v.Tardiness > TimeSpan.Zero));
 
         return total / (double)totalCount;
@@ -672,7 +672,6 @@ public class AssiduityController : ApiController<Assiduity, AssiduityModel, Assi
                 return e.Attendants
                     .Where(v => v.AccountId == accountId)
                     .Where(v => v.EventDate == null || v.EventDate == date)
-                    .Where(v => v.EventDate == null || studySchedule == null || studySchedule.StartAt == null || v.EventDate == date.SetTime(studySchedule.StartAt))
                     .Where(v => v.Tardiness == TimeSpan.Zero)
                     .Where(v => v.IsExcused == false)
                     .Any(v => v.IsPresent == false);
@@ -701,7 +700,6 @@ public class AssiduityController : ApiController<Assiduity, AssiduityModel, Assi
                 return e.Attendants
                     .Where(v => v.AccountId == accountId)
                     .Where(v => v.EventDate == null || v.EventDate == date)
-                    .Where(v => v.EventDate == null || studySchedule == null || studySchedule.StartAt == null || v.EventDate == date.SetTime(studySchedule.StartAt))
                     .Where(v => v.Tardiness > TimeSpan.Zero)
                     .Where(v => v.IsExcused == false)
                     .Any(v => v.IsPresent == true);

@@ -55,7 +55,7 @@ public sealed class MarkController(
                 .Where(e => e.AccountId == _account.Id && e.OrganizationId == student.School.OrganizationId)
                 .Select(e => new { e.Id, e.OrganizationId })
                 .FirstAsync(token));
-            if (!await _authz.CanWrite<Mark>(staff.OrganizationId, token: token))
+            if (!await _authz.CanWrite<Mark>(staff.OrganizationId, null, token))
                 return ForbidBy(R.You_are_not_authorized_to_do_this_operation_);
 
             var schedule = await _repository.Of<Schedule>(true)
@@ -141,7 +141,7 @@ public sealed class MarkController(
                 })
                 .FirstAsync(token);
 
-            if (!await _authz.CanWrite<Mark>(staff.OrganizationId, token: token) &&
+            if (!await _authz.CanWrite<Mark>(staff.OrganizationId, null, token) &&
                 schedule.Graders.All(p => p.Id != staff.Id))
                 return ForbidBy(R.You_are_not_authorized_to_do_this_operation_);
             entry.StaffId = staff.Id;
