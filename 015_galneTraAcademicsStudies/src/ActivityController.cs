@@ -93,10 +93,10 @@ namespace galneTra.Academics.Studies
         {
             // Only references without a DeletedOn value block deletion, so soft-deleted schedules,
             // disciplines and classes do not count.
-            var hasRef = entry.Schedules.Any(a => !a.DeletedOn.HasValue)
-                 || entry.Disciplines.Any(a => !a.DeletedOn.HasValue)
-                 || entry.Classes.Any(a => !a.DeletedOn.HasValue)
-                 ;
+            var hasRef = await _repository.AnyAsync(e => e.Id == entry.Id && (e.Schedules.Any(a => !a.DeletedOn.HasValue)
+                 || e.Disciplines.Any(a => !a.DeletedOn.HasValue)
+                 || e.Classes.Any(a => !a.DeletedOn.HasValue))
+                 , _httpContext.RequestAborted);
 
             if (hasRef)
             {
@@ -109,7 +109,7 @@ namespace galneTra.Academics.Studies
         [HttpPost("{id}/{roomId}")]
         public async Task<IActionResult> Add(Id id, Id roomId, CancellationToken token)
         {
-            var room = await _repository.Of<Room>().FirstOrDefaultAsync(a => a.Id == roomId, token);
+            var room = await _repository.Of<Room>().WithTracking().FirstOrDefaultAsync(a => a.Id == roomId, token);
             if (room == null)
             {
                 return Error(R.Could_not_find_a_room_with_provided_id, null);
@@ -131,13 +131,13 @@ namespace galneTra.Academics.Studies
                 activity.Rooms.Add(room);
             }
 
-            return await OkAsync();
+            return await _repository.SaveAsync(token);
         }
 
         [HttpDelete("{id}/{roomId}")]
         public async Task<IActionResult> Delete(Id id, Id roomId, CancellationToken token)
         {
-            var room = await _repository.Of<Room>().FirstOrDefaultAsync(a => a.Id == roomId, token);
+            var room = await _repository.Of<Room>().WithTracking().FirstOrDefaultAsync(a => a.Id == roomId, token);
             if (room == null)
             {
                 return Error(R.Could_not_find_a_room_with_provided_id, null);
@@ -152,7 +152,7 @@ namespace galneTra.Academics.Studies
                 activity.Rooms.Remove(activityRoom);
             }
 
-            return await OkAsync();
+            return await _repository.SaveAsync(token);
         }
 
         public async IAsyncEnumerable<ActivityModel> Query([FromQuery] QueryFilter queryFilter,
@@ -163,7 +163,7 @@ namespace galneTra.Academics.Studies
         {
             // Rooms are included for the room filter below.
             await foreach (var entry in _repository.Of<Activity>()
-               .Query(queryFilter, null, q => q.Include(e => e.Rooms)).AsAsyncEnumerable().WithCancellation(token)
+               .Query(queryFilter, e => queryFilter.SchoolId == null || e.SchoolId == queryFilter.SchoolId, q => q.Include(e => e.Rooms)).AsAsyncEnumerable().WithCancellation(token)
             )
             {
                 // An activity matches a room filter only if it requires a room and has that room

@@ -48,10 +48,10 @@ public class CourseController : ApiController<Course, CourseModel, CourseControl
 	public Task<CourseModel> Get(Id id, CancellationToken token) => GetAsync<CourseModel>(id);
 
 	[HttpGet("{groupId}/{disciplineId}")]
-	public async Task<CourseModel> Get(Id groupId, Id disciplineId, CancellationToken token) => Map<CourseModel>((await _repository.FirstAsync(e => e.DisciplineId == disciplineId, token))!);
+	public async Task<CourseModel> Get(Id groupId, Id disciplineId, CancellationToken token) => Map<CourseModel>((await _repository.FirstAsync(e => e.GroupId == groupId && e.DisciplineId == disciplineId, token))!);
 
 	public IAsyncEnumerable<CourseModel> Query([FromQuery(Name = "exclude_compulsory")] bool excludeCompulsory, [FromQuery(Name = "exclude_optional")] bool excludeOptional, [FromQuery(Name = "exclude_additional")] bool excludeAdditional, [FromQuery] QueryFilter queryFilter, CancellationToken token) =>
-		Query<CourseModel>(queryFilter, null, e => e.Include(v => v.Discipline).ThenInclude(v => v.Specialists).Include(v => v.Group.Track).OrderByDescending(v => v.Weight));
+		Query<CourseModel>(queryFilter, e => queryFilter.GroupId == null || e.GroupId == queryFilter.GroupId, e => e.Include(v => v.Discipline).ThenInclude(v => v.Specialists).Include(v => v.Group.Track).OrderByDescending(v => v.Weight));
 
 	[HttpDelete("{groupId}/{disciplineId}")]
 	public async Task<IActionResult> Delete(Id groupId, Id disciplineId, CancellationToken token)
