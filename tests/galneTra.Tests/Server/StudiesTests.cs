@@ -109,6 +109,8 @@ public class StudiesTests(OwnServer own) : IClassFixture<OwnServer>
         await NewTrack(s, "Sciences");
         var again = await s.Client.PostAsJsonAsync("api/track", new { name = "Sciences", school_id = s.SchoolId });
         Assert.False(again.IsSuccessStatusCode);
+        // An account in no organization may not add one to the school.
+        Assert.Equal(HttpStatusCode.Forbidden, (await (await SignUp()).PostAsJsonAsync("api/track", new { name = "Arts", school_id = s.SchoolId })).StatusCode);
         Assert.Equal("1", await s.Client.GetStringAsync($"api/track/count?schoolId={s.SchoolId}"));
     }
 
@@ -155,8 +157,8 @@ public class StudiesTests(OwnServer own) : IClassFixture<OwnServer>
         var course = (await Json(await s.Client.GetAsync($"api/discipline?id={disciplineId}")))["courses"]!.AsArray().Single()!;
         Assert.Equal(2, (int)course["weight"]!);
         Assert.Equal("Maths", (string)(await Json(await s.Client.GetAsync($"api/course/{groupId}/{disciplineId}")))["name"]!);
-        // The list holds the courses of every organization the principal administers: this group's is one.
-        Assert.Single(await Lines(s.Client, $"api/courses?organization_id={s.OrganizationId}&group_id={groupId}"), e => (string)e["group_id"]! == groupId);
+        // The list holds this group's courses only.
+        Assert.Equal(groupId, (string)Assert.Single(await Lines(s.Client, $"api/courses?group_id={groupId}"))["group_id"]!);
         Assert.Contains("Ewe", (await Lines(s.Client, "api/discipline/study_languages")).Select(e => (string)e!));
 
         Assert.True((await s.Client.DeleteAsync($"api/course/{groupId}/{disciplineId}")).IsSuccessStatusCode);
@@ -172,6 +174,12 @@ public class StudiesTests(OwnServer own) : IClassFixture<OwnServer>
         var activityId = (string)(await Json(await s.Client.PostAsJsonAsync("api/activity", new { name = "Football", school_id = s.SchoolId })))["id"]!;
         Assert.Equal("Football", (string)(await Json(await s.Client.GetAsync($"api/activity?id={activityId}")))["name"]!);
         Assert.Single(await Lines(s.Client, $"api/activities?organization_id={s.OrganizationId}"), e => (string)e["id"]! == activityId);
+        Assert.All(await Lines(s.Client, $"api/activities?school_id={s.SchoolId}"), e => Assert.Equal(s.SchoolId, (string)e["school_id"]!));
+        Assert.Empty(await Lines(s.Client, $"api/activity/rooms?activityId={activityId}"));
+        var roomId = (string)(await Json(await s.Client.PostAsJsonAsync("api/room", new { name = "Pitch", capacity = 30, building = new { name = "Grounds", school_id = s.SchoolId } })))["id"]!;
+        Assert.True((await s.Client.PostAsync($"api/activity/{activityId}/{roomId}", null)).IsSuccessStatusCode);
+        Assert.Equal(roomId, (string)Assert.Single(await Lines(s.Client, $"api/activity/rooms?activityId={activityId}"))["id"]!);
+        Assert.True((await s.Client.DeleteAsync($"api/activity/{activityId}/{roomId}")).IsSuccessStatusCode);
         Assert.Empty(await Lines(s.Client, $"api/activity/rooms?activityId={activityId}"));
         // Linking a room has its own route beside the activity's own add.
         Assert.False((await s.Client.PostAsync($"api/activity/{activityId}/ZZZZ", null)).IsSuccessStatusCode);
@@ -249,15 +257,7 @@ public class StudiesTests(OwnServer own) : IClassFixture<OwnServer>
             discipline_id = await NewDiscipline(s, groupId, $"D{weight}", weight), activity_id = activityId,
             r_rule = new { freq = "Weekly", by_day = new[] { "Monday" }, start_on = "2026-10-05T00:00:00Z", ends_on = "2026-10-06T00:00:00Z", start_at = "2026-10-05T08:00:00Z", ends_at = "2026-10-05T10:00:00Z" },
         })))["id"]!;
-        async Task<string> Student(string name)
-        {
-            var id = (string)(await Json(await s.Client.PostAsJsonAsync("api/student", new
-            {
-                school_id = s.SchoolId, status = "Candidate", account = new { first_name = name, last_name = "S", email = $"{Guid.NewGuid():N}@student.invalid" },
-            })))["id"]!;
-            await Json(await s.Client.PostAsJsonAsync("api/enrollment", new { student_id = id, group_id = groupId, campaign_id = campaignId, status = "Accepted" }));
-            return id;
-        }
+        Task<string> Student(string name) => NewStudent(s, groupId, campaignId, name);
         var (heavy, light) = (await Schedule(3), await Schedule(1));
         var (ada, bob) = (await Student("Ada"), await Student("Bob"));
         foreach (var (student, schedule, score) in new[] { (ada, heavy, 16), (ada, light, 4), (bob, heavy, 10), (bob, light, 20) })
@@ -281,12 +281,60 @@ public class StudiesTests(OwnServer own) : IClassFixture<OwnServer>
     }
 
     [Fact]
+    public async Task Education_systems_and_grade_scales_are_kept_by_the_root_administrator()
+    {
+        await NewSchool();
+        var client = await NewUser();
+        var system = (string)(await Json(await client.PostAsJsonAsync("api/education_system", new { name = "Lycée", level_name = "Form", duration = 3, level = "CycleTwo", study_system = "PerModule", grading_system_id = "6" })))["id"]!;
+        Assert.Equal("Lycée", (string)(await Json(await client.GetAsync($"api/education_system?id={system}")))["name"]!);
+        var scale = (string)(await Json(await client.PostAsJsonAsync("api/grade_scale", new { name = "Good", alpha = "B", max = 16, value = 14 })))["id"]!;
+        Assert.Equal("B", (string)(await Json(await client.GetAsync($"api/grade_scale?id={scale}")))["alpha"]!);
+    }
+
+    static async Task<string> NewStudent(School s, string groupId, string campaignId, string name)
+    {
+        var id = (string)(await Json(await s.Client.PostAsJsonAsync("api/student", new
+        {
+            school_id = s.SchoolId, status = "Candidate", account = new { first_name = name, last_name = "S", email = $"{Guid.NewGuid():N}@student.invalid" },
+        })))["id"]!;
+        await Json(await s.Client.PostAsJsonAsync("api/enrollment", new { student_id = id, group_id = groupId, campaign_id = campaignId, status = "Accepted" }));
+        return id;
+    }
+
+    [Fact]
     public async Task Attendance_figures_count_over_the_schedules()
     {
         var s = await NewSchool();
         var groupId = await NewGroup(s, await NewTrack(s, "Sciences"), "6e A", 1);
-        Assert.Equal("0", await s.Client.GetStringAsync($"api/assiduity/student_absents_count?group_id={groupId}"));
-        Assert.Equal("0", await s.Client.GetStringAsync($"api/assiduity/group_tardiness_count?group_id={groupId}"));
-        Assert.Equal("0", await s.Client.GetStringAsync($"api/assiduity/discipline_absents_count?group_id={groupId}"));
+        var campaignId = await NewCampaign(s);
+        var disciplineId = await NewDiscipline(s, groupId, "Maths", 3);
+        var labId = (string)(await Json(await s.Client.PostAsJsonAsync("api/activity", new { name = $"Lab {Guid.NewGuid():N}", school_id = s.SchoolId, is_attendance_taken = true })))["id"]!;
+        // Two one-hour labs: Mondays 5 and 12 October.
+        var scheduleId = (string)(await Json(await s.Client.PostAsJsonAsync("api/schedule", new
+        {
+            discipline_id = disciplineId, activity_id = labId,
+            r_rule = new { freq = "Weekly", by_day = new[] { "Monday" }, start_on = "2026-10-05T00:00:00Z", ends_on = "2026-10-13T00:00:00Z", start_at = "2026-10-05T08:00:00Z", ends_at = "2026-10-05T09:00:00Z" },
+        })))["id"]!;
+        var staffId = (string)(await Lines(s.Client, $"api/staffs?organization_id={s.OrganizationId}")).First(e => (string)e["organization_id"]! == s.OrganizationId)["id"]!;
+        async Task<string> Account(string id) => (await Json(await s.Client.GetAsync($"api/student?id={id}")))["account_id"]!.ToString();
+        var kwameId = await NewStudent(s, groupId, campaignId, "Kwame");
+        var (kwame, esi, abena) = (await Account(kwameId), await Account(await NewStudent(s, groupId, campaignId, "Esi")), await Account(await NewStudent(s, groupId, campaignId, "Abena")));
+        foreach (var (account, day, present, excused, late) in new[] { (kwame, 5, false, false, 0), (kwame, 12, false, false, 0), (esi, 5, false, true, 0), (abena, 12, true, false, 10) })
+            await Json(await s.Client.PostAsJsonAsync("api/assiduity", new
+            {
+                account_id = account, schedule_id = scheduleId, staff_id = staffId, event_date = $"2026-10-{day:00}T00:00:00Z", is_present = present, is_excused = excused, tardiness = $"00:{late:00}:00",
+            }));
+
+        // Kwame's two absences (Esi's is excused) and Abena's late arrival over 3 students × 2 labs (the discipline's own filled-in schedules left out).
+        var filter = $"group_id={groupId}&discipline_id={disciplineId}&schedule_id={scheduleId}&start_on=2026-10-01T00:00:00Z&ends_on=2026-10-31T00:00:00Z";
+        Assert.Equal("2", await s.Client.GetStringAsync($"api/assiduity/group_absents_count?{filter}"));
+        Assert.Equal("1", await s.Client.GetStringAsync($"api/assiduity/group_tardiness_count?{filter}"));
+        Assert.Equal("33", await s.Client.GetStringAsync($"api/assiduity/group_attendance_rate?{filter}"));
+        Assert.Equal("16", await s.Client.GetStringAsync($"api/assiduity/group_tardiness_rate?{filter}"));
+        Assert.Equal("2", await s.Client.GetStringAsync($"api/assiduity/discipline_absent_count/{kwame}?{filter}"));
+        Assert.Equal("0.25", await s.Client.GetStringAsync($"api/assiduity/student_discipline_tardiness_rate?{filter}"));
+        Assert.Equal(2, (int)(await Json(await s.Client.GetAsync($"api/assiduity/summary?student_id={kwameId}&start_on=2026-10-01T00:00:00Z&ends_on=2026-10-31T00:00:00Z")))["unjustified"]!);
+        // The schedule still uses the activity.
+        Assert.False((await s.Client.DeleteAsync($"api/activity?id={labId}")).IsSuccessStatusCode);
     }
 }
