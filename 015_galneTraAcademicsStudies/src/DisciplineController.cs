@@ -119,7 +119,7 @@ public class DisciplineController(Platform.Standard.Constructs.Types.Factory fac
 		WithLazyLoading();
 		DateTimeOffset utcNow = DateTimeOffset.UtcNow;
 		CourseModel? result = null;
-		Student student = await _repository.Of<Student>(true).WithLazyLoading().FirstAsync(studentId, token);
+		Student student = await _repository.Of<Student>(true).WithLazyLoading().Include(e => e.Marks).ThenInclude(e => e.Schedule).FirstAsync(e => e.Id == studentId, token);
 		List<Enrollment> enrollments = student
 			.Enrollments
 			.Where(e => e.Campaign.EndsOn >= utcNow)

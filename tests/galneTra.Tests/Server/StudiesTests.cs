@@ -269,6 +269,7 @@ public class StudiesTests(OwnServer own) : IClassFixture<OwnServer>
         Assert.Equal(12.5, (double)(await Json(await s.Client.GetAsync($"api/mark/gpa?student_id={bob}&{filter}")))["key"]!);
         Assert.Equal(2, (int)(await Json(await s.Client.GetAsync($"api/mark/rank?student_id={bob}&{filter}")))["rank"]!);
         Assert.Equal("13", (string)(await Lines(s.Client, $"api/mark/avg?{filter}")).Single(e => (int)e["rank"]! == 1)["avg"]!);
+        Assert.Equal("Average 16 /20", (string)(await Lines(s.Client, $"api/discipline/by_student?studentId={ada}")).First()["description"]!);
         // A student has one mark per schedule.
         Assert.False((await s.Client.PostAsJsonAsync("api/mark", new { student_id = ada, schedule_id = heavy, score = 1 })).IsSuccessStatusCode);
     }
