@@ -218,14 +218,14 @@ public class MembershipService(Factory factory) : BaseAPI(factory), IMembershipS
             }
 
             // With no grantor given, the organization that owns the target record grants. It is
-            // resolved from the loaded entity when there is one, otherwise from the id.
+            // resolved from the loaded entity when there is one and its kind has that lookup, otherwise from the id.
             if (membershipContext.GrantorId is null)
             {
                 if (membershipContext.EntityId is not null)
                 {
                     membershipContext = membershipContext with
                     {
-                        GrantorId = membershipContext.Entity is not null
+                        GrantorId = membershipContext.Entity is not null && definition.GetOrganization is not null
                             ? await MembershipId<Organization>(
                                 await definition.GetOrganization(membershipContext.Entity, _repository.Value.Db(), token),
                                 token)
