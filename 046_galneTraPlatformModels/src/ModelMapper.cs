@@ -33,10 +33,11 @@ public partial class ModelMapper : ModelMap
                 {
                     try
                     {
+                        // A module kind (a right on one of the app modules) has no entity definition.
                         var e = EntityKind.Get(privilege.Entity);
-                        var (n, d) = e.Type.GetDisplay();
-                        model.Name = (n ?? e.Name ?? e.Description).Pluralize();
-                        model.Description = d ?? e.Description;
+                        var (n, d) = e?.Type.GetDisplay() ?? default;
+                        model.Name = (n ?? e?.Name ?? e?.Description)?.Pluralize();
+                        model.Description = d ?? e?.Description;
 
                         // The name is already plural, and Pluralize runs again here, so both
                         // display texts use the lower-cased plural form.

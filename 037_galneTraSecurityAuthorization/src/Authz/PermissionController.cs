@@ -95,8 +95,8 @@ public class PermissionController(Factory factory) : GenericController(factory) 
 				MembershipId = team.MembershipId
 			}, token);
 
-			var list = privileges.Where(e => (e.Entity.Define().Scope & PermissionScope.Module) == PermissionScope.Module &&
-			                                 _authz.Apps().Any(space => string.Equals((string)space.Entity, e.Entity.ToString(), StringComparison.OrdinalIgnoreCase))
+			// Module kinds have no entity definition (no scope to read): a right on one of the Apps is a module right.
+			var list = privileges.Where(e => _authz.Apps().Any(space => string.Equals((string)space.Entity, e.Entity.ToString(), StringComparison.OrdinalIgnoreCase))
 			                                 && (isRootOrganization || e.Entity != (EntityKind)"PlatformModule"))
 				.OrderByDescending(e => e.Action).ToList();
 
@@ -136,11 +136,8 @@ public class PermissionController(Factory factory) : GenericController(factory) 
 		var appModule = _authz.Apps().FirstOrDefault(e => string.Equals((string)e.Entity, module, StringComparison.InvariantCultureIgnoreCase))
 		                ?? throw new ForbiddenException(Lang.no_permission_expose_resource);
 		var privileges = (await _authz.Permissions(new SearchFilter { MembershipId = queryFilter.MembershipId }, token)).Where(e =>
-			(e.GrantorId == grantor ||
-			                                               (appModule.Entity == (EntityKind)"PlatformModule" && (
-				                                               e.Entity.Has(PermissionScope.Root) ||
-				                                               e.Entity.Has(PermissionScope.Platform)))) &&
-			                                               e.Entity.Has(PermissionScope.Module));
+			// Only the module's own rights are shown (MakeModel keeps those); module kinds have no entity definition to read a scope from.
+			e.GrantorId == grantor && e.Entity == appModule.Entity);
 
 		if (await _repository.Of<Membership>().Include(e => e.SubGroups).Where(e => e.Id == (long?)queryFilter.MembershipId)
 			.Select(e => e.SubGroups).AnyAsync(e => e.Any(v => v.Id == (long?)queryFilter.MembershipId), token)) {
