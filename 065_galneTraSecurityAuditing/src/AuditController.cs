@@ -47,14 +47,15 @@ public class AuditController : Platform.Standard.Constructs.API.GenericControlle
         // first.
         var dictionary = values.GroupBy(lst => lst.Operation.Entity).SelectMany(e =>
             new
-                Dictionary<string, Dictionary<EntityKind, List<Platform.Models.Security.Auditing.AuditTrail>>> {
+                Dictionary<string, Dictionary<EntityKind, List<Platform.ViewModels.Communication.Notifications.ActionModel>>> {
                     {
                         e.Key.Humanize(Humanizer.LetterCasing.Title),
                         e.GroupBy(c => c.Operation.Entity)
-                            .SelectMany(r => new Dictionary<EntityKind, List<Platform.Models.Security.Auditing.AuditTrail>>
+                            .SelectMany(r => new Dictionary<EntityKind, List<Platform.ViewModels.Communication.Notifications.ActionModel>>
                             {
                                 {
                                     r.Key, r.OrderByDescending(v => v.CreatedOn)
+                                        .Select(v => Map<Platform.ViewModels.Communication.Notifications.ActionModel>(v) with { Action = v.Operation.Action })
                                         .ToList()
                                 }
                             }).ToDictionary(c => c.Key, v => v.Value)
@@ -85,11 +86,11 @@ public class AuditController : Platform.Standard.Constructs.API.GenericControlle
     {
         // The only filter offered is the caller's own account, labelled with first and last name.
         var staffAccount = await _accounts.Get(_account.Id, token);
-        var filters = new List<KeyValuePair<string, object>>
+        var filters = new List<Platform.Standard.Constructs.KeyValue<string, object>>
         {
             new(staffAccount.FirstName + " " + staffAccount.LastName, _account.Id)
         };
-        return new { filters, fields = _audit.Entities() };
+        return new { filters, fields = _audit.Entities().Select(e => new Platform.Standard.Constructs.KeyValue<string, string>(e.Key, e.Value)) };
     }
 
     [HttpGet]
