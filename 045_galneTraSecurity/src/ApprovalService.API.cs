@@ -175,7 +175,7 @@ namespace galneTra.Security
                                                                                                       }
                                                                                 }).FirstOrDefaultAsync(token);
 
-                ArgumentNullException.ThrowIfNull(approval);
+                if (approval is null) return NotFound;
 
                 if (state == approval.Operation.State)
                 {
