@@ -38,7 +38,7 @@ public class OperationController : GenericController {
 		_repository = repository;
 	}
 
-	[HttpPut]
+	[HttpPut("approve/{operationId}")]
 	public async Task<IActionResult> Approve([FromRoute] Id operationId, CancellationToken token) {
 		var operation = await _repository.FirstAsync(operationId, token);
 		if(operation.State == ActionState.Pending) {
@@ -63,7 +63,7 @@ public class OperationController : GenericController {
 		return Error(Lang.Operation_is_not_in_a_state_to_be_approved_); 
 	}
 
-	[HttpPut]
+	[HttpPut("decline/{operationId}")]
 	public async Task<IActionResult> Decline([FromRoute] Id operationId, [FromQuery] string? message, CancellationToken token) {
 		var operation = await _repository.FirstAsync(operationId, token);
 		if(operation.State == ActionState.Pending) {
@@ -85,7 +85,7 @@ public class OperationController : GenericController {
 		return Error(Lang.Operation_is_not_in_a_state_to_be_approved_); 
 	}
 	
-	[HttpPut]
+	[HttpPut("cancel/{operationId}")]
 	public async Task<IActionResult> Cancel([FromRoute] Id operationId, CancellationToken token) {
 		var operation = await _repository.FirstAsync(operationId, token);
 		if(operation.State == ActionState.Pending) {
