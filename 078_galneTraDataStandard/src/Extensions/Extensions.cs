@@ -424,8 +424,9 @@ public static class Extensions
         if (name.IsEmpty() && rootEntity is IHaveAccount process8 && process8.AccountId.NotEmpty())
         {
             // NoThrow is applied only to this account lookup; the other lookups in this method let
-            // FirstAsync throw.
-            Account account = await context.Set<Account>().FirstAsync(process8.AccountId, token).NoThrow();
+            // FirstAsync throw. An account saved with the entity is not stored yet: its navigation names it.
+            Account account = await context.Set<Account>().FirstAsync(process8.AccountId, token).NoThrow()
+                              ?? process8.GetPropertyValue<Account>("Account");
             name = account.FullName;
         }
 
