@@ -444,7 +444,7 @@ public partial class AccountController : ApiController<Account, AccountModel, Ac
 				};
 				account = localCopy;
 
-				return await _accounts.AddAsync(account, token);
+				await _accounts.AddAsync(account, token);
 			}
 
 			var localAccount = await _accounts.GetByEmail(account.Email, token);
