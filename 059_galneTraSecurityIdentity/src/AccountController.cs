@@ -79,6 +79,8 @@ public partial class AccountController : ApiController<Account, AccountModel, Ac
 			if (!result.IsOk())
 				return result;
 
+			await _accounts.SendEmailConfirmationAsync(entity, token);
+
 			var account = await _accounts.AccountInfo(entity, token);
 
 			return OkAt(account);

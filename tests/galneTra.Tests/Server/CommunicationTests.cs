@@ -134,8 +134,10 @@ public class CommunicationTests(ServerFixture server, CommunicationTests.Gateway
         Assert.Equal(HttpStatusCode.NotFound, unknown.StatusCode);
 
         // The job runner starts pulling half a minute after the server (JobsSetting.StartupWait in Development).
-        var sent = await Eventually(() => gateways.Read("emails"), e => e.Any(v => v.GetProperty("to").GetString() == email), 180);
-        Assert.Equal("infobip", sent.Single(e => e.GetProperty("to").GetString() == email).GetProperty("gateway").GetString());
+        // Sign-up also sends the confirmation e-mail: the reset one is told by its subject.
+        bool Reset(JsonElement v) => v.GetProperty("to").GetString() == email && v.GetProperty("subject").GetString()!.Contains("Reset your password");
+        var sent = await Eventually(() => gateways.Read("emails"), e => e.Any(Reset), 180);
+        Assert.Equal("infobip", sent.Single(Reset).GetProperty("gateway").GetString());
     }
 
     [Fact]
