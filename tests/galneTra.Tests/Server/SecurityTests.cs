@@ -166,8 +166,26 @@ public class SecurityTests(ServerFixture server)
             Assert.Equal(shown, permission.GetProperty("children")[0].GetProperty("action").GetString());
         }
 
+        Assert.Equal(HttpStatusCode.OK, (await client.PatchAsync($"api/permission?team_id={teamId}&entity=AcademicsModule&action=Read", null)).StatusCode);
+        Assert.Equal("academicsmodule", Assert.Single(await RootServer.Lines(client, $"api/permission/modules?team_id={teamId}")).GetProperty("entity").GetString(), ignoreCase: true);
+        var module = await client.GetFromJsonAsync<JsonElement>($"api/permissions?team_id={teamId}&module=AcademicsModule");
+        Assert.Equal("View", module.GetProperty("children")[0].GetProperty("action").GetString());
+
         Assert.True(await client.GetFromJsonAsync<int>($"api/audit/count?organization_id={organizationId}") > 0);
         Assert.Contains("\"Team\"", await client.GetStringAsync($"api/audit/dictionary?organization_id={organizationId}"));
+        var filters = await client.GetFromJsonAsync<JsonElement>("api/audit/filters");
+        Assert.True(filters.GetProperty("filters")[0].TryGetProperty("value", out _));
+        Assert.Contains(filters.GetProperty("fields").EnumerateArray(), e => e.GetProperty("key").GetString() == "Accounts" && e.GetProperty("value").GetString() == "Account");
+
+        // The organization's creation left a pending operation; the administrator, granted Approve, approves it.
+        async Task<JsonElement> Pending() => (await RootServer.Lines(client, $"api/audits?organization_id={organizationId}")).Select(e => e.GetProperty("operation"))
+            .First(e => e.GetProperty("entity").GetString() == "Organization" && e.GetProperty("entity_id").GetString() == organizationId);
+        var operation = await Pending();
+        Assert.Equal("Pending", operation.GetProperty("state").GetString());
+        var staffId = (await RootServer.Lines(client, $"api/staffs?organization_id={organizationId}"))[0].GetProperty("id").GetString();
+        Assert.Equal(HttpStatusCode.OK, (await client.PatchAsync($"api/permission?staff_id={staffId}&entity=Organization&action=Approve", null)).StatusCode);
+        Assert.Equal(HttpStatusCode.OK, (await client.PutAsync($"api/operation/approve/{operation.GetProperty("id").GetString()}", null)).StatusCode);
+        Assert.Equal("Approved", (await Pending()).GetProperty("state").GetString());
     }
 }
 
@@ -204,11 +222,19 @@ public class RootSecurityTests(RootServer root) : IClassFixture<RootServer>
     async Task<string> FirstName() => (await Admin.GetFromJsonAsync<JsonElement>($"api/account/by_email?email={Uri.EscapeDataString(root.Email)}")).TryGetProperty("first_name", out var v) ? v.GetString() : null;
 
     [Fact]
-    public async Task The_root_administrator_updates_the_account_with_a_put()
+    public async Task The_root_administrator_updates_the_account_with_a_put_and_a_patch()
     {
         var put = await Admin.PutAsJsonAsync("api/account", new { first_name = "Renamed", last_name = "Admin" });
         Assert.Equal(HttpStatusCode.OK, put.StatusCode);
         Assert.Equal("Renamed", await FirstName());
+
+        var id = (await Admin.GetFromJsonAsync<JsonElement>($"api/account/by_email?email={Uri.EscapeDataString(root.Email)}")).GetProperty("id").GetString();
+        var patch = new HttpRequestMessage(HttpMethod.Patch, $"api/account?id={id}")
+        {
+            Content = new StringContent("""[{"op":"replace","path":"/first_name","value":"Patched"}]""", System.Text.Encoding.UTF8, "application/json-patch+json"),
+        };
+        Assert.Equal(HttpStatusCode.OK, (await Admin.SendAsync(patch)).StatusCode);
+        Assert.Equal("Patched", await FirstName());
     }
 
     [Fact]
@@ -242,6 +268,7 @@ public class RootSecurityTests(RootServer root) : IClassFixture<RootServer>
         Assert.Equal("Rejected", (await Profile()).GetProperty("state").GetString());
         Assert.Equal(HttpStatusCode.OK, (await Admin.PutAsync($"api/approval/approve?id={approvalId}", null)).StatusCode);
         Assert.Equal("Approved", (await Profile()).GetProperty("state").GetString());
+        Assert.Equal(HttpStatusCode.NotFound, (await Admin.PutAsync("api/approval/approve?id=999999", null)).StatusCode);
 
         using var other = await root.Server.SignedInClient($"other-{Guid.NewGuid():N}@security.test");
         Assert.Equal(HttpStatusCode.Forbidden, (await other.PutAsync($"api/approval/reject?id={approvalId}", null)).StatusCode);
@@ -271,17 +298,19 @@ public class RootSecurityTests(RootServer root) : IClassFixture<RootServer>
     }
 }
 
-/// <summary>Google sign-in against the Google stand-in (stubs/galneTra.StandIns), on a server of its own whose
-/// Auth:Google settings name the stand-in's client id and signing keys.</summary>
+/// <summary>Google sign-in and the sign-up's confirmation e-mail against the stand-ins (stubs/galneTra.StandIns), on a
+/// server of its own whose Auth:Google settings name the stand-in's client id and signing keys and whose e-mails go to
+/// the stand-in's Infobip gateway.</summary>
 public class GoogleSignInTests(CommunicationTests.Gateways standIns) : IClassFixture<CommunicationTests.Gateways>
 {
     [Fact]
-    public async Task A_google_id_token_makes_a_local_account_then_signs_it_in()
+    public async Task A_google_id_token_makes_a_local_account_then_signs_it_in_and_a_sign_up_confirms_its_email()
     {
         var url = new Uri($"http://127.0.0.1:{ServerFixture.FreePort()}/");
         using var process = new ServerFixture().Start(url, variables: new Dictionary<string, string>
         {
             ["ASPNETCORE_Auth__Google__Key"] = "galnetra-client", ["ASPNETCORE_Auth__Google__CertificatesUrl"] = standIns.At("google/certs").AbsoluteUri,
+            ["ASPNETCORE_Emailing__Infobip__Uri"] = standIns.At("infobip").AbsoluteUri, ["ASPNETCORE_Emailing__Infobip__Secret"] = "infobip-key", ["ASPNETCORE_Emailing__From"] = "school@example.org",
         });
         using var client = new HttpClient { BaseAddress = url, Timeout = TimeSpan.FromSeconds(60) };
         try
@@ -294,7 +323,8 @@ public class GoogleSignInTests(CommunicationTests.Gateways standIns) : IClassFix
             var email = $"ada-{Guid.NewGuid():N}@gmail.test";
             var token = await (await client.PostAsJsonAsync(standIns.At("google/id_token"), new { email, aud = "galnetra-client", givenName = "Ada", familyName = "Lovelace" })).Content.ReadAsStringAsync();
 
-            Assert.True((await client.PostAsJsonAsync("api/account/google_auth", new { credential = token })).IsSuccessStatusCode);
+            var first = await (await client.PostAsJsonAsync("api/account/google_auth", new { credential = token })).Content.ReadFromJsonAsync<JsonElement>();
+            Assert.False(string.IsNullOrEmpty(first.GetProperty("token").GetString()));
             var signedIn = await client.PostAsJsonAsync("api/account/google_auth", new { credential = token });
             Assert.Equal(HttpStatusCode.OK, signedIn.StatusCode);
             var account = await signedIn.Content.ReadFromJsonAsync<JsonElement>();
@@ -304,6 +334,18 @@ public class GoogleSignInTests(CommunicationTests.Gateways standIns) : IClassFix
 
             var foreign = await (await client.PostAsJsonAsync(standIns.At("google/id_token"), new { email, aud = "another-client" })).Content.ReadAsStringAsync();
             Assert.Equal(HttpStatusCode.BadRequest, (await client.PostAsJsonAsync("api/account/google_auth", new { credential = foreign })).StatusCode);
+
+            // The sign-up's confirmation e-mail (sent by the job runner, half a minute after the start) links its code.
+            var signUp = $"confirm-{Guid.NewGuid():N}@security.test";
+            Assert.Equal(HttpStatusCode.OK, (await client.PostAsJsonAsync("api/account/signup", new { email = signUp, password = ServerFixture.Password, first_name = "Con", last_name = "Firm" })).StatusCode);
+            List<JsonElement> sent = [];
+            for (var i = 0; i < 180 && !sent.Any(v => v.GetProperty("to").GetString() == signUp); i++) { await Task.Delay(1000); sent = await standIns.Read("emails"); }
+            var link = System.Text.RegularExpressions.Regex.Match(sent.First(v => v.GetProperty("to").GetString() == signUp).GetProperty("html").GetString()!, "token=([^%&]+).*?confirmation=([^\"&]+)");
+            using var verify = new HttpRequestMessage(HttpMethod.Put, "api/account/verify_email") { Content = JsonContent.Create(new { confirmation = link.Groups[2].Value }) };
+            verify.Headers.Authorization = new("Bearer", link.Groups[1].Value);
+            var verified = await client.SendAsync(verify);
+            Assert.Equal(HttpStatusCode.OK, verified.StatusCode);
+            Assert.Equal(signUp, (await verified.Content.ReadFromJsonAsync<JsonElement>()).GetProperty("email").GetString());
         }
         finally
         {
