@@ -79,6 +79,8 @@ public partial class AccountController : ApiController<Account, AccountModel, Ac
 			if (!result.IsOk())
 				return result;
 
+			await _accounts.SendEmailConfirmationAsync(entity, token);
+
 			var account = await _accounts.AccountInfo(entity, token);
 
 			return OkAt(account);
@@ -444,7 +446,7 @@ public partial class AccountController : ApiController<Account, AccountModel, Ac
 				};
 				account = localCopy;
 
-				return await _accounts.AddAsync(account, token);
+				await _accounts.AddAsync(account, token);
 			}
 
 			var localAccount = await _accounts.GetByEmail(account.Email, token);
