@@ -250,7 +250,7 @@ namespace galneTra.Platform.Organizations
                         return null;
                     },
                     null, null, null, null)
-                    .Add<Chat>(scope: PermissionScope.Initiator,
+                    .Add<Chat>(scope: PermissionScope.Both,
                         children: static v => v.Add<Message>(
                             scope: PermissionScope.Any,
                             null, null,

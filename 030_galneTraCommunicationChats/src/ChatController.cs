@@ -77,7 +77,8 @@ public class ChatController(Factory factory) : ApiController<Chat, ChatModel, Ch
                 EntityKind = ((IHaveId)entry).Kind(),
                 Action = EntityAction.Read,
             }, token).Throw();
-            // The chat membership receives DELETE as well as READ on the chat; both grants throw
+            // The chat membership then receives WRITE on the chat (a second grant on the same record
+            // replaces the first; WRITE also reads, and posts its messages); both grants throw
             // on failure, so ChatId is only written once both succeed.
             await _authz.Grant(new MembershipContext()
             {
@@ -85,7 +86,7 @@ public class ChatController(Factory factory) : ApiController<Chat, ChatModel, Ch
                 MembershipId = entry.MembershipId,
                 EntityId = entry.Id,
                 EntityKind = ((IHaveId)entry).Kind(),
-                Action = EntityAction.Delete,
+                Action = EntityAction.Write,
             }, token).Throw();
 
             // ChatId is set through the change tracker by name, so any parent entity with a ChatId
