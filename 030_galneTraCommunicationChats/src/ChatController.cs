@@ -1,18 +1,22 @@
 using galneTra.Communication.Standard.Models;
 using galneTra.Communication.Standard.ViewModels.Chats;
 using galneTra.Communication.Standard.ViewModels.Chats.Forms;
+using galneTra.Communication.Standard.ViewModels.Messages;
 using galneTra.Platform.API;
 using galneTra.Platform.Models.Organizations;
 using galneTra.Platform.Models.Security.Authorization;
 using galneTra.Platform.Models.Security.Identity;
 using galneTra.Platform.Standard.Constructs.Types;
 using galneTra.Platform.Standard.Extensions;
+using galneTra.Platform.Standard.Models;
 using galneTra.Platform.Standard.Models.Entities;
 using galneTra.Platform.Standard.Models.Identifier;
 using galneTra.Platform.Standard.Models.Processing;
 using galneTra.Platform.ViewModels.Security.Memberships.Forms;
 using galneTra.Security.Standard;
 using Microsoft.AspNetCore.Mvc;
+using Microsoft.EntityFrameworkCore;
+using System.Runtime.CompilerServices;
 
 namespace galneTra.Communication.Chats;
 
@@ -102,4 +106,61 @@ public class ChatController(Factory factory) : ApiController<Chat, ChatModel, Ch
             return CreatedAt(new Id(entry.Id), Map<ChatModel>(entry));
         }
    );
+
+    /// <summary>
+    /// The chats the caller may read, newest first, paged after the read check.
+    /// </summary>
+    public async IAsyncEnumerable<ChatModel> Query([FromQuery] SearchFilter queryFilter, [EnumeratorCancellation] CancellationToken token)
+    {
+        var (skip, take) = (queryFilter.Skip, queryFilter.Take);
+        foreach (var chat in await _repository.OrderByDescending(e => e.CreatedOn).ToListAsync(token))
+            if (await CanRead(chat) && skip-- <= 0 && take-- > 0)
+                yield return Map<ChatModel>(chat);
+    }
+
+    public async Task<IActionResult> ChatById(long chatId, CancellationToken token)
+    {
+        var chat = await _repository.FirstOrDefaultAsync(e => e.Id == chatId, token);
+        if (chat is null) return NotFound;
+        await EnsureCanRead(chat);
+        return OkAt(Map<ChatModel>(chat));
+    }
+
+    /// <summary>
+    /// The newest chat the caller may read whose members (the accounts under its membership) include every account given.
+    /// </summary>
+    public async Task<IActionResult> ChatByPeoples([FromQuery] Id[] accounts, CancellationToken token)
+    {
+        foreach (var chat in await _repository.OrderByDescending(e => e.CreatedOn).ToListAsync(token))
+        {
+            var members = await _memberships.Members(chat.MembershipId, true, token).ToListAsync(token);
+            if (await CanRead(chat) && accounts.All(e => members.Contains((long)e))) return OkAt(Map<ChatModel>(chat));
+        }
+        return NotFound;
+    }
+
+    /// <summary>
+    /// The newest chat the caller may read whose membership holds every group (membership) given.
+    /// </summary>
+    public async Task<IActionResult> ChatByGroups([FromQuery] Id[] groups, CancellationToken token)
+    {
+        foreach (var chat in await _repository.OrderByDescending(e => e.CreatedOn).ToListAsync(token))
+        {
+            var held = await groups.ToAsyncEnumerable().AllAsync(async (e, _) => await _memberships.IsSubGroup(chat.MembershipId, (long)e, token), token);
+            if (held && await CanRead(chat)) return OkAt(Map<ChatModel>(chat));
+        }
+        return NotFound;
+    }
+
+    /// <summary>
+    /// The chat's messages with their owners, newest first, when the caller may read the chat.
+    /// </summary>
+    public async IAsyncEnumerable<MessageModel> Messages(long chatId, [FromQuery] SearchFilter queryFilter, [EnumeratorCancellation] CancellationToken token)
+    {
+        await EnsureCanRead(await _repository.FirstAsync(e => e.Id == chatId, token));
+        var messages = await _repository.Of<Message>(true).Include(e => e.Owner).Where(e => e.ChatId == chatId)
+            .OrderByDescending(e => e.CreatedOn).Skip(queryFilter.Skip).Take(queryFilter.Take).ToListAsync(token);
+        foreach (var message in messages)
+            yield return Map<MessageModel>(message);
+    }
 }

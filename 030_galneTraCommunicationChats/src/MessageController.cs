@@ -1,6 +1,9 @@
 using System;
 using System.Threading;
 using System.Threading.Tasks;
+using System.Collections.Generic;
+using System.Linq;
+using System.Runtime.CompilerServices;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.AspNetCore.Mvc;
 using galneTra.Platform.API;
@@ -38,5 +41,18 @@ public class MessageController(Factory factory) :
 
             return Ok;
         });
+    }
+
+    /// <summary>
+    /// The messages of the filter's chat with their owners, newest first, when the caller may read the chat.
+    /// </summary>
+    public async IAsyncEnumerable<MessageModel> Query([FromQuery] SearchFilter queryFilter, [EnumeratorCancellation] CancellationToken token)
+    {
+        long chatId = queryFilter.ChatId ?? 0;
+        await EnsureCanRead(await _repository.Of<Chat>(true).FirstAsync(e => e.Id == chatId, token));
+        var messages = await _repository.Include(e => e.Owner).Where(e => e.ChatId == chatId)
+            .OrderByDescending(e => e.CreatedOn).Skip(queryFilter.Skip).Take(queryFilter.Take).ToListAsync(token);
+        foreach (var message in messages)
+            yield return Map<MessageModel>(message);
     }
 }
