@@ -59,19 +59,19 @@ namespace galneTra.Communication.Notifications
         }
 
         /// <summary>
-        /// Without an id every notice of the caller is marked read; an id belonging to another
-        /// account matches nothing.
+        /// Without an id every notice of the caller is marked read; the id is the listed one (the
+        /// operation's), and an id belonging to another account matches nothing.
         /// </summary>
         public async Task<IActionResult> Read([FromQuery] Id? notificationId, CancellationToken token) {
             var accountId = _account.Id;
-            var query     = _repository.Where(e => e.AccountId == accountId);
+            var query     = _repository.WithTracking().Where(e => e.AccountId == accountId);
 
-            if (notificationId != null) query = query.Where(e => e.Id == notificationId);
+            if (notificationId != null) query = query.Where(e => e.OperationId == (long)notificationId);
 
             var notifications = await query.ToListAsync(token);
 
-            // Only the loaded entities are changed here; nothing in this method saves them.
             foreach (var notification in notifications) notification.Read();
+            await _repository.SaveAsync(token);
 
             return Created;
         }
