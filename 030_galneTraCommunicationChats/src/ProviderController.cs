@@ -47,9 +47,9 @@ public class ProviderController(Factory factory) :
         return await AddAsync(entry);
     }
 
-    public async Task<IActionResult> Update(Id id, [FromBody] JsonPatchDocument<EmailServiceProvider> patchDocument, CancellationToken token)
+    public async Task<IActionResult> Update(Id id, [FromBody] JsonPatchDocument<EmailServiceProviderUpdateFrom> patchDocument, CancellationToken token)
     {
-        return await UpdateAsync(id, new JsonPatchDocument<Model>());
+        return await UpdateAsync(id, patchDocument);
     }
 
     public async Task<IActionResult> Delete(Id id, CancellationToken token)

@@ -17,5 +17,6 @@ public class ModelMapper : ModelMap
 		Map<FeedBack, FeedBackModel, FeedBackCreateForm, FeedBackUpdateForm>();
         Map<DeliveryItem, DeliveryItemModel, DeliveryItemCreateForm, DeliveryItemUpdateForm>();
         Map<EmailServiceProvider, ServiceProviderModel>();
+        Map<EmailServiceProvider, EmailServiceProviderUpdateFrom>().Map<EmailServiceProviderUpdateFrom, EmailServiceProvider>();
 	}
 }
