@@ -18,5 +18,7 @@ public class ModelMapper : ModelMap
         Map<DeliveryItem, DeliveryItemModel, DeliveryItemCreateForm, DeliveryItemUpdateForm>();
         Map<EmailServiceProvider, ServiceProviderModel>();
         Map<EmailServiceProvider, EmailServiceProviderUpdateFrom>().Map<EmailServiceProviderUpdateFrom, EmailServiceProvider>();
+        Map<EmailDeliveryDetails, ViewModels.Communication.Deliveries.Details.EmailDeliveryDetails>();
+        Map<SmsDeliveryDetails, ViewModels.Communication.Deliveries.Details.SmsDeliveryDetails>();
 	}
 }
