@@ -210,7 +210,9 @@ namespace galneTra.Platform.Organizations
                     scope: PermissionScope.Both,
                     children: static v => v.Add<Models.Hr.JobPosition>(),
                        null,
-                    static (entry, _, _) => Task.FromResult(new long?(entry.OrganizationId)),
+                    // A staff member known by its id alone (OrganizationId 0) is read from the store.
+                    static async (entry, context, token) => entry.OrganizationId != 0 ? entry.OrganizationId
+                        : await context.Set<Staff>().Where(v => v.Id == entry.Id).Select(v => (long?)v.OrganizationId).FirstOrDefaultAsync(token),
                      null, null,
                     static async (entry, context, token) =>
                     {

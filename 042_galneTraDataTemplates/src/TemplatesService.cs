@@ -171,7 +171,10 @@ public class TemplatesService : BaseAPI<DeliveryItem, TemplatesService>
 
                 // Recursion depth is bounded: Invitation can hand off to EmailConfirmation. For an
                 // account with a password that is still unconfirmed, EmailConfirmation always goes
-                // to ConfirmAccount and never comes back here.
+                // to ConfirmAccount and never comes back here. A staff member added (PasswordReset)
+                // and a student approved (StudentApproved) are invited the same way to their record.
+                case EmailTemplate.PasswordReset:
+                case EmailTemplate.StudentApproved:
                 case EmailTemplate.Invitation:
                     {
                         var account = await GetAccount(deliveryItem.AccountId, token);

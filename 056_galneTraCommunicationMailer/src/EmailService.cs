@@ -47,7 +47,7 @@ public class EmailService : BaseAPI<DeliveryItem, EmailService>, IEmailService, 
         _mailers = new Lazy<IEnumerable<IMailVendor>>(factory.New<IEnumerable<IMailVendor>>);
         _queue = new Lazy<IJobQueue>(factory.New<IJobQueue>);
         // The templates TemplatesService renders.
-        _supportedTemplates = [EmailTemplate.EmailConfirmation, EmailTemplate.Simple, EmailTemplate.Custom, EmailTemplate.ForgetPassword, EmailTemplate.NewAccount, EmailTemplate.Invitation];
+        _supportedTemplates = [EmailTemplate.EmailConfirmation, EmailTemplate.Simple, EmailTemplate.Custom, EmailTemplate.ForgetPassword, EmailTemplate.NewAccount, EmailTemplate.Invitation, EmailTemplate.PasswordReset, EmailTemplate.StudentApproved];
     }
 
     [DisplayName("Send Email #{0}")]
