@@ -25,7 +25,7 @@ namespace galneTra.Tests.Server;
 /// <summary>
 /// Notifications, chats, e-mail, SMS and feedback (issue 12). The e-mail and SMS gateways are the stand-in server
 /// (stubs/galneTra.StandIns), started once for this class with a server of its own pointed at them (Emailing:Infobip,
-/// Sdk:Uri) in its own data folder, whose first account creates the first organization (the platform's owner); the SMS
+/// Sdk:Uri) in its own data folder, whose first account creates the first school and organization (the platform's owner); the SMS
 /// vendors, which no route reaches, are built the way the server's CommunicationModule registers them.
 /// </summary>
 [Collection("server")]
@@ -77,6 +77,59 @@ public class CommunicationTests(ServerFixture server, CommunicationTests.Gateway
     }
 
     [Fact]
+    public async Task A_notification_is_read_by_its_listed_id_and_then_all_are()
+    {
+        var (owner, organizationId) = await Owner();
+        // Operations saved before the notification listener starts reach no one, so providers are added until one is listed.
+        async Task<List<JsonElement>> Listed() => (await owner.GetStringAsync("api/notifications")).Split('\n', StringSplitOptions.RemoveEmptyEntries)
+            .Select(e => JsonDocument.Parse(e).RootElement).ToList();
+        var listed = await Eventually(async () =>
+        {
+            await owner.PostAsJsonAsync("api/provider", new { name = "Noticed", provider = "SendGrid", login = "apikey", password = "p", organization_id = organizationId });
+            await Task.Delay(2000);
+            return await Listed();
+        }, e => e.Count > 1, 120);
+        bool IsRead(JsonElement e) => e.TryGetProperty("read_on", out var readOn) && readOn.ValueKind == JsonValueKind.String;
+        var id = listed[0].GetProperty("id").GetString();
+
+        Assert.Equal(HttpStatusCode.Created, (await owner.GetAsync($"api/notification/read?notificationId={id}")).StatusCode);
+        listed = await Listed();
+        Assert.True(IsRead(listed.Single(e => e.GetProperty("id").GetString() == id)));
+        Assert.Contains(listed, e => !IsRead(e));
+        Assert.Equal(HttpStatusCode.Created, (await owner.GetAsync("api/notification/read")).StatusCode);
+        Assert.All(await Listed(), e => Assert.True(IsRead(e)));
+    }
+
+    [Fact]
+    public async Task A_message_posted_on_a_schedules_chat_is_read_back_by_the_chat_and_message_routes()
+    {
+        var (owner, organizationId) = await Owner();
+        async Task<string> Add(string url, object body)
+        {
+            var added = await owner.PostAsJsonAsync(url, body);
+            Assert.True(added.IsSuccessStatusCode, $"{url}: {(int)added.StatusCode} {await added.Content.ReadAsStringAsync()}");
+            return (await added.Content.ReadFromJsonAsync<JsonElement>()).GetProperty("id").GetString()!;
+        }
+        var section = await Add("api/section", new { name = "Chat Section", description = "d", organization_id = organizationId });
+        var track = await Add("api/track", new { name = "Chat Track", school_id = gateways.SchoolId });
+        var group = await Add("api/group", new { name = "Chat Group", section_id = section, track_id = track, level = 1, capacity = 30, description = "d" });
+        var discipline = await Add("api/discipline", new { name = "Botany", sessions_per_week = 3, group_id = group, courses = new[] { new { name = "Botany", weight = 2, group_id = group } } });
+        var activity = await Add("api/activity", new { name = "Lesson", school_id = gateways.SchoolId });
+        var schedule = await Add("api/schedule", new { discipline_id = discipline, activity_id = activity, r_rule = new { freq = "Weekly", by_day = new[] { "Monday" }, start_on = "2026-12-14T00:00:00Z", ends_on = "2026-12-31T00:00:00Z", start_at = "2026-12-14T08:00:00Z", ends_at = "2026-12-14T10:00:00Z" } });
+        var chat = await Add("api/chat", new { membership = new { entity = "Schedule", entity_id = schedule, action = "Add" } });
+
+        await Add("api/message", new { chat_id = chat, text = "Bring your herbarium" });
+        foreach (var url in new[] { $"api/messages?chat_id={chat}", $"api/chat/messages/{chat}" })
+            Assert.Contains("\"text\":\"Bring your herbarium\"", await owner.GetStringAsync(url));
+        Assert.Contains($"\"id\":\"{chat}\"", await owner.GetStringAsync("api/chats"));
+        Assert.Contains($"\"id\":\"{chat}\"", await owner.GetStringAsync($"api/chat/chat_by_id/{chat}"));
+
+        using var outsider = (await SignUp(owner.BaseAddress!, "outsider")).Client;
+        Assert.Equal(HttpStatusCode.Forbidden, (await outsider.PostAsJsonAsync("api/message", new { chat_id = chat, text = "Hi" })).StatusCode);
+        Assert.Equal(HttpStatusCode.Forbidden, (await outsider.GetAsync($"api/messages?chat_id={chat}")).StatusCode);
+    }
+
+    [Fact]
     public async Task Chats_need_a_parent_entity_and_messages_a_text()
     {
         using var client = await SignedIn("chat");
@@ -107,6 +160,9 @@ public class CommunicationTests(ServerFixture server, CommunicationTests.Gateway
         Assert.Equal("", read.GetProperty("password").GetString());
         Assert.Equal("smtp.SendGrid.com", read.GetProperty("server").GetString());
         Assert.False(IsDefault(read));
+        var patch = new StringContent("[{\"op\":\"replace\",\"path\":\"/name\",\"value\":\"Renamed\"}]", System.Text.Encoding.UTF8, "application/json-patch+json");
+        Assert.Equal(HttpStatusCode.OK, (await client.PatchAsync($"api/provider?id={first}", patch)).StatusCode);
+        Assert.Equal("Renamed", (await Get(first)).GetProperty("name").GetString());
 
         Assert.Equal(HttpStatusCode.OK, (await client.GetAsync($"api/provider/set_default?providerId={second}")).StatusCode);
         Assert.True(IsDefault(await Get(second)));
@@ -136,6 +192,21 @@ public class CommunicationTests(ServerFixture server, CommunicationTests.Gateway
         // The job runner starts pulling half a minute after the server (JobsSetting.StartupWait in Development).
         var sent = await Eventually(() => gateways.Read("emails"), e => e.Any(v => v.GetProperty("to").GetString() == email), 180);
         Assert.Equal("infobip", sent.Single(e => e.GetProperty("to").GetString() == email).GetProperty("gateway").GetString());
+    }
+
+    [Fact]
+    public async Task An_added_staff_member_is_emailed_an_invitation_listed_in_the_accounts_delivery_items()
+    {
+        var (owner, organizationId) = await Owner();
+        var email = $"staff-{Guid.NewGuid():N}@example.org";
+        var staff = await owner.PostAsJsonAsync("api/staff", new { organization_id = organizationId, account = new { email, first_name = "Ema", last_name = "Staff" } });
+        Assert.Equal(HttpStatusCode.Created, staff.StatusCode);
+        var accountId = (await staff.Content.ReadFromJsonAsync<JsonElement>()).GetProperty("account_id").GetString();
+
+        var sent = await Eventually(() => gateways.Read("emails"), e => e.Any(v => v.GetProperty("to").GetString() == email), 180);
+        Assert.Contains("Comm School", sent.Single(e => e.GetProperty("to").GetString() == email).GetProperty("subject").GetString());
+        var items = await owner.GetStringAsync($"api/delivery_items?account_id={accountId}");
+        Assert.Contains("\"template\":\"PasswordReset\"", items);
     }
 
     [Fact]
@@ -291,6 +362,8 @@ public class CommunicationTests(ServerFixture server, CommunicationTests.Gateway
         readonly HttpClient _client = new();
         readonly string _data = Directory.CreateTempSubdirectory("galneTra-comm").FullName;
         public Uri BaseAddress { get; private set; } = null!;
+        /// <summary>The school whose organization is the owner's (the root).</summary>
+        public string SchoolId { get; private set; } = null!;
 
         public Uri At(string path) => new(BaseAddress, path);
 
@@ -318,9 +391,11 @@ public class CommunicationTests(ServerFixture server, CommunicationTests.Gateway
             Assert.Equal(HttpStatusCode.OK, ready);
 
             var (owner, _) = await tests.SignUp(url, "owner");
-            var organization = await owner.PostAsJsonAsync("api/organization", new { name = "Comm School" });
-            Assert.Equal(HttpStatusCode.Created, organization.StatusCode);
-            return (owner, long.Parse((await organization.Content.ReadFromJsonAsync<JsonElement>()).GetProperty("id").GetString()!));
+            var school = await owner.PostAsJsonAsync("api/school", new { academy = "Academy", organization = new { name = "Comm School", description = "d" } });
+            Assert.Equal(HttpStatusCode.Created, school.StatusCode);
+            var created = await school.Content.ReadFromJsonAsync<JsonElement>();
+            SchoolId = created.GetProperty("id").GetString()!;
+            return (owner, long.Parse(created.GetProperty("organization_id").GetString()!));
         }
 
         public async Task InitializeAsync()
