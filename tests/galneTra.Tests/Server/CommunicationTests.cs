@@ -3,6 +3,7 @@ using System.Net;
 using System.Net.Http.Headers;
 using System.Net.Http.Json;
 using System.Text.Json;
+using galneTra.App.Sdk.Communication;
 using galneTra.Communication.Mailer.Vendors;
 using galneTra.Communication.SMS;
 using galneTra.Communication.SMS.Vendors.Africa;
@@ -11,6 +12,7 @@ using galneTra.Platform.Models.Geo;
 using galneTra.Platform.Standard.Constructs.Types;
 using galneTra.Platform.Standard.Culture;
 using galneTra.Platform.Standard.Http;
+using galneTra.Platform.Standard.Models.Identifier;
 using galneTra.Platform.Standard.Models.Definition.Entities;
 using galneTra.Platform.Standard.Models.Processing;
 using galneTra.Platform.Standard.Models.Settings;
@@ -119,10 +121,15 @@ public class CommunicationTests(ServerFixture server, CommunicationTests.Gateway
         var chat = await Add("api/chat", new { membership = new { entity = "Schedule", entity_id = schedule, action = "Add" } });
 
         await Add("api/message", new { chat_id = chat, text = "Bring your herbarium" });
-        foreach (var url in new[] { $"api/messages?chat_id={chat}", $"api/chat/messages/{chat}" })
-            Assert.Contains("\"text\":\"Bring your herbarium\"", await owner.GetStringAsync(url));
-        Assert.Contains($"\"id\":\"{chat}\"", await owner.GetStringAsync("api/chats"));
-        Assert.Contains($"\"id\":\"{chat}\"", await owner.GetStringAsync($"api/chat/chat_by_id/{chat}"));
+        // Read back through the desktop's SDK clients (007), as its chat views and schedule view call them.
+        var options = new Settings().JsonSetting;
+        var sdk = new ResilientHttpClient(new HttpClient { BaseAddress = new Uri(owner.BaseAddress!, "api/"), DefaultRequestHeaders = { Authorization = owner.DefaultRequestHeaders.Authorization } }, options);
+        var (chats, messages) = (new ChatClient(sdk, options), new MessageClient(sdk, options));
+        Id chatId = long.Parse(chat);
+        Assert.Equal("Bring your herbarium", (await chats.Messages(chatId).SingleAsync())!.Text);
+        Assert.Equal("Bring your herbarium", (await messages.Query(e => e.ChatId = chatId, e => e.Take = 100).SingleAsync())!.Text);
+        Assert.Contains(await chats.Query().ToListAsync(), e => e!.Id == chatId);
+        Assert.Equal(chatId, (await chats.ChatById(chatId)).Id);
 
         using var outsider = (await SignUp(owner.BaseAddress!, "outsider")).Client;
         Assert.Equal(HttpStatusCode.Forbidden, (await outsider.PostAsJsonAsync("api/message", new { chat_id = chat, text = "Hi" })).StatusCode);
