@@ -33,9 +33,9 @@ namespace galneTra.App.Sdk.Communication
         public IAsyncEnumerable<ChatModel> Query(params Action<QueryFilter>[] queryFilterFuncs) => Http.With(queryFilterFuncs).EnumerateAsync<ChatModel>(nameof(Query));
 
         /// <summary>
-        /// Marks a chat as seen by reusing the base ByIdAsync call, not a dedicated named
+        /// Marks a chat as seen by reusing the ChatById call, not a dedicated named
         /// operation.
         /// </summary>
-        public Task OnSeen(Id chatId) => ByIdAsync(chatId);
+        public Task OnSeen(Id chatId) => ChatById(chatId);
     }
 }

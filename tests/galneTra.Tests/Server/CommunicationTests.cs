@@ -130,6 +130,7 @@ public class CommunicationTests(ServerFixture server, CommunicationTests.Gateway
         Assert.Equal("Bring your herbarium", (await messages.Query(e => e.ChatId = chatId, e => e.Take = 100).SingleAsync())!.Text);
         Assert.Contains(await chats.Query().ToListAsync(), e => e!.Id == chatId);
         Assert.Equal(chatId, (await chats.ChatById(chatId)).Id);
+        await chats.OnSeen(chatId);
 
         using var outsider = (await SignUp(owner.BaseAddress!, "outsider")).Client;
         Assert.Equal(HttpStatusCode.Forbidden, (await outsider.PostAsJsonAsync("api/message", new { chat_id = chat, text = "Hi" })).StatusCode);
