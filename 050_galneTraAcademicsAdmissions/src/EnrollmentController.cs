@@ -68,6 +68,10 @@ public sealed partial class EnrollmentController : ApiController<Enrollment, Enr
 					var plan = await _repository.Of<GroupPaymentPlan>(true).Where(e => e.Id == entry.PlanId).Select(e => new { PlanId = e.PaymentPlan.Id, CampaignStart = e.PaymentPlan.Campaign.StartOn, CampaignEnd = e.PaymentPlan.Campaign.EndsOn }).FirstAsync(token);
 					var student = await _repository.Of<Student>(true).Where(s => s.Id == entry.StudentId).Select(s => new { s.Id, s.AccountBookId }).FirstAsync(token);
 					await _accountBooks.Subscribe(student.AccountBookId, plan.PlanId, plan.CampaignStart, plan.CampaignEnd, token).Throw();
+					// The student's own copy of each invoice of the plan, on the student's book: the student's dues are
+					// read there and the payments land there.
+					foreach (var invoice in await _repository.Of<galneTra.Platform.Models.Finance.Payments.Invoice>(true).Where(e => e.PaymentPlanId == plan.PlanId && e.ParentId == null && !e.Children.Any(v => v.AccountBookId == student.AccountBookId)).ToListAsync(token))
+						await _repository.Of<galneTra.Platform.Models.Finance.Payments.Invoice>(true).AddAsync(new galneTra.Platform.Models.Finance.Payments.Invoice { Name = invoice.Name, Description = invoice.Description, Footer = invoice.Footer, DueOn = invoice.DueOn, PaymentPlanId = invoice.PaymentPlanId, ParentId = invoice.Id, AccountBookId = student.AccountBookId.GetValueOrDefault(), Amount = new() { Value = invoice.Amount!.Value, Currency = invoice.Amount.Currency, Country = invoice.Amount.Country } }, token).Throw();
 				}
 
 				return Ok;
