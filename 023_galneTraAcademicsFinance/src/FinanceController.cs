@@ -48,9 +48,10 @@ public sealed partial class FinanceController : ApiController<Payment, PaymentMo
         return invoices;
     }
 
-    /// <summary>Loads the invoices with their book, plan and payments, the payments on their child invoices included.</summary>
+    /// <summary>Loads the invoices with their book, plan and payments, the payments on their child invoices included: a
+    /// plan's invoice once per student on the plan, as the student's copy (which takes the student's payments).</summary>
     static Task<List<Invoice>> LoadAsync(IQueryable<Invoice> invoices, CancellationToken token) => invoices
-        .Where(e => e.ParentId == null)
+        .Where(e => e.ParentId != null || e.PaymentPlanId == null)
         .Include(e => e.AccountBook)
         .Include(e => e.PaymentPlan)
         .Include(e => e.Installments)
