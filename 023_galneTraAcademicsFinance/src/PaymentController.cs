@@ -85,7 +85,7 @@ public abstract class PaymentController : galneTra.Platform.API.ApiController<
                 return Error(Lang.The_invoice_account_book_must_be_a_child_of_the_payment_account_book_);
             }
 
-            var item = await (from e in _repository.Of<Invoice>(true)
+            var item = await (from e in _repository.Of<Invoice>(true).Include(e => e.Installments).ThenInclude(e => e.AccountBook)
                               where e.ParentId == (invoice.ParentId ?? invoice.Id) && e.AccountBookId == targetAccountBook.Id
                               select e).FirstOrDefaultAsync(token);
 
@@ -110,7 +110,7 @@ public abstract class PaymentController : galneTra.Platform.API.ApiController<
             entry.Name = invoice.Name;
             entry.Description = $"{Lang.Invoice} {invoice.Name} {R.For.ToLower()} {targetAccountBook.Name}";
 
-            if (entry.Amount > invoice.Balance(targetAccountBook.Id, staffBook.Id))
+            if (entry.Amount > (item ?? invoice).Balance(targetAccountBook.Id, staffBook.Id))
             {
                 return Error(R.InstallmentService_Can_not_pay_more_than_fee_amount);
             }
