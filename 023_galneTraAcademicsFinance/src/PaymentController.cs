@@ -202,7 +202,7 @@ public abstract class PaymentController : galneTra.Platform.API.ApiController<
             AccountBookId = student.Item2,
             StartOn = queryFilter.StartOn,
             EndsOn = queryFilter.EndsOn
-        }).OrderBy(e => e.CreatedOn).ThenBy(e => e.Name))
+        }, null).OrderBy(e => e.CreatedOn).ThenBy(e => e.Name))
         {
             yield return new(payment.CreatedOn, (MoneyModel)payment.Amount);
         }
