@@ -122,13 +122,13 @@ public sealed partial class FinanceController
             .ToDictionary(g => g.Key, g => g.ToList());
 
         // Only payments whose invoice has a parent in one of the loaded payment plans are fetched.
-        // This covers every student in the organisation, and they are split per account book
-        // below.
+        // This covers every student in the organisation, and they are split per account book of
+        // their invoice (the student's copy, not the cashier's book that took them) below.
         var payments = await _repository.Of<Payment>(true)
             .Where(e => paymentPlanIds.Contains(e.Invoice.Parent.PaymentPlanId))
             .Select(e => new
             {
-                e.AccountBookId,
+                e.Invoice.AccountBookId,
                 e.InvoiceId,
                 Invoice = new { ParentId = e.Invoice.ParentId },
                 e.Amount
