@@ -54,7 +54,6 @@ public sealed partial class FinanceController : ApiController<Payment, PaymentMo
                         invoice.Installments = (await _finances.Payments(invoice.Id, student.AccountBookId, accountBookId, token)).Where(p => p.Amount.Value > 0).ToObservableHashSet();
 
                     var model = new InvoiceModel();
-                    Map(student, model);
                     model.AccountBookName = student.Account.FullName;
                     model.EntityNumber = student.Number;
                     model.PhoneNumber = student.Account.Address?.Phone;
