@@ -105,6 +105,10 @@ public partial class PaymentTransferController : ApiController<PaymentTransfer, 
 			await _repository.Of<Operation>().AddAsync(operation, token).Throw();
 			await _repository.Of<PaymentTransfer>().Update(entry).Set(e => e.OperationId, operation.Id).SaveAsync(token);
 
+			// The list shows the transfers its reader holds a read right on: both sides of the transfer get one.
+			foreach (var notification in operation.Notifications)
+				await _authz.Grant(entry, notification.AccountId, EntityAction.Read, token).Throw();
+
 			var targetAccount = await _repository.Of<AccountBook>().FirstAsync(entry.TargetId, token);
 			// A creator who can already write to the target book approves the transfer at once and
 			// does not wait for the other side.
