@@ -91,7 +91,7 @@ public class GroupPaymentPlanController(FinanceService finances, Platform.Standa
         return await this.OkAsync();
     });
 
-    public Task<GroupPaymentPlanModel> Get(Id id, CancellationToken token) => GetAsync<GroupPaymentPlanModel>(id);
+    public Task<GroupPaymentPlanModel> Get(Id id, CancellationToken token) => GetAsync<GroupPaymentPlanModel>(id, e => e.Include(v => v.PaymentPlan).ThenInclude(v => v.Invoices.Where(i => i.ParentId == null)).Include(v => v.Group).ThenInclude(v => v.Enrollments));
 
     [HttpGet("{id}/{groupId}/{campaignId}")]
     public async Task<GroupPaymentPlanModel> Get(Id id, [FromRoute] Id groupId, [FromRoute] Id campaignId, CancellationToken token) => await GetAsync<GroupPaymentPlanModel>(id);
@@ -196,7 +196,7 @@ public class GroupPaymentPlanController(FinanceService finances, Platform.Standa
         long? groupId = queryFilter.GroupId, campaignId = queryFilter.CampaignId;
         await foreach (var model in base.Query(queryFilter,
                            e => e.DeletedOn == null && (groupId == null || e.GroupId == groupId) && (campaignId == null || e.PaymentPlan.CampaignId == campaignId),
-                           e => e.Include(v => v.PaymentPlan).Include(v => v.Group)).WithCancellation(token))
+                           e => e.Include(v => v.PaymentPlan).ThenInclude(v => v.Invoices.Where(i => i.ParentId == null)).Include(v => v.Group).ThenInclude(v => v.Enrollments)).WithCancellation(token))
             yield return model;
     }
 }
