@@ -177,6 +177,14 @@ namespace galneTra.Academics.Finance
                 if (entry.Amount < 0) { entry.Amount = Money.Zero; }
 
                 return Ok;
+            }, async entry =>
+            {
+                // A plan's invoice added after students were enrolled on the plan: each of them gets a copy on their book,
+                // as the enrollment gives them.
+                foreach (var accountBookId in await _repository.Of<galneTra.Academics.Models.Groups.Enrollment>(true).Where(e => entry.PaymentPlanId != null && e.Status == galneTra.Academics.ViewModels.Studies.Enums.EnrollmentStatus.Accepted && e.Plan!.PaymentPlanId == entry.PaymentPlanId).Select(e => e.Student.AccountBookId).Distinct().ToListAsync(token))
+                    await _repository.Of<Invoice>(true).AddAsync(new Invoice { Name = entry.Name, Description = entry.Description, Footer = entry.Footer, DueOn = entry.DueOn, PaymentPlanId = entry.PaymentPlanId, ParentId = entry.Id, AccountBookId = accountBookId.GetValueOrDefault(), Amount = new() { Value = entry.Amount!.Value, Currency = entry.Amount.Currency, Country = entry.Amount.Country } }, token).Throw();
+
+                return Ok;
             });
         }
 
@@ -230,6 +238,9 @@ namespace galneTra.Academics.Finance
                 {
                     return Error(string.Format(galneTra.Academics.ViewModels.Resources.R.FeesService_Depending__0_s_should_be_deleted_before_deleting__1_, typeof(Payment).Kind().GetName().Pluralize(true)?.ToLower(), typeof(Invoice).Kind().GetName().ToLower()));
                 }
+
+                // The students' unpaid copies of a plan's invoice go with it.
+                await _repository.Of<Invoice>(true).Where(e => e.ParentId == entry.Id && !e.Installments.Any()).ExecuteUpdateAsync(s => s.SetProperty(e => e.DeletedOn, DateTimeOffset.UtcNow), token);
 
                 return Ok;
             });
