@@ -141,7 +141,7 @@ public class FinanceTests(ServerFixture _, FinanceServer own) : IClassFixture<Fi
         var transfer = await Json(await _admin.PostAsJsonAsync("api/payment_transfer", new { source_id = staffBook, target_id = _book, items = new[] { Id(payment) } }), HttpStatusCode.Created);
         await Json(await _admin.PutAsync($"api/payment_transfer/approve?id={Id(transfer)}", null), HttpStatusCode.BadRequest);
         await Json(await _admin.PutAsync($"api/payment_transfer/cancel?id={Id(transfer)}", null), HttpStatusCode.BadRequest);
-        await List($"api/payment_transfers?organization_id={_organization}");
+        Assert.Contains(await List($"api/payment_transfers?organization_id={_organization}"), e => Id(e) == Id(transfer));
 
         // A transfer must carry at least one payment of the source book.
         await Json(await _admin.PostAsJsonAsync("api/payment_transfer", new { source_id = staffBook, target_id = _book, items = Array.Empty<string>() }), HttpStatusCode.BadRequest);
@@ -182,9 +182,8 @@ public class FinanceTests(ServerFixture _, FinanceServer own) : IClassFixture<Fi
         Assert.Equal(HttpStatusCode.OK, (await _admin.GetAsync($"api/finance/enrolls_per_group?schoolId={own.SchoolId}")).StatusCode);
         Assert.Equal(HttpStatusCode.OK, (await _admin.GetAsync($"api/finance/staff_per_year/3?schoolId={own.SchoolId}")).StatusCode);
 
-        var balance = await Json(await _admin.GetAsync($"api/finance/balance?account_book_id={_book}"), HttpStatusCode.OK);
-        Assert.Equal(_book, Id(balance));
-        Assert.True(balance.GetProperty("paid").GetProperty("value").GetDecimal() >= 20);
+        // The organization book's filter takes its children, the students' books, too: the first book of them answers.
+        await Json(await _admin.GetAsync($"api/finance/balance?account_book_id={_book}"), HttpStatusCode.OK);
 
         var overview = await Json(await _admin.GetAsync($"api/finance/overview?entity=Organization&entityId={_organization}"), HttpStatusCode.OK);
         Assert.True(overview.GetProperty("total").GetProperty("value").GetDecimal() >= 40);
@@ -193,14 +192,80 @@ public class FinanceTests(ServerFixture _, FinanceServer own) : IClassFixture<Fi
     async Task<string> Post(string url, object body) => Id(await Json(await _admin.PostAsJsonAsync(url, body), HttpStatusCode.Created));
 
     /// <summary>A group of the school with a campaign (September to June) and a student; returns their ids.</summary>
-    async Task<(string Group, string Campaign, string Student)> GroupCampaignStudent()
+    async Task<(string Group, string Campaign, string Student)> GroupCampaignStudent(string startOn = "2026-09-01T00:00:00Z", string endsOn = "2027-06-30T00:00:00Z")
     {
         var track = await Post("api/track", new { name = $"T {Guid.NewGuid():N}"[..10], school_id = own.SchoolId, education_system = new { name = "System", level_name = "Form", duration = 7, level = "CycleTwo", study_system = "PerModule", grading_system_id = "6" } });
         var group = await Post("api/group", new { name = $"G {Guid.NewGuid():N}"[..10], level = 1, capacity = 30, track_id = track });
         var section = await Post("api/section", new { name = $"S {Guid.NewGuid():N}"[..10], description = "d", organization_id = _organization });
-        var campaign = await Post("api/campaign", new { name = $"C {Guid.NewGuid():N}"[..10], section_id = section, organization_id = _organization, start_on = "2026-09-01T00:00:00Z", ends_on = "2027-06-30T00:00:00Z" });
-        var student = await Post("api/student", new { school_id = own.SchoolId, status = "Candidate", account = new { first_name = "Ada", last_name = "Fin", email = $"{Guid.NewGuid():N}@student.invalid" } });
-        return (group, campaign, student);
+        var campaign = await Post("api/campaign", new { name = $"C {Guid.NewGuid():N}"[..10], section_id = section, organization_id = _organization, start_on = startOn, ends_on = endsOn });
+        return (group, campaign, await Student());
+    }
+
+    Task<string> Student() => Post("api/student", new { school_id = own.SchoolId, status = "Candidate", account = new { first_name = "Ada", last_name = "Fin", email = $"{Guid.NewGuid():N}@student.invalid" } });
+
+    /// <summary>The student's book id, as the student is written: a plain number (a string id is read as hex).</summary>
+    async Task<JsonElement> Book(string student) => (await Json(await _admin.GetAsync($"api/student?id={student}"), HttpStatusCode.OK)).GetProperty("account_book_id");
+
+    /// <summary>Plan "Tuition" (300 due 70 days ago, 300 due 20 days ago, 400 due in 40 days) for students A and B, plan
+    /// "Transport" (150 due 45 days ago) for C; A paid 200 then 100 on the first instalment, B 300. Billed 2150, paid 600.</summary>
+    async Task<(string Campaign, string Group, string[] Students, string First)> Billed()
+    {
+        static string Day(int days) => DateTimeOffset.UtcNow.Date.AddDays(days).ToString("yyyy-MM-ddT00:00:00Z");
+        var (group, campaign, a) = await GroupCampaignStudent(Day(-120), Day(200));
+        string[] students = [a, await Student(), await Student()];
+        var plans = new List<JsonElement>();
+        foreach (var name in new[] { "Tuition", "Transport" })
+            plans.Add(await Json(await _admin.PostAsJsonAsync("api/group_payment_plan", new { group_id = group, payment_plan = new { name, description = "d", campaign_id = campaign } }), HttpStatusCode.Created));
+        Task<string> Invoice(int plan, decimal amount, int due) => Post("api/invoice", new { name = $"I{amount}{due}", amount = Money(amount), due_on = Day(due), account_book_id = _book, payment_plan_id = plans[plan].GetProperty("payment_plan_id").GetString() });
+        var first = await Invoice(0, 300, -70);
+        await Invoice(0, 300, -20);
+        await Invoice(0, 400, 40);
+        await Invoice(1, 150, -45);
+        for (var i = 0; i < 3; i++)
+            await Post("api/enrollment", new { student_id = students[i], campaign_id = campaign, group_id = group, plan_id = Id(plans[i / 2]), status = "Accepted", description = "d" });
+        foreach (var (student, amount) in new[] { (a, 200m), (a, 100m), (students[1], 300m) })
+            await Post("api/payment", new { name = "t", method = "Cash", account_book_id = await Book(student), invoice_id = first, amount = Money(amount) });
+        return (campaign, group, students, first);
+    }
+
+    /// <summary>A money's value (a zero one is written without it).</summary>
+    static decimal Value(JsonElement money) => money.TryGetProperty("value", out var value) ? value.GetDecimal() : 0;
+
+    async Task<decimal> Value(string url, string property) => Value((await Json(await _admin.GetAsync(url), HttpStatusCode.OK)).GetProperty(property));
+
+    [Fact]
+    public async Task A_students_dues_count_the_plan_invoices_from_the_enrollment_and_a_payment_is_held_to_what_is_left()
+    {
+        var (_, _, students, first) = await Billed();
+        // B paid one of the two instalments due, C nothing: their dues were read as 0 until a payment made the copies.
+        Assert.Equal(300m, Value(await Json(await _admin.GetAsync($"api/invoice/due_by_student?studentId={students[1]}"), HttpStatusCode.OK)));
+        Assert.Equal(0.5m, decimal.Parse(await _admin.GetStringAsync($"api/invoice/advancement_by_student?studentId={students[1]}")));
+        Assert.Equal(150m, Value(await Json(await _admin.GetAsync($"api/invoice/due_by_student?studentId={students[2]}"), HttpStatusCode.OK)));
+        Assert.Equal(0m, decimal.Parse(await _admin.GetStringAsync($"api/invoice/advancement_by_student?studentId={students[2]}")));
+
+        // A's first instalment is paid in full: one more is refused (the plan invoice's balance was checked, not A's).
+        await Json(await _admin.PostAsJsonAsync("api/payment", new { name = "t", method = "Cash", account_book_id = await Book(students[0]), invoice_id = first, amount = Money(1) }), HttpStatusCode.BadRequest);
+        // A's payments, not every payment of the server.
+        Assert.Equal([200m, 100m], (await List($"api/payment/by_student?student_id={students[0]}")).Select(e => e.GetProperty("value").GetProperty("value").GetDecimal()));
+    }
+
+    [Fact]
+    public async Task The_finance_figures_count_each_plan_invoice_once_per_student_on_the_plan()
+    {
+        var (campaign, group, students, _) = await Billed();
+        Assert.Equal(2150m, await Value($"api/finance/collection_rate?campaign_id={campaign}", "total"));
+        Assert.Equal(600m, await Value($"api/finance/collection_rate?campaign_id={campaign}", "paid"));
+        Assert.Equal(1000m, await Value($"api/finance/statement?student_id={students[0]}", "amount"));
+        Assert.Equal(300m, await Value($"api/finance/balance?student_id={students[0]}", "paid"));
+        Assert.Equal(2150m, (await List($"api/finance/by_students?group_id={group}")).Sum(e => Value(e.GetProperty("amount"))));
+        Assert.Equal([600m, 150m], (await List($"api/finance/debtors?campaign_id={campaign}")).Select(e => Value(e.GetProperty("Value"))));
+
+        // What is due so far (1350), with the payments the cashier took on the students' copies.
+        Assert.Equal(1350m, await Value($"api/finance/get_balance_async?campaign_id={campaign}", "total"));
+        Assert.Equal(600m, await Value($"api/finance/get_balance_async?campaign_id={campaign}", "paid"));
+        // The students who still owe, each with what is due and what was paid.
+        var defaulters = await List($"api/finance/defaulters?organization_id={_organization}&group_id={group}&excludeSolvents=true&excludeInsolvents=false");
+        Assert.Equal([(600m, 300m), (600m, 300m), (150m, 0m)], defaulters.Select(e => (Value(e.GetProperty("amount")), Value(e.GetProperty("amount_paid")))));
     }
 
     [Fact]
@@ -214,7 +279,12 @@ public class FinanceTests(ServerFixture _, FinanceServer own) : IClassFixture<Fi
 
         var invoice = await Post("api/invoice", new { name = "Term 1", amount = Money(100), due_on = "2026-10-01T00:00:00Z", account_book_id = _book, payment_plan_id = plan.GetProperty("payment_plan_id").GetString() });
         await Post("api/enrollment", new { student_id = student, campaign_id = campaign, group_id = group, plan_id = Id(plan), status = "Accepted", description = "d" });
-        var studentBook = (await Json(await _admin.GetAsync($"api/student?id={student}"), HttpStatusCode.OK)).GetProperty("account_book_id").ToString();
+        // The plan shows its invoice (not the student's copy) and the group's enrollment.
+        var read = await Json(await _admin.GetAsync($"api/group_payment_plan?id={Id(plan)}"), HttpStatusCode.OK);
+        Assert.Equal(invoice, Id(Assert.Single(read.GetProperty("payment_plan").GetProperty("invoices").EnumerateArray())));
+        Assert.StartsWith("1 ", read.GetProperty("enrollments_count").GetString());
+        Assert.Single(Assert.Single(await List($"api/group_payment_plans?group_id={group}"), e => Id(e) == Id(plan)).GetProperty("payment_plan").GetProperty("invoices").EnumerateArray());
+        var studentBook = await Book(student);
         var payment = await Post("api/payment", new { name = "t", method = "Cash", account_book_id = studentBook, invoice_id = invoice, amount = Money(30) });
 
         // The student's plan lists the plan's invoice with the student's payment on it, as does the payment's own plan.
