@@ -91,6 +91,7 @@ public partial class App : Application
                     .AddSingleton(Settings)
                     .AddSingleton<galneTra.Platform.Standard.Models.Settings.Settings>(Settings)
                     .AddSingleton<JsonSerializerOptions>(Settings.JsonSetting)
+                    .AddTransient<Factory>()
                     .AddMemoryCache()
                     .AddResilientHttpClient(setting => setting.OnHttpRequestException = e => e.Log());
                 services.AddHttpClient<ResilientHttpClient>(client =>
@@ -99,7 +100,7 @@ public partial class App : Application
                     client.BaseAddress = new Uri(Settings.ServerEndpoint?.Uri ?? Settings.LocalServerUri, "api/");
                     if (Settings.Workspace.Account?.Token is { Length: > 0 } token)
                         client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", token);
-                });
+                }).AddHttpMessageHandler(() => new TokenHandler());
                 services
                     .AddSdk()
                     .AddRealtime(() => new Uri(Settings.ServerEndpoint?.Uri ?? Settings.LocalServerUri, "/Events"),
@@ -111,6 +112,17 @@ public partial class App : Application
     }
 
     public static void RestartHost() => _ = RestartHostAsync();
+
+    /// <summary>Sends the signed-in account's token with each request, so a sign-in keeps the host (and the local server).</summary>
+    private sealed class TokenHandler : DelegatingHandler
+    {
+        protected override Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
+        {
+            if (Settings.Workspace.Account?.Token is { Length: > 0 } token)
+                request.Headers.Authorization = new AuthenticationHeaderValue("Bearer", token);
+            return base.SendAsync(request, cancellationToken);
+        }
+    }
 
     public static async Task RestartHostAsync()
     {
@@ -151,10 +163,13 @@ public partial class App : Application
         if (token is not null)
         {
             Settings.Workspace.Account = new AccountModel { Email = email, Token = token };
-            await RestartHostAsync();
-            // The change notices of the server (OperationHub, App.On) arrive through the notification stream.
-            try { await Get<NotificationClient>().StartAsync(CancellationToken.None); }
-            catch (Exception e) { e.Log(); }
+            // The change notices of the server (OperationHub, App.On) arrive through the notification stream, which
+            // runs for as long as it is connected.
+            _ = Task.Run(async () =>
+            {
+                try { await Get<NotificationClient>().StartAsync(CancellationToken.None); }
+                catch (Exception e) { e.Log(); }
+            });
         }
 
         var previous = Settings.Workspace.Account;
@@ -284,7 +299,7 @@ public partial class App : Application
     {
         var field = new StringSchema { Name = question, Value = value };
         var dialog = new MaterialDialog { Title = title, Message = message, Form = new MaterialForm { field } };
-        if (await Current.Dispatcher.Invoke(() => dialog.Show("RootDialog", positiveAction, cancel ?? R.CANCEL)))
+        if (await Current.Dispatcher.Invoke(() => dialog.Show(FreeDialog, positiveAction, cancel ?? R.CANCEL)))
             onAccept?.Invoke(field.Value);
         else if (onCancel is not null)
             await onCancel();
@@ -296,9 +311,12 @@ public partial class App : Application
     {
         if (title is not null)
             dialog.Title = title;
-        if (await Current.Dispatcher.Invoke(() => dialog.Show("RootDialog", positiveAction, cancel)))
+        if (await Current.Dispatcher.Invoke(() => dialog.Show(FreeDialog, positiveAction, cancel)))
             onAccept?.Invoke(dialog.Form);
     }
+
+    /// <summary>The dialog host free to show a dialog: the second one, drawn above the first, while the first is busy.</summary>
+    private static string FreeDialog => Main?._dialog.IsOpen == true ? "RootDialog2" : "RootDialog";
 
     public static Task CloseForm(object form = null, object result = null)
     {
@@ -324,7 +342,9 @@ public partial class App : Application
 
     public static async Task ShowAlert(string message, Action onClosed = null)
     {
-        await Current.Dispatcher.Invoke(() => new MaterialDialog { Message = message }.Show("RootDialog", R.Close_));
+        // With both dialog hosts busy (a form above a form), the message goes by as a toast.
+        await Current.Dispatcher.Invoke(() => Main?._dialog2.IsOpen == true ? ShowToast(message)
+            : new MaterialDialog { Message = message }.Show(FreeDialog, R.Close_));
         onClosed?.Invoke();
     }
 
@@ -371,7 +391,7 @@ public partial class App : Application
         string noLabel = null, Func<Task> onNo = null)
     {
         var dialog = new MaterialDialog { Title = title, Message = message };
-        if (await Current.Dispatcher.Invoke(() => dialog.Show("RootDialog", yesLabel ?? R.Continue.ToUpper(), noLabel ?? R.CANCEL)))
+        if (await Current.Dispatcher.Invoke(() => dialog.Show(FreeDialog, yesLabel ?? R.Continue.ToUpper(), noLabel ?? R.CANCEL)))
         {
             if (onYes is not null) await onYes();
         }

@@ -180,7 +180,9 @@ public partial class LoginView : IViewFor, IActivatableView, IDisposable
         {
             var msg = (R.To_secure_your_data_ + R.Create_your_first_account).Humanize() + Environment.NewLine +
                                      R.All_your_data_is_saved_on_this_computer;
-            return App.ShowForm(new AddAccount(message: msg), async _ => { WpfLogger.TrackEvent(this, "FirstAccount" , ("Email", ((AccountCreateForm)App.Settings.Workspace.Account)?.Email),("AccountName", ((AccountCreateForm)App.Settings.Workspace.Account)?.Email)); }, false, isDefaultDescription: false);
+            return App.ShowForm(new AddAccount(message: msg), async _ => { WpfLogger.TrackEvent(this, "FirstAccount" , ("Email", ((AccountCreateForm)App.Settings.Workspace.Account)?.Email),("AccountName", ((AccountCreateForm)App.Settings.Workspace.Account)?.Email));
+                // The polling ended once the server was ready: one more pass reads the new account, so login signs in.
+                UpdateServerStatus(); }, false, isDefaultDescription: false);
         });
     }
 
