@@ -169,17 +169,17 @@ public partial class ControlState : UserControl
 	private static void LoadIllustration(ControlState state, UxIllustration illustration)
 	{
 		// Default image used by EmptyState, ErrorState and NotFoundState.
-		var imagePath = "pack://application:,,,/galneTra;component/Assets/Icons/empty_state.png";
+		var imagePath = "pack://application:,,,/galneTra.UI.Desktop;component/Assets/Icons/empty_state.png";
 
 		switch (illustration)
 		{
 			case UxIllustration.NoStudentState:
-				imagePath = "pack://application:,,,/galneTra;component/Assets/Defaults/Student.png";
+				imagePath = "pack://application:,,,/galneTra.UI.Desktop;component/Assets/Defaults/Student.png";
 				// The jump reuses the loading code below with the overridden path.
 				goto case UxIllustration.EmptyState;
 
 			case UxIllustration.EmptySchedule:
-				imagePath = "pack://application:,,,/galneTra;component/Assets/icons/empty_schedule.png";
+				imagePath = "pack://application:,,,/galneTra.UI.Desktop;component/Assets/Icons/empty_schedule.png";
 				goto case UxIllustration.EmptyState;
 
 			case UxIllustration.EmptyState:

@@ -412,7 +412,7 @@ namespace galneTra.UI.Desktop.Shared.Components.Controls
 
         private static Style LoadStyle()
         {
-            var rd = new ResourceDictionary { Source = new Uri("pack://application:,,,/Shared/Components/Controls/OrderableListBoxItemStyle.xaml", UriKind.Absolute) };
+            var rd = new ResourceDictionary { Source = new Uri("pack://application:,,,/Components/Controls/OrderableListBoxItemStyle.xaml", UriKind.Absolute) };
             return (Style)rd[typeof(OrderableListBoxItem)];
         }
 

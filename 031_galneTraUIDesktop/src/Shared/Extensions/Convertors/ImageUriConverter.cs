@@ -42,9 +42,9 @@ public class ImageUriConverter : MarkupExtension, IMultiValueConverter, IValueCo
 			// Assets/Defaults/<Kind.Kind()>.png, so a new Kind needs a matching asset file.
 			if (!(Kind.Name == "SchoolModel"))
 			{
-				return new BitmapImage(new Uri($"pack://application:,,,/galneTra;component/Assets/Defaults/{Kind.Kind()}.png"));
+				return new BitmapImage(new Uri($"pack://application:,,,/galneTra.UI.Desktop;component/Assets/Defaults/{Kind.Kind()}.png"));
 			}
-			return new BitmapImage(new Uri("pack://application:,,,/galneTra;component/Assets/Icons/mainicon.png"));
+			return new BitmapImage(new Uri("pack://application:,,,/galneTra.UI.Desktop;component/Assets/Icons/mainicon.png"));
 		}
 	}
 
