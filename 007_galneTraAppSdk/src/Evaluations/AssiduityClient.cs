@@ -83,9 +83,8 @@ namespace galneTra.App.Sdk.Evaluations
         public Task<int> DisciplineAbsentCount(Id accountId, params Action<QueryFilter>[] queryFilterFuncs) => Http.To(accountId).With(queryFilterFuncs).GetAsync<int>(nameof(DisciplineAbsentCount));
 
         /// <summary>
-        /// Sends the same name as the parameterless DisciplineTardinessCount, scoped by
-        /// To(accountId).
+        /// The server names the account's count DisciplineTardinessCountDiscipline, scoped by To(accountId).
         /// </summary>
-        public Task<int> DisciplineTardinessCount(Id accountId, params Action<QueryFilter>[] queryFilterFuncs) => Http.To(accountId).With(queryFilterFuncs).GetAsync<int>(nameof(DisciplineTardinessCount));
+        public Task<int> DisciplineTardinessCount(Id accountId, params Action<QueryFilter>[] queryFilterFuncs) => Http.To(accountId).With(queryFilterFuncs).GetAsync<int>("DisciplineTardinessCountDiscipline");
     }
 }

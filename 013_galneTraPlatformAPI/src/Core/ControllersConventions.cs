@@ -8,6 +8,7 @@ using Microsoft.AspNetCore.Mvc.Routing;
 using Microsoft.AspNetCore.Routing;
 using galneTra.Platform.Standard.Constructs.API;
 using galneTra.Platform.Standard.Extensions;
+using galneTra.Platform.Standard.Models.Identifier;
 using System.Linq;
 
 namespace galneTra.Platform.API.Core;
@@ -177,9 +178,20 @@ public class ControllersConventions : IControllerModelConvention
     /// </summary>
     private string ApplyParameters(IEnumerable<ParameterModel> parameters, string routeName)
     {
+        // An id is taken from the query as before, or from an optional path segment after the others, where the
+        // clients (the SDK's To(id)) send it.
+        var idSegments = string.Empty;
         foreach (var parameter in parameters)
         {
             var bindingSourceAttribute = parameter.Attributes.OfType<IBindingSourceMetadata>().FirstOrDefault();
+            if (bindingSourceAttribute == null && (parameter.ParameterType == typeof(Id) || parameter.ParameterType == typeof(Id?)))
+            {
+                idSegments += $"/{{{parameter.ParameterName}?}}";
+                parameter.BindingInfo ??= new BindingInfo();
+                parameter.BindingInfo.BindingSource = BindingSource.ModelBinding;
+                continue;
+            }
+
             if (bindingSourceAttribute != null || !parameter.ParameterType.IsPrimitive)
             {
                 continue;
@@ -205,7 +217,7 @@ public class ControllersConventions : IControllerModelConvention
             }
         }
 
-        return routeName;
+        return string.IsNullOrEmpty(routeName) ? idSegments.TrimStart('/') : routeName + idSegments;
     }
 
     /// <summary>
