@@ -48,6 +48,11 @@ Task<IActionResult> ProcessEntry
 	return Task.FromResult( Ok );
 }
 
+public
+Task<IActionResult> Delete
+( Id id, CancellationToken token ) =>
+	DeleteAsync( id );
+
 public async
 IAsyncEnumerable<DateSpanModel> Query
 ( [FromQuery] QueryFilter queryFilter,

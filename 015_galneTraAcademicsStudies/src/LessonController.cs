@@ -41,4 +41,16 @@ public class LessonController(Factory factory) : ApiController<Lesson, LessonMod
     public Task<IActionResult> Delete(Id id, CancellationToken token) => DeleteAsync(id);
 
     public Task<LessonModel> Get(Id id, CancellationToken token) => GetAsync<LessonModel>(id);
+
+    /// <summary>The lessons of a discipline in a campaign, among those the caller may read.</summary>
+    public async IAsyncEnumerable<LessonModel> Query([FromQuery] galneTra.Academics.ViewModels.QueryFilter queryFilter,
+        [System.Runtime.CompilerServices.EnumeratorCancellation] CancellationToken token)
+    {
+        long? disciplineId = queryFilter.DisciplineId?.Value, campaignId = queryFilter.CampaignId?.Value;
+        await foreach (var item in Query<galneTra.Platform.Standard.Models.SearchFilter<Lesson>>(new(queryFilter)
+                       {
+                           FilterBy = e => (disciplineId == null || e.DisciplineId == disciplineId) && (campaignId == null || e.CampaignId == campaignId)
+                       }).WithCancellation(token))
+            yield return Map<LessonModel>(item);
+    }
 }

@@ -99,6 +99,15 @@ public class PaycheckController : ApiController<Paycheck, PaycheckModel, Paychec
     public Task<PaycheckModel> Get(Id id,CancellationToken token)
         => GetAsync<PaycheckModel>(id);
 
+    /// <summary>A staff member's paychecks, among those the caller may read.</summary>
+    public async IAsyncEnumerable<PaycheckModel> All([FromQuery] galneTra.Academics.ViewModels.QueryFilter queryFilter,
+        [System.Runtime.CompilerServices.EnumeratorCancellation] CancellationToken token)
+    {
+        long? staffId = queryFilter.StaffId?.Value;
+        await foreach (var item in Query<galneTra.Platform.Standard.Models.SearchFilter<Paycheck>>(new(queryFilter) { FilterBy = e => staffId == null || e.StaffId == staffId }).WithCancellation(token))
+            yield return Map<PaycheckModel>(item);
+    }
+
     public Task<IActionResult> Delete(Id id, CancellationToken token)
         => DeleteAsync(id,
             async e => {

@@ -79,6 +79,15 @@ public class SalaryController(Factory factory, PayrollService payroll) : ApiCont
 
     public Task<SalaryModel> Get(Id id, CancellationToken token) => GetAsync<SalaryModel>(id);
 
+    /// <summary>A staff member's salaries, among those the caller may read.</summary>
+    public async IAsyncEnumerable<SalaryModel> All([FromQuery] galneTra.Academics.ViewModels.QueryFilter queryFilter,
+        [System.Runtime.CompilerServices.EnumeratorCancellation] CancellationToken token)
+    {
+        long? staffId = queryFilter.StaffId?.Value;
+        await foreach (var item in Query<SearchFilter<Salary>>(new(queryFilter) { FilterBy = e => staffId == null || e.StaffId == staffId }).WithCancellation(token))
+            yield return Map<SalaryModel>(item);
+    }
+
 
     /// <summary>
     /// Returns 100 × (amount gathered ÷ sum of Price). For example, 250 out of 1000 gives 25.

@@ -180,6 +180,8 @@ namespace galneTra.Academics.Finance
             });
         }
 
+        public Task<IActionResult> NumberExist(string number, CancellationToken token) => NumberExistAsync(number);
+
         public async Task<InvoiceModel> Get(Id id, CancellationToken token)
         {
             return await GetAsync<InvoiceModel>((long)id);

@@ -168,6 +168,8 @@ public abstract class PaymentController : galneTra.Platform.API.ApiController<
 
     public Task<IActionResult> NextNumber(CancellationToken token) => NextNumberAsync();
 
+    public Task<IActionResult> NumberExist(string number, CancellationToken token) => NumberExistAsync(number);
+
     public async Task<string[]> Labels(Id organizationId,
                                        [FromQueryCase("excludeExpenses")] bool? excludeExpenses,
                                        [FromQueryCase("excludeIncomes")] bool? excludeIncomes,

@@ -132,6 +132,13 @@ public partial class PaymentTransferController : ApiController<PaymentTransfer, 
 		return Ok;
 	}
 
+	/// <summary>The organization's transfers waiting for approval (none when the caller may not read them).</summary>
+	public async Task<int> Count(Id organizationId, CancellationToken token)
+	{
+		if (galneTra.Platform.Standard.Http.HttpExtensions.IsFailure(await EnsureCanRead(organizationId))) return 0;
+		return await _repository.CountAsync(e => e.Operation.State == ActionState.Pending && e.Target.OrganizationId == (long)organizationId, token);
+	}
+
 	[HttpPut]
 	public async Task<IActionResult> Approve(Id id, CancellationToken token)
 	{

@@ -77,6 +77,19 @@ public class ProviderController(Factory factory) :
         return entry;
     }
 
+    /// <summary>The providers of the school's organization, their passwords kept back as in Get.</summary>
+    public async IAsyncEnumerable<EmailServiceProvider> AllProviders(Id schoolId,
+        [System.Runtime.CompilerServices.EnumeratorCancellation] CancellationToken token)
+    {
+        var organizationId = await _repository.Of<galneTra.Academics.Models.Schools.School>().Where(e => e.Id == (long)schoolId).Select(e => (long?)e.OrganizationId).FirstOrDefaultAsync(token);
+        if (galneTra.Platform.Standard.Http.HttpExtensions.IsFailure(await EnsureCanRead(organizationId))) yield break;
+        await foreach (var entry in _repository.Where(p => p.OrganizationId == organizationId).AsAsyncEnumerable().WithCancellation(token))
+        {
+            entry.Password = string.Empty;
+            yield return entry;
+        }
+    }
+
     public async Task<IActionResult> SetDefault(Id providerId, CancellationToken token)
     {
         var entry = await _repository.WithTracking().FirstOrDefaultAsync(providerId, token);

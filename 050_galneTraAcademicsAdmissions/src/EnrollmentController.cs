@@ -117,6 +117,10 @@ public sealed partial class EnrollmentController : ApiController<Enrollment, Enr
 	public Task<IActionResult> NextNumber(CancellationToken token)
 		=> NextNumberAsync();
 
+	/// <summary>The enrollment of that number (none when no enrollment has it).</summary>
+	public async Task<EnrollmentModel?> ByNumber(string number, CancellationToken token)
+		=> await ByNumberAsync(number) is Enrollment enrollment ? await Get(enrollment.Id, token) : null;
+
 	/// <summary>Queries enrollments matching the given filter.</summary>
 	public async IAsyncEnumerable<EnrollmentModel> Query([FromQuery] QueryFilter queryFilter, [EnumeratorCancellation] CancellationToken token)
 	{

@@ -147,6 +147,10 @@ public class StudentController(Fake fakes, IFilesService files, AcademicService 
         return NumberExistAsync(number);
     }
 
+    /// <summary>The student of that number (none when no student has it).</summary>
+    public async Task<IActionResult> ByNumber(string number, CancellationToken token)
+        => await ByNumberAsync(number) is Student student ? await Get(student.Id, token) : NoContent;
+
     public async Task<bool> Any(CancellationToken token)
     {
         long accountId = _account.Id;

@@ -8,11 +8,11 @@ namespace galneTra.App.Sdk.Communication;
 
 /// <summary>
 /// Client for email service providers; the base class is typed only to the model, so any create or
-/// update calls come from the base and not from here.
+/// update calls come from the base and not from here. The server names their controller "provider".
 /// </summary>
 public class ProviderClient(ResilientHttpClient resilientHttpClient,
     JsonSerializerOptions jsonSerializerOptions)
-    : ResilientHttpClient<EmailServiceProviderModel>(resilientHttpClient, jsonSerializerOptions)
+    : ResilientHttpClient<EmailServiceProviderModel>(resilientHttpClient, jsonSerializerOptions, "Provider")
 {
     public IAsyncEnumerable<EmailServiceProviderModel> AllProviders(Id schoolId)
         => Http.To(schoolId).EnumerateAsync<EmailServiceProviderModel>($"{nameof(AllProviders)}");

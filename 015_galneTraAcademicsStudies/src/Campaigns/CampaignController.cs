@@ -76,6 +76,9 @@ public class CampaignController(Factory factory) : ApiController<Campaign, Campa
         });
     }
 
+    /// <summary>Whether the organization has any campaign.</summary>
+    public Task<bool> Any(Id id, CancellationToken token) => _repository.AnyAsync(e => e.OrganizationId == (long)id, token);
+
     public async Task<CampaignModel> Get(Id id, CancellationToken token)
     {
         return await GetAsync<CampaignModel>(id);

@@ -360,7 +360,7 @@ namespace galneTra.Platform.Standard.Http
 
         public virtual Task<T> ByNumberAsync(Id? id, CancellationToken cancellation = default) =>
             Http
-            .To(id)
+            .With(id, "number")
             .With(cancellation)
             .GetAsync<T>();
 
@@ -371,7 +371,7 @@ namespace galneTra.Platform.Standard.Http
 
         public virtual Task<bool> NumberExistAsync(Id? id, CancellationToken cancellation = default) =>
             Http
-            .To(id)
+            .With(id, "number")
             .With(cancellation)
             .GetAsync<bool>();
 
