@@ -134,6 +134,16 @@ public partial class ScheduleController(
         return await _repository.DeleteAsync(result.Id, token);
     }
 
+    /// <summary>Leaves the occurrence of that day out of the series (GET, as the desktop sends it); true once saved.</summary>
+    public async Task<bool> PostException(Id scheduleId, DateTimeOffset exceptionDay, CancellationToken token)
+    {
+        var result = await _repository.WithTracking().FirstAsync(scheduleId, token);
+        if (galneTra.Platform.Standard.Http.HttpExtensions.IsFailure(await EnsureCanWrite(result))) return false;
+        result.RRule.ExDate = [.. result.RRule.ExDate ?? [], exceptionDay];
+        await _repository.SaveAsync(token);
+        return true;
+    }
+
     public IAsyncEnumerable<ScheduleEvent> Query(Id ownerId, DateTimeOffset scheduleDate, EntityKind scheduleOwner, CancellationToken token)
         => _schedules.ByDaily(ownerId, scheduleDate, scheduleOwner, token);
 

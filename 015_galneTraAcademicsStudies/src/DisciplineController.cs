@@ -199,6 +199,95 @@ public class DisciplineController(Platform.Standard.Constructs.Types.Factory fac
 		}
 		await Task.CompletedTask;
 	}
+	/// <summary>The disciplines a group has courses for.</summary>
+	public async IAsyncEnumerable<DisciplineModel> Query([FromQuery] QueryFilter queryFilter,
+		[EnumeratorCancellation] CancellationToken token)
+	{
+		long? groupId = queryFilter.GroupId?.Value;
+		foreach (Discipline discipline in await _repository.Of<Course>(true).Where(e => e.GroupId == groupId)
+			         .Select(e => e.Discipline!).OrderBy(e => e.Name).ToListAsync(token))
+			yield return Map<DisciplineModel>(discipline);
+	}
+
+	/// <summary>The disciplines the group has courses for that the other group has none for yet.</summary>
+	public async IAsyncEnumerable<DisciplineModel> NonCourses(Id groupId, Id forGroupId,
+		[EnumeratorCancellation] CancellationToken token)
+	{
+		long group = groupId, forGroup = forGroupId;
+		foreach (Discipline discipline in await _repository.Of<Course>(true)
+			         .Where(e => e.GroupId == group && !e.Discipline!.Courses.Any(c => c.GroupId == forGroup))
+			         .Select(e => e.Discipline!).OrderBy(e => e.Name).ToListAsync(token))
+			yield return Map<DisciplineModel>(discipline);
+	}
+
+	/// <summary>The staff members who have the discipline as a specialty.</summary>
+	public async IAsyncEnumerable<galneTra.Platform.ViewModels.Hr.Staffs.StaffModel> Staffs(Id? disciplineId,
+		[EnumeratorCancellation] CancellationToken token)
+	{
+		long? id = disciplineId?.Value;
+		foreach (Staff staff in await _repository.Of<Discipline>(true).Where(e => e.Id == id).SelectMany(e => e.Specialists)
+			         .Include(e => e.Account).ToListAsync(token))
+			yield return Map<galneTra.Platform.ViewModels.Hr.Staffs.StaffModel>(staff);
+	}
+
+	/// <summary>The staff member's specialties.</summary>
+	public async IAsyncEnumerable<galneTra.Academics.ViewModels.Hr.SpecialtyModel> Specialties(Id staffId,
+		[EnumeratorCancellation] CancellationToken token)
+	{
+		long id = staffId;
+		foreach (Discipline discipline in await _repository.Of<Discipline>(true).Where(e => e.Specialists.Any(s => s.Id == id))
+			         .OrderBy(e => e.Name).ToListAsync(token))
+			yield return new galneTra.Academics.ViewModels.Hr.SpecialtyModel
+			{
+				Id = (Id)discipline.Id, DisciplineId = (Id)discipline.Id, FullName = discipline.Name, Description = discipline.Description
+			};
+	}
+
+	/// <summary>
+	/// The tracks of the staff member's organization, their groups and the groups' disciplines, the staff member's
+	/// specialties selected; without showAll, only the specialties.
+	/// </summary>
+	public async IAsyncEnumerable<HierarchicalModel> SpecialtyTree(Id staffId, bool showAll,
+		[EnumeratorCancellation] CancellationToken token)
+	{
+		Staff staff = await _repository.Of<Staff>(true).FirstAsync(staffId, token);
+		long[] specialties = await _repository.Of<Discipline>(true).Where(e => e.Specialists.Any(s => s.Id == staff.Id))
+			.Select(e => e.Id).ToArrayAsync(token);
+		foreach (Track track in await TracksOf(staff.OrganizationId, token))
+		{
+			var groups = track.Groups.OrderBy(e => e.Name).Select(group => new Child
+			{
+				Id = (Id)group.Id,
+				Title = group.Name,
+				GrandChild = group.Courses.Select(e => e.Discipline!).Where(e => showAll || specialties.Contains(e.Id))
+					.Select(e => new GrandChild { Id = (Id)e.Id, Title = e.Name, SubTitle = e.Number, Selected = specialties.Contains(e.Id) })
+					.ToObservableCollection()
+			}).Where(e => e.GrandChild!.Count > 0).ToObservableCollection();
+			if (groups.Count > 0)
+				yield return new HierarchicalModel { Id = (Id)track.Id, Title = track.Name, Children = groups };
+		}
+	}
+
+	/// <summary>The tracks of the staff member's organization with their groups.</summary>
+	public async IAsyncEnumerable<galneTra.Academics.ViewModels.Branches.Tracks.TrackGroupsModel> ByTracks(
+		[FromQuery] QueryFilter queryFilter, [EnumeratorCancellation] CancellationToken token)
+	{
+		Staff staff = await _repository.Of<Staff>(true).FirstAsync(queryFilter.StaffId!, token);
+		foreach (Track track in await TracksOf(staff.OrganizationId, token))
+			yield return new galneTra.Academics.ViewModels.Branches.Tracks.TrackGroupsModel
+			{
+				Id = (Id)track.Id,
+				Name = track.Name,
+				EducationSystem = Map<galneTra.Academics.ViewModels.Branches.EducationSystems.EducationSystemModel>(track.EducationSystem),
+				Groups = track.Groups.OrderBy(e => e.Name).Select(Map<galneTra.Academics.ViewModels.Branches.Groups.GroupModel>).ToObservableCollection()
+			};
+	}
+
+	private Task<List<Track>> TracksOf(long organizationId, CancellationToken token) => _repository.Of<Track>(true)
+		.Include(e => e.Groups).ThenInclude(e => e.Courses).ThenInclude(e => e.Discipline)
+		.Where(e => _repository.Of<School>(true).Any(s => s.Id == e.SchoolId && s.OrganizationId == organizationId))
+		.OrderBy(e => e.Name).ToListAsync(token);
+
 	public async IAsyncEnumerable<string?> StudyLanguages(
 		[EnumeratorCancellation] CancellationToken token)
 	{

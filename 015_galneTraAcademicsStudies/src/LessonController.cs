@@ -9,6 +9,7 @@ using galneTra.Platform.Standard.Extensions;
 using galneTra.Platform.Standard.Models.Identifier;
 using Microsoft.AspNetCore.JsonPatch;
 using Microsoft.AspNetCore.Mvc;
+using Microsoft.EntityFrameworkCore;
 
 namespace galneTra.Academics.Studies;
 
@@ -47,6 +48,8 @@ public class LessonController(Factory factory) : ApiController<Lesson, LessonMod
         [System.Runtime.CompilerServices.EnumeratorCancellation] CancellationToken token)
     {
         long? disciplineId = queryFilter.DisciplineId?.Value, campaignId = queryFilter.CampaignId?.Value;
+        // The lessons are read in the organization of the campaign.
+        queryFilter.OrganizationId ??= Id.From(await _repository.Of<Campaign>(true).Where(e => e.Id == campaignId).Select(e => (long?)e.OrganizationId).FirstOrDefaultAsync(token));
         await foreach (var item in Query<galneTra.Platform.Standard.Models.SearchFilter<Lesson>>(new(queryFilter)
                        {
                            FilterBy = e => (disciplineId == null || e.DisciplineId == disciplineId) && (campaignId == null || e.CampaignId == campaignId)

@@ -104,6 +104,8 @@ public class PaycheckController : ApiController<Paycheck, PaycheckModel, Paychec
         [System.Runtime.CompilerServices.EnumeratorCancellation] CancellationToken token)
     {
         long? staffId = queryFilter.StaffId?.Value;
+        // The paychecks are read in the organization of the staff member.
+        queryFilter.OrganizationId ??= Id.From(await _repository.Of<Staff>(true).Where(e => e.Id == staffId).Select(e => (long?)e.OrganizationId).FirstOrDefaultAsync(token));
         await foreach (var item in Query<galneTra.Platform.Standard.Models.SearchFilter<Paycheck>>(new(queryFilter) { FilterBy = e => staffId == null || e.StaffId == staffId }).WithCancellation(token))
             yield return Map<PaycheckModel>(item);
     }

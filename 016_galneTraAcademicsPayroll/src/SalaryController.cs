@@ -84,6 +84,8 @@ public class SalaryController(Factory factory, PayrollService payroll) : ApiCont
         [System.Runtime.CompilerServices.EnumeratorCancellation] CancellationToken token)
     {
         long? staffId = queryFilter.StaffId?.Value;
+        // The salaries are read in the organization of the staff member.
+        queryFilter.OrganizationId ??= Id.From(await _repository.Of<Staff>(true).Where(e => e.Id == staffId).Select(e => (long?)e.OrganizationId).FirstOrDefaultAsync(token));
         await foreach (var item in Query<SearchFilter<Salary>>(new(queryFilter) { FilterBy = e => staffId == null || e.StaffId == staffId }).WithCancellation(token))
             yield return Map<SalaryModel>(item);
     }
