@@ -37,6 +37,11 @@ using galneTra.Platform.Standard.Models.Entities;
 using galneTra.Platform.Standard.Models.Processing;
 using galneTra.Platform.Standard.Models.Shared.Enums;
 using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.Hosting;
+using galneTra.App.Network;
+using galneTra.App.Network.Discovery;
+using galneTra.App.Sdk.Studies;
+using galneTra.Platform.Standard.Constructs.Types;
 using Xunit;
 
 namespace galneTra.Tests.Server;
@@ -235,6 +240,41 @@ public class SdkTests(OwnServer own) : IClassFixture<OwnServer>
         var marks = Client<MarkClient>();
         var mark = await marks.AddAsync(new MarkCreateForm { StudentId = student, ScheduleId = schedule.Id, Score = 16 });
         Assert.Equal(16, (await marks.ByIdAsync(mark.Id)).Score);
+
+        // The desktop's calls that send the id as a path segment (To(id)) reach the actions that take it.
+        Assert.Contains(await marks.ByEvaluation(schedule.Id).ToListAsync(), e => e.Id == mark.Id);
+        Assert.True(await marks.AnyMark(schedule.DisciplineId!.Value));
+        Assert.Contains(await Client<DisciplineClient>().Query(e => e.GroupId = group).ToListAsync(), e => e.Id == schedule.DisciplineId);
+        Assert.True(await schedules.PostException(schedule.Id, new DateTime(2026, 10, 5)));
+    }
+
+    [Fact]
+    public async Task The_desktop_start_registrations_make_a_host_that_starts_and_signs_in_through_the_sdk()
+    {
+        // As App.StartHostAsync registers them (less the WPF local-server host): a development host checks every
+        // registration as it is built, and the server probe's BeaconClient asks for Factory.
+        string? token = null;
+        using var host = Host.CreateDefaultBuilder().UseEnvironment("Development").ConfigureServices(services =>
+        {
+            services.AddSingleton(new Settings().JsonSetting).AddTransient<Factory>().AddMemoryCache().AddResilientHttpClient(_ => { });
+            services.AddHttpClient<ResilientHttpClient>(client =>
+            {
+                client.BaseAddress = new Uri(own.Server.BaseAddress, "api/");
+                if (token is not null) client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", token);
+            });
+            services.AddSdk().AddRealtime(() => new Uri(own.Server.BaseAddress, "/Events"), () => token ?? "").AddServerProbe();
+        }).Build();
+        await host.StartAsync();
+        Assert.NotNull(host.Services.GetRequiredService<BeaconClient>());
+
+        // The sign-in: log in, then find the account by its e-mail and read it, as App.UpdateAccount does.
+        var email = $"desk-{Guid.NewGuid():N}@example.com";
+        await host.Services.GetRequiredService<AccountClient>().Signup(new AccountCreateForm { Email = email, Password = "secret123", FirstName = "Dee", LastName = "Desk" });
+        token = (await host.Services.GetRequiredService<AccountClient>().Login(email, "secret123")).Token;
+        var accounts = host.Services.GetRequiredService<AccountClient>();
+        var id = (await accounts.ByEmail(email)).Id;
+        Assert.Equal(email, (await accounts.Get(e => e.Id = id)).Email);
+        await host.StopAsync();
     }
 
     [Fact]
