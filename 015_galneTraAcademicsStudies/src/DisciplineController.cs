@@ -247,7 +247,7 @@ public class DisciplineController(Platform.Standard.Constructs.Types.Factory fac
 	/// The tracks of the staff member's organization, their groups and the groups' disciplines, the staff member's
 	/// specialties selected; without showAll, only the specialties.
 	/// </summary>
-	public async IAsyncEnumerable<HierarchicalModel> SpecialtyTree(Id staffId, bool showAll,
+	public async IAsyncEnumerable<HierarchicalModel> SpecialtyTree(Id staffId, [FromQuery] bool showAll,
 		[EnumeratorCancellation] CancellationToken token)
 	{
 		Staff staff = await _repository.Of<Staff>(true).FirstAsync(staffId, token);

@@ -49,11 +49,9 @@ public class LessonController(Factory factory) : ApiController<Lesson, LessonMod
     {
         long? disciplineId = queryFilter.DisciplineId?.Value, campaignId = queryFilter.CampaignId?.Value;
         // The lessons are read in the organization of the campaign.
-        queryFilter.OrganizationId ??= Id.From(await _repository.Of<Campaign>(true).Where(e => e.Id == campaignId).Select(e => (long?)e.OrganizationId).FirstOrDefaultAsync(token));
-        await foreach (var item in Query<galneTra.Platform.Standard.Models.SearchFilter<Lesson>>(new(queryFilter)
-                       {
-                           FilterBy = e => (disciplineId == null || e.DisciplineId == disciplineId) && (campaignId == null || e.CampaignId == campaignId)
-                       }).WithCancellation(token))
+        var organizationId = await _repository.Of<Campaign>(true).Where(e => e.Id == campaignId).Select(e => (long?)e.OrganizationId).FirstOrDefaultAsync(token);
+        if (galneTra.Platform.Standard.Http.HttpExtensions.IsFailure(await EnsureCanRead(organizationId))) yield break;
+        foreach (var item in await _repository.Where(e => (disciplineId == null || e.DisciplineId == disciplineId) && e.CampaignId == campaignId).ToListAsync(token))
             yield return Map<LessonModel>(item);
     }
 }

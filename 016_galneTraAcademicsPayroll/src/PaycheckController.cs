@@ -105,8 +105,9 @@ public class PaycheckController : ApiController<Paycheck, PaycheckModel, Paychec
     {
         long? staffId = queryFilter.StaffId?.Value;
         // The paychecks are read in the organization of the staff member.
-        queryFilter.OrganizationId ??= Id.From(await _repository.Of<Staff>(true).Where(e => e.Id == staffId).Select(e => (long?)e.OrganizationId).FirstOrDefaultAsync(token));
-        await foreach (var item in Query<galneTra.Platform.Standard.Models.SearchFilter<Paycheck>>(new(queryFilter) { FilterBy = e => staffId == null || e.StaffId == staffId }).WithCancellation(token))
+        var organizationId = await _repository.Of<Staff>(true).Where(e => e.Id == staffId).Select(e => (long?)e.OrganizationId).FirstOrDefaultAsync(token);
+        if (galneTra.Platform.Standard.Http.HttpExtensions.IsFailure(await EnsureCanRead(organizationId))) yield break;
+        foreach (var item in await _repository.Where(e => e.StaffId == staffId).ToListAsync(token))
             yield return Map<PaycheckModel>(item);
     }
 
