@@ -45,7 +45,7 @@ namespace galneTra.Academics.WPF.Shared.Server
                 try
                 {
                     // Stop any server process that may be running from a previous run
-                    await StopAsync(stoppingToken);
+                    await StopServerAsync(stoppingToken);
                     // A new linked source is made each cycle, so cancelling it ends only the
                     // current run while app shutdown still cancels it.
                     _cancellationTokenSource = CancellationTokenSource.CreateLinkedTokenSource(stoppingToken);
@@ -74,7 +74,17 @@ namespace galneTra.Academics.WPF.Shared.Server
             return Task.CompletedTask;
         }
 
+        /// <summary>
+        /// The host's stop ends the run loop first (its token), so the loop does not launch the server again once it
+        /// is stopped.
+        /// </summary>
         public override async Task StopAsync(CancellationToken cancellationToken)
+        {
+            await base.StopAsync(cancellationToken);
+            await StopServerAsync(cancellationToken);
+        }
+
+        private async Task StopServerAsync(CancellationToken cancellationToken)
         {
             try
             {
