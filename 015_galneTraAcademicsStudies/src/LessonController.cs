@@ -9,6 +9,7 @@ using galneTra.Platform.Standard.Extensions;
 using galneTra.Platform.Standard.Models.Identifier;
 using Microsoft.AspNetCore.JsonPatch;
 using Microsoft.AspNetCore.Mvc;
+using Microsoft.EntityFrameworkCore;
 
 namespace galneTra.Academics.Studies;
 
@@ -41,4 +42,16 @@ public class LessonController(Factory factory) : ApiController<Lesson, LessonMod
     public Task<IActionResult> Delete(Id id, CancellationToken token) => DeleteAsync(id);
 
     public Task<LessonModel> Get(Id id, CancellationToken token) => GetAsync<LessonModel>(id);
+
+    /// <summary>The lessons of a discipline in a campaign, among those the caller may read.</summary>
+    public async IAsyncEnumerable<LessonModel> Query([FromQuery] galneTra.Academics.ViewModels.QueryFilter queryFilter,
+        [System.Runtime.CompilerServices.EnumeratorCancellation] CancellationToken token)
+    {
+        long? disciplineId = queryFilter.DisciplineId?.Value, campaignId = queryFilter.CampaignId?.Value;
+        // The lessons are read in the organization of the campaign.
+        var organizationId = await _repository.Of<Campaign>(true).Where(e => e.Id == campaignId).Select(e => (long?)e.OrganizationId).FirstOrDefaultAsync(token);
+        if (galneTra.Platform.Standard.Http.HttpExtensions.IsFailure(await EnsureCanRead(organizationId))) yield break;
+        foreach (var item in await _repository.Where(e => (disciplineId == null || e.DisciplineId == disciplineId) && e.CampaignId == campaignId).ToListAsync(token))
+            yield return Map<LessonModel>(item);
+    }
 }

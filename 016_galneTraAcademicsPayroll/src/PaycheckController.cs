@@ -99,6 +99,18 @@ public class PaycheckController : ApiController<Paycheck, PaycheckModel, Paychec
     public Task<PaycheckModel> Get(Id id,CancellationToken token)
         => GetAsync<PaycheckModel>(id);
 
+    /// <summary>A staff member's paychecks, among those the caller may read.</summary>
+    public async IAsyncEnumerable<PaycheckModel> All([FromQuery] galneTra.Academics.ViewModels.QueryFilter queryFilter,
+        [System.Runtime.CompilerServices.EnumeratorCancellation] CancellationToken token)
+    {
+        long? staffId = queryFilter.StaffId?.Value;
+        // The paychecks are read in the organization of the staff member.
+        var organizationId = await _repository.Of<Staff>(true).Where(e => e.Id == staffId).Select(e => (long?)e.OrganizationId).FirstOrDefaultAsync(token);
+        if (galneTra.Platform.Standard.Http.HttpExtensions.IsFailure(await EnsureCanRead(organizationId))) yield break;
+        foreach (var item in await _repository.Where(e => e.StaffId == staffId).ToListAsync(token))
+            yield return Map<PaycheckModel>(item);
+    }
+
     public Task<IActionResult> Delete(Id id, CancellationToken token)
         => DeleteAsync(id,
             async e => {

@@ -79,6 +79,18 @@ public class SalaryController(Factory factory, PayrollService payroll) : ApiCont
 
     public Task<SalaryModel> Get(Id id, CancellationToken token) => GetAsync<SalaryModel>(id);
 
+    /// <summary>A staff member's salaries, among those the caller may read.</summary>
+    public async IAsyncEnumerable<SalaryModel> All([FromQuery] galneTra.Academics.ViewModels.QueryFilter queryFilter,
+        [System.Runtime.CompilerServices.EnumeratorCancellation] CancellationToken token)
+    {
+        long? staffId = queryFilter.StaffId?.Value;
+        // The salaries are read in the organization of the staff member.
+        var organizationId = await _repository.Of<Staff>(true).Where(e => e.Id == staffId).Select(e => (long?)e.OrganizationId).FirstOrDefaultAsync(token);
+        if (galneTra.Platform.Standard.Http.HttpExtensions.IsFailure(await EnsureCanRead(organizationId))) yield break;
+        foreach (var item in await _repository.Where(e => e.StaffId == staffId).ToListAsync(token))
+            yield return Map<SalaryModel>(item);
+    }
+
 
     /// <summary>
     /// Returns 100 × (amount gathered ÷ sum of Price). For example, 250 out of 1000 gives 25.
