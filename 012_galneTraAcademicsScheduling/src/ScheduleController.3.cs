@@ -94,6 +94,11 @@ namespace galneTra.Academics.Scheduling
             var activity = await _repository.Of<Activity>()
                                  .FirstAsync(entry.ActivityId, token);
 
+            // The caller's staff record at the school, read again in this context so that the add links it
+            // rather than inserting it (and its account) a second time.
+            async Task<Staff?> CallerStaff() => await _repository.Of<Staff>()
+                .FirstOrDefaultAsync((await _academics.StaffBySchool(_account.Id, activity.SchoolId, token))?.Id, token);
+
             var room = await _repository.Of<Room>()
                            .FirstOrDefaultAsync(entry.RoomId, token);
 
@@ -173,7 +178,7 @@ namespace galneTra.Academics.Scheduling
                 {
                     // With no supervisor given, the teacher is used, or else the caller's staff
                     // record at the activity's school.
-                    entry.Supervisors.Add(teacher ?? await _academics.StaffBySchool(_account.Id, activity.SchoolId, token));
+                    entry.Supervisors.Add(teacher ?? await CallerStaff());
                 } 
             }
             else
@@ -197,7 +202,7 @@ namespace galneTra.Academics.Scheduling
                 if (entry.Graders?.Any() != true)
                 {
                     entry.Graders = new() {
-                         teacher ?? await _academics.StaffBySchool(_account.Id, activity.SchoolId, token) 
+                         teacher ?? await CallerStaff() 
                     }; 
                 } 
             }

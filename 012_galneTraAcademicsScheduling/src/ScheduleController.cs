@@ -34,34 +34,12 @@ public partial class ScheduleController(
     {
         return AddAsync(
             form,
-            async schedule => {
-                // One copy is inserted per week from StartOn (today when it has none) until EndsOn
-                // is reached. Without an EndsOn the loop never runs, so no copies are made.
-                var current = schedule.RRule.StartOn ?? DateTimeOffset.UtcNow.Date;
-                while (schedule.RRule.EndsOn.HasValue && schedule.RRule.EndsOn.Value > current)
-                {
-                    var passive = new Schedule
-                    {
-                        ActivityId = schedule.ActivityId,
-                        DisciplineId = schedule.DisciplineId,
-                        TeacherId = schedule.TeacherId,
-                        RoomId = schedule.RoomId,
-                        Link = schedule.Link,
-                        RRule = new galneTra.Platform.Models.Calendar.RRule { Freq = schedule.RRule.Freq, ByDay = schedule.RRule.ByDay, StartAt = schedule.RRule.StartAt, EndsAt = schedule.RRule.EndsAt }
-                    };
-                    passive.RRule.StartOn = current;
-                    // Each copy is written as a single standalone occurrence: no creation
-                    // strategy, no update strategy and no end.
-                    passive.RRule.Count = 1;
-                    await _repository.AddAsync(passive, token);
-                    // This advances one week.
-                    current = current.AddDays(7);
-                }
-                return null!;
-            }
+            // The series is saved once, after the checks of Update, the write check and the rules.
+            schedule => Update(schedule, form, token)
         );
     }
 
+    [HttpGet("event/{scheduleId}/{scheduleDay}")]
     public async Task<ScheduleEvent> Event(Id scheduleId, [FromRoute] DateTimeOffset scheduleDay, CancellationToken token)
     {
         var schedule = await _repository.Of<Schedule>().Include(e => e.Activity).Include(e => e.Discipline).Include(e => e.RRule)
