@@ -102,7 +102,7 @@ namespace galneTra.Academics.Scheduling
 							queryFilter: new SearchFilter
 							{
 								StartOn = scheduleDate,
-								EndsOn = scheduleDate
+								EndsOn = scheduleDate, StartAt = schedule.RRule?.StartAt, EndsAt = schedule.RRule?.EndsAt
 							},
 							token: token);
 
@@ -148,7 +148,7 @@ namespace galneTra.Academics.Scheduling
 							queryFilter: new SearchFilter
 							{
 								StartOn = scheduleDate,
-								EndsOn = scheduleDate
+								EndsOn = scheduleDate, StartAt = schedule.RRule?.StartAt, EndsAt = schedule.RRule?.EndsAt
 							},
 							token: token);
 
@@ -199,7 +199,7 @@ namespace galneTra.Academics.Scheduling
 								queryFilter: new SearchFilter
 								{
 									StartOn = scheduleDate,
-									EndsOn = scheduleDate
+									EndsOn = scheduleDate, StartAt = schedule.RRule?.StartAt, EndsAt = schedule.RRule?.EndsAt
 								},
 								token: token);
 
@@ -243,7 +243,7 @@ namespace galneTra.Academics.Scheduling
 								queryFilter: new SearchFilter
 								{
 									StartOn = scheduleDate,
-									EndsOn = scheduleDate
+									EndsOn = scheduleDate, StartAt = schedule.RRule?.StartAt, EndsAt = schedule.RRule?.EndsAt
 								},
 								token: token);
 
@@ -286,7 +286,7 @@ namespace galneTra.Academics.Scheduling
 								queryFilter: new SearchFilter
 								{
 									StartOn = scheduleDate,
-									EndsOn = scheduleDate
+									EndsOn = scheduleDate, StartAt = schedule.RRule?.StartAt, EndsAt = schedule.RRule?.EndsAt
 								},
 								token: token);
 
@@ -316,21 +316,14 @@ namespace galneTra.Academics.Scheduling
 					{
 						foreach (var student in formGroup.Enrollments)
 						{
-							// Students are checked through IsStaffFree with the found person's id.
+							// A student is busy when another schedule of the student's groups overlaps this one.
 							var person = student.Student;
 							if (person == null) continue;
 
-							var studentAvailability = await IsStaffFree(
-								staffId: person.Id,
-								weekDays: [scheduleDate.DayOfWeek],
-								excludeScheduleId: schedule.Id,
-								excludeGroupId: null,
-								queryFilter: new SearchFilter
-								{
-									StartOn = scheduleDate,
-									EndsOn = scheduleDate
-								},
-								token: token);
+							var (startAt, endsAt) = (schedule.RRule?.StartAt, schedule.RRule?.EndsAt);
+							var studentAvailability = await Schedules(new QueryFilter { StudentId = person.Id, StartOn = scheduleDate, EndsOn = scheduleDate })
+								.AnyAsync(e => e.Id != schedule.Id && e.RRule!.ByDay!.Any(d => d == scheduleDate.DayOfWeek)
+									&& (endsAt == null || e.RRule.StartAt < endsAt) && (startAt == null || e.RRule.EndsAt > startAt), token) ? Error(R.Group_is_busy) : Ok;
 
 							if (studentAvailability is var studentResultModel)
 							{
@@ -381,10 +374,12 @@ namespace galneTra.Academics.Scheduling
 			CancellationToken token)
 			{
 				// Simple live conflict check: does any other schedule occupy this room on the requested days?
-				var query = Schedules()
+				var (startAt, endsAt) = (queryFilter.StartAt, queryFilter.EndsAt);
+				var query = Schedules().Between(queryFilter.StartOn, queryFilter.EndsOn)
 					.Where(e => e.RoomId == roomId
 						&& e.RRule != null // We only check recurring schedules in this preview
 						&& e.RRule.ByDay!.Any(d => weekDays.Contains(d))
+						&& (endsAt == null || e.RRule.StartAt < endsAt) && (startAt == null || e.RRule.EndsAt > startAt)
 					)
 					.AsQueryable();
 
@@ -426,9 +421,12 @@ namespace galneTra.Academics.Scheduling
 			CancellationToken token)
 			{
 				// Simple live conflict check: does any other schedule occupy any of these staff on the requested days?
-				var query = Schedules()
-					.Where(e => e.RRule != null // We only check recurring schedules in this preview
+				var (startAt, endsAt) = (queryFilter.StartAt, queryFilter.EndsAt);
+				var query = Schedules().Between(queryFilter.StartOn, queryFilter.EndsOn)
+					.Where(e => e.TeacherId == staffId
+						&& e.RRule != null // We only check recurring schedules in this preview
 						&& e.RRule.ByDay!.Any(d => weekDays.Contains(d))
+						&& (endsAt == null || e.RRule.StartAt < endsAt) && (startAt == null || e.RRule.EndsAt > startAt)
 					)
 					.AsQueryable();
 
@@ -471,10 +469,12 @@ namespace galneTra.Academics.Scheduling
 			CancellationToken token)
 			{
 				// Simple live conflict check: does any other schedule occupy this group on the requested days?
-				var query = Schedules()
+				var (startAt, endsAt) = (queryFilter.StartAt, queryFilter.EndsAt);
+				var query = Schedules().Between(queryFilter.StartOn, queryFilter.EndsOn)
 					.Where(e => e.Discipline!.Courses.Any(c => c.DeletedOn == null && c.GroupId == groupId)
 						&& e.RRule != null // We only check recurring schedules in this preview
 						&& e.RRule.ByDay!.Any(d => weekDays.Contains(d))
+						&& (endsAt == null || e.RRule.StartAt < endsAt) && (startAt == null || e.RRule.EndsAt > startAt)
 					)
 					.AsQueryable();
 
