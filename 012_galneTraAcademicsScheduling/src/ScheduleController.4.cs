@@ -26,7 +26,7 @@ public partial class ScheduleController : ApiController<Schedule, ScheduleModel,
 
         var staff = await _repository.Of<Staff>(true).FirstAsync(queryFilter.StaffId, token);
 
-        var schedules = _schedules.Schedules(queryFilter)
+        var schedules = _schedules.Schedules(queryFilter).Include(e => e.Activity).Include(e => e.Discipline)
             .Where(e => !e.Activity.IsGraded)
             .ToList();
 
