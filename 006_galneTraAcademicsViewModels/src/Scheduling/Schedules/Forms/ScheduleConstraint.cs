@@ -1,5 +1,6 @@
 using galneTra.Platform.Standard.Models.Definition.Dates;
 using galneTra.Platform.Standard.Models.Identifier;
+using System.Text.Json.Serialization;
 
 namespace galneTra.Academics.ViewModels.Scheduling.Schedules.Forms;
 
@@ -10,7 +11,9 @@ namespace galneTra.Academics.ViewModels.Scheduling.Schedules.Forms;
 public record ScheduleConstraint(Id Id, Id[] Items , TimePreference TimePreference, int Priority)
 {
     /// <summary>
-    /// A teacher or room picked with no further constraint: no items, no time preference, priority 0.
+    /// A teacher or room picked with no further constraint: no items, no time preference, priority 0. The JSON
+    /// reader takes this one and sets the other properties by name.
     /// </summary>
+    [JsonConstructor]
     public ScheduleConstraint(Id id) : this(id, [], default, 0) { }
 }
