@@ -6,6 +6,7 @@ using galneTra.Platform.API;
 using galneTra.Platform.Standard.Constructs.Types;
 using galneTra.Platform.Standard.Models.Identifier;
 using Microsoft.AspNetCore.Mvc;
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
 
@@ -18,6 +19,14 @@ public class ClassController(Factory factory) : ApiController<Class, ClassModel,
     /// </summary>
     public Task<IActionResult> Delete(Id id, CancellationToken token) => DeleteAsync((long?)id);
     public Task<ClassModel> Get(Id id, CancellationToken token) => GetAsync<ClassModel>((long)id);
+    public Task<IActionResult> Add(ClassCreateForm form, CancellationToken token) => AddAsync(form);
+    public IAsyncEnumerable<ClassModel> Query([FromQuery] QueryFilter queryFilter, CancellationToken token)
+    {
+        // The desktop lists a group's classes, or a discipline's in a campaign.
+        var (groupId, disciplineId, campaignId) = ((long?)queryFilter.GroupId, (long?)queryFilter.DisciplineId, (long?)queryFilter.CampaignId);
+        return _repository.Query<ClassModel>(queryFilter, e => (groupId == null || e.GroupId == groupId)
+            && (disciplineId == null || e.DisciplineId == disciplineId) && (campaignId == null || e.CampaignId == campaignId), token: token);
+    }
     [HttpGet("{disciplineId}/{activityId}")]
     public async Task<IActionResult> Get(Id disciplineId, Id activityId, CancellationToken token)
     {
