@@ -19,7 +19,21 @@ public class SchedulingTests(ServerFixture server, OwnServer own) : IClassFixtur
         var school = await Json(await _owner.PostAsJsonAsync("api/school", new { academy = "Academy", organization = new { name = $"Org {Guid.NewGuid():N}", description = "d" } }));
         var (schoolId, organizationId) = (Id(school), Id(school, "organization_id"));
         var activity = await Json(await _owner.PostAsJsonAsync("api/activity", new { name = $"Lecture {Guid.NewGuid():N}", school_id = schoolId }));
+        // A schedule is added only within a campaign of the organization.
+        await Json(await _owner.PostAsJsonAsync("api/campaign", new { name = "2026-2027", organization_id = organizationId, start_on = "2026-09-01T00:00:00Z", ends_on = "2027-08-31T00:00:00Z" }));
         return (_owner, schoolId, organizationId, Id(activity));
+    }
+
+    /// <summary>A group of a new track of the school, with a discipline that it studies.</summary>
+    private static async Task<(string Group, string Discipline)> Group(HttpClient client, string schoolId, string name = "6e A")
+    {
+        var track = await Json(await client.PostAsJsonAsync("api/track", new
+        {
+            name = $"Sciences {name}", school_id = schoolId,
+            education_system = new { name = "System", level_name = "Form", duration = 7, level = "CycleTwo", study_system = "PerModule", grading_system_id = "6" },
+        }));
+        var group = Id(await Json(await client.PostAsJsonAsync("api/group", new { name, level = 1, capacity = 30, track_id = Id(track) })));
+        return (group, Id(await Json(await client.PostAsJsonAsync("api/discipline", new { name = $"Maths {name}", sessions_per_week = 1, group_id = group, courses = new[] { new { name = "Maths", weight = 1, group_id = group } } }))));
     }
 
     private static async Task<JsonElement> Json(HttpResponseMessage response)
@@ -31,32 +45,16 @@ public class SchedulingTests(ServerFixture server, OwnServer own) : IClassFixtur
 
     private static string Id(JsonElement entry, string name = "id") => entry.GetProperty(name).GetString()!;
 
-    /// <summary>A weekly Monday 08:00-10:00 schedule of the activity from 5 October 2026 (to the 20th, or without end).</summary>
-    private static async Task<string> AddMonday(HttpClient client, string activityId, string? disciplineId = null, string? roomId = null, bool ends = true) =>
-        Id(await Json(await client.PostAsJsonAsync("api/schedule", new
+    /// <summary>A weekly Monday (or the days') 08:00-10:00 schedule of the activity and discipline from 5 October 2026 to the 20th (or the end).</summary>
+    private static async Task<HttpResponseMessage> PostMonday(HttpClient client, string activityId, string disciplineId, string? roomId = null, string? teacherId = null, string[]? days = null, string end = "2026-10-20") =>
+        await client.PostAsJsonAsync("api/schedule", new
         {
-            activity_id = activityId, discipline_id = disciplineId, room_id = roomId,
-            r_rule = new { freq = "Weekly", by_day = new[] { "Monday" }, start_on = "2026-10-05T00:00:00Z", ends_on = ends ? "2026-10-20T00:00:00Z" : null, start_at = "2026-10-05T08:00:00Z", ends_at = "2026-10-05T10:00:00Z" },
-        })));
-
-    /// <summary>A weekly Monday schedule from 6 to 21 January of the year, 08:00-10:00; returns its id.</summary>
-    private static async Task<string> AddWeekly(HttpClient client, int year)
-    {
-        var response = await client.PostAsJsonAsync("api/schedule", new
-        {
-            r_rule = new
-            {
-                freq = "Weekly",
-                by_day = new[] { "Monday" },
-                start_on = $"{year}-01-06T00:00:00Z",
-                ends_on = $"{year}-01-21T00:00:00Z",
-                start_at = $"{year}-01-06T08:00:00Z",
-                ends_at = $"{year}-01-06T10:00:00Z"
-            }
+            activity_id = activityId, discipline_id = disciplineId, room_id = roomId, teacher_id = teacherId,
+            r_rule = new { freq = "Weekly", by_day = days ?? ["Monday"], start_on = "2026-10-05T00:00:00Z", ends_on = $"{end}T00:00:00Z", start_at = "2026-10-05T08:00:00Z", ends_at = "2026-10-05T10:00:00Z" },
         });
-        Assert.Equal(HttpStatusCode.Created, response.StatusCode);
-        return (await response.Content.ReadFromJsonAsync<JsonElement>()).GetProperty("id").GetString()!;
-    }
+
+    private static async Task<string> AddMonday(HttpClient client, string activityId, string disciplineId, string? roomId = null, string? teacherId = null, string[]? days = null, string end = "2026-10-20") =>
+        Id(await Json(await PostMonday(client, activityId, disciplineId, roomId, teacherId, days, end)));
 
     /// <summary>The events a list route streams (one JSON object a line).</summary>
     private static async Task<List<JsonElement>> Events(HttpClient client, string url)
@@ -68,43 +66,35 @@ public class SchedulingTests(ServerFixture server, OwnServer own) : IClassFixtur
     }
 
     [Fact]
-    public async Task Created_schedule_is_listed_once_per_occurrence_with_its_weekly_copies()
+    public async Task A_lecture_is_listed_once_per_lesson_with_its_day_teaching_and_groups()
     {
-        var client = await server.SignedInClient("sched-list@tests.invalid");
-        var id = await AddWeekly(client, 2031);
+        var (client, schoolId, organizationId, activityId) = await NewSchool();
+        var (group, discipline) = await Group(client, schoolId);
+        var teacher = await AddStaff(client, organizationId);
+        // Mondays and Wednesdays over four weeks: 8 lessons (the add once also stored weekly copies that repeated every day: 28).
+        var id = await AddMonday(client, activityId, discipline, teacherId: teacher, days: ["Monday", "Wednesday"], end: "2026-10-31");
+        foreach (var list in new[] { $"by_group?group_id={group}", $"by_staff?staff_id={teacher}" })
+            Assert.Equal(8, (await Events(client, $"api/schedule/{list}&start_on=2026-09-01&ends_on=2026-12-31")).Count);
+        Assert.Single(await Events(client, $"api/schedules?ownerId={group}&scheduleOwner=Group&scheduleDate=2026-10-07"));
 
-        // The schedule filter (once compiled to WHERE 0) finds the schedule by its id, one event per Monday.
-        var own = await Events(client, $"api/schedule/by_staff?schedule_id={id}&start_on=2031-01-01&ends_on=2031-01-31");
-        Assert.Equal(["2031-01-06", "2031-01-13", "2031-01-20"],
-            own.Select(e => e.GetProperty("event_date").GetString()![..10]).Order().ToArray());
-        Assert.All(own, e => Assert.Equal(id, e.GetProperty("id").GetString()));
-
-        // Add also stores one single copy per week, so the window holds the schedule and three copies.
-        var all = await Events(client, "api/schedule/by_staff?start_on=2031-01-01&ends_on=2031-01-31");
-        Assert.Equal(4, all.Select(e => e.GetProperty("id").GetString()).Distinct().Count());
-    }
-
-    [Fact]
-    public async Task Teaching_lists_pass_over_a_schedule_without_discipline()
-    {
-        var client = await server.SignedInClient("sched-teaching@tests.invalid");
-        var id = await AddWeekly(client, 2032);
-
-        // Groups taught: a schedule with no discipline names no group (it once threw).
-        Assert.Empty(await Events(client, $"api/schedule/groups_teaching?schedule_id={id}"));
-        // Disciplines taught: the schedule's entry has no teacher and no group.
-        var disciplines = await Events(client, $"api/schedule/disciplines_teaching?schedule_id={id}");
-        Assert.Equal("", Assert.Single(disciplines).GetProperty("description").GetString());
+        // One lesson's event is of the day asked (the day was once never read).
+        Assert.StartsWith("2026-10-14", Id(await Json(await client.GetAsync($"api/schedule/event/{id}/2026-10-14T00:00:00Z")), "event_date"));
+        // Teaching (once a NullReferenceException), groups and disciplines taught.
+        Assert.Equal("16 hours", Assert.Single(await Events(client, $"api/schedule/teaching?staff_id={teacher}")).GetProperty("hours").GetString());
+        foreach (var taught in new[] { "groups_teaching", "disciplines_teaching" })
+            Assert.Equal("6e A", Assert.Single(await Events(client, $"api/schedule/{taught}?schedule_id={id}")).GetProperty("description").GetString()!.Trim());
     }
 
     [Fact]
     public async Task Schedule_routes_refuse_without_grant_or_group()
     {
+        var (owner, schoolId, _, activityId) = await NewSchool();
+        var (_, discipline) = await Group(owner, schoolId);
         var client = await server.SignedInClient("sched-refuse@tests.invalid");
-        var id = await AddWeekly(client, 2033);
 
-        // The schedule belongs to no organization that grants this account the right to delete it.
-        Assert.Equal(HttpStatusCode.Forbidden, (await client.DeleteAsync($"api/schedule?id={id}")).StatusCode);
+        // The add runs its checks, then the write check: no schedule without a discipline of a group, none for a stranger.
+        Assert.Equal(HttpStatusCode.BadRequest, (await PostMonday(owner, activityId, "0")).StatusCode);
+        Assert.Equal(HttpStatusCode.Forbidden, (await PostMonday(await own.Server.SignedInClient($"{Guid.NewGuid():N}@stranger.invalid"), activityId, discipline)).StatusCode);
         // A preview needs the group it plans for.
         Assert.Equal(HttpStatusCode.NotFound, (await client.PostAsJsonAsync("api/schedule/preview", new { })).StatusCode);
     }
@@ -133,8 +123,8 @@ public class SchedulingTests(ServerFixture server, OwnServer own) : IClassFixtur
     [Fact]
     public async Task A_schedule_takes_its_teacher_supervisors_and_graders_from_its_organization()
     {
-        var (client, _, organizationId, activityId) = await NewSchool();
-        var id = await AddMonday(client, activityId);
+        var (client, schoolId, organizationId, activityId) = await NewSchool();
+        var id = await AddMonday(client, activityId, (await Group(client, schoolId)).Discipline);
         var (teacher, other) = (await AddStaff(client, organizationId), await AddStaff(client, organizationId));
 
         await Json(await client.PutAsync($"api/schedule/teacher?scheduleId={id}&staffId={teacher}", null));
@@ -163,8 +153,8 @@ public class SchedulingTests(ServerFixture server, OwnServer own) : IClassFixtur
     [Fact]
     public async Task A_schedule_loses_one_date_or_all_of_them()
     {
-        var (client, _, _, activityId) = await NewSchool();
-        var id = await AddMonday(client, activityId);
+        var (client, schoolId, _, activityId) = await NewSchool();
+        var id = await AddMonday(client, activityId, (await Group(client, schoolId)).Discipline);
         async Task<string[]> Dates() => (await Events(client, $"api/schedule/by_staff?schedule_id={id}&start_on=2026-10-01&ends_on=2026-10-31"))
             .Select(e => e.GetProperty("event_date").GetString()![..10]).Order().ToArray();
         Assert.Equal(["2026-10-05", "2026-10-12", "2026-10-19"], await Dates());
@@ -176,58 +166,78 @@ public class SchedulingTests(ServerFixture server, OwnServer own) : IClassFixtur
         Assert.Equal(HttpStatusCode.NotFound, (await client.GetAsync($"api/schedule?id={id}")).StatusCode);
     }
 
+    /// <summary>A room R101 of the school; returns its id.</summary>
+    private static async Task<string> AddRoom(HttpClient client, string schoolId) =>
+        Id(await Json(await client.PostAsJsonAsync("api/room", new { name = "R101", capacity = 30, building = new { name = "Main", school_id = schoolId } })));
+
     [Fact]
-    public async Task A_schedule_without_start_is_copied_weekly_from_today_to_its_end()
+    public async Task Free_checks_compare_dates_hours_and_the_staff()
     {
-        var (client, _, organizationId, activityId) = await NewSchool();
-        var teacher = await AddStaff(client, organizationId);
-        var (today, end) = (DateTime.UtcNow.Date, DateTime.UtcNow.Date.AddDays(15));
-        // Without a start the copies once repeated until the request was dropped.
-        await Json(await client.PostAsJsonAsync("api/schedule", new
+        var (client, schoolId, organizationId, activityId) = await NewSchool();
+        var (group, discipline) = await Group(client, schoolId);
+        var (teacher, principal, room) = (await AddStaff(client, organizationId), await AddStaff(client, organizationId), await AddRoom(client, schoolId));
+        await AddMonday(client, activityId, discipline, room, teacher);
+        async Task<HttpStatusCode> Free(string check, string query) =>
+            (await client.GetAsync($"api/schedule/is_{check}_free?weekDays=Monday&start_on=2026-10-12&ends_on=2026-10-12&{query}")).StatusCode;
+
+        // Busy at 09:00 on a Monday of the series; free at 14:00, ten weeks before it starts and for a principal who teaches nothing.
+        Assert.Equal(HttpStatusCode.BadRequest, await Free("room", $"room_id={room}&start_at=09:00&ends_at=10:00"));
+        Assert.Equal(HttpStatusCode.OK, await Free("room", $"room_id={room}&start_at=14:00&ends_at=15:00"));
+        Assert.Equal(HttpStatusCode.OK, (await client.GetAsync($"api/schedule/is_room_free?weekDays=Monday&room_id={room}&start_on=2026-07-27&ends_on=2026-07-27")).StatusCode);
+        Assert.Equal(HttpStatusCode.OK, await Free("group", $"group_id={group}&start_at=14:00&ends_at=15:00"));
+        Assert.Equal(HttpStatusCode.BadRequest, await Free("staff", $"staff_id={teacher}"));
+        Assert.Equal(HttpStatusCode.OK, await Free("staff", $"staff_id={principal}"));
+    }
+
+    [Fact]
+    public async Task A_class_added_through_its_route_is_previewed_and_planned_with_constraints()
+    {
+        var (client, schoolId, organizationId, activityId) = await NewSchool();
+        var (group, discipline) = await Group(client, schoolId);
+        var (teacher, room) = (await AddStaff(client, organizationId), await AddRoom(client, schoolId));
+        var @class = Id(await Json(await client.PostAsJsonAsync("api/class", new { group_id = group, discipline_id = discipline, activity_id = activityId, total_time = "04:00:00", max_daily = "02:00:00", session_duration = "01:00:00" })));
+        Assert.Equal(@class, Id(Assert.Single(await Events(client, $"api/classes?group_id={group}"))));
+
+        // Constraints name the class, the room with its activities and the teacher (once NotSupportedException).
+        var form = new
         {
-            activity_id = activityId, teacher_id = teacher,
-            r_rule = new { freq = "Weekly", by_day = new[] { "Monday" }, ends_on = end, start_at = "2026-10-05T12:00:00Z", ends_at = "2026-10-05T13:00:00Z" },
-        }));
-        // The schedule and its copies of today, today + 7 and today + 14.
-        var events = await Events(client, $"api/schedule/by_staff?staff_id={teacher}&start_on={today:yyyy-MM-dd}&ends_on={today.AddDays(30):yyyy-MM-dd}");
-        Assert.Equal(4, events.Select(e => e.GetProperty("id").GetString()).Distinct().Count());
+            group_id = group, start_on = "2026-10-12T00:00:00Z", ends_on = "2026-10-18T00:00:00Z", week_days = new[] { "Monday", "Tuesday" },
+            rooms = new[] { new { id = room, items = new[] { activityId }, priority = 1 } }, teachers = new[] { new { id = teacher } }, classes = new[] { new { id = @class } },
+        };
+        var preview = (await (await client.PostAsJsonAsync("api/schedule/preview", form)).Content.ReadAsStringAsync()).Split('\n', StringSplitOptions.RemoveEmptyEntries);
+        Assert.NotEmpty(preview);
+        await Json(await client.PostAsJsonAsync("api/schedule/plan", form));
+        var planned = await Events(client, $"api/schedule/by_group?group_id={group}&start_on=2026-10-12&ends_on=2026-10-18");
+        Assert.Equal(preview.Length, planned.Count);
+        Assert.All(planned, e => Assert.Equal(teacher, Id(e, "teacher_id")));
     }
 
     [Fact]
     public async Task Generate_marks_a_room_another_group_holds_as_a_conflict()
     {
-        var (client, schoolId, _, activityId) = await NewSchool();
-        var track = await Json(await client.PostAsJsonAsync("api/track", new
-        {
-            name = "Sciences", school_id = schoolId,
-            education_system = new { name = "System", level_name = "Form", duration = 7, level = "CycleTwo", study_system = "PerModule", grading_system_id = "6" },
-        }));
-        var room = Id(await Json(await client.PostAsJsonAsync("api/room", new { name = "R1", capacity = 30, building = new { name = "Main", school_id = schoolId } })));
-        async Task<(string Group, string Discipline)> Group(string name)
-        {
-            var group = Id(await Json(await client.PostAsJsonAsync("api/group", new { name, level = 1, capacity = 30, track_id = Id(track) })));
-            return (group, Id(await Json(await client.PostAsJsonAsync("api/discipline", new { name = $"Maths {name}", sessions_per_week = 1, group_id = group, courses = new[] { new { name = "Maths", weight = 1, group_id = group } } }))));
-        }
-        var (a, b) = (await Group("6e A"), await Group("6e B"));
-        await AddMonday(client, activityId, a.Discipline, room, ends: false);
+        var (client, schoolId, organizationId, activityId) = await NewSchool();
+        var room = await AddRoom(client, schoolId);
+        var (a, b) = (await Group(client, schoolId, "6e A"), await Group(client, schoolId, "6e B"));
+        await AddMonday(client, activityId, a.Discipline, room, await AddStaff(client, organizationId));
         var form = new
         {
             group_id = a.Group, start_on = "2026-10-05T00:00:00Z", ends_on = "2026-10-11T00:00:00Z", start_of_day = "08:00", end_of_day = "18:00",
             start_of_afternoon = "14:00", start_of_evening = "18:00", time_between_slots = "00:00", week_days = new[] { "Monday" }, rooms = Array.Empty<object>(), teachers = Array.Empty<object>(), classes = Array.Empty<object>(),
         };
-        async Task<string?> RoomStatus()
+        async Task<(string?, string?)> Statuses()
         {
             var response = await client.PostAsJsonAsync("api/schedule/generate", form);
             var text = await response.Content.ReadAsStringAsync();
             Assert.True(response.IsSuccessStatusCode, text);
-            var line = text.Split('\n', StringSplitOptions.RemoveEmptyEntries).Select(l => JsonDocument.Parse(l).RootElement)
-                .Single(e => e.TryGetProperty("room", out _) && !e.TryGetProperty("discipline", out _));
-            return line.TryGetProperty("status", out var status) ? status.GetString() : "OK";
+            var lines = text.Split('\n', StringSplitOptions.RemoveEmptyEntries).Select(l => JsonDocument.Parse(l).RootElement).ToList();
+            string? Status(string has, string hasNot) =>
+                lines.Single(e => e.TryGetProperty(has, out _) && !e.TryGetProperty(hasNot, out _)).TryGetProperty("status", out var status) ? status.GetString() : "OK";
+            return (Status("room", "discipline"), Status("teacher", "room"));
         }
 
-        Assert.Equal("OK", await RoomStatus());
-        // Group B takes the same room on Mondays at the same time.
-        await AddMonday(client, activityId, b.Discipline, room, ends: false);
-        Assert.Equal("Conflict", await RoomStatus());
+        Assert.Equal(("OK", "OK"), await Statuses());
+        // Group B takes the same room on Mondays at the same time; A's teacher teaches nothing else (once a conflict all the same).
+        await AddMonday(client, activityId, b.Discipline, room);
+        Assert.Equal(("Conflict", "OK"), await Statuses());
     }
 }
