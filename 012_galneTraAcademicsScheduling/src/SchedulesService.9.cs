@@ -136,7 +136,9 @@ public partial class SchedulesService
                     c.ActivityId, 
                     option =>
                     {
-                        option.MaxSessionDuration = c.SessionDuration;
+                        // An empty session length (the desktop sends 0 for an empty field, the demo data none) takes
+                        // the planner's default: a zero-length session never filled the day and the preview never ended.
+                        option.MaxSessionDuration = c.SessionDuration > TimeSpan.Zero ? c.SessionDuration : null;
                         option.MaxNumberOfHourPerDay = c.MaxDaily;
                         option.MaxNumberOfHourPerWeek = c.TotalTime;
                         option.TimePreference = c.TimePreference;

@@ -304,11 +304,14 @@ public partial class DbFaker : Fake, IDbFaker
                 // school's activities read back for the schedules are used.
                 var activities = scheduleActivities;
 
-                var studyClasses = activities.SelectMany(e => e.Disciplines).ToList();
+                // A class is a group's course: the activities' own discipline lists are empty here, and a class
+                // without its group was never planned.
+                var studyClasses = await _repository.Of<Course>().Set().Include(e => e.Discipline)
+                    .Where(e => e.Group.Track.SchoolId == school.Id).ToListAsync(token);
 
                 foreach (var studyClass in studyClasses)
-                    await _repository.Of<Class>().AddAsync(
-                        _studyFaker.RandomClasses(studyClass, campaign, await _repository.Of<Activity>().ToListAsync(token), Int(1, 3)), token);
+                    await _repository.Of<Class>().AddAsync(_studyFaker.RandomClasses(studyClass.Discipline, campaign, activities, Int(1, 3))
+                        .Select(e => { e.GroupId = studyClass.GroupId; return e; }), token);
             }
 
             #region Generate Enrollments and Invoices
