@@ -31,6 +31,8 @@ using galneTra.App.Sdk.Communication;
 using galneTra.App.Sdk.Evaluations;
 using galneTra.App.Sdk.Scheduling;
 using galneTra.App.Sdk.Shared;
+using galneTra.App.Sdk.Studies;
+using galneTra.Academics.ViewModels.Studies.Classes.Forms;
 using galneTra.Communication.Standard;
 using galneTra.Platform.Standard.Models.Definition.Dates;
 using galneTra.Platform.Standard.Models.Entities;
@@ -231,6 +233,11 @@ public class SdkTests(OwnServer own) : IClassFixture<OwnServer>
             RRule = new() { Freq = TimeInterval.Weekly, ByDay = [DayOfWeek.Monday], StartOn = new DateTime(2026, 10, 5), EndsOn = new DateTime(2026, 10, 6), StartAt = new DateTime(2026, 10, 5, 8, 0, 0), EndsAt = new DateTime(2026, 10, 5, 10, 0, 0) },
         });
         Assert.Equal(schedule.DisciplineId, (await schedules.ByIdAsync(schedule.Id)).DisciplineId);
+        Assert.Equal(new DateTime(2026, 10, 5), (await schedules.Event(schedule.Id, new DateTimeOffset(2026, 10, 5, 0, 0, 0, TimeSpan.Zero))).EventDate.Date);
+        // The study plan's class client adds a group's class and lists it (both once reached no route).
+        var classes = Client<ClassClient>();
+        var @class = await classes.AddAsync(new ClassCreateForm { GroupId = group, DisciplineId = schedule.DisciplineId!.Value, ActivityId = schedule.ActivityId!.Value, SessionDuration = TimeSpan.FromHours(1) });
+        Assert.Equal(@class.Id, Assert.Single(await classes.Query(e => e.GroupId = group).ToListAsync()).Id);
 
         var marks = Client<MarkClient>();
         var mark = await marks.AddAsync(new MarkCreateForm { StudentId = student, ScheduleId = schedule.Id, Score = 16 });
