@@ -173,6 +173,9 @@ public partial class OrganizationController : ApiController<Organization, Organi
             if (result.IsFailure())
                 return result;
 
+            // The organization's account book, as the school path makes it: the books of its schools and later organizations hang under it.
+            await _factory.New<galneTra.Platform.Models.Finance.Definitions.IAccountBookService>().GetOrganizationBook(entry.Id, token);
+
             return await Get(entry.Id, token);
         }
 
@@ -360,8 +363,6 @@ public partial class OrganizationController : ApiController<Organization, Organi
         // A successful setup returns the caller's account info rather than the organization.
         if (result.IsOk())
         {
-            // The organization's account book, as the school path makes it: the books of later organizations hang under it.
-            await _factory.New<galneTra.Platform.Models.Finance.Definitions.IAccountBookService>().GetOrganizationBook((long)result.As<Id>(), token);
             var info = await _accounts.AccountInfo(token);
             
             return OkAt(info);
