@@ -119,7 +119,7 @@ public class StudentController(Fake fakes, IFilesService files, AcademicService 
 
     public async Task<IActionResult> Get(Id id, CancellationToken token)
     {
-        return OkAt(await _repository.FirstEagerAsync(_repository.Include(_repository.Where(e => e.Id == (long)id), e => new
+        return OkAt(Map<StudentModel>(await _repository.FirstEagerAsync(_repository.Include(_repository.Where(e => e.Id == (long)id), e => new
         {
             e.Account.Photo,
             e.Account.Address,
@@ -129,7 +129,7 @@ public class StudentController(Fake fakes, IFilesService files, AcademicService 
 
             e.Enrollments,
             e.Account.Parent
-        }), token));
+        }), token)));
     }
 
     public Task<IActionResult> Delete(Id id)
