@@ -12,15 +12,14 @@ public class RequestLoggingMiddleware(RequestDelegate next, ILogger<RequestLoggi
     public async Task Invoke(HttpContext context)
     {
         var stopwatch = Stopwatch.StartNew();
-        try
-        {
-            await next(context);
-        }
-        finally
+        // Logged once the response is sent: the exception handler sets a refused request's status after this returns.
+        context.Response.OnCompleted(() =>
         {
             logger.LogInformation("{Method} {Path}{Query} => {StatusCode} in {Elapsed} ms",
                 context.Request.Method, context.Request.Path, context.Request.QueryString,
                 context.Response.StatusCode, stopwatch.ElapsedMilliseconds);
-        }
+            return Task.CompletedTask;
+        });
+        await next(context);
     }
 }
