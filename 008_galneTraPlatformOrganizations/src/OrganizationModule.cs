@@ -114,32 +114,23 @@ namespace galneTra.Platform.Organizations
                         scope: PermissionScope.Both, children: null, null,
                         static async (entry, context, token) =>
                         {
-                            var currentParentId = entry.ParentId;
-
-                            // A directory first tries to find an organization that is its parent.
-                            // The second predicate matches any organization that has staff, so
-                            // with one staffed organization in the table the first such row can be
-                            // returned regardless of ParentId.
-                            if (entry.Type == Standard.Models.Shared.Enums.FileFormat.Folder)
-                            {
-                                var organizationId = await context.Set<Organization>()
-                                    .Where(o => o.Id == entry.ParentId || (o.Staffs != null && o.Staffs.Any()))
-                                    .Select(o => (long?)o.Id)
-                                    .FirstOrDefaultAsync(token);
-
-                                if (organizationId.NotEmpty())
-                                    return organizationId;
-                            }
-
-                            // For non-directories, or when no organization was found, the id of
-                            // the matching organization is returned (its callers and the audit
-                            // trail take an organization id).
-                            var organizationMembershipId = await context.Set<Organization>()
-                                .Where(o => o.Id == currentParentId || (o.Staffs != null && o.Staffs.Any()))
-                                .Select(o => (long?)o.Id)
+                            // The organization whose folder is this entry (a folder) or holds it (a
+                            // file). Asked by id, the entry carries only its id, so its type and
+                            // parent are read from the database.
+                            var folderId = await context.Set<FileEntry>().Where(e => e.Id == entry.Id)
+                                .Select(e => e.Type == Standard.Models.Shared.Enums.FileFormat.Folder ? (long?)e.Id : e.ParentId)
                                 .FirstOrDefaultAsync(token);
 
-                            return organizationMembershipId;
+                            // A file of a staff member's or a student's account folder belongs to
+                            // their organization.
+                            return await context.Set<Organization>()
+                                .Where(o => folderId != null && o.FolderId == folderId)
+                                .Select(o => (long?)o.Id)
+                                .FirstOrDefaultAsync(token)
+                                ?? await context.Set<Staff>().Where(v => folderId != null && v.Account.FolderId == folderId)
+                                .Select(v => (long?)v.OrganizationId).FirstOrDefaultAsync(token)
+                                ?? await context.Set<galneTra.Academics.Models.Schools.Student>().Where(v => folderId != null && v.Account!.FolderId == folderId)
+                                .Select(v => (long?)v.School!.OrganizationId).FirstOrDefaultAsync(token);
                         },
                         static (entry, _, _) => Task.FromResult(entry.ParentId),
                         null, null, null)

@@ -211,6 +211,10 @@ public class FilesService : BaseAPI<FileEntry, FilesService>
       var dbEntry = await _repository.FirstOrDefaultAsync((EntityKind)entity!, entityId, token);
       ArgumentNullException.ThrowIfNull(dbEntry, nameof(dbEntry));
 
+      // A student's or a staff member's files are kept in their account's folder.
+      if (dbEntry is not IHaveFolder && dbEntry is Standard.Models.Definition.IHaveAccount user)
+        dbEntry = await _repository.FirstOrDefaultAsync((EntityKind)nameof(Account), user.AccountId, token);
+
       var folderEntry = dbEntry as IHaveFolder ?? throw new ArgumentException($"Entity {entity} is not IHaveFolder");
       if (folderEntry.FolderId != null)
         return await _repository.FirstAsync(folderEntry.FolderId, token);
@@ -242,7 +246,8 @@ public class FilesService : BaseAPI<FileEntry, FilesService>
 
       return folder;
     }
-    catch (Exception e)
+    // An unknown entity or id keeps its own exception: 400 (argument) or 404 (not found).
+    catch (Exception e) when (e is not ArgumentException and not InvalidOperationException)
     {
       _logger.Error(e);
 
