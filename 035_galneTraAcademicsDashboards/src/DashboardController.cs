@@ -83,21 +83,27 @@ public class DashboardController : ApiController<Dashboard, DashboardModel, Dash
             await _widgets.UpdateAsync(item, token);
         }
         
-        return  CreatedAt(string.Empty, item ?? widget);
+        return  CreatedAt(string.Empty, Map<WidgetModel>(item ?? widget));
     }
     
     public async Task<IActionResult> CreateAll([FromBody] List<Widget> items, CancellationToken token)
     {
         var added   = new List<Widget>();
         var updated = new List<Widget>();
+        // The widgets go on the dashboard Create puts them on, made when there is none yet.
+        var dashboard = await _dashboards.FirstOrDefaultAsync(d => d.Name == null, token);
+
+        if (dashboard == null)
+            await _dashboards.AddAsync(dashboard = new Dashboard { Id = await _idGenerator.Next<Dashboard>(token) }, token).Throw();
         
-        foreach (var widget in items.Select(ToWidget))
+        foreach (var widget in items.Select(e => ToWidget(e, dashboard.Id)))
         {
             var item = await _widgets.FirstOrDefaultAsync(p => p.Id == widget.Id, token);
             
             if (item == null)
             {
-                await _widgets.AddAsync(widget, token);
+                await _widgets.AddAsync(widget, token).Throw();
+                added.Add(widget);
             }
             else
             {
@@ -121,7 +127,7 @@ public class DashboardController : ApiController<Dashboard, DashboardModel, Dash
 
         await _widgets.SaveAsync(token);
         
-        return CreatedAt(string.Empty, updated ?? added);
+        return CreatedAt(string.Empty, Map<List<WidgetModel>>(updated.Concat(added).ToList()));
     }
     
     [HttpDelete("{dashboardId}/{widgetId}")]
@@ -136,15 +142,15 @@ public class DashboardController : ApiController<Dashboard, DashboardModel, Dash
 
         await _widgets.DeleteAsync(widget.Id, token);
 
-        return CreatedAt(string.Empty, widget);
+        return CreatedAt(string.Empty, Map<WidgetModel>(widget));
     }
 
-    private Widget ToWidget(Widget entry)
+    private Widget ToWidget(Widget entry, long dashboardId)
     {
         return new Widget
         {
             Id          = entry.Id,
-            DashboardId = _account.Id,
+            DashboardId = dashboardId,
             Name        = CultureInfo.CurrentCulture.TextInfo.ToTitleCase(entry.Name ?? string.Empty),
             Resource    = CultureInfo.CurrentCulture.TextInfo.ToTitleCase(entry.Resource ?? string.Empty),
             Type        = entry.Type,
@@ -161,7 +167,7 @@ public class DashboardController : ApiController<Dashboard, DashboardModel, Dash
         };
     }
 
-    public async IAsyncEnumerable<Widget> Get(Id? dashboardId, [EnumeratorCancellation] CancellationToken token)
+    public async IAsyncEnumerable<WidgetModel> Get(Id? dashboardId, [EnumeratorCancellation] CancellationToken token)
     {
         var temp      = await _dashboards.FirstOrDefaultAsync(dashboardId, token);
         var dashboard = temp ?? await _dashboards.FirstOrDefaultAsync(d => d.Name == null, token);
@@ -175,7 +181,7 @@ public class DashboardController : ApiController<Dashboard, DashboardModel, Dash
 
         foreach (var widget in widgets)
         {
-            yield return widget;
+            yield return Map<WidgetModel>(widget);
         }
     }
 }

@@ -1,5 +1,5 @@
 /*
- * Analytics mapping profile whose constructor registers no maps beyond what ModelMap does.
+ * Analytics mapping profile: a dashboard widget to the model the dashboard routes return.
  */
 using AutoMapper;
 
@@ -12,5 +12,6 @@ public class ModelMapper : ModelMap
 {
     public ModelMapper()
     {
+        CreateMap<galneTra.Platform.Models.Analytics.Widget, WidgetModel>();
     }
 }
