@@ -46,6 +46,9 @@ public partial class LegalProfileController : ApiController<LegalProfile, LegalP
     {
         // Approval and its operation are loaded with each profile so the listed models carry
         // approval details; results are sorted by name.
-        await foreach (var item in Query<LegalProfileModel>(searchFilter, filterBy: null, query => query.Include(v => v.Approval).ThenInclude(v => v.Operation).OrderBy(v => v.Name)).WithCancellation(token)) yield return item with { Id = await Cached("LegalProfile", item.Id, () => ResolveLegalProfileIdAsync(item, token)) };
+        // The profiles of the asked organization: the organization names its profile.
+        long? organizationId = searchFilter.OrganizationId;
+        var organizations = _repository.Db().Set<Organization>();
+        await foreach (var item in Query<LegalProfileModel>(searchFilter, filterBy: e => organizationId == null || organizations.Any(o => o.Id == organizationId && o.LegalProfileId == e.Id), query => query.Include(v => v.Approval).ThenInclude(v => v.Operation).OrderBy(v => v.Name)).WithCancellation(token)) yield return item with { Id = await Cached("LegalProfile", item.Id, () => ResolveLegalProfileIdAsync(item, token)) };
     }
 }

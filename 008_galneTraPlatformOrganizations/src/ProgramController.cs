@@ -79,7 +79,8 @@ public abstract class ProgramController : ApiController<
         // Paging comes from the query string while the organisation comes from the route, so one
         // call lists a single organisation's programmes.
         var filter = new SearchFilter(pagingFilter) { OrganizationId = organizationId };
-        await foreach (var item in Query<ProgramModel>(filter).WithCancellation(token))
+        long? organization = filter.OrganizationId;
+        await foreach (var item in Query<ProgramModel>(filter, e => e.OrganizationId == organization).WithCancellation(token))
         {
             yield return item;
         }

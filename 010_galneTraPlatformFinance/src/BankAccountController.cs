@@ -77,7 +77,10 @@ public class BankAccountController(Factory factory) : ApiController<BankAccount,
         [FromQuery] SearchFilter searchFilter, [EnumeratorCancellation] CancellationToken token) {
         // Results are sorted by name only, so accounts that share a name come back in no set
         // order.
-        await foreach (var model in base.Query<BankAccountModel>(searchFilter, null,
+        // The accounts of the asked organization: its account books name them.
+        long? organizationId = searchFilter.OrganizationId;
+        var books = _repository.Db().Set<AccountBook>();
+        await foreach (var model in base.Query<BankAccountModel>(searchFilter, e => organizationId == null || books.Any(b => b.BankId == e.Id && b.OrganizationId == organizationId),
                            query => query.OrderBy(v => v.Name)).WithCancellation(token))
             yield return model;
     }

@@ -61,7 +61,7 @@ public abstract class AccountBookController(IAccountBookService accountBooks, Fa
                 .ThenBy(v => v.Name);
 
         if(canRead && staff is not null)
-            entries = await queryable(includeEmpty || queryFilter.HasFilter() ? _repository.Query(queryFilter) : _repository.Where(v => false)).Include(e => e.Bank).ToListAsync(token);
+            entries = await queryable(includeEmpty || queryFilter.HasFilter() ? _repository.Query(queryFilter, v => organizationId == null || v.OrganizationId == organizationId) : _repository.Where(v => false)).Include(e => e.Bank).ToListAsync(token);
 
         if (entries == null)
             yield break;
