@@ -176,7 +176,9 @@ namespace galneTra.Platform.Organizations
 
         public async IAsyncEnumerable<ViewModels.Hr.Staffs.StaffModel> Query([FromQuery] Standard.Models.SearchFilter searchFilter, [EnumeratorCancellation] CancellationToken token)
         {
-            await foreach (var item in Query<ViewModels.Hr.Staffs.StaffModel>(searchFilter, orderBy: (e) => e.Include(v => v.Account).ThenInclude(v => v.Address).Include(v => v.Account).ThenInclude(v => v.Biometric).OrderByDescending(v => v.CreatedOn)).WithCancellation(token))
+            long? organizationId = searchFilter.OrganizationId;
+
+            await foreach (var item in Query<ViewModels.Hr.Staffs.StaffModel>(searchFilter, e => organizationId == null || e.OrganizationId == organizationId, orderBy: (e) => e.Include(v => v.Account).ThenInclude(v => v.Address).Include(v => v.Account).ThenInclude(v => v.Biometric).OrderByDescending(v => v.CreatedOn)).WithCancellation(token))
             {
                 yield return item;
             }
@@ -185,8 +187,9 @@ namespace galneTra.Platform.Organizations
         public async IAsyncEnumerable<string> DepartmentsName(Id organizationId, [EnumeratorCancellation] CancellationToken token)
         {
             var filter = new Standard.Models.SearchFilter() { OrganizationId = organizationId };
+            long? organization = filter.OrganizationId;
 
-            await foreach (var item in Query<ViewModels.Hr.Staffs.DepartmentModel>(filter, orderBy: (e) => e.OrderByDescending(v => v.Department)).DistinctBy(v => v.Id).Select(v => v.Department).WithCancellation(token))
+            await foreach (var item in Query<ViewModels.Hr.Staffs.DepartmentModel>(filter, e => e.OrganizationId == organization, orderBy: (e) => e.OrderByDescending(v => v.JobPosition.Department)).DistinctBy(v => v.Id).Select(v => v.Department).WithCancellation(token))
             {
                 yield return item;
             }
@@ -194,7 +197,9 @@ namespace galneTra.Platform.Organizations
 
         public async IAsyncEnumerable<ViewModels.Hr.Staffs.DepartmentModel> Departments([FromQuery] Standard.Models.SearchFilter searchFilter, [EnumeratorCancellation] CancellationToken token)
         {
-            await foreach (var item in Query<ViewModels.Hr.Staffs.DepartmentModel>(searchFilter, orderBy: (e) => e.OrderByDescending(v => v.Department)).DistinctBy(v => v.Id).WithCancellation(token))
+            long? organizationId = searchFilter.OrganizationId;
+
+            await foreach (var item in Query<ViewModels.Hr.Staffs.DepartmentModel>(searchFilter, e => organizationId == null || e.OrganizationId == organizationId, orderBy: (e) => e.OrderByDescending(v => v.JobPosition.Department)).DistinctBy(v => v.Id).WithCancellation(token))
             {
                 yield return item;
             }
@@ -205,12 +210,14 @@ namespace galneTra.Platform.Organizations
             var result = new HashSet<string>();
 
             var filter = new Standard.Models.SearchFilter() { OrganizationId = organizationId };
+            long? organization = filter.OrganizationId;
 
-            await foreach (var department in Query(filter).Where(v => v != null).AsAsyncEnumerable().WithCancellation(token))
+            await foreach (var department in Query(pagingFilter: filter, filterBy: e => e.OrganizationId == organization).Where(v => v != null).AsAsyncEnumerable().WithCancellation(token))
             {
-                if (department.Qualification.NotEmpty())
+                // The qualification is the job position's.
+                if (department.JobPosition?.Qualification.NotEmpty() == true)
                 {
-                    result.Add(department.Qualification);
+                    result.Add(department.JobPosition.Qualification);
                 }
             }
 

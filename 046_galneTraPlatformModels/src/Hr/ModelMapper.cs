@@ -22,9 +22,10 @@ public class ModelMapper : Standard.Models.ModelMap
             StaffUpdateForm>()
 		.Map<Staff, StaffModel>	(map => map
 			.ForMember(e => e.Status, e => e.MapFrom(e => e.ApprovalState())))
-		// A staff member's department, named after it (StaffController.Departments).
+		// A staff member's department, named after it (StaffController.Departments): the job position holds it.
 		.Map<Staff, DepartmentModel>(map => map
-			.ForMember(e => e.Name, e => e.MapFrom(e => e.Department)));
+			.ForMember(e => e.Name, e => e.MapFrom(e => e.JobPosition.Department))
+			.ForMember(e => e.Department, e => e.MapFrom(e => e.JobPosition.Department)));
        
 		// View models of Jobs 
 		Map<JobPosition,
