@@ -107,6 +107,8 @@ public class PaycheckController : ApiController<Paycheck, PaycheckModel, Paychec
                                                 .Include(v => v.Payment)
                                                 .Include(v => v.Staff)
                                                     .ThenInclude(v => v.Account)
+                                                .Include(v => v.Staff)
+                                                    .ThenInclude(v => v.Paychecks)
                                                 .OrderBy(v => v.PayDay)
                                                         .FirstAsync(p => p.Id == e.Id, token);
 
