@@ -246,10 +246,8 @@ public partial class OrganizationController : ApiController<Organization, Organi
             await _repository.SaveAsync(token);
         }
 
-        await _repository.Of<OrganizationSetting>(true)
+        return await _repository.Of<OrganizationSetting>(true)
             .UpdateAsync<OrganizationSettingUpdateForm, OrganizationSettingModel>(setting.Id, patchDocument, token);
-
-        return Ok;
     }
 
     [HttpPatch]
