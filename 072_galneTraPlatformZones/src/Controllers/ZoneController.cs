@@ -122,7 +122,7 @@ public async IAsyncEnumerable<ZoneModel> Query( Id organizationId , [FromQuery] 
 public  async Task<string[]> AdministrativeDivisions( Id organizationId , CancellationToken token  )
 {
     var organization = await this._repository.Of<Organization>().FirstAsync( organizationId , token );
-    await CanRead(organization);
+    await this._authz.EnsureCanRead<Zone>(organization.Id , null , token );
     // The divisions are the ones the organization's zones name.
     return await this._repository.Where( e => e.OrganizationId == organization.Id && e.AdministrativeDivision != null )
         .Select( e => e.AdministrativeDivision! ).Distinct().ToArrayAsync( token );
