@@ -77,6 +77,9 @@ public class SalaryController(Factory factory, PayrollService payroll) : ApiCont
 
     public Task<IActionResult> Delete(Id id, CancellationToken token) => DeleteAsync(id);
 
+    // The sums read each salary's amount and its paychecks with their payments.
+    private IQueryable<Salary> Sums => _repository.Include(j => j.Amount).Include(j => j.Paychecks).ThenInclude(p => p.Payment);
+
     public Task<SalaryModel> Get(Id id, CancellationToken token) => GetAsync<SalaryModel>(id);
 
 
@@ -85,8 +88,10 @@ public class SalaryController(Factory factory, PayrollService payroll) : ApiCont
     /// </summary>
     public async Task<double> Advancement(Id schoolId, CancellationToken token)
     {
-        Money price = await _repository.SumAsync(j => j.AmountPaid, token);
-        List<Staff> staffs = await _repository.Of<Staff>(true).Where(j => j.SchoolId == schoolId).ToListAsync(token);
+        Money price = await Sums.SumAsync(j => j.AmountPaid, token);
+        // The staff of the school's organization (nothing sets Staff.SchoolId).
+        var organizationId = await _repository.Of<galneTra.Academics.Models.Schools.School>(true).Where(e => e.Id == (long)schoolId).Select(e => e.OrganizationId).FirstOrDefaultAsync(token);
+        List<Staff> staffs = await _repository.Of<Staff>(true).Where(j => j.OrganizationId == organizationId).ToListAsync(token);
 
         foreach(var staff in staffs)
         {
@@ -99,28 +104,30 @@ public class SalaryController(Factory factory, PayrollService payroll) : ApiCont
                 IncludeFines = true
             };
 
-            var result = await _payroll.CreateAsync(form, token);
+            var result = await _payroll.CreateAsync(form, token).NoThrow();
 
-            // Staff members whose paycheck could not be created add nothing to the total.
+            // Staff members whose paycheck could not be created (or drafted: a one-off pay period) add nothing to the total.
             if(result.IsFailure())
                 continue;
 
             // Re-sums Total after each paycheck that was created and adds it to the running
             // amount.
-            Money due = await _repository.SumAsync(j => j.Total, token);
+            Money due = await Sums.SumAsync(j => j.Total, token);
 
             price += due;
         }
 
-        return (double)(100 * (price / await _repository.SumAsync(j => j.Amount, token)).Value);
+        return (double)(100 * (price / await Sums.SumAsync(j => j.Amount, token)).Value);
     }
     /// <summary>
     /// Uses the same loop as Advancement but returns the gathered amount instead of a percentage.
     /// </summary>
     public async Task<Money> Due(Id schoolId, CancellationToken token)
     {
-        Money price = await _repository.SumAsync(j => j.AmountPaid, token);
-        List<Staff> staffs = await _repository.Of<Staff>(true).Where(j => j.SchoolId == schoolId).ToListAsync(token);
+        Money price = await Sums.SumAsync(j => j.AmountPaid, token);
+        // The staff of the school's organization (nothing sets Staff.SchoolId).
+        var organizationId = await _repository.Of<galneTra.Academics.Models.Schools.School>(true).Where(e => e.Id == (long)schoolId).Select(e => e.OrganizationId).FirstOrDefaultAsync(token);
+        List<Staff> staffs = await _repository.Of<Staff>(true).Where(j => j.OrganizationId == organizationId).ToListAsync(token);
 
 
         foreach(var staff in staffs)
@@ -134,12 +141,12 @@ public class SalaryController(Factory factory, PayrollService payroll) : ApiCont
                 IncludeFines = true
             };
 
-            var result = await _payroll.CreateAsync(form, token);
+            var result = await _payroll.CreateAsync(form, token).NoThrow();
 
             if(result.IsFailure())
                 continue;
 
-            Money due = await _repository.SumAsync(j=>j.Total, token);
+            Money due = await Sums.SumAsync(j=>j.Total, token);
 
             price += due;
         }
