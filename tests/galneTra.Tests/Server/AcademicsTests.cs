@@ -149,6 +149,7 @@ public class AcademicsTests(OwnServer own) : IClassFixture<OwnServer>
         var id = Id(student);
 
         Assert.Equal("Ada", (await Json(await client.GetAsync($"api/student?id={id}"))).GetProperty("account").GetProperty("first_name").GetString());
+        Assert.Equal(id, Id(await Json(await client.GetAsync($"api/student?id={id}"))));
         Assert.False((await Json(await client.GetAsync($"api/student/number_exist?number={Guid.NewGuid():N}"))).GetBoolean());
         Assert.Empty(await Lines(await client.GetAsync($"api/student/campaigns?studentId={id}")));
 

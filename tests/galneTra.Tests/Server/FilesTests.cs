@@ -51,6 +51,23 @@ public class FilesTests(OwnServer own) : IClassFixture<OwnServer>
     }
 
     [Fact]
+    public async Task A_second_schools_file_is_listed_by_its_organization_and_a_students_by_the_school()
+    {
+        var (client, _) = await Root();
+        var school = await (await client.PostAsJsonAsync("api/school", new { academy = "Academy", organization = new { name = $"Files {Guid.NewGuid():N}", description = "d" } })).Content.ReadFromJsonAsync<JsonElement>();
+        var (schoolId, organizationId) = (school.GetProperty("id").GetString(), school.GetProperty("organization_id").GetString());
+        var student = await (await client.PostAsJsonAsync("api/student", new { school_id = schoolId, status = "Candidate", account = new { first_name = "Ada", last_name = "Doc", email = $"{Guid.NewGuid():N}@student.invalid" } })).Content.ReadFromJsonAsync<JsonElement>();
+
+        foreach (var (entity, entityId) in new[] { ("Organization", organizationId), ("Student", student.GetProperty("id").GetString()) })
+        {
+            var upload = await client.PostAsync($"api/file?entity={entity}&entity_id={entityId}", File("x"u8.ToArray(), "report.txt"));
+            Assert.Equal(HttpStatusCode.Created, upload.StatusCode);
+            Assert.Contains($"\"id\":\"{upload.Headers.Location!.OriginalString}\"", await client.GetStringAsync($"api/files?entity={entity}&entity_id={entityId}&organization_id={organizationId}"));
+        }
+        Assert.Equal(HttpStatusCode.BadRequest, (await client.GetAsync($"api/files?entity=Staff&entity_id=999999&organization_id={organizationId}")).StatusCode);
+    }
+
+    [Fact]
     public async Task An_upload_is_refused_without_write_rights_past_10_MB_or_of_an_unknown_kind()
     {
         var (client, organizationId) = await Root();

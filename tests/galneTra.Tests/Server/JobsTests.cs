@@ -92,6 +92,12 @@ public class JobsTests(ServerFixture server) : IClassFixture<Portal>
         var (id, dashboardId) = Widget(title);
         Assert.Equal(HttpStatusCode.Created, (await client.DeleteAsync($"api/dashboard/{dashboardId}/{id}")).StatusCode);
         Assert.DoesNotContain($"\"{title}\"", await client.GetStringAsync("api/dashboard"));
+        // create_all stores the widgets and answers them with the ids the delete route takes.
+        var all = await (await client.SendAsync(new HttpRequestMessage(HttpMethod.Get, "api/dashboard/create_all") { Content = JsonContent.Create(new[] { new { name = name + "a", x = 1, y = 1 }, new { name = name + "b", x = 2, y = 2 } }) })).Content.ReadFromJsonAsync<JsonElement>();
+        Assert.Equal(2, all.GetArrayLength());
+        foreach (var widget in all.EnumerateArray())
+            Assert.Equal(HttpStatusCode.Created, (await client.DeleteAsync($"api/dashboard/{widget.GetProperty("dashboard_id").GetString()}/{widget.GetProperty("id").GetString()}")).StatusCode);
+        Assert.DoesNotContain(name, await client.GetStringAsync("api/dashboard"));
         // A widget that does not exist is refused.
         Assert.Equal(HttpStatusCode.BadRequest, (await client.DeleteAsync($"api/dashboard/{dashboardId}/{id + 100000}")).StatusCode);
     }
@@ -113,12 +119,15 @@ public class JobsTests(ServerFixture server) : IClassFixture<Portal>
     public async Task The_request_logger_writes_each_request_in_development()
     {
         Assert.Equal(HttpStatusCode.OK, (await server.Client.GetAsync("api/setting")).StatusCode);
+        // A refused request is logged with the status the exception handler answered.
+        using var client = await SignedIn("logger");
+        Assert.Equal(HttpStatusCode.Forbidden, (await client.PostAsync("api/maintenance/read_only", null)).StatusCode);
 
         var deadline = DateTime.UtcNow.AddSeconds(10);
         while (DateTime.UtcNow < deadline)
         {
             lock (server.Log)
-                if (server.Log.Any(e => e?.Contains("GET /api/setting => 200 in") == true)) return;
+                if (server.Log.Any(e => e?.Contains("GET /api/setting => 200 in") == true) && server.Log.Any(e => e?.Contains("POST /api/maintenance/read_only => 403 in") == true)) return;
             await Task.Delay(200);
         }
         Assert.Fail("The request was not logged.");

@@ -87,6 +87,34 @@ public class OrganizationTests(ServerFixture server, OrganizationServer own) : I
         => await Json(await Post("api/school", new { academy = "Academy", organization = new { name = "Horg School", description = "d" } }), HttpStatusCode.Created);
 
     [Fact]
+    public async Task A_school_is_added_under_a_posted_organization_with_its_account_book()
+    {
+        var organization = await Json(await Post("api/organization", new { name = "Horg Books" }), HttpStatusCode.Created);
+        await Json(await Post("api/school", new { academy = "Academy", organization = new { name = "Horg Books School", description = "d", parent_id = Id(organization) } }), HttpStatusCode.Created);
+    }
+
+    [Fact]
+    public async Task Lists_keep_to_the_organization_they_are_asked_for()
+    {
+        foreach (var tag in new[] { "A", "B" })
+        {
+            var id = Id(await Json(await Post("api/organization", new { name = $"Horg List {tag}" }), HttpStatusCode.Created));
+            await Json(await Post("api/program", new { name = $"List{tag} program", organization_id = id }), HttpStatusCode.Created);
+            await Json(await Post("api/legal_profile", new { name = $"List{tag} profile", organization_id = id, country = "FRA" }), HttpStatusCode.Created);
+            await Json(await Post("api/bank_account", new { name = $"List{tag} bank", bank_name = "B", account_number = $"List{tag}-1", organization_id = id, initial_amount = 1 }), HttpStatusCode.Created);
+            await Json(await Post("api/staff", new { organization_id = id, account = new { email = $"horg-list{tag}@galnetra.invalid", user_name = $"horg-list{tag}@galnetra.invalid", first_name = "List", last_name = $"List{tag}" }, job_position = new { name = "Cook", department = $"List{tag} kitchen", qualification = $"List{tag} CAP" } }), HttpStatusCode.Created);
+            foreach (var list in new[] { "programs?organizationId=", "legal_profiles?organization_id=", "bank_accounts?organization_id=", "staffs?organization_id=", "staff/departments?organization_id=", "staff/departments_name?organizationId=", "staff/qualifications?organizationId=" })
+            {
+                var body = await _admin.GetStringAsync($"api/{list}{id}");
+                Assert.Contains($"List{tag}", body);
+                Assert.DoesNotContain(tag == "A" ? "ListB" : "ListA", body);
+            }
+            Assert.Contains($"Horg List {tag}", await _admin.GetStringAsync($"api/account_books?organization_id={id}"));
+            Assert.DoesNotContain("Horg Academy", await _admin.GetStringAsync($"api/account_books?organization_id={id}"));
+        }
+    }
+
+    [Fact]
     public async Task The_root_cannot_be_deleted_and_a_name_cannot_be_taken_twice()
     {
         await Json(await _admin.DeleteAsync($"api/organization?id={_root}"), HttpStatusCode.BadRequest);
@@ -102,6 +130,8 @@ public class OrganizationTests(ServerFixture server, OrganizationServer own) : I
     {
         await Json(await Patch($"api/organization/document_header?id={_root}", "/left_line1", "Horg Academy, Lyon"), HttpStatusCode.OK);
         await Json(await Patch($"api/organization/setting?id={_root}", "/document_header/right_line1", "Tel 01"), HttpStatusCode.OK);
+        // Replacing the whole header fails on its key, and the failure is answered.
+        await Json(await Patch($"api/organization/setting?id={_root}", "/document_header", new { left_line1 = "Lost" }), HttpStatusCode.BadRequest);
 
         var header = (await Json(await _admin.GetAsync($"api/organization?id={_root}"), HttpStatusCode.OK)).GetProperty("setting").GetProperty("document_header");
         Assert.Equal("Horg Academy, Lyon", header.GetProperty("left_line1").GetString());
@@ -185,7 +215,8 @@ public class OrganizationTests(ServerFixture server, OrganizationServer own) : I
         Assert.True((await Json(await _admin.GetAsync("api/staff/any"), HttpStatusCode.OK)).GetBoolean());
         Assert.Contains("Byron", await _admin.GetStringAsync($"api/staffs?organizationId={_root}"));
         Assert.Contains(Id(staff), await _admin.GetStringAsync($"api/staff/departments?organizationId={_root}"));
-        await Json(await _admin.GetAsync($"api/staff/qualifications?organizationId={_root}"), HttpStatusCode.OK);
+        Assert.Contains("Maths", await _admin.GetStringAsync($"api/staff/departments_name?organizationId={_root}"));
+        Assert.Contains("MSc", await _admin.GetStringAsync($"api/staff/qualifications?organizationId={_root}"));
 
         await Json(await Patch($"api/staff?id={Id(staff)}", "/account/last_name", "Lovelace"), HttpStatusCode.OK);
         Assert.Contains("Lovelace", await _admin.GetStringAsync($"api/staff?id={Id(staff)}"));
@@ -226,6 +257,10 @@ public class OrganizationTests(ServerFixture server, OrganizationServer own) : I
         Assert.StartsWith("2026-11-30", (await Json(await _admin.GetAsync($"api/paycheck/last?staffId={staffId}"), HttpStatusCode.OK)).GetString());
         // A later paycheck must come after the last one.
         await Json(await Post("api/paycheck", new { name = "Again", staff_id = staffId, pay_day = "2026-11-15T00:00:00Z", salaries = new[] { new { id = Id(salary), name = "base pay", staff_id = staffId, amount = new { value = 1000, currency = "EUR" } } } }), HttpStatusCode.BadRequest);
+        // A paycheck is not deleted while a later one stands.
+        var december = await Json(await Post("api/paycheck", new { name = "December", staff_id = staffId, pay_day = "2026-12-31T00:00:00Z", salaries = new[] { new { id = Id(salary), name = "base pay", staff_id = staffId, amount = new { value = 1000, currency = "EUR" } } } }), HttpStatusCode.Created);
+        await Json(await _admin.DeleteAsync($"api/paycheck?id={Id(paycheck)}"), HttpStatusCode.BadRequest);
+        await Json(await _admin.DeleteAsync($"api/paycheck?id={Id(december)}"), HttpStatusCode.OK);
         await Json(await _admin.DeleteAsync($"api/paycheck?id={Id(paycheck)}"), HttpStatusCode.OK);
 
         await Json(await _admin.DeleteAsync($"api/salary?id={Id(salary)}"), HttpStatusCode.OK);
@@ -249,6 +284,18 @@ public class OrganizationTests(ServerFixture server, OrganizationServer own) : I
     }
 
     [Fact]
+    public async Task The_salary_due_of_a_school_is_its_staffs_paychecks_of_last_month()
+    {
+        var school = await Json(await Post("api/school", new { academy = "Academy", organization = new { name = "Horg Payroll", description = "d" } }), HttpStatusCode.Created);
+        var staff = await Json(await Post("api/staff", new { organization_id = school.GetProperty("organization_id").GetString(), account = new { email = "horg-due@galnetra.invalid", user_name = "horg-due@galnetra.invalid", first_name = "Due", last_name = "Pay" }, job_position = new { name = "Teacher", start_on = "2020-01-01T00:00:00Z", salary_frequency = "Monthly" } }), HttpStatusCode.Created);
+        await Json(await Post("api/salary", new { name = "base pay", staff_id = Id(staff), amount = new { value = 1000, currency = "EUR" }, salary_type = "SalaryOnly" }), HttpStatusCode.Created);
+
+        // Last month's paycheck is made for the one salary, and its total is due.
+        Assert.Equal(1000, (await Json(await _admin.GetAsync($"api/salary/due?schoolId={Id(school)}"), HttpStatusCode.OK)).GetProperty("value").GetDecimal());
+        Assert.StartsWith(DateTime.UtcNow.Year.ToString(), (await Json(await _admin.GetAsync($"api/paycheck/last?staffId={Id(staff)}"), HttpStatusCode.OK)).GetString());
+    }
+
+    [Fact]
     public async Task Zones_nest_under_each_other_and_list_their_divisions()
     {
         var region = await Json(await Post("api/zone", new { name = "North", organization_id = _root, administrative_division = "Region" }), HttpStatusCode.Created);
@@ -261,6 +308,8 @@ public class OrganizationTests(ServerFixture server, OrganizationServer own) : I
         var divisions = await _admin.GetStringAsync($"api/zone/administrative_divisions?organizationId={_root}");
         Assert.Contains("Region", divisions);
         Assert.Contains("District", divisions);
+        using var outsider = await own.SignIn("horg-zones@galnetra.invalid");
+        Assert.Equal(HttpStatusCode.Forbidden, (await outsider.GetAsync($"api/zone/administrative_divisions?organizationId={_root}")).StatusCode);
 
         await Json(await _admin.DeleteAsync($"api/zone?id={Id(district)}"), HttpStatusCode.OK);
         Assert.DoesNotContain("North-A", await _admin.GetStringAsync($"api/zones?organizationId={_root}"));
