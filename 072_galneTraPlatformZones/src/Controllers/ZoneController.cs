@@ -99,7 +99,8 @@ public async Task<ZoneModel> Get( Id id , CancellationToken token )
 public async IAsyncEnumerable<ZoneModel> Query( Id organizationId , [FromQuery] Id? zoneId , [FromQuery] global::galneTra.Platform.Standard.Models.PagingFilter pagingFilter ,
     [System.Runtime.CompilerServices.EnumeratorCancellation] CancellationToken token )
 {
-    // Without organization read access, only zones flagged VisibleToGroupMembers are listed.
+    // Without organization read access, only zones flagged VisibleToGroupMembers are listed. The flags are stored
+    // as their name (text), where a bitwise test matched every row; the one flag is compared as a value.
     var canRead = await this.CanRead(organizationId);
     var zones = base._repository.Of<Zone>().AsQueryable();
     if ( zoneId != null )
@@ -109,7 +110,7 @@ public async IAsyncEnumerable<ZoneModel> Query( Id organizationId , [FromQuery] 
     }
     var params_ = new PagingParams
     (
-        p => p.Where( val => val.OrganizationId == organizationId).Where( val => canRead || ( val.PolicyFlags & Policy.VisibleToGroupMembers ) != 0 )
+        p => p.Where( val => val.OrganizationId == organizationId).Where( val => canRead || val.PolicyFlags == Policy.VisibleToGroupMembers )
             .Include( v => v.Zones ).OrderByDescending( v => v.Name ),
         ( values , innerToken ) => Map<Zone,ZoneModel>( values , innerToken )
     );

@@ -310,6 +310,7 @@ public class OrganizationTests(ServerFixture server, OrganizationServer own) : I
         Assert.Contains("District", divisions);
         using var outsider = await own.SignIn("horg-zones@galnetra.invalid");
         Assert.Equal(HttpStatusCode.Forbidden, (await outsider.GetAsync($"api/zone/administrative_divisions?organizationId={_root}")).StatusCode);
+        Assert.DoesNotContain("North-A", await outsider.GetStringAsync($"api/zones?organizationId={_root}&zoneId={Id(region)}"));
 
         await Json(await _admin.DeleteAsync($"api/zone?id={Id(district)}"), HttpStatusCode.OK);
         Assert.DoesNotContain("North-A", await _admin.GetStringAsync($"api/zones?organizationId={_root}"));
