@@ -77,8 +77,8 @@ public class SalaryController(Factory factory, PayrollService payroll) : ApiCont
 
     public Task<IActionResult> Delete(Id id, CancellationToken token) => DeleteAsync(id);
 
-    // The sums read each salary's amount and its paychecks with their payments.
-    private IQueryable<Salary> Sums => _repository.Include(j => j.Amount).Include(j => j.Paychecks).ThenInclude(p => p.Payment);
+    // The sums read the salaries of the organization's staff, each with its amount and its paychecks with their payments.
+    private IQueryable<Salary> Sums(long organizationId) => _repository.Include(j => j.Amount).Include(j => j.Paychecks).ThenInclude(p => p.Payment).Where(j => j.Staff.OrganizationId == organizationId);
 
     public Task<SalaryModel> Get(Id id, CancellationToken token) => GetAsync<SalaryModel>(id);
 
@@ -88,9 +88,9 @@ public class SalaryController(Factory factory, PayrollService payroll) : ApiCont
     /// </summary>
     public async Task<double> Advancement(Id schoolId, CancellationToken token)
     {
-        Money price = await Sums.SumAsync(j => j.AmountPaid, token);
         // The staff of the school's organization (nothing sets Staff.SchoolId).
         var organizationId = await _repository.Of<galneTra.Academics.Models.Schools.School>(true).Where(e => e.Id == (long)schoolId).Select(e => e.OrganizationId).FirstOrDefaultAsync(token);
+        Money price = await Sums(organizationId).SumAsync(j => j.AmountPaid, token);
         List<Staff> staffs = await _repository.Of<Staff>(true).Where(j => j.OrganizationId == organizationId).ToListAsync(token);
 
         foreach(var staff in staffs)
@@ -112,21 +112,21 @@ public class SalaryController(Factory factory, PayrollService payroll) : ApiCont
 
             // Re-sums Total after each paycheck that was created and adds it to the running
             // amount.
-            Money due = await Sums.SumAsync(j => j.Total, token);
+            Money due = await Sums(organizationId).SumAsync(j => j.Total, token);
 
             price += due;
         }
 
-        return (double)(100 * (price / await Sums.SumAsync(j => j.Amount, token)).Value);
+        return (double)(100 * (price / await Sums(organizationId).SumAsync(j => j.Amount, token)).Value);
     }
     /// <summary>
     /// Uses the same loop as Advancement but returns the gathered amount instead of a percentage.
     /// </summary>
     public async Task<Money> Due(Id schoolId, CancellationToken token)
     {
-        Money price = await Sums.SumAsync(j => j.AmountPaid, token);
         // The staff of the school's organization (nothing sets Staff.SchoolId).
         var organizationId = await _repository.Of<galneTra.Academics.Models.Schools.School>(true).Where(e => e.Id == (long)schoolId).Select(e => e.OrganizationId).FirstOrDefaultAsync(token);
+        Money price = await Sums(organizationId).SumAsync(j => j.AmountPaid, token);
         List<Staff> staffs = await _repository.Of<Staff>(true).Where(j => j.OrganizationId == organizationId).ToListAsync(token);
 
 
@@ -146,7 +146,7 @@ public class SalaryController(Factory factory, PayrollService payroll) : ApiCont
             if(result.IsFailure())
                 continue;
 
-            Money due = await Sums.SumAsync(j=>j.Total, token);
+            Money due = await Sums(organizationId).SumAsync(j=>j.Total, token);
 
             price += due;
         }
