@@ -85,6 +85,7 @@ public class CampaignController(Factory factory) : ApiController<Campaign, Campa
     {
         return await DeleteAsync(id, async entry =>
         {
+            await _repository.Db().Entry(entry).Collection(e => e.Terms!).LoadAsync(token);
             if (entry.Terms.Any(a => !a.DeletedOn.HasValue))
             {
                 return Error(Lang.Depending_terms_should_be_deleted_before_deleting_the_campaign);
@@ -104,9 +105,11 @@ public class CampaignController(Factory factory) : ApiController<Campaign, Campa
     }
     public IAsyncEnumerable<CampaignModel> Query([FromQuery] QueryFilter queryFilter, [EnumeratorCancellation] CancellationToken token)
     {
-        // The search text is matched against the period name or the name of its section's parent.
+        // The search text, when given, is matched against the period name or the name of its section's parent.
+        long? organizationId = queryFilter.OrganizationId?.Value;
         return _repository.Query<CampaignModel>(queryFilter
-            , campaign => campaign.Section!.Name.Contains(queryFilter.Search!) || campaign.Name.Contains(queryFilter.Search!), token: token);
+            , campaign => (queryFilter.Search == null || campaign.Section!.Name.Contains(queryFilter.Search!) || campaign.Name.Contains(queryFilter.Search!))
+                && (organizationId == null || campaign.OrganizationId == organizationId), token: token);
     }
 
     public async IAsyncEnumerable<Platform.ViewModels.Organizations.Campaigns.Terms.TermModel> Terms(Id campaignId, DateTimeOffset? date, [EnumeratorCancellation] CancellationToken token)

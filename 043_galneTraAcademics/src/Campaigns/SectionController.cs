@@ -65,8 +65,8 @@ namespace galneTra.Academics.Campaigns
             return DeleteAsync((long?)id, async entry =>
             {
                 // Only campaigns without a DeletedOn stamp block deletion; soft-deleted ones are
-                // ignored. Campaigns must already be loaded on the entry, or this sees an empty
-                // collection and allows the delete.
+                // ignored. The delete loads the entry alone, so its campaigns are loaded here.
+                await _repository.Db().Entry(entry).Collection(e => e.Campaigns).LoadAsync(token);
                 if (entry.Campaigns.Any(a => !a.DeletedOn.HasValue))
                     return Error(Platform.Standard.Lang.Depending_academics_should_be_deleted_before_deleting_the_section);
                 return await OkAsync();
@@ -80,8 +80,9 @@ namespace galneTra.Academics.Campaigns
         {
             // Campaigns and their terms are eagerly included so the returned models carry them
             // without lazy loading.
+            long? organizationId = queryFilter.OrganizationId?.Value;
             await foreach (var model in Query<SectionModel>(
-                               queryFilter, null,
+                               queryFilter, e => organizationId == null || e.OrganizationId == organizationId,
                                q => q.Include(v => v.Campaigns
                                    ).ThenInclude(v => v.Terms).OrderBy(v => v.Name)).ConfigureAwait(false))
                 yield return model;

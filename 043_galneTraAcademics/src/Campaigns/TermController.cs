@@ -61,7 +61,9 @@ public class TermController : ApiController<Term, TermModel, TermController>
     {
         // This replaces any orderer the caller set, so listings always come sorted by end date,
         // earliest first.
-        await foreach (var entry in Query<TermModel>(queryFilter, null, e => e.Include(v => v.Campaign).OrderBy(v => v.EndsOn)))
+        long? organizationId = queryFilter.OrganizationId?.Value, campaignId = queryFilter.CampaignId?.Value;
+        await foreach (var entry in Query<TermModel>(queryFilter, e => (organizationId == null || e.Campaign.OrganizationId == organizationId)
+                           && (campaignId == null || e.CampaignId == campaignId), e => e.Include(v => v.Campaign).OrderBy(v => v.EndsOn)))
             yield return entry;
     }
 
