@@ -263,6 +263,8 @@ namespace galneTra.Academics
         entry.GroupId.NotEmpty()
           ? await EntityKind.Get<Group>().GetOrganizationById(entry.GroupId, context, token)
           : await context.Set<Admission>().Where(v => v.Id == entry.Id).Select(v => (long?)v.Group.Track.School.OrganizationId).FirstOrDefaultAsync(token))
+      .Add<EntranceRule>(PermissionScope.Organization, null, null, async (entry, context, token) => entry.GroupId.NotEmpty() ? await EntityKind.Get<Group>().GetOrganizationById(entry.GroupId, context, token) : await context.Set<EntranceRule>().Where(v => v.Id == entry.Id).Select(v => (long?)v.Group.Track.School.OrganizationId).FirstOrDefaultAsync(token))
+      .Add<Submission>(PermissionScope.Organization, null, null, async (entry, context, token) => entry.AdmissionId.NotEmpty() ? await EntityKind.Get<Admission>().GetOrganizationById(entry.AdmissionId, context, token) : await context.Set<Submission>().Where(v => v.Id == entry.Id).Select(v => (long?)v.Admission.Group.Track.School.OrganizationId).FirstOrDefaultAsync(token))
       .Add<Availability>(PermissionScope.None)
       // A holiday (date span, api/date_span) belongs to the organization it names.
       .Add<galneTra.Platform.Models.Calendar.DateSpan>(PermissionScope.Organization, null, null, async (entry, context, token) =>

@@ -4,6 +4,8 @@ using galneTra.Academics.ViewModels.Admissions.EntranceRules;
 using galneTra.Academics.ViewModels.Admissions.EntranceRules.Forms;
 using galneTra.Academics.ViewModels.Admissions.Enums;
 using galneTra.Academics.ViewModels.Admissions.Forms;
+using galneTra.Academics.ViewModels.Admissions.Submissions;
+using galneTra.Academics.ViewModels.Admissions.Submissions.Forms;
 using galneTra.Academics.ViewModels.Resources;
 using galneTra.Platform.Standard.Models;
 using galneTra.Platform.Standard.Models.Definition.Shared;
@@ -57,5 +59,7 @@ public class ModelMapper : PS.Models.ModelMap
 			map.ForMember(e => e.Group, e => e.MapFrom(v => v.Group.Name));
 			map.ForMember(e => e.Id, e => e.MapFrom(v => v.EntranceRuleId));
 		});
+		Map<SubmissionCreateForm, Submission>();
+		Map<Submission, SubmissionModel>();
 	}
 }

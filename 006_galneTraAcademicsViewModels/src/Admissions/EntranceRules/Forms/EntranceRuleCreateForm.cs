@@ -1,5 +1,8 @@
 using System.ComponentModel.DataAnnotations;
 using System.Text;
+using galneTra.Academics.ViewModels.Admissions.Enums;
+using galneTra.Platform.Standard.Models.Attributes;
+using galneTra.Platform.Standard.Models.Identifier;
 
 namespace galneTra.Academics.ViewModels.Admissions.EntranceRules.Forms;
 
@@ -8,6 +11,14 @@ namespace galneTra.Academics.ViewModels.Admissions.EntranceRules.Forms;
 /// </summary>
 public record EntranceRuleCreateForm : EntranceRuleUpdateForm
 {
+    [Id]
+    public Id GroupId { get; set; }
+    public DemandType DemandType { get; set; }
+    public string Name { get; set; }
+    public double MarkRequire { get; set; }
+    public double MarkMax { get; set; }
+    public string Description { get; set; }
+
     #region PO. String conversion
     /// <summary>
     /// Prints only the members inherited from EntranceRuleUpdateForm and Model. EntranceRuleModel

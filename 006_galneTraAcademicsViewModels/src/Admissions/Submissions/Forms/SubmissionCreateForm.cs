@@ -1,5 +1,7 @@
 using System.ComponentModel.DataAnnotations;
 using System.Text;
+using galneTra.Platform.Standard.Models.Attributes;
+using galneTra.Platform.Standard.Models.Identifier;
 using galneTra.Academics.ViewModels.Admissions.Forms;
 
 namespace galneTra.Academics.ViewModels.Admissions.Submissions.Forms;
@@ -9,6 +11,14 @@ namespace galneTra.Academics.ViewModels.Admissions.Submissions.Forms;
 /// </summary>
 public record SubmissionCreateForm : AdmissionUpdateForm
 {
+    [Id]
+    public Id? AdmissionId { get; set; }
+    [Id]
+    public Id RuleId { get; set; }
+    public Id? DocumentId { get; set; }
+    public double Mark { get; set; }
+    public bool IsConditionMeet { get; set; }
+
     #region PO. String conversion
     /// <summary>
     /// The text holds only members reached through AdmissionUpdateForm and Model, for example
