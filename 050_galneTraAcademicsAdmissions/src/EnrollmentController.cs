@@ -175,8 +175,11 @@ public sealed partial class EnrollmentController : ApiController<Enrollment, Enr
 		if (isStages)
 			targetLevel = await _accountBooks.EstimateLevelTransition(student.AccountBookId, nextLevel, asOfDate, token);
 
-		return OkAt(new { CurrentLevel = student.CurrentEnrollment.Level, SuggestedLevel = nextLevel, TargetLevel = targetLevel, CourseId = course.CourseId, Source = isStages ? "stages" : "levels", AsOfDate = asOfDate });
+		return OkAt(new LevelModel(student.CurrentEnrollment.Level, nextLevel, targetLevel, course.CourseId, isStages ? "stages" : "levels", asOfDate));
 	}
+
+	// A record, not an anonymous type: the JSON settings leave out get-only properties.
+	record LevelModel(int CurrentLevel, int SuggestedLevel, int TargetLevel, long CourseId, string Source, DateTimeOffset? AsOfDate);
 
 	/// <summary>Queries all level enrollments for a student.</summary>
 	public async IAsyncEnumerable<EnrollmentModel> Levels(Id studentId, [FromQuery] QueryFilter queryFilter, [EnumeratorCancellation] CancellationToken token)
@@ -271,7 +274,7 @@ public sealed partial class EnrollmentController : ApiController<Enrollment, Enr
 			{
 				return new TreeNode
 				{
-					Key = ((long)campaignId, grouping.Key.Id, levelGroup.Key),
+					Key = new[] { (long)campaignId, grouping.Key.Id, levelGroup.Key },
 					Title = levelGroup.First().StudySystem == StudySystem.PerClass
 						? $"{levelGroup.Key.Ordinalize()} {Messages.Grade}"
 						: $"{Messages.Grade} {grouping.Key.Name}",
