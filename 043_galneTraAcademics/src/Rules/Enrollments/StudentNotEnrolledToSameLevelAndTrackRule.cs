@@ -59,11 +59,11 @@ public class StudentNotEnrolledToSameLevelAndTrackRule : BaseRule<Enrollment>
                GroupName = e.Group.Name
            }).ToListAsync(token);
 
-       // Online groups also conflict with any online enrollment whose campaign has not yet ended,
+       // Per-class groups also conflict with any per-class enrollment whose campaign has not yet ended,
        // even in an unrelated group, level or track.
-       var enrollments = group.StudySystem == StudySystem.PerModule ?
-           existingEnrollments.Where(e => e.StudySystem == StudySystem.PerModule && (e.CampaignEndsOn > utcNow || e.GroupId == group.Id || (e.GroupTrackId == group.TrackId && e.GroupLevel == group.Level))).ToList() :
-           existingEnrollments.Where(e => e.StudySystem != StudySystem.PerClass && (e.GroupId == group.Id || (e.GroupTrackId == group.TrackId && e.GroupLevel == group.Level))).ToList();
+       var enrollments = group.StudySystem == StudySystem.PerClass ?
+           existingEnrollments.Where(e => e.StudySystem == StudySystem.PerClass && (e.CampaignEndsOn > utcNow || e.GroupId == group.Id || (e.GroupTrackId == group.TrackId && e.GroupLevel == group.Level))).ToList() :
+           existingEnrollments.Where(e => (e.StudySystem != StudySystem.PerModule && e.GroupId == group.Id) || (e.GroupTrackId == group.TrackId && e.GroupLevel == group.Level)).ToList();
         
         if (!enrollments.Any())return Error.Ok;
 
