@@ -31,11 +31,10 @@ public class EnrollmentRequiresBillingPlanRule(IRepository<Enrollment> repositor
 
     public override async Task<IActionResult> ValidateAsync(Enrollment? entity, long? entryId, CancellationToken token)
     {
-        // Only validate when an entry id is given
-        if (!entryId.HasValue) return Error.Ok;
+        // Only new enrollments (no entry id) are validated; an edit passes.
+        if (entryId.HasValue) return Error.Ok;
 
-        // With no entity passed in, it is loaded by entry id; if none exists the rule passes.
-        entity ??= await _repository.FirstOrDefaultAsync(e => e.Id == entryId!.Value, token);
+        // With no entity passed in, the rule passes.
         if (entity == null) return Error.Ok;
 
         var error = new Error(Lang.Rule_Violation, string.Format(Lang.Payment_plan_is_required_for_new_enrollments__0_, Environment.NewLine) + Lang.Please_assign_a_plan_before_proceeding_);
