@@ -64,8 +64,8 @@ public class StatisticController : ApiController<StatisticController>
             {
                 var definition = EntityKind.Get((EntityKind)entity) ?? throw new InvalidCastException(entity);
 
-                var value = await _factory.New<DbContext>().Set<IHaveOrganization>(definition.Type!)
-                    .Where(e => e.OrganizationId == (long)organizationId)
+                var value = await _factory.New<DbContext>().Set<object>(definition.Type!)
+                    .Where(e => EF.Property<long>(e, "OrganizationId") == (long)organizationId)
                     .CountAsync(token);
                 var total = new StatisticValue(Lang.Total, value, null, null, null);
                 return OkAt(new List<StatisticValue>(1) { total });
@@ -96,7 +96,10 @@ public class StatisticController : ApiController<StatisticController>
                 if (organizationId != null)
                 {
                     long organization = organizationId.Value;
-                    query = query.Where(e => EF.Property<long>(e, "OrganizationId") == organization);
+                    // A row without an organization of its own (an enrollment) is its campaign's.
+                    query = definition.Type!.GetProperty("OrganizationId") is not null
+                        ? query.Where(e => EF.Property<long>(e, "OrganizationId") == organization)
+                        : query.Where(e => EF.Property<Campaign>(e, "Campaign").OrganizationId == organization);
                 }
 
                 var headerData = new HeaderData();
@@ -177,7 +180,7 @@ public class StatisticController : ApiController<StatisticController>
         {
             var results = await repository.Of<Staff>().AsNoTracking()
                 .Where(e => e.OrganizationId == (long)organizationId && e.DeletedOn == null)
-                .GroupBy(e => e.Approval!.Operation.State)
+                .GroupBy(e => e.ApprovalId == null ? ActionState.Pending : e.Approval!.Operation.State)
                 .Select(e => new NamedValue
                 {
                     Name = EnumExtensions.GetName(e.Key),
