@@ -213,6 +213,7 @@ public class SchoolController(OrganizationController organizations,
   {
     var school = await _repository.Where(e => e.Id == (long)schoolId)
       .Select(e => new { e.Id, e.OrganizationId }).FirstOrDefaultAsync(token);
+    if (school == null) return NotFound;
 
     _taskQueue.Enqueue<IDbFaker>((dbFaker, cancellationToken) =>
       dbFaker.DeleteData(school.Id, cancellationToken), options =>

@@ -322,6 +322,7 @@ public partial class DbFaker : Fake, IDbFaker
             .Where(e => e.SchoolId == school.Id).ToListAsync(token);
 
             var allStudents = await _repository.Of<Student>().Set()
+                .Where(e => e.SchoolId == school.Id)
                 .OrderBy(e => e.Id)
                 .ToListAsync(token);
             // Students are ordered by id so the buckets are stable between runs; the first ten are

@@ -46,8 +46,8 @@ public partial class DbFaker : galneTra.Platform.Models.Shared.Definition.Fake, 
             await DeleteAsync<Payment>(e => e.Invoice != null
                 && e.Invoice.AccountBook.OrganizationId == organizationId);
 
-            // Enrollment, Mark, Assiduity
-            await DeleteAsync<Enrollment>(e => e.Student.SchoolId == schoolId);
+            // Enrollment, Mark, Assiduity: the school's students' and those in its groups
+            await DeleteAsync<Enrollment>(e => e.Student.SchoolId == schoolId || e.Group.Track.SchoolId == schoolId);
             // Enrollments point at their group's plan, so the plans go after them.
             await DeleteAsync<GroupPaymentPlan>(e => e.Group.Track.SchoolId == schoolId);
             await DeleteAsync<Mark>(e => e.Student.SchoolId == schoolId);
@@ -106,15 +106,16 @@ public partial class DbFaker : galneTra.Platform.Models.Shared.Definition.Fake, 
 
             // Organization-scoped entities (no schoolId FK)
             await DeleteAsync<Invoice>(e => e.AccountBook.OrganizationId == organizationId);
-            // The organization (unless kept), its students and its staff point at their books: those links go first.
-            if (!keepOrganization) await _repository.Of<Organization>(true).Where(e => e.Id == organizationId).ExecuteUpdateAsync(s => s.SetProperty(e => e.AccountBookId, (long?)null), token);
+            // The organization (unless kept), its students and its staff point at their books (and the organization at its principal): those links go first.
+            if (!keepOrganization) await _repository.Of<Organization>(true).Where(e => e.Id == organizationId).ExecuteUpdateAsync(s => s.SetProperty(e => e.AccountBookId, (long?)null).SetProperty(e => e.PrincipalId, (long?)null), token);
             await _repository.Of<Student>(true).Where(e => e.SchoolId == schoolId).ExecuteUpdateAsync(s => s.SetProperty(e => e.AccountBookId, (long?)null), token);
             await _repository.Of<Staff>(true).Where(e => e.OrganizationId == organizationId).ExecuteUpdateAsync(s => s.SetProperty(e => e.AccountBookId, (long?)null), token);
             // Subscriptions hold their books, as payment plans hold their years: each goes first.
             await DeleteAsync<PaymentPlanSubscription>(e => e.AccountBook.OrganizationId == organizationId);
             await DeleteAsync<AccountBook>(e => e.OrganizationId == organizationId && e.Id != organizationBookId);
             await DeleteAsync<Student>(e => e.SchoolId == schoolId && e.AccountId != principalAccountId);
-            await DeleteAsync<Staff>(e => e.OrganizationId == organizationId && e.AccountId != principalAccountId);
+            // The principal's staff row stays only with a kept organization: it would hold the organization's delete.
+            await DeleteAsync<Staff>(e => e.OrganizationId == organizationId && (!keepOrganization || e.AccountId != principalAccountId));
 
             await DeleteAsync<PaymentPlan>(e => e.Campaign.OrganizationId == organizationId);
             await DeleteAsync<Campaign>(e => e.OrganizationId == organizationId);
@@ -122,7 +123,8 @@ public partial class DbFaker : galneTra.Platform.Models.Shared.Definition.Fake, 
             // Finally delete School, unless the organization's demo data alone is cleared.
             if (!keepOrganization) await DeleteAsync<School>(e => e.OrganizationId == organizationId);
 
-            // The organization goes last, after every row scoped to it.
+            // The organization goes last, after every row scoped to it (its audit trail too).
+            if (!keepOrganization) await DeleteAsync<galneTra.Platform.Models.Security.Auditing.AuditTrail>(e => e.OrganizationId == organizationId);
             if (!keepOrganization) await DeleteAsync<Organization>(e => e.Id == organizationId);
 
             // Authorization is reset only after every delete has completed.
@@ -131,9 +133,9 @@ public partial class DbFaker : galneTra.Platform.Models.Shared.Definition.Fake, 
         catch (Exception ex)
         {
             // Each ExecuteDeleteAsync takes effect as soon as it runs. Deletes that finished
-            // before a failure are not undone here.
+            // before a failure are not undone here; the failure is answered.
             _logger.Error(ex);
-            return Error.Ok;
+            return ex.Error();
         }
 
         // ExecuteDeleteAsync runs set-based SQL and bypasses the change tracker, so entities
