@@ -115,23 +115,31 @@ public class AcademicsTests(OwnServer own) : IClassFixture<OwnServer>
         Assert.Equal(HttpStatusCode.Forbidden, response.StatusCode);
     }
 
+    /// <summary>On a server of its own: the demo's 70 students stay under the free plan's 80 whatever students the
+    /// other tests of this class added before it.</summary>
     [Fact]
     public async Task Initializing_a_school_queues_its_demo_data()
     {
-        var client = await Principal();
-        var name = Unique("Demo");
-        await Json(await client.PutAsync($"api/school/initialize/{Uri.EscapeDataString(name)}", null));
-        var schoolId = Id(await Json(await client.GetAsync($"api/school/by_name?name={Uri.EscapeDataString(name)}")));
-
-        // The generator runs queued (some minutes): its enrollments come after its students, staff, tracks and groups.
-        var enrollments = new List<JsonElement>();
-        for (var i = 0; i < 120 && enrollments.Count == 0; i++)
+        var own = new ServerFixture();
+        await own.InitializeAsync();
+        try
         {
-            await Task.Delay(5000);
-            enrollments = await Lines(await client.GetAsync($"api/enrollments?school_id={schoolId}"));
+            var client = await own.SignedInClient($"{Guid.NewGuid():N}@demo.invalid");
+            var name = Unique("Demo");
+            await Json(await client.PutAsync($"api/school/initialize/{Uri.EscapeDataString(name)}", null));
+            var schoolId = Id(await Json(await client.GetAsync($"api/school/by_name?name={Uri.EscapeDataString(name)}")));
+
+            // The generator runs queued (some minutes): its enrollments come after its students, staff, tracks and groups.
+            var enrollments = new List<JsonElement>();
+            for (var i = 0; i < 120 && enrollments.Count == 0; i++)
+            {
+                await Task.Delay(5000);
+                enrollments = await Lines(await client.GetAsync($"api/enrollments?school_id={schoolId}"));
+            }
+            Assert.NotEmpty(enrollments);
+            Assert.False(string.IsNullOrEmpty(enrollments[0].GetProperty("group_name").GetString()));
         }
-        Assert.NotEmpty(enrollments);
-        Assert.False(string.IsNullOrEmpty(enrollments[0].GetProperty("group_name").GetString()));
+        finally { await own.DisposeAsync(); }
     }
 
     [Fact]
@@ -175,6 +183,14 @@ public class AcademicsTests(OwnServer own) : IClassFixture<OwnServer>
         Assert.Equal("First term", listed.GetProperty("campaigns")[0].GetProperty("terms")[0].GetProperty("name").GetString());
         Assert.Equal("First term", Assert.Single(await Lines(await client.GetAsync($"api/campaign/terms?campaignId={Id(campaign)}&date=2026-10-01T00:00:00Z"))).GetProperty("name").GetString());
         Assert.Empty(await Lines(await client.GetAsync($"api/campaign/terms?campaignId={Id(campaign)}&date=2027-03-01T00:00:00Z")));
+        // Listed without a search term, each list kept to the organization (and the terms to the campaign) asked for.
+        Assert.Equal(Id(campaign), Id(Assert.Single(await Lines(await client.GetAsync($"api/campaigns?organization_id={organizationId}")))));
+        Assert.Single(await Lines(await client.GetAsync($"api/terms?campaign_id={Id(campaign)}")));
+        Assert.Empty(await Lines(await client.GetAsync("api/terms?campaign_id=999999")));
+        Assert.Empty(await Lines(await client.GetAsync("api/sections?organization_id=999999")));
+        // A campaign with terms, and a section with campaigns, are not deleted.
+        Assert.Equal(HttpStatusCode.BadRequest, (await client.DeleteAsync($"api/campaign?id={Id(campaign)}")).StatusCode);
+        Assert.Equal(HttpStatusCode.BadRequest, (await client.DeleteAsync($"api/section?id={Id(section)}")).StatusCode);
     }
 
     [Fact]
@@ -200,6 +216,10 @@ public class AcademicsTests(OwnServer own) : IClassFixture<OwnServer>
         var count = await Json(await client.GetAsync($"api/statistic/count?organizationId={organizationId}&entity=Staff"));
         Assert.Equal(1, count[0].GetProperty("value").GetInt32());
         Assert.Contains("Values", (await Json(await client.GetAsync($"api/statistic/staffs_by_gender?organizationId={organizationId}"))).GetRawText());
+        Assert.Equal(0, (await Json(await client.GetAsync($"api/statistic/count?organizationId={organizationId}&entity=Campaign")))[0].GetProperty("value").GetInt32());
+        Assert.Equal(0, (await Json(await client.GetAsync($"api/statistic/header?entity=Enrollment&organization_id={organizationId}"))).GetProperty("Values")[0].GetProperty("value").GetInt32());
+        // The principal's staff row has no approval: it counts as pending.
+        Assert.Contains("Pending", (await Json(await client.GetAsync($"api/statistic/staffs_by_approval?organizationId={organizationId}"))).GetRawText());
     }
 
     [Fact]

@@ -124,7 +124,61 @@ public class EnrollmentTests(OwnServer own) : IClassFixture<OwnServer>
         Assert.Equal("6e A", history.GetProperty("groups")[0].GetProperty("title").GetString());
         var breakdown = await Json(await s.Client.GetAsync($"api/enrollment/breakdown?campaignId={s.CampaignId}"));
         Assert.Equal(1, breakdown[0].GetProperty("value").GetInt32());
+        Assert.Equal(3, breakdown[0].GetProperty("children")[0].GetProperty("key").GetArrayLength());
+        // The level reads the group's first course.
+        await Json(await s.Client.PostAsJsonAsync("api/discipline", new { name = "Maths", sessions_per_week = 1, group_id = s.GroupId, courses = new[] { new { name = "Maths", weight = 1, group_id = s.GroupId } } }));
+        var level = await Json(await s.Client.GetAsync($"api/enrollment/level?studentId={s.StudentId}"));
+        Assert.Equal((1, 2), (level.GetProperty("current_level").GetInt32(), level.GetProperty("suggested_level").GetInt32()));
         Assert.True((await s.Client.GetAsync($"api/enrollment/eligible/{s.GroupId}/{s.CampaignId}")).IsSuccessStatusCode);
+    }
+
+    [Fact]
+    public async Task An_entrance_rule_and_a_submission_of_an_admission_are_added()
+    {
+        var s = await NewSetup();
+        var rule = await s.Client.PostAsJsonAsync("api/entrance_rule", new { group_id = s.GroupId, demand_type = "Mark", name = "Maths", mark_require = 10, mark_max = 20 });
+        Assert.Equal("Min 10", (await Json(rule)).GetProperty("description").GetString());
+        var admission = await Json(await s.Client.PostAsJsonAsync("api/admission", new { student_id = s.StudentId, group_id = s.GroupId, campaign_id = s.CampaignId }));
+
+        var submission = await Json(await s.Client.PostAsJsonAsync("api/submission", new { admission_id = Id(admission), rule_id = rule.Headers.Location!.OriginalString, mark = 12, is_condition_meet = true }));
+
+        Assert.False(string.IsNullOrEmpty(Id(submission)));
+    }
+
+    /// <summary>A per-class level is held once in a campaign; modules of other tracks stay open.</summary>
+    [Fact]
+    public async Task A_second_group_of_a_per_class_level_is_refused_and_a_module_of_another_track_accepted()
+    {
+        var s = await NewSetup();
+        async Task<string> Group(string name, string studySystem) => Id(await Json(await s.Client.PostAsJsonAsync("api/group", new { name, level = 1, capacity = 30, track_id = Id(await Json(await s.Client.PostAsJsonAsync("api/track", new
+        {
+            name, school_id = s.SchoolId,
+            education_system = new { name = studySystem, level_name = "Form", duration = 7, level = "CycleTwo", study_system = studySystem, grading_system_id = "6" },
+        }))) })));
+        var (module, first, second) = (await Group("M1", "PerModule"), await Group("1A", "PerClass"), await Group("1B", "PerClass"));
+        Task<HttpResponseMessage> To(string group) => s.Client.PostAsJsonAsync("api/enrollment", new { student_id = s.StudentId, group_id = group, campaign_id = s.CampaignId, status = "Accepted" });
+
+        await Json(await Enroll(s, s.StudentId));
+        await Json(await To(module));
+        await Json(await To(first));
+        var refused = await To(second);
+
+        Assert.Equal(HttpStatusCode.BadRequest, refused.StatusCode);
+        Assert.Contains("with same level as 1B", await refused.Content.ReadAsStringAsync());
+    }
+
+    [Fact]
+    public async Task The_billing_plan_rule_refuses_a_new_enrollment_without_a_plan_and_lets_an_edit_pass()
+    {
+        var s = await NewSetup();
+        var id = Id(await Json(await Enroll(s, s.StudentId)));
+        await Json(await s.Client.PatchAsync($"api/rule_setting/enable?rule_number=EnrollmentRequiresBillingPlanRule&enabled=true&organization_id={s.OrganizationId}", null));
+
+        await Json(await s.Client.PatchAsync($"api/enrollment?id={id}", new StringContent("""[{"op":"replace","path":"/description","value":"Edited"}]""", System.Text.Encoding.UTF8, "application/json-patch+json")));
+        var refused = await Enroll(s, await NewStudent(s.Client, s.SchoolId));
+
+        Assert.Equal(HttpStatusCode.BadRequest, refused.StatusCode);
+        Assert.Contains("Payment plan is required", await refused.Content.ReadAsStringAsync());
     }
 
     [Fact]
@@ -197,14 +251,16 @@ public class EnrollmentTests(OwnServer own) : IClassFixture<OwnServer>
         await Json(await Enroll(s, s.StudentId));
 
         await Json(await s.Client.DeleteAsync($"api/school/reset_data/{s.SchoolId}"));
+        Assert.Equal(HttpStatusCode.NotFound, (await s.Client.DeleteAsync("api/school/reset_data/999999")).StatusCode);
 
-        // The reset runs queued: the school goes once it is done.
+        // The reset runs queued: the school, then its organization, go once it is done.
         var status = HttpStatusCode.OK;
         for (var i = 0; i < 60 && status != HttpStatusCode.NotFound; i++)
         {
             await Task.Delay(500);
-            status = (await s.Client.GetAsync($"api/school?id={s.SchoolId}")).StatusCode;
+            status = (await s.Client.GetAsync($"api/organization?id={s.OrganizationId}")).StatusCode;
         }
         Assert.Equal(HttpStatusCode.NotFound, status);
+        Assert.Equal(HttpStatusCode.NotFound, (await s.Client.GetAsync($"api/school?id={s.SchoolId}")).StatusCode);
     }
 }
