@@ -120,6 +120,10 @@ public class OrganizationTests(ServerFixture server, OrganizationServer own) : I
 
         await Json(await _admin.PutAsync($"api/organization/seed/{organizationId}", null), HttpStatusCode.OK);
         Assert.Contains("\"id\"", await _admin.GetStringAsync($"api/students?school_id={schoolId}"));
+        // A second school seeded enrolls its own students only, and its reset clears its groups: it answers Ok.
+        var second = (await Json(await Post("api/school", new { academy = "Academy", organization = new { name = "Horg Demo 2", description = "d" } }), HttpStatusCode.Created)).GetProperty("organization_id").GetString();
+        await Json(await _admin.PutAsync($"api/organization/seed/{second}", null), HttpStatusCode.OK);
+        await Json(await _admin.DeleteAsync($"api/organization/reset_data/{second}"), HttpStatusCode.OK);
 
         await Json(await _admin.DeleteAsync($"api/organization/reset_data/{organizationId}"), HttpStatusCode.OK);
         Assert.Equal("", await _admin.GetStringAsync($"api/students?school_id={schoolId}"));
