@@ -16,6 +16,7 @@ using galneTra.Platform.Standard.Models.Definition.Shared;
 using galneTra.Platform.Standard.Models.Entities;
 using galneTra.Platform.Standard.Models.FileSystems;
 using galneTra.Platform.Standard.Models.Identifier;
+using galneTra.Platform.Standard.Models.Processing;
 using galneTra.Platform.ViewModels.Hr.Staffs;
 using Staff = galneTra.Platform.Models.Hr.Staff;
 
@@ -141,6 +142,8 @@ public partial class ScheduleController(
         // The key is what the update writes (a navigation is no column of its own).
         schedule.TeacherId = teacher.Id;
         await _repository.Update(schedule).Set(e => e.TeacherId).SaveAsync(token);
+        // The teacher reads the schedule, and so joins its chat (whose members are the schedule's readers).
+        await _authz.Grant(schedule, teacher.AccountId, EntityAction.Read, token).NoThrow();
         return Ok;
     }
 
@@ -182,6 +185,7 @@ public partial class ScheduleController(
             if (schedule.Supervisors.All(e => e.Id != staff.Id))
             {
                 schedule.Supervisors.Add(staff);
+                await _authz.Grant(schedule, staff.AccountId, EntityAction.Read, token).NoThrow();
             }
         }
         return await _repository.UpdateAsync(schedule, token);
@@ -241,6 +245,7 @@ public partial class ScheduleController(
             if (schedule.Graders.All(e => e.Id != staff.Id))
             {
                 schedule.Graders.Add(staff);
+                await _authz.Grant(schedule, staff.AccountId, EntityAction.Read, token).NoThrow();
             }
         }
         return await _repository.UpdateAsync(schedule, token);

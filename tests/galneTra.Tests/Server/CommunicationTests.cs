@@ -112,6 +112,8 @@ public class CommunicationTests(ServerFixture server, CommunicationTests.Gateway
             Assert.True(added.IsSuccessStatusCode, $"{url}: {(int)added.StatusCode} {await added.Content.ReadAsStringAsync()}");
             return (await added.Content.ReadFromJsonAsync<JsonElement>()).GetProperty("id").GetString()!;
         }
+        // A schedule is added only within a campaign of the organization.
+        await Add("api/campaign", new { name = "Chat Campaign", organization_id = organizationId, start_on = "2026-09-01T00:00:00Z", ends_on = "2027-08-31T00:00:00Z" });
         var section = await Add("api/section", new { name = "Chat Section", description = "d", organization_id = organizationId });
         var track = await Add("api/track", new { name = "Chat Track", school_id = gateways.SchoolId });
         var group = await Add("api/group", new { name = "Chat Group", section_id = section, track_id = track, level = 1, capacity = 30, description = "d" });
@@ -131,6 +133,12 @@ public class CommunicationTests(ServerFixture server, CommunicationTests.Gateway
         Assert.Contains(await chats.Query().ToListAsync(), e => e!.Id == chatId);
         Assert.Equal(chatId, (await chats.ChatById(chatId)).Id);
         await chats.OnSeen(chatId);
+
+        // A staff member set as the schedule's teacher reads the schedule, and so posts on its chat.
+        var (teacher, email) = await SignUp(owner.BaseAddress!, "teacher");
+        var staff = await Add("api/staff", new { organization_id = organizationId, account = new { email, first_name = "Comm", last_name = "Tester" } });
+        Assert.True((await owner.PutAsync($"api/schedule/teacher?scheduleId={schedule}&staffId={staff}", null)).IsSuccessStatusCode);
+        Assert.Equal(HttpStatusCode.Created, (await teacher.PostAsJsonAsync("api/message", new { chat_id = chat, text = "Herbaria checked" })).StatusCode);
 
         using var outsider = (await SignUp(owner.BaseAddress!, "outsider")).Client;
         Assert.Equal(HttpStatusCode.Forbidden, (await outsider.PostAsJsonAsync("api/message", new { chat_id = chat, text = "Hi" })).StatusCode);
