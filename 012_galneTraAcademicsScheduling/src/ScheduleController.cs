@@ -36,7 +36,15 @@ public partial class ScheduleController(
         return AddAsync(
             form,
             // The series is saved once, after the checks of Update, the write check and the rules.
-            schedule => Update(schedule, form, token)
+            schedule => Update(schedule, form, token),
+            // The teacher, supervisors and graders read the schedule, and so join its chat.
+            async schedule =>
+            {
+                var staffIds = (schedule.Supervisors ?? []).Concat(schedule.Graders ?? []).Select(e => e.Id).Append(schedule.TeacherId.GetValueOrDefault()).ToList();
+                foreach (var accountId in await _repository.Of<Staff>().Where(e => staffIds.Contains(e.Id)).Select(e => e.AccountId).Distinct().ToListAsync(token))
+                    await _authz.Grant(schedule, accountId, EntityAction.Read, token).NoThrow();
+                return Ok;
+            }
         );
     }
 
