@@ -148,7 +148,10 @@ public class OrganizationTests(ServerFixture server, OrganizationServer own) : I
         var school = await Json(await Post("api/school", new { academy = "Academy", organization = new { name = "Horg Demo", description = "d" } }), HttpStatusCode.Created);
         var (schoolId, organizationId) = (Id(school), school.GetProperty("organization_id").GetString());
 
-        await Json(await _admin.PutAsync($"api/organization/seed/{organizationId}", null), HttpStatusCode.OK);
+        // The students list read while the seed writes does not fail it (the shared cache locked the table).
+        var seed = _admin.PutAsync($"api/organization/seed/{organizationId}", null);
+        while (!seed.IsCompleted) await _admin.GetAsync($"api/students?school_id={schoolId}");
+        await Json(await seed, HttpStatusCode.OK);
         Assert.Contains("\"id\"", await _admin.GetStringAsync($"api/students?school_id={schoolId}"));
         // A second school seeded enrolls its own students only, and its reset clears its groups: it answers Ok.
         var second = (await Json(await Post("api/school", new { academy = "Academy", organization = new { name = "Horg Demo 2", description = "d" } }), HttpStatusCode.Created)).GetProperty("organization_id").GetString();

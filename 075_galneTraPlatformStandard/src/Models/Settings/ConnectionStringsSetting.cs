@@ -102,8 +102,7 @@ public sealed record ConnectionStringsSetting : SettingBase
 	/// Any Store other than Server, including null, counts as SQLite.
 	/// </summary>
 	public bool IsSqLite => Store != DbLocation.Server;
-	// A private cache: the shared one locks by table and fails a read beside a writer ("database table is locked").
-	public string Sqlite => $"Data Source={DbFile.EnsureDirectoryExist()}";
+	public string Sqlite => $"Data Source={DbFile.EnsureDirectoryExist()};Cache=Shared";
 	/// <summary>
 	/// Each read makes a new random name, so two reads open two separate in-memory databases.
 	/// </summary>

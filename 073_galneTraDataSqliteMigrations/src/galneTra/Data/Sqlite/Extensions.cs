@@ -1,6 +1,8 @@
+using System.Data.Common;
 using System.Reflection;
 using Microsoft.Data.Sqlite;
 using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Diagnostics;
 using Microsoft.Extensions.DependencyInjection;
 using galneTra.Data.Standard;
 using galneTra.Data.Standard.Definitions;
@@ -79,7 +81,28 @@ public static class Extensions
 				{
 					e.MigrationsAssembly(connectionString.MigrationAssemblyName ?? Assembly.GetExecutingAssembly().GetName().Name);
 					e.UseQuerySplittingBehavior(QuerySplittingBehavior.SplitQuery);
-				});
+				}).AddInterceptors(new ReadUncommitted());
+		}
+	}
+
+	/// <summary>
+	/// The file database's shared cache locks by table: a read beside a writer failed it ("database table is
+	/// locked"). Each connection reads without table read-locks once it opens.
+	/// </summary>
+	private sealed class ReadUncommitted : DbConnectionInterceptor
+	{
+		public override void ConnectionOpened(DbConnection connection, ConnectionEndEventData eventData)
+		{
+			using var command = connection.CreateCommand();
+			command.CommandText = "PRAGMA read_uncommitted = true";
+			command.ExecuteNonQuery();
+		}
+
+		public override Task ConnectionOpenedAsync(DbConnection connection, ConnectionEndEventData eventData,
+			CancellationToken cancellationToken = default)
+		{
+			ConnectionOpened(connection, eventData);
+			return Task.CompletedTask;
 		}
 	}
 }
