@@ -150,6 +150,13 @@ public class OrganizationTests(ServerFixture server, OrganizationServer own) : I
 
         await Json(await _admin.PutAsync($"api/organization/seed/{organizationId}", null), HttpStatusCode.OK);
         Assert.Contains("\"id\"", await _admin.GetStringAsync($"api/students?school_id={schoolId}"));
+        // Each operation the seed saved is pushed once, so the task runner falls quiet (it ran tasks without end).
+        int Runs() { lock (own.Server.Log) return own.Server.Log.Count(e => e?.Contains("Succeeded TaskJob") == true); }
+        for (int last = -1, now = Runs(), i = 0; now != last; last = now, now = Runs(), i++)
+        {
+            Assert.True(i < 24, "the task runner still runs tasks two minutes after the seed");
+            await Task.Delay(5000);
+        }
         // A second school seeded enrolls its own students only, and its reset clears its groups: it answers Ok.
         var second = (await Json(await Post("api/school", new { academy = "Academy", organization = new { name = "Horg Demo 2", description = "d" } }), HttpStatusCode.Created)).GetProperty("organization_id").GetString();
         await Json(await _admin.PutAsync($"api/organization/seed/{second}", null), HttpStatusCode.OK);
