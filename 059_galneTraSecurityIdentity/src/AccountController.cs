@@ -381,7 +381,7 @@ public partial class AccountController : ApiController<Account, AccountModel, Ac
 	public async Task<IActionResult> Any(Id? id, [FromServices] IRepository<Account> repository, CancellationToken cancellation)
 	{
 		if (!id.HasValue)
-			return OkAt(false);
+			return OkAt(await repository.AnyAsync(e => e.Id != 1, cancellation));
 
 		var result = await IsAccountActive(id.Value, cancellation);
 

@@ -353,3 +353,16 @@ public class GoogleSignInTests(CommunicationTests.Gateways standIns) : IClassFix
         }
     }
 }
+
+/// <summary>The any-account answer the desktop reads (anonymous, no id) on a server of its own, where no one signed up yet.</summary>
+[Collection("server")]
+public class AnyAccountTests(OwnServer own) : IClassFixture<OwnServer>
+{
+    [Fact]
+    public async Task Any_account_is_false_on_a_new_server_and_true_once_an_account_exists()
+    {
+        Assert.Equal("false", await own.Server.Client.GetStringAsync("/api/account/any"));
+        using var _ = await own.Server.SignedInClient($"any-{Guid.NewGuid():N}@security.test");
+        Assert.Equal("true", await own.Server.Client.GetStringAsync("/api/account/any"));
+    }
+}
