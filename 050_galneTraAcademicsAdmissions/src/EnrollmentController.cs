@@ -303,7 +303,8 @@ public sealed partial class EnrollmentController : ApiController<Enrollment, Enr
 			};
 		});
 
-		// Tracks are ordered by ascending enrollment total.
-		return OkAt(tree.OrderBy(t => t.Value).ThenBy(t => t.Value).ToList());
+		// Tracks are ordered by ascending enrollment total, under one campaign node holding the total.
+		var tracks = tree.OrderBy(t => t.Value).ThenBy(t => t.Value).ToList();
+		return OkAt(new TreeNode { Key = campaignIndex, Name = campaign, Title = campaign, Value = tracks.Sum(t => t.Value), Children = [.. tracks] });
 	}
 }

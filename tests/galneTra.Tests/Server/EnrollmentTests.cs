@@ -2,6 +2,9 @@ using System.Net;
 using System.Net.Http.Headers;
 using System.Net.Http.Json;
 using System.Text.Json;
+using galneTra.App.Sdk.Admissions;
+using galneTra.Platform.Standard.Http;
+using galneTra.Platform.Standard.Models.Settings;
 using Xunit;
 
 namespace galneTra.Tests.Server;
@@ -122,9 +125,12 @@ public class EnrollmentTests(OwnServer own) : IClassFixture<OwnServer>
         Assert.Contains(await Lines(s.Client, $"api/enrollment/levels?studentId={s.StudentId}"), e => Id(e) == Id(enrollment));
         var history = await Json(await s.Client.GetAsync($"api/enrollment/history?studentId={s.StudentId}"));
         Assert.Equal("6e A", history.GetProperty("groups")[0].GetProperty("title").GetString());
-        var breakdown = await Json(await s.Client.GetAsync($"api/enrollment/breakdown?campaignId={s.CampaignId}"));
-        Assert.Equal(1, breakdown[0].GetProperty("value").GetInt32());
-        Assert.Equal(3, breakdown[0].GetProperty("children")[0].GetProperty("key").GetArrayLength());
+        // The breakdown is read as the desktop's enrollments chart reads it: one campaign node over its tracks.
+        var options = new Settings().JsonSetting;
+        var sdk = new ResilientHttpClient(new HttpClient { BaseAddress = new Uri(server.BaseAddress, "api/"), DefaultRequestHeaders = { Authorization = s.Client.DefaultRequestHeaders.Authorization } }, options);
+        var breakdown = await new EnrollmentClient(sdk, options).Breakdown(long.Parse(s.CampaignId));
+        Assert.Equal(("2026-2027", 1, 1), (breakdown.Name, breakdown.Value, breakdown.Children.Single().Value));
+        Assert.Equal(3, ((JsonElement)breakdown.Children[0].Children[0].Key).GetArrayLength());
         // The level reads the group's first course.
         await Json(await s.Client.PostAsJsonAsync("api/discipline", new { name = "Maths", sessions_per_week = 1, group_id = s.GroupId, courses = new[] { new { name = "Maths", weight = 1, group_id = s.GroupId } } }));
         var level = await Json(await s.Client.GetAsync($"api/enrollment/level?studentId={s.StudentId}"));
