@@ -280,12 +280,14 @@ public sealed partial class EnrollmentController : ApiController<Enrollment, Enr
 		{
 			var levels = grouping.GroupBy(x => x.Level).Select(levelGroup =>
 			{
+				var title = levelGroup.First().StudySystem == StudySystem.PerClass
+					? $"{levelGroup.Key.Ordinalize()} {Messages.Grade}"
+					: $"{Messages.Grade} {grouping.Key.Name}";
 				return new TreeNode
 				{
 					Key = new[] { (long)campaignId, grouping.Key.Id, levelGroup.Key },
-					Title = levelGroup.First().StudySystem == StudySystem.PerClass
-						? $"{levelGroup.Key.Ordinalize()} {Messages.Grade}"
-						: $"{Messages.Grade} {grouping.Key.Name}",
+					Name = title,
+					Title = title,
 					SubTitle = campaign,
 					Value = levelGroup.Sum(t => t.Group.EnrollmentCount),
 					Type = TreeNode.TOwner.Semester
@@ -295,6 +297,7 @@ public sealed partial class EnrollmentController : ApiController<Enrollment, Enr
 			return new TreeNode
 			{
 				Key = grouping.Key.Id,
+				Name = grouping.Key.Name,
 				Title = grouping.Key.Name,
 				SubTitle = $"{levels.Sum(c => c.Value)} {Messages.Student.ToLowerInvariant().Pluralize()}",
 				Value = levels.Sum(t => t.Value),

@@ -129,7 +129,7 @@ public class EnrollmentTests(OwnServer own) : IClassFixture<OwnServer>
         var options = new Settings().JsonSetting;
         var sdk = new ResilientHttpClient(new HttpClient { BaseAddress = new Uri(server.BaseAddress, "api/"), DefaultRequestHeaders = { Authorization = s.Client.DefaultRequestHeaders.Authorization } }, options);
         var breakdown = await new EnrollmentClient(sdk, options).Breakdown(long.Parse(s.CampaignId));
-        Assert.Equal(("2026-2027", 1, 1), (breakdown.Name, breakdown.Value, breakdown.Children.Single().Value));
+        Assert.Equal(("2026-2027", 1, "Sciences", 1), (breakdown.Name, breakdown.Value, breakdown.Children.Single().Name, breakdown.Children.Single().Value));
         Assert.Equal(3, ((JsonElement)breakdown.Children[0].Children[0].Key).GetArrayLength());
         // The level reads the group's first course.
         await Json(await s.Client.PostAsJsonAsync("api/discipline", new { name = "Maths", sessions_per_week = 1, group_id = s.GroupId, courses = new[] { new { name = "Maths", weight = 1, group_id = s.GroupId } } }));
