@@ -58,4 +58,16 @@ public partial class SchedulesService
         var schedules = await DisciplineSchedules(queryFilter).ToListAsync(token);
         return schedules.Count == 0 ? 0 : await AttendanceRate(schedules, queryFilter, token);
     }
+
+    /// <summary>
+    /// The attendance rate of the filter's account over the filter's discipline schedules: its absences over the
+    /// occurrences (one expected attendance each, where <see cref="AttendanceRate"/> counts every enrolled student).
+    /// </summary>
+    public async Task<double> StudentDisciplineAttendanceRate(QueryFilter queryFilter, CancellationToken token)
+    {
+        var schedules = await DisciplineSchedules(queryFilter).ToListAsync(token);
+        var occurrenceCount = schedules.Sum(e => e.RRule.Occurrences(queryFilter).Count());
+        var absentCount = schedules.Sum(e => e.Absents(queryFilter).Count());
+        return absentCount == 0 || occurrenceCount == 0 ? 0 : (absentCount * 100) / occurrenceCount;
+    }
 }

@@ -645,7 +645,8 @@ public class AssiduityController : ApiController<Assiduity, AssiduityModel, Assi
     public async Task<int> StudentDisciplineAttendanceRate(
         [FromQuery] QueryFilter queryFilter, CancellationToken token)
     {
-        return 0;
+        queryFilter.AccountId = (await _repository.Of<Student>(true).FirstAsync(queryFilter.StudentId, token))!.AccountId;
+        return (int)await _schedules.StudentDisciplineAttendanceRate(queryFilter, token);
     }
 
     [HttpGet("discipline_absent_count/{accountId}")]

@@ -3,6 +3,9 @@ using System.Net.Http.Headers;
 using System.Net.Http.Json;
 using System.Text;
 using System.Text.Json.Nodes;
+using galneTra.App.Sdk.Evaluations;
+using galneTra.Platform.Standard.Http;
+using galneTra.Platform.Standard.Models.Settings;
 using Xunit;
 
 namespace galneTra.Tests.Server;
@@ -335,6 +338,10 @@ public class StudiesTests(OwnServer own) : IClassFixture<OwnServer>
         Assert.Equal("2", await s.Client.GetStringAsync($"api/assiduity/discipline_absent_count/{kwame}?{filter}"));
         Assert.Equal("0.25", await s.Client.GetStringAsync($"api/assiduity/student_discipline_tardiness_rate?{filter}"));
         Assert.Equal(2, (int)(await Json(await s.Client.GetAsync($"api/assiduity/summary?student_id={kwameId}&start_on=2026-10-01T00:00:00Z&ends_on=2026-10-31T00:00:00Z")))["unjustified"]!);
+        // Kwame's own rate in the discipline, asked through the desktop's SDK (007): both his labs missed.
+        var options = new Settings().JsonSetting;
+        var assiduity = new AssiduityClient(new ResilientHttpClient(new HttpClient { BaseAddress = new Uri(server.BaseAddress, "api/"), DefaultRequestHeaders = { Authorization = s.Client.DefaultRequestHeaders.Authorization } }, options), options);
+        Assert.Equal(100, await assiduity.StudentDisciplineAttendanceRate(e => { e.StudentId = long.Parse(kwameId); e.DisciplineId = long.Parse(disciplineId); e.StartOn = DateTimeOffset.Parse("2026-10-01Z"); e.EndsOn = DateTimeOffset.Parse("2026-10-31Z"); }));
         // The schedule still uses the activity.
         Assert.False((await s.Client.DeleteAsync($"api/activity?id={labId}")).IsSuccessStatusCode);
     }
