@@ -363,11 +363,6 @@ public class AssiduityController : ApiController<Assiduity, AssiduityModel, Assi
     public async Task<double> StaffAttendanceRate([FromQuery] QueryFilter queryFilter, CancellationToken token)
     {
         WithLazyLoading(true);
-        var group = await _repository.Of<Group>(true).WithLazyLoading(true)
-            .FirstOrDefaultAsync(queryFilter.GroupId, token);
-
-        if (group == null) return 0;
-
         var schedules = _schedules.Schedules(queryFilter).ToList();
 
         if (schedules.Count == 0) return 0;
@@ -377,23 +372,13 @@ public class AssiduityController : ApiController<Assiduity, AssiduityModel, Assi
     public async Task<int> StaffTardinessCount([FromQuery] QueryFilter queryFilter, CancellationToken token)
     {
         WithLazyLoading(true);
-        var group = await _repository.Of<Group>(true).WithLazyLoading(true)
-            .FirstOrDefaultAsync(queryFilter.GroupId, token);
-
-        return group == null
-            ? 0
-            : _schedules.Schedules(queryFilter)
-                .AsEnumerable().Sum(e => e.Tardiness(queryFilter).Count());
+        return _schedules.Schedules(queryFilter)
+            .AsEnumerable().Sum(e => e.Tardiness(queryFilter).Count());
     }
 
     public async Task<double> StaffTardinessRate([FromQuery] QueryFilter queryFilter, CancellationToken token)
     {
         WithLazyLoading(true);
-        var group = await _repository.Of<Group>(true).WithLazyLoading(true)
-            .FirstOrDefaultAsync(queryFilter.GroupId, token);
-
-        if (group == null) return 0;
-
         var schedules = _schedules.Schedules(queryFilter).ToList();
 
         if (schedules.Count == 0) return 0;

@@ -3,6 +3,7 @@ using System.Net.Http.Headers;
 using System.Net.Http.Json;
 using System.Text;
 using System.Text.Json.Nodes;
+using galneTra.Academics.ViewModels;
 using galneTra.App.Sdk.Evaluations;
 using galneTra.Platform.Standard.Http;
 using galneTra.Platform.Standard.Models.Settings;
@@ -313,13 +314,13 @@ public class StudiesTests(OwnServer own) : IClassFixture<OwnServer>
         var campaignId = await NewCampaign(s);
         var disciplineId = await NewDiscipline(s, groupId, "Maths", 3);
         var labId = (string)(await Json(await s.Client.PostAsJsonAsync("api/activity", new { name = $"Lab {Guid.NewGuid():N}", school_id = s.SchoolId, is_attendance_taken = true })))["id"]!;
-        // Two one-hour labs: Mondays 5 and 12 October.
+        var staffId = (string)(await Lines(s.Client, $"api/staffs?organization_id={s.OrganizationId}")).First(e => (string)e["organization_id"]! == s.OrganizationId)["id"]!;
+        // Two one-hour labs taught by the staff: Mondays 5 and 12 October.
         var scheduleId = (string)(await Json(await s.Client.PostAsJsonAsync("api/schedule", new
         {
-            discipline_id = disciplineId, activity_id = labId,
+            discipline_id = disciplineId, activity_id = labId, teacher_id = staffId,
             r_rule = new { freq = "Weekly", by_day = new[] { "Monday" }, start_on = "2026-10-05T00:00:00Z", ends_on = "2026-10-13T00:00:00Z", start_at = "2026-10-05T08:00:00Z", ends_at = "2026-10-05T09:00:00Z" },
         })))["id"]!;
-        var staffId = (string)(await Lines(s.Client, $"api/staffs?organization_id={s.OrganizationId}")).First(e => (string)e["organization_id"]! == s.OrganizationId)["id"]!;
         async Task<string> Account(string id) => (await Json(await s.Client.GetAsync($"api/student?id={id}")))["account_id"]!.ToString();
         var kwameId = await NewStudent(s, groupId, campaignId, "Kwame");
         var (kwame, esi, abena) = (await Account(kwameId), await Account(await NewStudent(s, groupId, campaignId, "Esi")), await Account(await NewStudent(s, groupId, campaignId, "Abena")));
@@ -342,6 +343,8 @@ public class StudiesTests(OwnServer own) : IClassFixture<OwnServer>
         var options = new Settings().JsonSetting;
         var assiduity = new AssiduityClient(new ResilientHttpClient(new HttpClient { BaseAddress = new Uri(server.BaseAddress, "api/"), DefaultRequestHeaders = { Authorization = s.Client.DefaultRequestHeaders.Authorization } }, options), options);
         Assert.Equal(100, await assiduity.StudentDisciplineAttendanceRate(e => { e.StudentId = long.Parse(kwameId); e.DisciplineId = long.Parse(disciplineId); e.StartOn = DateTimeOffset.Parse("2026-10-01Z"); e.EndsOn = DateTimeOffset.Parse("2026-10-31Z"); }));
+        void Card(QueryFilter e) { e.StaffId = long.Parse(staffId); e.StartOn = DateTimeOffset.Parse("2026-10-01Z"); e.EndsOn = DateTimeOffset.Parse("2026-10-31Z"); }
+        Assert.Equal((33.0, 1, 16.0), (await assiduity.StaffAttendanceRate(Card), await assiduity.StaffTardinessCount(Card), await assiduity.StaffTardinessRate(Card)));
         // The schedule still uses the activity.
         Assert.False((await s.Client.DeleteAsync($"api/activity?id={labId}")).IsSuccessStatusCode);
     }
