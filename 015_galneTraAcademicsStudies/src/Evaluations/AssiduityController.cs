@@ -721,6 +721,8 @@ public class AssiduityController : ApiController<Assiduity, AssiduityModel, Assi
     {
         var (accountId, organizationId) = ((long?)queryFilter.AccountId ?? 0, (long?)queryFilter.OrganizationId);
         if (accountId != 0) return (accountId, organizationId);
+        if (queryFilter.StudentId != null)
+            return ((await _repository.Of<Student>(true).FirstAsync(queryFilter.StudentId, token))!.AccountId, organizationId);
 
         var id = (await _repository.Of<Staff>(true)
             .FirstAsync(queryFilter.StaffId, token))!.AccountId;

@@ -342,6 +342,8 @@ public class StudiesTests(OwnServer own) : IClassFixture<OwnServer>
         var options = new Settings().JsonSetting;
         var assiduity = new AssiduityClient(new ResilientHttpClient(new HttpClient { BaseAddress = new Uri(server.BaseAddress, "api/"), DefaultRequestHeaders = { Authorization = s.Client.DefaultRequestHeaders.Authorization } }, options), options);
         Assert.Equal(100, await assiduity.StudentDisciplineAttendanceRate(e => { e.StudentId = long.Parse(kwameId); e.DisciplineId = long.Parse(disciplineId); e.StartOn = DateTimeOffset.Parse("2026-10-01Z"); e.EndsOn = DateTimeOffset.Parse("2026-10-31Z"); }));
+        // Kwame's attendance tab, asked as the desktop asks it (StudentId and the dates, each its own action): his two tickets.
+        Assert.Equal([kwame, kwame], (await assiduity.Query(e => e.StudentId = long.Parse(kwameId), e => e.StartOn = DateTimeOffset.Parse("2026-10-01Z"), e => e.EndsOn = DateTimeOffset.Parse("2026-10-31Z")).ToListAsync()).Select(e => ((long)e.AccountId).ToString()));
         // The schedule still uses the activity.
         Assert.False((await s.Client.DeleteAsync($"api/activity?id={labId}")).IsSuccessStatusCode);
     }
