@@ -345,6 +345,8 @@ public class StudiesTests(OwnServer own) : IClassFixture<OwnServer>
         Assert.Equal(100, await assiduity.StudentDisciplineAttendanceRate(e => { e.StudentId = long.Parse(kwameId); e.DisciplineId = long.Parse(disciplineId); e.StartOn = DateTimeOffset.Parse("2026-10-01Z"); e.EndsOn = DateTimeOffset.Parse("2026-10-31Z"); }));
         void Card(QueryFilter e) { e.StaffId = long.Parse(staffId); e.StartOn = DateTimeOffset.Parse("2026-10-01Z"); e.EndsOn = DateTimeOffset.Parse("2026-10-31Z"); }
         Assert.Equal((33.0, 1, 16.0), (await assiduity.StaffAttendanceRate(Card), await assiduity.StaffTardinessCount(Card), await assiduity.StaffTardinessRate(Card)));
+        // Kwame's attendance tab, asked as the desktop asks it (StudentId and the dates, each its own action): his two tickets.
+        Assert.Equal([kwame, kwame], (await assiduity.Query(e => e.StudentId = long.Parse(kwameId), e => e.StartOn = DateTimeOffset.Parse("2026-10-01Z"), e => e.EndsOn = DateTimeOffset.Parse("2026-10-31Z")).ToListAsync()).Select(e => ((long)e.AccountId).ToString()));
         // The schedule still uses the activity.
         Assert.False((await s.Client.DeleteAsync($"api/activity?id={labId}")).IsSuccessStatusCode);
     }
