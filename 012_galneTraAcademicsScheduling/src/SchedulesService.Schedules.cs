@@ -70,4 +70,15 @@ public partial class SchedulesService
         var absentCount = schedules.Sum(e => e.Absents(queryFilter).Count());
         return absentCount == 0 || occurrenceCount == 0 ? 0 : (absentCount * 100) / occurrenceCount;
     }
+
+    /// <summary>
+    /// The tardiness rate of the filter's account on the same basis: its unexcused late arrivals over the occurrences.
+    /// </summary>
+    public async Task<double> StudentDisciplineTardinessRate(QueryFilter queryFilter, CancellationToken token)
+    {
+        var schedules = await DisciplineSchedules(queryFilter).ToListAsync(token);
+        var occurrenceCount = schedules.Sum(e => e.RRule.Occurrences(queryFilter).Count());
+        var lateCount = schedules.Sum(e => e.Tardiness(queryFilter).Count());
+        return lateCount == 0 || occurrenceCount == 0 ? 0 : (lateCount * 100) / occurrenceCount;
+    }
 }

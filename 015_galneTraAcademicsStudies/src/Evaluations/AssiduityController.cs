@@ -422,6 +422,7 @@ public class AssiduityController : ApiController<Assiduity, AssiduityModel, Assi
     public async Task<int> StudentAbsentsCount([FromQuery] QueryFilter queryFilter, CancellationToken token)
     {
         WithLazyLoading(true);
+        queryFilter.AccountId = (await _repository.Of<Student>(true).FirstAsync(queryFilter.StudentId, token))!.AccountId;
         return _schedules.Schedules(queryFilter)
             .AsEnumerable().Sum(s => s.Absents(queryFilter).Count());
     }
@@ -429,42 +430,23 @@ public class AssiduityController : ApiController<Assiduity, AssiduityModel, Assi
     public async Task<double> StudentAttendanceRate([FromQuery] QueryFilter queryFilter, CancellationToken token)
     {
         WithLazyLoading(true);
-        var group = await _repository.Of<Group>(true).WithLazyLoading(true)
-            .FirstOrDefaultAsync(queryFilter.GroupId, token);
-
-        if (group == null) return 0;
-
-        var schedules = _schedules.Schedules(queryFilter).ToList();
-
-        if (schedules.Count == 0) return 0;
-        return await _schedules.AttendanceRate(schedules, queryFilter, token);
+        queryFilter.AccountId = (await _repository.Of<Student>(true).FirstAsync(queryFilter.StudentId, token))!.AccountId;
+        return await _schedules.StudentDisciplineAttendanceRate(queryFilter, token);
     }
 
     public async Task<int> StudentTardinessCount([FromQuery] QueryFilter queryFilter, CancellationToken token)
     {
         WithLazyLoading(true);
-        var group = await _repository.Of<Group>(true).WithLazyLoading(true)
-            .FirstOrDefaultAsync(queryFilter.GroupId, token);
-
-        return group == null
-            ? 0
-            : _schedules.Schedules(queryFilter)
+        queryFilter.AccountId = (await _repository.Of<Student>(true).FirstAsync(queryFilter.StudentId, token))!.AccountId;
+        return _schedules.Schedules(queryFilter)
                 .AsEnumerable().Sum(s => s.Tardiness(queryFilter).Count());
     }
 
     public async Task<double> StudentTardinessRate([FromQuery] QueryFilter queryFilter, CancellationToken token)
     {
         WithLazyLoading(true);
-        var group = await _repository.Of<Group>(true).WithLazyLoading(true)
-            .FirstOrDefaultAsync(queryFilter.GroupId, token);
-
-        if (group == null) return 0;
-
-        var schedules = _schedules.Schedules(queryFilter).ToList();
-
-        if (schedules.Count == 0) return 0;
-
-        return await _schedules.TardinessRate(schedules, queryFilter, token);
+        queryFilter.AccountId = (await _repository.Of<Student>(true).FirstAsync(queryFilter.StudentId, token))!.AccountId;
+        return await _schedules.StudentDisciplineTardinessRate(queryFilter, token);
     }
 
     public async Task<AssiduitySummary> Summary(

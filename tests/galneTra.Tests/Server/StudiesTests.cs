@@ -3,6 +3,7 @@ using System.Net.Http.Headers;
 using System.Net.Http.Json;
 using System.Text;
 using System.Text.Json.Nodes;
+using galneTra.Academics.ViewModels;
 using galneTra.App.Sdk.Evaluations;
 using galneTra.Platform.Standard.Http;
 using galneTra.Platform.Standard.Models.Settings;
@@ -322,7 +323,8 @@ public class StudiesTests(OwnServer own) : IClassFixture<OwnServer>
         var staffId = (string)(await Lines(s.Client, $"api/staffs?organization_id={s.OrganizationId}")).First(e => (string)e["organization_id"]! == s.OrganizationId)["id"]!;
         async Task<string> Account(string id) => (await Json(await s.Client.GetAsync($"api/student?id={id}")))["account_id"]!.ToString();
         var kwameId = await NewStudent(s, groupId, campaignId, "Kwame");
-        var (kwame, esi, abena) = (await Account(kwameId), await Account(await NewStudent(s, groupId, campaignId, "Esi")), await Account(await NewStudent(s, groupId, campaignId, "Abena")));
+        var (esiId, abenaId) = (await NewStudent(s, groupId, campaignId, "Esi"), await NewStudent(s, groupId, campaignId, "Abena"));
+        var (kwame, esi, abena) = (await Account(kwameId), await Account(esiId), await Account(abenaId));
         foreach (var (account, day, present, excused, late) in new[] { (kwame, 5, false, false, 0), (kwame, 12, false, false, 0), (esi, 5, false, true, 0), (abena, 12, true, false, 10) })
             await Json(await s.Client.PostAsJsonAsync("api/assiduity", new
             {
@@ -342,6 +344,10 @@ public class StudiesTests(OwnServer own) : IClassFixture<OwnServer>
         var options = new Settings().JsonSetting;
         var assiduity = new AssiduityClient(new ResilientHttpClient(new HttpClient { BaseAddress = new Uri(server.BaseAddress, "api/"), DefaultRequestHeaders = { Authorization = s.Client.DefaultRequestHeaders.Authorization } }, options), options);
         Assert.Equal(100, await assiduity.StudentDisciplineAttendanceRate(e => { e.StudentId = long.Parse(kwameId); e.DisciplineId = long.Parse(disciplineId); e.StartOn = DateTimeOffset.Parse("2026-10-01Z"); e.EndsOn = DateTimeOffset.Parse("2026-10-31Z"); }));
+        // The student card's figures (student, dates, no group): the student's own, over its 2 labs.
+        Action<QueryFilter> Card(string id) => e => { e.StudentId = long.Parse(id); e.StartOn = DateTimeOffset.Parse("2026-10-01Z"); e.EndsOn = DateTimeOffset.Parse("2026-10-31Z"); };
+        Assert.Equal((2, 100d), (await assiduity.StudentAbsentsCount(Card(kwameId)), await assiduity.StudentAttendanceRate(Card(kwameId))));
+        Assert.Equal((0, 1, 50d), (await assiduity.StudentAbsentsCount(Card(abenaId)), await assiduity.StudentTardinessCount(Card(abenaId)), await assiduity.StudentTardinessRate(Card(abenaId))));
         // The schedule still uses the activity.
         Assert.False((await s.Client.DeleteAsync($"api/activity?id={labId}")).IsSuccessStatusCode);
     }
