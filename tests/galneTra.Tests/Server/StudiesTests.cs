@@ -323,7 +323,8 @@ public class StudiesTests(OwnServer own) : IClassFixture<OwnServer>
         })))["id"]!;
         async Task<string> Account(string id) => (await Json(await s.Client.GetAsync($"api/student?id={id}")))["account_id"]!.ToString();
         var kwameId = await NewStudent(s, groupId, campaignId, "Kwame");
-        var (kwame, esi, abena) = (await Account(kwameId), await Account(await NewStudent(s, groupId, campaignId, "Esi")), await Account(await NewStudent(s, groupId, campaignId, "Abena")));
+        var (esiId, abenaId) = (await NewStudent(s, groupId, campaignId, "Esi"), await NewStudent(s, groupId, campaignId, "Abena"));
+        var (kwame, esi, abena) = (await Account(kwameId), await Account(esiId), await Account(abenaId));
         foreach (var (account, day, present, excused, late) in new[] { (kwame, 5, false, false, 0), (kwame, 12, false, false, 0), (esi, 5, false, true, 0), (abena, 12, true, false, 10) })
             await Json(await s.Client.PostAsJsonAsync("api/assiduity", new
             {
@@ -343,10 +344,16 @@ public class StudiesTests(OwnServer own) : IClassFixture<OwnServer>
         var options = new Settings().JsonSetting;
         var assiduity = new AssiduityClient(new ResilientHttpClient(new HttpClient { BaseAddress = new Uri(server.BaseAddress, "api/"), DefaultRequestHeaders = { Authorization = s.Client.DefaultRequestHeaders.Authorization } }, options), options);
         Assert.Equal(100, await assiduity.StudentDisciplineAttendanceRate(e => { e.StudentId = long.Parse(kwameId); e.DisciplineId = long.Parse(disciplineId); e.StartOn = DateTimeOffset.Parse("2026-10-01Z"); e.EndsOn = DateTimeOffset.Parse("2026-10-31Z"); }));
-        void Card(QueryFilter e) { e.StaffId = long.Parse(staffId); e.StartOn = DateTimeOffset.Parse("2026-10-01Z"); e.EndsOn = DateTimeOffset.Parse("2026-10-31Z"); }
-        Assert.Equal((33.0, 1, 16.0), (await assiduity.StaffAttendanceRate(Card), await assiduity.StaffTardinessCount(Card), await assiduity.StaffTardinessRate(Card)));
-        // Kwame's attendance tab, asked as the desktop asks it (StudentId and the dates, each its own action): his two tickets.
-        Assert.Equal([kwame, kwame], (await assiduity.Query(e => e.StudentId = long.Parse(kwameId), e => e.StartOn = DateTimeOffset.Parse("2026-10-01Z"), e => e.EndsOn = DateTimeOffset.Parse("2026-10-31Z")).ToListAsync()).Select(e => ((long)e.AccountId).ToString()));
+        // The desktop's cards and attendance tab, asked as 031 asks them: an owner and the dates, no group.
+        void Dates(QueryFilter e) { e.StartOn = DateTimeOffset.Parse("2026-10-01Z"); e.EndsOn = DateTimeOffset.Parse("2026-10-31Z"); }
+        Action<QueryFilter> byStaff = e => e.StaffId = long.Parse(staffId), byKwame = e => e.StudentId = long.Parse(kwameId), byAbena = e => e.StudentId = long.Parse(abenaId);
+        // The teacher's card: the discipline's own rates.
+        Assert.Equal((33.0, 1, 16.0), (await assiduity.StaffAttendanceRate(byStaff, Dates), await assiduity.StaffTardinessCount(byStaff, Dates), await assiduity.StaffTardinessRate(byStaff, Dates)));
+        // The student card: the student's own figures, over its 2 labs.
+        Assert.Equal((2, 100d), (await assiduity.StudentAbsentsCount(byKwame, Dates), await assiduity.StudentAttendanceRate(byKwame, Dates)));
+        Assert.Equal((0, 1, 50d), (await assiduity.StudentAbsentsCount(byAbena, Dates), await assiduity.StudentTardinessCount(byAbena, Dates), await assiduity.StudentTardinessRate(byAbena, Dates)));
+        // Kwame's attendance tab: his two tickets.
+        Assert.Equal([kwame, kwame], (await assiduity.Query(byKwame, Dates).ToListAsync()).Select(e => ((long)e.AccountId).ToString()));
         // The schedule still uses the activity.
         Assert.False((await s.Client.DeleteAsync($"api/activity?id={labId}")).IsSuccessStatusCode);
     }
