@@ -424,7 +424,7 @@ public class AssiduityController : ApiController<Assiduity, AssiduityModel, Assi
         WithLazyLoading(true);
         queryFilter.AccountId = (await _repository.Of<Student>(true).FirstAsync(queryFilter.StudentId, token))!.AccountId;
         return _schedules.Schedules(queryFilter)
-                .AsEnumerable().Sum(s => s.Tardiness(queryFilter).Count());
+            .AsEnumerable().Sum(s => s.Tardiness(queryFilter).Count());
     }
 
     public async Task<double> StudentTardinessRate([FromQuery] QueryFilter queryFilter, CancellationToken token)
