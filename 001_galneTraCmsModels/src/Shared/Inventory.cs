@@ -43,7 +43,7 @@ public class Inventory :
     {
         builder.HasOne(e => e.Owner).WithMany()
             .HasForeignKey(e => e.OwnerId)
-            .IsRequired();
+            .IsRequired(false);
         builder.HasOne(e => e.Market).WithMany()
             .HasForeignKey(e => e.MarketId);
         builder.HasMany(e => e.Pricings)
