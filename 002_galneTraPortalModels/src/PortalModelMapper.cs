@@ -75,10 +75,10 @@ public class PortalModelMapper : ModelMap
 					.ThenBy(s => s.Operation?.EndsOn)
 					.FirstOrDefault();
 
-				// Because Operation is ignored, it is only non-null here when mapping onto an
-				// existing model, which keeps its value. With no matching stock, dates are null
+				// Because Operation is ignored, it is rebuilt here from the chosen stock, also
+				// when mapping onto an existing model. With no matching stock, dates are null
 				// and each enum falls back to its zero value.
-				model.Operation ??= new OperationModel
+				model.Operation = new OperationModel
 				{
 					StartOn = stock?.Operation?.StartOn?.LocalDateTime,
 					EndsOn = stock?.Operation?.EndsOn?.LocalDateTime,
