@@ -25,8 +25,8 @@ namespace galneTra.Portal.Models.Shared
         {
             builder
                 .HasOne(e => e.Market)
-                .WithOne()
-                .HasForeignKey<ProductQuota>(nameof(MarketId))
+                .WithMany()
+                .HasForeignKey(nameof(MarketId))
                 .IsRequired(false);
 
             // One-to-one with the key on ProductQuota, so each details row serves at most one
