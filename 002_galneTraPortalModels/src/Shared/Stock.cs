@@ -81,7 +81,7 @@ namespace galneTra.Portal.Models.Shared
 
         public override int GetHashCode()
         {
-            return HashCode.Combine(base.GetHashCode(), SourceInventoryId, TargetInventoryId, OrderItemId, Quantity);
+            return HashCode.Combine(base.GetHashCode(), SourceInventoryId, OrderItemId, Quantity);
         }
     }
 }
