@@ -67,7 +67,7 @@ public class BulletinReport : ReportBase<IBulletinBuilder>
     public override async Task<IActionResult> GenerateAsync(QueryFilter queryFilter, IProgress<int> progress, CancellationToken token)
     {
         // Select builder based on ModelName
-        var builder = _builders.FirstOrDefault(e => e.ModelName == queryFilter.Search)
+        var builder = _builders.FirstOrDefault(e => string.Equals(e.ModelName, queryFilter.Search, StringComparison.OrdinalIgnoreCase))
                       ?? _builders.FirstOrDefault()
                       ?? throw new SystemException("No bulletin builder found");
 
