@@ -210,7 +210,8 @@ internal class BulletinBuilderClassic
 
                          // Build discipline rank dictionary keyed by discipline Id
                          var disciplineRanks = context.Ranks
-                                                      .Where(r => r.DisciplineId.HasValue)
+                                                      .Where(r => r.DisciplineId.HasValue
+                                                               && r.TermId == Term?.Id)
                                                       .ToDictionary(
                                                           r => r.DisciplineId!.Value,
                                                           r => r.Rank?.Rank    ?? 0);
@@ -224,7 +225,8 @@ internal class BulletinBuilderClassic
 
                          // Build ordered list of all term ranks
                          var termRanks = context.Ranks
-                                                .Where(r => r.TermId.HasValue)
+                                                .Where(r => r.TermId.HasValue
+                                                         && r.DisciplineId == null)
                                                 .OrderBy(r => r.Rank?.StartOn)
                                                 .ToList();
 
