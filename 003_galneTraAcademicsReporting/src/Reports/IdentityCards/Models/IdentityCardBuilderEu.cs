@@ -339,7 +339,7 @@ namespace galneTra.Academics.Reporting.Reports.IdentityCards.Models
                                 });
 
                             // MaxHeight caps a tall photo to the body band. The photo is drawn
-                            // without FitArea, so its aspect ratio is kept within the 58pt width.
+                            // with FitArea, so its aspect ratio is kept within the 58pt width and the band height.
                             body.ConstantItem(58)
                                 .AlignTop()
                                 .MaxHeight(_bodyHeight)
@@ -353,7 +353,8 @@ namespace galneTra.Academics.Reporting.Reports.IdentityCards.Models
                                             .CornerRadius(5)
                                             .Border(0.5f)
                                             .BorderColor(Colors.Grey.Lighten1)
-                                            .Image(photo);
+                                            .Image(photo)
+                                            .FitArea();
                                     else
                                         photoBox
                                             .CornerRadius(5)
