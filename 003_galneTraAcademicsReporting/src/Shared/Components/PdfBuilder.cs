@@ -260,11 +260,11 @@ public abstract class PdfBuilder<TModel, TBuilder> : PdfComponent, IPdfBuilder, 
     public IPdfBuilder SetOption(IQueryCollection? options)
     {
         // Only entries whose value parses as a boolean are kept, so "show_qrcode=false" turns the
-        // option off while "show_qrcode=no" leaves the default. A null collection is not guarded
-        // here and would throw at the enumeration.
+        // option off while "show_qrcode=no" leaves the default. A null collection sets no
+        // options.
         foreach (var option in options?
                                 .Where(kv => bool.TryParse(kv.Value.ToString(), out _))
-                                .ToDictionary(kv => kv.Key, kv => bool.Parse(kv.Value.ToString())) !)
+                                .ToDictionary(kv => kv.Key, kv => bool.Parse(kv.Value.ToString())) ?? new Dictionary<string, bool>())
         {
             SetOption(option.Key, option.Value);
         }
