@@ -58,6 +58,8 @@ public class DataExportComponent(IExportDefinition exportDefinition) : PdfCompon
         var list = new List<List<object>>();
         var enumerator = exportDefinition.GetAsyncEnumerator();
         // Compose is synchronous, so the async enumerator is blocked on here.
+        try
+        {
         while (enumerator.MoveNextAsync().AsTask().GetAwaiter().GetResult())
         {
             var item = enumerator.Current;
@@ -72,7 +74,11 @@ public class DataExportComponent(IExportDefinition exportDefinition) : PdfCompon
             exportDefinition.ProgressAction?.Invoke(exportDefinition.ProgressContext.With(index++));
         }
 
-        enumerator.DisposeAsync().GetAwaiter().GetResult();
+        }
+        finally
+        {
+            enumerator.DisposeAsync().GetAwaiter().GetResult();
+        }
 
         // Each additional-row function is called once per header, producing one full row; the
         // header name and all collected rows are passed in.
