@@ -170,20 +170,28 @@ public abstract class ReportBase<TBuilder> : BaseAPI<Account, TBuilder>, IReport
 
             if (format == FileFormat.Pdf)
             {
-                // The same stream is read for the ETag and then returned, so the fallback copy
-                // path leaves it at its end when it is not a MemoryStream.
-                var stream = builder.Stream();
+                // The same stream is read for the ETag and then returned; a stream that is not a
+                // MemoryStream is replaced by a copy of its bytes so the returned body is complete.
+                Stream stream = builder.Stream();
 
                 if (lastModified.HasValue)
                 {
                     // we need bytes only to compute ETag
                     var bytes = stream as MemoryStream is { } ms ? ms.ToArray() : ReadAllBytes(stream);
+
+                    if (stream is not MemoryStream)
+                    {
+                        stream.Dispose();
+                        stream = new MemoryStream(bytes);
+                    }
+
                     var etag = ComputeETag(bytes);
 
                     SetCachingHeaders(request, etag, lastModified.Value);
 
                     if (IsNotModified(request, etag, lastModified.Value))
                     {
+                        stream.Dispose();
                         return new StatusCodeResult(StatusCodes.Status304NotModified);
                     }
                 }
@@ -194,13 +202,13 @@ public abstract class ReportBase<TBuilder> : BaseAPI<Account, TBuilder>, IReport
                 };
             }
 
-            // Pages are materialised once so the first page can be hashed and the same list sent.
+            // Pages are materialised once so all pages can be hashed and the same list sent.
             var pages = builder.GenerateImages().ToList();
 
-            // build the ETag from the first page bytes
+            // build the ETag from the bytes of all pages
             if (lastModified.HasValue && pages.Count > 0)
             {
-                var etag = ComputeETag(pages[0]);
+                var etag = ComputeETag(pages.SelectMany(p => p).ToArray());
 
                 SetCachingHeaders(request, etag, lastModified.Value);
 
@@ -280,13 +288,10 @@ public abstract class ReportBase<TBuilder> : BaseAPI<Account, TBuilder>, IReport
         if (!string.IsNullOrEmpty(ifNoneMatch))
         {
             // `*` or contains our etag
-            if (ifNoneMatch == @"*" || ifNoneMatch.Contains(etag, StringComparison.Ordinal))
-            {
-                return true;
-            }
+            return ifNoneMatch == @"*" || ifNoneMatch.Contains(etag, StringComparison.Ordinal);
         }
 
-        // If-Modified-Since is only checked when If-None-Match did not match; it must be in RFC
+        // If-Modified-Since is only checked when If-None-Match is absent; it must be in RFC
         // 1123 ("R") form, and any parse failure counts as modified.
         var ifModifiedSince = request.Headers.IfModifiedSince.ToString();
 
