@@ -5,7 +5,8 @@
  * staff), then study structure (campaigns, grading and education systems, tracks, groups,
  * activities, buildings, disciplines, schedules), then economics (transactions, job positions,
  * bills), then per-campaign lessons and classes, and finally enrollments with payments, attendance
- * tickets and marks. Progress is reported against a step total computed up front. Any exception is
+ * tickets and marks. Progress is reported against a step total computed up front and extended once
+ * the group count is known. Any exception is
  * caught and returned as an error result rather than thrown.
  */
 using galneTra.Data.Generator.Fakes;
@@ -207,6 +208,7 @@ public partial class DataGenerator
 				.Where(e=>e.Track.SchoolId == schoolId)
 				.ToListAsync(token)
 				.ConfigureAwait(false);
+			maxSteps += groups.Count + 14;
 			_notifications.Report(operationId, Lang.Adding_activities____, maxSteps, 1 + studentsCount + staffsCount + academicsCount + tracksCount + groups.Count, token);
 			await _repository
 				.Of<Activity>()
@@ -217,7 +219,7 @@ public partial class DataGenerator
 			// before rooms.
 			await _repository
 				.Of<Building>()
-				.AddAsync(_studyFaker.RandomBuildings(school, await _repository.Of<Activity>().Set().ToListAsync(token).ConfigureAwait(false), token), token)
+				.AddAsync(_studyFaker.RandomBuildings(school, await _repository.Of<Activity>().Where(e => e.SchoolId == schoolId).ToListAsync(token).ConfigureAwait(false), token), token)
 				.ConfigureAwait(false);
 			_notifications.Report(operationId, Lang.Adding_disciplines____, maxSteps, 1 + studentsCount + staffsCount + academicsCount + tracksCount + groups.Count + 2, token);
 			foreach (var group in await _repository
@@ -297,7 +299,7 @@ public partial class DataGenerator
 				_notifications.Report(operationId, Lang.Adding_bills____, maxSteps, 1 + studentsCount + staffsCount + academicsCount + tracksCount + groups.Count + 7, token);
 				foreach (var group in await _repository
 					.Of<Group>()
-					.Set()
+					.Where(e => e.Track.SchoolId == schoolId)
 					.ToListAsync(token)
 					.ConfigureAwait(false))
 				{
@@ -312,7 +314,7 @@ public partial class DataGenerator
 				_notifications.Report(operationId, Lang.Adding_lessons____, maxSteps, 1 + studentsCount + staffsCount + academicsCount + tracksCount + groups.Count + 8, token);
 				foreach (var discipline in await _repository
 					.Of<Discipline>()
-					.Set()
+					.Where(e => e.Courses.Any(c => c.Group.Track.SchoolId == schoolId))
 					.ToListAsync(token)
 					.ConfigureAwait(false))
 				{
@@ -330,6 +332,7 @@ public partial class DataGenerator
 						.Of<Class>()
 						.AddAsync(_studyFaker.RandomClasses(discipline, campaign, await _repository
 							.Of<Activity>()
+							.Where(e => e.SchoolId == schoolId)
 							.ToListAsync(token)
 							.ConfigureAwait(false), Randomizer.Random(1, 3)), token)
 						.ConfigureAwait(false);
@@ -350,7 +353,7 @@ public partial class DataGenerator
 			// are split with Div; the result is indexed by each track's position in tracks.
 			var tracksStudents = (await _repository
 				.Of<Student>()
-				.Set()
+				.Where(e => e.SchoolId == schoolId)
 				.OrderBy(e => e.Id)
 				.ToListAsync(token)
 				.ConfigureAwait(false))
