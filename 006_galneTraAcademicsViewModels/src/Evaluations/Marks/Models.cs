@@ -79,7 +79,7 @@ public record MarkModel : MarkCreateForm, IHaveFullName, IHaveOptionalPhoto
     /// <summary>
     /// Passing score representation as formatted value.
     /// </summary>
-    [JsonProperty("max", Order = 10)]
+    [JsonProperty("maxString", Order = 10)]
     public string MaxString { get; set; } = default!;
 
     /// <summary>
