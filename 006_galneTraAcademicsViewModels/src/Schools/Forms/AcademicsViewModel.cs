@@ -237,10 +237,9 @@ namespace galneTra.Academics.ViewModels.Scheduling
 			if (other is null)
 				return 1;
 
-			// This compares the full EventDate value, time included, whereas Equals and
-			// GetHashCode look only at EventDate.Date.
-			if (EventDate != other.EventDate)
-				return EventDate.CompareTo(other.EventDate);
+			// This compares only EventDate.Date, as Equals and GetHashCode do.
+			if (EventDate.Date != other.EventDate.Date)
+				return EventDate.Date.CompareTo(other.EventDate.Date);
 
 			if (StartAt != other.StartAt)
 				return StartAt.CompareTo(other.StartAt);
