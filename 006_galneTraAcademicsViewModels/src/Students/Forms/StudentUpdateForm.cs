@@ -24,7 +24,7 @@ namespace galneTra.Academics.ViewModels.Students.Forms
         }
 
         /// <summary>
-        /// Combines only Status and Account, matching Equals, so forms that compare equal hash
+        /// Combines only Status and Account, which Equals also compares, so forms that compare equal hash
         /// alike.
         /// </summary>
         public override int GetHashCode() =>
@@ -35,7 +35,7 @@ namespace galneTra.Academics.ViewModels.Students.Forms
         {
             if (ReferenceEquals(this, other))
                 return true;
-            if (other is null)
+            if (other is null || !base.Equals(other))
                 return false;
             // Account is compared with its own equality, so two separately built but equal
             // accounts still match.
