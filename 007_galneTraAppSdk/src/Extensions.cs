@@ -108,17 +108,16 @@ public static partial class Extensions
             .AddSingleton<OperationHub>()
             .AddSingleton<Func<HubConnection>>(provider =>
             {
-                // The token is checked once, when the factory itself is first resolved. Because
-                // the registration is a singleton, an empty token at that moment makes the
-                // registered factory null for the container's lifetime.
-                string accessToken = accessTokenProvider();
-                if(accessToken.IsEmpty())
-                    return null;
-
-                // Each call builds a new, unstarted connection; starting it and disposing it is
-                // left to the caller.
+                // Each call checks the current token and returns null while it is empty;
+                // otherwise it builds a new, unstarted connection, and starting it and
+                // disposing it is left to the caller.
                 return new Func<HubConnection>(() =>
-                            new HubConnectionBuilder()
+                {
+                    string accessToken = accessTokenProvider();
+                    if(accessToken.IsEmpty())
+                        return null;
+
+                    return new HubConnectionBuilder()
                                 .WithUrl(hubUriAction(), options =>
                                 {
                                     // The token provider is called again for every connection
@@ -134,6 +133,7 @@ public static partial class Extensions
                                     // is already IANA, the local id is sent unchanged.
                                     options.Headers.Add("timezone", TimeZoneInfo.TryConvertWindowsIdToIanaId(TimeZoneInfo.Local.Id, RegionInfo.CurrentRegion.TwoLetterISORegionName, out string timeZone) ? timeZone : TimeZoneInfo.Local.Id);
                                 })
-                            .AddJsonProtocol(options => options.PayloadSerializerOptions = provider.GetService<JsonSerializerOptions>()).WithAutomaticReconnect().Build());
+                            .AddJsonProtocol(options => options.PayloadSerializerOptions = provider.GetService<JsonSerializerOptions>()).WithAutomaticReconnect().Build();
+                });
             });
 }
