@@ -122,7 +122,7 @@ public class ReportingClient(ResilientHttpClient resilientHttpClient, JsonSerial
                 break;
 
             // Move forward
-            index = next + 2;
+            index = next;
         }
     }
 
