@@ -36,11 +36,11 @@ public class OrganizationClient(ResilientHttpClient resilientHttpClient, System.
         try
         {
             observer.OnNext(Adding_seed_data____);
-            await Http.To(organizationId).With(studentsCount).With(studentsCount).With(staffsCount).With(tracksCount).With(academicsCount)
+            await Http.To(organizationId).With(studentsCount).With(staffsCount).With(tracksCount).With(academicsCount)
             .WithTimeout(TimeSpan.FromMinutes(30)).PutAsync("Seed");
             observer.OnCompleted();
         }
-        catch { observer.OnCompleted(); }
+        catch (Exception ex) { observer.OnError(ex); }
     });
 
     public IAsyncEnumerable<OrganizationModel> All(params Action<QueryFilter>[] queryFilterFuncs)
