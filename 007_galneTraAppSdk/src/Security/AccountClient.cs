@@ -47,8 +47,9 @@ public sealed class AccountClient : ResilientHttpClient<AccountModel, AccountCre
 
  public Task<AccountModel> Get(Action<QueryFilter> queryFilterAction = null, System.Threading.CancellationToken token = default)
  {
- return _loginRetryPolicy.ExecuteAsync(() =>
- Http.With(queryFilterAction).With(token).WithTimeout(TimeSpan.FromSeconds(30)).GetAsync<AccountModel>("Get")
+ return _loginRetryPolicy.ExecuteAsync(ct =>
+ Http.With(queryFilterAction).With(ct).WithTimeout(TimeSpan.FromSeconds(30)).GetAsync<AccountModel>("Get"),
+ token
  );
  }
  public Task<AccountModel> ByEmail(string email) => Http.With(email, nameof(email)).GetAsync<AccountModel>("ByEmail");
