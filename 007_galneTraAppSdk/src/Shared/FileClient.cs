@@ -46,8 +46,8 @@ public class FileClient : ResilientHttpClient<FileClient>
     public Task<Id> Upload(Uri fileUri, Action<QueryFilter> fileMedia) => Upload(fileUri, null, fileMedia);
 
     /// <summary>
-    /// Any failure, including a missing file, a network error or a denied request, gives back an
-    /// empty array, so callers cannot tell that from an empty file.
+    /// Any failure, including a missing file, a network error or a denied request, is passed on to
+    /// the caller, so callers can tell that from an empty file.
     /// </summary>
     public async Task<byte[]> Download(Id? fileId)
     {
@@ -57,7 +57,7 @@ public class FileClient : ResilientHttpClient<FileClient>
         }
         catch
         {
-            return System.Array.Empty<byte>();
+            throw;
         }
     }
     /// <summary>
