@@ -77,7 +77,11 @@ public partial class OrganizationController : ApiController<Organization, Organi
 
                 // A logo the caller cannot read is dropped from the form, not rejected, so the add
                 // still goes through without it.
-                if (!canRead) form.LogoId = default;
+                if (!canRead)
+                {
+                    form.LogoId = default;
+                    entry.LogoId = default;
+                }
             }
 
             entry.Setting ??= new OrganizationSetting();
