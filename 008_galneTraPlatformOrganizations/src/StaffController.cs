@@ -12,6 +12,7 @@ namespace galneTra.Platform.Organizations
     {
         private readonly Communication.Standard.Defs.IEmailService _emails;
         private readonly Platform.Definition.IFilesService _files;
+        private long? _createdAccountId;
 
         public StaffController(Communication.Standard.Defs.IEmailService emails, Definition.IFilesService files, Standard.Constructs.Types.Factory factory) : base(factory)
         {
@@ -35,6 +36,8 @@ namespace galneTra.Platform.Organizations
                           var add = await _accounts.AddAsync(model, token);
 
                           if (!add.IsOk()) return Result(string.Format(Lang.Failed_to_create_account_for__0_, model.FullName), ((Standard.Models.Error)add).Detail);
+
+                          _createdAccountId = model.Id;
                       }
 
                       entry.Account = null;
@@ -231,7 +234,7 @@ namespace galneTra.Platform.Organizations
         {
             var entry = result.entry;
 
-            if (entry != null && entry.AccountId > 0)
+            if (entry != null && entry.AccountId > 0 && entry.AccountId == _createdAccountId)
             {
                 await _accounts.DeleteAsync(entry.AccountId, token);
             }
