@@ -50,6 +50,18 @@ public class TeamController : ApiController<Team, TeamModel, TeamCreateForm, Tea
         {
             ArgumentException.ThrowIfNullOrWhiteSpace(form.Name, nameof(form.Name));
 
+            // A found parent team is used for the write check; otherwise a throwaway team carrying
+            // only the organization id stands in for it.
+            var parent = await _repository.Of<Team>(true)
+                .FirstOrDefaultAsync(form.ParentId, token);
+            var organization = parent ?? new()
+            {
+                OrganizationId = organizationId,
+            };
+            // The write check runs before the membership group is created, so a refused call
+            // creates no group.
+            await EnsureCanWrite(organization);
+
             // Without a membership form a registered one is created; the entity kind is always
             // forced to "Team", whatever the caller sent.
             var membership = await _memberships.Create((form.Membership ?? new MembershipCreateForm
@@ -60,18 +72,6 @@ public class TeamController : ApiController<Team, TeamModel, TeamCreateForm, Tea
                 Entity = (EntityKind)"Team",
             }, token);
             ArgumentNullException.ThrowIfNull(membership, nameof(membership));
-
-            // A found parent team is used for the write check; otherwise a throwaway team carrying
-            // only the organization id stands in for it.
-            var parent = await _repository.Of<Team>(true)
-                .FirstOrDefaultAsync(form.ParentId, token);
-            var organization = parent ?? new()
-            {
-                OrganizationId = organizationId,
-            };
-            // The membership group is already created at this point, so a failed write check
-            // leaves that group behind.
-            await EnsureCanWrite(organization);
 
             entry.MembershipId = membership.Id;
             // The navigation is cleared so that only the id links the team to its membership.
@@ -123,15 +123,20 @@ public class TeamController : ApiController<Team, TeamModel, TeamCreateForm, Tea
             // while sub teams are updated.
             var subTeamIds = await _repository.Of<Team>(true).Where(e => e.ParentId == entry.Id)
                 .Select(e => e.Id).ToListAsync(token);
+            var parent = await _repository.Of<Team>(true)
+                .FirstOrDefaultAsync(entry.ParentId, token);
             foreach (var subTeamId in subTeamIds)
             {
                 var subTeam = await _repository.Of<Team>(true)
                     .FirstAsync(subTeamId, token);
 
                 // Each sub team is detached from this team's group and re-parented to this team's
-                // parent; a null parent leaves it at the top level.
+                // parent; a null parent leaves it at the top level, under the organization's group.
                 await _memberships.RemoveSubGroup(entry.MembershipId, subTeam.MembershipId, token)
                     .Throw();
+                if (parent is not null) await _memberships.AddSubGroup(parent.MembershipId, subTeam.MembershipId, token).Throw();
+                else await _memberships.AddSubGroup(await _memberships.MembershipId<Organization>(entry.OrganizationId, token),
+                    subTeam.MembershipId, token).Throw();
                 await _repository.Update(subTeam)
                     .Set(e => e.ParentId, entry.ParentId)
                     .SaveAsync(token);
