@@ -35,6 +35,7 @@ public class ExportDefinition<TModel> : IExportDefinition
 
     public async ValueTask DisposeAsync()
     {
+        _cancellation.Dispose();
     }
 
     ProgressContext IExportDefinition.ProgressContext { get; set; }
@@ -74,8 +75,12 @@ public class ExportDefinition<TModel> : IExportDefinition
         if (source is null)
             yield break;
 
+        foreach (var mapped in _mappedFields)
+            mapped.PreviousValue = null!;
+
+        using var linked = CancellationTokenSource.CreateLinkedTokenSource(token, _cancellation.Token);
         // Stops between records once the token is canceled; a row already begun is still finished.
-        await foreach (var data in source.WithCancellation(token))
+        await foreach (var data in source.WithCancellation(linked.Token))
         {
             var row = new List<object>();
             foreach (var mapped in _mappedFields)
@@ -106,6 +111,7 @@ public class ExportDefinition<TModel> : IExportDefinition
 
     public void Dispose()
     {
+        _cancellation.Dispose();
     }
 
     /// <summary>
@@ -165,10 +171,11 @@ public class ExportDefinition<TModel> : IExportDefinition
     {
         // Replaces the source the ProgressContext cancel callback would use, so a UI cancel also
         // cancels this linked source, and the caller's token cancels it too.
+        _cancellation.Dispose();
         _cancellation = CancellationTokenSource.CreateLinkedTokenSource(token);
         ((IExportDefinition)this).ProgressContext.OnCanceled(() => _cancellation.Cancel());
-        // The returned enumerable is discarded; enumeration uses the token passed to
-        // GetAsyncEnumerator.
+        // The returned enumerable is discarded; enumeration links the token passed to
+        // GetAsyncEnumerator with this source.
         this.WithCancellation(_cancellation.Token);
         return this;
     }
@@ -317,7 +324,7 @@ public class ExportDefinition<TModel> : IExportDefinition
                 // Running value: the result is stored in PreviousValue and fed back as the second
                 // argument for the next record, starting from default(TProp). Example: with (e,
                 // acc) => acc + e.Count over counts 2, 3, 5 the column reads 2, 5, 10. The value
-                // carries across every enumeration of this definition.
+                // starts again on each enumeration of this definition.
                 return map.PreviousValue = propertyLambda.Compile()(e, (TProp)(map.PreviousValue ?? default(TProp))!)!;
             };
 
