@@ -25,7 +25,7 @@ public class PdfExporter : PdfBuilder<DataExporter, PdfExporter>
 {
     /// <summary>
     /// Null until a non-empty section is composed, which lets callers tell "nothing exported" apart
-    /// from a count. It is never reset, so reusing one exporter keeps adding to the previous total.
+    /// from a count. It is reset each time the body is composed, so each output reports its own total.
     /// </summary>
     private int? _totalRows;
 
@@ -169,6 +169,7 @@ public class PdfExporter : PdfBuilder<DataExporter, PdfExporter>
 
     private protected override void ComposeBody(IContainer container)
     {
+        _totalRows = null;
         container.PaddingVertical(20).Column(column =>
         {
             column.Spacing(5);
