@@ -72,12 +72,13 @@ public static class Extensions
         var enc = new BmpBitmapEncoder();
         enc.Frames.Add(BitmapFrame.Create(bitmapImage));
         enc.Save(outStream);
-        return new Bitmap(outStream);
+        using var streamBitmap = new Bitmap(outStream);
+        return new Bitmap(streamBitmap);
     }
 
     public static void Draw(this PrintPageEventArgs args, Image? image)
     {
-        if (args.Graphics == null)
+        if (args.Graphics == null || image == null)
         {
             return;
         }
@@ -150,11 +151,11 @@ public static class Extensions
                         DefaultExt = fileFormat.GetExtension(),
                         FileName = $"{exporter.Name}.{fileFormat.GetExtension()}"
                     };
-                    dialog.ShowDialog();
+                    var result = dialog.ShowDialog();
                     
-                    // A cancelled dialog leaves FileName empty, so the check below returns
+                    // A cancelled dialog leaves Name empty, so the check below returns
                     // Stream.Null.
-                    exporter.Name = dialog.FileName;
+                    exporter.Name = result == System.Windows.Forms.DialogResult.OK ? dialog.FileName : string.Empty;
                 }, null);
             }
 
@@ -164,7 +165,7 @@ public static class Extensions
                 return Stream.Null;
             }
             
-            return File.Open(exporter.Name, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite);
+            return File.Open(exporter.Name, FileMode.Create, FileAccess.ReadWrite, FileShare.ReadWrite);
         }
         catch(Exception exception)
         {
@@ -196,9 +197,9 @@ public static class Extensions
                     DefaultExt = "pdf",
                     FileName = FileHelper.CleanFileName(document.Name ?? "")
                 };
-                dialog.ShowDialog();
+                var result = dialog.ShowDialog();
 
-                filePath = dialog.FileName;
+                filePath = result == System.Windows.Forms.DialogResult.OK ? dialog.FileName : string.Empty;
             });
             dialogThread.SetApartmentState(ApartmentState.STA); // Required for dialogs
             dialogThread.Start();
