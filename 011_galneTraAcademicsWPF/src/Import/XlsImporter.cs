@@ -81,7 +81,7 @@ public class XlsImporter<TModel>
     private readonly Dictionary<int, ExcelPropertyMapOptions> _mappedFields = [];
     private readonly Stream _xlsStream;
     /// <summary>
-    /// With the default end of int.MaxValue, Build walks every row number until the limit unless
+    /// With the default end of int.MaxValue, Build reads up to the sheet's last used row unless
     /// WithEndRow, GetAllRows or GetRowsRange narrows it first.
     /// </summary>
     private int _endRow = int.MaxValue;
@@ -132,7 +132,8 @@ public class XlsImporter<TModel>
             }
 
             // iterate over all rows in the worksheet
-            for (int rowNumber = _startRow; rowNumber <= _endRow; rowNumber++)
+            int endRow = Math.Min(_endRow, worksheet.LastRowUsed()?.RowNumber() ?? 0);
+            for (int rowNumber = _startRow; rowNumber <= endRow; rowNumber++)
             {
                 IXLRow currentRow = worksheet.Row(rowNumber);
 
