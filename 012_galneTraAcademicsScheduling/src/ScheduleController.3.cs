@@ -46,7 +46,7 @@ namespace galneTra.Academics.Scheduling
             List<Group> groups = await _repository.Of<Group>().WithLazyLoading(true)
                                      .Include(e => e.Courses)
                                      .Where(e => e.DeletedOn == default &&
-                                         e.Courses.Any(v => v.DisciplineId == entry.DisciplineId && (e.DeletedOn == default || e.DeletedOn > entry.RRule.StartOn)))
+                                         e.Courses.Any(v => v.DisciplineId == entry.DisciplineId && (v.DeletedOn == default || v.DeletedOn > entry.RRule.StartOn)))
                                      .ToListAsync(token);
 
             // An empty list would make the campaign check and the group loop meaningless, so it is
@@ -172,7 +172,7 @@ namespace galneTra.Academics.Scheduling
 
                 entry.Supervisors = new();
 
-                supervisors.ForEach(e=> entry.Supervisors.Add(e));
+                supervisors.Where(e => e is not null).ToList().ForEach(e=> entry.Supervisors.Add(e));
 
                 if(!entry.Supervisors.Any())
                 {
