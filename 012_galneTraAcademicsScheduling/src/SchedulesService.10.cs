@@ -26,10 +26,14 @@ namespace galneTra.Academics.Scheduling
     {
         public async Task<IActionResult> GetScheduleIncompatabilityConflicts(long groupId, long? excludeGroupId, long? excludeScheduleId, DayOfWeek[] weekDays, Platform.Standard.Models.SearchFilter queryFilter, CancellationToken token, Requirement forRequirement = Requirement.Incompatible)
         {
-            // The result is dereferenced below without a check, so an unknown groupId throws
-            // before any query runs.
+            // An unknown groupId gives a not-found answer before any query runs.
             Group? group = await ExDbContext().Group.AsNoTracking().GetGroup(DataSource, groupId)
                 .FirstOrDefaultAsync(token);
+
+            if (group == null)
+            {
+                return NotFound();
+            }
 
             // Schedules are limited to the group's date range and weekdays, then to this group. A
             // schedule is kept only when it has an incompatible requirement that comes from a
@@ -91,17 +95,28 @@ namespace galneTra.Academics.Scheduling
             CancellationTokenSource? cst = null;
 
             // A caller token is linked with the service token only when the service token is set
-            // and differs from it. The linked source is not disposed here.
+            // and differs from it. The linked source is disposed once enumeration ends.
             if (!this.token.Equals(CancellationToken.None) && !this.token.Equals(token))
             {
                 cst = CancellationTokenSource.CreateLinkedTokenSource(this.token, token);
-                this.token = cst.Token;
+                token = cst.Token;
             }
 
 
-            // Only the caller's token reaches the iterator. The linked token is stored on the
-            // service instead.
-            return GenerateTimeSlots(form, token);
+            // The linked token, when created, reaches the iterator in place of the caller's
+            // token.
+            return cst == null ? GenerateTimeSlots(form, token) : DisposeWhenDone(cst, GenerateTimeSlots(form, token));
+        }
+
+        private static async IAsyncEnumerable<((long, long?, long, long?), ScheduleEvent)> DisposeWhenDone(CancellationTokenSource cst, IAsyncEnumerable<((long, long?, long, long?), ScheduleEvent)> source)
+        {
+            using (cst)
+            {
+                await foreach (var item in source)
+                {
+                    yield return item;
+                }
+            }
         }
 
 
@@ -109,6 +124,7 @@ namespace galneTra.Academics.Scheduling
         {
             await foreach (var item in GetAvailableWeekDates(form.QueryFilter))
             {
+                token.ThrowIfCancellationRequested();
                 (Schedule, List<TimeSpanEx>) temp = (new Schedule() { RecurrenceTemplateId = item.Key.Item1 }, await GetAvailableTimeSlots(form, recurrenceTemplateId: item.Key.Item1, scheduleDate: (new DateTime(item.Check.Start.Year, item.Check.Start.Month, item.Check.Start.Day), new DateTime(item.Check.End.Year, item.Check.End.Month, item.Check.End.Day))));
                 
                 ScheduleEvent scheduledGroup = new()
