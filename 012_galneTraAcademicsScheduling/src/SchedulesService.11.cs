@@ -52,7 +52,7 @@ public partial class SchedulesService : BaseAPI<Schedule, SchedulesService>
             schedules = schedules.Union(globalSchedules).ToList();
         }
 
-        var dates = queryFilter.StartOn.EachDay(queryFilter.EndsOn).Where(day => weekDays.Contains(day.DayOfWeek)).ToList();
+        var dates = queryFilter.StartOn.EachDay(queryFilter.EndsOn).Where(day => weekDays == null || weekDays.Contains(day.DayOfWeek)).ToList();
 
         // Holidays and breaks are only checked once no lesson clashes on any selected day.
         if (dates.All(day => !schedules.Any(sch => sch.Repeat.Valid(queryFilter.StartAt, queryFilter.EndsAt, day))))
@@ -77,7 +77,7 @@ public partial class SchedulesService : BaseAPI<Schedule, SchedulesService>
             return Ok;
         }
 
-        var schedule = dates.Select(day => schedules.FirstOrDefault(sch => sch.Repeat.Valid(queryFilter.StartAt, queryFilter.EndsAt, day))).FirstOrDefault();
+        var schedule = dates.Select(day => schedules.FirstOrDefault(sch => sch.Repeat.Valid(queryFilter.StartAt, queryFilter.EndsAt, day))).FirstOrDefault(sch => sch is not null);
 
         return Error(R.Group_is_busy, string.Format(R._0__is_busy_from__1__to__2_, schedule?.Discipline?.Courses.FirstOrDefault()?.Group?.Name, schedule?.RRule.StartAt.AsTime(), schedule?.RRule.EndsAt.AsTime()));
     }
