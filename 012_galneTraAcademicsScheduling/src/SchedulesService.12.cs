@@ -90,9 +90,7 @@ namespace galneTra.Academics.Scheduling
 			}))
 				return Ok;
 
-			// Only the first day in the range is searched for the clash to report, so if that day
-			// is free but a later one is busy, schedule is null and the message fields come out
-			// empty.
+			// The first day in the range that has a clash supplies the booking to report.
 			var schedule = days.Select(day =>
 				days.Count() == 1 ? schedules.FirstOrDefault(s => s.RRule.StartOn.GetValueOrDefault().Date <= day &&
 					s.RRule.ExpiresIn >= day &&
@@ -103,7 +101,7 @@ namespace galneTra.Academics.Scheduling
 					s.RRule.ExpiresIn >= day &&
 					(s.RRule.Indeterminate ||
 					s.RRule.ExpiresOn >= day))
-			).FirstOrDefault();
+			).FirstOrDefault(s => s != null);
 
 			return Error(R.Room_is_busy,
 						string.Format(R._0__is_used_by__1__from__2__to__3_, schedule?.Room?.Name, schedule?.Discipline?.Courses?.FirstOrDefault()?.Group?.Name, schedule?.RRule.StartOn.GetValueOrDefault().TimeOfDay.AsTime(), schedule?.RRule.EndsAt.AsTime()));
@@ -172,7 +170,7 @@ namespace galneTra.Academics.Scheduling
 					s.RRule.ExpiresOn >= day)
 					&& s.Discipline?.Courses?.FirstOrDefault(d => d.DeletedOn == null && d.Group?.DeletedOn == null)?.GroupId != excludeGroupId
 				)
-			).FirstOrDefault(s => s?.StaffId == staffId);
+			).FirstOrDefault(s => s != null);
 
 			return Error(R._Staff_is_busy,
 						string.Format(R._0__is_used_by__1__from__2__to__3_, schedule?.GetStaffName(staffId), schedule?.Discipline?.Courses?.FirstOrDefault()?.Group?.Name, schedule?.RRule.StartOn.GetValueOrDefault().TimeOfDay.AsTime(), schedule?.RRule.EndsAt.AsTime()));
