@@ -36,7 +36,7 @@ namespace galneTra.Academics.Scheduling
             queryFilter.EndsOn = queryFilter.EndsOn.GetValueOrDefault().Date.EndOfDay();
             // A range of one day keeps only that day's weekday and replaces any weekDays passed
             // in.
-            if (queryFilter.StartOn == queryFilter.EndsOn) weekDays = [queryFilter.StartOn.GetValueOrDefault().DayOfWeek];
+            if (queryFilter.StartOn.GetValueOrDefault().Date == queryFilter.EndsOn.GetValueOrDefault().Date) weekDays = [queryFilter.StartOn.GetValueOrDefault().DayOfWeek];
 
             var schedules = await _repository.Of<Schedule>()
                 .WithTracking()
@@ -58,7 +58,7 @@ namespace galneTra.Academics.Scheduling
                 return Ok;
             }
 
-            var schedule = eventDates.Select(d => schedules.FirstOrDefault(s => (d.Date >= s.RRule.StartOn.Value.Date && d.Date <= s.RRule.EndsOn.Value.Date) && (s.RRule.StartAt < d.TimeOfDay || d.TimeOfDay < s.RRule.EndsAt))).FirstOrDefault();
+            var schedule = eventDates.Select(d => schedules.FirstOrDefault(s => (d.Date >= s.RRule.StartOn.Value.Date && d.Date <= s.RRule.EndsOn.Value.Date) && (s.RRule.StartAt > d.TimeOfDay || d.TimeOfDay > s.RRule.EndsAt))).FirstOrDefault(s => s != null);
 
             return Error(message: string.Format(R._0__is_teaching__1__from__2__to__3_,
                 schedule?.Teacher?.Account?.FullName,
