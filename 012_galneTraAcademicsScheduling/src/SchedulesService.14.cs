@@ -54,9 +54,6 @@ public partial class SchedulesService : BaseAPI<Schedule, SchedulesService>
         evt.CanSendSms = evt.CanGraded &&
                          await _authz.CanWrite<DeliveryItem>(organizationId, null, token);
 
-        evt.CanAssignSupervisor = false;
-        evt.CanAssignGrader     = false;
-        evt.CanAssignTeacher    = false;
         // The action depends only on schedule write rights, not on the event's timing.
         evt.Action = writable ? EntityAction.EditedByOwner : EntityAction.NoAction;
         return evt;
