@@ -481,6 +481,7 @@ public partial class SchedulesService : BaseAPI<Schedule, SchedulesService>
         // both range sets regardless of daylight saving.
         var hasEntries = entryExists || await
             (from s in Set
+                where s.Id == scheduleId
                 from o in s.RRule.Occurrences(dateTime)
                 where o.Date == dateTime.Date
                 where o.Date <= last
@@ -569,7 +570,7 @@ public partial class SchedulesService : BaseAPI<Schedule, SchedulesService>
             where sk.TeacherId == staff!.Id
             from DateTimeOffset day in sk.RRule.Occurrences(q => q.EndOn = TimeProvider.System.GetLocalNow())
             where day >= TimeProvider.System.GetLocalNow().AddDays(-30).StartOfWeek()
-            where day <= TimeProvider.System.GetLocalNow().Date
+            where day.Date <= TimeProvider.System.GetLocalNow().Date
             orderby day descending
             select new { Schedule = sk, Day = day, Course = cr };
 
