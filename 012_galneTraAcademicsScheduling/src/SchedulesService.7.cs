@@ -37,6 +37,10 @@ public partial class SchedulesService : BaseAPI<Schedule, SchedulesService>
             .ThenInclude(e=>e.Schedules)
             .ThenInclude(e=>e.Activity)
             .FirstOrDefaultAsync(queryFilter.GroupId, token);
+        if (group is null)
+        {
+            yield break;
+        }
         // FirstAsync throws when the account has no staff record in this organisation, ending the
         // stream before any event.
         var staff = await _repository.Of<Platform.Models.Hr.Staff>()
