@@ -255,9 +255,9 @@ public partial class SchedulesService
             // Sessions that are already past or outside today keep the white foreground. Only a
             // session on today's date whose time range contains the current UTC time of day is
             // shown in red.
-            if (dateOn < DateTimeOffset.UtcNow)
+            if (dateOn.Date < DateTimeOffset.UtcNow.Date)
                 slot.Foreground = "White";
-            else if (dateOn == DateTimeOffset.UtcNow.Date)
+            else if (dateOn.Date == DateTimeOffset.UtcNow.Date)
             {
                 if (slot.EndsAt < DateTimeOffset.UtcNow.TimeOfDay)
                     slot.Foreground = "White";
