@@ -70,7 +70,7 @@ public partial class SchedulesService
         var schedules = await _repository.Of<Schedule>(true)
             .Include(e => e.Teacher)
             .ThenInclude(e => e.Account)
-            .Where(e => e.DisciplineId == _account.Id && e.DeletedOn == null)
+            .Where(e => e.Teacher.Account.Id == _account.Id && e.DeletedOn == null)
             .Include(e => e.Room)
             .ToListAsync(token);
 
