@@ -596,8 +596,11 @@ public abstract class ApiController<T, TModel, TController> : ApiController<TCon
         }
     }
 
-    protected IAsyncEnumerable<TReturn> Query<TReturn>(SearchFilter<T> searchFilter) where TReturn : Model =>
-        Query<TReturn>(searchFilter, searchFilter.FilterBy, searchFilter.OrderBy);
+    protected async IAsyncEnumerable<TReturn> Query<TReturn>(SearchFilter<T> searchFilter) where TReturn : Model
+    {
+        await foreach (var item in Query(searchFilter))
+            yield return Map<TReturn>(item);
+    }
 
     protected async IAsyncEnumerable<TReturn> Query<TReturn>(
         PagingFilter pagingFilter, Expression<Func<T, bool>>? filterBy = null,
@@ -623,9 +626,9 @@ public abstract class ApiController<T, TModel, TController> : ApiController<TCon
         var source = orderBy is null ? 
             query.OrderByDescending(e => e.CreatedOn) : orderBy(query);
 
-        return source
-            .Skip(skip ?? 0)
-            .Take(take ?? 0);
+        return take is null
+            ? source.Skip(skip ?? 0)
+            : source.Skip(skip ?? 0).Take(take.Value);
     }
 
     protected IQueryable<T> Query(string? search, int? skip, int? take, Expression<Func<T, bool>>? filterBy = null, 
