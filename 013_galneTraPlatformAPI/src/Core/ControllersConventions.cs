@@ -192,7 +192,7 @@ public class ControllersConventions : IControllerModelConvention
                 continue;
             }
 
-            if (bindingSourceAttribute != null || !parameter.ParameterType.IsPrimitive)
+            if (bindingSourceAttribute != null || !(Nullable.GetUnderlyingType(parameter.ParameterType) ?? parameter.ParameterType).IsPrimitive)
             {
                 continue;
             }
