@@ -34,7 +34,7 @@ public class SecurityRequirementsOperationFilter : IOperationFilter
         [
             new OpenApiSecurityRequirement
             {
-                [authScheme] = policies.ToList()
+                [authScheme] = policies.OfType<string>().ToList()
             }
         ];
     }
