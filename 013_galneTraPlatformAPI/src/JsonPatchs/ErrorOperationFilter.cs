@@ -17,8 +17,8 @@ internal class ErrorOperationFilter : IOperationFilter
         // once in components.
         var schema = context.SchemaGenerator.GenerateSchema(typeof(Error), context.SchemaRepository);
 
-        // Responses.Add throws if the operation already has a response under the key "BadRequest".
-        operation.Responses.Add("BadRequest",
+        // An operation that already documents a "400" response (e.g. from ProducesResponseType) keeps it.
+        operation.Responses.TryAdd("400",
                                 new OpenApiResponse
                                 {
                                     Description =
