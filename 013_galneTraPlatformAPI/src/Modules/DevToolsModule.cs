@@ -35,9 +35,6 @@ public class DevToolsModule : AppModule
     public void ConfigureServices(IServiceCollection services, BusinessSetting businessSetting
                                 , SalesSetting salesSetting)
     {
-        var settings = services.BuildServiceProvider()
-                               .GetRequiredService<Settings>();
-
         services.AddSwaggerGen(o =>
                                {
                                    o.SwaggerDoc("v1",
