@@ -43,7 +43,7 @@ public abstract class DevToolsModuleBase<TDb>(
 	{
 		// Building a provider here needs Settings to be registered already by an earlier module;
 		// otherwise GetRequiredService throws.
-		var serviceProvider = services.BuildServiceProvider();
+		using var serviceProvider = services.BuildServiceProvider();
 		var settings = serviceProvider.GetRequiredService<Settings>();
 
 		if (!SettingBase.IsDev)
@@ -133,7 +133,7 @@ Example: ""Bearer  abc""",
 			e.MapType(typeof(Id), () =>
 				new OpenApiSchema
 				{
-					Type = "Id",
+					Type = "string",
 					Format = "string",
 					Example = new Microsoft.OpenApi.Any.OpenApiString("0")
 				}
