@@ -93,9 +93,10 @@ public static class WebApp
 								
 								if( keyVaultUri ==null || keyVaultUri.IsEmpty() )
 								{
-									// Leaving the lambda here also skips the command-line source
-									// below, so arguments are ignored when the vault section
-									// exists without a Uri.
+									// Leaving the lambda here skips the vault, so the command-line
+									// source is added first so that arguments still apply when the
+									// vault section exists without a Uri.
+									_ = configBuilder.AddCommandLine( args);
 									return;
 								}
 								
@@ -132,7 +133,7 @@ public static class WebApp
 										 options.Limits.KeepAliveTimeout = TimeSpan.FromMinutes( 30);
 									 })
 									 .CaptureStartupErrors(true)
-									 .UseSetting( "detailedErrors",  true.ToString())
+									 .UseSetting( "detailedErrors",  false.ToString())
 									 .UseShutdownTimeout( TimeSpan.FromSeconds( 30))
 									 .UseStaticWebAssets()
 									 .ConfigureServices((context, services) =>
@@ -152,7 +153,7 @@ public static class WebApp
 										 app.UseModules();
 										 configureApp.Item2?.Invoke( context, app);
 									 })
-									 .UseSetting( "applicationName", Assembly.GetEntryAssembly()?.GetName().FullName);
+									 .UseSetting( "applicationName", Assembly.GetEntryAssembly()?.GetName().Name);
 				   })
 				;
 	}
