@@ -90,25 +90,30 @@ namespace galneTra.Academics.AI
             var stringBuilder = new StringBuilder();
             stringBuilder.AppendLine("{");
             stringBuilder.AppendLine("    \"groups\" : [");
+            var firstGroup = true;
             foreach (var group in groups)
             {
-                stringBuilder.AppendLine("                    {");
+                stringBuilder.AppendLine(firstGroup ? "                    {" : "                    ,{");
+                firstGroup = false;
                 stringBuilder.AppendLine($"                        \"name\" : \"{group.Item.Name}\",");
                 // Time is written using its ToString form.
                 stringBuilder.AppendLine($"                        \"time\" : \"{group.Time}\",");
                 stringBuilder.AppendLine("                        \"days\" : [");
+                var firstDay = true;
                 foreach (var day in group.Days)
                 {
                     // DayOfWeek renders as its English name, for example "Monday".
-                    stringBuilder.AppendLine($"                                    \"{day}\",");
+                    stringBuilder.AppendLine($"                                    {(firstDay ? "" : ",")}\"{day}\"");
+                    firstDay = false;
                 }
                 stringBuilder.AppendLine("                                 ],");
                 // TimeSpan uses its default format, so 4 hours appears as 04:00:00 rather than the
                 // bare 4 shown in the example.
                 stringBuilder.AppendLine($"                        \"durationPerDay\" : {group.DurationPerDay},");
                 stringBuilder.AppendLine($"                        \"durationPerWeek\" : {group.DurationPerWeek}");
-                stringBuilder.AppendLine("                    },");
+                stringBuilder.AppendLine("                    }");
             }
+            stringBuilder.AppendLine("    ]");
             stringBuilder.AppendLine("}");
 
             // Appending the StringBuilder to a string calls its ToString, which snapshots the text
