@@ -92,11 +92,11 @@ public class GroupController(in IPublisher publisher, in IMapper mapper)
 		// that filter.
 		var filter = new GroupNodeFilter((Id<Term, long>)id, Id<Program, long>.Empty);
 		// Node rows are grouped per group and the WorkFlow values in each group are summed. Any
-		// nonzero minimum counts as existing marks, so the group is kept and a 400 is returned
+		// nonzero sum counts as existing marks, so the group is kept and a 400 is returned
 		// instead.
 		if (await _repository.Of<Node>().ByGroupNodeFilter(filter).UsingTerm()
 			    .WithWhereClause("X.group_id = @GroupId AND X.term_id = @TermId AND X.program_id = @ProgramId")
-			    .GroupBy(e => e.GroupId).MinAsync(keySelector: g => g.Sum(e => e.WorkFlow)) != 0)
+			    .GroupBy(e => e.GroupId).AnyAsync(g => g.Sum(e => e.WorkFlow) != 0))
 		{
 			return BadRequest("Cannot delete a Group with existing marks.");
 		}
@@ -113,8 +113,8 @@ public class GroupController(in IPublisher publisher, in IMapper mapper)
 		// targets them rejects the whole document, not just those operations.
 		var invalidProperties = new List<string>(["Level", "TrackId"]);
 		// Paths are compared after trimming slashes, so "/Level" and "Level" both match. The
-		// comparison is case-sensitive, so the casing must match the property names exactly.
-		var invalidOperations = form.Operations.Where(o => invalidProperties.Contains(o.path.Trim('/'))).ToArray();
+		// comparison ignores case, matching how the patch itself resolves property names.
+		var invalidOperations = form.Operations.Where(o => invalidProperties.Contains(o.path.Trim('/'), StringComparer.OrdinalIgnoreCase)).ToArray();
 
 		if (invalidOperations.Length is not 0)
 		{
@@ -142,6 +142,7 @@ public class GroupController(in IPublisher publisher, in IMapper mapper)
 	{
 		// Memberships are filtered to the route group and sorted by student first name, with
 		// mobile number as the tie-breaker.
+		var token = HttpContext.RequestAborted;
 		var entities = await _repository.Of<Membership>(true).By(queryFilter!)
 			.OrderBy(e => e.Student.FirstName).ThenBy(e => e.Student.MobileNumber).Where(e => e.GroupId == groupId)
 			.Select(e => new
@@ -248,6 +249,7 @@ public class GroupController(in IPublisher publisher, in IMapper mapper)
 	{
 		// Subject results are ordered by subject name and then by student first name, so each
 		// subject's rows stay together.
+		var token = HttpContext.RequestAborted;
 		var entities = await _repository.Of<Board>().By(queryFilter!).Where(e => e.GroupId == groupId)
 			.OrderBy(e => e.Subject.Name).ThenBy(e => e.Student.FirstName)
 			.Select(e => new
@@ -418,6 +420,7 @@ public class GroupController(in IPublisher publisher, in IMapper mapper)
 	{
 		// The filter and ordering are the same as in Enrollments, but only the columns needed by
 		// the export model are projected.
+		var token = HttpContext.RequestAborted;
 		var entities = await _repository.Of<Enrollment>().By(queryFilter!)
 			.Where(e => e.Application!.Campaign.GroupId == groupId)
 			.OrderBy(e => e.UpdatedOn).ThenByDescending(e => e.Application!.ApprovedOn)
