@@ -74,7 +74,9 @@ public class AssiduityController : ApiController<Assiduity, AssiduityModel, Assi
                 .FirstAsync(entry.AccountId, token);
             entry.Description = entry.Tardiness > TimeSpan.Zero
                 ? string.Format(R.Add__0__was_late_by__1_g_, account.FullName ?? staff.Account.FullName, entry.Tardiness)
-                : string.Format(R.Add__0__was_absent, account.FullName ?? staff.Account.FullName);
+                : !entry.IsPresent
+                    ? string.Format(R.Add__0__was_absent, account.FullName ?? staff.Account.FullName)
+                    : string.Empty;
             return await OkAsync();
         });
     }
@@ -181,7 +183,7 @@ public class AssiduityController : ApiController<Assiduity, AssiduityModel, Assi
         [EnumeratorCancellation] CancellationToken token = default)
     {
         bool CheckStaff(Staff e) =>
-            e.Id == queryFilter.StaffId;
+            e.Id == queryFilter.StaffId && e.AccountId == _account.Id;
 
         var staff = await _repository.Of<Staff>(true)
             .FirstAsync(queryFilter.StaffId, token);
