@@ -406,9 +406,9 @@ namespace galneTra.Academics.Studies.Fakes
                 { R.Gynecology, "GNC" }
             };
             
-            // The loop adds tracksCount - 6 tracks. For example, tracksCount 8 yields 5 fixed
-            // tracks plus 2 here, 7 in all.
-            for (var i = 0; i < tracksCount - 6; i++)
+            // The loop adds tracksCount - 5 tracks. For example, tracksCount 8 yields 5 fixed
+            // tracks plus 3 here, 8 in all.
+            for (var i = 0; i < tracksCount - 5; i++)
             {
                 // The 2D array's Length counts all cells (16), so Length / 2 - 1 is 7. The first 7
                 // iterations take rows 0 to 6 in order, and later ones pick a random row from 0 to
