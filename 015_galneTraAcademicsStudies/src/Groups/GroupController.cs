@@ -55,7 +55,7 @@ public partial class GroupController : ApiController<Group, GroupModel, GroupCon
 		// `await` gets the `bool` from `CanWrite<Enrollment>`. A group with no `Track` passes a
 		// null school id.
 		return await await _repository.Of<Group>(lazyLoad: true).WithLazyLoading(true).FirstOrDefaultAsync(groupId, token)
-			.Then(e => _authz.CanWrite<Enrollment>(e.Track?.SchoolId, token));
+			.Then(e => e == null ? Task.FromResult(false) : _authz.CanWrite<Enrollment>(e.Track?.SchoolId, token));
 	}
 
 	// # Creational
@@ -68,10 +68,15 @@ public partial class GroupController : ApiController<Group, GroupModel, GroupCon
 			Track track = await _repository.Of<Track>()
 				.FirstOrDefaultAsync(e => e.Id == form.TrackId, token);
 
+			if (track == null)
+			{
+				return Error(Lang.No_track_found);
+			}
+
 			e.Metadata = track.Metadata;
 
-			// The callback has no error to report here, unlike `Update` and `Delete`, which return
-			// `Error(...)` on failure.
+			// The callback returns null when there is no error to report, as `Update` and `Delete`
+			// return `Error(...)` on failure.
 			return null;
 		});
 	}
@@ -170,7 +175,7 @@ public partial class GroupController : ApiController<Group, GroupModel, GroupCon
 
 		// # contemplate
 
-		IAsyncEnumerator<Group> enumerator = enumerable.AsAsyncEnumerable().GetAsyncEnumerator(token);
+		await using IAsyncEnumerator<Group> enumerator = enumerable.AsAsyncEnumerable().GetAsyncEnumerator(token);
 
 		// The enumerator was created with `token`, and the token is checked again after each row,
 		// before mapping.
@@ -198,7 +203,7 @@ public partial class GroupController : ApiController<Group, GroupModel, GroupCon
 		Group group = await _repository.Of<Group>().OrganizeFor<Group>()
 			.FirstOrDefaultAsync(e => e.Id == groupId, token);
 
-		if (token.IsCancellationRequested) yield break;
+		if (group == null || token.IsCancellationRequested) yield break;
 
 		yield return Map<CampaignModel>(group.GetCampaign());
 	}
@@ -223,7 +228,7 @@ public partial class GroupController : ApiController<Group, GroupModel, GroupCon
 			=> e.Id == groupId, token);
 
 		// Cancellation after the two lookups ends the stream with no items.
-		if (token.IsCancellationRequested) yield break;
+		if (campaign == null || group == null || token.IsCancellationRequested) yield break;
 
 		// # discover
 
@@ -321,6 +326,8 @@ public partial class GroupController : ApiController<Group, GroupModel, GroupCon
 	{
 		Staff staff = await _repository.Of<Staff>().FirstOrDefaultAsync(e
 			=> e.Id == staffId, token);
+
+		if (staff == null) yield break;
 
 		IEnumerator<Track> branchEnumerator = (await staff.Tracks.AsTask())
 			.GetEnumerator();
