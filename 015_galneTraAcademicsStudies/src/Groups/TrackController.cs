@@ -115,7 +115,7 @@ public class TrackController(Factory factory, StudyFaker studyFaker, AdmissionsS
     {
         // Rules are streamed newest first and mapped one at a time. Enumeration stops as soon as
         // cancellation is requested.
-        var rules = _repository.Of<EntranceRule>().OrderByDescending(e => e.CreatedOn).AsEnumerable();
+        var rules = _repository.Of<EntranceRule>().Where(e => e.Group.Track.SchoolId == schoolId).OrderByDescending(e => e.CreatedOn).AsEnumerable();
         foreach (var rule in rules)
         {
             if (token.IsCancellationRequested) yield break;
