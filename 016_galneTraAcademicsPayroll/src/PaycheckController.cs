@@ -55,9 +55,11 @@ public class PaycheckController : ApiController<Paycheck, PaycheckModel, Paychec
                     if (!entry.Salaries.Any())
                         return Error(Lang.Paycheck_should_list_at_least_one_salary);
                     
-                    // Total is recomputed from the submitted amounts, replacing any value the
-                    // client sent. For example, amounts 1200 and 300 give 1500.
-                    entry.Total = entry.Salaries.Sum(e => e.Amount);
+                    // Total is recomputed from the staff's stored amounts of the submitted salaries,
+                    // replacing any value the client sent. For example, amounts 1200 and 300 give 1500.
+                    // A new Money row: the sum of a single salary is that salary's own Amount row.
+                    var total = form.Salaries.Sum(e => staff.Salaries.First(v => v.Id == e.Id).Amount);
+                    entry.Total = new() { Value = total.Value, Currency = total.Currency, Country = total.Country };
                     if (entry.Total <= 0)
                         return Error(Lang.Paycheck_can_t_be_zero);
 
