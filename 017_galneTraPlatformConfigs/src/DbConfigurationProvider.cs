@@ -36,7 +36,7 @@ namespace galneTra.Platform.Configs
         /// Reads all config items into Data. Failures are logged, not thrown, so building
         /// configuration continues without database values.
         /// </summary>
-        public override async void Load()
+        public override void Load()
         {
             try
             {
@@ -48,14 +48,14 @@ namespace galneTra.Platform.Configs
 
                 // One 30 second budget covers opening the connection, running the query and
                 // reading every row.
-                var cancellationTokenSource = new System.Threading.CancellationTokenSource(TimeSpan.FromSeconds(30));
+                using var cancellationTokenSource = new System.Threading.CancellationTokenSource(TimeSpan.FromSeconds(30));
 
                 // Sqlite, InMemory and FileSystem all use the Sqlite connection string. Any other
                 // store leaves Data unchanged.
                 Data = connectionStringsSetting.Store switch
                 {
-                    DbLocation.SqlServer => await LoadSqlServer(cancellationTokenSource.Token),
-                    DbLocation.Sqlite or DbLocation.InMemory or DbLocation.FileSystem => await LoadSqlite(cancellationTokenSource.Token),
+                    DbLocation.SqlServer => LoadSqlServer(cancellationTokenSource.Token).GetAwaiter().GetResult(),
+                    DbLocation.Sqlite or DbLocation.InMemory or DbLocation.FileSystem => LoadSqlite(cancellationTokenSource.Token).GetAwaiter().GetResult(),
                     _ => Data,
                 };
             }
@@ -112,8 +112,9 @@ namespace galneTra.Platform.Configs
             }
             catch (SqlException ex) when (ex.ErrorCode == -2146232060)
             {
-                // Only the one error code filtered above ends up here. Other SqlExceptions reach
-                // Load and are logged.
+                // SqlExceptions with the error code filtered above are logged here and give an
+                // empty result. Other SqlExceptions reach Load and are logged.
+                logger.LogError(ex, ex.Message);
                 return [];
             }
 #pragma warning restore S2259 // Null pointers should not be dereferenced
