@@ -117,7 +117,7 @@ public static class Extensions
                         onSettingActivated?.Invoke(provider, setting);
                         return setting!;
                     }
-                    catch (Exception ex) { Console.Error.WriteLine(ex); return null!; }
+                    catch (Exception ex) { Console.Error.WriteLine(ex); throw; }
                 });
 
                 // Up to two base levels also resolve to this same instance, stopping at object,
@@ -151,7 +151,7 @@ public static class Extensions
     {
         // With no configuration, command-line arguments are used, and any bare -- separator is
         // dropped.
-        configuration ??= new ConfigurationBuilder().AddCommandLine(Environment.GetCommandLineArgs().Except(["--"])!.ToArray()).Build();
+        configuration ??= new ConfigurationBuilder().AddCommandLine(Environment.GetCommandLineArgs().Where(a => a != "--").ToArray()).Build();
 
         // ConnectionStringsSetting must carry a Setting attribute with a section, otherwise this
         // throws.
