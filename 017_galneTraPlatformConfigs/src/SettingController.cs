@@ -92,6 +92,7 @@ namespace galneTra.Platform.Configs
 			{
 				entry = new ConfigItem { Key = key, Value = value };
 				await repository.AddAsync(entry, token);
+				settingsService.Reload();
 				return this.CreatedAt(entry.Key, null);
 			};
 			await repository.UpdateAsync(new ConfigItem()
@@ -100,7 +101,7 @@ namespace galneTra.Platform.Configs
 			}, token).Throw();
 			settingsService.Reload();
 			return OkAt(new {
-				entry.Key, entry.Value
+				entry.Key, Value = value
 			});
 		}// Update
 
