@@ -279,6 +279,9 @@ internal class JobQueue : BaseAPI, IJobQueue
                 // the attempts for the warning below.
                 await _jobsSetting.RetryPolicy.ExecuteAsync(async () =>
                 {
+                    // Querying and recording the start under the lock keeps two pulls on this queue
+                    // from claiming the same job.
+                    await using var disposable = await _asyncLock.LockAsync(cancellationToken);
                     await using var dbContext = this._factory.NewScoped<DbContext>();
                     dbContext.ChangeTracker.AutoDetectChangesEnabled = true;
                     dbContext.ChangeTracker.QueryTrackingBehavior = QueryTrackingBehavior.TrackAll;
@@ -300,9 +303,6 @@ internal class JobQueue : BaseAPI, IJobQueue
                         .FirstOrDefault(v => v.Operation is null || utcNow - v.Operation.StartOn > (v.Entry.Timeout ?? _jobsSetting.Timeout));
                     if (task.Item1 is not null)
                     {
-                        // Recording the start under the lock keeps two pulls on this queue from
-                        // writing their start operations at the same time.
-                        await using var disposable = await _asyncLock.LockAsync(cancellationToken);
                         var lastOperation = new Operation
                         {
                             Entity = nameof(BackgroundJob),
@@ -408,6 +408,7 @@ internal class JobQueue : BaseAPI, IJobQueue
     internal async Task ExecuteAsync(BackgroundJob backgroundJob, CancellationToken token)
     {
         var method = default(MethodInfo?);
+        var invoking = false;
 
         try
         {
@@ -502,11 +503,12 @@ internal class JobQueue : BaseAPI, IJobQueue
 
             // Static methods are invoked without a target; instance methods get a scoped instance
             // of their declaring type.
+            invoking = true;
             await method.InvokeAsync(method.IsStatic ? null : this._factory.NewScoped(type), parameters);
         }
-        catch (AmbiguousMatchException)
+        catch (AmbiguousMatchException) when (!invoking)
         { await RemoveJob(); }
-        catch (FileNotFoundException)
+        catch (FileNotFoundException) when (!invoking)
         { await RemoveJob(); }
         catch
         { throw; }
