@@ -85,6 +85,8 @@ public class OpFlow
 		}
 		
 		public bool CanHandle((EntityKind Entity, EntityAction Action, ActionState State) from, (EntityKind Entity, EntityAction Action, ActionState State) to) => _canHandle.Invoke(from, to);
+		public override bool Equals(object obj) => obj is OperationHandler other && object.Equals(_canHandle, other._canHandle) && object.Equals(_runAsync, other._runAsync);
+		public override int GetHashCode() => HashCode.Combine(_canHandle, _runAsync);
 		public Task<Communication.Operation> RunAsync(Communication.Operation operation, CancellationToken token) => _runAsync.Invoke();
 	}
 }
