@@ -180,8 +180,16 @@ internal class TaskRunner(
             }
             catch (Exception ex)
             {
-                // No delay follows, so a persistent error makes the loop retry at once.
+                // A short delay follows, so a persistent error does not make the loop spin.
                 logger.LogWarning(ex, "Error while pulling tasks");
+                try
+                {
+                    await Task.Delay(TimeSpan.FromSeconds(1), stoppingToken);
+                }
+                catch (OperationCanceledException)
+                {
+                    // host is stopping; the loop condition ends the runner
+                }
             }
         }
     }
