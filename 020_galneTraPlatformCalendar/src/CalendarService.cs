@@ -57,7 +57,7 @@ public class CalendarService
             // Set the recurrence rule for the event
             RecurrenceRules = [rrule],
             Duration = TimeSpan.FromHours(2),
-            DtStart = new CalDateTime(default(DateTimeOffset).LocalDateTime)
+            DtStart = new CalDateTime(utcStart.LocalDateTime)
         };
 
         // Add the event to the calendar
