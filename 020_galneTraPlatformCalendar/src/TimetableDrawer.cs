@@ -72,9 +72,9 @@ public class TimetableDrawer(IList<DaySchedule> days)
         // example, with an earliest start of 08:00 (480 minutes), 08:30 lands on row 31.
         var startRow = startTime.TotalMinutes * rowsPerMinute;
 
-        // The label count is the truncated number of whole half-hours. For example, 08:00 to 10:15
-        // gives four labels, 08:00 through 09:30, and 120 rows.
-        var timeItems = Enumerable.Range(0, (int)((endTime - startTime) / timeStep)).Select(x => startTime + timeStep * x).ToList();
+        // The label count is the number of half-hours rounded up. For example, 08:00 to 10:15
+        // gives five labels, 08:00 through 10:00, and 150 rows.
+        var timeItems = Enumerable.Range(0, (int)Math.Ceiling((endTime - startTime) / timeStep)).Select(x => startTime + timeStep * x).ToList();
 
         for (var i = 0; i < timeItems.Count * rowsPerStep; i++)
         {
@@ -103,7 +103,7 @@ public class TimetableDrawer(IList<DaySchedule> days)
 
         // The marker comes in up to three pieces: from column 0 across the days up to today,
         // today's column alone when it has lessons, and the columns after today.
-        if (nowTimeSpan > startTime && nowTimeSpan < endTime)
+        if (nowTimeSpan > startTime && nowTimeSpan < endTime && daysOfWeek.Contains(DateTime.Today.DayOfWeek))
         {
             var currentDayOfWeek = DateTime.Today.DayOfWeek;
             onDrawCurrentTimeLine?.Invoke((0, currentDayOfWeek.Index() - firstDayOfWeek.Index() + 1, currentRowPos));
