@@ -273,7 +273,7 @@ public class TimetablePlanner
                                             .OrderByDescending(e => e)
                                             .FirstOrDefault();
 
-                        startOfDay = maxEndTime > nextStartTime ? maxEndTime : startOfDay;
+                        startOfDay = maxEndTime > startOfDay ? maxEndTime : startOfDay;
 
                         var endTime = startOfDay.Add(discipline.SlotTime);
                         nextStartTime = endTime;
@@ -327,7 +327,7 @@ public class TimetablePlanner
                             yield return last;
                         }
 
-                        last = (discipline.Id, teacher.Id, discipline.ActivityId, currentSlot.RoomId, currentDate, currentSlot.StartAt.Add(-_timeBetweenSlots), endTime);
+                        last = (discipline.Id, teacher.Id, discipline.ActivityId, currentSlot.RoomId, currentDate, currentSlot.StartAt, endTime);
 
                     }
 
@@ -365,6 +365,10 @@ public class TimetablePlanner
                     while (slotStartTime < _endOfDay)
                     {
                         var slotEndTime = slotStartTime.Add(slotDuration);
+                        if (slotEndTime > _endOfDay)
+                        {
+                            break;
+                        }
                         foreach (var room in rooms.Where(room => !occupiedSlots[currentDate].Any(slot => slot.RoomId == room.Id && IsBetween(slot, slotStartTime, slotEndTime))))
                         {
                             if (await _isRoomFreeFunc.Invoke(new TimeSlot(null, room.Id, currentDate, slotStartTime, slotEndTime)) && await CanOccupySlot(room.Id, slotStartTime, slotEndTime))
