@@ -70,7 +70,7 @@ public class OperationHub : IAsyncDisposable
         new(operationHub: this, predicate);
 
     public Disposable On(Action<OperationArg> action) => 
-        On(_ => true, action);
+        On(_ => action is not null, action);
     
     public Disposable On(Entities.EntityKind entity, Action<OperationArg> action) => 
         On(o => o.Entity == entity, action);
@@ -123,8 +123,12 @@ public class OperationHub : IAsyncDisposable
     /// </summary>
     public async ValueTask DisposeAsync()
     {
-        _subscribers.Clear();
         _ops.CompleteAdding();
+        if (Thread.CurrentThread != _thread)
+        {
+            _thread.Join();
+        }
+        _subscribers.Clear();
         _ops.Dispose();
         _subscribers = null!;
         _ops = null!;
