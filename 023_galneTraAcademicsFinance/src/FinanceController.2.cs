@@ -121,11 +121,12 @@ public sealed partial class FinanceController
             .GroupBy(e => (e.GroupId, e.PlanId))
             .ToDictionary(g => g.Key, g => g.ToList());
 
-        // Only payments whose invoice has a parent in one of the loaded payment plans are fetched.
+        // Only payments whose invoice, or its parent, is in one of the loaded payment plans are fetched.
         // This covers every student in the organisation, and they are split per account book of
         // their invoice (the student's copy, not the cashier's book that took them) below.
         var payments = await _repository.Of<Payment>(true)
-            .Where(e => paymentPlanIds.Contains(e.Invoice.Parent.PaymentPlanId))
+            .Where(e => paymentPlanIds.Contains(e.Invoice.PaymentPlanId) ||
+                        paymentPlanIds.Contains(e.Invoice.Parent.PaymentPlanId))
             .Select(e => new
             {
                 e.Invoice.AccountBookId,
