@@ -22,7 +22,7 @@ public sealed partial class FinanceController : ApiController<Payment, PaymentMo
 {
     [HttpGet, Route("defaulters")]
     public IAsyncEnumerable<InvoiceModel> ListInvoiceDefaulters(
-            [FromQuery] QueryFilter odataFilter = null, bool excludeSolvents = false, bool excludeInsolvents = true,
+            [FromQuery] QueryFilter odataFilter = null, bool excludeSolvents = false, bool excludeInsolvents = false,
             CancellationToken token = default)
     {
         return ListInvoiceDefaultersAction(odataFilter, excludeSolvents, excludeInsolvents, token);
