@@ -68,7 +68,7 @@ public sealed partial class FinanceController : ApiController<Payment, PaymentMo
         {
             Name = book.Name,
             Total = new() { Value = -totalDue, Currency = book.Organization.Currency, Country = book.Organization.Country },
-            Paid = new() { Value = -paid, Currency = book.Organization.Currency, Country = book.Organization.Country },
+            Paid = new() { Value = paid, Currency = book.Organization.Currency, Country = book.Organization.Country },
             Final = new() { Value = (-upcomingDue) + paid, Currency = book.Organization.Currency, Country = book.Organization.Country },
         };
 
