@@ -143,10 +143,10 @@ public partial class FinanceService(Factory factory)
 					}
 				}
 			})
-			.FirstOrDefaultAsync(token);
+			.FirstAsync(token);
 
 		// Only the staff record of the current account within the student's organization is taken;
-		// if the student was not found, reading its organization throws.
+		// an unknown student fails FirstAsync above, which is reported as not found.
 		var staff = await _repository.Of<Platform.Models.Hr.Staff>(true)
 			.Where(e => e.AccountId == accountId
 					&& e.OrganizationId == student.School.OrganizationId)
@@ -170,8 +170,8 @@ public partial class FinanceService(Factory factory)
 		if (!canReadBook)
 			throw new UnauthorizedAccessException();
 
-		// A missing country or currency becomes the enum default; a missing staff record throws
-		// when read.
+		// A missing country or currency becomes the enum default; a missing staff record gives
+		// zero ids and no books.
 		return (
 				Student: (
 					student.Id,
@@ -183,11 +183,11 @@ public partial class FinanceService(Factory factory)
 						student.School.Organization.Setting.Culture.Currency.GetValueOrDefault()
 					)),
 				Staff: (
-					staff.Id,
-					staff.AccountBookId,
+					staff?.Id ?? 0,
+					staff?.AccountBookId,
 					(
-						staff.Organization.Id,
-						staff.Organization.AccountBookId
+						staff?.Organization.Id ?? 0,
+						staff?.Organization.AccountBookId
 					)));
 	}
 
