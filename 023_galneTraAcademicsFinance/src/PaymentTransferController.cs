@@ -190,9 +190,9 @@ public partial class PaymentTransferController : ApiController<PaymentTransfer, 
 			}
 
 			var user = await _repository.Of<Account>().Where(e => e.Id == _account.Id).Select(e => new { e.Id, FullName = e.FirstName + " " + e.LastName }).FirstAsync(token);
-			// Count and total come only from the items without an invoice, so invoice-linked items
-			// moved by the loop above are left out of this summary.
-			entry.Description = $"{user.FullName} {Lang.has.ToLower()} {Lang.Approved.ToLower()} {R.Transfer.ToLower()} {R.Of.ToLower()} {invoicePayments.Count.ToWords()} {R.Payments.ToLower()} {Lang.From.ToLower()} \"{sourceAccount.Name}\" {Lang.To.ToLower()} \"{targetAccount.Name}\" {R.Totaling.ToLower()} {invoicePayments.Sum(e => e.Amount).FormattedValue()}";
+			// Count and total cover the items without an invoice as well as the invoice-linked
+			// items moved by the loop above.
+			entry.Description = $"{user.FullName} {Lang.has.ToLower()} {Lang.Approved.ToLower()} {R.Transfer.ToLower()} {R.Of.ToLower()} {(invoicePayments.Count + paymentsForInvoices.Count).ToWords()} {R.Payments.ToLower()} {Lang.From.ToLower()} \"{sourceAccount.Name}\" {Lang.To.ToLower()} \"{targetAccount.Name}\" {R.Totaling.ToLower()} {invoicePayments.Concat(paymentsForInvoices).Sum(e => e.Amount).FormattedValue()}";
 			return await _repository.Of<Operation>().Update(entry.Operation).Set(e => e.State, ActionState.Approved).Set(e => e.Name, entry.Description).SaveAsync(token).Throw(); }, null);
 	}
 
@@ -209,10 +209,9 @@ public partial class PaymentTransferController : ApiController<PaymentTransfer, 
 
 			var targetAccount = await _repository.Of<AccountBook>().Where(e => e.Id == entry.TargetId).Select(e => new { e.Id, e.Name, e.OrganizationId }).FirstAsync(token);
 
-			// FirstAsync throws when no staff holds the source book inside the target's
-			// organization, so a cancel across organizations fails with an exception rather than a
-			// readable error.
-			var staff = await _repository.Of<Staff>().Where(e => e.AccountBookId == sourceAccount.Id && e.OrganizationId == targetAccount.OrganizationId).Select(e => new { e.Id, e.AccountId, e.OrganizationId, e.AccountBookId, OrganizationAccountBookId = e.Organization.AccountBookId }).FirstAsync(token);
+			// The staff member holding the source book is looked up regardless of the target's
+			// organization, so a cancel across organizations still finds the source owner.
+			var staff = await _repository.Of<Staff>().Where(e => e.AccountBookId == sourceAccount.Id).Select(e => new { e.Id, e.AccountId, e.OrganizationId, e.AccountBookId, OrganizationAccountBookId = e.Organization.AccountBookId }).FirstAsync(token);
 			// The source book's owner can always cancel; anyone else needs write access to that
 			// staff member's organization.
 			if (staff.AccountId != _account.Id && !await CanWrite(staff.OrganizationId))
@@ -221,7 +220,7 @@ public partial class PaymentTransferController : ApiController<PaymentTransfer, 
 			}
 
 			var user = await _repository.Of<Account>().Where(e => e.Id == _account.Id).Select(e => new { e.Id, FullName = e.FirstName + " " + e.LastName }).FirstAsync(token);
-			// Unlike the approve summary, this counts and totals every item on the transfer.
+			// Like the approve summary, this counts and totals every item on the transfer.
 			entry.Description = $"{user.FullName} {Lang.has.ToLower()} {Lang.Cancelled.ToLower()} {R.Transfer.ToLower()} {R.Of.ToLower()} {entry.Items.Count.ToWords()} {R.Payments.ToLower()} {Lang.From.ToLower()} \"{sourceAccount.Name}\" {Lang.To.ToLower()} \"{targetAccount.Name}\" {R.Totaling.ToLower()} {entry.Items.Sum(e => e.Amount).FormattedValue()}";
 
 			return await _repository.Of<Operation>().Update(entry.Operation).Set(e => e.State, ActionState.Cancelled).Set(e => e.Name, entry.Description).SaveAsync(token).Throw();
