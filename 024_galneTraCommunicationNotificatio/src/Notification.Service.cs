@@ -164,9 +164,15 @@ public class NotificationService : BaseAPI<Platform.Models.Communication.Notific
                                                     CancellationToken token)
     {
         // The result of Notify carries the new operation id from OkAt. A failed insert returns
-        // that failure result instead, and its value is read as the id here.
-        var operationId = (await Notify(rootEntity, EntityAction.Open, ActionState.Started,
-                                        accountIds, name, Initialization, maxSteps, step: 1, token)).As<long>();
+        // that failure result instead, which ends the call with an exception.
+        var result = await Notify(rootEntity, EntityAction.Open, ActionState.Started,
+                                  accountIds, name, Initialization, maxSteps, step: 1, token);
+        if (result.IsFailure())
+        {
+            throw new InvalidOperationException("The operation could not be recorded.");
+        }
+
+        var operationId = result.As<long>();
         return new OperationContext(this, operationId);
     }
 
@@ -365,9 +371,10 @@ public class NotificationService : BaseAPI<Platform.Models.Communication.Notific
                     async (notifications, authz, repository, cancellationToken) =>
                     {
                         // This job runs later than the check above. The placeholder may have been
-                        // expanded in the meantime, so PushedOn is checked again to avoid creating
-                        // duplicate recipients.
-                        if (notification!.PushedOn is { })
+                        // expanded in the meantime, so the stored PushedOn is checked again to avoid
+                        // creating duplicate recipients.
+                        if (await repository.Where(e => e.Id == notification!.Id && e.PushedOn != default)
+                                            .AnyAsync(cancellationToken))
                         {
                             return;
                         }
@@ -460,8 +467,15 @@ public class NotificationService : BaseAPI<Platform.Models.Communication.Notific
 
     private async void Push(long? notificationId, CancellationToken token)
     {
-        var notification = await _repository.FirstOrDefaultAsync(notificationId, token);
-        await Push(notification, token);
+        try
+        {
+            var notification = await _repository.FirstOrDefaultAsync(notificationId, token);
+            await Push(notification, token);
+        }
+        catch (Exception exception)
+        {
+            _logger.Error(exception);
+        }
     }
 
     public async IAsyncEnumerable<ActionModel> Enumerate(long accountId, [EnumeratorCancellation] CancellationToken token)
@@ -488,40 +502,45 @@ public class NotificationService : BaseAPI<Platform.Models.Communication.Notific
                                            _logger.Error(exception);
                                        }
                                    });
-        while (!token.IsCancellationRequested)
-        {
-            ActionModel? model = default;
-            try
-            {
-                // On cancellation Take throws. The exception is logged, model stays null, and the
-                // loop condition then ends the stream.
-                model = blockingCollection.Take(token);
-            }
-            catch (Exception exception)
-            {
-                _logger.Error(exception);
-            }
-
-            if (model is null)
-            {
-                continue;
-            }
-
-            yield return model;
-        }
-
-        // The subscription is disposed before the collection is completed, so no callback adds to
-        // a disposed collection. Errors while shutting down are ignored.
         try
         {
-            await subscription.DisposeAsync();
+            while (!token.IsCancellationRequested)
+            {
+                ActionModel? model = default;
+                try
+                {
+                    // On cancellation Take throws. The exception is logged, model stays null, and the
+                    // loop condition then ends the stream.
+                    model = blockingCollection.Take(token);
+                }
+                catch (Exception exception)
+                {
+                    _logger.Error(exception);
+                }
 
-            blockingCollection.CompleteAdding();
-            blockingCollection.Dispose();
+                if (model is null)
+                {
+                    continue;
+                }
+
+                yield return model;
+            }
         }
-        catch
+        finally
         {
-            // ignored
+            // The subscription is disposed before the collection is completed, so no callback adds to
+            // a disposed collection. Errors while shutting down are ignored.
+            try
+            {
+                await subscription.DisposeAsync();
+
+                blockingCollection.CompleteAdding();
+                blockingCollection.Dispose();
+            }
+            catch
+            {
+                // ignored
+            }
         }
     }
 }
