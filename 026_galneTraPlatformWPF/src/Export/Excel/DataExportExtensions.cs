@@ -68,6 +68,8 @@ internal class XlsExporter : IDataExporter
 
             foreach (IExportDefinition data in _data)
             {
+                if (token.IsCancellationRequested) return null;
+
                 bool noData = await data.IsEmpty();
 
                 // Empty definitions produce no worksheet at all.
@@ -117,8 +119,8 @@ internal class XlsExporter : IDataExporter
                     // each sheet, not a count of items.
                     data.OnProgress(currentRow);
 
-                    // On cancellation the loop ends after the row has been added to items, so that
-                    // row still counts toward the total. Its cells are not written.
+                    // On cancellation the loop ends after the row has been added to items, and the
+                    // export then stops without saving. Its cells are not written.
                     if (token.IsCancellationRequested) break;
 
                     // Values are matched to headers by position, so each item needs at least as
@@ -184,6 +186,8 @@ internal class XlsExporter : IDataExporter
                     }
                 }
             }
+
+            if (token.IsCancellationRequested) return null;
 
             // A workbook with no sheets is not saved. In that case an error is reported and 0 is
             // returned rather than null.
