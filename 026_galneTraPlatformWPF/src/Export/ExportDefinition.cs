@@ -96,10 +96,12 @@ namespace galneTra.Platform.WPF.Export
 
         public void Dispose()
         {
+            _cancellation.Dispose();
         }
 
         public async ValueTask DisposeAsync()
         {
+            _cancellation.Dispose();
         }
 
         /// <summary>
@@ -199,9 +201,9 @@ namespace galneTra.Platform.WPF.Export
         /// <typeparam name="TProp"></typeparam>
         public ExportDefinition<TModel> Map<TProp>(string columnName, Expression<Func<TProp>> propertyLambda)
         {
-            // Only a property access passes this check; any other member body returns this
+            // Only a property access passes this check; any other body returns this
             // unchanged and adds no column.
-            if (((MemberExpression)propertyLambda.Body).Member is not PropertyInfo)
+            if (propertyLambda.Body is not MemberExpression { Member: PropertyInfo })
             {
                 return this;
             }
@@ -423,6 +425,11 @@ namespace galneTra.Platform.WPF.Export
                 yield break;
             }
 
+            foreach (var field in _mappedFields)
+            {
+                field.PreviousValue = null;
+            }
+
             // The token is attached to the source, so the source itself sees cancellation as well
             // as MoveNextAsync.
             await using var enumerator = eData.WithCancellation(token).GetAsyncEnumerator();
@@ -457,9 +464,9 @@ namespace galneTra.Platform.WPF.Export
 
         public IAsyncEnumerator<List<object?>> GetAsyncEnumerator(CancellationToken cancellationToken)
         {
-            // The token goes into Enumerate for the source and into GetAsyncEnumerator; the
+            // The definition's token goes into Enumerate and the caller's into GetAsyncEnumerator; the
             // generated enumerator combines them when they differ.
-            return Enumerate(cancellationToken).GetAsyncEnumerator(cancellationToken);
+            return Enumerate(_cancellation.Token).GetAsyncEnumerator(cancellationToken);
         }
 
         /// <summary>
