@@ -86,18 +86,25 @@ public class DataExportComponent : PdfComponent
             // The definition must also implement IAsyncEnumerable of rows or this cast throws;
             // Compose is synchronous, so each step is awaited by blocking.
             var rows = ((IAsyncEnumerable<List<object?>>)_exportDefinition).GetAsyncEnumerator();
-            while (rows.MoveNextAsync().AsTask().GetAwaiter().GetResult())
+            try
             {
-                var row = rows.Current;
-                // Rows are kept so the summary providers below can compute over all of them.
-                rowCache.Add(row);
-                foreach (var cellValue in row)
+                while (rows.MoveNextAsync().AsTask().GetAwaiter().GetResult())
                 {
-                    AddCell(cellValue);
-                }
+                    var row = rows.Current;
+                    // Rows are kept so the summary providers below can compute over all of them.
+                    rowCache.Add(row);
+                    foreach (var cellValue in row)
+                    {
+                        AddCell(cellValue);
+                    }
 
-                // The post-increment reports 0 after the first row, 1 after the second, and so on.
-                _exportDefinition.ProgressAction?.Invoke(_exportDefinition.ProgressContext.With(rowIndex++));
+                    // The post-increment reports 0 after the first row, 1 after the second, and so on.
+                    _exportDefinition.ProgressAction?.Invoke(_exportDefinition.ProgressContext.With(rowIndex++));
+                }
+            }
+            finally
+            {
+                rows.DisposeAsync().AsTask().GetAwaiter().GetResult();
             }
 
             foreach (var rowProvider in _exportDefinition.AdditionalRows)
