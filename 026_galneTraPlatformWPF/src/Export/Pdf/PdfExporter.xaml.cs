@@ -243,6 +243,7 @@ namespace galneTra.Platform.WPF.Export.Pdf
 
 		private protected override void ComposeBody(IContainer container)
 		{
+			_totalRows = null;
 			container.PaddingVertical(20).Column(column =>
 			{
 				column.Spacing(5);
