@@ -269,7 +269,8 @@ public abstract class PdfBuilder<TModel, TBuilder> : PdfComponent, IPdfBuilder w
 	            
                 if (resource is not null)
                 {
-                    resource.Stream.CopyTo(stream);
+                    using var resourceStream = resource.Stream;
+                    resourceStream.CopyTo(stream);
                 
                     row.AutoItem().PaddingTop(10).Width(50).Image(stream.ToArray());
                 }
