@@ -41,7 +41,7 @@ public class SchoolComponent : PdfComponent
             });
             // The location line uses City and falls back to State only when City is null. A null
             // Country leaves the line ending in a comma and a space.
-            column.Item().Text( $"{_school?.Address?.City ?? _school?.Address.State}, {_school?.Address?.Country}");
+            column.Item().Text( $"{_school?.Address?.City ?? _school?.Address?.State}, {_school?.Address?.Country}");
             column.Item().Text( text =>
             {
                 text.Span( _school?.Address?.Email);
