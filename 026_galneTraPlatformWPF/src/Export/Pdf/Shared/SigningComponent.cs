@@ -41,7 +41,7 @@ public class SigningComponent : PdfComponent
             row.AutoItem().Background(BackgroundColor).BorderColor(BorderColor).Border(1).Padding(10).Height(100).MinWidth(200).Column(column =>
             {
                 column.Item().AlignCenter().Text( text => { text.Span( _staff?.Account?.FullName); });
-                column.Item().AlignCenter().Text( _title.IsEmpty() ? _staff.JobPosition?.Name: _title).FontColor("#616161").Medium();
+                column.Item().AlignCenter().Text( _title.IsEmpty() ? _staff?.JobPosition?.Name: _title).FontColor("#616161").Medium();
 
                 // With no city, only the short date is shown, and the return skips the line that
                 // joins the sentencized city, Compose__the_ and the date.
