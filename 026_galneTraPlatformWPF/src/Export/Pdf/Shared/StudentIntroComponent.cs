@@ -40,6 +40,11 @@ public class StudentIntroComponent : PdfComponent
         // accepts a null student without checking.
         container.ShowIf(_student != null).Column(column =>
         {
+            if (_student == null)
+            {
+                return;
+            }
+
             column.Item().AlignCenter().BorderBottom(1).Padding(5).Text( _title.ToUpper()).FontColor(ColorForeground).FontSize(14).SemiBold();
 
             if (_subtitle.NotEmpty())
