@@ -40,6 +40,9 @@ public class StudentPresentationComponent : PdfComponent
     #region Override Methods
     public override void Compose(IContainer container)
     {
+        if (_student == null)
+            return;
+
         container.ShowIf(_student != null).Padding(5).Table(ComposeTable);
     }
 
