@@ -123,7 +123,7 @@ public class StudentIdentityCardBuilder
         {
             var page = _pdf.AddPage();
             page.Size = PdfSharp.PageSize.A4;
-            var graphic = XGraphics.FromPdfPage(page);
+            using var graphic = XGraphics.FromPdfPage(page);
             // margin is the top edge of the current card row, in points. It starts at 12.
             var margin = 12;
             // Each card receives the school and watermark here, at draw time.
@@ -175,8 +175,8 @@ public class StudentIdentityCardBuilder
                 margin += (int)XUnit.FromInch(2.125)
                               .Point + 12;
             }
-            var bitmap = new Bitmap((int)page.Width.Point, (int)page.Height.Point, graphic.Graphics);
-            var stream = new MemoryStream();
+            using var bitmap = new Bitmap((int)page.Width.Point, (int)page.Height.Point, graphic.Graphics);
+            using var stream = new MemoryStream();
             bitmap.Save(stream, ImageFormat.Png);
         });
     }
@@ -205,13 +205,22 @@ public class StudentIdentityCardBuilder
 
         // If the dialog is cancelled, the path is null and the method returns without saving.
         if (string.IsNullOrEmpty(path))
+        {
+            _pdf.Dispose();
             return;
+        }
 
-        _pdf.Info.Creator = _pdf.Info.Author = _pdf.Info.Keywords = _pdf.Info.Subject = Lang.AppName;
-        _pdf.Info.Title = _title;
-        _pdf.Info.CreationDate = DateTime.UtcNow;
-        _pdf.Save(path);
-        _pdf.Dispose();
+        try
+        {
+            _pdf.Info.Creator = _pdf.Info.Author = _pdf.Info.Keywords = _pdf.Info.Subject = Lang.AppName;
+            _pdf.Info.Title = _title;
+            _pdf.Info.CreationDate = DateTime.UtcNow;
+            _pdf.Save(path);
+        }
+        finally
+        {
+            _pdf.Dispose();
+        }
     }
 
     /// <summary>
