@@ -103,7 +103,7 @@ public class XlsImporter<TModel> : IDisposable
                     else
                     {
                         propertyMap.Setter.Invoke(model,
-                            value);
+                            value is double numberValue ? Enum.ToObject(propertyMap.PropertyType, Convert.ToInt64(numberValue)) : value);
                     }
 
                     return;
@@ -203,7 +203,7 @@ public class XlsImporter<TModel> : IDisposable
                     else
                     {
                         propertyMap.Setter.Invoke(model,
-                            value);
+                            value is double numberValue ? Convert.ToInt32(numberValue) : value);
                     }
 
                     return;
@@ -221,7 +221,7 @@ public class XlsImporter<TModel> : IDisposable
                     else
                     {
                         propertyMap.Setter.Invoke(model,
-                            value);
+                            value is double numberValue ? Convert.ToInt64(numberValue) : value);
                     }
 
                     return;
@@ -257,7 +257,7 @@ public class XlsImporter<TModel> : IDisposable
                     else
                     {
                         propertyMap.Setter.Invoke(model,
-                            value);
+                            value is double numberValue ? Convert.ToDecimal(numberValue) : value);
                     }
                 }
             }
@@ -441,8 +441,7 @@ public class XlsImporter<TModel> : IDisposable
         // Positions count used rows inside the used range, not sheet row numbers, so blank rows
         // shift them. Example: start 2, end 5 skips 1 row and takes 4. With the default end, start
         // 2 takes int.MaxValue − 1, which means all remaining rows.
-        var rows = worksheet.RangeUsed()
-            .RowsUsed()
+        var rows = (worksheet.RangeUsed()?.RowsUsed() ?? Enumerable.Empty<IXLRangeRow>())
             .Skip(Math.Max(0, _startRow - 1))
             .Take(_endRow - _startRow + 1);
 
@@ -494,8 +493,7 @@ public class XlsImporter<TModel> : IDisposable
                 yield break;
             }
 
-            var rows = worksheet.RangeUsed()
-                .RowsUsed();
+            var rows = worksheet.RangeUsed()?.RowsUsed() ?? Enumerable.Empty<IXLRangeRow>();
 
             foreach (var row in rows)
             {
@@ -522,11 +520,10 @@ public class XlsImporter<TModel> : IDisposable
                 yield break;
             }
 
-            // Skipping `_headerRow − 1` used rows only shortens the scan. The number check below
+            // Skipping rows whose sheet number is below `_headerRow` only shortens the scan. The number check below
             // still selects exactly the row whose sheet number equals `_headerRow`.
-            var rows = worksheet.RangeUsed()
-                .RowsUsed()
-                .Skip(Math.Max(0, _headerRow - 1));
+            var rows = (worksheet.RangeUsed()?.RowsUsed() ?? Enumerable.Empty<IXLRangeRow>())
+                .SkipWhile(e => e.RowNumber() < _headerRow);
 
             foreach (var row in rows)
             {
