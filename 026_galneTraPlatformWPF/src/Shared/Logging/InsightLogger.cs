@@ -88,8 +88,9 @@ internal class InsightLogger
                 // The WMI operating system caption is used when present and Environment.OSVersion
                 // otherwise. The bitness suffix is appended either way, for example "<caption>
                 // x64".
-                var os = (new ManagementObjectSearcher("SELECT Caption FROM Win32_OperatingSystem")
-                    .Get().Cast<ManagementObject>().Select(os => os["Caption"].ToString())
+                using var osSearcher = new ManagementObjectSearcher("SELECT Caption FROM Win32_OperatingSystem");
+                using var osResults = osSearcher.Get();
+                var os = (osResults.Cast<ManagementObject>().Select(os => os["Caption"].ToString())
                     .FirstOrDefault() ?? Environment.OSVersion.ToString()) +
                          (Environment.Is64BitOperatingSystem ? " x64" : " x32");
                 var version = AssemblyHelper.Version.ToString();
@@ -97,7 +98,9 @@ internal class InsightLogger
                     $"{Assembly.GetEntryAssembly()?.GetName().Name} {version}";
                 // Only the first computer-system instance is read; the break leaves the loop after
                 // it.
-                foreach (var instance in new ManagementClass("Win32_ComputerSystem").GetInstances())
+                using var computerClass = new ManagementClass("Win32_ComputerSystem");
+                using var computers = computerClass.GetInstances();
+                foreach (var instance in computers)
                 {
                     var p = (ManagementObject)instance;
                     manufacturer = p["Manufacturer"].ToString();
@@ -251,7 +254,9 @@ internal class InsightLogger
     /// </summary>
     public void TrackPageView(string pageName, params (string, string)[]? properties)
     {
-        _telemetryClient.TrackPageView(pageName);
+        var pv = new Microsoft.ApplicationInsights.DataContracts.PageViewTelemetry(pageName);
+        properties?.ToList().ForEach(p => pv.Properties.Add(p.Item1, p.Item2));
+        _telemetryClient.TrackPageView(pv);
     }
 
     /// <summary>
@@ -381,8 +386,8 @@ internal class InsightLogger
     {
         // Each processor instance overwrites cpuInfo, so the text returned describes the last one,
         // and it is empty when WMI returns no instances.
-        ManagementClass managClass = new ManagementClass("win32_processor");
-        ManagementObjectCollection managCollec = managClass.GetInstances();
+        using ManagementClass managClass = new ManagementClass("win32_processor");
+        using ManagementObjectCollection managCollec = managClass.GetInstances();
         string cpuInfo = string.Empty;
         foreach (var manag in managCollec)
         {
