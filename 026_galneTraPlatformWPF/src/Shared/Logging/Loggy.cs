@@ -83,14 +83,14 @@ public static class Loggy
 
     internal static void Log<T>(this T type, Func<string> message)
     {
-        Log<string>(typeof(T).FullName, message());
+        Log(typeof(T).FullName, message(), LogLevel.Info);
     }
 
     internal static void Log<T>(this T type, Exception exception)
     {
-        // Sent with LogLevel.None, so both the measurement key and the LogLevel property read
-        // "None".
-        Log(typeof(T).FullName, exception, LogLevel.None);
+        // Sent with LogLevel.Error, so both the measurement key and the LogLevel property read
+        // "Error".
+        Log(typeof(T).FullName, exception, LogLevel.Error);
     }
 
     internal static void Debug<T>(this T type, string message)
@@ -129,7 +129,7 @@ public static class Loggy
 
     internal static void Warn<T>(this T type, string message, params object[] formatting)
     {
-        Log(typeof(T).FullName, message, LogLevel.Warning);
+        Log(typeof(T).FullName, formatting is { Length: > 0 } ? string.Format(message, formatting) : message, LogLevel.Warning);
     }
 
     internal static void Warn<T>(this T type, Func<string> message)
@@ -150,6 +150,7 @@ public static class Loggy
     internal static void Error<T>(this T type, Func<string> message, Exception exception)
     {
         Log(typeof(T).FullName, message(), LogLevel.Error);
+        Log(typeof(T).FullName, exception, LogLevel.Error);
     }
 
     internal static void Error<T>(this T type, Exception exception)
