@@ -88,14 +88,18 @@ internal class InsightTracker : ITracky
 
                 string sessionId = Guid.NewGuid().ToString();
                 string userName = Environment.UserName;
+                using ManagementObjectSearcher osSearcher = new("SELECT Caption FROM Win32_OperatingSystem");
+                using ManagementObjectCollection osResults = osSearcher.Get();
                 // Takes the first Caption returned by WMI, or Environment.OSVersion when none
                 // comes back, and appends " x64" or " x32" from the OS bitness.
-                string os = ((new ManagementObjectSearcher("SELECT Caption FROM Win32_OperatingSystem").Get().Cast<ManagementObject>().Select(os => os["Caption"].ToString())).FirstOrDefault() ?? Environment.OSVersion.ToString())
+                string os = ((osResults.Cast<ManagementObject>().Select(os => os["Caption"].ToString())).FirstOrDefault() ?? Environment.OSVersion.ToString())
                     + ((Environment.Is64BitOperatingSystem == true) ? " x64" : " x32");
                 string version = AssemblyHelper.Version.ToString();
                 string userAgent = Assembly.GetEntryAssembly()?.GetName().Name + " " + version;
 
-                foreach (ManagementObject computer in new ManagementClass("Win32_ComputerSystem").GetInstances())
+                using ManagementClass computerClass = new("Win32_ComputerSystem");
+                using ManagementObjectCollection computers = computerClass.GetInstances();
+                foreach (ManagementObject computer in computers)
                 {
                     oemName = computer["Manufacturer"].ToString() ?? "";
                     model = computer["Model"].ToString() ?? "";
@@ -284,8 +288,8 @@ internal class InsightTracker : ITracky
     /// </summary>
     internal static string GetProcessorInformation()
     {
-        ManagementClass mc = new("win32_processor");
-        ManagementObjectCollection moc = mc.GetInstances();
+        using ManagementClass mc = new("win32_processor");
+        using ManagementObjectCollection moc = mc.GetInstances();
         string strInfo = string.Empty;
 
         foreach (ManagementObject mo in moc)
