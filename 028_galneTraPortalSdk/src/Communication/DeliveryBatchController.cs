@@ -64,7 +64,7 @@ public class DeliveryBatchController(DeliveryBatchClient deliveryBatchClient, Te
 
             var students = await _repository.Of<Student>(true)
                 .Where(s => studentsIds.Contains(s.Id))
-                .Select(e => new {e.SchoolId, FullName = e.Account.FirstName + " " + e.Account.LastName, Phone = e.Account.Address.Phone}).ToListAsync(token);
+                .Select(e => new {SchoolId = e.School.OrganizationId, FullName = e.Account.FirstName + " " + e.Account.LastName, Phone = e.Account.Address.Phone}).ToListAsync(token);
             destinations.AddRange(students.Select(e => (e.FullName, e.Phone, e.SchoolId)));
             
             var staffs = await _repository.Of<Staff>(true)
@@ -76,7 +76,7 @@ public class DeliveryBatchController(DeliveryBatchClient deliveryBatchClient, Te
             // campaign is running right now. Both campaign bounds are strict, so the exact start
             // and end instants are excluded.
             var selectedGroups = await _repository.Of<Enrollment>(true)
-                .Where(s => groupsIds.Contains(s.Id) 
+                .Where(s => groupsIds.Contains(s.Group.Id) 
                             && s.Status == EnrollmentStatus.Accepted 
                             && s.Campaign.StartOn < utcNow && s.Campaign.EndsOn > utcNow
                 )
