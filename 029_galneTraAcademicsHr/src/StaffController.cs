@@ -156,7 +156,7 @@ namespace galneTra.Academics.Hr
                     .ToListAsync(token)
             };
             {
-                all.Department =  await _repository.Where(e => e.SchoolId == schoolId).CountAsync();
+                all.Department =  await _repository.Where(e => e.SchoolId == schoolId && !(e.JobPosition.Department != null)).CountAsync();
                 yield return all;
             }
 
@@ -316,13 +316,13 @@ namespace galneTra.Academics.Hr
                         EF.Functions.Like(v.Account.PlaceOfBirth, $"%{queryFilter.Search}%") ||
                         EF.Functions.Like(v.Account.Email, $"%{queryFilter.Search}%"))))
             {
-                var addressResult =
-                    await _repository.Of<Platform.Models.Social.Address>(true)
-                        .FirstAsync<AddressModel?>(
-                            item.Account.AddressId, token);
-
                 if (item.Account is not null)
                 {
+                    var addressResult =
+                        await _repository.Of<Platform.Models.Social.Address>(true)
+                            .FirstAsync<AddressModel?>(
+                                item.Account.AddressId, token);
+
                     item.Account.Address = addressResult;
                 }
 
