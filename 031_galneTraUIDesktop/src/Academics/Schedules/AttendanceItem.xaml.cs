@@ -50,6 +50,8 @@ public partial class AttendanceItem : UserControl, IViewFor
 
     private bool _updating = true;
 
+    private int _loads;
+
     public AttendanceItem()
     {
         InitializeComponent();
@@ -64,6 +66,7 @@ public partial class AttendanceItem : UserControl, IViewFor
                 // Held true while fields are copied from the model so these assignments don't look
                 // like user edits and start a save.
                 _updating = true;
+                _loads++;
                 PhotoId = model.PhotoId;
                 FullName = model.FullName;
                 TardinessInMinutes = model.TardinessInMinutes;
@@ -106,6 +109,7 @@ public partial class AttendanceItem : UserControl, IViewFor
         this.WhenAnyValue(e => e.TardinessInMinutes, e => e.IsPresent)
             .Where(_ => !_updating)
             .Throttle(TimeSpan.FromMilliseconds(500), RxSchedulers.TaskpoolScheduler)
+            .Select(pair => (pair, _loads))
             .DistinctUntilChanged()
             .Select(_ => Unit.Default).InvokeCommand(save);
     }
