@@ -323,9 +323,9 @@ public partial class EventView : FormBase<EventView, AccountClient, AccountModel
         App.Run(async () =>
                                    {
                                        var schedule    = await App.Get<ScheduleClient>().ByIdAsync(Schedule.Id).NoThrow();
-                                       var teacher     = schedule.TeacherId.HasValue ? await App.Get<StaffClient>().ByIdAsync(schedule.TeacherId).NoThrow() : null;
+                                       var teacher     = schedule?.TeacherId.HasValue == true ? await App.Get<StaffClient>().ByIdAsync(schedule.TeacherId).NoThrow() : null;
                                        var supervisors = await App.Get<ScheduleClient>().Supervisors(schedule?.Id).ToListAsync();
-                                       var graders     = await App.Get<ScheduleClient>().Graders(schedule.Id).ToListAsync();
+                                       var graders     = await App.Get<ScheduleClient>().Graders(Schedule.Id).ToListAsync();
                                        var files = await App.Get<FileClient>()
                                                             .All(e => e.EntityId = Schedule.Id, e => e.Entity = EntityKind.Of<ScheduleModel>())
                                                             .ToListAsync();
