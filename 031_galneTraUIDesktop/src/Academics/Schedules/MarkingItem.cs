@@ -57,6 +57,7 @@ public partial class MarkingItem : UserControl, IViewFor
     [ObservableProperty] private Id? _photoId;
     [ObservableProperty] private double _score;
     private bool _updating = true;
+    private int _loads;
 
     #endregion
 
@@ -78,6 +79,7 @@ public partial class MarkingItem : UserControl, IViewFor
                 // _updating stays true until the fields and Score are filled, so these assignments
                 // do not start a save.
                 _updating = true;
+                _loads++;
 
                 var (mark, _) = e;
 
@@ -151,16 +153,24 @@ public partial class MarkingItem : UserControl, IViewFor
                     {
                         _mark.Score = model.Score;
                         _mark.Description = model.Description;
+
+                        // Reassigning the mark reruns the load, so the bound fields show the
+                        // server's values without starting a save.
+                        var mark = _mark;
+                        Mark = null;
+                        Mark = mark;
                     }
                 }
             });
 
         // Only user edits reach the save: while _updating is true (set at construction and while a
         // mark is being loaded) changes to Score and Description are dropped. After a 500 ms pause
-        // the latest pair is compared with the last pair sent, so a repeat is not saved again.
+        // the latest pair is compared with the last pair sent since the mark was loaded, so a repeat
+        // is not saved again.
         this.WhenAnyValue(e => e.Score, e => e.Description)
             .Where(_ => !_updating)
             .Throttle(TimeSpan.FromMilliseconds(500), RxSchedulers.TaskpoolScheduler)
+            .Select(pair => (pair, _loads))
             .DistinctUntilChanged()
             .Select(_ => Unit.Default)
             .InvokeCommand(command);
