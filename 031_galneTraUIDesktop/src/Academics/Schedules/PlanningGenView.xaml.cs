@@ -167,10 +167,10 @@ public partial class PlanningGenView : FormBase<PlanningGenView, AccountClient, 
 
   public async void Refresh(bool classOnly = false)
   {
+    _state.UxState = UxState.Loading;
     App.Run(
       _classes,
       () => App.Get<ClassClient>().Query(e=> e.GroupId = OwnerId),
-      onDone: _ => { _state.UxState = UxState.Loading; }, 
       onSuccess: a =>
       {
         // Shows the empty state when the group has no classes yet.
