@@ -41,6 +41,8 @@ public partial class TimetableView : IViewFor<ScheduleViewModel>, IRefresh
         nameof(ViewModel), typeof(ScheduleViewModel), typeof(TimetableView)
     );
 
+    private IDisposable? _refreshSubscription;
+
     public event EventHandler<galneTra.UI.Desktop.Shared.Extensions.EventArgs<ScheduleEvent>> OnEventChanged;
     public event EventHandler<galneTra.UI.Desktop.Shared.Extensions.EventArgs<ScheduleEvent>> OnEventDoubleClick;
     public event EventHandler<galneTra.UI.Desktop.Shared.Extensions.EventArgs<ScheduleEvent>> OnEventDelete;
@@ -122,15 +124,18 @@ public partial class TimetableView : IViewFor<ScheduleViewModel>, IRefresh
 
         DataContextChanged += (_, _) =>
         {
+            _refreshSubscription?.Dispose();
+            _refreshSubscription = null;
+
             ViewModel = DataContext as ScheduleViewModel;
 
-            if (ViewModel is not null)
+            if (ViewModel is ScheduleViewModel vm)
             {
                 // The organization is set and RefreshDays is subscribed on every DataContext
                 // change. Each new view model gets its own subscription, which redraws the grid
                 // whenever it emits.
                 ViewModel.OrganizationId = App.Settings.Workspace.Account.OrganizationId;
-                ViewModel.RefreshDays.Subscribe(_ => Draw(ViewModel.Days));
+                _refreshSubscription = vm.RefreshDays.Subscribe(_ => Draw(vm.Days));
             }
         };
     }
@@ -423,7 +428,9 @@ public partial class TimetableView : IViewFor<ScheduleViewModel>, IRefresh
                             {
                                 // A colored strip is added only when the color string parses to
                                 // something non-null.
-                                var color = ColorConverter.ConvertFromString( scheduleEvent.Color );
+                                object? color = null;
+                                try { color = ColorConverter.ConvertFromString( scheduleEvent.Color ); }
+                                catch ( FormatException ) { }
 
                                 if ( color is not null )
                                 {
