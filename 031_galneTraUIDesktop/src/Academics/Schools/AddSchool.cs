@@ -58,8 +58,18 @@ public partial class AddSchool : FormBase<AddSchool, SchoolClient, SchoolModel, 
             else
             {
                 Title = Lang.Editing;
-                var content = await App.Get<SchoolClient>()
-                    .ByIdAsync(id);
+                SchoolModel content;
+                try
+                {
+                    content = await App.Get<SchoolClient>()
+                        .ByIdAsync(id);
+                }
+                catch (Exception ex)
+                {
+                    await App.ShowError(ex, true);
+                    Close();
+                    return;
+                }
                 // Editing a school keeps its country fixed, so the country picker is disabled.
                 _form.DataContext = content.Reset();
                 _countries.IsEnabled = false;
