@@ -53,6 +53,8 @@ public partial class PlanView : IRefresh
     {
         foreach (var item in ((TreeView)sender).FindVisualChildren<TreeViewItem>())
         {
+            if (a.OriginalSource is DependencyObject expanded && item.IsAncestorOf(expanded))
+                continue;
             if (item.DataContext != ((TreeView?)sender)?.SelectedItem)
                 item.IsExpanded = false;
         }
