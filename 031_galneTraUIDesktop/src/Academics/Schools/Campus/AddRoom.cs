@@ -123,9 +123,16 @@ public partial class AddRoom : FormBase<AddRoom, RoomClient, RoomModel, RoomCrea
         }
         catch (Exception ex)
         {
-            // A failed link or unlink is only logged. The checkbox and _activities keep the new
-            // state anyway.
+            // A failed link or unlink is logged and shown, and the checkbox and _activities go
+            // back to the previous state.
             WpfLogger.Log(ex);
+            bool wasChecked = c.IsChecked == true;
+            if (wasChecked)
+                _activities.Remove(item);
+            else
+                _activities.Add(item);
+            c.SetCurrentValue(CheckBox.IsCheckedProperty, !wasChecked);
+            await App.ShowError(ex);
         }
     }
     #endregion
