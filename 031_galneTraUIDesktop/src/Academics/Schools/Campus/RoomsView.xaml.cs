@@ -41,7 +41,8 @@ public partial class RoomsView : UserControl, IViewFor<RoomsViewModel>, IRefresh
             .Do(_ =>
             {
                 _three.ItemsSource = ViewModel?.Items;
-            });
+            })
+            .Subscribe();
         
         _state.OnLeftClick += async () => await App.ShowForm(new AddRoom(), _ => Refresh());
     }
