@@ -50,8 +50,10 @@ public partial class InitializeActivities : UserControl
         }
         catch (Exception e)
         {
-            // Failures are only logged, so the checkbox can stay checked even when the add failed.
+            // Failures are logged, the checkbox is put back to its previous state and the user is told.
             WpfLogger.Log(e);
+            checkBox.IsChecked = !checkBox.IsChecked.GetValueOrDefault();
+            await App.ShowError(e);
         }
         
     }
