@@ -78,7 +78,7 @@ public partial class InitializeOption
                         });
                     },
 
-                    () =>
+                    () => Dispatcher.InvokeAsync(() =>
                     {
                         // Closes this screen on completion; the progress dialog below counts from
                         // 1 to 100 in 50 ms steps, about five seconds, and does not measure real
@@ -102,7 +102,7 @@ public partial class InitializeOption
 
                             App.ShowAlert(galneTra.Academics.ViewModels.Resources.R.Testing_data_added_successfully__you_can_delete_all_data_from_setting_after_you_finished_testing_);
                         }, null, galneTra.Academics.ViewModels.Resources.R.Adding_test_data___);
-                    }
+                    })
                 );
         }, galneTra.Academics.ViewModels.Resources.R.CANCEL.ToLower().Titleize(), async () =>
         {
