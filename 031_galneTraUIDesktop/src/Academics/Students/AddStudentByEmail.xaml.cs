@@ -39,8 +39,8 @@ public partial class AddStudentByEmail : FormBase<AddStudentByEmail, StudentClie
         // Names are cleared for every distinct settled value, even an invalid one, so details from
         // a previous match never stay beside a new address; only addresses passing IsEmail trigger
         // a lookup.
-        _formContext
-            .WhenAnyValue(x => x.Email)
+        this
+            .WhenAnyValue(x => x.FormContext.Email)
             .Throttle(TimeSpan.FromMilliseconds(200), RxSchedulers.TaskpoolScheduler)
             .DistinctUntilChanged()
             .Select(e =>
@@ -71,11 +71,14 @@ public partial class AddStudentByEmail : FormBase<AddStudentByEmail, StudentClie
         App.Run(() => App.Get<AccountClient>().ByEmail(_formContext.Email).NoThrow(), item =>
         {
             if(item is not null)
-                _form.DataContext = item with
+            {
+                FormContext = item with
                 {
                     Email = _formContext.Email,
                     Number = _formContext.Number,
                 };
+                _form.DataContext = FormContext;
+            }
         });
     }
 
