@@ -46,6 +46,7 @@ public partial class AddBulletin : FormBase<AddBulletin, AccountClient, AccountM
 	private List<string> _supportedModels = [];
 	private TermModel? _term;
 	private string? _selectedModel;
+	private int _renderVersion;
 
 	public AddBulletin(List<EnrollmentModel>? enrollments)
 	{
@@ -156,12 +157,13 @@ public partial class AddBulletin : FormBase<AddBulletin, AccountClient, AccountM
 
 		_state.UxState = UxState.None;
 		_bulletin_image.Source = null;
+		var version = ++_renderVersion;
 
 		App.Run<byte[]>(
 			() => App.Get<ReportingClient>().GeneratePages("Student.ReportCard", queryFilters, query => { query.Format = FileFormat.Jpeg; }),
 			pageBytes =>
 			{
-				if (pageBytes is not { Length: > 0 })
+				if (version != _renderVersion || pageBytes is not { Length: > 0 })
 					return;
 
 				// Only the first page is shown: once a page has been assigned, later pages from
@@ -182,7 +184,7 @@ public partial class AddBulletin : FormBase<AddBulletin, AccountClient, AccountM
 			{
 				// If the request finishes without producing any page, the state shows the no-data
 				// title instead of a blank image.
-				if (_state.UxState != UxState.Success)
+				if (version == _renderVersion && _state.UxState != UxState.Success)
 				{
 					_bulletin_image.Source = null;
 					_state.TitleText = R.No_data;
