@@ -5,6 +5,7 @@ using System.Windows;
 using System.Windows.Controls;
 using MaterialDesignThemes.Wpf;
 using System.Reactive.Linq;
+using System.Reactive.Disposables;
 using ReactiveUI;
 
 using galneTra.Platform.ViewModels;
@@ -31,6 +32,7 @@ namespace galneTra.UI.Desktop.Academics.Students
         public event EventHandler? DateSelectionChanged;
 
         private List<TermModel> _terms;
+        private IDisposable? _subscriptions;
         public MarksCard()
         {
             InitializeComponent();
@@ -40,22 +42,41 @@ namespace galneTra.UI.Desktop.Academics.Students
             {
                 // Any DataContext of another type leaves ViewModel null and sets up no
                 // subscriptions.
+                _subscriptions?.Dispose();
+                _subscriptions = null;
                 ViewModel = DataContext as MarksCardViewModel;
 
                 if (ViewModel == null)
                     return;
 
+                var subscriptions = new CompositeDisposable();
+                _subscriptions = subscriptions;
+
                 // Filter StudentId through Rx
-                this.WhenAnyValue(e => e.ViewModel.StudentId)
+                subscriptions.Add(this.WhenAnyValue(e => e.ViewModel.StudentId)
                     .Where(e => !e.IsEmpty)
                     .Subscribe(async e =>
                     {
                         // Runs again on each new non-empty StudentId, and the term list is
                         // replaced each time.
-                        _terms = await App
-                            .Get<TermClient>()
-                            .Query(v => v.StudentId = e)
-                            .ToListAsync();
+                        List<TermModel> terms;
+                        try
+                        {
+                            terms = await App
+                                .Get<TermClient>()
+                                .Query(v => v.StudentId = e)
+                                .ToListAsync();
+                        }
+                        catch (Exception)
+                        {
+                            terms = new List<TermModel>();
+                        }
+
+                        // A reply for a student that is no longer shown is dropped.
+                        if (ViewModel == null || ViewModel.StudentId != e)
+                            return;
+
+                        _terms = terms;
 
                         if (_terms.Count > 0)
                         {
@@ -75,10 +96,10 @@ namespace galneTra.UI.Desktop.Academics.Students
                             StartOn = DateTime.Now.AddMonths(-3);
                             EndsOn = DateTime.Now;
                         }
-                    });
+                    }));
 
                 // Debounce Student, Start, End through Rx
-                this.WhenAnyValue(e => e.ViewModel.StudentId, e => e.ViewModel.StartOn, e => e.ViewModel.EndsOn)
+                subscriptions.Add(this.WhenAnyValue(e => e.ViewModel.StudentId, e => e.ViewModel.StartOn, e => e.ViewModel.EndsOn)
                    .Where(e => !e.Item1.IsEmpty && e.Item2 != default && e.Item3 != default)
                    .DistinctUntilChanged()
                    .Throttle(TimeSpan.FromMilliseconds(100), RxSchedulers.MainThreadScheduler)
@@ -86,7 +107,7 @@ namespace galneTra.UI.Desktop.Academics.Students
                    {
                        // The sender is the student Id, not this control.
                        DateSelectionChanged?.Invoke(StudentId, EventArgs.Empty);
-                   });
+                   }));
             };
         }
 
@@ -97,7 +118,7 @@ namespace galneTra.UI.Desktop.Academics.Students
                 return;
 
             // A selected value with no matching term resets the range to the last three months.
-            var selected = _terms.FirstOrDefault(a => a.Id == (Id)_list_selector.SelectedValue.ToString());
+            var selected = _list_selector.SelectedValue == null ? null : _terms?.FirstOrDefault(a => a.Id == (Id)_list_selector.SelectedValue.ToString());
             if (selected != null)
             {
                 ViewModel.StartOn = selected.StartOn.LocalDateTime();
