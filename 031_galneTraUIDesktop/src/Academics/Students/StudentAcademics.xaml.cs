@@ -76,7 +76,7 @@ public partial class StudentAcademics : UserControl, IRefresh
     /// not caught by any caller. The work is marshalled onto the UI dispatcher because it touches
     /// controls directly.
     /// </summary>
-    public async void Refresh() => await Dispatcher.InvokeAsync(async () =>
+    public async void Refresh() => await await Dispatcher.InvokeAsync(async () =>
     {
         // The state goes to Empty before the reload, so the previous result is not shown while the
         // years are fetched.
