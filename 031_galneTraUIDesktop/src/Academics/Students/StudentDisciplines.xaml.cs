@@ -37,7 +37,11 @@ public partial class StudentDisciplines : UserControl, IViewFor<StudentDisciplin
     public Id StudentId
     {
         get => ViewModel.StudentId;
-        set => ViewModel.StudentId = value;
+        set
+        {
+            if (ViewModel is not null)
+                ViewModel.StudentId = value;
+        }
     }
     
     public DisciplineClient Client
