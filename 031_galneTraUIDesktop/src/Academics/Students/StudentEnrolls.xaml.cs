@@ -46,7 +46,7 @@ public partial class StudentEnrolls : UserControl
             },
             finished: _ =>
             {
-                _state.UxState = _main_three.Items.Count == 0 ? UxState.EmptyResult : UxState.Busy;
+                _state.UxState = _main_three.Items.Count == 0 ? UxState.EmptyResult : UxState.Idle;
                 // After loading, the first history entry is expanded.
                 _main_three.OpenFirstItem();
             });
