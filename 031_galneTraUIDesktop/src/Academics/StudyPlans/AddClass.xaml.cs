@@ -97,7 +97,7 @@ public partial class AddClass : IViewFor
                     _form.DataContext = new ClassCreateForm
                     {
                         GroupId = groupId,
-                        DisciplineId = disciplineId ?? ((DisciplineModel)_disciplines.Items.GetItemAt(0)).Id,
+                        DisciplineId = (disciplineId.NotEmpty() ? disciplineId : null) ?? ((DisciplineModel)_disciplines.Items.GetItemAt(0)).Id,
                         CampaignId = campaignId,
                         ActivityId = activityId ?? ((ActivityModel)_activities.Items.GetItemAt(0)).Id,
                         TotalTime = item?.TotalTime ?? TimeSpan.FromHours(4),
