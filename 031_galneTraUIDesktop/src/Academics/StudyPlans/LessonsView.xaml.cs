@@ -17,19 +17,23 @@ namespace galneTra.UI.Desktop.Academics.StudyPlans
         public static readonly DependencyProperty ViewModelProperty =
             DependencyProperty.Register(nameof(ViewModel), typeof(LessonsViewModel), typeof(LessonsView));
 
+        private IDisposable _stateBinding, _itemsSubscription;
+
         public LessonsView()
         {
             InitializeComponent();
             WpfLogger.TrackPageView<LessonsView>(this);
-            // Bindings are set up on every DataContext change, so assigning DataContext twice
-            // stacks subscriptions; the previous ones are not disposed.
+            // Bindings are set up on every DataContext change; the previous ones are disposed
+            // first so they do not stack.
             DataContextChanged += (_, _) =>
             {
+                _stateBinding?.Dispose();
+                _itemsSubscription?.Dispose();
                 ViewModel = DataContext as LessonsViewModel;
-                this.OneWayBind(ViewModel, e => e.UxState, v => v._state.UxState);
+                _stateBinding = this.OneWayBind(ViewModel, e => e.UxState, v => v._state.UxState);
                 // The tree's items are reassigned whenever UxState changes, so the list shows
                 // fresh data once a load completes.
-                this.WhenAnyValue(e => e.ViewModel.UxState).Subscribe(_ => _three.ItemsSource = ViewModel.Items);
+                _itemsSubscription = this.WhenAnyValue(e => e.ViewModel.UxState).Subscribe(_ => _three.ItemsSource = ViewModel.Items);
             };
         }
 
