@@ -94,8 +94,8 @@ public partial class AddDiscipline : FormBase<AddDiscipline,DisciplineClient,Dis
                 {
                     model.Replace(e => e.Name, update.Name);
                     model.Replace(e => e.Number, update.Number);
-                    // The patch replaces the whole course list with this group's course only.
-                    model.Replace(e => e.Courses, [_course]);
+                    // The patch replaces the whole course list, including this group's edited course.
+                    model.Replace(e => e.Courses, [.. update.Courses]);
                 }));
         }
         else
