@@ -46,7 +46,9 @@ public partial class DisciplineStaffs : IViewFor
         {
             // Visibility is applied at once, while the stored flag is what later id changes,
             // fetches and the click handlers consult.
-            _add_staff.Visibility = value ? Visibility.Hidden : Visibility.Visible;
+            _add_staff.Visibility = !value && DisciplineId.NotEmpty()
+                && App.Has<LessonModel>(EntityAction.Add) ?
+                    Visibility.Visible : Visibility.Hidden;
             _isReadOnly = value;
         }
     }
