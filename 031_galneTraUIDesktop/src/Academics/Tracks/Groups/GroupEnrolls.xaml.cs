@@ -191,9 +191,13 @@ public partial class GroupEnrolls : IRefresh, IViewFor<GroupEnrollViewModel>
         var enrollments = ViewModel?.Items
             .Where(e => e.Status != EnrollmentStatus.Waiting)
             .OrderBy(e => e.FullName).ToList() ?? [];
-        // NoThrow keeps the click from throwing when the group lookup fails; group.FullName is
-        // then read directly below.
+        // NoThrow keeps the click from throwing when the group lookup fails; without a group
+        // the click does nothing.
         var group = await App.Get<GroupClient>().ByIdAsync(GroupId).NoThrow();
+        if (group == null)
+        {
+            return;
+        }
 
         await App.ShowForm(new ExportTo(exporter =>
         {
@@ -225,6 +229,10 @@ public partial class GroupEnrolls : IRefresh, IViewFor<GroupEnrollViewModel>
         var enrollments = ViewModel?.Items
             .Where(c => c.Status == EnrollmentStatus.Accepted).ToList() ?? [];
         var group = await App.Get<GroupClient>().ByIdAsync(groupId).NoThrow();
+        if (group == null)
+        {
+            return;
+        }
         await Paperwork.PrintStudentCard($"{R.Print_ID_Card} - {group.FullName}",
             enrollments.Select(e => e.StudentId).ToArray());
     }
