@@ -124,9 +124,9 @@ namespace galneTra.UI.Desktop.Academics.Tracks.Groups
             if (target?.DataContext is null)
                 return;
 
-            // This cast throws if the menu is opened on a row whose DataContext is not a
-            // GroupModel.
-            var group = (GroupModel)target.DataContext;
+            // Rows whose DataContext is not a GroupModel, such as track rows, are ignored.
+            if (target.DataContext is not GroupModel group)
+                return;
 
             // Conventional and MLD groups use different edit forms; any other study system throws,
             // and inside async void that exception is not caught here.
