@@ -214,7 +214,7 @@ public partial class TracksView : IViewFor<TracksViewModel>, IRefresh
         if(track == null)
             return;
         
-        await Dispatcher.InvokeAsync
+        await await Dispatcher.InvokeAsync
         (
             async () =>
             {
@@ -512,7 +512,7 @@ public partial class TracksView : IViewFor<TracksViewModel>, IRefresh
         if (ViewModel?.Items.Any() ?? false)
         {
             // Tracks are loaded one after another. Each LoadGroups also waits for the shared lock.
-            foreach (var track in ViewModel!.Items)
+            foreach (var track in ViewModel!.Items.ToList())
                 await LoadGroups(track, force: false);
         }
         else
