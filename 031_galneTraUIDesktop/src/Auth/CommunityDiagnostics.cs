@@ -249,8 +249,20 @@ public partial class ConnectivityView : UserControl, INotifyPropertyChanged
         }
 
         IsBusy = true;
-        await item.FixAsync();
-        IsBusy = false;
+        try
+        {
+            await item.FixAsync();
+        }
+        catch (Exception ex)
+        {
+            ex.Log();
+            item.Status = DiagnosticStatus.Fail;
+            item.Message = string.Format(R.Error_Message, ex.Message);
+        }
+        finally
+        {
+            IsBusy = false;
+        }
     }
 
     public string? SubTitle
