@@ -249,7 +249,7 @@ public partial class LoginView : IViewFor, IActivatableView, IDisposable
                     await Task.Delay(1_000);
                 }
             }
-            while (!ServerEndpoint.IsReady &&App.Settings.Workspace.Account == null);
+            while (!_cancellationTokenSource.IsCancellationRequested && !ServerEndpoint.IsReady &&App.Settings.Workspace.Account == null);
             _updatingServerStatus = false;
         });
     }
