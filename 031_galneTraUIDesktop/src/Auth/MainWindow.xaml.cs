@@ -127,10 +127,16 @@ public partial class MainWindow
         var isCancelled = false;
         _dialog.CloseOnClickAway = closeOnClickAway;
         _dialog.CloseOnClickAwayParameter = "closeOnClickAway";
-        // Each call adds another closing handler to the same dialog host, and none is ever
-        // removed, so earlier subscribers keep running on later closes. A click-away close is
-        // reported as cancelled because it carries the "closeOnClickAway" parameter.
-        _dialog.DialogClosingCallback += (_, args) => { isCancelled = args.IsCancelled || args.Parameter is string a && a == "closeOnClickAway"; };
+        // Each call adds a closing handler to the dialog host that removes itself after its first
+        // run. A click-away close is reported as cancelled because it carries the
+        // "closeOnClickAway" parameter.
+        DialogClosingEventHandler closingHandler = null;
+        closingHandler = (_, args) =>
+        {
+            isCancelled = args.IsCancelled || args.Parameter is string a && a == "closeOnClickAway";
+            _dialog.DialogClosingCallback -= closingHandler;
+        };
+        _dialog.DialogClosingCallback += closingHandler;
         if (onClosing is not null || onClosed is not null)
             return DialogHost.Show(form, identifier, null, onClosing, (_, args) => onClosed?.Invoke(new FormClosedEventArgs(args.Session, args.RoutedEvent, isCancelled || args.Parameter is string a && a == "closeOnClickAway")));
         return DialogHost.Show(form, identifier);
