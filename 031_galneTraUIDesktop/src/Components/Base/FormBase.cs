@@ -147,7 +147,7 @@ public abstract class FormBase<TCodeBehind> : UserControl
         }
         catch (Exception e)
         {
-            Debugger.Break();
+            if (Debugger.IsAttached) Debugger.Break();
             // A supplied onError replaces the default error display.
             if (onError is not null) onError(e);
             else await App.ShowError(e);
@@ -205,7 +205,7 @@ public abstract class FormBase<TCodeBehind> : UserControl
         }
         catch (Exception e)
         {
-            Debugger.Break();
+            if (Debugger.IsAttached) Debugger.Break();
             if (onError is not null) onError(e);
             else await App.ShowError(e);
         }
