@@ -27,6 +27,6 @@ namespace galneTra.UI.Desktop.Components
     }
 
     // Using a DependencyProperty as the backing store for Date.  This enables animation, styling, binding, etc...
-    public static readonly DependencyProperty DateProperty = DependencyProperty.Register("Date", typeof(DateTime), typeof(DateView), new PropertyMetadata(null));
+    public static readonly DependencyProperty DateProperty = DependencyProperty.Register("Date", typeof(DateTime), typeof(DateView), new PropertyMetadata(default(DateTime)));
   }
 }
