@@ -113,12 +113,20 @@ namespace galneTra.UI.Desktop.Shared.Components.Controls
           // does not raise OnSelectionChanged. It is reattached before OnCollectionChanged picks
           // the start item, which does raise it.
           _the_combo_box.SelectionChanged -= TheComboBox_OnSelectionChanged;
+          if (_the_combo_box.ItemsSource is ObservableDictionary<object, string> old)
+            old.CollectionChanged -= Source_OnCollectionChanged;
           _the_combo_box.ItemsSource = value;
           _the_combo_box.SelectionChanged += TheComboBox_OnSelectionChanged;
-          value.CollectionChanged += (a, b) => OnCollectionChanged();
+          if (value != null)
+            value.CollectionChanged += Source_OnCollectionChanged;
           OnCollectionChanged();
         });
       }
+    }
+
+    private void Source_OnCollectionChanged(object sender, EventArgs e)
+    {
+      OnCollectionChanged();
     }
 
     private void OnCollectionChanged()
