@@ -1,6 +1,6 @@
 /*
  * Shows an image inside a mask border whose corner radius is set from the control's width whenever
- * Source is assigned.
+ * Source is assigned or the control's size changes.
  */
 using System.Windows;
 using System.Windows.Controls;
@@ -20,6 +20,7 @@ namespace galneTra.UI.Desktop.Components
         {
             InitializeComponent();
             _layout_root.DataContext = this;
+            SizeChanged += (sender, e) => _mask_border.CornerRadius = new CornerRadius(ActualWidth / 2);
         }
 
         public ImageSource Source
