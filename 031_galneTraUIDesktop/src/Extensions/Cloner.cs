@@ -45,14 +45,14 @@ internal static class Cloner
                 // handle IList values
                 // <https://stackoverflow.com/a/5498018/10284594>
                 // ref: <https://stackoverflow.com/questions/16754677/can-i-deep-clone-a-observablecollection>
-                case IList list when list.GetType().GetGenericTypeDefinition() == typeof(ObservableCollection<>):
+                case IList list when list.GetType().IsGenericType && list.GetType().GetGenericTypeDefinition() == typeof(ObservableCollection<>):
                 {
                     // A fresh collection of the same closed type receives recursive clones of each
                     // item.
                     var clonedList = (IList)Activator.CreateInstance(value.GetType());
                     foreach (var nod in list)
                     {
-                        clonedList?.Add(Clone(nod));
+                        clonedList?.Add(nod is string || nod.GetType().IsValueType ? nod : Clone(nod));
                     }
 
                     property.SetValue(newInstance, clonedList);
