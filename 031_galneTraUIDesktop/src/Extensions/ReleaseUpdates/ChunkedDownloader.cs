@@ -99,6 +99,10 @@ public class ChunkedDownloader : HttpClientFileDownloader
             new Uri(targetFile).Delete();
             throw;
         }
+        finally
+        {
+            context.HttpClient?.Dispose();
+        }
     }
 
     private async Task DownloadChunkAsync(FileDownloadContext context, int chunkNumber,
@@ -140,6 +144,7 @@ public class ChunkedDownloader : HttpClientFileDownloader
         }
         catch (Exception e) when (e is IOException or UnauthorizedAccessException || e.IsTransitional())
         {
+            chunkUri.Delete();
             throw new Error($"Write access to chunk {chunkNumber} of {Path.GetFileName(context.FileUrl.AbsoluteUri)} failed", e);
         }
         catch (Exception e)
