@@ -150,7 +150,7 @@ public static class ClowdUpdater
     {
         try
         {
-            await Task.Run(async () =>
+            return await Task.Run(async () =>
             {
                 var info = await _updateManager.CheckForUpdate(false);
 
@@ -206,7 +206,10 @@ public static class ClowdUpdater
 
             try // Fall back to a full install from the update URL
             {
-                Debugger.Break();
+                if (Debugger.IsAttached)
+                {
+                    Debugger.Break();
+                }
                 using var updater = new UpdateManager(UpdateSetting.UpdateUrl, null, null, _downloader);
                 await updater.FullInstall(true, i => Observer.OnNext(i));
             }
@@ -226,7 +229,7 @@ public static class ClowdUpdater
             Tracky.TrackSucess("Restart Application To Apply Updates",
                 releaseEntry.Version.ToString());
 
-            Dispatcher.CurrentDispatcher.InvokeAsync(() =>
+            System.Windows.Application.Current.Dispatcher.InvokeAsync(() =>
                 App.Ask(
                     string.Format(
                         Lang.New_updates_are_available__0_Restart_galneTra_to_apply_updates_,
