@@ -31,7 +31,7 @@ public static class Try
         }
         catch (Exception e)
         {
-            Loggy.Log(e, (task.GetType().DeclaringMethod?.Name, task.GetType().DeclaringMethod?.Name), (typeof(T).DeclaringMethod?.Name, typeof(T).DeclaringMethod?.Name));
+            Loggy.Log(e, ("Task", task.GetType().Name), ("Type", typeof(T).Name));
             throw;
         }
     }
@@ -53,7 +53,7 @@ public static class Try
         }
         catch (Exception e)
         {
-            Loggy.Log(e, ("Method", task.Method.Name), ("Target", task.Target.ToString()));
+            Loggy.Log(e, ("Method", task.Method.Name), ("Target", task.Target?.ToString()));
         }
     }
 
@@ -69,7 +69,7 @@ public static class Try
         }
         catch (Exception e)
         {
-            Loggy.Log(e, ("Method", task.Method.Name), ("Target", task.Target.ToString()));
+            Loggy.Log(e, ("Method", task.Method.Name), ("Target", task.Target?.ToString()));
             return default;
         }
     }
@@ -83,7 +83,7 @@ public static class Try
         }
         catch (Exception e)
         {
-            Loggy.Log(e, (task.GetType().DeclaringMethod?.Name, task.GetType().DeclaringMethod?.Name), (typeof(T).DeclaringMethod?.Name, typeof(T).DeclaringMethod?.Name));
+            Loggy.Log(e, ("Task", task.GetType().Name), ("Type", typeof(T).Name));
             return default;
         }
     }
@@ -101,7 +101,7 @@ public static class Try
         }
         catch (Exception e)
         {
-            Loggy.Log(e, ("Method", task.Method.Name), ("Target", task.Target.ToString()));
+            Loggy.Log(e, ("Method", task.Method.Name), ("Target", task.Target?.ToString()));
             return default;
         }
     }
@@ -114,7 +114,7 @@ public static class Try
         }
         catch (Exception e)
         {
-            Loggy.Log(e, ("Method", task.Method.Name), ("Target", task.Target.ToString()));
+            Loggy.Log(e, ("Method", task.Method.Name), ("Target", task.Target?.ToString()));
             return default;
         }
     }
@@ -123,11 +123,16 @@ public static class Try
     {
         try
         {
-            Task.Run(task);
+            Task.Run(task).ContinueWith(t =>
+            {
+                var ex = t.Exception.GetBaseException();
+                Loggy.Log(ex, ("Method", task.Method.Name), ("Target", task.Target?.ToString()));
+                onError(ex);
+            }, TaskContinuationOptions.OnlyOnFaulted);
         }
         catch (Exception e)
         {
-            Loggy.Log(e, ("Method", task.Method.Name), ("Target", task.Target.ToString()));
+            Loggy.Log(e, ("Method", task.Method.Name), ("Target", task.Target?.ToString()));
             onError(e);
         }
     }
@@ -149,7 +154,7 @@ public static class Try
         }
         catch (Exception e)
         {
-            Loggy.Log(e, ("Method", task.Method.Name), ("Target", task.Target.ToString()));
+            Loggy.Log(e, ("Method", task.Method.Name), ("Target", task.Target?.ToString()));
             onError(e);
             return default;
         }
@@ -173,7 +178,7 @@ public static class Try
         }
         catch (Exception e)
         {
-            Loggy.Log(e, ("Method", task.Method.Name), ("Target", task.Target.ToString()));
+            Loggy.Log(e, ("Method", task.Method.Name), ("Target", task.Target?.ToString()));
             return default;
         }
     }
