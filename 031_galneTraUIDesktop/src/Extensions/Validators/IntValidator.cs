@@ -27,7 +27,7 @@ internal class IntValidator : ValidationRule
 
             // NumberStyles.Any allows signs, thousands separators and currency symbols, read with
             // the current culture rather than cultureInfo; text that does not parse or that
-            // overflows int throws and ends in a pass below.
+            // overflows int throws and ends in a failure below.
             var number = int.Parse(value.ToString(), NumberStyles.Any);
             if (number < Min)
             {
@@ -40,7 +40,7 @@ internal class IntValidator : ValidationRule
         }
         catch (Exception)
         {
-            return new ValidationResult(true, null);
+            return new ValidationResult(false, Lang.Enter_a_value);
         }
     }
 }
