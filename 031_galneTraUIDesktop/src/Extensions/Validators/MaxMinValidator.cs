@@ -38,7 +38,7 @@ namespace galneTra.UI.Desktop.Extensions.Validators
             }
             catch (Exception)
             {
-                return new ValidationResult(true, null);
+                return new ValidationResult(false, Lang.Enter_a_value);
             }
         }
     }
