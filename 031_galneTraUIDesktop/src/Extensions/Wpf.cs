@@ -143,7 +143,7 @@ public static class Wpf
             PngBitmapEncoder pngBitmapEncoder = new();
             pngBitmapEncoder.Frames.Add(BitmapFrame.Create(imageControl));
             pngBitmapEncoder.Save(memoryStream);
-            return memoryStream.GetBuffer();
+            return memoryStream.ToArray();
         }
         catch (Exception)
         {
