@@ -48,7 +48,7 @@ public partial class AuditCard : IViewFor<AuditCardViewModel>, IRefresh
             this.WhenAnyValue(e => e.ViewModel.Staff,
                     e => e.ViewModel.StartOn,
                     e => e.ViewModel.EndsOn)
-                .Throttle(System.TimeSpan.FromMicroseconds(500), RxSchedulers.MainThreadScheduler)
+                .Throttle(System.TimeSpan.FromMilliseconds(500), RxSchedulers.MainThreadScheduler)
                 .Subscribe(_ =>
                 {
                     DateSelectionChanged?.Invoke(this, new EventArgs<StaffModel>(Staff));
