@@ -178,7 +178,7 @@ namespace galneTra.UI.Desktop.Platform.Data
 					return;
 				}
 
-				var dialog = new System.Windows.Forms.FolderBrowserDialog();
+				using var dialog = new System.Windows.Forms.FolderBrowserDialog();
 				if (dialog.ShowDialog() != System.Windows.Forms.DialogResult.OK)
 				{
 					return;
