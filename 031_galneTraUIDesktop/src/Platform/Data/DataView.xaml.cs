@@ -86,6 +86,16 @@ namespace galneTra.UI.Desktop.Platform.Data
 								{
 									firstTask = await Task.WhenAny(progressTask, resetDataTask);
 								}
+								try
+								{
+									await resetDataTask;
+								}
+								catch (Exception ex)
+								{
+									controller.Progress = 100;
+									await App.ShowError(ex);
+									return;
+								}
 
 								// After database is reset
 								await Dispatcher.InvokeAsync(async () =>
