@@ -240,12 +240,11 @@ public static class Paperwork
                 return;
             }
 
-            // If loading the enrolments fails, the result is an empty list. The enrolment check
-            // below is then skipped, and the balance is looked up without a campaign.
+            // If loading the enrolments fails, the error is reported and no certificate is issued.
             List <EnrollmentModel> enrollList =
                 await App.Get <EnrollmentClient> ()
                          .All (e => e.StudentId = student.Id)
-                         .ToListAsync ().NoThrow () ??
+                         .ToListAsync () ??
                 new List <EnrollmentModel> ();
 
             // Use the enrolment that ends latest. It supplies the group name in the message and
