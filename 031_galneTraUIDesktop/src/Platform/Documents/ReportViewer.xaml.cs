@@ -71,6 +71,8 @@ public partial class ReportViewer : IViewFor
 
     [ObservableProperty] private List<string> _supportedModels = [];
 
+    private int _previewVersion;
+
 
     private void InitPrinters()
     {
@@ -81,16 +83,19 @@ public partial class ReportViewer : IViewFor
             try
             {
                 //Load printers.
-                _printers = new PrintServer().GetPrintQueues([
+                using var printServer = new PrintServer();
+                using var printQueues = printServer.GetPrintQueues([
                     EnumeratedPrintQueueTypes.Local,
                     EnumeratedPrintQueueTypes.Connections
-                ])
-                    .Select(x => x.FullName).ToList();
+                ]);
+                _printers = printQueues
+                    .Select(x => { using (x) return x.FullName; }).ToList();
 
                 // The default queue goes first so that, after Distinct keeps the first copy of
                 // each name, it becomes the preselected entry. Printers is the generated property
                 // over _printers, so this inserts into the list just built.
-                Printers.Insert(0, LocalPrintServer.GetDefaultPrintQueue().FullName);
+                using var defaultQueue = LocalPrintServer.GetDefaultPrintQueue();
+                Printers.Insert(0, defaultQueue.FullName);
                 _printers = Printers.Distinct().ToList();
                 // Written to the fields rather than the properties, so no change notification
                 // fires; the combo box is filled by hand below.
@@ -167,6 +172,7 @@ public partial class ReportViewer : IViewFor
         // Copied so the request uses the model current at call time, even if the selection changes
         // before it runs.
         var model = SelectedModel;
+        var version = ++_previewVersion;
 
         Images.Clear();
 
@@ -180,13 +186,18 @@ public partial class ReportViewer : IViewFor
             {
                 // Empty or null page payloads are skipped, so a report made only of those ends in
                 // the Empty state.
-                if (pageBytes is { Length: > 0 })
+                if (pageBytes is { Length: > 0 } && version == _previewVersion)
                 {
                     Images.Add(pageBytes.ToBitmapImage());
                 }
             }),
             () =>
             {
+                if (version != _previewVersion)
+                {
+                    return;
+                }
+
                 _state.UxState = Images.IsEmpty()
                     ? UxState.Empty
                     : UxState.Success;
@@ -287,9 +298,8 @@ public partial class ReportViewer : IViewFor
             printDocument.DefaultPageSettings.PaperSize = convertedPaperSize;
 
             // Counted from 1 and shared by every PrintPage call of this job; each call prints
-            // Images[currentPage - 1], so printing always starts at the first preview image
-            // whatever FromPage holds.
-            var currentPage = 1;
+            // Images[currentPage - 1], so printing starts at the preview image FromPage names.
+            var currentPage = FromPage;
 
             printDocument.PrintPage += (_, args) =>
             {
@@ -304,6 +314,7 @@ public partial class ReportViewer : IViewFor
                     encoder.Frames.Add(BitmapFrame.Create(image));
                     using var stream = new MemoryStream();
                     encoder.Save(stream);
+                    stream.Position = 0;
 
                     using var pageImage = System.Drawing.Image.FromStream(stream);
                     args.Draw(pageImage);
@@ -314,10 +325,10 @@ public partial class ReportViewer : IViewFor
                     // ignored
                 }
 
-                // Set HasMorePages before advancing: with 3 images, page 3 sees currentPage 3 < 3
+                // Set HasMorePages before advancing: with 3 images and no ToPage, page 3 sees currentPage 3 < 3
                 // false and ends the job. A page whose drawing failed still advances, so one bad
                 // image never stalls printing.
-                args.HasMorePages = currentPage < Images.Count;
+                args.HasMorePages = currentPage < Math.Min(ToPage ?? Images.Count, Images.Count);
                 
                 currentPage++;
             };
