@@ -219,7 +219,10 @@ public partial class PaymentsView : IViewFor<PaymentsViewModel>, IRefresh
             {
                 var (invoices, school, student) = results;
                 if (!invoices.SelectMany(f => f.Installments).Any())
+                {
                     App.ShowAlert(R.No_record_found_);
+                    return;
+                }
 
                 // Payments are grouped by their invoice's due date and keep their original order
                 // within each invoice.
