@@ -46,8 +46,7 @@ public partial class TransactionsCard : UserControl, IViewFor<TransactionCardVie
         InitializeComponent();
         WpfLogger.TrackPageView(this);
         // Setup runs once, on the first time the control becomes visible; hiding it only stops the
-        // hub subscription, and because _isReady stays set, showing it again does not subscribe
-        // anew.
+        // hub subscription, and showing it again subscribes to the hub anew.
         this.IsVisibleChanged += (_, _) =>
         {
             if (!IsVisible)
@@ -56,9 +55,17 @@ public partial class TransactionsCard : UserControl, IViewFor<TransactionCardVie
             }
 
             // Once _isReady is set, later visibility changes return here and never rebuild the
-            // view model or its subscriptions.
+            // view model; only the hub subscription is restored when shown again.
             if (_isReady)
             {
+                if (IsVisible)
+                {
+                    _hubDisposable = App.Get<OperationHub>()
+                        .On(predicate: e => e.Entity == EntityKind.Of<AccountBookModel>()
+                                            || e.Entity == EntityKind.Of<PaymentTransferModel>(),
+                            action: _ => Dispatcher.InvokeAsync(Refresh));
+                }
+
                 return;
             }
 
