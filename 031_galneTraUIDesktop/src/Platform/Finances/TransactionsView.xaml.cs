@@ -148,7 +148,15 @@ public partial class TransactionsView : UserControl, IViewFor<TransactionsViewMo
                 context.Amount.Value = -context.Amount.Value;
                 // The save is awaited synchronously, so an error surfaces in the catch below and
                 // cancels the form, keeping it open.
-                Task.Run(async () => await App.Get<PaymentClient>().AddAsync(context)).Wait();
+                try
+                {
+                    Task.Run(async () => await App.Get<PaymentClient>().AddAsync(context)).Wait();
+                }
+                catch
+                {
+                    context.Amount.Value = -context.Amount.Value;
+                    throw;
+                }
                 await Dispatcher.InvokeAsync(() => { ViewModel?.Refresh(); });
             }
             catch (Exception e)
