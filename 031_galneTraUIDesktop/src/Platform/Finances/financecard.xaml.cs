@@ -22,13 +22,15 @@ public partial class FinanceCard : IViewFor<FinanceCardModel>, IRefresh
         // non-matching context sets it to null.
         DataContextChanged += (_, _) => ViewModel = DataContext as FinanceCardModel;
         DataContext = App.Get<FinanceCardModel>();
-        // Every exception on this dispatcher is logged and swallowed, not just ones from this
-        // card.
-        Dispatcher.UnhandledException += (_, e) =>
-        {
-            e.Handled = true;
-            WpfLogger.Log(e.Exception);
-        };
+        // Every exception on this dispatcher is logged once and left unhandled, not just ones
+        // from this card.
+        Dispatcher.UnhandledException -= OnDispatcherUnhandledException;
+        Dispatcher.UnhandledException += OnDispatcherUnhandledException;
+    }
+
+    private static void OnDispatcherUnhandledException(object sender, DispatcherUnhandledExceptionEventArgs e)
+    {
+        WpfLogger.Log(e.Exception);
     }
 
     public Id CampaignId
