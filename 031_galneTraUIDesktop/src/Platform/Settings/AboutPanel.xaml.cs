@@ -38,9 +38,16 @@ public partial class AboutPanel
 
             try
             {
-                // If this call or the subscription throws, the catch is empty and the placeholder
+                // If this call or the subscription throws, the error is logged and the placeholder
                 // values stay bound.
-                result = await App.Get<SettingClient>().Get();
+                try
+                {
+                    result = await App.Get<SettingClient>().Get();
+                }
+                catch (Exception e)
+                {
+                    WpfLogger.Log(e);
+                }
                 // An empty branch from the server is shown as "dev".
                 if (result.BuildBranch.IsEmpty())
                     result.BuildBranch = "dev";
@@ -64,8 +71,9 @@ public partial class AboutPanel
                         }
                     });
             }
-            catch (Exception)
+            catch (Exception e)
             {
+                WpfLogger.Log(e);
             }
             finally
             {
