@@ -58,6 +58,7 @@ namespace galneTra.UI.Desktop.Platform.Settings.Holidays
                     try
                     {
                         await App.Get<DateSpanClient>().DeleteByIdAsync(holiday.Id);
+                        Refresh();
                     }
                     catch (Exception e)
                     {
