@@ -40,10 +40,10 @@ public partial class RulesView : IRefresh
 
     private async void EnableChecked_OnClick(object sender, RoutedEventArgs arg)
     {
+        if (sender is not FrameworkElement { DataContext: RuleSettingModel rule })
+            return;
         try
         {
-            if (sender is not FrameworkElement { DataContext: RuleSettingModel rule })
-                return;
             // The checkbox binding has already updated IsEnabled before Click fires, so the new
             // state is what gets sent.
             await App.Get<RuleSettingClient>()
@@ -53,10 +53,11 @@ public partial class RulesView : IRefresh
                 }, e =>
                 {
                     e.Entity = rule.EntityKind;
-                }).NoThrow();
+                });
         }
         catch (Exception ex)
         {
+            rule.IsEnabled = !rule.IsEnabled;
             await App.ShowError(ex, true);
         }
     }
