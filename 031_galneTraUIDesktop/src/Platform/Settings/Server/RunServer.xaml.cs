@@ -51,6 +51,8 @@ public partial class RunServer : UserControl
     {
         new Task(async () =>
         {
+            try
+            {
             var serverState = await App.GetOrDefault<IHostService>().State();
             await Dispatcher.InvokeAsync(async () =>
             {
@@ -72,6 +74,15 @@ public partial class RunServer : UserControl
                     _ip_panel.Visibility = _loading_panel.Visibility = Visibility.Hidden;
                 }
             });
+            }
+            catch (Exception)
+            {
+                _ = Dispatcher.InvokeAsync(() =>
+                {
+                    _info_block.Visibility = Visibility.Visible;
+                    _ip_panel.Visibility = _loading_panel.Visibility = Visibility.Hidden;
+                });
+            }
 
         }).Start();
     }
