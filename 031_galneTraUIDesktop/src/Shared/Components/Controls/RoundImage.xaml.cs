@@ -17,6 +17,7 @@ namespace galneTra.UI.Desktop.Shared.Components.Controls
             InitializeComponent();
 
             _layout_root.DataContext = this;
+            SizeChanged += (_, _) => _mask_border.CornerRadius = new CornerRadius(ActualWidth / 2);
         }
 
         public ImageSource? Source
@@ -25,9 +26,8 @@ namespace galneTra.UI.Desktop.Shared.Components.Controls
             set
             {
                 SetValue(SourceProperty, value);
-                // The radius is half of ActualWidth at the moment of setting, which is 0 before
-                // the first layout. A binding or SetValue call bypasses this setter, so the radius
-                // is not updated then.
+                // The radius is half of ActualWidth, set again whenever the size changes, so a
+                // binding that bypasses this setter still gets a round mask after layout.
                 _mask_border.CornerRadius = new CornerRadius(ActualWidth / 2);
             }
         }
