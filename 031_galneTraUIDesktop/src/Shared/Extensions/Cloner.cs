@@ -31,16 +31,16 @@ internal static class Cloner
                 case ICloneable item:
                     property.SetValue(target, item.Clone());
                     continue;
-                // Only ObservableCollection<T> is deep-copied; the generic-definition call throws
-                // for a non-generic IList.
-                case IList { } list when list.GetType().GetGenericTypeDefinition() == typeof(ObservableCollection<>):
+                // Only ObservableCollection<T> is deep-copied; a non-generic IList is copied by
+                // reference.
+                case IList { } list when list.GetType().IsGenericType && list.GetType().GetGenericTypeDefinition() == typeof(ObservableCollection<>):
                     {
                         // Clone each item in the collection, assuming IEnumerable is ObservableCollection<T>
                         IList? clonedCollection = (IList?)Activator.CreateInstance(value.GetType());
                         foreach (var item in list)
                         {
-                            // Each item goes through Clone, so value-type items throw.
-                            clonedCollection?.Add(Clone(item));
+                            // Strings and value-type items are added as they are.
+                            clonedCollection?.Add(item is string || item.GetType().IsValueType ? item : Clone(item));
                         }
                         property.SetValue(target, clonedCollection);
                         continue;
