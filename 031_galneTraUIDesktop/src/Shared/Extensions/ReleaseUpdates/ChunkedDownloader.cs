@@ -258,6 +258,8 @@ public class ChunkedDownloader : IFileDownloader, IDisposable
         }
         catch (Exception ex) when (ex is IOException or UnauthorizedAccessException || ex.IsTransitional())
         {
+            if (File.Exists(chunkPath))
+                File.Delete(chunkPath);
             throw new Error($"Write access to chunk failed: chunk {chunkNumber} of {Path.GetFileName(context.FileUrl.AbsoluteUri)}", ex);
         }
         catch (Exception ex)
