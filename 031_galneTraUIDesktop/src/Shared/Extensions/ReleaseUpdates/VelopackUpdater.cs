@@ -158,9 +158,8 @@ namespace galneTra.UI.Desktop.Shared.Extensions.ReleaseUpdates
 				WpfLogger.TrackSucess("Restart Application To Apply Updates",
 										_updateInfo.TargetFullRelease.Version?.ToString() ?? "unknown");
 
-				// CurrentDispatcher belongs to the calling thread; from the background watch
-				// thread this is that thread's own dispatcher, not the UI one.
-				Dispatcher.CurrentDispatcher.InvokeAsync(() =>
+				// The prompt goes to the UI dispatcher, also when the background watch calls this.
+				System.Windows.Application.Current.Dispatcher.InvokeAsync(() =>
 				{
 					App.Ask(
 						string.Format(R.New_updates_are_available__0_Restart_galneTra_to_apply_updates_, Environment.NewLine),
