@@ -21,8 +21,8 @@ public static class Try
         catch(Exception ex)
         {
             WpfLogger.Log(ex,
-                (task.GetType().DeclaringMethod?.Name, task.GetType().DeclaringMethod?.Name),
-                (typeof(T).DeclaringMethod?.Name, typeof(T).DeclaringMethod?.Name));
+                ("Task", task.GetType().Name),
+                ("Type", typeof(T).Name));
             // Unlike Catch, Do logs and rethrows the original exception.
             throw;
         }
@@ -43,7 +43,7 @@ public static class Try
         {
             WpfLogger.Log(e,
                 (nameof(task.Method), task.Method.Name),
-                (nameof(task.Target), task.Target!.ToString()));
+                (nameof(task.Target), task.Target?.ToString()));
         }
     }
 
@@ -57,7 +57,7 @@ public static class Try
         {
             WpfLogger.Log(e,
                 ("Method", task.Method.Name),
-                ("Target", task.Target!.ToString()));
+                ("Target", task.Target?.ToString()));
             // Failure returns default, null or zero, which callers cannot tell from a real default
             // result.
             return default;
@@ -73,8 +73,8 @@ public static class Try
         catch(Exception ex)
         {
             WpfLogger.Log(ex,
-                (task.GetType().DeclaringMethod?.Name, task.GetType().DeclaringMethod?.Name),
-                (typeof(T).DeclaringMethod?.Name, typeof(T).DeclaringMethod?.Name));
+                ("Task", task.GetType().Name),
+                ("Type", typeof(T).Name));
             return default;
         }
     }
@@ -92,7 +92,7 @@ public static class Try
         {
             WpfLogger.Log(ex,
                 (nameof(task.Method), task.Method.Name),
-                (nameof(task.Target), task.Target!.ToString()));
+                (nameof(task.Target), task.Target?.ToString()));
             return default;
         }
     }
@@ -108,7 +108,7 @@ public static class Try
         {
             WpfLogger.Log(ex,
                 (nameof(task.Method), task.Method.Name),
-                (nameof(task.Target), task.Target!.ToString()));
+                (nameof(task.Target), task.Target?.ToString()));
             return default;
         }
     }
@@ -117,13 +117,20 @@ public static class Try
     {
         try
         {
-            Task.Run(task);
+            Task.Run(task).ContinueWith(t =>
+            {
+                var ex = t.Exception!.GetBaseException();
+                WpfLogger.Log(ex,
+                    (nameof(task.Method), task.Method.Name),
+                    (nameof(task.Target), task.Target?.ToString()));
+                onError(ex);
+            }, TaskContinuationOptions.OnlyOnFaulted);
         }
         catch(Exception ex)
         {
             WpfLogger.Log(ex,
                 (nameof(task.Method), task.Method.Name),
-                (nameof(task.Target), task.Target!.ToString()));
+                (nameof(task.Target), task.Target?.ToString()));
             onError(ex);
         }
     }
@@ -146,7 +153,7 @@ public static class Try
         {
             WpfLogger.Log(ex,
                 (nameof(task.Method), task.Method.Name),
-                (nameof(task.Target), task.Target!.ToString()));
+                (nameof(task.Target), task.Target?.ToString()));
             onError(ex);
             return default;
         }
@@ -171,7 +178,7 @@ public static class Try
         {
             WpfLogger.Log(ex,
                 (nameof(task.Method), task.Method.Name),
-                (nameof(task.Target), task.Target!.ToString()));
+                (nameof(task.Target), task.Target?.ToString()));
             return default;
         }
     }
