@@ -20,7 +20,7 @@ internal class IntValidator : ValidationRule
             if (value is null)
                 return new ValidationResult(false, R.Enter_a_value);
             // NumberStyles.Any admits currency symbols, thousands separators and exponents. Any
-            // parse failure, including overflow, is caught below and reported as valid.
+            // parse failure, including overflow, is caught below and reported as invalid.
             var integer = int.Parse(value.ToString(), NumberStyles.Any);
             return integer < Min
                 ? new ValidationResult(false, string.Format(R.The_minimum_is__0_, Min))
@@ -30,7 +30,7 @@ internal class IntValidator : ValidationRule
         }
         catch (Exception)
         {
-            return new ValidationResult(true, null);
+            return new ValidationResult(false, R.Enter_a_value);
         }
     }
 }
