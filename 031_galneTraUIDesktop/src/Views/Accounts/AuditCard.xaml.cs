@@ -115,7 +115,7 @@ public partial class AuditCard
                     e => e.ViewModel.Staff,
                     e => e.ViewModel.StartOn,
                     e => e.ViewModel.EndsOn),
-                TimeSpan.FromMicroseconds(500),
+                TimeSpan.FromMilliseconds(500),
                 RxApp.MainThreadScheduler)
                 .Subscribe(_ => DateSelectionChanged?.Invoke(this, new(Staff)));
         };
