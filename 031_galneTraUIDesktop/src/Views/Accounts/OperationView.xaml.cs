@@ -58,7 +58,10 @@ public partial class OperationView : IView<OperationView, OperationViewModel>
             {
                 _isReady = true;
             }
-            DataContext = new OperationViewModel(_staffId, _startOn, _endsOn);
+            var viewModel = new OperationViewModel(_staffId, _startOn, _endsOn);
+            if (_title is not null)
+                viewModel.Title = _title;
+            DataContext = viewModel;
         };
     }
 
