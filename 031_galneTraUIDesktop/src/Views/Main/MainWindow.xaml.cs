@@ -227,10 +227,13 @@ public partial class MainWindow : MetroWindow
         // A click away closes the dialog with this string as its parameter, which is how both
         // handlers below tell it apart from a normal close.
         _dialog.CloseOnClickAwayParameter = "closeOnClickAway";
-        _dialog.DialogClosingCallback += (_, args) =>
+        DialogClosingEventHandler closingHandler = null;
+        closingHandler = (_, args) =>
         {
             isCancelled = args.IsCancelled || (args.Parameter is string b && b == "closeOnClickAway");
+            _dialog.DialogClosingCallback -= closingHandler;
         };
+        _dialog.DialogClosingCallback += closingHandler;
 
         // When neither callback is given, the plain overload is used and onClosed never runs.
         if (onClosing != default || onClosed != default)
