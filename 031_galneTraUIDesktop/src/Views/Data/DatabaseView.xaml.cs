@@ -324,7 +324,7 @@ namespace galneTra.UI.Desktop.Views.Data
                 if ((sender as FrameworkElement)?.DataContext is not BackupModel model)
                     return;
 
-                var dialog = new System.Windows.Forms.FolderBrowserDialog();
+                using var dialog = new System.Windows.Forms.FolderBrowserDialog();
                 if (dialog.ShowDialog() != System.Windows.Forms.DialogResult.OK) return;
 
                 var folder = dialog.SelectedPath;
