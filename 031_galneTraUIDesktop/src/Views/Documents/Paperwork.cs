@@ -333,9 +333,8 @@ namespace galneTra.UI.Desktop.Views.Documents
                     return;
                 }
 
-                // A failed enrollment fetch is turned into an empty list, so a student with no
-                // readable enrollments skips the active-enrollment check.
-                var enrollments = await App.Get<EnrollmentClient>().All(student.Id).ToListAsync().NoThrow();
+                // A failed enrollment fetch is reported and no certificate is issued.
+                var enrollments = await App.Get<EnrollmentClient>().All(student.Id).ToListAsync();
                 var enrollment = enrollments ?? new List<EnrollmentModel>();
                 // The enrollment with the latest end date supplies the group, track and campaign
                 // used in the rest of the method.
