@@ -92,15 +92,17 @@ public partial class PdfViewer : UserControl, IViewFor
 		// afterwards.
 		Dispatcher.InvokeAsync(() =>
 			{
-				_printers = new PrintServer()
-					.GetPrintQueues([EnumeratedPrintQueueTypes.Local, EnumeratedPrintQueueTypes.Connections])
-					.Select(x => x.FullName)
+				using var printServer = new PrintServer();
+				using var printQueues = printServer.GetPrintQueues([EnumeratedPrintQueueTypes.Local, EnumeratedPrintQueueTypes.Connections]);
+				_printers = printQueues
+					.Select(x => { using (x) return x.FullName; })
 					.ToList();
 
 				// The default queue is put first and Distinct keeps the first occurrence, so the
 				// default printer stays at index 0 and becomes the initial selection even though
 				// it also appears in the enumerated list.
-				_printers.Insert(0, LocalPrintServer.GetDefaultPrintQueue().FullName);
+				using var defaultQueue = LocalPrintServer.GetDefaultPrintQueue();
+				_printers.Insert(0, defaultQueue.FullName);
 				_printers = _printers.Distinct().ToList();
 				_selectedPrinter = _printers.FirstOrDefault()!;
 				_printers_box.ItemsSource = _printers;
@@ -301,9 +303,9 @@ public partial class PdfViewer : UserControl, IViewFor
 			document.DefaultPageSettings.Landscape = false;
 			document.DefaultPageSettings.PaperSize = a4;
 
-			// One PrintPage call per image, in order; currentPage is 1-based, so with 3 images
-			// HasMorePages is true after pages 1 and 2 and false after page 3.
-			var currentPage = 1;
+			// One PrintPage call per image from FromPage, in order; currentPage is 1-based, so with 3
+			// images and no ToPage HasMorePages is true after pages 1 and 2 and false after page 3.
+			var currentPage = _fromPage;
 			document.PrintPage += (_, args) =>
 			{
 				try
@@ -318,6 +320,7 @@ public partial class PdfViewer : UserControl, IViewFor
 
 					using var ms = new MemoryStream();
 					encoder.Save(ms);
+					ms.Position = 0;
 					using Image img = Image.FromStream(ms);
 
 					args.Draw(img);
@@ -329,7 +332,7 @@ public partial class PdfViewer : UserControl, IViewFor
 					WpfLogger.Log(e);
 				}
 
-				args.HasMorePages = currentPage < Images.Count;
+				args.HasMorePages = currentPage < Math.Min(_toPage ?? Images.Count, Images.Count);
 				currentPage++;
 			};
 
