@@ -103,19 +103,22 @@ public partial class PdfViewer : IViewFor
         Dispatcher.InvokeAsync((() =>
         {
             //Populate printers list
-            _printers = new PrintServer().GetPrintQueues(new[]
+            using var printServer = new PrintServer();
+            using var printQueues = printServer.GetPrintQueues(new[]
                                          {
                                              EnumeratedPrintQueueTypes.Local,
                                              EnumeratedPrintQueueTypes.Connections
-                                         })
+                                         });
+            _printers = printQueues
                                          .Select((x =>
                                          {
-                                             return x.FullName;
+                                             using (x) return x.FullName;
                                          })).ToList();;
 
             // The default queue is put first. Distinct then keeps the first copy of each name, so
             // the default printer appears once, at the top, and becomes the preselected entry.
-            _printers.Insert(0, LocalPrintServer.GetDefaultPrintQueue().FullName);
+            using var defaultQueue = LocalPrintServer.GetDefaultPrintQueue();
+            _printers.Insert(0, defaultQueue.FullName);
 
             _printers = _printers.Distinct().ToList();
 
@@ -251,8 +254,8 @@ public partial class PdfViewer : IViewFor
             printDoc.DefaultPageSettings.PaperSize = paperSize;
 
             // Captured by the page handler and advanced once for each PrintPage call. Page n
-            // therefore prints _images[n - 1].
-            var currentPage = 1;
+            // therefore prints _images[n - 1], starting at FromPage.
+            var currentPage = _fromPage;
 
             printDoc.PrintPage += ((_, args) =>
             {
@@ -270,6 +273,7 @@ public partial class PdfViewer : IViewFor
 
                     bmpPrintEncoder.Frames.Add(BitmapFrame.Create(image));
                     bmpPrintEncoder.Save(printStream);
+                    printStream.Position = 0;
 
                     #endregion
 
@@ -284,9 +288,9 @@ public partial class PdfViewer : IViewFor
                     e.Log();
                 }
 
-                // Example with 3 images: calls 1 and 2 see currentPage 1 and 2, which are less
-                // than 3, so printing continues. Call 3 sets false and ends the job.
-                args.HasMorePages = currentPage < _images.Count;
+                // Example with 3 images and no ToPage: calls 1 and 2 see currentPage 1 and 2, which
+                // are less than 3, so printing continues. Call 3 sets false and ends the job.
+                args.HasMorePages = currentPage < Math.Min(_toPage ?? _images.Count, _images.Count);
 
                 currentPage++;
             });
