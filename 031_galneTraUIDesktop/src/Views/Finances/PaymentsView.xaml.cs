@@ -235,8 +235,11 @@ public partial class PaymentsView : UserControl, IViewFor<PaymentsViewModel>, IR
             // through the Dispatcher.
             Dispatcher.InvokeAsync(async () =>
             {
-                // Only warns; the export form still opens, with zero rows.
-                if (!invoiceItems.SelectMany(f => f.Installments).Any()) App.ShowAlert(Lang.No_record_found_);
+                if (!invoiceItems.SelectMany(f => f.Installments).Any())
+                {
+                    App.ShowAlert(Lang.No_record_found_);
+                    return;
+                }
                 // Payments are grouped by their item's due date, keeping each item's own order.
                 // For example, an item due in March with payments p1 and p2 and one due in January
                 // with p3 give p3, p1, p2.
