@@ -38,13 +38,15 @@ public partial class FinanceCard : UserControl, IViewFor<FinanceCardModel>, IRef
         };
 
         DataContext = App.Get<FinanceCardModel>();
-        // Dispatcher belongs to the UI thread, so every card marks all of that thread's unhandled
-        // exceptions handled and logs them. Each new card adds another handler.
-        Dispatcher.UnhandledException += static (_, e) =>
-        {
-            e.Handled = true;
-            e.Exception.Log();
-        };
+        // Dispatcher belongs to the UI thread, so all of that thread's unhandled exceptions are
+        // logged once and left unhandled, whatever number of cards there are.
+        Dispatcher.UnhandledException -= OnDispatcherUnhandledException;
+        Dispatcher.UnhandledException += OnDispatcherUnhandledException;
+    }
+
+    private static void OnDispatcherUnhandledException(object sender, System.Windows.Threading.DispatcherUnhandledExceptionEventArgs e)
+    {
+        e.Exception.Log();
     }
 
     public Id CampaignId
