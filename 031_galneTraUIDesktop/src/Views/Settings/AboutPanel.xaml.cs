@@ -47,7 +47,14 @@ internal partial class AboutPanel
 
              try
              {
-                 config = await App.Get<SettingClient>().Get();
+                 try
+                 {
+                     config = await App.Get<SettingClient>().Get();
+                 }
+                 catch (Exception e)
+                 {
+                     Loggy.Log(e);
+                 }
 
                  // An empty branch from the server is shown as dev; if the fetch throws, the
                  // default model keeps main.
@@ -74,9 +81,9 @@ internal partial class AboutPanel
                              _check_for_update_button.ToolTip = Lang.Restart_to_apply_update;
                          });
              }
-             catch (Exception)
+             catch (Exception e)
              {
-                 // ignore
+                 Loggy.Log(e);
              }
              finally
              {
