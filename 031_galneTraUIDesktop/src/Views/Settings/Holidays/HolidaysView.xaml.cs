@@ -64,6 +64,7 @@ public partial class HolidaysView : IRefresh
                 try
                 {
                     await App.Get<DateSpanClient>().DeleteByIdAsync(item.Id);
+                    Refresh();
                 }
                 catch (Exception e)
                 {
