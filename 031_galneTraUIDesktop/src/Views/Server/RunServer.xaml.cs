@@ -39,6 +39,8 @@ namespace galneTra.UI.Desktop.Views.Server
             // WPF controls may only be changed on their own thread.
             new Task(async () =>
             {
+                try
+                {
                 var serverState = await App.GetOrDefault<IHostService>().State();
 
                 await Dispatcher.InvokeAsync(async () =>
@@ -62,6 +64,15 @@ namespace galneTra.UI.Desktop.Views.Server
                         _ip_panel.Visibility = _loading_panel.Visibility = Visibility.Hidden;
                     }
                 });
+                }
+                catch (Exception)
+                {
+                    _ = Dispatcher.InvokeAsync(() =>
+                    {
+                        _info_block.Visibility = Visibility.Visible;
+                        _ip_panel.Visibility = _loading_panel.Visibility = Visibility.Hidden;
+                    });
+                }
             }).Start();
         }
 

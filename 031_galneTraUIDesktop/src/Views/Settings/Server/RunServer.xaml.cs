@@ -44,6 +44,8 @@ public partial class RunServer
         (
             async () =>
             {
+                try
+                {
                 //=============== Server State ==============
                 var serverState = await App.GetOrDefault<IHostService>().State();
 
@@ -87,6 +89,15 @@ public partial class RunServer
                         }
                     }
                 );
+                }
+                catch (Exception)
+                {
+                    _ = Dispatcher.InvokeAsync(() =>
+                    {
+                        _info_block.Visibility = Visibility.Visible;
+                        _ip_panel.Visibility = _loading_panel.Visibility = Visibility.Hidden;
+                    });
+                }
             }
         ).Start();
     }
