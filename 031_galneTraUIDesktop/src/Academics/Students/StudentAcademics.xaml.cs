@@ -60,7 +60,8 @@ public partial class StudentAcademics : UserControl, IRefresh
         if (((TreeView)sender).SelectedItem is not CampaignModel) return;
 
         foreach (TreeViewItem? entry in ((TreeView)sender).FindVisualChildren<TreeViewItem>()
-                                                          .Where(entry => entry.DataContext != ((TreeView)sender)?.SelectedItem))
+                                                          .Where(entry => entry.DataContext != ((TreeView)sender)?.SelectedItem
+                                                                          && !(e.OriginalSource is DependencyObject expanded && entry.IsAncestorOf(expanded))))
             entry.IsExpanded = false;
     }
     void _ACADEMICS_OnLoaded(object sender, RoutedEventArgs e)
