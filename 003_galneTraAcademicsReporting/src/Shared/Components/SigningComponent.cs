@@ -32,7 +32,7 @@ public class SigningComponent(StaffModel staff, AddressModel address, string tit
                 .Text(text => text.Span(_staff?.Account?.FullName));
              // An empty or missing title falls back to the staff member's job position name.
              column.Item().AlignCenter()
-             .Text(_title.IsEmpty() ? _staff.JobPosition?.Name : _title)
+             .Text(_title.IsEmpty() ? _staff?.JobPosition?.Name : _title)
              .FontColor(Colors.Grey.Darken2)
              .Medium();
 
