@@ -183,9 +183,9 @@ public class ExportDefinition<TModel> : IExportDefinition
 
     public ExportDefinition<TModel> Map<TProp>(string columnName, Expression<Func<TProp>> propertyLambda)
     {
-        // Only property access is mapped; a field or other member is skipped without error. Any
-        // body that is not a member access throws an InvalidCastException here.
-        if (((MemberExpression)propertyLambda.Body).Member is not PropertyInfo)
+        // Only property access is mapped; a field, another member or any other body is skipped
+        // without error.
+        if (propertyLambda.Body is not MemberExpression { Member: PropertyInfo })
             return this;
 
         var map = new DataPropertyMap
