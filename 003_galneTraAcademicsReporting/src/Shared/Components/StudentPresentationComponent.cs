@@ -37,8 +37,10 @@ public class StudentPresentationComponent : PdfComponent
 
     public override void Compose(IContainer container)
     {
-        // ShowIf hides the block when no student is given, yet ComposeTable still dereferences
-        // _student, so callers are expected to pass a student.
+        // Nothing is composed when no student is given, since ComposeTable dereferences _student.
+        if (_student == null)
+            return;
+
         container
             .ShowIf(_student != null)
             .Padding(5)
