@@ -856,11 +856,6 @@ namespace galneTra.Academics.Scheduling
 			// grade permission and a delivery-item permission.
 			@event.CanSendSms = @event.CanGraded && await _authz.CanWrite<DeliveryItem>(organizationId, token: token);
 
-			// All three assign flags are cleared here whatever the write check above decided. Only
-			// Action still reflects isWriter.
-			@event.CanAssignSupervisor = false;
-			@event.CanAssignGrader = false;
-			@event.CanAssignTeacher = false;
 			@event.Action = isWriter ? EntityAction.Update : EntityAction.Default;
 
 			return @event;
