@@ -63,7 +63,7 @@ public partial class SchedulesService : BaseAPI<Models.Schedules.Schedule,  Sche
 
         // Comparison is against UTC while EventDate is shown in local time; today's start and end
         // times are likewise compared with the UTC time of day.
-        if(scheduleDate < DateTimeOffset.UtcNow)
+        if(scheduleDate.Date < DateTimeOffset.UtcNow.Date)
             value.Foreground = nameof(System.Drawing.Color.White);
         else if(scheduleDate.Date == DateTimeOffset.UtcNow.Date)
         {
