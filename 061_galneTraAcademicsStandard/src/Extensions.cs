@@ -472,9 +472,6 @@ public static class Extensions
 
 		// SMS depends on CanGraded after narrowing, so future events never allow sending.
 		@event.CanSendSms = @event.CanGraded && await authz.CanWrite<Platform.Models.Communication.Delivery>(schoolId, token);
-		@event.CanAssignSupervisor = false;
-		@event.CanAssignGrader = false;
-		@event.CanAssignTeacher = false;
 		@event.CanWrite = isWriter;
 
 		return @event;
@@ -524,9 +521,6 @@ public static class Extensions
 				@event.CanAssignTeacher = false;
 
 			@event.CanSendSms = @event.CanGraded && isSmsSender;
-			@event.CanAssignSupervisor = false;
-			@event.CanAssignGrader = false;
-			@event.CanAssignTeacher = false;
 
 			@event.CanWrite = isWriter;
 
