@@ -376,7 +376,7 @@ public static class Extensions
 
 		// Only a slot that is running today, with UTC time of day between StartAt and EndsAt,
 		// becomes red.
-		if (scheduleDate < DateTimeOffset.UtcNow)
+		if (scheduleDate.Date < DateTimeOffset.UtcNow.Date)
 			@event.Foreground = foreground;
 		else if (scheduleDate.Date == DateTimeOffset.UtcNow.Date)
 		{
