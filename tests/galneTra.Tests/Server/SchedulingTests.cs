@@ -137,6 +137,15 @@ public class SchedulingTests(ServerFixture server, OwnServer own) : IClassFixtur
             Assert.Empty(await Events(client, $"api/schedule/{role}?scheduleId={id}"));
         }
 
+        // A lesson that takes attendance keeps the supervisors the form names that are staff and leaves out an id that is none (once a 400).
+        var lesson = Id(await Json(await client.PostAsJsonAsync("api/activity", new { name = $"Lesson {Guid.NewGuid():N}", school_id = schoolId, is_attendance_taken = true })));
+        var supervised = Id(await Json(await client.PostAsJsonAsync("api/schedule", new
+        {
+            activity_id = lesson, discipline_id = (await Group(client, schoolId, "6e B")).Discipline, supervisors = new[] { new { id = other }, new { id = "ZZZZ" } },
+            r_rule = new { freq = "Weekly", by_day = new[] { "Monday" }, start_on = "2026-10-05T00:00:00Z", ends_on = "2026-10-20T00:00:00Z", start_at = "2026-10-05T08:00:00Z", ends_at = "2026-10-05T10:00:00Z" },
+        })));
+        Assert.Equal(other, Id(Assert.Single(await Events(client, $"api/schedule/supervisors?scheduleId={supervised}"))));
+
         // Available staffs: the weekdays come in the body; a Monday is taken by the schedule.
         async Task<HttpStatusCode> Available(string day) => (await client.SendAsync(new HttpRequestMessage(HttpMethod.Get,
             $"api/schedule/available-staffs?staff_id={teacher}") { Content = JsonContent.Create(new[] { day }) })).StatusCode;
