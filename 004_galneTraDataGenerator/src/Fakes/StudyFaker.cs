@@ -618,8 +618,8 @@ public class StudyFaker : BaseAPI
 
     /// <summary>
     /// Yields five fixed tracks, one per stage, and then extra tertiary tracks when tracksCount is
-    /// above five. The number of extras is tracksCount minus six. For example, tracksCount 9 gives
-    /// 5 + 3 = 8 tracks, and tracksCount 6 gives exactly five. Each First lookup throws when
+    /// above five. The number of extras is tracksCount minus five. For example, tracksCount 9 gives
+    /// 5 + 4 = 9 tracks, and tracksCount 6 gives six. Each First lookup throws when
     /// educationSystems lacks the level it needs.
     /// </summary>
     public IEnumerable<Track> Tracks(long schoolId, int tracksCount, List<EducationSystem> educationSystems)
@@ -680,7 +680,7 @@ public class StudyFaker : BaseAPI
             { Lang.Gynecology, "GNC" }
         };
 
-        for (var i = 0; i < tracksCount - 6; i++)
+        for (var i = 0; i < tracksCount - 5; i++)
         {
             // Length on a rectangular array counts every cell, 8 rows times 2 = 16, so Length / 2
             // - 1 is 7. Indexes 0 to 6 are taken in order. From the eighth extra track on, a row
