@@ -27,6 +27,8 @@ public class ServerStartTests(ServerFixture server)
     {
         var document = await server.Client.GetStringAsync("swagger/v1/swagger.json");
         Assert.Contains("/api/setting", document);
+        // The error response every operation gets is keyed by its status code, as OpenAPI asks.
+        Assert.DoesNotContain("\"BadRequest\":", document);
         Assert.Equal(HttpStatusCode.OK, (await server.Client.GetAsync("api/index.html")).StatusCode);
     }
 
