@@ -64,10 +64,10 @@ namespace galneTra.Cms.Models
                         .OrderBy(s => s.Operation?.EndsOn)
                         .FirstOrDefault();
                     
-                    // An OperationModel already on the destination is kept. With no matching
-                    // stock, a new one is still created with null dates, and PricingId ends up
-                    // null.
-                    model.Operation ??= new OperationModel
+                    // The OperationModel is rebuilt from the chosen stock, also on an existing
+                    // destination. With no matching stock, it is still created with null dates,
+                    // and PricingId ends up null.
+                    model.Operation = new OperationModel
                     {
                         StartOn = stock?.Operation?.StartOn,
                         EndsOn = stock?.Operation?.EndsOn
