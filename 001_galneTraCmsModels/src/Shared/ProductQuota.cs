@@ -1,7 +1,7 @@
 /*
  * Ties one product to one market (a CulturePreference) and to a QuotaDetails row, stored as its
- * own root entity. Configure maps the market and details as one-to-one links whose foreign keys
- * sit on the quota. It also auto-includes both, so any query that loads a quota also loads its
+ * own root entity. Configure maps the market as many-to-one and the details as one-to-one, keys
+ * on the quota. It also auto-includes both, so any query that loads a quota also loads its
  * market and details without an explicit Include.
  */
 using galneTra.Platform.Models.Communication;
@@ -36,9 +36,9 @@ namespace galneTra.Cms.Models.Shared
 
   public override void Configure(EntityTypeBuilder<ProductQuota> builder)
   {
-   // The foreign key is named by string through nameof, and WithOne() is empty because
+   // The foreign key is named by string through nameof, and WithMany() is empty because
    // CulturePreference has no navigation back to the quota.
-   _ = builder.HasOne(e => e.Market).WithOne().HasForeignKey<ProductQuota>(nameof(MarketId)).IsRequired(false);
+   _ = builder.HasOne(e => e.Market).WithMany().HasForeignKey(nameof(MarketId)).IsRequired(false);
    _ = builder.HasOne(e => e.Details).WithOne().HasForeignKey<ProductQuota>(e => e.DetailsId).IsRequired(false);
 
    _ = builder.Navigation(e => e.Market).AutoInclude();
