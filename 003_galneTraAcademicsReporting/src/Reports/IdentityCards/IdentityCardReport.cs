@@ -66,7 +66,7 @@ public class IdentityCardReport(
             studentIds.AddRange(queryFilter.Ids.Select(id => (long)id));
 
             // queryFilter.Search carries the model name; First throws when no builder matches.
-            var builder = _builders.First(e => e.ModelName == queryFilter.Search);
+            var builder = _builders.First(e => string.Equals(e.ModelName, queryFilter.Search, StringComparison.OrdinalIgnoreCase));
 
             // Take caps the load at the number of requested ids.
             var students = await _repository.Of<Academics.Models.Schools.Student>()
