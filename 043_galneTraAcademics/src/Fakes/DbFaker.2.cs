@@ -229,7 +229,7 @@ public partial class DbFaker : Fake, IDbFaker
 
             context.Step(R.Adding_rooms____, 102 + groups.Count + 1);
             await _repository.Of<Building>().AddAsync(
-                _studyFaker.RandomBuildings(school, (await _repository.Of<Activity>().Set().ToListAsync(token))
+                _studyFaker.RandomBuildings(school, (await _repository.Of<Activity>().Where(e => e.SchoolId == school.Id).ToListAsync(token))
               , token), token);
 
             context.Step(R.Adding_disciplines____, 102 + groups.Count + 2);
@@ -294,7 +294,7 @@ public partial class DbFaker : Fake, IDbFaker
                 }
 
                 context.Step(R.Adding_lessons____, 102 + groups.Count + 8);
-                var disciplines = await _repository.Of<Discipline>().Set().ToListAsync(token);
+                var disciplines = await _repository.Of<Discipline>().Where(e => e.Courses.Any(c => c.Group.Track.SchoolId == school.Id)).ToListAsync(token);
 
                 foreach (var discipline in disciplines)
                     await _repository.Of<Lesson>().AddAsync(_studyFaker.RandomLessons(discipline, campaign, Int(1, 3), token), token);
