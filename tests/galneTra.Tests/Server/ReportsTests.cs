@@ -167,6 +167,8 @@ public class ReportsTests(OwnServer own) : IClassFixture<OwnServer>
         var text = await AssertPdf(await client.GetAsync($"api/reporting/generate/Student.IdentityCard?entity=Student&entity_id={studentId}&search=Model%2001&format=Pdf"));
         // The card runs to three days after the enrollment's campaign ends (2027-06-30).
         Assert.Contains("Card expiration date Jul 2027", text);
+        // The model is named in any letter case, as the reporting controller takes it.
+        await AssertPdf(await client.GetAsync($"api/reporting/generate/Student.IdentityCard?entity=Student&entity_id={studentId}&search=model%2001&format=Pdf"));
     }
 
     [Fact]
@@ -221,6 +223,9 @@ public class ReportsTests(OwnServer own) : IClassFixture<OwnServer>
             if (model == "Classic") Assert.Contains("30.50", text);
             Assert.Contains("9.75", Assert.Single(texts, e => e.Contains("Corvin Thale")));
         }
+        // A model named in other letter case is that model: the Classic card weighs the mark (30.50).
+        using var classic = new ZipArchive(await (await client.GetAsync($"api/reporting/generate/Student.ReportCard?group_id={group}&search=classic&format=Pdf")).Content.ReadAsStreamAsync());
+        Assert.Contains(classic.Entries, file => { using var entry = new MemoryStream(); file.Open().CopyTo(entry); return Text(entry.ToArray()).Contains("30.50"); });
     }
 
     [Fact]
