@@ -207,6 +207,13 @@ public class OrganizationTests(ServerFixture server, OrganizationServer own) : I
         await Json(await _admin.PatchAsync($"api/team/member/{Id(team)}?account_id={staff.GetProperty("account_id").GetString()}", null), HttpStatusCode.OK);
         Assert.Contains("Tea Mate", await _admin.GetStringAsync($"api/team/members/{Id(team)}"));
         Assert.Equal("Examiners", (await Json(await _admin.GetAsync($"api/team?id={Id(team)}"), HttpStatusCode.OK)).GetProperty("name").GetString());
+        // Deleting a team moves its sub teams, members and all, under its parent.
+        var boards = Id(await Json(await Post($"api/team?organizationId={_root}", new { name = "Boards" }), HttpStatusCode.Created));
+        var juries = Id(await Json(await Post($"api/team?organizationId={_root}", new { name = "Juries", parent_id = boards }), HttpStatusCode.Created));
+        var graders = Id(await Json(await Post($"api/team?organizationId={_root}", new { name = "Graders", parent_id = juries }), HttpStatusCode.Created));
+        await Json(await _admin.PatchAsync($"api/team/member/{graders}?account_id={staff.GetProperty("account_id").GetString()}", null), HttpStatusCode.OK);
+        await Json(await _admin.DeleteAsync($"api/team?id={juries}"), HttpStatusCode.OK);
+        Assert.Equal(1, (await Json(await _admin.GetAsync($"api/team?id={boards}"), HttpStatusCode.OK)).GetProperty("count").GetInt32());
     }
 
     [Fact]
