@@ -289,6 +289,8 @@ public class SdkTests(OwnServer own) : IClassFixture<OwnServer>
     {
         var school = await NewSchool();
         var (files, notifications) = (Client<FileClient>(), Client<NotificationClient>());
+        // A file that is not there is an error, not an empty file.
+        await Assert.ThrowsAnyAsync<Exception>(() => files.Download((Id)"zzzzzz"));
         // The server's listener starts half a minute after it and hands on the notices of later uploads alone: upload again till one comes.
         for (var tries = 40; ; tries--)
         {
