@@ -206,6 +206,8 @@ public class TimetablePlanner
 					{
 						var slotStartAt = nextSlotStartAt;
 						var slotEndsAt = nextSlotStartAt.Add(duration);
+						if (slotEndsAt > _endOfDay)
+							break;
 						foreach (var room in rooms)
 						{
 							var isTaken = occupiedSlots[currentDate].Any(
@@ -312,9 +314,9 @@ public class TimetablePlanner
 							.Where(e => e <= nextStartTime)
 							.OrderByDescending(e => e)
 							.FirstOrDefault();
-						// When a booking ends at or before the next start and after it, that
-						// booking's end becomes the new start.
-						startTime = lastOccupiedSlot > nextStartTime ? lastOccupiedSlot : startTime;
+						// When a booking ends at or before the next start and after the current
+						// start, that booking's end becomes the new start.
+						startTime = lastOccupiedSlot > startTime ? lastOccupiedSlot : startTime;
 						// The session length is the smaller of the discipline's and the teacher's
 						// limits, each falling back to the planner's default of 4h. The PlanOption
 						// getter has already clamped each limit by the day, week and total caps.
@@ -346,15 +348,13 @@ public class TimetablePlanner
 						if (candidateSlot != default)
 							yield return candidateSlot;
 
-						// The yielded start is shifted back by the gap, so output entries include
-						// the gap before the session.
 						candidateSlot = (
 							discipline.Id,
 							teacher.Id,
 							discipline.ActivityId,
 							candidateSlot1.RoomId,
 							currentDate,
-							startTime.Add(-(discipline.Options.TimeBetweenSlots ?? _timeBetweenSlots)),
+							startTime,
 							sessionEndsAt);
 					}
 
