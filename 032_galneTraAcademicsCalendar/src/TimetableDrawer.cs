@@ -58,9 +58,9 @@ public class TimetableDrawer(IList<DaySchedule> days)
 
         var startRow = startTime.TotalMinutes * rowsPerMinute;
 
-        // Integer truncation drops a trailing partial slot: 08:00 to 09:45 yields three slots
-        // (08:00, 08:30, 09:00).
-        var times = Enumerable.Range(0, (int)((endTime - startTime) / timeStep))
+        // Rounding up keeps a trailing partial slot: 08:00 to 09:45 yields four slots (08:00
+        // through 09:30).
+        var times = Enumerable.Range(0, (int)Math.Ceiling((endTime - startTime) / timeStep))
                               .Select(x => startTime + (timeStep * x))
                               .ToList();
 
@@ -97,7 +97,7 @@ public class TimetableDrawer(IList<DaySchedule> days)
         // subtracted from 555, plus 1, giving row 76.
         var nowRow = (int)((timeNow.TotalMinutes * rowsPerMinute) - startRow + 1);
 
-        if (timeNow > startTime && timeNow < endTime)
+        if (timeNow > startTime && timeNow < endTime && daysOfWeek.Contains(DateTime.Today.DayOfWeek))
         {
             var today = DateTime.Today.DayOfWeek;
 
