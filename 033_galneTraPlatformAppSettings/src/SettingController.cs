@@ -76,6 +76,7 @@ public class SettingController(
 		{
 			entry = new ConfigItem { Key = key, Value = value };
             await repository.AddAsync(entry, token);
+			settingsService.Reload();
 
 			return Created(entry.Key, null);
 		}
@@ -90,7 +91,7 @@ public class SettingController(
 		// singletons see the new value.
 		settingsService.Reload();
 
-		return Ok(new { Key = entry.Key, Value = entry.Value });
+		return Ok(new { Key = entry.Key, Value = value });
     }
 
 	[HttpPost]
