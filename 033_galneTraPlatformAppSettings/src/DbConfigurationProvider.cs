@@ -22,19 +22,18 @@ public class DbConfigurationProvider(
 ) : ConfigurationProvider
 {
 	/// <summary>
-	/// Because this method is async void, the caller regains control at the first await. Data is
-	/// replaced only after the query finishes.
+	/// The query runs before this method returns, so Data is replaced before the caller reads it.
 	/// </summary>
-	public override async void Load()
+	public override void Load()
 	{
 		try
 		{
-			await using var db = dbFactory.New();
+			using var db = dbFactory.New();
    
 			// When the database cannot be reached, Data keeps its earlier contents and no
 			// exception is raised.
-			if (await db.Database.CanConnectAsync())
-				Data = await db.Set<ConfigItem>().ToDictionaryAsync(e => e.Key, e => e.Value)!;
+			if (db.Database.CanConnect())
+				Data = db.Set<ConfigItem>().ToDictionary(e => e.Key, e => e.Value)!;
 		}
 		catch (Exception ex)
 		{
