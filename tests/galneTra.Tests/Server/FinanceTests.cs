@@ -266,6 +266,8 @@ public class FinanceTests(ServerFixture _, FinanceServer own) : IClassFixture<Fi
         // The students who still owe, each with what is due and what was paid.
         var defaulters = await List($"api/finance/defaulters?organization_id={_organization}&group_id={group}&excludeSolvents=true&excludeInsolvents=false");
         Assert.Equal([(600m, 300m), (600m, 300m), (150m, 0m)], defaulters.Select(e => (Value(e.GetProperty("amount")), Value(e.GetProperty("amount_paid")))));
+        // With the switches left out, the students who still owe are listed too.
+        Assert.Equal(3, (await List($"api/finance/defaulters?organization_id={_organization}&group_id={group}")).Count);
     }
 
     [Fact]
