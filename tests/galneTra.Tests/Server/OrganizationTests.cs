@@ -283,6 +283,10 @@ public class OrganizationTests(ServerFixture server, OrganizationServer own) : I
         await Json(await _admin.DeleteAsync($"api/paycheck?id={Id(paycheck)}"), HttpStatusCode.BadRequest);
         await Json(await _admin.DeleteAsync($"api/paycheck?id={Id(december)}"), HttpStatusCode.OK);
         await Json(await _admin.DeleteAsync($"api/paycheck?id={Id(paycheck)}"), HttpStatusCode.OK);
+        // The total is the stored amount of the salary the paycheck names by its id.
+        var january = await Json(await Post("api/paycheck", new { name = "January", staff_id = staffId, pay_day = "2027-01-31T00:00:00Z", salaries = new[] { new { id = Id(salary) } } }), HttpStatusCode.Created);
+        Assert.Equal(1000, (await Json(await _admin.GetAsync($"api/paycheck?id={Id(january)}"), HttpStatusCode.OK)).GetProperty("total").GetProperty("value").GetDecimal());
+        await Json(await _admin.DeleteAsync($"api/paycheck?id={Id(january)}"), HttpStatusCode.OK);
 
         await Json(await _admin.DeleteAsync($"api/salary?id={Id(salary)}"), HttpStatusCode.OK);
         await Json(await _admin.GetAsync($"api/salary?id={Id(salary)}"), HttpStatusCode.NotFound);
