@@ -323,6 +323,9 @@ public class SdkTests(OwnServer own) : IClassFixture<OwnServer>
     {
         var school = await NewSchool();
         var pushed = new TaskCompletionSource<OperationArg>();
+        // A second subscriber through the same overload is served as well, not replaced by the next one.
+        var other = new TaskCompletionSource<OperationArg>();
+        using var first = Client<OperationHub>().On(e => { other.TrySetResult(e); });
         using var subscription = Client<OperationHub>().On(e => { pushed.TrySetResult(e); });
         using var cancel = new CancellationTokenSource(TimeSpan.FromMinutes(3));
         var listening = Client<NotificationClient>().StartAsync(cancel.Token);
@@ -333,6 +336,7 @@ public class SdkTests(OwnServer own) : IClassFixture<OwnServer>
             await Task.WhenAny(pushed.Task, Task.Delay(5000, cancel.Token));
         }
         Assert.Equal(EntityAction.Add, (await pushed.Task).Action);
+        Assert.Equal(EntityAction.Add, (await other.Task.WaitAsync(TimeSpan.FromSeconds(10))).Action);
         cancel.Cancel();
     }
 }
