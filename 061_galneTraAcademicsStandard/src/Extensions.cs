@@ -376,7 +376,7 @@ public static class Extensions
 
 		// Only a slot that is running today, with UTC time of day between StartAt and EndsAt,
 		// becomes red.
-		if (scheduleDate < DateTimeOffset.UtcNow)
+		if (scheduleDate.Date < DateTimeOffset.UtcNow.Date)
 			@event.Foreground = foreground;
 		else if (scheduleDate.Date == DateTimeOffset.UtcNow.Date)
 		{
@@ -472,9 +472,6 @@ public static class Extensions
 
 		// SMS depends on CanGraded after narrowing, so future events never allow sending.
 		@event.CanSendSms = @event.CanGraded && await authz.CanWrite<Platform.Models.Communication.Delivery>(schoolId, token);
-		@event.CanAssignSupervisor = false;
-		@event.CanAssignGrader = false;
-		@event.CanAssignTeacher = false;
 		@event.CanWrite = isWriter;
 
 		return @event;
@@ -524,9 +521,6 @@ public static class Extensions
 				@event.CanAssignTeacher = false;
 
 			@event.CanSendSms = @event.CanGraded && isSmsSender;
-			@event.CanAssignSupervisor = false;
-			@event.CanAssignGrader = false;
-			@event.CanAssignTeacher = false;
 
 			@event.CanWrite = isWriter;
 

@@ -60,7 +60,8 @@ public partial class StudentAcademics : UserControl, IRefresh
         if (((TreeView)sender).SelectedItem is not CampaignModel) return;
 
         foreach (TreeViewItem? entry in ((TreeView)sender).FindVisualChildren<TreeViewItem>()
-                                                          .Where(entry => entry.DataContext != ((TreeView)sender)?.SelectedItem))
+                                                          .Where(entry => entry.DataContext != ((TreeView)sender)?.SelectedItem
+                                                                          && !(e.OriginalSource is DependencyObject expanded && entry.IsAncestorOf(expanded))))
             entry.IsExpanded = false;
     }
     void _ACADEMICS_OnLoaded(object sender, RoutedEventArgs e)
@@ -76,7 +77,7 @@ public partial class StudentAcademics : UserControl, IRefresh
     /// not caught by any caller. The work is marshalled onto the UI dispatcher because it touches
     /// controls directly.
     /// </summary>
-    public async void Refresh() => await Dispatcher.InvokeAsync(async () =>
+    public async void Refresh() => await await Dispatcher.InvokeAsync(async () =>
     {
         // The state goes to Empty before the reload, so the previous result is not shown while the
         // years are fetched.
