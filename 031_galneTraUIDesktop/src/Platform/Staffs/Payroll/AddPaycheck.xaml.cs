@@ -66,8 +66,14 @@ namespace galneTra.UI.Desktop.Platform.Staffs.Payroll
                 {
                     // A new pay date brings a new preview, and the typed name is carried over so
                     // it is not lost.
-                    item = await App.Get<PaycheckClient>()
+                    var preview = await App.Get<PaycheckClient>()
                         .Preview(staffId, _pay_date.SelectedDate.LocalDateTime());
+                    if (preview == null)
+                    {
+                        await App.ShowError(string.Format(R._0__is_paid_today, staff.Account.FullName));
+                        return;
+                    }
+                    item = preview;
                     item.Name = (_form.DataContext as PaycheckModel)?.Name;
                     _form.DataContext = item;
                     // The ticked set is rebuilt from the new preview, so ticks made for the
