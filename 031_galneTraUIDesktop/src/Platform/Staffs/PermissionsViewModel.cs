@@ -40,9 +40,9 @@ public class PermissionsViewModel : ReactiveListView<ModuleSpace, PermissionMode
         {
             // An empty result marks the account as not activated and shows the empty state.
             // OnLoaded is raised on every completion, empty or not.
-            if (!Items.Any())
+            IsNotActivated = !Items.Any();
+            if (IsNotActivated)
             {
-                IsNotActivated = true;
                 UxState = UxState.Empty;
             }
 
