@@ -137,6 +137,7 @@ public partial class TeamsView : IViewFor<TeamsViewModel>, IRefresh
         // Saves the flags before the change, so they can be put back if the update fails.
         var canRead = item.CanRead;
         var canWrite = item.CanWrite;
+        a(item);
         try
         {
             if (ViewModel != null)
