@@ -284,6 +284,7 @@ public abstract class FormBase<TCodeBehind, TClient, TEntity, TCreateForm, TUpda
 		// _imageStream and previewed; Save uploads it once the create returns an id.
 		if (queryFilter.EntityId.IsEmpty())
 		{
+			if (_imageStream is not null) await _imageStream.DisposeAsync();
 			(_imageStream, _imageFileName) = OpenImageFileDialogStream();
 
 			if (FindName("_image") is not Image wpfImage || _imageStream is null)
