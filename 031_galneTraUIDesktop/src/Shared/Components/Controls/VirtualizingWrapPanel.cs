@@ -181,9 +181,9 @@ public sealed class VirtualizingWrapPanel : VirtualizingPanel, IScrollInfo
             var point = visual.TransformToAncestor(this).Transform(rectangle.Location);
             // Only the vertical offset is adjusted here
             double newOffset = _offset.Y;
-            if (point.Y < _offset.Y) newOffset = point.Y;
-            else if (point.Y + rectangle.Height > _offset.Y + _viewport.Height)
-                newOffset = point.Y + rectangle.Height - _viewport.Height;
+            if (point.Y < 0) newOffset = _offset.Y + point.Y;
+            else if (point.Y + rectangle.Height > _viewport.Height)
+                newOffset = _offset.Y + point.Y + rectangle.Height - _viewport.Height;
             SetVerticalOffset(newOffset);
         }
         catch
@@ -254,6 +254,7 @@ public sealed class VirtualizingWrapPanel : VirtualizingPanel, IScrollInfo
         CleanUpItems(_firstVisibleIndex, _lastVisibleIndex);
 
         var startPos = generator.GeneratorPositionFromIndex(_firstVisibleIndex);
+        int childIndex = startPos.Offset == 0 ? startPos.Index : startPos.Index + 1;
         using (generator.StartAt(startPos, GeneratorDirection.Forward, true))
         {
             for (int i = _firstVisibleIndex; i < _lastVisibleIndex; i++)
@@ -262,7 +263,10 @@ public sealed class VirtualizingWrapPanel : VirtualizingPanel, IScrollInfo
                 {
                     if (newlyRealized)
                     {
-                        AddInternalChild(child);
+                        if (childIndex >= InternalChildren.Count)
+                            AddInternalChild(child);
+                        else
+                            InsertInternalChild(childIndex, child);
                         generator.PrepareItemContainer(child);
                         if (child is FrameworkElement fe)
                         {
@@ -283,6 +287,7 @@ public sealed class VirtualizingWrapPanel : VirtualizingPanel, IScrollInfo
                     // Every child is measured to the full cell size, so tiles are uniform whatever
                     // their content.
                     child.Measure(new Size(_cachedItemWidth, _cachedItemHeight));
+                    childIndex++;
                 }
             }
         }
@@ -461,7 +466,7 @@ public sealed class VirtualizingWrapPanel : VirtualizingPanel, IScrollInfo
             // Walks backwards so removing a child does not shift the indices still to be visited.
             for (int i = InternalChildren.Count - 1; i >= 0; i--)
             {
-                int itemIndex = firstIndex + i;
+                int itemIndex = generator.IndexFromGeneratorPosition(new GeneratorPosition(i, 0));
                 if (itemIndex < firstIndex || itemIndex >= lastIndex)
                 {
                     var pos = new GeneratorPosition(i, 0);
