@@ -73,11 +73,11 @@ public class ImageUriConverter : MarkupExtension, IMultiValueConverter, IValueCo
 				imageSource.CacheOption = BitmapCacheOption.Default;
 				imageSource.CreateOptions = BitmapCreateOptions.None;
 				imageSource.UriSource = App.GetOrDefault<FileClient>().Uri(id);
-				// When the download fails, the id on the source model is cleared. That lets a
+				// When the download or decode fails, the id on the source model is cleared. That lets a
 				// later re-evaluation of the binding skip the broken id and fall back to initials
 				// or the default. The checks run in a fixed order, so only the first interface the
 				// model matches gets its id cleared.
-				imageSource.DownloadFailed += delegate
+				EventHandler<System.Windows.Media.ExceptionEventArgs> clearFailedId = delegate
 				{
 					if (!(modelValue is IHavePhoto havePhoto))
 					{
@@ -119,12 +119,8 @@ public class ImageUriConverter : MarkupExtension, IMultiValueConverter, IValueCo
 						havePhoto.PhotoId = default;
 					}
 				};
-				// This only reassigns the local variable. The BitmapImage already returned to the
-				// caller is left unchanged.
-				imageSource.DecodeFailed += delegate(object _, System.Windows.Media.ExceptionEventArgs _)
-				{
-					imageSource = DefaultImage;
-				};
+				imageSource.DownloadFailed += clearFailedId;
+				imageSource.DecodeFailed += clearFailedId;
 				// EndInit must come after the handlers are attached, or failures raised during
 				// init would be missed.
 				imageSource.EndInit();
