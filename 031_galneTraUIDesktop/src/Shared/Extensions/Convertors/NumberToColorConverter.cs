@@ -26,7 +26,7 @@ public class NumberToColorConverter : MarkupExtension, IValueConverter
             var perc = (sum - min) / (max - min);
             // Scales the ratio to 0..120, so half the maximum (perc 0.5) gives 60, i.e. RGB(60,
             // 195, 0).
-            var newNum = perc * 120;
+            var newNum = Math.Clamp(perc * 120, 0, 255);
             return new SolidColorBrush(Color.FromRgb((byte)newNum, (byte)(255 - newNum), 0));
         }
 
