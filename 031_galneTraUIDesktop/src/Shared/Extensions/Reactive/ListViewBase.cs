@@ -40,6 +40,7 @@ public partial class ListViewBase<TClient, TListItem> : UserControl, IRefresh wh
         control.OnChanged(propertySelector)
             .Where(_ => _command is not null)
             .Throttle(TimeSpan.FromMilliseconds(500))
+            .ObserveOn(RxApp.MainThreadScheduler)
             .DistinctUntilChanged()
             .Subscribe(_ => Refresh());
     }
@@ -59,6 +60,7 @@ public partial class ListViewBase<TClient, TListItem> : UserControl, IRefresh wh
     {
         private readonly Func<IAsyncEnumerable<T>> _asyncEnumerable;
         private readonly TCodeBehind _listView;
+        private readonly SemaphoreSlim _loadGate = new(1, 1);
         private Action? _onCompleted;
         private Func<T, TItem>? _onItem;
 
@@ -109,6 +111,7 @@ public partial class ListViewBase<TClient, TListItem> : UserControl, IRefresh wh
         private IObservable<TItem> CreateFetchObservable() =>
             Observable.Create<TItem>(async observer =>
             {
+                await _loadGate.WaitAsync();
                 try
                 {
                     var source = _asyncEnumerable();
@@ -135,6 +138,7 @@ public partial class ListViewBase<TClient, TListItem> : UserControl, IRefresh wh
                 }
                 finally
                 {
+                    _loadGate.Release();
                     // Runs after the catch too, so an Error state is kept, while a load that
                     // yields no items replaces Loaded with Empty.
                     if (_listView.Items.Count == 0 && _listView.UxState != UxState.Error)
