@@ -144,7 +144,8 @@ public static class ReactiveExtensions
             }
             else
             {
-                await dispatcher.InvokeAsync(onNext).Task;
+                // Run whole on the dispatcher, so a fault surfaces there as in the branch above.
+                await dispatcher.InvokeAsync(new Action(async () => await onNext())).Task;
             }
         });
     }
@@ -273,6 +274,7 @@ internal static class CollectionOps
         Action? onCompleted,
         CancellationToken ct) where TResult : Model
     {
+        var failed = false;
         // The list is cleared on the calling thread, before the background work starts, so the
         // view empties immediately.
         items.Clear();
@@ -336,6 +338,7 @@ internal static class CollectionOps
                     setErrorText(ex.Message);
                     observer.OnError(ex);
                 });
+                failed = true;
             }
             finally
             {
@@ -344,7 +347,7 @@ internal static class CollectionOps
                     // Emptiness is judged by the list itself, not by whether any item arrived. For
                     // example, if three items all replaced a single Id, the count is 1 and Empty
                     // is not set.
-                    if (items.Count == 0 && !ct.IsCancellationRequested)
+                    if (items.Count == 0 && !failed && !ct.IsCancellationRequested)
                     {
                         setUxState(UxState.Empty);
                     }
@@ -364,6 +367,7 @@ internal static class CollectionOps
         Action? onCompleted,
         CancellationToken ct) where T : Model
     {
+        var failed = false;
         items.Clear();
         
         await Task.Run(async () =>
@@ -420,6 +424,7 @@ internal static class CollectionOps
                     setErrorText(ex.Message);
                     observer.OnError(ex);
                 });
+                failed = true;
             }
             finally
             {
@@ -427,7 +432,7 @@ internal static class CollectionOps
                 {
                     // Cancelled runs skip Empty but still complete the observer and call
                     // onCompleted.
-                    if (items.Count == 0 && !ct.IsCancellationRequested)
+                    if (items.Count == 0 && !failed && !ct.IsCancellationRequested)
                     {
                         setUxState(UxState.Empty);
                     }
