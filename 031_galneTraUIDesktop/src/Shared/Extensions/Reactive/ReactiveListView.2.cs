@@ -133,14 +133,17 @@ public abstract class ReactiveListView<T, TPermission, TClient> : ReactiveModelV
                         // ahead of it on the UI thread.
                         await App.Run(() => UxState = UxState.Finished);
                     }
-                    catch (OperationCanceledException)
+                    catch (OperationCanceledException) when (ct.IsCancellationRequested)
                     {
                     }
                     catch (Exception exception)
                     {
                         _ = App.Run(() =>
                         {
-                            Items.Clear();
+                            if (exception is not TimeoutException)
+                            {
+                                Items.Clear();
+                            }
 
                             UxState = UxState.Error;
 
@@ -279,14 +282,17 @@ public abstract class ReactiveListView<T, TPermission, TClient> : ReactiveModelV
 
                         await App.Run(() => UxState = UxState.Finished);
                     }
-                    catch (OperationCanceledException)
+                    catch (OperationCanceledException) when (ct.IsCancellationRequested)
                     {
                     }
                     catch (Exception exception)
                     {
                         App.Run(() =>
                         {
-                            Items.Clear();
+                            if (exception is not TimeoutException)
+                            {
+                                Items.Clear();
+                            }
 
                             UxState = UxState.Error;
 
@@ -377,14 +383,17 @@ public abstract class ReactiveListView<T, TPermission, TClient> : ReactiveModelV
 
                         await App.Run(() => UxState = UxState.Finished);
                     }
-                    catch (OperationCanceledException)
+                    catch (OperationCanceledException) when (ct.IsCancellationRequested)
                     {
                     }
                     catch (Exception exception)
                     {
                         _ = App.Run(() =>
                         {
-                            Items.Clear();
+                            if (exception is not TimeoutException)
+                            {
+                                Items.Clear();
+                            }
 
                             UxState = UxState.Error;
 
@@ -419,9 +428,18 @@ public abstract class ReactiveListView<T, TPermission, TClient> : ReactiveModelV
     /// <inheritdoc />
     public override void Refresh()
     {
-        // Each call adds a subscription to _subscribes; they are released only when Command is set
-        // again.
-        Command!.Execute(Unit.Default)
+        // Each call adds a subscription to _subscribes; it is removed when the run ends or when
+        // Command is set again.
+        IDisposable? subscription = null;
+
+        subscription = Command!.Execute(Unit.Default)
+            .Finally(() =>
+            {
+                if (subscription is not null)
+                {
+                    _subscribes.Remove(subscription);
+                }
+            })
             .Subscribe()
             .DisposeWith(_subscribes);
     }
