@@ -146,6 +146,8 @@ public abstract class ReactiveListView<T, TClient>: ReactiveModelView<T> where T
                 // completes synchronously.
                 await Task.Yield();
 
+                var failed = false;
+
                 try
                 {
                     await foreach (var value in asyncEnumerable().WithCancellation(ct))
@@ -186,6 +188,8 @@ public abstract class ReactiveListView<T, TClient>: ReactiveModelView<T> where T
                 }
                 catch (Exception exception)
                 {
+                    failed = true;
+
                     App.Run(() =>
                     {
                         Items.Clear();
@@ -200,9 +204,9 @@ public abstract class ReactiveListView<T, TClient>: ReactiveModelView<T> where T
                 {
                     App.Run(() =>
                     {
-                        // Empty only counts as NoResult when the run finished on its own; a
-                        // cancelled run with no items does not overwrite the newer run's state.
-                        if (Items.Count == 0 && !ct.IsCancellationRequested)
+                        // Empty only counts as NoResult when the run finished on its own without
+                        // error; a cancelled run with no items does not overwrite the newer run's state.
+                        if (Items.Count == 0 && !ct.IsCancellationRequested && !failed)
                         {
                             UxState = UxState.NoResult;
                         }
@@ -224,7 +228,7 @@ public abstract class ReactiveListView<T, TClient>: ReactiveModelView<T> where T
 
     public override void Refresh()
     {
-        Command.Execute().Subscribe().DisposeWith(_subscribes);
+        Command.Execute().Subscribe(_ => { }, _ => { }).DisposeWith(_subscribes);
     }
 
     /// <summary>
