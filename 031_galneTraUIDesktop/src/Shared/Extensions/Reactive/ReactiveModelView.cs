@@ -64,6 +64,7 @@ public abstract class ReactiveModelView :
             // set elsewhere are left alone.
             _command!
                 .IsExecuting!
+                .Skip(1)
                 .ObserveOn(RxSchedulers.MainThreadScheduler)
                 .Subscribe(executing =>
                 {
@@ -143,7 +144,7 @@ public abstract class ReactiveModelView :
         Command!.Execute(Unit.Default)
             .SubscribeOn(RxSchedulers.TaskpoolScheduler)
             .ObserveOn(RxSchedulers.MainThreadScheduler)
-            .Subscribe()
+            .Subscribe(_ => { }, _ => { })
             .DisposeWith(_subscribes);
     }
 
@@ -250,13 +251,14 @@ public abstract class ReactiveModelView<T> : ReactiveModelView
     public override void Refresh()
     {
         // Cleanup also removes the result and error subscriptions made when Command was assigned,
-        // so after a Refresh this execution's result and errors are no longer handled by them.
+        // so they are made again here before this execution.
         Cleanup();
+        Command = _command;
         
         _command!.Execute(Unit.Default)
             .SubscribeOn(RxSchedulers.TaskpoolScheduler)
             .ObserveOn(RxSchedulers.MainThreadScheduler)
-            .Subscribe()
+            .Subscribe(_ => { }, _ => { })
             .DisposeWith(_subscribes);
     }
     
