@@ -65,7 +65,7 @@ public abstract class ViewModel<T, TModel> :
 
         _command
             .Execute(Unit.Default)
-            .SubscribeOn(RxSchedulers.TaskpoolScheduler)
+            .SubscribeOn(RxSchedulers.MainThreadScheduler)
             .ObserveOn(RxSchedulers.MainThreadScheduler)
             .Subscribe()
             .DisposeWith(_subscribes);
