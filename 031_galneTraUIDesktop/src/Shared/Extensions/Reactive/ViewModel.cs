@@ -64,13 +64,15 @@ public abstract class ViewModel<T> : ReactiveUserControl<ViewModel<T>>, IRefresh
         if (Command is not { } cmd)
             return;
 
-        // Each run adds its subscription to _subscribes, which is only cleared when Command is
+        // Each run keeps its subscription in _subscribes until it ends or Command is
         // replaced.
-        Command.Execute(Unit.Default)
-               .SubscribeOn(RxSchedulers.TaskpoolScheduler)
+        var run = new SingleAssignmentDisposable();
+        _subscribes.Add(run);
+        run.Disposable = Command.Execute(Unit.Default)
+               .SubscribeOn(RxSchedulers.MainThreadScheduler)
                .ObserveOn(RxSchedulers.MainThreadScheduler)
-               .Subscribe()
-               .DisposeWith(_subscribes);
+               .Finally(() => _subscribes.Remove(run))
+               .Subscribe();
     }
 
     #endregion
@@ -154,9 +156,10 @@ public abstract class ViewModel<T> : ReactiveUserControl<ViewModel<T>>, IRefresh
                 }
                 catch (Exception ex)
                 {
-                    // On failure the partial result is dropped, so the list never shows half a
-                    // load next to the error state.
-                    Items.Clear();
+                    // On failure other than a timeout the partial result is dropped, so the list
+                    // never shows half a load next to the error state.
+                    if (ex is not TimeoutException)
+                        Items.Clear();
                     UxState = UxState.Error;
                     ErrorText = ex.Message;
 
@@ -214,7 +217,8 @@ public abstract class ViewModel<T> : ReactiveUserControl<ViewModel<T>>, IRefresh
                 }
                 catch (Exception ex)
                 {
-                    Items.Clear();
+                    if (ex is not TimeoutException)
+                        Items.Clear();
                     UxState = UxState.Error;
                     ErrorText = ex.Message;
 
