@@ -53,8 +53,6 @@ namespace galneTra.UI.Desktop.Shared.Extensions.ReleaseUpdates
 				// A null list (any lookup failure) and an empty list both count as no update.
 				if (updates is { Count: > 0 })
 				{
-					_hasUpdate = true;
-
 					WpfLogger.TrackEvent(
 						"UwpUpdater",
 						"UwpUpdater",
@@ -291,7 +289,7 @@ namespace galneTra.UI.Desktop.Shared.Extensions.ReleaseUpdates
 					return false;
 
 				// StorePackageUpdateResult has an OverallState property of type StorePackageUpdateState
-				// StorePackageUpdateState.Completed = 4
+				// StorePackageUpdateState.Completed = 3
 				var overallStateProp =
 					result.GetType()
 						.GetProperty("OverallState");
@@ -305,7 +303,7 @@ namespace galneTra.UI.Desktop.Shared.Extensions.ReleaseUpdates
 					// any other state, or a missing property, gives false.
 					if (
 						state != null &&
-						Convert.ToInt32(state) == 4) // Completed state
+						Convert.ToInt32(state) == 3) // Completed state
 					{
 						return true;
 					}
