@@ -11,18 +11,19 @@ namespace galneTra.UI.Desktop.Shared.Extensions.Validators;
 internal class FileValidator : ValidationRule
 {
     /// <summary>
-    /// The bound value is ignored; only this field is checked, and it is never assigned here.
+    /// Not assigned here; the bound value is what gets checked.
     /// </summary>
     public readonly string FilePath;
 
     public override ValidationResult Validate(object value, CultureInfo cultureInfo)
     {
-        if (FilePath.IsEmpty())
+        var path = value?.ToString();
+        if (path.IsEmpty())
         {
             return new ValidationResult(false, R.Choose_a_document);
         }
         // The file must exist and also pass the document-type check.
-        if (!File.Exists(FilePath) || !FileHelper.IsDocumentFile(FilePath))
+        if (!File.Exists(path) || !FileHelper.IsDocumentFile(path))
         {
             return new ValidationResult(false, R.Invalid_path);
         }
