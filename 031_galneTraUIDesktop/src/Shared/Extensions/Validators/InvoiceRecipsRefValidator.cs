@@ -22,10 +22,17 @@ internal class InvoiceRecipsRefValidator : ValidationRule
         // Starts as true so a failed lookup marks the reference as taken.
         bool exist = true;
         // Wait blocks the UI thread; a lookup exception surfaces here as an AggregateException.
-        Task.Run(async () =>
+        try
         {
-            exist = await App.Get<galneTra.App.Sdk.Finances.InvoiceClient>().NumberExistAsync((Id)theString);
-        }).Wait();
+            Task.Run(async () =>
+            {
+                exist = await App.Get<galneTra.App.Sdk.Finances.InvoiceClient>().NumberExistAsync((Id)theString);
+            }).Wait();
+        }
+        catch (AggregateException)
+        {
+            exist = true;
+        }
 
         if (!exist)
         {
