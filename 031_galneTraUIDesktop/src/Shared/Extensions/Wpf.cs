@@ -136,12 +136,31 @@ public static class Wpf
             }
 
             isTriggered = true;
+            Detach();
+            element.Loaded -= OnElementLoaded;
+            element.Unloaded -= OnElementUnloaded;
             action.Invoke();
+        }
+
+        ScrollViewer? subscribedViewer = null;
+        void OnScrollChanged(object sender, ScrollChangedEventArgs e) => CheckVisibilityAndTrigger();
+        void OnSizeChanged(object sender, SizeChangedEventArgs e) => CheckVisibilityAndTrigger();
+        void OnElementUnloaded(object sender, RoutedEventArgs e) => Detach();
+        void Detach()
+        {
+            if (subscribedViewer is null)
+            {
+                return;
+            }
+            subscribedViewer.ScrollChanged -= OnScrollChanged;
+            subscribedViewer.SizeChanged -= OnSizeChanged;
+            subscribedViewer = null;
         }
 
         // Handler for when the element is loaded
         void OnElementLoaded(object sender, RoutedEventArgs e)
         {
+            Detach();
             ScrollViewer? scrollViewer = FindParent<ScrollViewer>(element);
             if (scrollViewer is null)
             {
@@ -150,8 +169,9 @@ public static class Wpf
             }
 
             // If a ScrollViewer parent exists, subscribe to its scroll and size change events
-            scrollViewer.ScrollChanged += (_, _) => CheckVisibilityAndTrigger();
-            scrollViewer.SizeChanged += (_, _) => CheckVisibilityAndTrigger();
+            scrollViewer.ScrollChanged += OnScrollChanged;
+            scrollViewer.SizeChanged += OnSizeChanged;
+            subscribedViewer = scrollViewer;
 
             // Dispatcher to ensure the layout is ready before checking visibility
             element.Dispatcher.InvokeAsync(CheckVisibilityAndTrigger, DispatcherPriority.Loaded);
@@ -160,6 +180,7 @@ public static class Wpf
         // Nothing happens until Loaded fires; attaching after the element has already loaded never
         // triggers the action.
         element.Loaded += OnElementLoaded;
+        element.Unloaded += OnElementUnloaded;
     }
 
     private static bool IsInViewport(FrameworkElement element, ScrollViewer scrollViewer)
@@ -248,7 +269,7 @@ public static class Wpf
         }
 
         // ReadWrite sharing lets the file be read while another process has it open.
-        using var remoteFileStream = System.IO.File.Open(fileInfo.FullName, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite);
+        using var remoteFileStream = System.IO.File.Open(fileInfo.FullName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
         MemoryStream memoryStream = new MemoryStream();
 
         remoteFileStream.CopyTo(memoryStream);
