@@ -115,6 +115,9 @@ public class AddScheduleViewModel : ReactiveModelView
                 .Select(e => e.Item2 >= e.Item1 && e.Item4 > e.Item3));
         IsRoomFree = ReactiveCommand.CreateFromTask(async () =>
         {
+            // With no room or the no-room placeholder, the check fails only when a room is required.
+            if (_room?.Id.IsEmpty is not false)
+                return _activity is { IsRoomRequired: true } ? Error.BadRequest : Error.Ok;
             var client = App.GetOrDefault<ScheduleClient>();
             return await client.IsRoomFree(_dayOfWeeks.ToArray(), schedule.Id,
                 filter =>
@@ -131,7 +134,7 @@ public class AddScheduleViewModel : ReactiveModelView
                 e => e.StartAt,
                 e => e.EndsAt,
                 e => e.Room)
-            .Select(e => e.Item2 >= e.Item1 && e.Item4 > e.Item3 && e.Item5?.Id.IsEmpty == false));
+            .Select(e => e.Item2 >= e.Item1 && e.Item4 > e.Item3));
 
         DisciplinesCmd = this.Of<CourseModel>(
             () => App.GetOrDefault<CourseClient>().Query(false, false, false, filter => { filter.GroupId = _groupId; }),
@@ -145,13 +148,13 @@ public class AddScheduleViewModel : ReactiveModelView
             () =>
             {
                 // The current selection is kept if it is still in the reloaded list. Otherwise the
-                // first item is selected, or null when the list is empty.
+                // saved schedule's course, else the first item, is selected, or null when the list is empty.
                 if (Course is null || Courses.All(s => s.Id != Course?.Id))
                 {
                     // Clearing first makes sure a change is raised even if the first item equals
                     // the old value. That lets WhenAnyValue(Course) re-run StaffsCmd.
                     Course = null;
-                    Course = Courses.FirstOrDefault();
+                    Course = Courses.FirstOrDefault(e => schedule.Id != default && e.DisciplineId == schedule.DisciplineId) ?? Courses.FirstOrDefault();
                 }
 
                 App.Run(App.GetOrDefault<GroupClient>().ByIdAsync(groupId),
@@ -183,7 +186,7 @@ public class AddScheduleViewModel : ReactiveModelView
                     // Clearing first makes sure a change is raised, so the staff pipeline sees the
                     // new selection.
                     Staff = null;
-                    Staff = Staffs.FirstOrDefault();
+                    Staff = Staffs.FirstOrDefault(e => schedule.Id != default && e.Id == schedule.TeacherId) ?? Staffs.FirstOrDefault();
                 }
             });
         ActivitiesCmd = this.Of<ActivityModel>(
@@ -203,7 +206,7 @@ public class AddScheduleViewModel : ReactiveModelView
                     // Clearing first makes sure a change is raised, so RoomsCmd reloads rooms for
                     // the picked activity.
                     Activity = null;
-                    Activity = Activities.FirstOrDefault();
+                    Activity = Activities.FirstOrDefault(e => schedule.Id != default && e.Id == schedule.ActivityId) ?? Activities.FirstOrDefault();
                 }
             });
         EvaluationsCmd = this.Of<ActivityModel>(
@@ -223,7 +226,7 @@ public class AddScheduleViewModel : ReactiveModelView
                     // Clearing first makes sure a change is raised, so RoomsCmd reloads rooms for
                     // the picked evaluation.
                     Activity = null;
-                    Activity = Activities.FirstOrDefault();
+                    Activity = Activities.FirstOrDefault(e => schedule.Id != default && e.Id == schedule.ActivityId) ?? Activities.FirstOrDefault();
                 }
             });
         RoomsCmd = this.Of<RoomModel>(
@@ -239,13 +242,13 @@ public class AddScheduleViewModel : ReactiveModelView
                 if (Room is null || Rooms.All(s => s.Id != Room?.Id))
                 {
                     // Same placeholder rule as staff. A room with an empty Id stands for "no room"
-                    // and is excluded from IsRoomFree by its canExecute and by the Room pipeline.
+                    // and is skipped by IsRoomFree and filtered out by the Room pipeline.
                     if (Activity is { IsRoomRequired: false })
                         Rooms.Add(new RoomModel { Name = R.No_room, Id = Id.Empty });
                     // Clearing first makes sure a change is raised even when the first room is the
                     // old one.
                     Room = null;
-                    Room = Rooms.FirstOrDefault();
+                    Room = Rooms.FirstOrDefault(e => schedule.Id != default && e.Id == schedule.RoomId) ?? Rooms.FirstOrDefault();
                 }
             });
 
@@ -362,15 +365,16 @@ public class AddScheduleViewModel : ReactiveModelView
             RoomsCmd);
 
         // The lambda adds the start date's weekday and pushes the end date one day past a start
-        // that reaches it. For example, StartOn 12th and EndsOn 12th give EndsOn 13th.
+        // that reaches it. For example, StartOn 12th and EndsOn 12th give EndsOn 13th. An
+        // evaluation keeps its single day, so neither date rule moves it.
         this.WhenAnyValue(e => e.StartOn).Throttle(TimeSpan.FromMilliseconds(100), RxSchedulers.MainThreadScheduler)
             .DistinctUntilChanged()
             .Do(a =>
             {
                 CheckThisDay(StartOn.DayOfWeek);
-                if (StartOn >= EndsOn)
+                if (!isEvaluationsOnly && StartOn >= EndsOn)
                     EndsOn = StartOn.AddDays(1);
-            });
+            }).Subscribe();
         // When the end date is moved onto or before the start, the lambda moves the start back by
         // one day.
         this.WhenAnyValue(e => e.EndsOn).Throttle(TimeSpan.FromMilliseconds(100), RxSchedulers.MainThreadScheduler)
@@ -378,27 +382,27 @@ public class AddScheduleViewModel : ReactiveModelView
             .Do(a =>
             {
                 CheckThisDay(StartOn.DayOfWeek);
-                if (StartOn >= EndsOn)
+                if (!isEvaluationsOnly && StartOn >= EndsOn)
                     StartOn = StartOn.AddDays(-1);
-            });
+            }).Subscribe();
         // When the start time reaches the end, the lambda sets the end to start plus the course's
         // session duration. For example, a 09:00 start, 08:00 end and 1:30 duration give an end of
-        // 10:30. This needs Course to be non-null.
+        // 10:30. Nothing moves while no course is selected.
         this.WhenAnyValue(e => e.StartAt).Throttle(TimeSpan.FromMilliseconds(100), RxSchedulers.MainThreadScheduler)
             .DistinctUntilChanged()
             .Do(a =>
             {
-                if (StartAt >= EndsAt)
+                if (Course is not null && StartAt >= EndsAt)
                     EndsAt = StartAt + Course.SessionDuration;
-            });
+            }).Subscribe();
         // Mirror of the rule above: the start is placed one session duration before the end.
         this.WhenAnyValue(e => e.EndsAt).Throttle(TimeSpan.FromMilliseconds(100), RxSchedulers.MainThreadScheduler)
             .DistinctUntilChanged()
             .Do(a =>
             {
-                if (StartAt >= EndsAt)
+                if (Course is not null && StartAt >= EndsAt)
                     StartAt = EndsAt - Course.SessionDuration;
-            });
+            }).Subscribe();
 
         #endregion
 
@@ -511,7 +515,7 @@ public class AddScheduleViewModel : ReactiveModelView
         {
             // The flag is mirrored into _dayOfWeeks before the change is raised. The availability
             // checks and CanExecute read that list rather than the flags.
-            if (value) _dayOfWeeks.Add(DayOfWeek.Monday);
+            if (value) { if (!_dayOfWeeks.Contains(DayOfWeek.Monday)) _dayOfWeeks.Add(DayOfWeek.Monday); }
             else _dayOfWeeks.Remove(DayOfWeek.Monday);
             this.RaiseAndSetIfChanged(ref _onMonday, value);
         }
@@ -522,7 +526,7 @@ public class AddScheduleViewModel : ReactiveModelView
         get => _onTuesday;
         set
         {
-            if (value) _dayOfWeeks.Add(DayOfWeek.Tuesday);
+            if (value) { if (!_dayOfWeeks.Contains(DayOfWeek.Tuesday)) _dayOfWeeks.Add(DayOfWeek.Tuesday); }
             else _dayOfWeeks.Remove(DayOfWeek.Tuesday);
             this.RaiseAndSetIfChanged(ref _onTuesday, value);
         }
@@ -533,7 +537,7 @@ public class AddScheduleViewModel : ReactiveModelView
         get => _onWednesday;
         set
         {
-            if (value) _dayOfWeeks.Add(DayOfWeek.Wednesday);
+            if (value) { if (!_dayOfWeeks.Contains(DayOfWeek.Wednesday)) _dayOfWeeks.Add(DayOfWeek.Wednesday); }
             else _dayOfWeeks.Remove(DayOfWeek.Wednesday);
             this.RaiseAndSetIfChanged(ref _onWednesday, value);
         }
@@ -544,7 +548,7 @@ public class AddScheduleViewModel : ReactiveModelView
         get => _onThursday;
         set
         {
-            if (value) _dayOfWeeks.Add(DayOfWeek.Thursday);
+            if (value) { if (!_dayOfWeeks.Contains(DayOfWeek.Thursday)) _dayOfWeeks.Add(DayOfWeek.Thursday); }
             else _dayOfWeeks.Remove(DayOfWeek.Thursday);
             this.RaiseAndSetIfChanged(ref _onThursday, value);
         }
@@ -555,7 +559,7 @@ public class AddScheduleViewModel : ReactiveModelView
         get => _onFriday;
         set
         {
-            if (value) _dayOfWeeks.Add(DayOfWeek.Friday);
+            if (value) { if (!_dayOfWeeks.Contains(DayOfWeek.Friday)) _dayOfWeeks.Add(DayOfWeek.Friday); }
             else _dayOfWeeks.Remove(DayOfWeek.Friday);
             this.RaiseAndSetIfChanged(ref _onFriday, value);
         }
@@ -566,7 +570,7 @@ public class AddScheduleViewModel : ReactiveModelView
         get => _onSaturday;
         set
         {
-            if (value) _dayOfWeeks.Add(DayOfWeek.Saturday);
+            if (value) { if (!_dayOfWeeks.Contains(DayOfWeek.Saturday)) _dayOfWeeks.Add(DayOfWeek.Saturday); }
             else _dayOfWeeks.Remove(DayOfWeek.Saturday);
             this.RaiseAndSetIfChanged(ref _onSaturday, value);
         }
@@ -577,7 +581,7 @@ public class AddScheduleViewModel : ReactiveModelView
         get => _onSunday;
         set
         {
-            if (value) _dayOfWeeks.Add(DayOfWeek.Sunday);
+            if (value) { if (!_dayOfWeeks.Contains(DayOfWeek.Sunday)) _dayOfWeeks.Add(DayOfWeek.Sunday); }
             else _dayOfWeeks.Remove(DayOfWeek.Sunday);
             this.RaiseAndSetIfChanged(ref _onSunday, value);
         }
