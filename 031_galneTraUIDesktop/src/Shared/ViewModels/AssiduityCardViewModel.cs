@@ -156,12 +156,14 @@ public class AssiduityCardViewModel : ReactiveModelView
                 WpfLogger.Log(exception);
             });
 
-        // This handler only switches to Loading when a run starts. Nothing here sets a different
-        // state when a run finishes successfully.
+        // This handler only switches to Loading when a run starts. A run that finishes
+        // successfully sets the Success state through the command's result.
         Command.IsExecuting.Subscribe(b =>
         {
             if (b) UxState = UxState.Loading;
         });
+
+        Command.Subscribe(_ => UxState = UxState.Success);
 
         // Any change to the person or either date reloads the card. DistinctUntilChanged drops
         // repeats of the same triple. Throttle waits until 500 ms pass with no further change, so
