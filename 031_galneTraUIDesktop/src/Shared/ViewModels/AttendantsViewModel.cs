@@ -54,7 +54,7 @@ public class AttendantsViewModel : ReactiveListView<AssiduityModel, AssiduityCli
                     null => R.Attendance_taking,
                     var f => string.Format(R.ViewModel__0__of__1__on__2_,
                         f.Activity.Name, f.Discipline.Name,
-                        f.RRule.StartOn.ToShortDate())
+                        _eventDate.Date.ToShortDateString())
                 };
             })
             .Select(_ => Unit.Default)
