@@ -31,109 +31,127 @@ public sealed class GroupAttendanceViewModel : ReactiveModelView
     {
         Title = R.GroupAttendanceViewModel_Attendances;
 
-        // The five queries run one after another, and each filter reads the fields when it is
-        // applied. A display property is set as soon as its own query returns.
+        // The five queries run one after another, and each filter reads the values copied from the
+        // fields at the start of a pass; if the fields change during a pass, the queries run again.
+        // A display property is set as soon as its own query returns.
         Command = ReactiveCommand.CreateFromTask(async _ =>
         {
-            var scheduleLoad = await service
-            .GroupScheduleLoad(new Action<QueryFilter>[]
+            Id groupId;
+            DateTime startOn;
+            DateTime endsOn;
+            bool changed;
+
+            do
             {
-                e =>
-                {
-                    e.GroupId = _groupId;
-                },
-                e =>
-                {
-                    e.StartOn = _startOn;
-                },
-                e =>
-                {
-                    e.EndsOn = _endsOn;
-                }
-            });
+                groupId = _groupId;
+                startOn = _startOn;
+                endsOn = _endsOn;
 
-            ScheduleLoad = scheduleLoad.Humanize();
+                var scheduleLoad = await service
+                .GroupScheduleLoad(new Action<QueryFilter>[]
+                {
+                    e =>
+                    {
+                        e.GroupId = groupId;
+                    },
+                    e =>
+                    {
+                        e.StartOn = startOn;
+                    },
+                    e =>
+                    {
+                        e.EndsOn = endsOn;
+                    }
+                });
 
-            var absents = await service
-            .GroupAbsentsCount(new Action<QueryFilter>[]
-            {
-                e =>
-                {
-                    e.GroupId = _groupId;
-                },
-                e =>
-                {
-                    e.StartOn = _startOn;
-                },
-                e =>
-                {
-                    e.EndsOn = _endsOn;
-                }
-            });
+                ScheduleLoad = scheduleLoad.Humanize();
 
-            Absents = absents.ToString(R.X__times);
+                var absents = await service
+                .GroupAbsentsCount(new Action<QueryFilter>[]
+                {
+                    e =>
+                    {
+                        e.GroupId = groupId;
+                    },
+                    e =>
+                    {
+                        e.StartOn = startOn;
+                    },
+                    e =>
+                    {
+                        e.EndsOn = endsOn;
+                    }
+                });
 
-            var rate = await service
-            .GroupAttendanceRate(new Action<QueryFilter>[]
-            {
-                e =>
-                {
-                    e.GroupId = _groupId;
-                },
-                e =>
-                {
-                    e.StartOn = _startOn;
-                },
-                e =>
-                {
-                    e.EndsOn = _endsOn;
-                }
-            });
+                Absents = absents.ToString(R.X__times);
 
-            // F2 keeps two decimals in the current culture, so 93.456 is shown as "93.46 %".
-            AttendanceRate = $"{rate:F2} %";
+                var rate = await service
+                .GroupAttendanceRate(new Action<QueryFilter>[]
+                {
+                    e =>
+                    {
+                        e.GroupId = groupId;
+                    },
+                    e =>
+                    {
+                        e.StartOn = startOn;
+                    },
+                    e =>
+                    {
+                        e.EndsOn = endsOn;
+                    }
+                });
 
-            var xTimes = R.X_times;
+                // F2 keeps two decimals in the current culture, so 93.456 is shown as "93.46 %".
+                AttendanceRate = $"{rate:F2} %";
 
-            var tardiness = await service
-            .GroupTardinessCount(new Action<QueryFilter>[]
-            {
-                e =>
-                {
-                    e.GroupId = _groupId;
-                },
-                e =>
-                {
-                    e.StartOn = _startOn;
-                },
-                e =>
-                {
-                    e.EndsOn = _endsOn;
-                }
-            });
+                var xTimes = R.X_times;
 
-            // The resource string is used as a format pattern with the tardiness count as its
-            // single argument.
-            Tardiness = string.Format(xTimes, tardiness);
+                var tardiness = await service
+                .GroupTardinessCount(new Action<QueryFilter>[]
+                {
+                    e =>
+                    {
+                        e.GroupId = groupId;
+                    },
+                    e =>
+                    {
+                        e.StartOn = startOn;
+                    },
+                    e =>
+                    {
+                        e.EndsOn = endsOn;
+                    }
+                });
 
-            var tardinessRate = await service
-            .GroupTardinessRate(new Action<QueryFilter>[]
-            {
-                e =>
-                {
-                    e.GroupId = _groupId;
-                },
-                e =>
-                {
-                    e.StartOn = _startOn;
-                },
-                e =>
-                {
-                    e.EndsOn = _endsOn;
-                }
-            });
+                // The resource string is used as a format pattern with the tardiness count as its
+                // single argument.
+                Tardiness = string.Format(xTimes, tardiness);
 
-            TardinessRate = $"{tardinessRate:F2} %";
+                var tardinessRate = await service
+                .GroupTardinessRate(new Action<QueryFilter>[]
+                {
+                    e =>
+                    {
+                        e.GroupId = groupId;
+                    },
+                    e =>
+                    {
+                        e.StartOn = startOn;
+                    },
+                    e =>
+                    {
+                        e.EndsOn = endsOn;
+                    }
+                });
+
+                TardinessRate = $"{tardinessRate:F2} %";
+
+                changed = !groupId.Equals(_groupId) || startOn != _startOn || endsOn != _endsOn;
+            }
+            while (changed && _groupId.IsEmpty == false && _startOn != default && _endsOn != default);
+
+            if (changed) return;
 
             // Data is set only after all five queries succeed. A failure part-way leaves the
             // earlier figures set and the remaining ones unchanged.
