@@ -51,7 +51,7 @@ public class MarkingViewModel : ReactiveListView<MarkModel, MarkClient>
             .Throttle(TimeSpan.FromMilliseconds(200), RxSchedulers.MainThreadScheduler)
             .Where(e => !e.IsEmpty)
             .DistinctUntilChanged()
-            .Do(async _ =>
+            .SelectMany(async _ =>
             {
                 // The title and grading system are looked up before the marks command is invoked,
                 // because the command is invoked only after this async lambda returns.
@@ -73,6 +73,7 @@ public class MarkingViewModel : ReactiveListView<MarkModel, MarkClient>
                 }
 
                 GradingSystem = await App.Get<GradingSystemClient>().ByEvent(_eventId).NoThrow();
+                return Unit.Default;
             })
             .Select(_ => Unit.Default)
             .InvokeCommand((ReactiveCommandBase<Unit, MarkModel>)Command);
