@@ -50,6 +50,11 @@ public class OperationViewModel : ReactiveListView<ActionModel, OperationModel, 
                 var (id, _, action) = arg;
                 // The notification is fetched again by id, and a failed fetch yields null.
                 var updatedItem = await Get<NotificationClient>().By(id).NoThrow();
+                if (updatedItem == null)
+                {
+                    return;
+                }
+
                 App.UpdateItem(Items, id, updatedItem, action, existing =>
                 {
                     // The existing instance is updated in place, so bound rows keep their
