@@ -149,6 +149,7 @@ public partial class ScheduleViewModel : ReactiveModelView
 		   // While a refresh runs, Loading shows only if there is nothing to show yet; existing
 		   // days stay visible as Items until the refresh clears them.
 		   if (e && !Days.Any()) { UxState = UxState.Loading; return; }
+		   if (!e && UxState == UxState.Error) return;
 		   if (Days.Any()) { UxState        = UxState.Items; return; }
 		   UxState = UxState.Empty;
 	   });
