@@ -223,6 +223,8 @@ public sealed class StaffDisciplineAttendanceViewModel : ReactiveModelView
                 x => x.EndsOn)
             .Throttle(TimeSpan.FromMilliseconds(500), RxSchedulers.MainThreadScheduler)
             .DistinctUntilChanged()
+            .Select(_ => Command.IsExecuting.Where(isExecuting => !isExecuting).Take(1))
+            .Switch()
             .Select(_ => Unit.Default)
             .InvokeCommand(Command);
     }
