@@ -41,10 +41,11 @@ public class StaffsViewModel : ReactiveListView<StaffModel, StaffModel, StaffCli
     private bool CanQuery(string searchText) => App.Settings.Workspace.Id != default ? true : (UxState = UxState.NoneMatched, false).Item2;
     private void OnStaffsLoaded()
     {
-        _items = Items.ToList();
+        _items = base.Items.ToList();
+        Items = SelectedDepartment?.Value == null ? base.Items : new ObservableCollection<StaffModel>(_items.Where(e => e.JobPosition?.Department == SelectedDepartment.Value));
         // Blank departments are skipped, and a department already listed is not added again, so
         // reloading never duplicates entries. The list is sorted in descending order.
-        foreach (var n in Items.Select(e => e.JobPosition!.Department).Distinct().Where(e => !e.IsEmpty()).OrderDescending().Select(e => new NamedValue<string>(e!, e!)).Where(n => Departments.All(e => e.Value != n.Value))) Departments.Add(n);
+        foreach (var n in _items.Select(e => e.JobPosition!.Department).Distinct().Where(e => !e.IsEmpty()).OrderDescending().Select(e => new NamedValue<string>(e!, e!)).Where(n => Departments.All(e => e.Value != n.Value))) Departments.Add(n);
         OnLoaded?.Invoke(this, EventArgs.Empty);
     }
 }
