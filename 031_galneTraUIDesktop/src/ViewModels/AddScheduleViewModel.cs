@@ -130,8 +130,8 @@ public class AddScheduleViewModel : ReactiveModelView
         var schedule = new ScheduleModel();
 
         // An empty id means a new plan; otherwise the stored schedule is fetched and the callback
-        // replaces the local model. The check commands capture this local variable, so they read
-        // whichever model it holds at the time they run.
+        // replaces the local model and Schedule, then prefills the form. The check commands
+        // capture this local variable, so they read whichever model it holds at the time they run.
         if (!scheduleId.IsEmpty)
         {
             App.Run
@@ -139,6 +139,32 @@ public class AddScheduleViewModel : ReactiveModelView
                 App.GetOrDefault<Sdk.Scheduling.ScheduleClient>().ByIdAsync(scheduleId), result =>
                 {
                     schedule = result;
+                    Schedule = result;
+
+                    // Only a schedule with an id prefills the form: each selection is matched by id in its
+                    // list, stored dates are converted to local time, a missing time becomes midnight because
+                    // only the time of the default DateTime is kept, and the weekday flags come from ByDay,
+                    // which also fills _dayOfWeeks through the flag setters.
+                    if(schedule.Id != default)
+                    {
+                        Course = Courses?.FirstOrDefault(e => e.DisciplineId == schedule.DisciplineId);
+                        Activity = Activities.FirstOrDefault(e => e.Id == schedule.ActivityId);
+                        Room = Rooms.FirstOrDefault(e => e.Id == schedule.RoomId);
+                        Staff = Staffs.FirstOrDefault(e => e.Id == schedule.TeacherId);
+
+                        StartOn = schedule.RRule.StartOn.LocalDateTime();
+                        EndsOn = schedule.RRule.EndsOn.LocalDateTime();
+                        StartAt = schedule.RRule.StartAt ?? default;
+                        EndsAt = schedule.RRule.EndsAt ?? default;
+
+                        OnMonday = schedule.RRule.ByDay.Contains(DayOfWeek.Monday);
+                        OnTuesday = schedule.RRule.ByDay.Contains(DayOfWeek.Tuesday);
+                        OnWednesday = schedule.RRule.ByDay.Contains(DayOfWeek.Wednesday);
+                        OnFriday = schedule.RRule.ByDay.Contains(DayOfWeek.Friday);
+                        OnThursday = schedule.RRule.ByDay.Contains(DayOfWeek.Thursday);
+                        OnSaturday = schedule.RRule.ByDay.Contains(DayOfWeek.Saturday);
+                        OnSunday = schedule.RRule.ByDay.Contains(DayOfWeek.Sunday);
+                    }
                 }
             );
         }
@@ -146,31 +172,6 @@ public class AddScheduleViewModel : ReactiveModelView
         Title = Lang.Plan_a_Schedule;
         Schedule = schedule;
         GroupId = groupId;
-
-        // Only a schedule with an id prefills the form: each selection is matched by id in its
-        // list, stored dates are converted to local time, a missing time becomes midnight because
-        // only the time of the default DateTime is kept, and the weekday flags come from ByDay,
-        // which also fills _dayOfWeeks through the flag setters.
-        if(schedule.Id != default)
-        {
-            Course = Courses?.FirstOrDefault(e => e.DisciplineId == schedule.DisciplineId);
-            Activity = Activities.FirstOrDefault(e => e.Id == schedule.ActivityId);
-            Room = Rooms.FirstOrDefault(e => e.Id == schedule.RoomId);
-            Staff = Staffs.FirstOrDefault(e => e.Id == schedule.TeacherId);
-
-            StartOn = schedule.RRule.StartOn.LocalDateTime();
-            EndsOn = schedule.RRule.EndsOn.LocalDateTime();
-            StartAt = schedule.RRule.StartAt ?? default;
-            EndsAt = schedule.RRule.EndsAt ?? default;
-
-            OnMonday = schedule.RRule.ByDay.Contains(DayOfWeek.Monday);
-            OnTuesday = schedule.RRule.ByDay.Contains(DayOfWeek.Tuesday);
-            OnWednesday = schedule.RRule.ByDay.Contains(DayOfWeek.Wednesday);
-            OnFriday = schedule.RRule.ByDay.Contains(DayOfWeek.Friday);
-            OnThursday = schedule.RRule.ByDay.Contains(DayOfWeek.Thursday);
-            OnSaturday = schedule.RRule.ByDay.Contains(DayOfWeek.Saturday);
-            OnSunday = schedule.RRule.ByDay.Contains(DayOfWeek.Sunday);
-        }
 
         // Asks the server whether the group is free for the course requirement on the ticked
         // weekdays within the chosen dates and times. Each of the four callbacks fills one field
@@ -591,6 +592,7 @@ public class AddScheduleViewModel : ReactiveModelView
             .SubscribeOn(RxApp.TaskpoolScheduler)
             .Where(e => e is { } && e.Id.IsEmpty == false)
             .DistinctUntilChanged()
+            .Do(e => Staffs.Clear())
             .Select(e => Unit.Default)
             .InvokeCommand(StaffsCmd);
 
@@ -599,6 +601,7 @@ public class AddScheduleViewModel : ReactiveModelView
             .SubscribeOn(RxApp.TaskpoolScheduler)
             .Where(e => e is { } && e.Id.IsEmpty == false)
             .DistinctUntilChanged()
+            .Do(e => Rooms.Clear())
             .Select(e => Unit.Default)
             .InvokeCommand(RoomsCmd);
 
@@ -609,11 +612,12 @@ public class AddScheduleViewModel : ReactiveModelView
             {
                 CheckThisDay(StartOn.DayOfWeek);
 
-                if (StartOn >= EndsOn)
+                if (!_isEvaluationsOnly && StartOn >= EndsOn)
                 {
                     EndsOn = StartOn.AddDays(1);
                 }
-            });
+            })
+            .Subscribe();
 
         _ = this.WhenAnyValue(e => e.EndsOn)
             .Throttle(TimeSpan.FromMilliseconds(100), RxApp.MainThreadScheduler)
@@ -622,33 +626,36 @@ public class AddScheduleViewModel : ReactiveModelView
             {
                 CheckThisDay(StartOn.DayOfWeek);
 
-                if (StartOn >= EndsOn)
+                if (!_isEvaluationsOnly && StartOn >= EndsOn)
                 {
                     StartOn = StartOn.AddDays(-1);
                 }
-            });
+            })
+            .Subscribe();
 
         _ = this.WhenAnyValue(e => e.StartAt)
             .Throttle(TimeSpan.FromMilliseconds(100), RxApp.MainThreadScheduler)
             .DistinctUntilChanged()
             .Do(e =>
             {
-                if (StartAt >= EndsAt)
+                if (Course is not null && StartAt >= EndsAt)
                 {
                     EndsAt = StartAt + Course.SessionDuration;
                 }
-            });
+            })
+            .Subscribe();
 
         _ = this.WhenAnyValue(e => e.EndsAt)
             .Throttle(TimeSpan.FromMilliseconds(100), RxApp.MainThreadScheduler)
             .DistinctUntilChanged()
             .Do(e =>
             {
-                if (StartAt >= EndsAt)
+                if (Course is not null && StartAt >= EndsAt)
                 {
                     StartAt = EndsAt - Course.SessionDuration;
                 }
-            });
+            })
+            .Subscribe();
 
         // Startup loads run in order: courses first, then either the evaluation activities or the
         // regular activities, depending on the mode.
@@ -745,7 +752,10 @@ public class AddScheduleViewModel : ReactiveModelView
         {
             if (value)
             {
-                _dayOfWeeks.Add(DayOfWeek.Monday);
+                if (!_dayOfWeeks.Contains(DayOfWeek.Monday))
+                {
+                    _dayOfWeeks.Add(DayOfWeek.Monday);
+                }
             }
             else
             {
@@ -762,7 +772,10 @@ public class AddScheduleViewModel : ReactiveModelView
         {
             if (value)
             {
-                _dayOfWeeks.Add(DayOfWeek.Tuesday);
+                if (!_dayOfWeeks.Contains(DayOfWeek.Tuesday))
+                {
+                    _dayOfWeeks.Add(DayOfWeek.Tuesday);
+                }
             }
             else
             {
@@ -779,7 +792,10 @@ public class AddScheduleViewModel : ReactiveModelView
         {
             if (value)
             {
-                _dayOfWeeks.Add(DayOfWeek.Wednesday);
+                if (!_dayOfWeeks.Contains(DayOfWeek.Wednesday))
+                {
+                    _dayOfWeeks.Add(DayOfWeek.Wednesday);
+                }
             }
             else
             {
@@ -796,7 +812,10 @@ public class AddScheduleViewModel : ReactiveModelView
         {
             if (value)
             {
-                _dayOfWeeks.Add(DayOfWeek.Thursday);
+                if (!_dayOfWeeks.Contains(DayOfWeek.Thursday))
+                {
+                    _dayOfWeeks.Add(DayOfWeek.Thursday);
+                }
             }
             else
             {
@@ -814,7 +833,10 @@ public class AddScheduleViewModel : ReactiveModelView
         {
             if (value)
             {
-                _dayOfWeeks.Add(DayOfWeek.Friday);
+                if (!_dayOfWeeks.Contains(DayOfWeek.Friday))
+                {
+                    _dayOfWeeks.Add(DayOfWeek.Friday);
+                }
             }
             else
             {
@@ -831,7 +853,10 @@ public class AddScheduleViewModel : ReactiveModelView
         {
             if (value)
             {
-                _dayOfWeeks.Add(DayOfWeek.Saturday);
+                if (!_dayOfWeeks.Contains(DayOfWeek.Saturday))
+                {
+                    _dayOfWeeks.Add(DayOfWeek.Saturday);
+                }
             }
             else
             {
@@ -848,7 +873,10 @@ public class AddScheduleViewModel : ReactiveModelView
         {
             if (value)
             {
-                _dayOfWeeks.Add(DayOfWeek.Sunday);
+                if (!_dayOfWeeks.Contains(DayOfWeek.Sunday))
+                {
+                    _dayOfWeeks.Add(DayOfWeek.Sunday);
+                }
             }
             else
             {
