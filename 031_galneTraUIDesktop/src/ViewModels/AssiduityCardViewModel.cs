@@ -141,6 +141,8 @@ public class AssiduityCardViewModel : ReactiveModelView
     DistinctUntilChanged().
     Throttle(TimeSpan.FromMilliseconds(500), RxApp.MainThreadScheduler).
     Select(_ => System.Reactive.Unit.Default).
+    Select(u => Command.IsExecuting.Where(x => !x).Take(1).Select(_ => u)).
+    Switch().
     InvokeCommand(Command);
   }
 
