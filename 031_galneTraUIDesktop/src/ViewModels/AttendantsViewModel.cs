@@ -74,7 +74,7 @@ public class AttendantsViewModel : ReactiveListView<AssiduityModel>
                         Title = string.Format(Lang.ViewModel__0__of__1__on__2_,
                                               @event.Activity.Name,
                                               @event.Discipline.Name,
-                                              @event.RRule.StartOn.ToShortDate());
+                                              _eventDate.Date.ToShortDateString());
                 })
             .Select(_ => Unit.Default)
             .InvokeCommand(Command);
