@@ -97,7 +97,7 @@ public class MarkingViewModel : ReactiveListView<MarkModel>
             return saved;
         }, this.WhenAnyValue(e => e.StudentId).Select(e => e != default));
 
-        SaveCommand.Subscribe(e => { Items[Items.IndexOf(Items.First(f => f.StudentId == StudentId))].Id = e.Id; });
+        SaveCommand.Subscribe(e => { Items[Items.IndexOf(Items.First(f => f.StudentId == e.StudentId))].Id = e.Id; });
         // After a failed save, an item that already had an Id is looked up again on the server; if
         // it is not found, its Id is reset to default. Any error in this handler is swallowed.
         SaveCommand.ThrownExceptions.Subscribe(async _ =>
@@ -125,7 +125,7 @@ public class MarkingViewModel : ReactiveListView<MarkModel>
             .Throttle(TimeSpan.FromMilliseconds(200), RxApp.MainThreadScheduler)
             .Where(e => e != default)
             .DistinctUntilChanged()
-            .Do(async _ =>
+            .SelectMany(async _ =>
             {
                 var schedule = await App.Get<ScheduleClient>().ByIdAsync(_eventId).NoThrow();
                 Title = schedule is null
@@ -135,6 +135,7 @@ public class MarkingViewModel : ReactiveListView<MarkModel>
                         schedule.Discipline.Name, schedule.RRule.StartOn.ToShortDate());
 
                 GradingSystem = await App.Get<GradingSystemClient>().ByEvent(_eventId).NoThrow();
+                return Unit.Default;
             })
             .Select(_ => Unit.Default)
             .InvokeCommand(Command);
