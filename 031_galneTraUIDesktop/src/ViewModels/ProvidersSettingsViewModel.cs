@@ -51,6 +51,8 @@ public class ProvidersSettingsViewModel : ReactiveModelView
                 })
         );
 
+        Command = command;
+
         command.Subscribe(async items =>
         {
             EmailsItems.Clear();
