@@ -323,7 +323,7 @@ public abstract class ReactiveListView<T> : ReactiveModelView<T> where T : class
    /// Execute returns an observable that does nothing until subscribed, so subscribing here is what
    /// starts the run; the subscription is not kept.
    /// </summary>
-   public override void Refresh() => _command.Execute(Unit.Default).Subscribe();
+   public override void Refresh() => _command.Execute(Unit.Default).Subscribe(_ => { }, _ => { });
 }
 
 /// <summary>
@@ -369,8 +369,8 @@ public abstract class ReactiveListView<T, TPrivilege> : ReactiveListView<T> wher
                                                                                                                // entry with the same Id is replaced in place rather
                                                                                                                // than added.
                                                                                                                if (!current.Id.IsEmpty) {
-                                                                                                                  if (Items.Any(e => e.Id == value.Id)) {
-                                                                                                                     Items[Items.IndexOf(Items.First(e => e.Id == value.Id))] = this.MapPrivileges<T>(current);
+                                                                                                                  if (Items.Any(e => e.Id == current.Id)) {
+                                                                                                                     Items[Items.IndexOf(Items.First(e => e.Id == current.Id))] = this.MapPrivileges<T>(current);
                                                                                                                      return;
                                                                                                                   }
                                                                                                                }
