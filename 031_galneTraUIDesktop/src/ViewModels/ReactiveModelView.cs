@@ -110,7 +110,7 @@ namespace galneTra.UI.Desktop.ViewModels
 
         public virtual void Refresh()
         {
-            Command.Execute().SubscribeOn(RxApp.TaskpoolScheduler).ObserveOn(RxApp.MainThreadScheduler).Subscribe();
+            Command.Execute().SubscribeOn(RxApp.TaskpoolScheduler).ObserveOn(RxApp.MainThreadScheduler).Subscribe(_ => { }, _ => { });
         }
 
         /// <summary>
@@ -268,7 +268,7 @@ namespace galneTra.UI.Desktop.ViewModels
         /// </summary>
         public override void Refresh()
         {
-            _itemCommand.Execute().SubscribeOn(RxApp.TaskpoolScheduler).ObserveOn(RxApp.MainThreadScheduler).Subscribe();
+            _itemCommand.Execute().SubscribeOn(RxApp.TaskpoolScheduler).ObserveOn(RxApp.MainThreadScheduler).Subscribe(_ => { }, _ => { });
         }
 
         /// <summary>
