@@ -154,7 +154,7 @@ public class ScheduleViewModel : ReactiveModelView
             ErrorText = exception.Message;
             UxState = UxState.Offline;
 
-            Days = new ObservableCollection<DaySchedule>();
+            Days.Clear();
         });
 
         RefreshDays.IsExecuting.Subscribe(e =>
