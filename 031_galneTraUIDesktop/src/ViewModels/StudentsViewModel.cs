@@ -111,6 +111,7 @@ public sealed class StudentsViewModel : ReactiveListView<StudentModel>
         set
         {
             _showEnrolled = false;
+            this.RaisePropertyChanged(nameof(ShowEnrolled));
             this.RaiseAndSetIfChanged(ref _showCandidates, value);
         }
     }
