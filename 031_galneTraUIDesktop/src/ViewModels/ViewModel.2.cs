@@ -100,7 +100,7 @@ public abstract partial class
         _command.Execute(Unit.Default)
             .SubscribeOn(RxApp.TaskpoolScheduler)
             .ObserveOn(RxApp.MainThreadScheduler)
-            .Subscribe();
+            .Subscribe(_ => { }, _ => { });
     }
 
     /// <summary>
@@ -145,15 +145,18 @@ public abstract partial class
             }
             catch (Exception exception)
             {
-                Items.Clear();
-                UxState = UxState.Error;
-                ErrorText = exception.Message;
+                if (exception is not TimeoutException)
+                {
+                    Items.Clear();
+                    UxState = UxState.Error;
+                    ErrorText = exception.Message;
+                }
                 observer.OnError(exception);
             }
             finally
             {
-                // This runs after success and after failure. A failed load has already cleared
-                // Items, so its Error state is replaced by Empty here.
+                // This runs after success and after failure. A failed load other than a timeout has
+                // already cleared Items, so its Error state is replaced by Empty here.
                 if (Items.Count == 0) UxState = UxState.Empty;
                 observer.OnCompleted();
                 onCompleted?.Invoke();
