@@ -153,9 +153,9 @@ public abstract partial class ViewModel<T> : ReactiveUserControl<ViewModel<T>>, 
         // Execute returns an observable that only runs the command once subscribed. Results also
         // reach the subscription made in the Command setter.
         _command.Execute(Unit.Default)
-            .SubscribeOn(RxApp.TaskpoolScheduler)
+            .SubscribeOn(RxApp.MainThreadScheduler)
             .ObserveOn(RxApp.MainThreadScheduler)
-            .Subscribe();
+            .Subscribe(_ => { }, _ => { });
         }
 
     protected ReactiveCommand<Unit, T> Of(
