@@ -30,8 +30,11 @@ namespace galneTra.UI.Desktop.Views.Accounts
 		
 		
 		public event EventHandler<SearchModel> SelectionChanged;
-		private void OnTextChanged( object sender, EventArgs e ) =>
-			ViewModel.SearchText = _search_box.SearchText;
+		private void OnTextChanged( object sender, EventArgs e )
+		{
+			if ( ViewModel != null )
+				ViewModel.SearchText = _search_box.SearchText;
+		}
 
 		/// <summary>
 		/// Passes the first selected item, or null when the selection is cleared, so listeners must
@@ -43,8 +46,11 @@ namespace galneTra.UI.Desktop.Views.Accounts
 				e: ( (ListBox) sender ).SelectedItems.Cast<SearchModel>().FirstOrDefault()
 			);
 
-		private void OnSearch( object sender, EventArgs e ) =>
-			ViewModel.SearchText = _search_box.SearchText;
+		private void OnSearch( object sender, EventArgs e )
+		{
+			if ( ViewModel != null )
+				ViewModel.SearchText = _search_box.SearchText;
+		}
 
 		/// <summary>
 		/// Each call replaces the view model, dropping earlier results and state.
