@@ -60,8 +60,8 @@ public partial class DocumentsView : IViewFor, IActivatableView, IRefresh
 		get => _isReadOnly;
 		set
 		{
-			// Only the upload button is hidden, and Hidden keeps its layout row; the Delete and
-			// Download buttons in each row stay usable.
+			// Only the upload button is hidden, and Hidden keeps its layout row; the Download
+			// buttons in each row stay usable, and Delete_OnClick ignores clicks while read-only.
 			_add_doc.Visibility = value ? Visibility.Hidden : Visibility.Visible;
 			_isReadOnly = value;
 		}
@@ -108,7 +108,7 @@ public partial class DocumentsView : IViewFor, IActivatableView, IRefresh
 				_doc_list.ItemsSource = new List<FileModel>()
 				{
 					file,
-				}.Union((_doc_list.ItemsSource as List<FileModel>) ?? new List<FileModel>());
+				}.Union((_doc_list.ItemsSource as List<FileModel>) ?? new List<FileModel>()).ToList();
 
 				await App.Get<FileClient>().Upload(e, m => m.WithStudent(StudentId).WithStaff(StaffId));
 
@@ -117,8 +117,9 @@ public partial class DocumentsView : IViewFor, IActivatableView, IRefresh
 		}
 		catch (Exception e)
 		{
-			// Errors are only logged, and the loop stops at the first failing file.
+			// Errors are logged and shown, and the loop stops at the first failing file.
 			Loggy.Log(e);
+			await App.ShowError();
 		}
 		finally
 		{
@@ -159,13 +160,13 @@ public partial class DocumentsView : IViewFor, IActivatableView, IRefresh
 			var fileName = Path.ChangeExtension(Path.Combine(Path.GetDirectoryName(saveFileDialog.FileName) ?? string.Empty,
 					Path.GetFileNameWithoutExtension(saveFileDialog.FileName)),
 				file.Extension.GetDisplay()!.ShortName);
-			using var stream = new FileStream(fileName, FileMode.Create, FileAccess.Write);
-
 			var bytes = await App.Get<FileClient>().Download(file.Id);
 			if (bytes.IsEmpty())
 			{
 				return;
 			}
+
+			using var stream = new FileStream(fileName, FileMode.Create, FileAccess.Write);
 
 			stream.Write(bytes, 0, bytes.Length);
 			stream.Flush();
@@ -192,7 +193,7 @@ public partial class DocumentsView : IViewFor, IActivatableView, IRefresh
 		Tracky.TrackClick(this);
 
 		var file = ((FrameworkElement) ((FrameworkElement) sender).Parent).DataContext as FileModel;
-		if (file == default)
+		if (file == default || _isReadOnly)
 		{
 			return;
 		}
