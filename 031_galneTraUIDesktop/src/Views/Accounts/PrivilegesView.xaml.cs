@@ -105,6 +105,8 @@ public partial class PrivilegesView: IViewFor<PrivilegesViewModel>
 
         bool canRead = item.CanRead;
 
+        bool canWrite = item.CanWrite;
+
         try
         {
             // The area's name must match an EntityKind member name; otherwise Enum.Parse throws,
@@ -118,8 +120,10 @@ public partial class PrivilegesView: IViewFor<PrivilegesViewModel>
         }
         catch (Exception e)
         {
-            // Writes back the CanRead value read when the handler started.
+            // Writes back the CanRead and CanWrite values read when the handler started.
             item.CanRead = canRead;
+
+            item.CanWrite = canWrite;
 
             e.Log();
 
@@ -176,10 +180,12 @@ public partial class PrivilegesView: IViewFor<PrivilegesViewModel>
 
     private void _SpaceTree_OnExpanded(object sender, RoutedEventArgs a)
     {
-        // Collapses every item whose data is not the tree's selected item, leaving at most that
-        // one open. Setting IsExpanded to false raises Collapsed, not Expanded, so this handler
-        // does not call itself again.
-        foreach (TreeViewItem entry in FindVisual.FindVisualChildren<TreeViewItem>((TreeView)sender).Where(entry => !ReferenceEquals(entry.DataContext, ((TreeView)sender).SelectedItem)))
+        // Collapses every item whose data is not the tree's selected item, except the item just
+        // expanded and its parents. Setting IsExpanded to false raises Collapsed, not Expanded,
+        // so this handler does not call itself again.
+        TreeViewItem? expanded = a.OriginalSource as TreeViewItem;
+
+        foreach (TreeViewItem entry in FindVisual.FindVisualChildren<TreeViewItem>((TreeView)sender).Where(entry => !ReferenceEquals(entry.DataContext, ((TreeView)sender).SelectedItem) && (expanded == null || (!ReferenceEquals(entry, expanded) && !entry.IsAncestorOf(expanded)))))
         {
             entry.IsExpanded = false;
         }
