@@ -51,6 +51,9 @@ public partial class EnrollsPerCampaign: ReactiveUserControl<EnrollsPerCampaign>
 
 	public LabelVisual Title { get; set; }
 
+	// Incremented under the series lock by each Refresh; an older Refresh stops adding once it differs.
+	private int _refreshGeneration;
+
 	/// <summary>
 	/// Nothing awaits this async void method, so every exception is caught and logged here.
 	/// </summary>
@@ -59,7 +62,12 @@ public partial class EnrollsPerCampaign: ReactiveUserControl<EnrollsPerCampaign>
 		try
 		{
 			// The clear and each add run under a lock on the same collection instance.
-			lock (_series) _series.Clear();
+			int generation;
+			lock (_series)
+			{
+				generation = ++_refreshGeneration;
+				_series.Clear();
+			}
 
 			await foreach (var sessionEnrollments in App.Get<EnrollmentClient>().ByCampaign(_campaignId))
 			{
@@ -72,6 +80,7 @@ public partial class EnrollsPerCampaign: ReactiveUserControl<EnrollsPerCampaign>
 				{
 					lock (_series)
 					{
+						if (generation != _refreshGeneration) return;
 						// Each grade gets its own single-value series, so it draws as a separately
 						// named and coloured column.
 						_series.Add(new ColumnSeries<KeyValue>
