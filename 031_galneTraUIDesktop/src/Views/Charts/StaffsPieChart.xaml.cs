@@ -50,6 +50,10 @@ public partial class StaffsPieChart : ViewModel<KeyValue, ISeries>, IRefresh
                 .Select( _ => Unit.Default )
                 .InvokeCommand( Command )
                 .DisposeWith( disposables );
+
+            Dispatcher.UnhandledException += OnDispatcherUnhandledException;
+            Disposable.Create( () => Dispatcher.UnhandledException -= OnDispatcherUnhandledException )
+                      .DisposeWith( disposables );
         } );
 
 
@@ -94,16 +98,6 @@ public partial class StaffsPieChart : ViewModel<KeyValue, ISeries>, IRefresh
             .InvokeCommand( Command );
 
 
-        // The dispatcher belongs to the thread that created this control. The handler therefore
-        // catches unhandled exceptions from every element on that thread and marks them handled,
-        // so the app keeps running.
-        Dispatcher.UnhandledException += ( sender, args ) =>
-        {
-            args.Handled = true;
-            Loggy.Log( args.Exception );
-        };
-
-
         Command.ThrownExceptions.Subscribe( static e => Loggy.Log( e ) );
     }
 
@@ -121,4 +115,14 @@ public partial class StaffsPieChart : ViewModel<KeyValue, ISeries>, IRefresh
     /// Subscribe is what starts the reload.
     /// </summary>
     public void Refresh() => Command.Execute().Subscribe();
+
+
+    // The dispatcher belongs to the thread that created this control. The handler therefore
+    // catches unhandled exceptions from every element on that thread and marks them handled,
+    // so the app keeps running.
+    private void OnDispatcherUnhandledException( object sender, DispatcherUnhandledExceptionEventArgs args )
+    {
+        args.Handled = true;
+        Loggy.Log( args.Exception );
+    }
 }
