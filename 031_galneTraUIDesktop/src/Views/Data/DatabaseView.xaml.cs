@@ -84,6 +84,7 @@ namespace galneTra.UI.Desktop.Views.Data
                     catch (Exception e)
                     {
                         _busy_indicator.IsBusy = false;
+                        _button_panel.Visibility = Visibility.Visible;
                         await App.ShowError(e);
                     }
                 });
@@ -107,6 +108,8 @@ namespace galneTra.UI.Desktop.Views.Data
 
                     App.ShowProgress(controller =>
                     {
+                        var seedDone = false;
+                        var messageCount = 0;
                         // Seed returns an observable: each emitted value is shown as a progress
                         // message, an error goes to the second callback and completion goes to the
                         // third. Because the subscription runs on the task pool, the error and
@@ -117,15 +120,19 @@ namespace galneTra.UI.Desktop.Views.Data
                             .SubscribeOn(RxApp.TaskpoolScheduler)
                             .Subscribe(async progress =>
                             {
+                                var current = ++messageCount;
                                 controller.Message = progress;
                                 for (int i = 1; i < 100; i++)
                                 {
+                                    if (seedDone || current != messageCount) return;
                                     controller.Progress = i;
                                     await Task.Delay(1000);
                                 }
+                                if (seedDone || current != messageCount) return;
                                 controller.Message = Lang.Finishing____;
                             }, error =>
                             {
+                                seedDone = true;
                                 // Shows the button panel that was hidden at the start again, and
                                 // sets progress to 100 before closing the progress form and
                                 // showing the error.
@@ -141,6 +148,7 @@ namespace galneTra.UI.Desktop.Views.Data
                             {
                                 // UpdateAccount is awaited first, so it has finished before the
                                 // progress dialog closes and the success alert appears.
+                                seedDone = true;
                                 await App.UpdateAccount();
                                 await Dispatcher.InvokeAsync(() =>
                                 {
