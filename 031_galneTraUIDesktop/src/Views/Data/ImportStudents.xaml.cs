@@ -86,6 +86,7 @@ namespace galneTra.UI.Desktop.Views.Data
       private void Open_File_SelectorOnChanged(object sender, string fileName)
       {
          Tracky.TrackEvent(this, nameof(Open_File_SelectorOnChanged), new ValueTuple<string, string>(nameof(fileName), fileName));
+         _importer?.Dispose();
          _importer = new XlsImporter<StudentModel>(fileName);
          Sheets = _importer.GetSheets().ToObservableCollection();
          // Setting SelectedSheet updates the bound sheet box, whose SelectionChanged handler then
@@ -359,7 +360,7 @@ namespace galneTra.UI.Desktop.Views.Data
             _selectedStartRow = value;
             // Keeps the end row at or after the start row. For example, with an end row of 10,
             // setting the start to 15 moves the end to 15.
-            _selectedEndRow = Math.Max(value, _selectedEndRow);
+            SelectedEndRow = Math.Max(value, _selectedEndRow);
             OnPropertyChanged();
          }
       }
