@@ -223,6 +223,11 @@ namespace galneTra.UI.Desktop.Views.Documents
                     await PrintTuitionReminder(level);
                     return;
                 }
+                if (level.GroupId.IsEmpty())
+                {
+                    await App.ShowError(string.Format(Lang.Student__0__is_not_enrolled_in_any_level_yet_, level.Student?.Account?.FullName));
+                    return;
+                }
                 App.Run(
                     () => App.Get<TrackClient>().ByIdAsync(level.TrackId),
                     () => App.Get<GroupClient>().ByIdAsync(level.GroupId),
@@ -298,7 +303,10 @@ namespace galneTra.UI.Desktop.Views.Documents
                         // The tuple carries seven items here, with the invoice list first,
                         // matching the factory order above.
                         var (plans, track, group, campaign, school, logo, staff) = result;
-                        group.Track = track;
+                        if (group != null)
+                        {
+                            group.Track = track;
+                        }
                         // The staff here is the signed-in user's own record, not the school owner,
                         // and it is attached to every invoice plan before building.
                         foreach (var p in plans)
