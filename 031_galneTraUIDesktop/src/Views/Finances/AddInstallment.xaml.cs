@@ -39,6 +39,7 @@ public partial class AddInstallment : FormBase<AddInstallment>
             {
                 App.CloseForm(this);
                 await App.ShowError(Lang.Select_a_student);
+                return;
             }
             var validator = _amount_validator;
             // A missing balance counts as zero; for example, a balance of 150 sets Max to 150, and
@@ -48,6 +49,7 @@ public partial class AddInstallment : FormBase<AddInstallment>
             {
                 App.CloseForm(this);
                 await App.ShowError(Lang.Fees_already_paid);
+                return;
             }
             var client = (InvoiceItemModel)await App.Get<InvoiceItemClient>().ByIdAsync(invoiceItemId);
             SubTitle = string.Format(Lang.Payment_of__0_, client!.Name);
