@@ -78,6 +78,7 @@ public partial class AddInvoiceItem : FormBase<AddInvoiceItem>
                        {
                            App.CloseForm(this);
                            await App.ShowError(Lang.AddFee_Select_a_bill);
+                           return;
                        }
                        if (campaign == null)
                        {
