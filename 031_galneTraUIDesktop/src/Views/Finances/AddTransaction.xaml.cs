@@ -58,7 +58,7 @@ public partial class AddTransaction : FormBase<AddTransaction>
         if (((ComboBox)e.Source).SelectedValue is not PaymentMethod payMethod) return;
         switch (payMethod)
         {
-            // Each listed method sets both rows to zero height; any other method leaves their
+            // Each listed method sets the heights of both rows; any other method leaves their
             // current heights.
             case PaymentMethod.Cash:
                 _row_1.Height = new GridLength(0);
@@ -66,13 +66,13 @@ public partial class AddTransaction : FormBase<AddTransaction>
                 break;
 
             case PaymentMethod.Bank:
-                _row_1.Height = new GridLength(0);
+                _row_1.Height = GridLength.Auto;
                 _row_2.Height = new GridLength(0);
                 break;
 
             case PaymentMethod.InternationalTransfer:
-                _row_1.Height = new GridLength(0);
-                _row_2.Height = new GridLength(0);
+                _row_1.Height = GridLength.Auto;
+                _row_2.Height = GridLength.Auto;
                 break;
         }
     }
