@@ -107,10 +107,10 @@ namespace galneTra.UI.Desktop.Views.Finances.BankAccounts
                     _toBankAccounts.Add(item);
                 }, () =>
                 {
-                    // The current selection is kept only if its Id appears in the full loaded
-                    // list. Otherwise the constructor argument is used, or the first loaded
-                    // account when that argument is null.
-                    FromBankAccount = !_toBankAccounts.Any(e => e.Id == _fromBankAccount?.Id) ? fromBankAccount ?? _toBankAccounts.FirstOrDefault() : _fromBankAccount;
+                    // The current selection is kept only if its Id appears in its own loaded
+                    // list (the permitted list for the source). Otherwise the constructor argument
+                    // is used, or the first account of that list when that argument is null.
+                    FromBankAccount = !_fromBankAccounts.Any(e => e.Id == _fromBankAccount?.Id) ? fromBankAccount ?? _fromBankAccounts.FirstOrDefault() : _fromBankAccount;
                     ToBankAccount = !_toBankAccounts.Any(e => e.Id == _toBankAccount?.Id) ? toBankAccount ?? _toBankAccounts.FirstOrDefault() : _toBankAccount;
                 }, () =>
                 {
