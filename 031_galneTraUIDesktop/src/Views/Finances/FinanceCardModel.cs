@@ -44,7 +44,7 @@ public sealed class FinanceCardModel : ReactiveModelView<AdvancementModel>
     private Id                                           _campaignId;
     private ObservableCollection<ISeries>                _installsChart;
     private List<string>                                 _installsDates;
-    private ObservableCollection<ISeries>                _pieChart;
+    private ObservableCollection<ISeries>                _pieChart = new();
     private string                                       _totalDue;
     private string                                       _totalPaid;
     private string                                       _totalUnPaid;
@@ -192,7 +192,7 @@ public sealed class FinanceCardModel : ReactiveModelView<AdvancementModel>
                                   // stands apart.
                                   PieChart.Add(new PieSeries<MoneyModel>
                                   {
-                                      Name  = TotalDueString,
+                                      Name  = TotalUnPaidString,
                                       Values    = new[] { model.UnPaid },
                                       Fill      = new SolidColorPaint(SKColors.Red),
                                       InnerRadius  = 5,
@@ -201,7 +201,7 @@ public sealed class FinanceCardModel : ReactiveModelView<AdvancementModel>
                                               {
                                                   point.Coordinate = new((point.Context.Entity.MetaData?.EntityIndex ?? 0), (double)item.Value);
                                               },
-                                      TooltipLabelFormatter = point => string.Format(Lang.Due__0_C2_, point.Model)
+                                      ToolTipLabelFormatter = point => string.Format(Lang.Due__0_C2_, point.Model)
                                   });
                               }
                               catch( Exception e )
