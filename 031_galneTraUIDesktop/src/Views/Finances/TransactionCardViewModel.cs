@@ -2,7 +2,8 @@
  * Shows a finance summary for one bank account over a date range. On construction it loads the
  * school's bank accounts and selects one. Any later change to the account or either date refreshes
  * six money figures and the queued-transfer count. Each figure is fetched by its own command, and
- * each command writes its result into the matching property as its request completes.
+ * each command writes its result into the matching property as its request completes, unless a
+ * newer refresh has started since.
  */
 using System;
 using galneTra.App.Sdk.Finances;
@@ -15,6 +16,7 @@ using galneTra.Platform.ViewModels.Security.Accounts.Forms;
 using galneTra.UI.Desktop.ViewModels;
 using ReactiveUI;
 using static galneTra.App.Sdk.Client;
+using System.Threading;
 using System.Threading.Tasks;
 using System.Reactive;
 using System.Linq;
@@ -39,6 +41,7 @@ public sealed class TransactionCardViewModel : ReactiveListView<BankAccountModel
 	private MoneyModel _periodSalaries;
 	private MoneyModel _periodBalance;
 	private MoneyModel _totalBalance;
+	private int _refreshVersion;
 		
 	/// <summary>
 	/// Default range is the last seven days through the end of today: if today is the 10th, start
@@ -91,65 +94,71 @@ public sealed class TransactionCardViewModel : ReactiveListView<BankAccountModel
 		{
 			ReactiveCommand.Create(async () =>
 			{
+				var version = Volatile.Read(ref _refreshVersion);
 				var stats = await finances.Income(e =>
 				{
 					// The fields are read when the command runs, not when it is built, so each
 					// refresh uses the current account and dates.
 					e.BankAccountId = _bankAccount!.Id;
-					// The end sent is one day past EndsOn: an end of the 10th at 23:59:59.9999999
-					// is sent as the 11th at 23:59:59.9999999.
-					e.StartOn = _startOn; e.EndsOn = _endsOn.AddDays(1);
+					// The end sent is the last tick of EndsOn's day: the default end is sent as it
+					// is, and a picked date (at 00:00) still includes that whole day.
+					e.StartOn = _startOn; e.EndsOn = _endsOn.Date.AddDays(1).AddTicks(-1);
 				});
-				return PeriodIncome = stats;	
+				return IsLatest(version) ? (PeriodIncome = stats) : stats;
 			}),
 			ReactiveCommand.Create(async () =>
 			{
+				var version = Volatile.Read(ref _refreshVersion);
 				var stats = await finances.Expense(e =>
 				{
 					e.BankAccountId = _bankAccount!.Id;	
-					e.StartOn = _startOn; e.EndsOn = _endsOn.AddDays(1);
+					e.StartOn = _startOn; e.EndsOn = _endsOn.Date.AddDays(1).AddTicks(-1);
 				});
-				return PeriodExpenses = stats;
+				return IsLatest(version) ? (PeriodExpenses = stats) : stats;
 			}),
 			
 			ReactiveCommand.Create(async () =>
 			{
+				var version = Volatile.Read(ref _refreshVersion);
 				var stats = await finances.PaidSchoolFee(e =>
 				{
 					e.BankAccountId = _bankAccount!.Id;	
-					e.StartOn = _startOn; e.EndsOn = _endsOn.AddDays(1);
+					e.StartOn = _startOn; e.EndsOn = _endsOn.Date.AddDays(1).AddTicks(-1);
 				});
-				return PeriodSchoolFee = stats;
+				return IsLatest(version) ? (PeriodSchoolFee = stats) : stats;
 			}),
 			
 			ReactiveCommand.Create(async () =>
 			{
+				var version = Volatile.Read(ref _refreshVersion);
 				var stats = await finances.PaidSalaries(e =>
 				{
 					e.BankAccountId = _bankAccount!.Id;	
-					e.StartOn = _startOn; e.EndsOn = _endsOn.AddDays(1);
+					e.StartOn = _startOn; e.EndsOn = _endsOn.Date.AddDays(1).AddTicks(-1);
 				});
-				return PeriodSalaries = stats;
+				return IsLatest(version) ? (PeriodSalaries = stats) : stats;
 			}),
 			
 			ReactiveCommand.Create(async () =>
 			{
+				var version = Volatile.Read(ref _refreshVersion);
 				var stats = await finances.Balance(e =>
 				{
 					e.BankAccountId = _bankAccount!.Id;
-					e.StartOn = _startOn; e.EndsOn = _endsOn.AddDays(1);
+					e.StartOn = _startOn; e.EndsOn = _endsOn.Date.AddDays(1).AddTicks(-1);
 				});
-				return PeriodBalance = stats;
+				return IsLatest(version) ? (PeriodBalance = stats) : stats;
 			}),
 			
 			ReactiveCommand.Create(async () =>
 			{
 				// No dates are set here, unlike the period balance above.
+				var version = Volatile.Read(ref _refreshVersion);
 				var stats = await finances.Balance(e =>
 				{
 					e.BankAccountId = _bankAccount!.Id;	
 				});
-				return TotalBalance = stats;
+				return IsLatest(version) ? (TotalBalance = stats) : stats;
 			}),
 		});
 
@@ -169,9 +178,12 @@ public sealed class TransactionCardViewModel : ReactiveListView<BankAccountModel
 	public override void Refresh()
 	{
 		// Execute returns a cold observable, so Subscribe is what actually starts each command.
+		Interlocked.Increment(ref _refreshVersion);
 		_statisticsCmd.Execute().Subscribe();
 		_queueBankTransferCountCmd.Execute().Subscribe();
 	}
+
+	private bool IsLatest(int version) => version == Volatile.Read(ref _refreshVersion);
 		
 	public int? QueueBankTransferCount
 	{
