@@ -45,6 +45,7 @@ public partial class LoginView : UserControl, IViewFor, IActivatableView
     private bool _statusTextVisible;
 
     private bool _isUpdatingServerStatus;
+    private readonly object _serverStatusLock = new();
     private bool _isServerReachable;
 
     /// <summary>
@@ -222,10 +223,13 @@ public partial class LoginView : UserControl, IViewFor, IActivatableView
         // While one check is running, later calls return at the flag test.
         _ = Task.Run(async () =>
         {
-            if (_isUpdatingServerStatus)
-                return;
+            lock (_serverStatusLock)
+            {
+                if (_isUpdatingServerStatus)
+                    return;
 
-            _isUpdatingServerStatus = true;
+                _isUpdatingServerStatus = true;
+            }
 
             try
             {
