@@ -57,10 +57,10 @@ public partial class PlanView : IRefresh
 
     private void _three_OnExpanded(object sender, RoutedEventArgs a)
     {
-        // Every generated item except the selected one is collapsed. Collapsing raises Collapsed,
+        // Every generated item except the one just expanded is collapsed. Collapsing raises Collapsed,
         // not Expanded, so this handler does not run again for those items.
         foreach (var entry in _main_three.FindVisualChildren<TreeViewItem>()
-                     .Where(entry => entry.DataContext != _main_three?.SelectedItem))
+                     .Where(entry => entry != a.OriginalSource))
         {
             entry.IsExpanded = false;
         }
