@@ -51,7 +51,7 @@ internal partial class SectionsTree : UserControl, IViewFor<ViewModels.SectionsT
         // client from App.Get.
         DataContext = new ViewModels.SectionsTreeViewModel(App.Settings.Account.SchoolId, App.Get<Sdk.Campaigns.SectionClient>());
 
-        this.WhenAnyValue(e => e.ViewModel.UxState).Do(_ => OpenFirstItem());
+        this.WhenAnyValue(e => e.ViewModel.UxState).Do(_ => OpenFirstItem()).Subscribe();
     }
 
     /// <summary>
@@ -59,9 +59,9 @@ internal partial class SectionsTree : UserControl, IViewFor<ViewModels.SectionsT
     /// </summary>
     private void OpenFirstItem()
     {
-        // Searches the visual children of _three for the first TreeViewItem whose DataContext is a
-        // ScheduleEvent. If no such item has been created yet, nothing is expanded.
-        var item = _three.FindVisualChildren<TreeViewItem>().FirstOrDefault(i => i.DataContext is ScheduleEvent);
+        // Searches the visual children of _three for the first TreeViewItem. If no item has been
+        // created yet, nothing is expanded.
+        var item = _three.FindVisualChildren<TreeViewItem>().FirstOrDefault();
         if (item != null)
         {
             item.IsExpanded = true;
