@@ -80,8 +80,8 @@ public partial class AddBulletin : FormBase<AddBulletin>
     private readonly HashSet<Id> _selectedDisciplines = new();
 
     /// <summary>
-    /// Bounds every mark and rank request by its dates; stays null until the first term selection
-    /// event.
+    /// Bounds every mark and rank request by its dates; stays null until the first term is chosen
+    /// or loaded.
     /// </summary>
     private TermModel _term;
     
@@ -195,8 +195,8 @@ public partial class AddBulletin : FormBase<AddBulletin>
                                                   .With(logo);
 
                             // _term is chosen in Terms_OnSelectionChanged; if no selection event
-                            // has fired yet, LoadMarks gets null and only sets the Error state.
-                            await LoadMarks(_term);
+                            // has fired yet, the term ending last is loaded.
+                            await LoadMarks(_term ?? _allTerms.OrderByDescending(e => e.EndsOn).FirstOrDefault());
                         });
             },
             onError: null);
@@ -312,9 +312,9 @@ public partial class AddBulletin : FormBase<AddBulletin>
     }
 
     /// <summary>
-    /// The first call only picks a default term, the one ending last, without loading marks; later
-    /// calls look up the selected id in _allTerms and reload, and an unmatched id sends null to
-    /// LoadMarks, which sets Error.
+    /// The first call picks a default term, the one ending last; every call looks up the selected
+    /// id in _allTerms and reloads, falling back to _term with no selection, and an unmatched id
+    /// sends null to LoadMarks, which sets Error.
     /// </summary>
     private async void Terms_OnSelectionChanged(object sender, EventArgs arg)
     {
@@ -324,8 +324,7 @@ public partial class AddBulletin : FormBase<AddBulletin>
             _term = _allTerms.OrderByDescending(e => e.EndsOn)
                              .FirstOrDefault();
 
-        else
-            await LoadMarks(_allTerms.FirstOrDefault(v => v.Id == (Id) _terms.SelectedValue.ToString()));
+        await LoadMarks(_terms.SelectedValue == null ? _term : _allTerms.FirstOrDefault(v => v.Id == (Id) _terms.SelectedValue.ToString()));
     }
 
     /// <summary>
@@ -433,7 +432,7 @@ public partial class AddBulletin : FormBase<AddBulletin>
             }
 
             // State changes go through the dispatcher because, after the ConfigureAwait(false)
-            // await below, this method and the FilterMarks it calls continue off the UI thread.
+            // await below, this method continues off the UI thread.
             Dispatcher.InvokeAsync(() => _state.UxState = UxState.Loading);
 
             _term = term;
@@ -457,12 +456,18 @@ public partial class AddBulletin : FormBase<AddBulletin>
                               .ToListAsync()
                               .ConfigureAwait(false);
 
-            await FilterMarks();
+            await Dispatcher.InvokeAsync(() => FilterMarks()).Task.Unwrap();
         }
         catch (Exception e)
         {
-            // Failures are only logged, so the state keeps its last value, usually Loading.
+            // Failures are logged and shown with the Error state.
             Loggy.Log(e);
+
+            Dispatcher.InvokeAsync(() =>
+            {
+                _state.TitleText = e.Message;
+                _state.UxState   = UxState.Error;
+            });
         }
     }
 
