@@ -38,7 +38,7 @@ internal partial class DisciplinesTree : IViewFor<DisciplinesTreeViewModel>
             ViewModel = DataContext as DisciplinesTreeViewModel;
             this.WhenAnyValue(e => e.StaffId)
             .Throttle(TimeSpan.FromSeconds(1), RxApp.MainThreadScheduler)
-            .Do(_ => { OpenFirstItem(); });
+            .Subscribe(_ => { OpenFirstItem(); });
         };
     }
     public static readonly DependencyProperty ViewModelProperty =
