@@ -126,7 +126,7 @@ namespace galneTra.UI.Desktop.Views.Pedagogy.Groups
             // The confirmation names the selected student and the group, whose name is fetched
             // again by _groupId.
             var askMessage = Platform.Geo.Standard.Lang.AddEnroll_Are_you_sure_to_enroll_ + " " +
-                           ((Platform.Models.Shared.SearchModel)_student.SelectedItem).Title + " " +
+                           ((Platform.Models.Shared.SearchModel)_student.SelectedItem)?.Title + " " +
                            Platform.Geo.Standard.Lang.AddEnroll__to_ + " " +
                            (await App.Get<GroupClient>()
                            .ByIdAsync(_groupId))!
@@ -138,6 +138,7 @@ namespace galneTra.UI.Desktop.Views.Pedagogy.Groups
                     {
                         // The chosen courses are added to context.Courses only after the user
                         // confirms.
+                        context.Courses.Clear();
                         foreach (var item in _courses)
                         {
                             context.Courses.Add(new() { Id = item });
