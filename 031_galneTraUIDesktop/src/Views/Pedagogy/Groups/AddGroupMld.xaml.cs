@@ -1,7 +1,7 @@
 /*
  * Opens a form for creating or editing a group with a requirement, credits and an optional
  * preceding group. The constructor queues its loading on the dispatcher. Only a new group checks
- * the track and fills the preceding-group and section lists. An existing group is fetched with its
+ * the track; both paths fill the preceding-group and section lists. An existing group is fetched with its
  * fixed choices locked. Executed hands whatever is bound to _form to Save.
  */
 namespace galneTra.UI.Desktop.Views.Pedagogy.Groups;
@@ -69,11 +69,16 @@ public partial class AddGroupMld
 				_previews.IsEnabled    = false;
 				_sections.IsEnabled = false;
 				SubTitle               = Lang.Editing;
+				_previews.ItemsSource = new Dictionary<string, Id>{{Lang.None, Id.Empty}}.Union(await App.Get<GroupClient>().GroupsDictionary(trackId));
+				_sections.ItemsSource = new List<SectionModel>
+				                        {
+					                        new() {Id = Id.Empty, Name = Lang.None}
+				                        }
+				                        .Union(await App.Get<SectionClient>().Query(App.Settings.Account.SchoolId).ToListAsync());
 				_form.DataContext      = await App.Get<GroupClient>().ByIdAsync(id);
 			}
 
-			// The row shows only when the list holds more than the None entry, and the edit path
-			// fills no section list here.
+			// The row shows only when the list holds more than the None entry.
 			if (_sections.Items.Count > 1)
 			{
 				_row_1.Height     = GridLength.Auto;
