@@ -150,11 +150,10 @@ namespace galneTra.UI.Desktop.Views.Pedagogy.Groups
 
         private void _OnExpanded(object sender, RoutedEventArgs _)
         {
-            // Collapses every item whose data isn't the tree's selected item, so at most the
-            // selected plan stays open. An expanded plan that isn't the selected one is collapsed
-            // as well.
+            // Collapses every item other than the one just expanded, so at most that plan stays
+            // open.
             foreach (var treeViewItem in ((TreeView)sender).FindVisualChildren<TreeViewItem>()
-                         .Where(entry => !entry.DataContext.Equals(((TreeView)sender).SelectedItem)))
+                         .Where(entry => !ReferenceEquals(entry, _.OriginalSource)))
             {
                 treeViewItem.IsExpanded = false;
             }
