@@ -131,7 +131,7 @@ public partial class GroupDisciplines : IViewFor<GroupDisciplinesViewModel>, IRe
         
         var menu = (ContextMenu)((MenuItem)sender).Parent;
         // Anything other than a CourseModel behind the anchored element ends the handler silently.
-        if (((ColorZone)menu!.PlacementTarget).DataContext is not CourseModel course) return;
+        if (((FrameworkElement)menu!.PlacementTarget).DataContext is not CourseModel course) return;
         await MessagingHandler.ShowConfirmation(App.Get<CourseClient>().Delete(GroupId, course.DisciplineId), null);
         // The list reloads once the confirmation call completes, whatever its outcome.
         Refresh();
