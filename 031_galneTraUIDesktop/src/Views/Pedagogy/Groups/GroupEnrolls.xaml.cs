@@ -148,6 +148,7 @@ public partial class GroupEnrolls : IViewFor<GroupEnrollViewModel>, IRefresh
 
         // The group is read only to build the export title and subtitle.
         var group = await App.Get<GroupClient>().ByIdAsync(GroupId).NoThrow();
+        if (group == null) return;
         await App.ShowForm(new ExportTo(exporter =>
         {
             exporter.Named(string.Format(Lang.Students_Enrolled_in__0_, group.FullName))
