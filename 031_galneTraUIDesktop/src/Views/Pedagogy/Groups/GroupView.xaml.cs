@@ -55,17 +55,20 @@ namespace galneTra.UI.Desktop.Views.Pedagogy.Groups
                 {
                     try
                     {
-                        _group = await App.Get<GroupClient>().ByIdAsync(_group.Id);
+                        var groupFound = await App.Get<GroupClient>().ByIdAsync(_group.Id);
                         // When the group is not found, the title and year selector stay as they
                         // were.
-                        if (_group == null)
+                        if (groupFound == null)
                             return;
+                        _group = groupFound;
                         var name = _group?.Name;
                         var trackFound = await App.Get<TrackClient>().ByIdAsync(_group?.TrackId);
                         // For example, group "3A" in track "Sciences" gives "3A - Sciences", and a
                         // missing track gives "3A - ".
                         var title = name + " - " + trackFound?.Name;
 
+                        await Dispatcher.InvokeAsync(() =>
+                        {
                         _year_selector.ItemsSource = new ObservableDictionary<object, string>();
 
                         App.Run<Platform.ViewModels.Campaigns.Campaigns.CampaignModel>(
@@ -78,6 +81,7 @@ namespace galneTra.UI.Desktop.Views.Pedagogy.Groups
                                 _year_selector.ItemsSource = _year_selector.ItemsSource;
                                 _title_text.Text = title;
                             });
+                        });
                     }
                     catch (Exception e)
                     {
