@@ -94,10 +94,12 @@ namespace galneTra.UI.Desktop.Views.Pedagogy.Groups
 
         void _OnExpanded(object sender, RoutedEventArgs a)
         {
-            // Collapses every item container whose data is not the selected item, leaving at most
-            // the selected node's container open.
+            // Collapses every item container whose data is not the selected item, leaving open
+            // the just-expanded node, its ancestors and the selected node's container.
+            var expanded = (DependencyObject)a.OriginalSource;
             foreach (var entry in ((TreeView)sender).FindVisualChildren<TreeViewItem>()
-                         .Where(entry => entry.DataContext != ((TreeView)sender)?.SelectedItem))
+                         .Where(entry => entry != expanded && !entry.IsAncestorOf(expanded)
+                                         && entry.DataContext != ((TreeView)sender)?.SelectedItem))
                 entry.IsExpanded = false;
         }
 
