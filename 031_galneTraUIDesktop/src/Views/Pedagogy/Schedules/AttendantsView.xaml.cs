@@ -3,7 +3,7 @@
  * set EventId and EventDate, which are cached and also forwarded to any existing view model. The
  * visibility handler builds the AttendantsViewModel from the cached values and binds its items and
  * state. The Present checkbox and the Late spinner both route their row's AssiduityModel to
- * Update, which cancels any pending save and sends the new one.
+ * Update, which cancels that row's pending save and sends the new one.
  */
 using galneTra.App.Sdk.Evaluations;
 using galneTra.Platform.Standard;
@@ -16,6 +16,7 @@ using galneTra.UI.Desktop.Components;
 using galneTra.UI.Desktop.ViewModels;
 using ReactiveUI;
 using System;
+using System.Collections.Generic;
 using System.Reactive;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
@@ -34,9 +35,9 @@ namespace galneTra.UI.Desktop.Views.Pedagogy.Schedules;
 public partial class AttendantsView : UserControl, IViewFor<AttendantsViewModel>, IRefresh
 {
   /// <summary>
-  /// This source is shared by all rows, so each save cancels the token of the save before it.
+  /// Pending saves are tracked per row in _rowTokens, so a save cancels only the earlier save of its own row.
   /// </summary>
-  private CancellationTokenSource _cancellationToken = new();
+  private readonly Dictionary<AssiduityModel, CancellationTokenSource> _rowTokens = new(ReferenceEqualityComparer.Instance);
   private bool                    _isReady;
   private DateTimeOffset          _eventDate;
   private Id                      _eventId;
@@ -115,33 +116,38 @@ public partial class AttendantsView : UserControl, IViewFor<AttendantsViewModel>
 
   private async void Update(AssiduityModel assiduity)
   {
+    CancellationTokenSource tokenSource = null;
     try
     {
-      // Cancels the previous save. If the source cannot be reset, it is disposed and replaced, so
-      // this save starts with an uncancelled token.
-      if (!_cancellationToken.IsCancellationRequested)
-      {
-        _cancellationToken.Cancel();
-        if (!_cancellationToken.TryReset())
-        {
-          _cancellationToken.Dispose();
-          _cancellationToken = new CancellationTokenSource();
-        }
-      }
+      // Cancels the previous save of this row only; this save starts with its own uncancelled token.
+      if (_rowTokens.TryGetValue(assiduity, out var previous))
+        previous.Cancel();
+      tokenSource = new CancellationTokenSource();
+      _rowTokens[assiduity] = tokenSource;
 
       // Stamps the row with the signed-in staff member's id before saving.
       assiduity.StaffId = App.Settings.Account.StaffId;
 
       await App.Get<AssiduityClient>()
-               .SaveAsync(assiduity, _cancellationToken.Token)
+               .SaveAsync(assiduity, tokenSource.Token)
                .Then(v => {
                  // The returned id is applied only to a row that has none yet, and on the UI
                  // thread because the model is bound. Later edits of the same row then carry that
                  // id.
                  Dispatcher.InvokeAsync(() => assiduity.Id = assiduity.Id.IsEmpty ? v : assiduity.Id);
-               });
+               }, e => throw e); // Then swallows a failure it is given no handler for; this rethrows it to the catches below.
     }
-    catch{}
+    catch (OperationCanceledException) {}
+    catch (Exception ex)
+    {
+      System.Windows.MessageBox.Show(ex.Message);
+    }
+    finally
+    {
+      if (tokenSource != null && _rowTokens.TryGetValue(assiduity, out var current) && current == tokenSource)
+        _rowTokens.Remove(assiduity);
+      tokenSource?.Dispose();
+    }
   }
 
   /*===| ViewModel DP implementation |===*/
