@@ -99,13 +99,13 @@ public partial class ScheduleView : UserControl, IViewFor<ScheduleViewModel>
 		this.TrackClick();
 		// Assigning SelectedDate fires the handler added in For(), which recomputes StartOn and
 		// EndsOn for the new week.
-		_date_picker.SelectedDate = _date_picker.SelectedDate.GetValueOrDefault().AddDays(-7);
+		_date_picker.SelectedDate = (_date_picker.SelectedDate ?? DateTime.Now).AddDays(-7);
 	}
 
 	private void _TOMORROW_BUTTON_OnClick(object sender, RoutedEventArgs a)
 	{
 		this.TrackClick();
-		_date_picker.SelectedDate = _date_picker.SelectedDate.GetValueOrDefault().AddDays(7);
+		_date_picker.SelectedDate = (_date_picker.SelectedDate ?? DateTime.Now).AddDays(7);
 	}
 
 	private void AddEvaluation_OnClick(object sender, RoutedEventArgs a)
