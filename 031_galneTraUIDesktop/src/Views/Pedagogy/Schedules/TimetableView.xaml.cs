@@ -144,7 +144,7 @@ public partial class TimetableView : IViewFor<ScheduleViewModel>, IRefreshable
         // Without a view model these getters return computed week bounds instead of stored values,
         // and both setters ignore assignments; For relies on setting DataContext first for that
         // reason.
-        get => ViewModel?.StartOn ?? DateTime.Today.EndOfWeek().EndOfDay();
+        get => ViewModel?.StartOn ?? DateTime.Today.StartOfWeek();
         set
         {
             if (ViewModel != null)
@@ -156,7 +156,7 @@ public partial class TimetableView : IViewFor<ScheduleViewModel>, IRefreshable
 
     public DateTime EndsOn
     {
-        get => ViewModel?.EndsOn ?? DateTime.Today.StartOfWeek();
+        get => ViewModel?.EndsOn ?? DateTime.Today.EndOfWeek().EndOfDay();
         set
         {
             if (ViewModel != null)
@@ -811,7 +811,14 @@ public partial class TimetableView : IViewFor<ScheduleViewModel>, IRefreshable
             return;
         }
 
-        await Send_Sms(scheduleEvent);
+        try
+        {
+            await Send_Sms(scheduleEvent);
+        }
+        catch (Exception exception)
+        {
+            await App.ShowError(exception, true);
+        }
     }
 
     /// <summary>
@@ -821,7 +828,14 @@ public partial class TimetableView : IViewFor<ScheduleViewModel>, IRefreshable
     {
         Tracky.TrackClick(this);
 
-        await Send_Sms();
+        try
+        {
+            await Send_Sms();
+        }
+        catch (Exception exception)
+        {
+            await App.ShowError(exception, true);
+        }
     }
 
     /// <summary>
@@ -866,7 +880,7 @@ public partial class TimetableView : IViewFor<ScheduleViewModel>, IRefreshable
                     // The single text field holds the SMS body, which is read back positionally
                     // with GetValuesList, so it must stay the only field. Its default text is the
                     // localized template, with placeholders built from Lang names wrapped in
-                    // DoubleOpenBrakets and DoubleClosedBrakets, and the first school in the
+                    // DoubleOpenBrakets and DoubleClosedBrakets, and the current school in the
                     // account as the last argument.
                     Key = "Text",
                     IconVisibility = Visibility.Hidden,
@@ -892,7 +906,7 @@ public partial class TimetableView : IViewFor<ScheduleViewModel>, IRefreshable
                                                                          , DoubleOpenBrakets + Score.ToLower() + DoubleClosedBrakets
                                                                          , DoubleOpenBrakets + Max_Grade.ToLower() + DoubleClosedBrakets
                                                                          , DoubleOpenBrakets + School_Name.ToLower() + DoubleClosedBrakets
-                                                                         , App.Settings.Account.Schools.First().Name)
+                                                                         , App.Settings.Account.Schools.First(v => v.Id == App.Settings.Account.SchoolId).Name)
                 }
             },
         };
@@ -971,9 +985,9 @@ public partial class TimetableView : IViewFor<ScheduleViewModel>, IRefreshable
             DateTime start = _date_picker.SelectedDate.LocalDateTime().DayOfWeek != 0 ? _date_picker.SelectedDate.LocalDateTime().AddDays(0 - ((int)_date_picker.SelectedDate.LocalDateTime().DayOfWeek - 1)) : _date_picker.SelectedDate.LocalDateTime().AddDays(-6);
             StartOn = start;
 
-            // The end is six days after the start, the Sunday of that week, at the same time of
-            // day as the start.
-            DateTime end = StartOn.AddDays(6);
+            // The end is six days after the start, the Sunday of that week, at the end of that
+            // day.
+            DateTime end = StartOn.AddDays(6).EndOfDay();
             EndsOn = end;
         };
 
