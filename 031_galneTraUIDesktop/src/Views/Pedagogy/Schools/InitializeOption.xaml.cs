@@ -54,7 +54,7 @@ public partial class InitializeOption
                          (progress => { Dispatcher.InvokeAsync(() => _status.Text = progress); },
                           error =>
                           {
-                              Debugger.Break();
+                              if (Debugger.IsAttached) Debugger.Break();
                               Dispatcher.InvokeAsync(async () =>
                               {
                                   _row1.Height = new GridLength(0);
@@ -66,7 +66,7 @@ public partial class InitializeOption
                               });
                           }
                          ,
-                          () =>
+                          () => Dispatcher.InvokeAsync(() =>
                           {
                               App.CloseForm(this);
                               
@@ -94,7 +94,7 @@ public partial class InitializeOption
                                                false,
                                                100,
                                                "RootDialog");
-                          });
+                          }));
                      },
                      Lang.CANCEL.ToLower().Titleize(),
                      async () => await App.UpdateAccount());
