@@ -7,6 +7,7 @@
  */
 #region
 
+using System;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using System.Windows;
@@ -46,7 +47,7 @@ public partial class ActivitiesView : UserControl, IViewFor<ActivitiesViewModel>
         };
             
         this.WhenAnyValue(e => e.ViewModel.UxState)
-            .Do(_ =>
+            .Subscribe(_ =>
             {
                 _three.ItemsSource = ViewModel.Items;
             });
