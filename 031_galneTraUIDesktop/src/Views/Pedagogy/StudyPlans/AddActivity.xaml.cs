@@ -49,7 +49,14 @@ public partial class AddActivity : FormBase<AddActivity>
             else
             {
                 SubTitle = Platform.Geo.Standard.Lang.AddActivity_Edit_Activity;
-                _form.DataContext = await App.Get<ActivityClient>().ByIdAsync(id);
+                try
+                {
+                    _form.DataContext = await App.Get<ActivityClient>().ByIdAsync(id);
+                }
+                catch (System.Exception ex)
+                {
+                    MessageBox.Show(ex.Message, Title, MessageBoxButton.OK, MessageBoxImage.Error);
+                }
             }
         });
     }
