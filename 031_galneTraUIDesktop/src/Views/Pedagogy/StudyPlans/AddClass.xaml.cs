@@ -139,12 +139,17 @@ public partial class AddClass : FormBase<AddClass>, IViewFor, IActivatableView
         try
         {
             // The spinner values replace the form's times, and an empty spinner counts as 0. For
-            // example, 6 in the weekly field becomes 6 h per week. The `with` copy leaves the
+            // example, 6 in the weekly field becomes 6 h per week. An hour spinner that still shows
+            // the whole hours of the form's time keeps that time. The `with` copy leaves the
             // DataContext unchanged.
             await App.Get<ClassClient>().AddAsync(context with
             {
-                TotalTime = TimeSpan.FromHours(_total_hours_per_week.Value ?? 0),
-                MaxDaily = TimeSpan.FromHours(_max_hours_per_day.Value ?? 0),
+                TotalTime = _total_hours_per_week.Value == (int)context.TotalTime.TotalHours
+                    ? context.TotalTime
+                    : TimeSpan.FromHours(_total_hours_per_week.Value ?? 0),
+                MaxDaily = _max_hours_per_day.Value == (int)context.MaxDaily.TotalHours
+                    ? context.MaxDaily
+                    : TimeSpan.FromHours(_max_hours_per_day.Value ?? 0),
                 SessionDuration = TimeSpan.FromMinutes( _min_session_duration.Value ?? 0),
                 TimeUnit = Platform.Standard.Models.Definition.Dates.TimeUnit.ByWeek
             });
