@@ -78,7 +78,7 @@ namespace galneTra.UI.Desktop.Views.Pedagogy.StudyPlans
         {
             Tracky.TrackClick(this);
 
-            var context = (Class)DataContext;
+            var context = (Class)_form.DataContext;
             await App.Get<ClassClient>().AddAsync(context);
             // CloseForm receives the added model as the form's result.
             App.CloseForm(this, context);
