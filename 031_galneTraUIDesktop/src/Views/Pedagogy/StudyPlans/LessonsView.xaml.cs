@@ -17,6 +17,7 @@ using galneTra.UI.Desktop.ViewModels;
 using galneTra.Platform.Models.Shared.Enums;
 using galneTra.UI.Desktop.Models.Arguments;
 using galneTra.UI.Desktop.ViewModels.Enums;
+using System;
 using System.Reactive.Linq;
 using ReactiveUI;
 
@@ -33,12 +34,14 @@ namespace galneTra.UI.Desktop.Views.Pedagogy.StudyPlans
                 ViewModel = DataContext as LessonsViewModel;
                 // Runs on every DataContext change, so each new view model gets its own binding
                 // and subscription.
-                this.OneWayBind(ViewModel, e => e.UxState, v => v._state.UxState);
+                _stateBinding?.Dispose();
+                _itemsSubscription?.Dispose();
+                _stateBinding = this.OneWayBind(ViewModel, e => e.UxState, v => v._state.UxState);
                 
                 // WhenAnyValue emits the current UxState at once, so Items is shown immediately.
                 // It is shown again after every state change, picking up a new collection if Items
                 // was replaced.
-                this.WhenAnyValue(e => e.ViewModel!.UxState)
+                _itemsSubscription = this.WhenAnyValue(e => e.ViewModel!.UxState)
                     .Do(_ => 
                     {
                         _three.ItemsSource = ViewModel!.Items;
@@ -46,6 +49,9 @@ namespace galneTra.UI.Desktop.Views.Pedagogy.StudyPlans
                     .Subscribe();
             };
         }
+
+        private IDisposable? _stateBinding;
+        private IDisposable? _itemsSubscription;
 
         public static readonly DependencyProperty ViewModelProperty =
             DependencyProperty.Register(nameof(ViewModel), typeof(LessonsViewModel), typeof(LessonsView));
