@@ -272,7 +272,7 @@ public partial class TracksView : IViewFor<TracksViewModel>, IRefresh
 
         // Example: if the old track sits at index 2, the new model is inserted at index 2, so the
         // card keeps its place; a track not yet in Items is inserted at index 0, the front.
-        await Dispatcher.InvokeAsync(async () =>
+        await await Dispatcher.InvokeAsync(async () =>
         {
             // find the location of the old track
             var o = ViewModel?.Items.FirstOrDefault(e => e.Id == trackId);
@@ -604,7 +604,7 @@ public partial class TracksView : IViewFor<TracksViewModel>, IRefresh
         // tracks.
         if (ViewModel?.Items.Any() ?? false)
         {
-            foreach (var track in ViewModel.Items)
+            foreach (var track in ViewModel.Items.ToList())
             {
                 await LoadGroups(track);
             }
