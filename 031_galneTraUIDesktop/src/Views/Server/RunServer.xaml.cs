@@ -37,7 +37,7 @@ namespace galneTra.UI.Desktop.Views.Server
         {
             // Runs off the UI thread. The result is applied inside Dispatcher.InvokeAsync because
             // WPF controls may only be changed on their own thread.
-            new Task(async () =>
+            Task.Run(async () =>
             {
                 try
                 {
@@ -73,7 +73,7 @@ namespace galneTra.UI.Desktop.Views.Server
                         _ip_panel.Visibility = _loading_panel.Visibility = Visibility.Hidden;
                     });
                 }
-            }).Start();
+            });
         }
 
         private void Open_link_OnRequestNavigate(object sender, RequestNavigateEventArgs e)
