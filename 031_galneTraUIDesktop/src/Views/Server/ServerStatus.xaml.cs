@@ -25,21 +25,32 @@ namespace galneTra.UI.Desktop.Views.Server
 
         private void CheckStatus()
         {
-            new Task(async () =>
+            Task.Run(async () =>
             {
-                var isServerReachable = await NetworkHelper.IsReachable(App.Settings.ServerUri);
+                bool isServerReachable;
                 string lanIp;
                 string internetIp;
 
-                // Addresses are looked up only after a successful reachability check, so an
-                // unreachable server also skips the public address request.
-                if (isServerReachable)
+                try
                 {
-                    lanIp = NetworkHelper.GetLanIp().ToString();
-                    internetIp = await NetworkHelper.GetPublicIp();
+                    isServerReachable = await NetworkHelper.IsReachable(App.Settings.ServerUri);
+
+                    // Addresses are looked up only after a successful reachability check, so an
+                    // unreachable server also skips the public address request.
+                    if (isServerReachable)
+                    {
+                        lanIp = NetworkHelper.GetLanIp().ToString();
+                        internetIp = await NetworkHelper.GetPublicIp();
+                    }
+                    else
+                    {
+                        lanIp = Lang.Server_is_not_reachable;
+                        internetIp = Lang.Server_is_not_reachable;
+                    }
                 }
-                else
+                catch (Exception)
                 {
+                    isServerReachable = false;
                     lanIp = Lang.Server_is_not_reachable;
                     internetIp = Lang.Server_is_not_reachable;
                 }
@@ -62,7 +73,7 @@ namespace galneTra.UI.Desktop.Views.Server
                         _ip_internet.Foreground = Brushes.Red;
                     }
                 });
-            }).Start();
+            });
         }
     }
 }
