@@ -28,7 +28,15 @@ namespace galneTra.UI.Desktop.Views.Settings
             var form = (FeedBack)_grid.DataContext;
             form.AccountId = App.Settings.Account.Id;
 
-            await App.Get<FeedBackClient>().AddAsync(form);
+            try
+            {
+                await App.Get<FeedBackClient>().AddAsync(form);
+            }
+            catch (System.Exception ex)
+            {
+                App.ShowAlert(ex.Message);
+                return;
+            }
 
             // Replacing the DataContext clears the text box through its binding, ready for another
             // message.
