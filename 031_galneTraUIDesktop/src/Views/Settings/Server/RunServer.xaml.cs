@@ -40,7 +40,7 @@ public partial class RunServer
     {
         // The state query starts on the thread pool, and all UI changes go back through
         // Dispatcher.InvokeAsync.
-        new Task
+        Task.Run
         (
             async () =>
             {
@@ -49,7 +49,7 @@ public partial class RunServer
                 //=============== Server State ==============
                 var serverState = await App.GetOrDefault<IHostService>().State();
 
-                await Dispatcher.InvokeAsync
+                await await Dispatcher.InvokeAsync
                 (
                     async () =>
                     {
@@ -99,7 +99,7 @@ public partial class RunServer
                     });
                 }
             }
-        ).Start();
+        );
     }
 
     private void Open_link_OnRequestNavigate(object sender, RequestNavigateEventArgs e)
