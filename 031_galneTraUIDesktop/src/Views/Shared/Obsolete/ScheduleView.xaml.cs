@@ -324,7 +324,14 @@ public partial class ScheduleView : UserControl, IViewFor<ScheduleViewModel>, IR
             return;
         }
 
-        await Send_Sms(scheduleEvent);
+        try
+        {
+            await Send_Sms(scheduleEvent);
+        }
+        catch (Exception e)
+        {
+            await App.ShowError(e, true);
+        }
     }
 
 
@@ -337,7 +344,14 @@ public partial class ScheduleView : UserControl, IViewFor<ScheduleViewModel>, IR
     {
         Tracky.TrackClick(this);
 
-        await Send_Sms();
+        try
+        {
+            await Send_Sms();
+        }
+        catch (Exception ex)
+        {
+            await App.ShowError(ex, true);
+        }
     }
 
     /// <summary>
@@ -402,7 +416,8 @@ public partial class ScheduleView : UserControl, IViewFor<ScheduleViewModel>, IR
                                           $"{Lang.DoubleOpenBrakets}{Lang.Score.ToLower()}{Lang.DoubleClosedBrakets}",
                                           $"{Lang.DoubleOpenBrakets}{Lang.Max_Grade.ToLower()}{Lang.DoubleClosedBrakets}",
                                           $"{Lang.DoubleOpenBrakets}{Lang.School_Name.ToLower()}{Lang.DoubleClosedBrakets}",
-                                          App.Settings.Account.Schools.First().Name)
+                                          (App.Settings.Account.Schools.FirstOrDefault(v => v.Id == ((CreateAccountForm)App.Settings.Account).SchoolId)
+                                           ?? App.Settings.Account.Schools.First()).Name)
                 }
             },
         };
@@ -484,7 +499,7 @@ public partial class ScheduleView : UserControl, IViewFor<ScheduleViewModel>, IR
             StartOn = DateTimeExtensions.LocalDateTime(_date_picker.SelectedDate).DayOfWeek != DayOfWeek.Sunday
                 ? DateTimeExtensions.LocalDateTime(_date_picker.SelectedDate).AddDays(-((int)DateTimeExtensions.LocalDateTime(_date_picker.SelectedDate).DayOfWeek - 1))
                 : DateTimeExtensions.LocalDateTime(_date_picker.SelectedDate).AddDays(-6);
-            EndsOn = StartOn.AddDays(6);
+            EndsOn = StartOn.AddDays(6).EndOfDay();
         };
 
 
