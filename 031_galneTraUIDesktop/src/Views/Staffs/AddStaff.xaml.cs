@@ -78,6 +78,9 @@ public partial class AddStaff
 
                 var staff = await App.Get<StaffClient>().ByIdAsync(id);
 
+                if (staff is null)
+                    return;
+
                 // Schools is cleared on the loaded account before the model becomes the form's
                 // DataContext, so the bound form never holds that list.
                 staff.Account.Schools = null;
