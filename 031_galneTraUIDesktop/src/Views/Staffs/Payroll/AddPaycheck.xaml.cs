@@ -62,6 +62,7 @@ public partial class AddPaycheck : FormBase<AddPaycheck>
 			_pay_date.SelectedDateChanged += async (a, b) =>
 			{
 				item = await App.Get<PaycheckClient>().Preview(staffId, _pay_date.SelectedDate.LocalDateTime());
+				if (item == null) return;
 				// Keeps the name the user already typed across the new preview.
 				item.Name = (_form.DataContext as PaycheckModel)?.Name;
 				_form.DataContext = item;
