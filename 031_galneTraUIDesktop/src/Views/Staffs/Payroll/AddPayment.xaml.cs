@@ -15,9 +15,14 @@ namespace galneTra.UI.Desktop.Views.Staffs.Payroll;
 
 public partial class AddPayment
 {
+	private GridLength _row1Height;
+	private GridLength _row2Height;
+
 	public AddPayment(CreatePaymentForm payment)
 	{
 		InitializeComponent();
+		_row1Height = _row_1.Height;
+		_row2Height = _row_2.Height;
 		Tracky.TrackPageView(this);
 		Title = Lang.Payment;
 		_form.DataContext = payment;
@@ -29,7 +34,7 @@ public partial class AddPayment
 		// Returns before the enum cast, which would throw on a null selection.
 		if (((ComboBox)e.Source).SelectedValue == null) return;
 		// Cash, mobile money and credit card each set both detail rows to zero height; any other
-		// method leaves their height as it is.
+		// method restores the heights the rows had when the form was built.
 		switch ((PaymentMethod)((ComboBox)e.Source).SelectedValue)
 		{
 			case PaymentMethod.CASH:
@@ -43,6 +48,10 @@ public partial class AddPayment
 			case PaymentMethod.CREDIT_CARD:
 				_row_1.Height = new GridLength(0);
 				_row_2.Height = new GridLength(0);
+				break;
+			default:
+				_row_1.Height = _row1Height;
+				_row_2.Height = _row2Height;
 				break;
 		}
 	}
