@@ -142,31 +142,38 @@ public partial class PaychecksView : UserControl, IViewFor<PaychecksViewModel>, 
             return;
         }
 
-        if (!paycheck.IsPaid)
+        try
         {
-            // An unpaid paycheck opens a payment form pre-filled as a cash payment of the full
-            // Total, linked by PaycheckId. The next payment number is fetched from the server
-            // before the form opens.
-            var search = new CreatePaymentForm
+            if (!paycheck.IsPaid)
             {
-                PaycheckId = paycheck.Id,
-                SchoolId = App.Settings.Account.SchoolId,
-                Method = PaymentMethod.Cash,
-                Amount = paycheck.Total,
-                Number = await App.Get<PaymentClient>().NextNumberAsync()
-            };
+                // An unpaid paycheck opens a payment form pre-filled as a cash payment of the full
+                // Total, linked by PaycheckId. The next payment number is fetched from the server
+                // before the form opens.
+                var search = new CreatePaymentForm
+                {
+                    PaycheckId = paycheck.Id,
+                    SchoolId = App.Settings.Account.SchoolId,
+                    Method = PaymentMethod.Cash,
+                    Amount = paycheck.Total,
+                    Number = await App.Get<PaymentClient>().NextNumberAsync()
+                };
 
-            await App.ShowForm(new AddPayment(search), _ =>
+                await App.ShowForm(new AddPayment(search), _ =>
+                {
+                    Refresh();
+                });
+            }
+            else
             {
+                // A paid paycheck has its linked payment deleted by PaymentId; the paycheck itself
+                // remains.
+                await App.Get<PaymentClient>().DeleteByIdAsync(paycheck.PaymentId);
                 Refresh();
-            });
+            }
         }
-        else
+        catch (Exception e)
         {
-            // A paid paycheck has its linked payment deleted by PaymentId; the paycheck itself
-            // remains.
-            await App.Get<PaymentClient>().DeleteByIdAsync(paycheck.PaymentId);
-            Refresh();
+            await App.ShowError(e);
         }
     }
 
