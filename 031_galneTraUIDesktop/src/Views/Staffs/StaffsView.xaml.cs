@@ -91,7 +91,8 @@ public partial class StaffsView : IViewFor<StaffsViewModel>, IRefresh
 
         this.WhenAnyValue(x => x.ViewModel!.UxState)
             .Throttle(TimeSpan.Zero, RxApp.MainThreadScheduler)
-            .Do(_ => _isFirstTime = true);
+            .Do(_ => _isFirstTime = true)
+            .Subscribe();
 
         // The null-forgiving operator depends on the DataContext assignment above having filled
         // ViewModel.
