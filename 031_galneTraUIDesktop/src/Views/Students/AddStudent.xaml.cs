@@ -41,9 +41,21 @@ public partial class AddStudent : FormBase<AddStudent>
                 // new student.
                 var (me, _) = CultureInfo.CurrentUICulture.Get();
 
+                var numberTask = App.Get<StudentClient>().NextNumberAsync();
+                try
+                {
+                    await numberTask;
+                }
+                catch (Exception ex)
+                {
+                    System.Windows.MessageBox.Show(ex.Message, Title);
+                    App.CloseForm(this);
+                    return;
+                }
+
                 _form.DataContext = new CreateStudentForm
                 {
-                    Number = await App.Get<StudentClient>().NextNumberAsync(),
+                    Number = await numberTask,
                     Status = StudentStatus.Active,
                     SchoolId = App.Settings!.Account!.SchoolId,
 
