@@ -38,11 +38,11 @@ public partial class AddStudentByEmail : IViewFor
         SubTitle = Platform.Geo.Standard.Lang.We_will_send_an_email_to_the_student_with_a_link_to_complete_the_registration_process_
                    + Environment.NewLine + Platform.Geo.Standard.Lang.When_the_student_signs_up_using_the_same_email__they_will_be_automatically_added_to_the_school_;
         // Only the grid is bound, so the lookup can swap its context while the subscription below
-        // keeps watching this same instance.
+        // follows FormContext to whichever instance is current.
         _form.DataContext = FormContext;
         
-        FormContext
-            .WhenAnyValue(x => x.Email)
+        this
+            .WhenAnyValue(x => x.FormContext.Email)
             .Throttle(TimeSpan.FromMilliseconds(200), RxApp.TaskpoolScheduler)
             .DistinctUntilChanged()
             .Select(e =>
@@ -80,11 +80,14 @@ public partial class AddStudentByEmail : IViewFor
         {
             // A null result leaves the current context, including any typed values, in place.
             if(item is not null)
-                _form.DataContext = item with
+            {
+                FormContext = item with
                 {
                     Email = FormContext.Email,
                     Number = FormContext.Number
                 };
+                _form.DataContext = FormContext;
+            }
         });
     }
     
