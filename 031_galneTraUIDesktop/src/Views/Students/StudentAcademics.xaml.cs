@@ -45,12 +45,20 @@ namespace galneTra.UI.Desktop.Views.Students
 
         public async void Refresh()
         {
-            await Dispatcher.InvokeAsync(async () =>
+            await await Dispatcher.InvokeAsync(async () =>
             {
                 _state.UxState = UxState.TaskStart;
                 // The whole async sequence is collected into a list before binding, so the overlay
                 // stays at TaskStart until every campaign has arrived.
-                _academics.ItemsSource = await (App.Get<galneTra.App.Sdk.Schools.StudentClient>().Campaigns(_studentId) as IAsyncEnumerable<CampaignModel?>).ToListAsync();
+                try
+                {
+                    _academics.ItemsSource = await (App.Get<galneTra.App.Sdk.Schools.StudentClient>().Campaigns(_studentId) as IAsyncEnumerable<CampaignModel?>).ToListAsync();
+                }
+                catch
+                {
+                    _state.UxState = UxState.OperationInvalid;
+                    throw;
+                }
                 _state.UxState = _academics.HasItems ? UxState.TaskSuccess : UxState.OperationInvalid;
             });
         }
@@ -91,8 +99,9 @@ namespace galneTra.UI.Desktop.Views.Students
             }
             
             // Every TreeViewItem whose DataContext is not the selected object by reference is
-            // collapsed, term items included.
-            foreach (var entry in (sender as TreeView)!.FindVisualChildren<TreeViewItem>().Where(entry => entry.DataContext != (sender as TreeView)?.SelectedItem))
+            // collapsed, term items included, except the item just expanded and its ancestors.
+            foreach (var entry in (sender as TreeView)!.FindVisualChildren<TreeViewItem>().Where(entry => entry.DataContext != (sender as TreeView)?.SelectedItem
+                         && !(e.OriginalSource is DependencyObject source && (ReferenceEquals(entry, source) || entry.IsAncestorOf(source)))))
             {
                 entry.IsExpanded = false;
             }
