@@ -77,6 +77,8 @@ namespace galneTra.UI.Desktop.Views.Students {
                             TotalDue = task.Result.FormattedValue;
                         }))
                     .ContinueWith(task => {
+                        // Rethrows a failed request so the command reports it through ThrownExceptions.
+                        task.GetAwaiter().GetResult();
                         // Clearing first makes a reload replace the slices instead of adding to
                         // them, so a finished load always leaves exactly two slices.
                         PieChart.Clear();
@@ -126,7 +128,11 @@ namespace galneTra.UI.Desktop.Views.Students {
             // Every emitted value is a KeyValuePair of payment date and amount, and this pair type
             // is what the subscriber below reads.
             RefreshCharts = ReactiveCommand.CreateFromObservable(
-                () => paymentClient.ByStudent(_studentId).ToObservable(),
+                () => {
+                    InstallsChart.Clear();
+                    InstallsDates.Clear();
+                    return paymentClient.ByStudent(_studentId).ToObservable();
+                },
                 /* canExecute: */ this.WhenAnyValue(_ => _.StudentId,
                     e => {
                         if (e.IsEmpty == false) return true;
@@ -134,11 +140,13 @@ namespace galneTra.UI.Desktop.Views.Students {
                         return false;
                     }));
 
-            // Runs once per emitted pair: the chart is emptied and given a new column series, and
-            // that series' values collection then receives this pair's amount.
+            // Runs once per emitted pair: the first pair of a load adds the column series, and
+            // that series' values collection then receives each pair's amount.
             RefreshCharts.Subscribe(item => {
-                InstallsChart.Clear();
-                var values = new ObservableCollection<MoneyModel>();
+                var values = InstallsChart.Count == 0
+                    ? new ObservableCollection<MoneyModel>()
+                    : (ObservableCollection<MoneyModel>)((ColumnSeries<MoneyModel>)InstallsChart[0]).Values;
+                if (InstallsChart.Count == 0)
                 InstallsChart.Add(new ColumnSeries<MoneyModel> {
                     Name = Lang.Paid,
                     Fill = new LinearGradientPaint(new[] {
