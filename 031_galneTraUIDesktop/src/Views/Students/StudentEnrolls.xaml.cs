@@ -31,7 +31,7 @@ public partial class StudentEnrolls
 
     internal async Task Refresh(Id studentId)
     {
-        await Dispatcher.InvokeAsync(async () =>
+        await await Dispatcher.InvokeAsync(async () =>
         {
             _state.UxState = UxState.Loading;
             _studentId = studentId;
