@@ -34,11 +34,13 @@ namespace galneTra.UI.Desktop.Views.Students
             this.TrackPageView();
 
             // Tab handlers are attached here rather than in the constructor body; the guard skips
-            // hide events and any showing after the attendance card already has a view model.
+            // hide events and any showing after the first one.
+            var isDockWired = false;
             this._main_dock.IsVisibleChanged += (_, __) =>
             {
-                if (__.NewValue is not true || _attendance_card.ViewModel is not null)
+                if (__.NewValue is not true || isDockWired || _attendance_card.ViewModel is not null)
                     return;
+                isDockWired = true;
                 // Attendance has no loaded flag, so this runs on every visibility change of the
                 // card. The client is supplied only while there is no view model, and the owner is
                 // set each time the card is shown to the user.
@@ -131,12 +133,14 @@ namespace galneTra.UI.Desktop.Views.Students
                     {
                         isAccountingLoaded = true;
                     }
-                    // Unlike the other tabs, both ids are assigned and a change subscription is
-                    // added on every call until the flag is set, whether or not the card is
-                    // visible. A payment change then refreshes the summary card above the list.
+                    // Unlike the other tabs, both ids are assigned on every call until the flag is
+                    // set, whether or not the card is visible; a change subscription is added once,
+                    // when the flag is set. A payment change then refreshes the summary card above
+                    // the list.
                     this._accounting_card.StudentId = student.Id;
                     this._installs.StudentId = student.Id;
-                    this._installs.OnChange += (_, _) => this._accounting_card.Refresh();
+                    if (isAccountingLoaded)
+                        this._installs.OnChange += (_, _) => this._accounting_card.Refresh();
                 };
 
                 var isEnrollsLoaded = false;
