@@ -64,10 +64,17 @@ public partial class AnalyticsScreen
 
         // Marks every dispatcher exception as handled after logging it, so a failing chart does
         // not end the app.
-        Dispatcher.UnhandledException += (_, e) =>
+        Loaded += (_, _) =>
         {
-            e.Handled = true;
-            galneTra.Academics.WPF.Shared.Logging.WpfLogger.Log(e.Exception);
+            Dispatcher.UnhandledException -= OnDispatcherUnhandledException;
+            Dispatcher.UnhandledException += OnDispatcherUnhandledException;
         };
+        Unloaded += (_, _) => Dispatcher.UnhandledException -= OnDispatcherUnhandledException;
+    }
+
+    private void OnDispatcherUnhandledException(object sender, DispatcherUnhandledExceptionEventArgs e)
+    {
+        e.Handled = true;
+        galneTra.Academics.WPF.Shared.Logging.WpfLogger.Log(e.Exception);
     }
 }
