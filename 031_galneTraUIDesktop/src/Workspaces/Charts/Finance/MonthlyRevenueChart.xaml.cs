@@ -53,7 +53,7 @@ namespace galneTra.UI.Desktop.Workspaces.Charts.Finance
                 .Subscribe(_ => Refresh());
         }
 
-        [ObservableProperty] private ObservableCollection<ISeries> _series;
+        [ObservableProperty] private ObservableCollection<ISeries> _series = new();
         /// <summary>
         /// The chart starts Busy until the first settled campaign id arrives.
         /// </summary>
@@ -83,8 +83,7 @@ namespace galneTra.UI.Desktop.Workspaces.Charts.Finance
                     expected.Add((double)total.Total);
                 }
 
-                // Series must already hold a collection before Refresh runs. If it is null, the
-                // lock throws, and the catch below marks the chart Failed.
+                // Series holds its collection from construction, so it is cleared and refilled in place.
                 lock (Series)
                 {
                     Series.Clear();
