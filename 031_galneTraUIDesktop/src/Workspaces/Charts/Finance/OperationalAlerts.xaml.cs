@@ -91,6 +91,7 @@ public partial class OperationalAlerts : UserControl, IRefresh
 
     public OperationalAlerts()
     {
+        Series = new ObservableCollection<ISeries>();
         InitializeComponent();
 
         // CampaignId changes are throttled: only a value that stays unchanged for 500 ms passes,
