@@ -30,11 +30,13 @@ namespace galneTra.UI.Desktop.Workspaces.Charts.Finance
 
             // The server is asked for at most 4 payments and the InvoiceId filter runs afterwards,
             // so the card can show fewer than 4 when some of them have no invoice.
+            // With no campaign picked yet, the payments of every campaign of the book are listed.
             this.From(
                 asyncEnumerable: () => _client.All(
                     false,
                     e => e.AccountBookId = ((galneTra.Platform.ViewModels.Security.OrganizationSpace)
                         App.Settings.Workspace!).AccountBookId,
+                    e => e.CampaignId = CampaignId.IsEmpty ? null : CampaignId,
                     e => e.Take = 4)
                     .Where(e => e.InvoiceId.HasValue),
                 control: this)
