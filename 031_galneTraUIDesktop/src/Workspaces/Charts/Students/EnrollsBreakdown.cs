@@ -90,6 +90,7 @@ public partial class EnrollsBreakdown : UserControl, IRefresh
             this.WhenAnyValue(e => e.CampaignId)
                 .Throttle(TimeSpan.FromMilliseconds(500))
                 .DistinctUntilChanged()
+                .ObserveOn(RxApp.MainThreadScheduler)
                 .Where(e =>
                 {
                     // An empty campaign ID skips loading and shows Success with whatever series
