@@ -54,7 +54,7 @@ public partial class StudyPlanning : Page
             () =>
             {
                 var item = _academics.ItemsSource.FirstOrDefault();
-                if (_lessons is not null && _classes is not null && _attendance is not null)
+                if (item.Key is not null && _lessons is not null && _classes is not null && _attendance is not null)
                 {
                     _lessons.CampaignId = _classes.CampaignId = _attendance.CampaignId = (Id) item.Key;
                 }
