@@ -25,6 +25,7 @@ internal class MaintenanceService : IMaintenanceService
     /// first one.
     /// </summary>
     private static readonly HashSet<(Error Error, Disposable Dispose)> _disposables = new();
+    private static readonly object _lock = new();
     private static readonly Error _dbMigrationError = new()
     {
         Title = Lang.Data_Migration,
@@ -48,11 +49,11 @@ internal class MaintenanceService : IMaintenanceService
     /// <summary>
     /// Null when not busy; otherwise the latest busy error.
     /// </summary>
-    public Error? Error => _errors.FirstOrDefault();
+    public Error? Error { get { lock (_lock) { return _errors.FirstOrDefault(); } } }
     
     public bool IsReadOnly { get; private set; }
 
-    public bool IsBusy => _errors.Any();
+    public bool IsBusy { get { lock (_lock) { return _errors.Any(); } } }
 
     public bool IsStopping => _appLifetime.ApplicationStopping.IsCancellationRequested;
 
@@ -70,7 +71,11 @@ internal class MaintenanceService : IMaintenanceService
     public Task Reset()
     {
         IsReadOnly = false;
-        _errors.Clear();
+        lock (_lock)
+        {
+            _errors.Clear();
+            _disposables.Clear();
+        }
         return Task.CompletedTask;
     }
 
@@ -112,7 +117,7 @@ internal class MaintenanceService : IMaintenanceService
             await _hostLifetime.WaitForStartAsync(token);
 
             var stopWatch = Stopwatch.StartNew();
-            while (IsBusy)
+            while (IsBusy && !token.IsCancellationRequested)
             {
                 _logger.LogInformation(
                     $"{nameof(WaitStartup)}: Waiting for '{Error?.Title ?? "startup"}' since " +
@@ -146,28 +151,34 @@ internal class MaintenanceService : IMaintenanceService
     {
         // Errors are matched by Equals, so an equal error reuses the existing entry instead of
         // stacking a duplicate.
-        var existing = _disposables.FirstOrDefault(e => e.Error.Equals(error));
-        if (existing.Dispose is { })
+        lock (_lock)
         {
-            return existing.Dispose;
-        }
+            var existing = _disposables.FirstOrDefault(e => e.Error.Equals(error));
+            if (existing.Dispose is { })
+            {
+                return existing.Dispose;
+            }
 
-        var disposable = new Disposable(() =>
-        {
-            try
+            var disposable = new Disposable(() =>
             {
-                // Disposing removes the error from both collections. Any failure here is
-                // swallowed, so disposal never throws.
-                _errors.Remove(error);
-                _disposables.RemoveWhere(d => Equals(d.Error, error));
-            }
-            catch
-            {
-            }
-        }, token);
-        _errors.AddFirst(error);
-        _disposables.Add((error, disposable));
-        return disposable;
+                try
+                {
+                    // Disposing removes the error from both collections. Any failure here is
+                    // swallowed, so disposal never throws.
+                    lock (_lock)
+                    {
+                        _errors.Remove(error);
+                        _disposables.RemoveWhere(d => Equals(d.Error, error));
+                    }
+                }
+                catch
+                {
+                }
+            }, token);
+            _errors.AddFirst(error);
+            _disposables.Add((error, disposable));
+            return disposable;
+        }
     }
 
     public async Task<IAsyncDisposable> EnterDataMigration(CancellationToken token)
