@@ -90,12 +90,14 @@ public class ApprovalInterceptor : SaveChangesInterceptor
                 catch (Exception ex)
                 {
                     logger.LogError(ex, ex.Message);
+                    throw;
                 }
             }
         }
         catch (Exception ex)
         {
             logger.LogError(ex, ex.Message);
+            throw;
         }
 
         return result;
