@@ -944,7 +944,7 @@ public partial class AuthzService(AppModuleList _modules, Factory _factory) : Ba
 
     /// <summary>
     /// Requires write on both Organization and Permission before revoking. Each permission is
-    /// regranted as Self, which only removes. Results of those grants are not checked, so one
+    /// regranted as Self to each of its grantees, which only removes. Results of those grants are not checked, so one
     /// failing grant does not stop the reset.
     /// </summary>
     public async Task<IActionResult> Reset(long organizationId, CancellationToken token)
@@ -958,11 +958,13 @@ public partial class AuthzService(AppModuleList _modules, Factory _factory) : Ba
             var allPermissions = await Permissions(resetGrantorMembershipId)
                 .ToListAsync(cancellationToken: token);
             foreach (var p in allPermissions)
+            foreach (var granteeId in await _repository.Value.Db().Set<Membership>()
+                         .Where(e => e.MemberOf.Any(g => g.Id == p.MembershipId)).Select(e => e.Id).ToListAsync(token))
             {
-                // p.Id is passed as the MembershipId of the grant to remove.
+                // Each grantee (a sub-group of the permission's membership) has the grant removed.
                 await Grant(new MembershipContext
                 {
-                    MembershipId = p.Id,
+                    MembershipId = granteeId,
                     GrantorId = resetGrantorMembershipId,
                     EntityKind = p.Entity,
                     EntityId = p.EntityId,
