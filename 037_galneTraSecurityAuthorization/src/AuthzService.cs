@@ -94,13 +94,16 @@ public class AuthzService(Platform.Standard.Constructs.Factory factory, IAccount
 			if (!prv.CanRead)
 				privilege.CanRead = false;
 
-			// No existing row means insert; otherwise only the two flags of the tracked row are
-			// overwritten, leaving its other columns as they were.
+			// No existing row means insert; otherwise the two flags of the tracked row are
+			// overwritten and a deleted or expired row is made live again with the requested expiry.
 			if (entity is null)
 				return await repository.AddAsync(privilege, token);
 
 			entity.CanWrite = privilege.CanWrite;
 			entity.CanRead = privilege.CanRead;
+			entity.DeletedOn = null;
+			if (entity.ExpiresOn <= DateTimeOffset.UtcNow)
+				entity.ExpiresOn = privilege.ExpiresOn;
 			
 			return await repository.UpdateAsync(entity, token);
 		}
@@ -231,7 +234,7 @@ public class AuthzService(Platform.Standard.Constructs.Factory factory, IAccount
 	/// </summary>
 	public async Task<IActionResult> Allow(IEnumerable<Privilege> privileges, CancellationToken token) {
 		try {
-			await privileges.RunAsync(async privilege => { await Allow(privilege, token); }, 100, null, token).Throw();
+			await privileges.RunAsync(async privilege => { if (await Allow(privilege, token) is Error error) throw error; }, 100, null, token).Throw();
 			return Ok();
 		}
 		catch (Exception exception) {
@@ -363,8 +366,10 @@ public class AuthzService(Platform.Standard.Constructs.Factory factory, IAccount
 
 			// Denying one action also denies the other when the staff holds it, mirroring the rule
 			// in AllowRole.
-			if (entityAction == EntityAction.Write && await _userManager.Value.IsInRoleAsync(staffAccount, readRoleName))
-				await DenyRole(staffId, entityKind, EntityAction.Read, token);
+			if (entityAction == EntityAction.Write && await _userManager.Value.IsInRoleAsync(staffAccount, readRoleName)) {
+				repository.Clear();
+				await _userManager.Value.RemoveFromRoleAsync(await repository.Of<Account>(true).FirstAsync(staffAccount.Id, token), readRoleName);
+			}
 			else if (entityAction == EntityAction.Read && await _userManager.Value.IsInRoleAsync(staffAccount, writeRoleName))
 				await DenyRole(staffId, entityKind, EntityAction.Write, token);
 
@@ -389,15 +394,15 @@ public class AuthzService(Platform.Standard.Constructs.Factory factory, IAccount
 	/// Removes every right a staff has on a kind. System kinds lose both roles; otherwise all live
 	/// rows for that staff and kind are deleted.
 	/// </summary>
-	public Task<IActionResult> Deny(long staffId, EntityKind entityKind, CancellationToken token) {
+	public async Task<IActionResult> Deny(long staffId, EntityKind entityKind, CancellationToken token) {
 		var (_, prAttribute) = entityKind.Privilege();
 
 		if (prAttribute?.System ?? false)
-			return DenyRole(staffId, entityKind, EntityAction.Write, token)
+			return await Task.FromResult(await DenyRole(staffId, entityKind, EntityAction.Write, token))
 				.And(DenyRole(staffId, entityKind, EntityAction.Read, token));
 
 		var now = DateTimeOffset.UtcNow;
-		return _repository.Value.DeleteAsync(_repository.Value.Where(e =>
+		return await _repository.Value.DeleteAsync(_repository.Value.Where(e =>
 			e.StaffId == staffId &&
 			e.Entity == entityKind &&
 			e.DeletedOn == null &&
@@ -487,7 +492,7 @@ public class AuthzService(Platform.Standard.Constructs.Factory factory, IAccount
 	public async IAsyncEnumerable<SchoolSpace> Spaces(Account account) {
 		// Gathers the privileges yielded for each of the account's staff records and flattens them
 		// into one sequence.
-		var privileges = (await account.Staffs.RunAsync(staff => Privileges(staff.Id)).Gather()).SelectMany(e => e);
+		var privileges = (await account.Staffs.RunAsync(staff => Privileges(staff.SchoolId).Where(e => e.StaffId == staff.Id)).Gather()).SelectMany(e => e);
 		// Loads each of the account's student records with its school, keeping only those found
 		// and whose school has no DeletedOn.
 		var students =
@@ -500,6 +505,7 @@ public class AuthzService(Platform.Standard.Constructs.Factory factory, IAccount
 		foreach (var school in privileges.Select(e => {
 			         return new {
 				         Id = e.Id,
+				         SchoolId = e.Staff.SchoolId,
 				         StaffId = account.Staffs.First(s => s.SchoolId == e.Staff.SchoolId)
 					         .Id,
 				         StudentId = 0L,
@@ -508,6 +514,7 @@ public class AuthzService(Platform.Standard.Constructs.Factory factory, IAccount
 		         }).Union(students.Where(e => e is not null).Select(e => {
 			         return new {
 				         Id = e!.Id,
+				         SchoolId = e.School.Id,
 				         StaffId = 0L,
 				         StudentId = e.Id,
 				         Space = UxSpace.Student
@@ -518,7 +525,7 @@ public class AuthzService(Platform.Standard.Constructs.Factory factory, IAccount
 				Id = school.Id,
 				Name = school.Space.Humanize(),
 				Space = school.Space,
-				SchoolId = (Indentifier.Id)school.Id,
+				SchoolId = (Indentifier.Id)school.SchoolId,
 				StaffId = (Indentifier.Id)school.StaffId,
 				StudentId = (Indentifier.Id)school.StudentId
 			};
@@ -568,7 +575,9 @@ public class AuthzService(Platform.Standard.Constructs.Factory factory, IAccount
 
 		Privilege? privilege;
 		if (prAttribute.System) {
-			var allow = await HasRole(staffId, entityKind, entityAction, token);
+			var account = await _repository.Value.Of<Account>(true)
+				.FirstAsync(e => e.Staffs.Any(s => s.Id == staffId), token);
+			var allow = await HasRole(account.Id, entityKind, entityAction, token);
 			
 			privilege = new Privilege {
 				StaffId = staffId,
@@ -819,7 +828,7 @@ public class AuthzService(Platform.Standard.Constructs.Factory factory, IAccount
 	}
 
 	/// <summary>
-	/// Requires write on School, then denies write for every listed privilege not owned by the
+	/// Requires write on School, then denies write for every listed staff privilege not owned by the
 	/// current account. Each Deny call runs its own guards and its result isn't returned.
 	/// </summary>
 	public async Task<IActionResult> Reset(long schoolId, CancellationToken token) {
@@ -828,9 +837,8 @@ public class AuthzService(Platform.Standard.Constructs.Factory factory, IAccount
 			await EnsureCanWrite<School>(schoolId, token);
 			var privileges = await Privileges(schoolId).ToListAsync(token);
 
-			// Role-derived entries have no Staff, so they pass this filter and are denied with
-			// Indentifier.Id.Empty as the staff id.
-			foreach (var privilege in privileges.Where(e => e.Staff?.AccountId != accountId))
+			// Role-derived entries have no Staff, so this filter skips them.
+			foreach (var privilege in privileges.Where(e => e.Staff != null && e.Staff.AccountId != accountId))
 				await Deny(privilege.StaffId ?? (long)Indentifier.Id.Empty, privilege.Entity, EntityAction.Write, token);
 
 			return Ok();
