@@ -147,13 +147,13 @@ public class MembershipService(Factory factory) : BaseAPI(factory), IMembershipS
     #region isMember
 
     /// <summary>
-    /// Answers are cached for one minute under the context's hash code, so a grant or revoke can
-    /// take up to a minute to show. Size = 1 is needed when the cache has a size limit. Two
-    /// contexts with the same hash share one entry.
+    /// Answers are cached for one minute under the context itself, so a grant or revoke can
+    /// take up to a minute to show. Size = 1 is needed when the cache has a size limit. Only
+    /// equal contexts share one entry.
     /// </summary>
     public async Task<bool> Has(MembershipContext context, CancellationToken token)
     {
-        string cacheKey = $"{nameof(Has)}:{context.GetHashCode()}";
+        object cacheKey = (nameof(Has), context);
 
         if (_cache.TryGetValue(cacheKey, out bool hasMembership))
             return hasMembership;
@@ -394,13 +394,20 @@ public class MembershipService(Factory factory) : BaseAPI(factory), IMembershipS
     }
 
     /// <summary>
-    /// Calls Create, so checking membership by form inserts a new Membership row on every call and
-    /// may write to the database.
+    /// Calls Create, so checking membership by form inserts a temporary Membership row on every call,
+    /// deleted again after the check, and may write to the database.
     /// </summary>
     public async Task<bool> IsMember(MembershipCreateForm form, CancellationToken token)
     {
         Membership membership = await Create(form, token);
-        return await IsMember(_account.Id, membership.Id, token);
+        try
+        {
+            return await IsMember(_account.Id, membership.Id, token);
+        }
+        finally
+        {
+            _ = await Delete(membership.Id, token);
+        }
     }
 
     public Task<bool> IsSubGroup(long? membershipId, long? subMembershipId, CancellationToken token)
