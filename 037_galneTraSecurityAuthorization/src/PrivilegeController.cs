@@ -168,11 +168,28 @@ public class PrivilegeController : GenericController
         }
     }
 
-    public Task<IActionResult> Delete
+    public async Task<IActionResult> Delete
     (
         Id                staffId,
         EntityKind        entityKind,
         EntityAction      entityAction,
         CancellationToken token
-    ) => _authz.Deny(staffId, entityKind, entityAction, token);
+    ) {
+        var staff = await _repository
+                           .Of<Staff>(enforcePrivacyProtection: true)
+                           .FirstAsync(key: staffId, token: token)
+                       ;
+
+        await _repository
+             .Of<Staff>(enforcePrivacyProtection: true)
+             .FirstAsync(e => e.AccountId == _account.Id 
+                           && e.SchoolId  == staff.SchoolId
+                           , token: token)
+             ;
+
+        if (entityKind.Privilege().Item2?.System != true)
+            await _authz.EnsureCanWrite<Privilege>(staff.SchoolId, token);
+
+        return await _authz.Deny(staffId, entityKind, entityAction, token);
+    }
 }
