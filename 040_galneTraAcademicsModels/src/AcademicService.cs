@@ -112,13 +112,13 @@ public class AcademicService(Factory factory) : BaseAPI<Account, AcademicService
 
     /// <summary>
     /// When an organization has several schools, only the first one returned is used. With no
-    /// school the result is 0, not null, because Id is not nullable.
+    /// school the result is null.
     /// </summary>
     public async Task<long?> GetSchoolId(long? organizationId, CancellationToken token)
     {
         var schoolId = await _repository.Of<Academics.Models.Schools.School>()
             .Where(e => e.OrganizationId == organizationId)
-            .Select(e => e.Id)
+            .Select(e => (long?)e.Id)
             .FirstOrDefaultAsync(token);
         return schoolId;
     }
