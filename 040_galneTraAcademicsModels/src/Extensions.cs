@@ -30,10 +30,9 @@ public static class Extensions
       DateTimeOffset startDate = (queryFilter?.StartOn ?? rRule.StartOn).GetValueOrDefault();
       DateTimeOffset endDate = (queryFilter?.EndsOn ?? rRule.EndsOn).GetValueOrDefault();
 
-      // This tests endDate and not startDate, so only a missing end date moves the start to the
-      // current time. A filter with a start but no end still begins today, and the range then
-      // covers one day.
-      if (endDate == DateTimeOffset.MinValue)
+      // A missing start date moves the start to the current time. A filter with a start but no
+      // end keeps its start, and the range then covers one day.
+      if (startDate == DateTimeOffset.MinValue)
       {
          startDate = DateTimeOffset.UtcNow;
       }
