@@ -112,9 +112,9 @@ public class Discount : RootEntity<Discount>, IHaveName,
         if (other is null) return false;
         if (ReferenceEquals(this, other)) return true;
 
-        // Equality has three tiers: Id when both are persisted, then Number when both have one,
+        // Equality has three tiers: Id when either is persisted, then Number when both have one,
         // then the combination of name, amounts and percent.
-        if (Id > 0 && other.Id > 0)
+        if (Id > 0 || other.Id > 0)
             return Id == other.Id;
 
         // Two unsaved discounts with the same non-blank Number are equal even if their names or
