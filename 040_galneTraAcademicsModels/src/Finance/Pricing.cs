@@ -146,12 +146,11 @@ public class Pricing : RootEntity<Pricing>,
         if (other is null) return false;
         if (ReferenceEquals(this, other)) return true;
 
-        // Once both sides are persisted, Id alone decides equality, even if the field values match
-        // or differ.
-        if (Id > 0 && other.Id > 0)
-            return Id == other.Id;
+        // Once both sides are persisted, different Ids mean the pricings are unequal.
+        if (Id > 0 && other.Id > 0 && Id != other.Id)
+            return false;
 
-        // Before both sides have an Id, two pricings count as equal when inventory, unit,
+        // Otherwise, two pricings count as equal when inventory, unit,
         // duration, amount, name and number all match. Amount is compared with ==, so its result
         // depends on how Money defines that operator.
         if (InventoryId == other.InventoryId &&
