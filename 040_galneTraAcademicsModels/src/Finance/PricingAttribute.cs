@@ -42,14 +42,14 @@ public class PricingAttribute : RootEntity<PricingAttribute>,
 
         if (ReferenceEquals(this, other)) return true;
 
-        // When both attributes are persisted, Id decides equality. When both only share a parent,
+        // When either attribute is persisted, Id decides equality. When both only share a parent,
         // the name must be unique within that pricing.
-        if (Id > 0 && other.Id > 0)
+        if (Id > 0 || other.Id > 0)
             return Id == other.Id;
 
-        // If only one side has a PricingId, it falls through to a name-only comparison. So a new
-        // attribute and an attached one with the same name are equal, yet their hash codes differ.
-        if (PricingId > 0 && other.PricingId > 0)
+        // If only one side has a PricingId, the PricingId values differ and the attributes are not
+        // equal, which keeps equality consistent with the hash codes.
+        if (PricingId > 0 || other.PricingId > 0)
             return PricingId == other.PricingId &&
                 string.Equals(Name, other.Name, StringComparison.Ordinal);
 
