@@ -47,7 +47,7 @@ public class PricingLimit : RootEntity<PricingLimit>, IHaveDescription, IListing
         if (other is null) return false;
         if (ReferenceEquals(this, other)) return true;
 
-        if (Id > 0 && other.Id > 0)
+        if (Id > 0 || other.Id > 0)
             return Id == other.Id;
 
         // Name is an EntityKind, so string.Equals here compares it as an object and not as text;
