@@ -35,10 +35,10 @@ namespace galneTra.Academics.Models.Groups
 
         public override void Configure(EntityTypeBuilder<GradingSystem> builder)
         {
-            builder.Property(e => e.Min).HasDefaultValue(0);
+            builder.Property(e => e.Min).HasDefaultValue(0d);
             // Database defaults give a 0 to 20 scale passing at 10 in steps of 1; they apply only
             // when the column is left out of the insert.
-            builder.Property(e => e.Passing).HasDefaultValue(10d);
+            builder.Property(e => e.Passing).HasDefaultValue(10d).ValueGeneratedNever();
             builder.Property(e => e.Max).HasDefaultValue(20d);
             builder.Property(e => e.Precision).HasDefaultValue(1d);
             builder.Property(e => e.Representation).HasDefaultValue(GradeRepresentation.Numeric);
