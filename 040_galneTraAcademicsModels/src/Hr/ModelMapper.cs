@@ -18,10 +18,9 @@ namespace galneTra.Academics.Models.Hr
                 _ = e.ForMember(e => e.Total, f => f.MapFrom(f => f.Total));
                 _ = e.AfterMap((paycheck, item) =>
                 {
-                    // This first value is overwritten by the next line, so only the later format
-                    // decides the text.
-                    item.Description = item.IsPaid ? string.Format(R.Paid_by__0_C2_, paycheck.Payment?.Amount) : string.Empty;
-                    item.Description = string.Format(R._0__1_From__2_D_, paycheck.Name, Environment.NewLine, paycheck.PayDay.GetValueOrDefault());
+                    // The paid amount comes first and the name and pay day are appended after it.
+                    item.Description = item.IsPaid ? string.Format(R.Paid_by__0_C2_, paycheck.Payment?.Amount) + Environment.NewLine : string.Empty;
+                    item.Description += string.Format(R._0__1_From__2_D_, paycheck.Name, Environment.NewLine, paycheck.PayDay.GetValueOrDefault());
 
                     // The payer lines are added only when the payment exists and has no DeletedOn,
                     // matching the IsPaid rule above.
