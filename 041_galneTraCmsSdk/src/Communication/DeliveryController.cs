@@ -173,6 +173,11 @@ public class DeliveryController : ApiController<Delivery, DeliveryModel, CreateD
                                                 return Error(galneTra.Platform.Geo.Standard.Lang.All_students_and_staff_must_belong_to_the_same_school_);
                                             } 
                                     
+                                            if (!schoolsIds.Any())
+                                            {
+                                                return Error(CmsLang.No_recipient_found);
+                                            }
+
                                             // The caller's account decides which staff record
                                             // signs the delivery.
                                             var accountId = _account.Id;
