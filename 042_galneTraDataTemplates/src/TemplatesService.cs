@@ -68,9 +68,10 @@ public class TemplatesService : BaseAPI<DeliveryItem, TemplatesService>
                         var account = await GetAccount(deliveryItem.AccountId, token);
 
                         // Only an account that has a password and is still unconfirmed gets the
-                        // confirmation mail. Every other account is sent the password-reset mail,
-                        // which lets it set a password.
-                        if (account.PasswordHash is not null && !account.EmailConfirmed)
+                        // confirmation mail. An account with a password that is already confirmed
+                        // gets no mail. An account without a password is sent the password-reset
+                        // mail, which lets it set a password.
+                        if (account.PasswordHash is not null)
                         {
                             if (!account.EmailConfirmed)
                             {
@@ -354,10 +355,9 @@ public class TemplatesService : BaseAPI<DeliveryItem, TemplatesService>
 
         var tokenString = _accounts.GenerateToken(deliveryItem.AccountId, TimeSpan.FromDays(7), token);
 
-        // The interpolated string puts a line break and spaces before "&confirmation" in the path.
-        // Combine then decides how they are encoded.
+        // Both tokens go into the query string of the path that Combine joins to the host.
         var url = referer.Combine($"/verify-email?token={tokenString}" +
-                                  $"\r\n                        &confirmation={Uri.EscapeDataString(await _accounts.GenerateEmailConfirmationTokenAsync(account.Id, token))}");
+                                  $"&confirmation={Uri.EscapeDataString(await _accounts.GenerateEmailConfirmationTokenAsync(account.Id, token))}");
 
         var html = MailBody.CreateBlock()
             .LineBreak()
@@ -383,15 +383,14 @@ public class TemplatesService : BaseAPI<DeliveryItem, TemplatesService>
     }
 
     /// <summary>
-    /// Unlike the other links, this one has no AppLink fallback. When Host is null, url is null and
-    /// the button gets no address.
+    /// Like the other links, this one uses the request host when given, otherwise AppLink.
     /// </summary>
     private async Task<string> ResetPassword(DeliveryItem deliveryItem, CancellationToken token)
     {
         var account = await _repository.Of<Account>(true).FirstAsync(deliveryItem.AccountId.GetValueOrDefault(), token);
 
-        var url = deliveryItem.EmailDetails.Host?.Combine($"/reset-password?token={_accounts.GenerateToken(deliveryItem.AccountId, TimeSpan.FromDays(7), token)}")
-            .ToString();
+        var url = (deliveryItem.EmailDetails.Host ?? _business.AppLink).Combine($"/reset-password?token={_accounts.GenerateToken(deliveryItem.AccountId, TimeSpan.FromDays(7), token)}")
+            ?.ToString();
 
         var html = MailBody.CreateBlock()
             .LineBreak()
@@ -416,15 +415,14 @@ public class TemplatesService : BaseAPI<DeliveryItem, TemplatesService>
     }
 
     /// <summary>
-    /// The login button uses LoginPath as it is, not combined with a host. The link is only
-    /// absolute if LoginPath is stored that way.
+    /// The login button uses LoginPath combined with AppLink, so the link is absolute.
     /// </summary>
     public MailBlockFluent Footer()
     {
         var html = MailBody.CreateBlock()
             .LineBreak()
 
-            .Button(_business.LoginPath, string.Format(Lang.Login_to__0_, _business.Product))
+            .Button(_business.AppLink.Combine(_business.LoginPath)?.AbsoluteUri, string.Format(Lang.Login_to__0_, _business.Product))
 
             .Paragraph(string.Format(Lang.Thanks_you_for_using__0__, _business.Product))
 
