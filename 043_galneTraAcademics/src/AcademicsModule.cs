@@ -236,7 +236,7 @@ namespace galneTra.Academics
 
         return await context.Set<PaymentPlanSubscription>().Where(e => e.Id == entry.Id).Select(e => e.AccountBook.OrganizationId).FirstOrDefaultAsync(token);
       }, async (entry, context, token) =>
-        await context.Set<GroupPaymentPlan>().Where(e => e.PaymentPlanId == entry.Id).Select(e => e.Id).FirstOrDefaultAsync(token))
+        await context.Set<GroupPaymentPlan>().Where(e => e.PaymentPlanId == entry.PaymentPlanId).Select(e => e.Id).FirstOrDefaultAsync(token))
       , null, async (entry, context, token) =>
       {
         // Checks run in order: group, payment plan, the loaded plan's campaign, a campaign query,
