@@ -69,13 +69,16 @@ public class TermController : ApiController<Term, TermModel, TermController>
 
     private async Task<IActionResult> Validate(Term entry, CancellationToken token)
     {
-        // The campaign dates are read before any check runs, so a term whose CampaignId matches no
-        // campaign makes FirstAsync throw instead of returning an error result.
+        // The campaign dates are read before any check runs; a term whose CampaignId matches no
+        // campaign returns an error result.
         var t = await _repository
                     .Of<Campaign>(true)
                     .Where(e => e.Id == entry.CampaignId)
                     .Select(e => new { e.StartOn, e.EndsOn })
-                    .FirstAsync(token);
+                    .FirstOrDefaultAsync(token);
+
+        if (t == null)
+            return Error(R.Academic_campaign_not_found);
 
         if (entry.Name.IsEmpty())
             return Error(Lang.Term_name_should_not_be_empty);
