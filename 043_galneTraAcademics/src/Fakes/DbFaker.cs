@@ -190,7 +190,7 @@ public partial class DbFaker(
 
 		// The default track is created only when no track with that name is found, so repeated
 		// runs do not add duplicates.
-		if (track is null && school is not null)
+		if (track is null && school?.Organization is not null)
 		{
 			var educationSystemId = school.Organization.GradingSystem
 				.EducationSystemId;
@@ -280,16 +280,17 @@ public partial class DbFaker(
 
 			if (students.Count > 0)
 			{
-				// Students are reloaded from the repository so that they carry stored ids. This
-				// returns every stored student, not only the ten made above.
-				students = await _repository
+				// Students are reloaded from the repository so that they carry stored ids. Only
+				// students whose account was created in this run are kept.
+				students = (await _repository
 					.Of<Student>(false)
-					.ToListAsync(token);
+					.ToListAsync(token))
+					.Where(e => accounts.Any(a => a.Id == e.AccountId))
+					.ToList();
 
 				foreach (var student in students)
 				{
-					// First() throws when a stored student's AccountId is not among the accounts
-					// created in this run.
+					// Every student kept above has its account among those created in this run.
 					var studentAccount = accounts
 						.First(e => e.Id == student.AccountId);
 
@@ -344,9 +345,9 @@ public partial class DbFaker(
 
 				await _authz.SetAuthzAsync(staff.Book, token);
 
-				// Staff is added here as well as at line 140, so the same staff object appears
-				// twice in the employees list.
-				employees.Add(staff);
+				// Staff may already be in the list from line 140, so it is added only once.
+				if (!employees.Contains(staff))
+					employees.Add(staff);
 
 				await _repository.CreateBulkAsync(employees, null, token);
 			}
@@ -524,7 +525,7 @@ public partial class DbFaker(
 				await _repository.Of<Discipline>(false).Where(discipline => discipline.OrganizationId == school.Organization.Id).ExecuteDeleteAsync();
 
 				// These disciplines were read before the delete. They are re-attached to the
-				// school's organization and updated, so they survive the delete above.
+				// school's organization and upserted, so they survive the delete above.
 				var schoolDisciplines = unscopedActivityDisciplines
 					.Where(discipline => discipline.OrganizationId == organization.Id)
 					.ToList();
@@ -532,7 +533,7 @@ public partial class DbFaker(
 				foreach (var discipline in schoolDisciplines)
 				{
 					discipline.OrganizationId = school.Organization.Id;
-					_repository.Of<Discipline>(false).Update(discipline);
+					_repository.Of<Discipline>(false).Upsert(discipline);
 				}
 
 				// Disciplines with no organization or from another organization are upserted by id
