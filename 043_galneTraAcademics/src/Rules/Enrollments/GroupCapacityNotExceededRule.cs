@@ -78,7 +78,7 @@ public class GroupCapacityNotExceededRule : DbRule<Enrollment>
         var activeEnrollmentsCount = await _repository
             .Where(e =>
                 e.GroupId == entity.GroupId &&
-                e.Campaign.EndsOn >= utcNow &&
+                (e.Campaign.EndsOn == null || e.Campaign.EndsOn >= utcNow) &&
                 (int)e.Status == 1 &&
                 e.DeletedOn == null)
             .CountAsync(token);
