@@ -69,7 +69,7 @@ public class PreviewGroupCompletedRule(IRepository<Enrollment> repository) : DbR
                     if (!completed)
                         return new Error(string.Format(R.Cannot_enroll_in__0__Must_complete__1__first, student.Name, group.Name, student.Name, $"{(group.Level - 1).Ordinalize(GrammaticalGender.Feminine).Titleize()} {R.Grade}"));
 
-                    return new OkObjectResult(string.Format(R.Completed__0_, group.Name));
+                    return new OkObjectResult(string.Format(R.Completed__0_, $"{(group.Level - 1).Ordinalize(GrammaticalGender.Feminine).Titleize()} {R.Grade}"));
                 }
 
             default:
