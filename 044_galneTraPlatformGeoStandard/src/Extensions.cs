@@ -16,7 +16,7 @@ namespace galneTra.Platform.Geo.Standard
                 return resourceManager.GetString(name, CultureInfo.InvariantCulture);
             }
             // Missing text becomes empty, so formatting returns empty instead of throwing.
-            return string.Format(resourceManager.GetString(name, CultureInfo.InvariantCulture) ?? string.Empty, args);
+            return string.Format(CultureInfo.InvariantCulture, resourceManager.GetString(name, CultureInfo.InvariantCulture) ?? string.Empty, args);
         }
     }
 }
