@@ -38,7 +38,7 @@ namespace galneTra.Security
             services.AddCors(e => e.AddDefaultPolicy(v => v
                 .AllowAnyMethod().AllowAnyHeader()
                 .SetIsOriginAllowed(_ => true)
-                .AllowCredentials()));
+                .DisallowCredentials()));
 
             var protection = services.AddDataProtection().AddKeyManagementOptions((options) =>
             {
