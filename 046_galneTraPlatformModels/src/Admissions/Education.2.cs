@@ -20,7 +20,7 @@ using Microsoft.EntityFrameworkCore.Metadata.Builders;
 
 namespace galneTra.Platform.Models.Admissions
 {
-	public class Education : RootEntity<Education>, IUserEntity<Account>, IApprovable, IDateRange
+	public partial class Education : RootEntity<Education>, IUserEntity<Account>, IApprovable, IDateRange
 	{
 		#region Attributes
 
