@@ -112,9 +112,9 @@ public class RRule : RootEntity<RRule>, ITimeRange<TimeOnly?>,
         // the ones after it are left unchanged.
         try
         {
-            // The separator is the two characters backslash and r, not a carriage return. Input
-            // must contain that literal sequence between lines.
-            var lines = rrule.Split(new[] { "\\r" }, StringSplitOptions.RemoveEmptyEntries);
+            // Lines are separated either by the two characters backslash and r, or by real line
+            // breaks.
+            var lines = rrule.Split(new[] { "\\r", "\r\n", "\n", "\r" }, StringSplitOptions.RemoveEmptyEntries);
             foreach (var line in lines)
             {
                 // A line with no colon has no parts[1]. The resulting exception ends the whole
@@ -155,10 +155,9 @@ public class RRule : RootEntity<RRule>, ITimeRange<TimeOnly?>,
                                     Interval = int.Parse(rruleValue);
                                     break;
                                 case "BYDAY":
-                                    // Day codes are parsed as DayOfWeek names, so only full names
-                                    // such as Monday parse. Short codes like MO cause an exception
-                                    // and parsing stops there.
-                                    ByDay = rruleValue.Split(new[] { "," }, StringSplitOptions.RemoveEmptyEntries).Select(x => (DayOfWeek)Enum.Parse(typeof(DayOfWeek), x)).ToArray();
+                                    // Day codes may be two-letter codes such as MO or full
+                                    // DayOfWeek names such as Monday.
+                                    ByDay = rruleValue.Split(new[] { "," }, StringSplitOptions.RemoveEmptyEntries).Select(ParseDay).ToArray();
                                     break;
                                 case "BYMONTH":
                                     // Month numbers are cast straight to MonthOfYear, so the
@@ -201,6 +200,20 @@ public class RRule : RootEntity<RRule>, ITimeRange<TimeOnly?>,
             }
         }
         catch { }
+    }
+    private static DayOfWeek ParseDay(string x)
+    {
+        return x switch
+        {
+            "MO" => DayOfWeek.Monday,
+            "TU" => DayOfWeek.Tuesday,
+            "WE" => DayOfWeek.Wednesday,
+            "TH" => DayOfWeek.Thursday,
+            "FR" => DayOfWeek.Friday,
+            "SA" => DayOfWeek.Saturday,
+            "SU" => DayOfWeek.Sunday,
+            _ => (DayOfWeek)Enum.Parse(typeof(DayOfWeek), x)
+        };
     }
     /// <summary>
     /// ToString always returns an empty string, so it does not rebuild the rule text.
