@@ -14,6 +14,7 @@ using Microsoft.EntityFrameworkCore.ChangeTracking;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
+using System.Linq;
 
 namespace galneTra.Platform.Models.Communication;
 /// <summary>
@@ -130,7 +131,10 @@ public class Operation : RootEntity<Operation>, IOperation, IEntityAction<Entity
         // Tags is stored as one column through ListConverter. The value comparer lets changes
         // inside the list be detected, not just replacing the list.
         builder.Property(e => e.Tags).HasConversion(ValueConverters.ListConverter,
-            ValueComparer.CreateDefault(typeof(List<string>), false));
+            new ValueComparer<List<string>>(
+                (a, b) => a == null ? b == null : b != null && a.SequenceEqual(b),
+                v => v == null ? 0 : v.Aggregate(0, (h, s) => HashCode.Combine(h, s == null ? 0 : s.GetHashCode())),
+                v => v == null ? null : v.ToList()));
         builder.Navigation(e => e.Error).AutoInclude();
         builder.Navigation(e => e.Cost).AutoInclude();
         builder.Navigation(e => e.Payment).AutoInclude();
