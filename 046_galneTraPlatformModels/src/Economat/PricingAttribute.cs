@@ -35,6 +35,8 @@ public class PricingAttribute : RootEntity<PricingAttribute>, IListingOrder, IHa
         return true;
     }
 
+    // Equality may match on base identity alone or on the fields alone, so only a per-type
+    // hash stays consistent with it.
     public override int GetHashCode()
-        => HashCode.Combine(base.GetHashCode(), PricingId, Name, Description, ListingOrder, Value);
+        => typeof(PricingAttribute).GetHashCode();
 }
