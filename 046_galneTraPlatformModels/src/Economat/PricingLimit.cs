@@ -22,10 +22,10 @@ public class PricingLimit : RootEntity<PricingLimit>, IHaveDescription, IListing
 
     public override bool Equals(PricingLimit other)
     {
-        // Once the base check fails, two limits with the same PricingId and Name are equal.
+        // Apart from the reference check, two limits with the same PricingId and Name are equal.
         // Description, ListingOrder and Value are ignored, so limits that differ only in Value
         // compare equal.
-        if(base.Equals(other)) return true;
+        if(ReferenceEquals(this, other)) return true;
 
         if(PricingId != other?.PricingId) return false;
         if(Name != other?.Name) return false;
@@ -35,5 +35,5 @@ public class PricingLimit : RootEntity<PricingLimit>, IHaveDescription, IListing
 
 
     public override int GetHashCode()
-        => HashCode.Combine(base.GetHashCode(), PricingId, Name);
+        => HashCode.Combine(PricingId, Name);
 }
