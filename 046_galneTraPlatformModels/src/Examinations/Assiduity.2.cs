@@ -14,7 +14,7 @@ using Microsoft.EntityFrameworkCore.Metadata.Builders;
 
 namespace galneTra.Platform.Models.Examinations
 {
-	public class Assiduity : RootEntity<Assiduity>, IUserEntity<Account>
+	public partial class Assiduity : RootEntity<Assiduity>, IUserEntity<Account>
 	{
 		#region Attributes
 
