@@ -272,18 +272,25 @@ namespace galneTra.UI.Desktop.Shared.Extensions.ReleaseUpdates
 			CancellationToken token)
 		{
 			// An async lambda becomes async void, so the thread ends at its first await and the
-			// loop continues on pool threads. Exceptions from UpdateAsync escape unobserved.
+			// loop continues on pool threads. Cancellation from UpdateAsync is caught in the loop.
 			_thread = new Thread(async () =>
 			{
 				// Waits 5 minutes after start before the first check. Cancellation during this
-				// wait throws inside the async void lambda.
-				await
-					Task
-						.Delay(
-							TimeSpan
-								.FromMinutes(
-									5),
-							token);
+				// wait ends the watch.
+				try
+				{
+					await
+						Task
+							.Delay(
+								TimeSpan
+									.FromMinutes(
+										5),
+								token);
+				}
+				catch (OperationCanceledException)
+				{
+					return;
+				}
 
 				while (!token.IsCancellationRequested)
 				{
@@ -295,6 +302,9 @@ namespace galneTra.UI.Desktop.Shared.Extensions.ReleaseUpdates
 						{
 							Restart();
 						}
+					}
+					catch (OperationCanceledException)
+					{
 					}
 					finally
 					{
