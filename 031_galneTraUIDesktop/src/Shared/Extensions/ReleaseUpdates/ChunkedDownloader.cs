@@ -57,6 +57,8 @@ public class ChunkedDownloader : IFileDownloader, IDisposable
 
         public HttpClient HttpClient { get; } = httpClient;
 
+        public IDictionary<string, string> Headers { get; init; }
+
         /// <summary>
         /// The temp folder is keyed by the target file name without extension, so a retry for the
         /// same target reuses earlier chunks and two targets with the same name share one folder.
@@ -88,35 +90,24 @@ public class ChunkedDownloader : IFileDownloader, IDisposable
 
         TaskExecutionContext<int> runContext = null;
 
-        if (headers is not null)
-        {
-            foreach (var header in headers)
-            {
-                // These headers are set on the shared client, so they also apply to every later
-                // request from this instance.
-                if (header.Key.Equals("Authorization", StringComparison.OrdinalIgnoreCase))
-                    _httpClient.DefaultRequestHeaders.Authorization = AuthenticationHeaderValue.Parse(header.Value);
-                else if (header.Key.Equals("Accept", StringComparison.OrdinalIgnoreCase))
-                    _httpClient.DefaultRequestHeaders.Accept.Add(MediaTypeWithQualityHeaderValue.Parse(header.Value));
-                else
-                    _httpClient.DefaultRequestHeaders.TryAddWithoutValidation(header.Key, header.Value);
-            }
-        }
-
+        // The headers go on this call's requests only, so they do not carry over to later
+        // requests from this instance.
         var context = new FileDownloadContext(new Uri(url),
                                               new Uri(targetFile),
-                                              _httpClient);
+                                              _httpClient) { Headers = headers };
 
         try
         {
             // The whole-download timeout is linked with the caller's token, so either one stops
             // every chunk and the merge.
-            using var cts = CancellationTokenSource.CreateLinkedTokenSource(cancellationToken, new CancellationTokenSource(TimeSpan.FromSeconds(FileDownloadContext.DownloadTimeout))
-                                                                                                    .Token);
+            using var timeoutCts = new CancellationTokenSource(TimeSpan.FromSeconds(FileDownloadContext.DownloadTimeout));
+            using var cts = CancellationTokenSource.CreateLinkedTokenSource(cancellationToken, timeoutCts.Token);
             var token = cts.Token;
 
             //NOTE: First validate if the file exists and get the file size
-            using var sizeResponse = await _httpClient.SendAsync(new HttpRequestMessage(HttpMethod.Head, url), token)
+            using var sizeRequest = new HttpRequestMessage(HttpMethod.Head, url);
+            ApplyHeaders(sizeRequest.Headers, headers);
+            using var sizeResponse = await _httpClient.SendAsync(sizeRequest, token)
                                                       .ConfigureAwait(false);
             sizeResponse.EnsureSuccessStatusCode();
 
@@ -130,6 +121,7 @@ public class ChunkedDownloader : IFileDownloader, IDisposable
             context = context.WithFileSize(fileSize);
 
             var lastProgress = 0;
+            var progressLock = new Lock();
 
             // Chunks run in parallel and finish out of order, so progress follows the chunk number
             // and is not a count of finished chunks.
@@ -150,12 +142,13 @@ public class ChunkedDownloader : IFileDownloader, IDisposable
                                              // Only rising values are reported, so a low chunk
                                              // number that finishes late never moves progress
                                              // backwards.
-                                             if (currentProgress > lastProgress)
-                                             {
-                                                 progress(currentProgress);
+                                             lock (progressLock)
+                                                 if (currentProgress > lastProgress)
+                                                 {
+                                                     progress(currentProgress);
 
-                                                 lastProgress = currentProgress;
-                                             }
+                                                     lastProgress = currentProgress;
+                                                 }
                                          })
                                          .WithTimeout(TimeSpan.FromSeconds(FileDownloadContext.ChunkDownloadTimeout), 3)
                                          .WithMaxThreadCount(FileDownloadContext.MaxThreadCount)
@@ -223,6 +216,7 @@ public class ChunkedDownloader : IFileDownloader, IDisposable
                 return;
 
             var request = new HttpRequestMessage(HttpMethod.Get, context.FileUrl);
+            ApplyHeaders(request.Headers, context.Headers);
 
             // Chunk numbers are 1-based, so chunk 1 covers bytes 0..511999 and chunk 2 starts at
             // 512000.
@@ -236,6 +230,11 @@ public class ChunkedDownloader : IFileDownloader, IDisposable
             using var response = await context.HttpClient.SendAsync(request, cancellationToken)
                                                           .ConfigureAwait(false);
             response.EnsureSuccessStatusCode();
+
+            // A server that ignores the range answers with the whole file, which must not be
+            // merged as one chunk of many.
+            if (response.StatusCode != System.Net.HttpStatusCode.PartialContent && context.ChunkCount > 1)
+                throw new InvalidOperationException($"Range request not answered with partial content: chunk {chunkNumber} of {Path.GetFileName(context.FileUrl.AbsoluteUri)}");
 
             //NOTE: Read the chunk into memory first
             await using var chunkStream = new MemoryStream(checked((int)(end - start + 1)));
@@ -286,21 +285,14 @@ public class ChunkedDownloader : IFileDownloader, IDisposable
                              .ConfigureAwait(false);
         }
 
-        if (headers is not null)
-        {
-            foreach (var header in headers)
-                if (header.Key.Equals("Authorization", StringComparison.OrdinalIgnoreCase))
-                    _httpClient.DefaultRequestHeaders.Authorization = AuthenticationHeaderValue.Parse(header.Value);
-                else if (header.Key.Equals("Accept", StringComparison.OrdinalIgnoreCase))
-                    _httpClient.DefaultRequestHeaders.Accept.Add(MediaTypeWithQualityHeaderValue.Parse(header.Value));
-                else
-                    _httpClient.DefaultRequestHeaders.TryAddWithoutValidation(header.Key, header.Value);
-        }
+        using var request = new HttpRequestMessage(HttpMethod.Get, url);
+        ApplyHeaders(request.Headers, headers);
 
-        using var response = await _httpClient.GetAsync(url);
+        using var cts = new CancellationTokenSource(TimeSpan.FromSeconds(timeoutSeconds));
+        using var response = await _httpClient.SendAsync(request, cts.Token);
         response.EnsureSuccessStatusCode();
 
-        return await response.Content.ReadAsByteArrayAsync();
+        return await response.Content.ReadAsByteArrayAsync(cts.Token);
     }
 
     public async Task<string> DownloadString(string url, IDictionary<string, string> headers = null, double timeoutSeconds = 600)
@@ -313,23 +305,28 @@ public class ChunkedDownloader : IFileDownloader, IDisposable
                              .ConfigureAwait(false);
         }
 
-        if (headers is not null)
-        {
-            foreach (var header in headers)
-            {
-                if (header.Key.Equals("Authorization", StringComparison.OrdinalIgnoreCase))
-                    _httpClient.DefaultRequestHeaders.Authorization = AuthenticationHeaderValue.Parse(header.Value);
-                else if (header.Key.Equals("Accept", StringComparison.OrdinalIgnoreCase))
-                    _httpClient.DefaultRequestHeaders.Accept.Add(MediaTypeWithQualityHeaderValue.Parse(header.Value));
-                else
-                    _httpClient.DefaultRequestHeaders.TryAddWithoutValidation(header.Key, header.Value);
-            }
-        }
+        using var request = new HttpRequestMessage(HttpMethod.Get, url);
+        ApplyHeaders(request.Headers, headers);
 
-        using var response = await _httpClient.GetAsync(url);
+        using var cts = new CancellationTokenSource(TimeSpan.FromSeconds(timeoutSeconds));
+        using var response = await _httpClient.SendAsync(request, cts.Token);
         response.EnsureSuccessStatusCode();
 
-        return await response.Content.ReadAsStringAsync();
+        return await response.Content.ReadAsStringAsync(cts.Token);
+    }
+
+    static void ApplyHeaders(HttpRequestHeaders target, IDictionary<string, string> headers)
+    {
+        if (headers is null)
+            return;
+
+        foreach (var header in headers)
+            if (header.Key.Equals("Authorization", StringComparison.OrdinalIgnoreCase))
+                target.Authorization = AuthenticationHeaderValue.Parse(header.Value);
+            else if (header.Key.Equals("Accept", StringComparison.OrdinalIgnoreCase))
+                target.Accept.Add(MediaTypeWithQualityHeaderValue.Parse(header.Value));
+            else
+                target.TryAddWithoutValidation(header.Key, header.Value);
     }
 
     static bool IsFileScheme(string url) => url.StartsWith("file://", StringComparison.OrdinalIgnoreCase) || url.StartsWith("file:", StringComparison.OrdinalIgnoreCase);
