@@ -72,7 +72,7 @@ public abstract class ViewModel<T> : ReactiveUserControl<ViewModel<T>>, IRefresh
                .SubscribeOn(RxSchedulers.MainThreadScheduler)
                .ObserveOn(RxSchedulers.MainThreadScheduler)
                .Finally(() => _subscribes.Remove(run))
-               .Subscribe();
+               .Subscribe(_ => { }, _ => { });
     }
 
     #endregion
