@@ -63,12 +63,15 @@ public abstract class ViewModel<T, TModel> :
         if (_command is null)
             return;
 
-        _command
+        // Each run keeps its subscription in _subscribes until it ends or Command is replaced.
+        var run = new SingleAssignmentDisposable();
+        _subscribes.Add(run);
+        run.Disposable = _command
             .Execute(Unit.Default)
             .SubscribeOn(RxSchedulers.MainThreadScheduler)
             .ObserveOn(RxSchedulers.MainThreadScheduler)
-            .Subscribe()
-            .DisposeWith(_subscribes);
+            .Finally(() => _subscribes.Remove(run))
+            .Subscribe(_ => { }, _ => { });
     }
 
     public ObservableCollection<TModel> Items { get; set; } = [];
@@ -126,7 +129,8 @@ public abstract class ViewModel<T, TModel> :
         }
         catch (Exception exception)
         {
-            Items.Clear();
+            if (exception is not TimeoutException)
+                Items.Clear();
             UxState = UxState.Error;
             ErrorText = exception.Message;
             // The error also goes to ThrownExceptions, so HandleError clears the list and logs it
