@@ -98,7 +98,7 @@ public abstract partial class
     public virtual void Refresh()
     {
         _command.Execute(Unit.Default)
-            .SubscribeOn(RxApp.TaskpoolScheduler)
+            .SubscribeOn(RxApp.MainThreadScheduler)
             .ObserveOn(RxApp.MainThreadScheduler)
             .Subscribe(_ => { }, _ => { });
     }
