@@ -194,7 +194,8 @@ public abstract partial class ViewModel<T> : ReactiveUserControl<ViewModel<T>>, 
                 }
             catch (Exception exception)
                 {
-                Items.Clear();
+                if (exception is not TimeoutException)
+                    Items.Clear();
                 UxState = UxState.Failed;
                 ErrorText = exception.Message;
                 observer.OnError(exception);
@@ -246,7 +247,8 @@ public abstract partial class ViewModel<T> : ReactiveUserControl<ViewModel<T>>, 
                 }
             catch (Exception exception)
                 {
-                Items.Clear();
+                if (exception is not TimeoutException)
+                    Items.Clear();
                 UxState = UxState.Failed;
                 ErrorText = exception.Message;
                 observer.OnError(exception);
