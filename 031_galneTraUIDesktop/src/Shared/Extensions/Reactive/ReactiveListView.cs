@@ -183,7 +183,7 @@ public abstract class ReactiveListView<T, TClient>: ReactiveModelView<T> where T
 
                     await App.Run(() => UxState = UxState.Result);
                 }
-                catch (OperationCanceledException)
+                catch (OperationCanceledException) when (ct.IsCancellationRequested)
                 {
                 }
                 catch (Exception exception)
@@ -192,7 +192,10 @@ public abstract class ReactiveListView<T, TClient>: ReactiveModelView<T> where T
 
                     App.Run(() =>
                     {
-                        Items.Clear();
+                        if (exception is not TimeoutException)
+                        {
+                            Items.Clear();
+                        }
 
                         UxState = UxState.Exception;
                         ErrorText = exception.Message;
@@ -228,7 +231,18 @@ public abstract class ReactiveListView<T, TClient>: ReactiveModelView<T> where T
 
     public override void Refresh()
     {
-        Command.Execute().Subscribe(_ => { }, _ => { }).DisposeWith(_subscribes);
+        // The run's subscription is removed from _subscribes when it ends.
+        IDisposable? subscription = null;
+
+        subscription = Command.Execute()
+            .Finally(() =>
+            {
+                if (subscription is not null)
+                {
+                    _subscribes.Remove(subscription);
+                }
+            })
+            .Subscribe(_ => { }, _ => { }).DisposeWith(_subscribes);
     }
 
     /// <summary>
