@@ -248,7 +248,8 @@ internal static class CollectionOps
         }
         catch (Exception ex)
         {
-            items.Clear();
+            if (ex is not TimeoutException)
+                items.Clear();
             setUxState(UxState.Error);
             setErrorText(ex.Message);
             observer.OnError(ex);
@@ -325,7 +326,7 @@ internal static class CollectionOps
                     setUxState(UxState.Idle);
                 });
             }
-            catch (OperationCanceledException)
+            catch (OperationCanceledException) when (ct.IsCancellationRequested)
             {
                 // bail
             }
@@ -333,7 +334,8 @@ internal static class CollectionOps
             {
                 App.Run(() =>
                 {
-                    items.Clear();
+                    if (ex is not TimeoutException)
+                        items.Clear();
                     setUxState(UxState.Error);
                     setErrorText(ex.Message);
                     observer.OnError(ex);
@@ -411,7 +413,7 @@ internal static class CollectionOps
                     setUxState(UxState.Idle);
                 });
             }
-            catch (OperationCanceledException)
+            catch (OperationCanceledException) when (ct.IsCancellationRequested)
             {
                 // bail
             }
@@ -419,7 +421,8 @@ internal static class CollectionOps
             {
                 App.Run(() =>
                 {
-                    items.Clear();
+                    if (ex is not TimeoutException)
+                        items.Clear();
                     setUxState(UxState.Error);
                     setErrorText(ex.Message);
                     observer.OnError(ex);
