@@ -54,7 +54,7 @@ public partial class ListViewBase<TClient, TListItem> : UserControl, IRefresh wh
     /// <summary>
     /// Does nothing until Subscribe has built the command.
     /// </summary>
-    public virtual void Refresh() => _command?.Execute().Subscribe();
+    public virtual void Refresh() => _command?.Execute().Subscribe(_ => { }, _ => { });
 
     protected class ListViewBuilder<TCodeBehind, T, TItem> where TCodeBehind : ListViewBase<TClient, TItem>
     {
