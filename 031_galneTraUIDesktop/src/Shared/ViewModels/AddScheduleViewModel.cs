@@ -40,17 +40,20 @@ public class AddScheduleViewModel : ReactiveModelView
     {
         _isEvaluationsOnly = isEvaluationsOnly;
         var schedule = new ScheduleModel();
+        // The saved schedule arrives after the constructor; its callback fills the form then.
         if (!scheduleId.IsEmpty)
-            App.Run(App.GetOrDefault<ScheduleClient>().ByIdAsync(scheduleId), result => { schedule = result; });
+            App.Run(App.GetOrDefault<ScheduleClient>().ByIdAsync(scheduleId), result => { schedule = result; Schedule = result; Prefill(); });
         Title = R.Plan_a_Schedule;
         Schedule = schedule;
         GroupId = groupId;
-        if (schedule.Id != default)
+        void Prefill()
         {
-            Course = Courses?.FirstOrDefault(e => e.DisciplineId == schedule.DisciplineId);
-            Activity = Activities.FirstOrDefault(e => e.Id == schedule.ActivityId);
-            Room = Rooms.FirstOrDefault(e => e.Id == schedule.RoomId);
-            Staff = Staffs.FirstOrDefault(e => e.Id == schedule.TeacherId);
+            if (schedule.Id == default) return;
+            // Lists loaded before the schedule keep their pick unless they hold the saved one.
+            Course = Courses.FirstOrDefault(e => e.DisciplineId == schedule.DisciplineId) ?? Course;
+            Activity = Activities.FirstOrDefault(e => e.Id == schedule.ActivityId) ?? Activity;
+            Room = Rooms.FirstOrDefault(e => e.Id == schedule.RoomId) ?? Room;
+            Staff = Staffs.FirstOrDefault(e => e.Id == schedule.TeacherId) ?? Staff;
 
             StartOn = schedule.RRule.StartOn.LocalDateTime();
             EndsOn = schedule.RRule.EndsOn.LocalDateTime();
