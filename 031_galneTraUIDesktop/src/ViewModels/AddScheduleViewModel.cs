@@ -268,12 +268,17 @@ public class AddScheduleViewModel : ReactiveModelView
             )
         );
 
-        // Room check with one more gate: it can run only while a room with a non-empty id is
-        // selected, so the No room entry never reaches the server.
+        // Room check with the same time gate: with no room or the No room entry nothing reaches the
+        // server, and the result is BadRequest only when the activity requires a room.
         IsRoomFree = ReactiveCommand.CreateFromTask
         (
             async () =>
             {
+                if (_room is null || _room.Id.IsEmpty)
+                {
+                    return _activity?.IsRoomRequired == true ? galneTra.Platform.Standard.Models.Error.BadRequest : galneTra.Platform.Standard.Models.Error.Ok;
+                }
+
                 return await App.GetOrDefault<Sdk.Scheduling.ScheduleClient>().IsRoomFree
                 (
                     Room.Id,
@@ -303,8 +308,7 @@ public class AddScheduleViewModel : ReactiveModelView
                 e => e.EndsOn,
                 e => e.StartAt,
                 e => e.EndsAt,
-                e => e.Room,
-                (a, b, c, d, e) => b >= a && d > c && e?.Id.IsEmpty == false
+                (a, b, c, d) => b >= a && d > c
             )
         );
 
@@ -484,8 +488,8 @@ public class AddScheduleViewModel : ReactiveModelView
             }
         );
 
-        // Runs the three checks together. It can run only when all three can, so the room gate
-        // applies to it as well. Each child's result still reaches its own subscription below,
+        // Runs the three checks together. It can run only when all three can, which the shared
+        // time gate decides. Each child's result still reaches its own subscription below,
         // which stores it in the matching state field.
         Check = ReactiveCommand.CreateCombined
         (
