@@ -350,20 +350,22 @@ public class AddScheduleViewModel : ReactiveModelView
                 .DistinctUntilChanged()
                 .Select(_ => Unit.Default),
             IsRoomFree);
-        // A real course reloads its teachers.
+        // A real course reloads its teachers in place of the previous course's.
         ReactiveCommandMixins.InvokeCommand(
             this.WhenAnyValue(e => e.Course)
                 .SubscribeOn(RxSchedulers.TaskpoolScheduler)
                 .Where(e => e is { Id.IsEmpty: false })
                 .DistinctUntilChanged()
+                .Do(_ => Staffs.Clear())
                 .Select(_ => Unit.Default),
             StaffsCmd);
-        // A real activity reloads its rooms.
+        // A real activity reloads its rooms in place of the previous activity's.
         ReactiveCommandMixins.InvokeCommand(
             this.WhenAnyValue(e => e.Activity)
                 .SubscribeOn(RxSchedulers.TaskpoolScheduler)
                 .Where(e => e is { Id.IsEmpty: false })
                 .DistinctUntilChanged()
+                .Do(_ => Rooms.Clear())
                 .Select(_ => Unit.Default),
             RoomsCmd);
 
