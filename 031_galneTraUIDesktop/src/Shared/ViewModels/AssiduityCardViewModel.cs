@@ -167,12 +167,14 @@ public class AssiduityCardViewModel : ReactiveModelView
 
         // Any change to the person or either date reloads the card. DistinctUntilChanged drops
         // repeats of the same triple. Throttle waits until 500 ms pass with no further change, so
-        // editing a date range fires one load, not one per keystroke. InvokeCommand skips the call
-        // while canExecute is false.
+        // editing a date range fires one load, not one per keystroke. A change made during a load
+        // waits for it to end; InvokeCommand skips the call while canExecute is false.
         this.WhenAnyValue(x => x.OwnerId, x => x.StartOn, x => x.EndsOn)
             .DistinctUntilChanged()
             .Throttle(TimeSpan.FromMilliseconds(500), RxSchedulers.TaskpoolScheduler)
             .Select(_ => Unit.Default)
+            .Select(u => Command.IsExecuting.Where(x => !x).Take(1).Select(_ => u))
+            .Switch()
             .InvokeCommand(Command);
     }
 
