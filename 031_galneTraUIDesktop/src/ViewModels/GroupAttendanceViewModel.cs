@@ -106,6 +106,8 @@ public sealed class GroupAttendanceViewModel : ReactiveModelView
 				e => e.EndsOn)
 			.Throttle(TimeSpan.FromMilliseconds(500), RxApp.MainThreadScheduler)
 			.DistinctUntilChanged()
+			.Select(_ => Command.IsExecuting.Where(isExecuting => !isExecuting).Take(1))
+			.Switch()
 			.Select(_ => Unit.Default)
 			.InvokeCommand(Command);
 	}
