@@ -140,6 +140,8 @@ public sealed class StaffDisciplineAttendanceViewModel : ReactiveModelView
         this.WhenAnyValue(e => e.DisciplineId, l => l.StaffId, e => e.StartOn, e => e.EndsOn)
             .Throttle(TimeSpan.FromMilliseconds(500), RxApp.MainThreadScheduler)
             .DistinctUntilChanged()
+            .Select(_ => Command.IsExecuting.Where(isExecuting => !isExecuting).Take(1))
+            .Switch()
             .Select(_ => Unit.Default)
             .InvokeCommand(Command);
     }
