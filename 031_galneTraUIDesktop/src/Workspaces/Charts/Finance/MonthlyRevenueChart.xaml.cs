@@ -39,6 +39,7 @@ namespace galneTra.UI.Desktop.Workspaces.Charts.Finance
             this.WhenAnyValue(e => e.CampaignId)
                 .Throttle(TimeSpan.FromMilliseconds(500))
                 .DistinctUntilChanged()
+                .ObserveOn(RxApp.MainThreadScheduler)
                 .Where(e =>
                 {
                     // An empty id does not reload and shows Normal, which keeps whatever series
