@@ -100,6 +100,7 @@ public partial class OperationalAlerts : UserControl, IRefresh
         this.WhenAnyValue(e => e.CampaignId)
             .Throttle(TimeSpan.FromMilliseconds(500))
             .DistinctUntilChanged()
+            .ObserveOn(RxApp.MainThreadScheduler)
             .Where(e => 
             {
                 // An empty campaign never reaches Refresh; the panel returns to Default instead of
