@@ -40,6 +40,8 @@ public class ProvidersSettingsViewModel : ReactiveModelView
                   return false;
               }));
 
+        Command = command;
+
         command.Subscribe(async items =>
         {
             EmailsItems.Clear();
