@@ -118,9 +118,10 @@ public partial class DocumentsView : UserControl, IViewFor, IActivatableView, IR
         }
         catch (Exception ex)
         {
-            // A failure stops the remaining files, but those already uploaded stay, and the
-            // refresh still runs.
+            // A failure stops the remaining files and is shown, but those already uploaded stay,
+            // and the refresh still runs.
             ex.Log();
+            await App.ShowError();
         }
         finally
         {
@@ -151,11 +152,11 @@ public partial class DocumentsView : UserControl, IViewFor, IActivatableView, IR
             // with that short name as extension.
             var fileName = Path.ChangeExtension(Path.Combine(Path.GetDirectoryName(dialog.FileName) ?? string.Empty, Path.GetFileNameWithoutExtension(dialog.FileName)),
                 item.Type.GetDisplay().ShortName);
-            // The file is created before the download, so an empty or missing response leaves an
-            // empty file behind with no success message.
-            await using var stream = new FileStream(fileName, FileMode.Create, FileAccess.Write);
+            // The file is created only after a non-empty download, so an empty or missing
+            // response leaves no file behind and shows no success message.
             if (await App.Get<FileClient>().Download(item.Id) is { } bytes && !bytes.IsEmpty())
             {
+                await using var stream = new FileStream(fileName, FileMode.Create, FileAccess.Write);
                 stream.Write(bytes, 0, bytes.Length);
                 stream.Flush();
                 App.ShowSuccess(string.Format(ResourceKey.Downloaded_successfully, item.Name));
@@ -179,7 +180,7 @@ public partial class DocumentsView : UserControl, IViewFor, IActivatableView, IR
     {
         this.TrackClick();
         var item = ((FrameworkElement)((FrameworkElement)sender).Parent).DataContext as FileEntryModel;
-        if (item is null) return;
+        if (item is null || _isReadOnly) return;
         // The delete runs only after the user confirms, and the list reloads when it finishes.
         App.Ask(string.Format(ResourceKey.Are_you_sure_you_want_to_delete__0___, item.Name), null, ResourceKey.Continue.ToUpper(), async void () =>
         {
