@@ -108,8 +108,10 @@ public partial class PrivilegesView : IViewFor<PrivilegesViewModel>, IActivatabl
         if (control.DataContext is not SpaceModel item)
             return;
 
-        // The read flag as it stands before the server call is restored if the call throws.
+        // The read and write flags as they stand before the server call are restored if the call
+        // throws.
         var before = item.CanRead;
+        var beforeWrite = item.CanWrite;
 
         try
         {
@@ -126,6 +128,7 @@ public partial class PrivilegesView : IViewFor<PrivilegesViewModel>, IActivatabl
         catch (Exception e)
         {
             item.CanRead = before;
+            item.CanWrite = beforeWrite;
 
             Loggy.Log(e);
             
@@ -217,11 +220,12 @@ public partial class PrivilegesView : IViewFor<PrivilegesViewModel>, IActivatabl
 
     /// <summary>
     /// On any expansion, every visual TreeViewItem whose data context differs from the tree's
-    /// SelectedItem is collapsed; only items bound to the selected entry are left as they are.
+    /// SelectedItem is collapsed, except the item just expanded and its parents.
     /// </summary>
     private void _SpaceTree_OnExpanded(object sender, RoutedEventArgs a) 
         => ((TreeView)sender).FindVisualChildren<TreeViewItem>()
-            .Where(entry => entry.DataContext != ((TreeView)sender)?.SelectedItem).ToList()
+            .Where(entry => entry.DataContext != ((TreeView)sender)?.SelectedItem
+                            && (a.OriginalSource is not TreeViewItem expanded || (entry != expanded && !entry.IsAncestorOf(expanded)))).ToList()
             .ForEach(child => child.IsExpanded = false);
 
     /// <summary>
