@@ -194,16 +194,15 @@ public partial class LoginView : IViewFor, IActivatableView, IDisposable
         {
             return;
         }
-        // Only one polling loop runs at a time; the flag is set inside the loop and cleared after
-        // it ends, so a second call made before the first iteration starts can still launch
-        // another loop.
+        // Only one polling loop runs at a time; the flag is set before the loop starts and cleared
+        // after it ends, so a second call made meanwhile returns at the test above.
+        _updatingServerStatus = true;
         _ = Task.Run(async () =>
         {
             do
             {
                 try
                 {
-                    _updatingServerStatus = true;
                     await ServerEndpoint.UpdateAsync();
                     await Dispatcher.InvokeAsync(() =>
                     {
