@@ -46,14 +46,17 @@ public partial class ServerStatus : UserControl, IRefresh
     /// IP address retrieval and UI updates are performed on separate threads to maintain responsiveness.</remarks>
     public void Refresh()
     {
-        new Task(async () =>
+        Task.Run(async () =>
         {
-            // A missing endpoint is passed on as null through the null-forgiving operator. How
-            // that is handled depends on IsLive.
-            var isServerReachable = await NetworkHelper.IsLive(App.Settings.ServerEndpoint?.Uri!);
-
+            bool isServerReachable;
             string lanIp;
             string internetIp;
+
+            try
+            {
+            // A missing endpoint is passed on as null through the null-forgiving operator. How
+            // that is handled depends on IsLive.
+            isServerReachable = await NetworkHelper.IsLive(App.Settings.ServerEndpoint?.Uri!);
 
             // Addresses are looked up only when the server answers. Otherwise both lines show the
             // same not-reachable message and no network lookup is made.
@@ -65,6 +68,13 @@ public partial class ServerStatus : UserControl, IRefresh
             }
             else
             {
+                lanIp = R.Server_is_not_reachable;
+                internetIp = R.Server_is_not_reachable;
+            }
+            }
+            catch (Exception)
+            {
+                isServerReachable = false;
                 lanIp = R.Server_is_not_reachable;
                 internetIp = R.Server_is_not_reachable;
             }
@@ -92,6 +102,6 @@ public partial class ServerStatus : UserControl, IRefresh
                 }
             });
 
-        }).Start();
+        });
     }
 }
