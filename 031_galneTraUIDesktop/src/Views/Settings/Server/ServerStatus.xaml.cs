@@ -31,21 +31,34 @@ namespace galneTra.UI.Desktop.Views.Settings.Server
 
         public void Refresh()
         {
-            new Task
+            Task.Run
             (
                 async () =>
                 {
-                    var isServerReachable = await NetworkHelper.IsReachable(App.Settings.ServerUri);
+                    bool isServerReachable;
+                    string lanIp;
+                    string internetIp;
+
+                    try
+                    {
+                    isServerReachable = await NetworkHelper.IsReachable(App.Settings.ServerUri);
 
                     // When the server cannot be reached, both address fields get the same
                     // not-reachable message, and the public address lookup is skipped.
-                    var lanIp = isServerReachable
+                    lanIp = isServerReachable
                         ? NetworkHelper.GetLanIp().ToString()
                         : Lang.Server_is_not_reachable;
 
-                    var internetIp = isServerReachable
+                    internetIp = isServerReachable
                         ? await NetworkHelper.GetPublicIp()
                         : Lang.Server_is_not_reachable;
+                    }
+                    catch (Exception)
+                    {
+                        isServerReachable = false;
+                        lanIp = Lang.Server_is_not_reachable;
+                        internetIp = Lang.Server_is_not_reachable;
+                    }
 
                     await Dispatcher.InvokeAsync
                     (
@@ -71,7 +84,7 @@ namespace galneTra.UI.Desktop.Views.Settings.Server
                         }
                     );
                 }
-            ).Start();
+            );
         }
     }
 }
