@@ -76,17 +76,19 @@ public partial class AddGroupMld
             }
             else
             {
-                // In edit mode the requirement, preview and section lists are locked and never
-                // filled, so those combos can only show what the loaded group holds.
+                // In edit mode the requirement, preview and section lists are filled but locked,
+                // so those combos show what the loaded group holds.
                 _requirement.IsEnabled = false;
                 _previews.IsEnabled = false;
                 _sections.IsEnabled = false;
                 SubTitle = Lang.Editing;
+                _previews.ItemsSource = new Dictionary<string, Id> {{Lang.None, Id.Empty}}.Union(await App.Get<GroupClient>().GroupsDictionary(trackId));
+                _sections.ItemsSource = new List<SectionModel> {new() {Id = Id.Empty, Name = Lang.None}}
+                    .Union(await App.Get<SectionClient>().Query(e => { e.SchoolId = App.Settings.Workspace.SchoolId; }).ToListAsync());
                 var data = await App.Get<GroupClient>().ByIdAsync(id);
                 _form.DataContext = data.Reset();
             }
-            // With no section list loaded while editing, this count stays 0 and the section row
-            // stays hidden.
+            // The section row shows only when the list holds more than the None entry.
             if (_sections.Items.Count > 1)
             {
                 _row_1.Height = GridLength.Auto;
