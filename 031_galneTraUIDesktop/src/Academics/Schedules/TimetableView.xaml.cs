@@ -630,21 +630,35 @@ public partial class TimetableView : IViewFor<ScheduleViewModel>, IRefresh
         if (((FrameworkElement)((ContextMenu)((MenuItem)sender).Parent).PlacementTarget).DataContext is not ScheduleEvent scheduleEvent)
             return;
 
-        await Send_Sms(scheduleEvent);
+        try
+        {
+            await Send_Sms(scheduleEvent);
+        }
+        catch (Exception exception)
+        {
+            await App.ShowError(exception, true);
+        }
     }
 
     private async void Send_Sms_All_OnClick(object sender, RoutedEventArgs e)
     {
         WpfLogger.TrackClick(this);
 
-        await Send_Sms();
+        try
+        {
+            await Send_Sms();
+        }
+        catch (Exception exception)
+        {
+            await App.ShowError(exception, true);
+        }
     }
 
     private async Task Send_Sms(ScheduleEvent? scheduleEvent = null)
     {
         // Passing null as the event id widens the query to every not-yet-notified mark in the
-        // school, which is what "Send all SMS" relies on. NoThrow is applied to the request, so a
-        // failing call is expected not to surface here as an exception.
+        // school, which is what "Send all SMS" relies on. A failing call leaves no list, so the
+        // Sum below throws, and the click handlers show that error.
         var schedules = await App.Get<MarkClient>().NotNotified(App.Settings.Workspace.SchoolId, scheduleEvent?.Id).ToListAsync().NoThrow();
 
         // Each entry pairs a schedule key with a count, and the sum is the number of messages to
