@@ -53,9 +53,16 @@ namespace galneTra.UI.Desktop.Academics.StudyPlans
                 else
                 {
                     SubTitle = R.AddActivity_Edit_Activity;
-                    var model = await App.Get<ActivityClient>().ByIdAsync(id);
-                    // The model's Reset result is what the form binds to and edits.
-                    _form.DataContext = model.Reset();
+                    try
+                    {
+                        var model = await App.Get<ActivityClient>().ByIdAsync(id);
+                        // The model's Reset result is what the form binds to and edits.
+                        _form.DataContext = model.Reset();
+                    }
+                    catch (Exception ex)
+                    {
+                        await App.ShowError(ex, true);
+                    }
                 }
             });
         }
