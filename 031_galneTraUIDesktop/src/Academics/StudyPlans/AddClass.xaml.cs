@@ -117,7 +117,8 @@ public partial class AddClass : IViewFor
 
     /// <summary>
     /// The up-down controls are not bound, so their values are copied into the form here; an empty
-    /// control counts as 0.
+    /// control counts as 0, and an hour control that still shows the whole hours of the form's time
+    /// keeps that time.
     /// </summary>
     protected override async void Executed(object sender, ExecutedRoutedEventArgs e)
     {
@@ -131,8 +132,12 @@ public partial class AddClass : IViewFor
             UxState = UxState.Edit;
             await App.Get<ClassClient>().AddAsync(context with
             {
-                TotalTime = TimeSpan.FromHours(_total_hours_per_week.Value ?? 0),
-                MaxDaily = TimeSpan.FromHours(_max_hours_per_day.Value ?? 0),
+                TotalTime = _total_hours_per_week.Value == (int)context.TotalTime.TotalHours
+                    ? context.TotalTime
+                    : TimeSpan.FromHours(_total_hours_per_week.Value ?? 0),
+                MaxDaily = _max_hours_per_day.Value == (int)context.MaxDaily.TotalHours
+                    ? context.MaxDaily
+                    : TimeSpan.FromHours(_max_hours_per_day.Value ?? 0),
                 SessionDuration = TimeSpan.FromMinutes(_min_session_duration.Value ?? 0),
                 TimeUnit = TimeUnit.Day
             });
