@@ -40,8 +40,8 @@ public partial class AddTransaction
         if (((ComboBox)e.Source).SelectedValue is null)
             return;
 
-        // Each listed method collapses rows 5 and 6, the reference and account boxes. A value not
-        // listed leaves the row heights as they were.
+        // Cash and mobile wallet collapse rows 5 and 6, the reference and account boxes; a transfer
+        // shows both. A value not listed leaves the row heights as they were.
         switch ((PaymentMethod)((ComboBox)e.Source).SelectedValue)
         {
             case PaymentMethod.Cash:
@@ -53,8 +53,8 @@ public partial class AddTransaction
                 _row_2.Height = new GridLength(0);
                 break;
             case PaymentMethod.Transfer:
-                _row_1.Height = new GridLength(0);
-                _row_2.Height = new GridLength(0);
+                _row_1.Height = GridLength.Auto;
+                _row_2.Height = GridLength.Auto;
                 break;
         }
     }
