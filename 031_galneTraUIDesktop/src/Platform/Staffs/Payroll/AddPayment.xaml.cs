@@ -27,7 +27,7 @@ public partial class AddPayment : FormBase<AddPayment, PaymentClient, PaymentMod
 
     /// <summary>
     /// Rows 2 and 3 hold the account and reference boxes. Every listed method collapses both, and
-    /// nothing shown here sets them back to a visible height.
+    /// any other method shows them again.
     /// </summary>
     private void Method_OnSelectionChanged(object sender, SelectionChangedEventArgs e)
     {
@@ -49,6 +49,10 @@ public partial class AddPayment : FormBase<AddPayment, PaymentClient, PaymentMod
             case PaymentMethod.BankCard:
                 _row_1.Height = new GridLength(0);
                 _row_2.Height = new GridLength(0);
+                break;
+            default:
+                _row_1.Height = GridLength.Auto;
+                _row_2.Height = GridLength.Auto;
                 break;
         }
     }
