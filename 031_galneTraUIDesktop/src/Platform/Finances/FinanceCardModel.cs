@@ -30,7 +30,7 @@ public sealed class FinanceCardModel : ReactiveModelView<BalanceModel>
     private string? _totalUnPaid;
     private string? _advancement;
     private List<string>? _installsDates;
-    private ObservableCollection<ISeries>? _campaignChart;
+    private ObservableCollection<ISeries>? _campaignChart = new();
     private ObservableCollection<ISeries>? _installsChart;
     public override void Refresh()
     {
@@ -130,10 +130,10 @@ public sealed class FinanceCardModel : ReactiveModelView<BalanceModel>
                 DataLabelsFormatter = point => point.Model?.FormattedValue!,
                 Mapping = (item, index) => new Coordinate(index, (double)item.Value!),
             });
-            // The outstanding slice is drawn from Balance but labelled with the total-due caption.
+            // The outstanding slice is drawn from Balance and labelled with the unpaid caption.
             PieChart.Add(new PieSeries<MoneyModel>
             {
-                Name = TotalDueString,
+                Name = TotalUnPaidString,
                 Values = [model.Balance!],
                 Fill = new SolidColorPaint(SKColors.Red),
                 InnerRadius = 5,
