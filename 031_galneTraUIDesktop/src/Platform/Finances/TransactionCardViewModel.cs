@@ -34,6 +34,7 @@ namespace galneTra.UI.Desktop.Platform.Finances
         private BalanceModel _periodBalance;
         private BalanceModel _totalBalance;
         private MoneyModel _finalBalance;
+        private object? _latestBalance;
 
         #endregion
 
@@ -128,9 +129,16 @@ namespace galneTra.UI.Desktop.Platform.Finances
                     // A null result carries no tasks, so the shown balances are left unchanged.
                     if (balance == null) return;
 
-                    TotalBalance = await balance[0];
-                    DirectBalance = await balance[1];
-                    PeriodBalance = await balance[2];
+                    // Only the latest refresh's results are shown; an earlier one returning later
+                    // is dropped, so the card never shows the previous book or range.
+                    _latestBalance = balance;
+                    var total = await balance[0];
+                    var direct = await balance[1];
+                    var period = await balance[2];
+                    if (!ReferenceEquals(balance, _latestBalance)) return;
+                    TotalBalance = total;
+                    DirectBalance = direct;
+                    PeriodBalance = period;
 
                     // The final figure is only recomputed when all three parts are present;
                     // otherwise the previous final figure stays on screen.
