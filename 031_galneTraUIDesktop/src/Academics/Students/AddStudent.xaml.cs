@@ -39,9 +39,22 @@ namespace galneTra.UI.Desktop.Academics.Students
             {
                 if (id.IsEmpty)
                 {
+                    // A failed number request closes the form and shows the error instead of
+                    // leaving the form without data.
+                    var numberTask = App.Get<StudentClient>().NextNumberAsync();
+                    try
+                    {
+                        await numberTask;
+                    }
+                    catch (Exception ex)
+                    {
+                        _ = App.CloseForm(this);
+                        await App.ShowError(ex);
+                        return;
+                    }
                     _form.DataContext = new StudentCreateForm
                     {
-                        Number = await App.Get<StudentClient>().NextNumberAsync(),
+                        Number = await numberTask,
                         Status = StudentStatus.Enrolled,
                         SchoolId = App.Settings.Workspace.SchoolId,
                         Account = new AccountCreateForm
