@@ -27,13 +27,15 @@ public partial class StudentView : Page, IRefresh
 
         WpfLogger.TrackPageView<StudentView>(this);
 
+        var isDockWired = false;
         this._main_dock.IsVisibleChanged += (_, args) =>
         {
-            // The attendance ViewModel being null marks that the handlers have not yet been
-            // hooked, so a later visibility change of the dock does not add them again.
+            // The handlers are hooked on the first showing only, so a later visibility change of
+            // the dock does not add them again.
             if (args.NewValue is true
-             && _attendance_card.ViewModel is null)
+             && !isDockWired && _attendance_card.ViewModel is null)
             {
+                isDockWired = true;
                 this._attendance_card.IsVisibleChanged += (a, eventArgs) =>
                 {
                     if (this._attendance_card.ViewModel is null)
@@ -152,9 +154,10 @@ public partial class StudentView : Page, IRefresh
                     this._accounting_card.StudentId = student.Id;
 
                     this._installs.StudentId = student.Id;
-                    // A new handler is added each time this runs before the card is seen, so one
-                    // change to the installments can refresh the accounting card more than once.
-                    this._installs.OnChange += (_, _) => this._accounting_card.Refresh();
+                    // The change handler is added once, when the card is first seen, so one change
+                    // to the installments refreshes the accounting card once.
+                    if (isAccountingLoaded)
+                        this._installs.OnChange += (_, _) => this._accounting_card.Refresh();
                 };
 
                 bool isEnrollsLoaded = false;
