@@ -71,13 +71,13 @@ public class RRule : RootEntity<RRule>, ITimeRange<TimeOnly?>, IDateRange, IHave
     public DateTimeOffset[] ExDate {get;set;}
 
     /// <summary>
-    /// Splits the input on the literal characters backslash and r, not on a carriage return, and
+    /// Splits the input on the literal characters backslash and r or on real line breaks, and
     /// then splits each line on colons. A line with nothing after its key makes item[1] throw, and
     /// lines whose key is not DTSTART or RRULE are skipped. Parse never sets EndsAt or ExDate.
     /// </summary>
     public void Parse(string rrule)
     {
-        var rules = rrule.Split(["\\r"], StringSplitOptions.RemoveEmptyEntries);
+        var rules = rrule.Split(["\\r", "\r\n", "\n", "\r"], StringSplitOptions.RemoveEmptyEntries);
         foreach (var rule in rules)
         {
             var item = rule.Split([":"], StringSplitOptions.RemoveEmptyEntries);
@@ -123,9 +123,9 @@ public class RRule : RootEntity<RRule>, ITimeRange<TimeOnly?>, IDateRange, IHave
                                     Interval = int.Parse(value2);
                                 } break;
                             case "BYDAY": {
-                                // Each item must be a DayOfWeek name or number, matched
-                                // case-sensitively.
-                                ByDay = value2.Split([","], StringSplitOptions.RemoveEmptyEntries).Select(x => (DayOfWeek)Enum.Parse(typeof(DayOfWeek), x)).ToArray();
+                                // Each item is a two-letter code such as MO, or a DayOfWeek name or
+                                // number, matched case-sensitively.
+                                ByDay = value2.Split([","], StringSplitOptions.RemoveEmptyEntries).Select(x => x.Length == 2 ? Enum.GetValues<DayOfWeek>().First(d => d.ToString()[..2].ToUpperInvariant() == x) : (DayOfWeek)Enum.Parse(typeof(DayOfWeek), x)).ToArray();
                                 }
                                 break;
                             case "BYMONTH": {
