@@ -28,11 +28,13 @@ namespace galneTra.Academics.Studies.Campaigns
         public Task<IActionResult> Add(TermCreateForm form, CancellationToken token)
         => AddAsync(form, async entry =>
         {
-            // Including Terms lets the overlap check below see sibling terms; FirstAsync throws if
-            // no campaign has the entry's CampaignId.
+            // Including Terms lets the overlap check below see sibling terms; a term whose
+            // CampaignId matches no campaign returns an error result.
             var campaign = await _repository.Of<Campaign>(true)
                 .Include(e => e.Terms)
-                .FirstAsync(e => e.Id == entry.CampaignId, token);
+                .FirstOrDefaultAsync(e => e.Id == entry.CampaignId, token);
+            if(campaign == null)
+            return Error(Lang.Academic_campaign_not_found);
 
             if(entry.Name.IsEmpty())
             return Error(Lang.Term_name_should_not_be_empty);
@@ -62,7 +64,9 @@ namespace galneTra.Academics.Studies.Campaigns
         {
             // The range check uses the campaign named by the entry's CampaignId.
             var campaign = await _repository.Of<Campaign>(true)
-                .FirstAsync(entry.CampaignId, token);
+                .FirstOrDefaultAsync(e => e.Id == entry.CampaignId, token);
+            if(campaign == null)
+            return Error(Lang.Academic_campaign_not_found);
 
             if(entry.Name.IsEmpty())
             return Error(Lang.Term_name_should_not_be_empty);
