@@ -65,7 +65,7 @@ public class EnrollmentTests(OwnServer own) : IClassFixture<OwnServer>
         account = new { first_name = "Ada", last_name = "Student", email = $"{Guid.NewGuid():N}@student.invalid" },
     })));
 
-    async Task<Setup> NewSetup(int capacity = 30)
+    async Task<Setup> NewSetup(int capacity = 30, string? endsOn = "2027-06-30T00:00:00Z")
     {
         var client = await Principal();
         var school = await Json(await client.PostAsJsonAsync("api/school", new { academy = "Academy", organization = new { name = $"Org {Guid.NewGuid():N}", description = "d" } }));
@@ -80,7 +80,7 @@ public class EnrollmentTests(OwnServer own) : IClassFixture<OwnServer>
         var campaign = await Json(await client.PostAsJsonAsync("api/campaign", new
         {
             name = "2026-2027", section_id = Id(section), organization_id = organizationId,
-            start_on = "2026-09-01T00:00:00Z", ends_on = "2027-06-30T00:00:00Z",
+            start_on = "2026-09-01T00:00:00Z", ends_on = endsOn,
         }));
         return new Setup(client, schoolId, Id(group), Id(campaign), await NewStudent(client, schoolId), organizationId);
     }
@@ -232,6 +232,18 @@ public class EnrollmentTests(OwnServer own) : IClassFixture<OwnServer>
 
         await Json(await s.Client.PatchAsync(Switch(false), null));
         await Json(await Enroll(s, other));
+    }
+
+    [Fact]
+    public async Task A_full_group_of_a_campaign_with_no_end_refuses_an_enrollment()
+    {
+        var s = await NewSetup(capacity: 1, endsOn: null);
+        await Json(await s.Client.PatchAsync($"api/rule_setting/enable?rule_number=GroupCapacityNotExceededRule&enabled=true&organization_id={s.OrganizationId}", null));
+        await Json(await Enroll(s, s.StudentId));
+
+        var refused = await Enroll(s, await NewStudent(s.Client, s.SchoolId));
+        Assert.Equal(HttpStatusCode.BadRequest, refused.StatusCode);
+        Assert.Contains("Capacity of 1", await refused.Content.ReadAsStringAsync());
     }
 
     [Fact]
