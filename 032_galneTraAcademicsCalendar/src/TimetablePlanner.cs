@@ -81,15 +81,15 @@ public class TimetablePlanner
 			// Time is tracked per discipline, activity and week, and keyed by calendar day inside
 			// that week.
 			var dic = GetDicFor(entry.Item1.Id, entry.Item1.ActivityId, entry.Date);
-			if (dic.TryGetValue(entry.Date.Date, out var time))
+			if (dic.TryGetValue(entry.Date, out var time))
 			{
 				// Only the session's own length is added (EndsAt minus the shifted start); the gap
 				// is not counted.
 				time += entry.EndsAt - endsAt;
-				dic[entry.Date.Date] = time;
+				dic[entry.Date] = time;
 			}
 			else
-				dic[entry.Date.Date] = entry.EndsAt - endsAt;
+				dic[entry.Date] = entry.EndsAt - endsAt;
 		}
 
 		// This checks whether one more full session would push the week past its cap. It does not
@@ -102,9 +102,9 @@ public class TimetablePlanner
 			var base1 = dic.Values.Sum(
 				e => e + (discipline.Options.TimeBetweenSlots ?? _timeBetweenSlots)
 			);
-			// MaxSessionDuration is nullable, so when it is unset the sum is null. The comparison
-			// below is then false and the weekly cap never triggers.
-			var total = base1 + discipline.Options.MaxSessionDuration;
+			// MaxSessionDuration is nullable, so when it is unset the planner's default session
+			// length is used.
+			var total = base1 + (discipline.Options.MaxSessionDuration ?? _maxSessionDuration);
 			return total > discipline.Options.MaxNumberOfHourPerWeek;
 		}
 
@@ -114,7 +114,7 @@ public class TimetablePlanner
 			var dic = GetDicFor(discipline.Id, discipline.ActivityId, currentDate);
 			if (dic.TryGetValue(currentDate, out var time))
 			{
-				var total = time + discipline.Options.MaxSessionDuration;
+				var total = time + (discipline.Options.MaxSessionDuration ?? _maxSessionDuration);
 				return total > discipline.Options.MaxNumberOfHourPerDay || ExceedsMaxNumberOfHourPerWeek(discipline, currentDate);
 			}
 
