@@ -33,7 +33,7 @@ public class DbConfigurationProvider(
 			// When the database cannot be reached, Data keeps its earlier contents and no
 			// exception is raised.
 			if (db.Database.CanConnect())
-				Data = db.Set<ConfigItem>().ToDictionary(e => e.Key, e => e.Value)!;
+				Data = db.Set<ConfigItem>().ToDictionary(e => e.Key, e => e.Value, StringComparer.OrdinalIgnoreCase)!;
 		}
 		catch (Exception ex)
 		{
@@ -67,5 +67,5 @@ where TDb : DataContext
 		return _serviceProvider.GetRequiredService<DbConfigurationProvider>();
 	}
 
-	public async void Dispose() => await DisposeAsync();
+	public void Dispose() => DisposeAsync().AsTask().GetAwaiter().GetResult();
 }
