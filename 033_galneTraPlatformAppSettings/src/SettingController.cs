@@ -132,7 +132,7 @@ public class SettingController(
     /// Both DNS calls resolve the local host name each time this runs.
     /// </summary>
     private Dictionary<string, object> Settings() {
-		var currentProcess = System.Diagnostics.Process.GetCurrentProcess();
+		using var currentProcess = System.Diagnostics.Process.GetCurrentProcess();
 		var dnsHost = Dns.GetHostName();
 		var dnsHostEntry = Dns.GetHostEntry(dnsHost);
 
