@@ -91,7 +91,7 @@ namespace galneTra.Platform.Configs
                     await using var command = new SqlCommand($"SELECT [Key], [Value] FROM ConfigItem", connection);
                     await using var reader = await command.ExecuteReaderAsync(token);
 
-                    Dictionary<string, string?> data = [];
+                    Dictionary<string, string?> data = new(StringComparer.OrdinalIgnoreCase);
 
                     while (await reader.ReadAsync(token))
                     {
@@ -132,7 +132,7 @@ namespace galneTra.Platform.Configs
                 await using var command = new SqliteCommand("SELECT [Key], [Value] FROM ConfigItem", connection);
                 await using var reader = await command.ExecuteReaderAsync(token);
 
-                Dictionary<string, string?> data = [];
+                Dictionary<string, string?> data = new(StringComparer.OrdinalIgnoreCase);
 
                 while (await reader.ReadAsync(token))
                 {
@@ -196,9 +196,9 @@ namespace galneTra.Platform.Configs
 
 
 
-        public async void Dispose()
+        public void Dispose()
         {
-            await DisposeAsync();
+            DisposeAsync().AsTask().GetAwaiter().GetResult();
         }
     }
 }
