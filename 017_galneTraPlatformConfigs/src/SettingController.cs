@@ -40,7 +40,7 @@ namespace galneTra.Platform.Configs
 		{
 			Dictionary<string, object> Settings()
 			{
-				var process = Process.GetCurrentProcess();
+				using var process = Process.GetCurrentProcess();
 				string hostName = Dns.GetHostName();
 				var hostEntry = Dns.GetHostEntry(hostName);
 				var configDict = new Dictionary<string, string?>();
