@@ -143,6 +143,20 @@ public class OrganizationTests(ServerFixture server, OrganizationServer own) : I
         => await Json(await _admin.DeleteAsync($"api/organization/reset_data/{_root}"), HttpStatusCode.OK);
 
     [Fact]
+    public async Task A_demo_data_reset_revokes_the_grants_of_the_organizations_teams()
+    {
+        var school = await Json(await Post("api/school", new { academy = "Academy", organization = new { name = "Horg Grants", description = "d" } }), HttpStatusCode.Created);
+        var organizationId = school.GetProperty("organization_id").GetString();
+        var team = Id(await Json(await Post($"api/team?organizationId={organizationId}", new { name = "Teachers", description = "Teachers" }), HttpStatusCode.Created));
+        await Json(await _admin.PatchAsync($"api/permission?team_id={team}&entity=School&action=Read", null), HttpStatusCode.OK);
+        await Json(await _admin.GetAsync($"api/permission?team_id={team}&entity=School"), HttpStatusCode.OK);
+
+        await Json(await _admin.DeleteAsync($"api/organization/reset_data/{organizationId}"), HttpStatusCode.OK);
+        // The team holds no grant any more, so no permission of it is shown.
+        await Json(await _admin.GetAsync($"api/permission?team_id={team}&entity=School"), HttpStatusCode.Forbidden);
+    }
+
+    [Fact]
     public async Task Demo_data_is_seeded_into_an_organizations_school_and_reset_with_both_kept()
     {
         var school = await Json(await Post("api/school", new { academy = "Academy", organization = new { name = "Horg Demo", description = "d" } }), HttpStatusCode.Created);
