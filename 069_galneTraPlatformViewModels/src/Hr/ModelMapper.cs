@@ -32,9 +32,9 @@ public class ModelMapper : ModelMap
                 // Runs after member mapping, so item.IsPaid is already set when it is tested here.
                 map.AfterMap((paycheck, item) =>
                 {
-                    item.Description = item.IsPaid ? string.Format(Lang.Paid_by__0_C2_, paycheck.Payment?.Amount) : string.Empty;
+                    item.Description = item.IsPaid ? string.Format(Lang.Paid_by__0_C2_, paycheck.Payment?.Amount) + Environment.NewLine : string.Empty;
                     // A null PayDay falls back to the default DateTime.
-                    item.Description = string.Format(Lang._0__1_From__2_D_, paycheck.Name, Environment.NewLine, paycheck.PayDay.GetValueOrDefault());
+                    item.Description += string.Format(Lang._0__1_From__2_D_, paycheck.Name, Environment.NewLine, paycheck.PayDay.GetValueOrDefault());
 
                     // Everything below is added only for paid paychecks.
                     if (item.IsPaid && paycheck.Payment != null)
