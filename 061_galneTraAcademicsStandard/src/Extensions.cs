@@ -45,9 +45,9 @@ public static class Extensions
 		var startOn = queryFilter?.StartOn ?? schedule.RRule.StartOn ?? DateTimeOffset.MinValue;
 		var endsOn = queryFilter?.EndsOn ?? schedule.RRule.EndsOn ?? DateTimeOffset.MinValue;
 
-		// With no end date from either the filter or the rule, the window collapses to the current
-		// instant, so at most today is produced.
-		if (endsOn == DateTimeOffset.MinValue)
+		// With no start date from either the filter or the rule, the window starts at the current
+		// instant; with no end date it covers that one day.
+		if (startOn == DateTimeOffset.MinValue)
 		{
 			startOn = DateTimeOffset.UtcNow;
 		}
@@ -92,7 +92,7 @@ public static class Extensions
 		var startOn = queryFilter?.StartOn ?? schedule.RRule.StartOn ?? DateTimeOffset.MinValue;
 		var endsOn = queryFilter?.EndsOn ?? schedule.RRule.EndsOn ?? DateTimeOffset.MinValue;
 
-		if (endsOn == DateTimeOffset.MinValue)
+		if (startOn == DateTimeOffset.MinValue)
 		{
 			startOn = DateTimeOffset.UtcNow;
 		}
