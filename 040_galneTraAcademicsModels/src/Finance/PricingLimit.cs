@@ -51,8 +51,9 @@ public class PricingLimit : RootEntity<PricingLimit>, IHaveDescription, IListing
             return Id == other.Id;
 
         // Name is an EntityKind, so string.Equals here compares it as an object and not as text;
-        // two equal kinds are equal.
-        if (PricingId > 0 && other.PricingId > 0)
+        // two equal kinds are equal. If only one side has a PricingId, the limits are not equal,
+        // which keeps equality consistent with the hash codes.
+        if (PricingId > 0 || other.PricingId > 0)
             return PricingId == other.PricingId &&
                       string.Equals(Name, other.Name, StringComparison.Ordinal);
 
