@@ -213,6 +213,18 @@ public class CommunicationTests(ServerFixture server, CommunicationTests.Gateway
     }
 
     [Fact]
+    public async Task A_sign_up_is_emailed_a_confirmation_link_whose_token_holds_no_blanks()
+    {
+        var (owner, _) = await Owner();
+        var (client, email) = await SignUp(owner.BaseAddress!, "confirm");
+        using var _ = client;
+
+        bool Confirmation(JsonElement v) => v.GetProperty("to").GetString() == email && v.GetProperty("html").GetString()!.Contains("verify-email");
+        var sent = await Eventually(() => gateways.Read("emails"), e => e.Any(Confirmation), 180);
+        Assert.Matches("verify-email\\?token=[^%&\"]+&(amp;)?confirmation=", sent.First(Confirmation).GetProperty("html").GetString());
+    }
+
+    [Fact]
     public async Task An_added_staff_member_is_emailed_an_invitation_listed_in_the_accounts_delivery_items()
     {
         var (owner, organizationId) = await Owner();
