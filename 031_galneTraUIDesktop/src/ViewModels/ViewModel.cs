@@ -153,9 +153,9 @@ public abstract partial class ViewModel<T> : ReactiveUserControl<ViewModel<T>>, 
         // Execute returns an observable that only runs the command once subscribed. Results also
         // reach the subscription made in the Command setter.
         _command.Execute(Unit.Default)
-            .SubscribeOn(RxApp.TaskpoolScheduler)
+            .SubscribeOn(RxApp.MainThreadScheduler)
             .ObserveOn(RxApp.MainThreadScheduler)
-            .Subscribe();
+            .Subscribe(_ => { }, _ => { });
         }
 
     protected ReactiveCommand<Unit, T> Of(
@@ -194,7 +194,8 @@ public abstract partial class ViewModel<T> : ReactiveUserControl<ViewModel<T>>, 
                 }
             catch (Exception exception)
                 {
-                Items.Clear();
+                if (exception is not TimeoutException)
+                    Items.Clear();
                 UxState = UxState.Failed;
                 ErrorText = exception.Message;
                 observer.OnError(exception);
@@ -246,7 +247,8 @@ public abstract partial class ViewModel<T> : ReactiveUserControl<ViewModel<T>>, 
                 }
             catch (Exception exception)
                 {
-                Items.Clear();
+                if (exception is not TimeoutException)
+                    Items.Clear();
                 UxState = UxState.Failed;
                 ErrorText = exception.Message;
                 observer.OnError(exception);

@@ -47,12 +47,13 @@ public class PricingLimit : RootEntity<PricingLimit>, IHaveDescription, IListing
         if (other is null) return false;
         if (ReferenceEquals(this, other)) return true;
 
-        if (Id > 0 && other.Id > 0)
+        if (Id > 0 || other.Id > 0)
             return Id == other.Id;
 
         // Name is an EntityKind, so string.Equals here compares it as an object and not as text;
-        // two equal kinds are equal.
-        if (PricingId > 0 && other.PricingId > 0)
+        // two equal kinds are equal. If only one side has a PricingId, the limits are not equal,
+        // which keeps equality consistent with the hash codes.
+        if (PricingId > 0 || other.PricingId > 0)
             return PricingId == other.PricingId &&
                       string.Equals(Name, other.Name, StringComparison.Ordinal);
 

@@ -156,21 +156,25 @@ public class AssiduityCardViewModel : ReactiveModelView
                 WpfLogger.Log(exception);
             });
 
-        // This handler only switches to Loading when a run starts. Nothing here sets a different
-        // state when a run finishes successfully.
+        // This handler only switches to Loading when a run starts. A run that finishes
+        // successfully sets the Success state through the command's result.
         Command.IsExecuting.Subscribe(b =>
         {
             if (b) UxState = UxState.Loading;
         });
 
+        Command.Subscribe(_ => UxState = UxState.Success);
+
         // Any change to the person or either date reloads the card. DistinctUntilChanged drops
         // repeats of the same triple. Throttle waits until 500 ms pass with no further change, so
-        // editing a date range fires one load, not one per keystroke. InvokeCommand skips the call
-        // while canExecute is false.
+        // editing a date range fires one load, not one per keystroke. A change made during a load
+        // waits for it to end; InvokeCommand skips the call while canExecute is false.
         this.WhenAnyValue(x => x.OwnerId, x => x.StartOn, x => x.EndsOn)
             .DistinctUntilChanged()
             .Throttle(TimeSpan.FromMilliseconds(500), RxSchedulers.TaskpoolScheduler)
             .Select(_ => Unit.Default)
+            .Select(u => Command.IsExecuting.Where(x => !x).Take(1).Select(_ => u))
+            .Switch()
             .InvokeCommand(Command);
     }
 

@@ -144,7 +144,8 @@ public static class ReactiveExtensions
             }
             else
             {
-                await dispatcher.InvokeAsync(onNext).Task;
+                // Run whole on the dispatcher, so a fault surfaces there as in the branch above.
+                await dispatcher.InvokeAsync(new Action(async () => await onNext())).Task;
             }
         });
     }
@@ -247,7 +248,8 @@ internal static class CollectionOps
         }
         catch (Exception ex)
         {
-            items.Clear();
+            if (ex is not TimeoutException)
+                items.Clear();
             setUxState(UxState.Error);
             setErrorText(ex.Message);
             observer.OnError(ex);
@@ -273,6 +275,7 @@ internal static class CollectionOps
         Action? onCompleted,
         CancellationToken ct) where TResult : Model
     {
+        var failed = false;
         // The list is cleared on the calling thread, before the background work starts, so the
         // view empties immediately.
         items.Clear();
@@ -323,7 +326,7 @@ internal static class CollectionOps
                     setUxState(UxState.Idle);
                 });
             }
-            catch (OperationCanceledException)
+            catch (OperationCanceledException) when (ct.IsCancellationRequested)
             {
                 // bail
             }
@@ -331,11 +334,13 @@ internal static class CollectionOps
             {
                 App.Run(() =>
                 {
-                    items.Clear();
+                    if (ex is not TimeoutException)
+                        items.Clear();
                     setUxState(UxState.Error);
                     setErrorText(ex.Message);
                     observer.OnError(ex);
                 });
+                failed = true;
             }
             finally
             {
@@ -344,7 +349,7 @@ internal static class CollectionOps
                     // Emptiness is judged by the list itself, not by whether any item arrived. For
                     // example, if three items all replaced a single Id, the count is 1 and Empty
                     // is not set.
-                    if (items.Count == 0 && !ct.IsCancellationRequested)
+                    if (items.Count == 0 && !failed && !ct.IsCancellationRequested)
                     {
                         setUxState(UxState.Empty);
                     }
@@ -364,6 +369,7 @@ internal static class CollectionOps
         Action? onCompleted,
         CancellationToken ct) where T : Model
     {
+        var failed = false;
         items.Clear();
         
         await Task.Run(async () =>
@@ -407,7 +413,7 @@ internal static class CollectionOps
                     setUxState(UxState.Idle);
                 });
             }
-            catch (OperationCanceledException)
+            catch (OperationCanceledException) when (ct.IsCancellationRequested)
             {
                 // bail
             }
@@ -415,11 +421,13 @@ internal static class CollectionOps
             {
                 App.Run(() =>
                 {
-                    items.Clear();
+                    if (ex is not TimeoutException)
+                        items.Clear();
                     setUxState(UxState.Error);
                     setErrorText(ex.Message);
                     observer.OnError(ex);
                 });
+                failed = true;
             }
             finally
             {
@@ -427,7 +435,7 @@ internal static class CollectionOps
                 {
                     // Cancelled runs skip Empty but still complete the observer and call
                     // onCompleted.
-                    if (items.Count == 0 && !ct.IsCancellationRequested)
+                    if (items.Count == 0 && !failed && !ct.IsCancellationRequested)
                     {
                         setUxState(UxState.Empty);
                     }

@@ -146,6 +146,8 @@ public abstract class ReactiveListView<T, TClient>: ReactiveModelView<T> where T
                 // completes synchronously.
                 await Task.Yield();
 
+                var failed = false;
+
                 try
                 {
                     await foreach (var value in asyncEnumerable().WithCancellation(ct))
@@ -181,14 +183,19 @@ public abstract class ReactiveListView<T, TClient>: ReactiveModelView<T> where T
 
                     await App.Run(() => UxState = UxState.Result);
                 }
-                catch (OperationCanceledException)
+                catch (OperationCanceledException) when (ct.IsCancellationRequested)
                 {
                 }
                 catch (Exception exception)
                 {
+                    failed = true;
+
                     App.Run(() =>
                     {
-                        Items.Clear();
+                        if (exception is not TimeoutException)
+                        {
+                            Items.Clear();
+                        }
 
                         UxState = UxState.Exception;
                         ErrorText = exception.Message;
@@ -200,9 +207,9 @@ public abstract class ReactiveListView<T, TClient>: ReactiveModelView<T> where T
                 {
                     App.Run(() =>
                     {
-                        // Empty only counts as NoResult when the run finished on its own; a
-                        // cancelled run with no items does not overwrite the newer run's state.
-                        if (Items.Count == 0 && !ct.IsCancellationRequested)
+                        // Empty only counts as NoResult when the run finished on its own without
+                        // error; a cancelled run with no items does not overwrite the newer run's state.
+                        if (Items.Count == 0 && !ct.IsCancellationRequested && !failed)
                         {
                             UxState = UxState.NoResult;
                         }
@@ -224,7 +231,18 @@ public abstract class ReactiveListView<T, TClient>: ReactiveModelView<T> where T
 
     public override void Refresh()
     {
-        Command.Execute().Subscribe().DisposeWith(_subscribes);
+        // The run's subscription is removed from _subscribes when it ends.
+        IDisposable? subscription = null;
+
+        subscription = Command.Execute()
+            .Finally(() =>
+            {
+                if (subscription is not null)
+                {
+                    _subscribes.Remove(subscription);
+                }
+            })
+            .Subscribe(_ => { }, _ => { }).DisposeWith(_subscribes);
     }
 
     /// <summary>

@@ -91,6 +91,7 @@ public partial class OperationalAlerts : UserControl, IRefresh
 
     public OperationalAlerts()
     {
+        Series = new ObservableCollection<ISeries>();
         InitializeComponent();
 
         // CampaignId changes are throttled: only a value that stays unchanged for 500 ms passes,
@@ -99,6 +100,7 @@ public partial class OperationalAlerts : UserControl, IRefresh
         this.WhenAnyValue(e => e.CampaignId)
             .Throttle(TimeSpan.FromMilliseconds(500))
             .DistinctUntilChanged()
+            .ObserveOn(RxApp.MainThreadScheduler)
             .Where(e => 
             {
                 // An empty campaign never reaches Refresh; the panel returns to Default instead of
