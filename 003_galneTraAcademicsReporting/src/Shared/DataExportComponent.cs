@@ -60,19 +60,19 @@ public class DataExportComponent(IExportDefinition exportDefinition) : PdfCompon
         // Compose is synchronous, so the async enumerator is blocked on here.
         try
         {
-        while (enumerator.MoveNextAsync().AsTask().GetAwaiter().GetResult())
-        {
-            var item = enumerator.Current;
-            list.Add(item);
-            foreach (var cellValue in item)
+            while (enumerator.MoveNextAsync().AsTask().GetAwaiter().GetResult())
             {
-                // Add cell
-                AddCell(cellValue);
-            }
+                var item = enumerator.Current;
+                list.Add(item);
+                foreach (var cellValue in item)
+                {
+                    // Add cell
+                    AddCell(cellValue);
+                }
 
-            // Progress counts rows, and the count keeps rising through the additional cells below.
-            exportDefinition.ProgressAction?.Invoke(exportDefinition.ProgressContext.With(index++));
-        }
+                // Progress counts rows, and the count keeps rising through the additional cells below.
+                exportDefinition.ProgressAction?.Invoke(exportDefinition.ProgressContext.With(index++));
+            }
 
         }
         finally

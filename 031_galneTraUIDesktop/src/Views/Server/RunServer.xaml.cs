@@ -41,29 +41,29 @@ namespace galneTra.UI.Desktop.Views.Server
             {
                 try
                 {
-                var serverState = await App.GetOrDefault<IHostService>().State();
+                    var serverState = await App.GetOrDefault<IHostService>().State();
 
-                await Dispatcher.InvokeAsync(async () =>
-                {
-                    if (serverState.IsOk())
+                    await Dispatcher.InvokeAsync(async () =>
                     {
-                        _ip_panel.Visibility = Visibility.Visible;
-                        // The chained assignment hides both the loading panel and the info block
-                        // in one step.
-                        _loading_panel.Visibility = _info_block.Visibility = Visibility.Hidden;
-                        var ip = NetworkHelper.GetLanIp();
-                        _ip_internal.Text = ip.ToString().IsBlank() ? Lang.Utils_Not_connected_to_local_network : $"http://{ip}:80";
-                        // The public address is awaited inside the dispatcher callback, so the LAN
-                        // text is already shown while it loads.
-                        var ip2 = await NetworkHelper.GetPublicIp();
-                        _ip_internet.Text = ip2.IsBlank() ? Lang.Utils_Not_connected_to_internet : $"http://{ip2}:80";
-                    }
-                    else
-                    {
-                        _info_block.Visibility = Visibility.Visible;
-                        _ip_panel.Visibility = _loading_panel.Visibility = Visibility.Hidden;
-                    }
-                });
+                        if (serverState.IsOk())
+                        {
+                            _ip_panel.Visibility = Visibility.Visible;
+                            // The chained assignment hides both the loading panel and the info block
+                            // in one step.
+                            _loading_panel.Visibility = _info_block.Visibility = Visibility.Hidden;
+                            var ip = NetworkHelper.GetLanIp();
+                            _ip_internal.Text = ip.ToString().IsBlank() ? Lang.Utils_Not_connected_to_local_network : $"http://{ip}:80";
+                            // The public address is awaited inside the dispatcher callback, so the LAN
+                            // text is already shown while it loads.
+                            var ip2 = await NetworkHelper.GetPublicIp();
+                            _ip_internet.Text = ip2.IsBlank() ? Lang.Utils_Not_connected_to_internet : $"http://{ip2}:80";
+                        }
+                        else
+                        {
+                            _info_block.Visibility = Visibility.Visible;
+                            _ip_panel.Visibility = _loading_panel.Visibility = Visibility.Hidden;
+                        }
+                    });
                 }
                 catch (Exception)
                 {

@@ -53,27 +53,27 @@ public partial class RunServer : UserControl
         {
             try
             {
-            var serverState = await App.GetOrDefault<IHostService>().State();
-            await Dispatcher.InvokeAsync(async () =>
-            {
-                if (serverState.IsOk())
+                var serverState = await App.GetOrDefault<IHostService>().State();
+                await Dispatcher.InvokeAsync(async () =>
                 {
-                    _ip_panel.Visibility = Visibility.Visible;
-                    _loading_panel.Visibility = _info_block.Visibility = Visibility.Hidden;
-                    var lanIP = NetworkHelper.GetLanIp();
-                    _ip_internal.Text = lanIP.ToString().IsEmpty() ? R.Utils_Not_connected_to_local_network : $"http://{lanIP}:80";
+                    if (serverState.IsOk())
+                    {
+                        _ip_panel.Visibility = Visibility.Visible;
+                        _loading_panel.Visibility = _info_block.Visibility = Visibility.Hidden;
+                        var lanIP = NetworkHelper.GetLanIp();
+                        _ip_internal.Text = lanIP.ToString().IsEmpty() ? R.Utils_Not_connected_to_local_network : $"http://{lanIP}:80";
 
-                    // The public IP is awaited inside the dispatcher callback, so the LAN address
-                    // is already displayed while this lookup runs.
-                    string? ip = await NetworkHelper.GetPublicIp();
-                    _ip_internet.Text = ip.IsEmpty() ? R.Utils_Not_connected_to_internet : $"http://{ip}:80";
-                }
-                else
-                {
-                    _info_block.Visibility = Visibility.Visible;
-                    _ip_panel.Visibility = _loading_panel.Visibility = Visibility.Hidden;
-                }
-            });
+                        // The public IP is awaited inside the dispatcher callback, so the LAN address
+                        // is already displayed while this lookup runs.
+                        string? ip = await NetworkHelper.GetPublicIp();
+                        _ip_internet.Text = ip.IsEmpty() ? R.Utils_Not_connected_to_internet : $"http://{ip}:80";
+                    }
+                    else
+                    {
+                        _info_block.Visibility = Visibility.Visible;
+                        _ip_panel.Visibility = _loading_panel.Visibility = Visibility.Hidden;
+                    }
+                });
             }
             catch (Exception)
             {

@@ -54,23 +54,23 @@ public partial class ServerStatus : UserControl, IRefresh
 
             try
             {
-            // A missing endpoint is passed on as null through the null-forgiving operator. How
-            // that is handled depends on IsLive.
-            isServerReachable = await NetworkHelper.IsLive(App.Settings.ServerEndpoint?.Uri!);
+                // A missing endpoint is passed on as null through the null-forgiving operator. How
+                // that is handled depends on IsLive.
+                isServerReachable = await NetworkHelper.IsLive(App.Settings.ServerEndpoint?.Uri!);
 
-            // Addresses are looked up only when the server answers. Otherwise both lines show the
-            // same not-reachable message and no network lookup is made.
-            if (isServerReachable)
-            {
-                lanIp = NetworkHelper.GetLanIp().ToString();
-                var getExternalIp = NetworkHelper.GetPublicIp();
-                internetIp = await getExternalIp;
-            }
-            else
-            {
-                lanIp = R.Server_is_not_reachable;
-                internetIp = R.Server_is_not_reachable;
-            }
+                // Addresses are looked up only when the server answers. Otherwise both lines show the
+                // same not-reachable message and no network lookup is made.
+                if (isServerReachable)
+                {
+                    lanIp = NetworkHelper.GetLanIp().ToString();
+                    var getExternalIp = NetworkHelper.GetPublicIp();
+                    internetIp = await getExternalIp;
+                }
+                else
+                {
+                    lanIp = R.Server_is_not_reachable;
+                    internetIp = R.Server_is_not_reachable;
+                }
             }
             catch (Exception)
             {

@@ -46,49 +46,49 @@ public partial class RunServer
             {
                 try
                 {
-                //=============== Server State ==============
-                var serverState = await App.GetOrDefault<IHostService>().State();
+                    //=============== Server State ==============
+                    var serverState = await App.GetOrDefault<IHostService>().State();
 
-                await await Dispatcher.InvokeAsync
-                (
-                    async () =>
-                    {
-                        //ok
-                        if (serverState.IsOk())
+                    await await Dispatcher.InvokeAsync
+                    (
+                        async () =>
                         {
-                            //Set visibility
-                            _ip_panel.Visibility = Visibility.Visible;
+                            //ok
+                            if (serverState.IsOk())
+                            {
+                                //Set visibility
+                                _ip_panel.Visibility = Visibility.Visible;
 
-                            // The chained assignment hides both the loading panel and the info
-                            // block in one statement.
-                            _loading_panel.Visibility = _info_block.Visibility = Visibility.Hidden;
+                                // The chained assignment hides both the loading panel and the info
+                                // block in one statement.
+                                _loading_panel.Visibility = _info_block.Visibility = Visibility.Hidden;
 
-                            //Fetch LAN
-                            var localIp = NetworkHelper.GetLanIp()!;
+                                //Fetch LAN
+                                var localIp = NetworkHelper.GetLanIp()!;
 
-                            _ip_internal.Text = localIp.ToString().IsEmpty()
-                                ? Lang.Utils_Not_connected_to_local_network
-                                : $"http://{localIp}:{80}";
+                                _ip_internal.Text = localIp.ToString().IsEmpty()
+                                    ? Lang.Utils_Not_connected_to_local_network
+                                    : $"http://{localIp}:{80}";
 
-                            //Fetch Internet
-                            var publicIp = await NetworkHelper.GetPublicIp();
+                                //Fetch Internet
+                                var publicIp = await NetworkHelper.GetPublicIp();
 
-                            _ip_internet.Text = publicIp.IsEmpty()
-                                ? Lang.Utils_Not_connected_to_internet
-                                : $"http://{publicIp}:{80}";
+                                _ip_internet.Text = publicIp.IsEmpty()
+                                    ? Lang.Utils_Not_connected_to_internet
+                                    : $"http://{publicIp}:{80}";
+                            }
+
+                            //failure
+                            else
+                            {
+                                // If the state is not OK, only the info block stays; both the address
+                                // panel and the loading panel are hidden.
+                                _info_block.Visibility = Visibility.Visible;
+
+                                _ip_panel.Visibility = _loading_panel.Visibility = Visibility.Hidden;
+                            }
                         }
-
-                        //failure
-                        else
-                        {
-                            // If the state is not OK, only the info block stays; both the address
-                            // panel and the loading panel are hidden.
-                            _info_block.Visibility = Visibility.Visible;
-
-                            _ip_panel.Visibility = _loading_panel.Visibility = Visibility.Hidden;
-                        }
-                    }
-                );
+                    );
                 }
                 catch (Exception)
                 {

@@ -41,17 +41,17 @@ namespace galneTra.UI.Desktop.Views.Settings.Server
 
                     try
                     {
-                    isServerReachable = await NetworkHelper.IsReachable(App.Settings.ServerUri);
+                        isServerReachable = await NetworkHelper.IsReachable(App.Settings.ServerUri);
 
-                    // When the server cannot be reached, both address fields get the same
-                    // not-reachable message, and the public address lookup is skipped.
-                    lanIp = isServerReachable
-                        ? NetworkHelper.GetLanIp().ToString()
-                        : Lang.Server_is_not_reachable;
+                        // When the server cannot be reached, both address fields get the same
+                        // not-reachable message, and the public address lookup is skipped.
+                        lanIp = isServerReachable
+                            ? NetworkHelper.GetLanIp().ToString()
+                            : Lang.Server_is_not_reachable;
 
-                    internetIp = isServerReachable
-                        ? await NetworkHelper.GetPublicIp()
-                        : Lang.Server_is_not_reachable;
+                        internetIp = isServerReachable
+                            ? await NetworkHelper.GetPublicIp()
+                            : Lang.Server_is_not_reachable;
                     }
                     catch (Exception)
                     {
