@@ -150,21 +150,21 @@ public partial class Address
 		city = City;
     }
     /// <summary>
-    /// Zone and SocialLinks are optional one-to-one links stored as foreign keys on Address.
+    /// Zone and SocialLinks are optional many-to-one links stored as foreign keys on Address.
     /// </summary>
     public override void Configure(EntityTypeBuilder<Address> builder)
     {
         // Restrict prevents deleting a zone that an address still points to.
         builder.HasOne(e => e.Zone)
-               .WithOne()
-               .HasForeignKey<Address>(e => e.ZoneId)
+               .WithMany()
+               .HasForeignKey(e => e.ZoneId)
                .OnDelete(DeleteBehavior.Restrict)
                .IsRequired(false);
 
         // Restrict prevents deleting a social-links record while an address references it.
         builder.HasOne(e => e.SocialLinks)
-               .WithOne()
-               .HasForeignKey<Address>(e => e.SocialLinksId)
+               .WithMany()
+               .HasForeignKey(e => e.SocialLinksId)
                .OnDelete(DeleteBehavior.Restrict)
                .IsRequired(false);
 
