@@ -48,7 +48,7 @@ public class GradingSystem : RootEntity<GradingSystem>,
         // EF Core leaves a value that equals its CLR default out of the insert, so the column
         // default applies instead. A Max of 0 is therefore stored as 20, a null Passing as 10 and
         // a Precision of 0 as 1, while Min stays 0 either way.
-        builder.Property(e => e.Min).HasDefaultValue(0);
+        builder.Property(e => e.Min).HasDefaultValue(0d);
         builder.Property(e => e.Passing).HasDefaultValue(10d);
         builder.Property(e => e.Max).HasDefaultValue(20d);
         builder.Property(e => e.Precision).HasDefaultValue(1d);
