@@ -63,7 +63,8 @@ public partial class ModelMapper : ModelMap
                     catch (Exception ex)
                     {
                         Console.WriteLine(ex);
-                        System.Diagnostics.Debugger.Break();
+                        if (System.Diagnostics.Debugger.IsAttached)
+                            System.Diagnostics.Debugger.Break();
                         throw;
                     }
                 });
