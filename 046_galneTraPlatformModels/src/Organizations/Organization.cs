@@ -44,9 +44,9 @@ public partial class Organization : RootEntity<Organization>, IHaveName, IHaveNu
     public long? AccountBookId { get; set; }
 
     /// <summary>
-    /// Gets the unique identifier for the principal entity associated with this instance.
+    /// Gets or sets the unique identifier for the principal entity associated with this instance.
     /// </summary>
-    public long? PrincipalId { get; }
+    public long? PrincipalId { get; set; }
     /// <summary>
     /// Unlike the other one-to-one links, the membership relation is configured with a nullable key
     /// and deleting the membership sets this to null.
