@@ -66,7 +66,7 @@ public class BackgroundJob : RootEntity<BackgroundJob>, IHaveName, IHaveDescript
 
     public override void Configure(EntityTypeBuilder<BackgroundJob> builder)
     {
-        builder.Property(e => e.Tags).HasConversion<string>(ValueConverters.ListConverter, ValueComparer.CreateDefault(typeof(List<string>), false));
+        builder.Property(e => e.Tags).HasConversion<string>(ValueConverters.ListConverter, new ValueComparer<List<string>?>((a, b) => a == null ? b == null : b != null && a.SequenceEqual(b), c => c == null ? 0 : c.Aggregate(0, (h, s) => HashCode.Combine(h, s)), c => c == null ? null : c.ToList()));
         // Parameters and generic arguments use separate shadow keys on DbObject, so one object row
         // belongs to only one of the two collections.
         builder.HasMany(e => e.MethodParameters).WithOne().HasForeignKey("MethodParametersId").IsRequired(false).OnDelete(DeleteBehavior.NoAction);
@@ -105,7 +105,7 @@ public class JobAgent : RootEntity<JobAgent>, IHaveName, IHaveDescription
 
     public override void Configure(EntityTypeBuilder<JobAgent> builder)
     {
-        builder.Property(e => e.Tags).HasConversion<string>(ValueConverters.ListConverter, ValueComparer.CreateDefault(typeof(List<string>), false));
+        builder.Property(e => e.Tags).HasConversion<string>(ValueConverters.ListConverter, new ValueComparer<List<string>?>((a, b) => a == null ? b == null : b != null && a.SequenceEqual(b), c => c == null ? 0 : c.Aggregate(0, (h, s) => HashCode.Combine(h, s)), c => c == null ? null : c.ToList()));
         // History rows link to the agent through RunnerEntryId on Operation.
         builder.HasMany(e => e.History).WithOne().HasForeignKey(e => e.RunnerEntryId);
     }
