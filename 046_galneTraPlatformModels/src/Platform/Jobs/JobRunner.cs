@@ -2,7 +2,9 @@
  * Records a machine that runs background jobs, with its name, host machine, tags and operation
  * history. Tags are stored in a single string column through ValueConverters.ListConverter.
  */
+using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.ComponentModel.DataAnnotations.Schema;
 using galneTra.Platform.Models.Communication;
 using galneTra.Platform.Standard.Helpers;
@@ -28,7 +30,10 @@ internal class JobRunner : RootEntity<JobRunner>, IHaveName, IHaveDescription
     public override void Configure(EntityTypeBuilder<JobRunner> builder)
     {
         builder.Property(e => e.Tags)
-            .HasConversion<string>(ValueConverters.ListConverter, ValueComparer.CreateDefault(typeof(List<string>), false));
+            .HasConversion<string>(ValueConverters.ListConverter, new ValueComparer<List<string>>(
+                (c1, c2) => c1 == null ? c2 == null : c2 != null && c1.SequenceEqual(c2),
+                c => c == null ? 0 : c.Aggregate(0, (a, v) => HashCode.Combine(a, v == null ? 0 : v.GetHashCode())),
+                c => c == null ? null! : c.ToList()));
 
         // Each Operation links back through RunnerEntryId. The relationship is configured without
         // a navigation from Operation to the runner.
