@@ -159,7 +159,7 @@ public class RRule : RootEntity<RRule>, ITimeRange<TimeOnly?>, IDateRange, IHave
                             case "UNTIL": {
                                 // Like the DTSTART pair inside RRULE, this needs a literal
                                 // trailing Z after the seconds.
-                                EndsOn = DateTimeOffset.ParseExact(value2, "yyyyMMddTHHmmssZ", System.Globalization.CultureInfo.InvariantCulture);
+                                EndsOn = DateTimeOffset.ParseExact(value2, "yyyyMMddTHHmmssZ", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.AssumeUniversal);
                                 } break;
                         }
                     }
