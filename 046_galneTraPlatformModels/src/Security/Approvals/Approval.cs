@@ -44,9 +44,9 @@ public class Approval : RootEntity<Approval>, IHaveOperation, IHaveName, IHaveDe
     public string Description { get; set; }
 
     /// <summary>
-    /// There is no setter, so the value cannot be set from outside this class.
+    /// The time at which the approval expires; null means it does not expire.
     /// </summary>
-    public DateTimeOffset? ExpiresOn { get; }
+    public DateTimeOffset? ExpiresOn { get; set; }
 
 
     public virtual Operation Operation { get; set; }
