@@ -31,7 +31,7 @@ namespace galneTra.Platform.Models.Security.Authorization
             get
             {
                 if (IsAuthenticated) return AccountId;
-                System.Diagnostics.Debugger.Break();
+                if (System.Diagnostics.Debugger.IsAttached) System.Diagnostics.Debugger.Break();
                 throw Error.Unauthorized;
             }
         }
