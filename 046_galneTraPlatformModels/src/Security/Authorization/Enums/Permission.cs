@@ -42,7 +42,7 @@ public enum Permission : short
     /// Staff restarts the count at 20, so StaffAdd is 21 and StaffList is 25. The privilege members
     /// then continue from there without an anchor of their own.
     /// </summary>
-    [Display(GroupName = "Student", Name = "Is a staff", Description = "Is a staff/teach at this school.")]
+    [Display(GroupName = "Staff", Name = "Is a staff", Description = "Is a staff/teach at this school.")]
     Staff = 20,
     [Display(GroupName = "Staff", Name = "Add new", Description = "Can add a new staff.")]
     StaffAdd,
