@@ -75,9 +75,9 @@ public class ModelMapper : ModelMap
     	
     	Map<Id, AccountModel>(e => e.ForMember(v => v.Id, v => v.MapFrom(s => s)));
     	
-    	Map<Account, Id>(e => e.AfterMap((entity, model) => model = (Id)entity.Id));
+    	Map<Account, Id>(e => e.ConvertUsing(entity => (Id)entity.Id));
     	
-    	Map<AccountModel, Id>(e => e.AfterMap((entity, model) => model = ((Model)entity).Id));
+    	Map<AccountModel, Id>(e => e.ConvertUsing(entity => ((Model)entity).Id));
     	
         // The four-type overloads pair a record with its display model and its create and update
         // forms.
