@@ -14,6 +14,7 @@ using galneTra.Platform.Standard.Models.Definition;
 using Microsoft.Data.Sqlite;
 using System;
 using System.IO;
+using System.Net;
 using System.Security;
 
 namespace galneTra.Platform.Models.Settings
@@ -136,7 +137,7 @@ namespace galneTra.Platform.Models.Settings
         {
             Mode = SqliteOpenMode.ReadWriteCreate,
             Cache = SqliteCacheMode.Shared,
-            Password = SecureString?.ToString() ?? string.Empty,
+            Password = new NetworkCredential(string.Empty, SecureString).Password ?? string.Empty,
         }.ConnectionString;
 
         /// <summary>
