@@ -18,7 +18,7 @@ public record EmailingSetting
     public SendGridSetting SendGrid { get; set; }
 }
 
-[Setting(null, null, typeof(EmailingSetting))]
+[Setting(null, typeof(SendGridSetting), typeof(EmailingSetting))]
 public record SendGridSetting
 {
     public String ApiKey { get; set; }
