@@ -84,7 +84,7 @@ namespace galneTra.Platform.Models.Settings
 		{
 			RuntimeHelpers.EnsureSufficientExecutionStack();
 			builder.Append("Secret = ");
-			builder.Append((object)Secret);
+			builder.Append("***");
 			builder.Append(", Issuer = ");
 			builder.Append((object)Issuer);
 			builder.Append(", LifeSpan = ");
