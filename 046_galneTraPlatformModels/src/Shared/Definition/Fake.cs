@@ -14,7 +14,7 @@ namespace galneTra.Platform.Models.Shared.Definition {
         /// callers must bound it, for example with First or Take.
         /// </summary>
         public virtual IEnumerable<T> Of<T>(CancellationToken token) where T : class =>
-            factory.New<IFake<T>>().Generates(token: token);
+            factory.New<IFake<T>>().Generates(int.MaxValue, token);
 
         /// <summary>
         /// CancellationToken.None never cancels; First stops the enumeration after one item.
@@ -40,8 +40,8 @@ namespace galneTra.Platform.Models.Shared.Definition {
     }
     public abstract class Fake<TFake> : Bogus.Faker<TFake>, IFake<TFake> where TFake : class {
         public IEnumerable<TFake> Generates(int count = 1, CancellationToken token = default) {
-            // The loop runs until cancellation.
-            while (!token.IsCancellationRequested) {
+            // The loop runs until count items are yielded or cancellation.
+            for (var i = 0; i < count && !token.IsCancellationRequested; i++) {
                 yield return Generate();
             }
         }
