@@ -27,8 +27,8 @@ namespace galneTra.Platform.Models.Shared.Enums
         [System.ComponentModel.DataAnnotations.Display(Name = "Pptx file", ShortName = "pptx", GroupName = "application/vnd.openxmlformats-officedocument.presentationml.presentation")]
         Pptx,
         /// <summary>
-        /// Jpg and Jpeg share the image/jpeg content type, so looking a format up by content type
-        /// finds two members and must pick one.
+        /// Jpg, Jpeg and Jfif share the image/jpeg content type, so looking a format up by content type
+        /// finds three members and must pick one.
         /// </summary>
         [System.ComponentModel.DataAnnotations.Display(Name = "Jpg file", ShortName = "jpg", GroupName = "image/jpeg")]
         Jpg,
@@ -36,7 +36,7 @@ namespace galneTra.Platform.Models.Shared.Enums
         Jpeg,
         [System.ComponentModel.DataAnnotations.Display(Name = "Png file", ShortName = "png", GroupName = "image/png")]
         Png,
-        [System.ComponentModel.DataAnnotations.Display(Name = "Jfif file", ShortName = "Jfif", GroupName = "image/Jfif")]
+        [System.ComponentModel.DataAnnotations.Display(Name = "Jfif file", ShortName = "Jfif", GroupName = "image/jpeg")]
         Jfif,        
     }
 }
