@@ -134,6 +134,11 @@ public record MoneyModel : Model,
     /// <returns>A hash code for the current object.</returns>
     public override int GetHashCode()
     {
+        // All zero amounts share one hash, since Equals treats them as equal whatever the currency
+        // and country.
+        if (this.Value == decimal.Zero)
+            return decimal.Zero.GetHashCode();
+
         // Folds the base hash together with the enum values of Currency and Country cast to int.
         return System.HashCode.Combine(base.GetHashCode(), (int)this.Currency, (int)this.Country);
     }
