@@ -32,7 +32,7 @@ namespace galneTra.Platform.Models.Shared.Rules {
             if (entity is not null) {
                 var entityKind = typeof(T).Kind();
                 var definition = EntityKind.Get(entityKind);
-                if (definition is not null) {
+                if (definition is not null && definition.GetOrganization is not null) {
                     // Organization, campaign and zone are resolved through the entity kind's
                     // definition, so the same rule can be scoped differently per entity type.
                     var organizationId = await definition.GetOrganization?.Invoke(entity, _repository.Db(), token);
