@@ -19,8 +19,8 @@ public partial class Post : RootEntity<Post>, IHaveAccount
 {
     public override void Configure(EntityTypeBuilder<Post> builder)
     {
-        // PostId is nullable, and deleting a post makes the database take no cascading action on
-        // its likes.
+        // PostId is not nullable, though the link is marked optional, and deleting a post makes the
+        // database take no cascading action on its likes.
         builder.HasMany(e => e.Likes).WithOne(e => e.Post).HasForeignKey(e => e.PostId).OnDelete(DeleteBehavior.NoAction).IsRequired(false);
         
         // This one-to-one has no back-navigation, and Restrict stops a delete on one side from
