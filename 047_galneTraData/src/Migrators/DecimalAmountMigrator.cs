@@ -25,7 +25,7 @@ public class DecimalAmountMigrator(
 
     public async Task Migrate(CancellationToken token)
     {
-        var db = _dbFactory.New();
+        await using var db = _dbFactory.New();
         db.ChangeTracker.AutoDetectChangesEnabled = true;
         // With NoTracking the loaded entities are detached, so each explicit Update call attaches
         // its entity and marks all of its properties modified for the save.
