@@ -94,7 +94,7 @@ public class MembershipMigrator(Factory factory) : galneTra.Data.Standard.DataMi
                 e.PrincipalId,
                 Principal = new
                 {
-                    AccountId = e.Principal.AccountId
+                    AccountId = (long?)e.Principal.AccountId
                 }
             })
             .ToListAsync(token);
@@ -105,6 +105,11 @@ public class MembershipMigrator(Factory factory) : galneTra.Data.Standard.DataMi
             // accounts apply to this lookup.
             var session = await _context.Set<Account>().Where(e => e.Id == organization.Principal.AccountId)
                 .Select(e => new { e.Id }).FirstOrDefaultAsync(token);
+
+            if (session == null)
+            {
+                continue;
+            }
 
             // Administrator rights are granted only when the principal holds no permissions at all
             // in this organization, so a principal with any grant keeps it unchanged and reruns
