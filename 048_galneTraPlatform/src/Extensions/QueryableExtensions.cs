@@ -129,14 +129,14 @@ public static class QueryableExtensions
 
             if (result is null)
             {
-                throw new Exception($"Failed to find {entityKind.GetName()} with id {id}");
+                return null;
             }
 
             return (IRootEntity)result;
         }
-        catch
+        catch (Exception ex) when (ex is not ArgumentException)
         {
-            return null;
+            throw new Error($"Failed to find {entityKind.GetName()} with id {id}", ex);
         }
     }
 
