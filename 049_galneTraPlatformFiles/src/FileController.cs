@@ -57,7 +57,7 @@ public class FileController : ApiController<FileEntry, FileEntryModel, FileContr
         return CreatedAt(item.Id);
     }
 
-    [ResponseCache(Duration=int.MaxValue, Location=ResponseCacheLocation.Any)]
+    [ResponseCache(Duration=int.MaxValue, Location=ResponseCacheLocation.Client)]
     public async Task<IActionResult> Get(Id id, CancellationToken token) {
         var fileEntry = await Cached(id);
         if(fileEntry is null) return NotFound;
@@ -92,7 +92,7 @@ public class FileController : ApiController<FileEntry, FileEntryModel, FileContr
             _httpContext.Response.Headers.LastModified = fileEntry.EditedOn.ToString("R");
             // The max-age is int.MaxValue seconds, so caches effectively keep the response
             // forever. Freshness relies on a changed tag, which needs a new EditedOn.
-            _httpContext.Response.Headers.CacheControl = (string)$"public, max-age={int.MaxValue}";
+            _httpContext.Response.Headers.CacheControl = (string)$"private, max-age={int.MaxValue}";
         }
         var result = await _store.File(fileEntry, token);
         return result;
