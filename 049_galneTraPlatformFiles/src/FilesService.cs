@@ -149,7 +149,7 @@ public class FilesService : BaseAPI<FileEntry, FilesService>
     ArgumentNullException.ThrowIfNull(stream, nameof(stream));
     ArgumentNullException.ThrowIfNull(name, nameof(name));
 
-    if (!Enum.TryParse(typeof(FileFormat), Path.GetExtension(name)[1..], true, out var contentType))
+    if (!Enum.TryParse(typeof(FileFormat), Path.GetExtension(name).TrimStart('.'), true, out var contentType))
       throw new Standard.Models.Error(string.Format(Lang.File_extension__0__is_not_supported_
         , Path.GetExtension(name)));
 
