@@ -49,7 +49,7 @@ public class AzureFilesStorage : BaseAPI, IFilesStorage
     /// </summary>
     public async Task<(Uri Uri, DateTimeOffset ExpiresOn)> GenerateSasToken (string partition, string number, CancellationToken cancellationToken)
     {
-        var bloblClient = _containerClient!.GetBlobClient (blobName: $"{partition}/{number}");
+        var bloblClient = _containerClient!.GetBlobClient (blobName: BlobName (partition, number));
         var expiresOn = DateTimeOffset.UtcNow.Add (_azureSetting.SasLifeTime ?? TimeSpan.FromDays (7));
 
         BlobSasBuilder sasBuilder = new BlobSasBuilder
@@ -71,9 +71,12 @@ public class AzureFilesStorage : BaseAPI, IFilesStorage
         return (uriBuilder.Uri, expiresOn);
     }
 
+    private static string BlobName (string partition, string number)
+        => string.IsNullOrEmpty (partition) ? number : $"{partition}/{number}";
+
     public async Task<Stream> Get (string partition, string number, CancellationToken cancellationToken)
     {
-        var bloblClient = _containerClient!.GetBlobClient (blobName: $"{partition}/{number}");
+        var bloblClient = _containerClient!.GetBlobClient (blobName: BlobName (partition, number));
         var blobStream = await bloblClient.OpenReadAsync (position: 0, default, null, cancellationToken);
         return blobStream;
     }
@@ -111,7 +114,7 @@ public class AzureFilesStorage : BaseAPI, IFilesStorage
 
     public async Task <FileEntry> Info (string partition, string number)
     {
-        var bloblClient = _containerClient!.GetBlobClient (blobName: $"{partition}/{number}");
+        var bloblClient = _containerClient!.GetBlobClient (blobName: BlobName (partition, number));
         var properties = await bloblClient.GetPropertiesAsync ();
         // The number doubles as the display name because blobs are stored under generated names.
         return new FileEntry {Name = number, Partition = partition, Number = number, EditedOn = properties.Value.LastModified.UtcDateTime, Size = properties.Value.ContentLength };
@@ -119,7 +122,7 @@ public class AzureFilesStorage : BaseAPI, IFilesStorage
     
     public async Task<bool> Exists (string partition, string number, CancellationToken cancellationToken)
     {
-        var bloblClient = _containerClient!.GetBlobClient (blobName: $"{partition}/{number}");
+        var bloblClient = _containerClient!.GetBlobClient (blobName: BlobName (partition, number));
         return await bloblClient.ExistsAsync (cancellationToken);
     }
 
@@ -133,24 +136,26 @@ public class AzureFilesStorage : BaseAPI, IFilesStorage
         var display = fileFormat.GetDisplay ();
         // The blob is stored at the container root under the number alone.
         var bloblClient = _containerClient!.GetBlobClient (blobName: number);
+        var disposition = new Microsoft.Net.Http.Headers.ContentDispositionHeaderValue ("attachment");
+        disposition.SetHttpFileName (fileName);
         
         await bloblClient.UploadAsync (stream, new BlobUploadOptions
         {
             HttpHeaders = new BlobHttpHeaders
             {
                 ContentType = display?.GroupName,
-                ContentDisposition = $"attachment; filename={fileName}"
+                ContentDisposition = disposition.ToString ()
             }
         }, cancellationToken);
 
-        // The empty partition matches the root placement, although other methods will then look up
-        // "/number".
+        // The empty partition matches the root placement, which the other methods look up by the
+        // number alone.
         return (string.Empty, number);
     }
     
     public async Task<IActionResult> Delete (string partition, string number, CancellationToken cancellationToken)
     {
-        var bloblClient = _containerClient!.GetBlobClient (blobName: $"{partition}/{number}");
+        var bloblClient = _containerClient!.GetBlobClient (blobName: BlobName (partition, number));
         // Deleting a missing blob is not an error and still returns Ok.
         await bloblClient.DeleteIfExistsAsync (DeleteSnapshotsOption.None, null, cancellationToken);
         return Ok;
@@ -161,7 +166,7 @@ public class AzureFilesStorage : BaseAPI, IFilesStorage
         // Lists every blob whose name starts with the subpath, including those in deeper levels,
         // and all entries are reported as files.
         var blobs = _containerClient!.GetBlobs (prefix: subpath);
-        return new EnumerableDirectoryContents (blobs.Select (blob => new AzureBlobFileInfo (blobItem: blob)));
+        return new EnumerableDirectoryContents (blobs.Select (blob => new AzureBlobFileInfo (blobItem: blob, blobClient: _containerClient!.GetBlobClient (blob.Name))));
     }
     
     public IFileInfo GetFileInfo (string subpath)
@@ -197,12 +202,13 @@ public class AzureFilesStorage : BaseAPI, IFilesStorage
         private readonly BlobItem? _blobItem;
         private readonly BlobProperties? _properties;
         public AzureBlobFileInfo (BlobItem blobItem) => _blobItem = blobItem;
+        public AzureBlobFileInfo (BlobItem blobItem, BlobClient blobClient) => (_blobItem, _blobClient) = (blobItem, blobClient);
         public AzureBlobFileInfo (BlobClient blobClient, BlobProperties properties) => (_blobClient, _properties) = (blobClient, properties);
         public bool Exists => _blobItem is null ? _blobClient!.Exists () : true;
-        public long Length => _properties!.ContentLength;
+        public long Length => _properties?.ContentLength ?? _blobItem!.Properties.ContentLength ?? 0;
         public string? PhysicalPath => _blobClient?.Uri.ToString ();
         public string Name => _blobItem?.Name ?? _blobClient!.Name;
-        public DateTimeOffset LastModified => _properties!.LastModified.UtcDateTime;
+        public DateTimeOffset LastModified => (_properties?.LastModified ?? _blobItem!.Properties.LastModified ?? default).UtcDateTime;
         public bool IsDirectory => false;
         public Stream CreateReadStream () => _blobClient!.OpenRead ();
     }
