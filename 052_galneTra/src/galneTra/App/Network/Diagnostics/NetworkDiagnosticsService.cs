@@ -233,12 +233,12 @@ public class NetworkDiagnosticsService
                         if (remotePorts == null)
                             continue;
                             
-                        // Matches "*", the exact port, or the port next to a comma in a list. The
-                        // comparison is plain text, so "80" also matches inside "8080,". Port
-                        // ranges such as "1000-2000" are not expanded, and RemoteAddresses is not
-                        // read, so a rule that blocks only other hosts still counts.
+                        // Matches "*", the exact port, or the port as a whole entry of a comma
+                        // list. Port ranges such as "1000-2000" are not expanded, and
+                        // RemoteAddresses is not read, so a rule that blocks only other hosts
+                        // still counts.
                         if (remotePorts == "*" || remotePorts == portStr || 
-                            remotePorts.Contains(portStr + ",") || remotePorts.Contains("," + portStr))
+                            remotePorts.Split(',').Any(p => p.Trim() == portStr))
                         {
                             _logger.LogWarning("Outbound firewall is blocking port {Port} (rule: {RuleName})", serverUri.Port, rule.Name);
                             return new DiagnosticResult { Passed = false, Message = string.Format(R.Outbound_Firewall_Blocking_Port, serverUri.Port, rule.Name) };
@@ -332,10 +332,9 @@ public class NetworkDiagnosticsService
                         if (localPorts == null)
                             continue;
                             
-                        // Matches only the exact port or the port followed by a comma. A port that
-                        // ends a comma list, sits inside a range, or is covered by "*" is not
-                        // found.
-                        if (localPorts == portStr || localPorts.Contains(portStr + ","))
+                        // Matches "*", the exact port, or the port as a whole entry of a comma
+                        // list. A port that sits inside a range is not found.
+                        if (localPorts == "*" || localPorts == portStr || localPorts.Split(',').Any(p => p.Trim() == portStr))
                         {
                             return new DiagnosticResult { Passed = true, Message = string.Format(R.Firewall_Rule_Configured, port, rule.Name) };
                         }
@@ -546,11 +545,11 @@ public class NetworkDiagnosticsService
             return;
         }
 
-        // Called outside the try, so an exception from GetFirewallPolicy reaches the caller
-        // instead of being logged here.
-        var firewallPolicy = GetFirewallPolicy();
+        // Called inside the try, so an exception from GetFirewallPolicy is logged here.
+        NetFwTypeLib.INetFwPolicy2? firewallPolicy = null;
         try
         {
+            firewallPolicy = GetFirewallPolicy();
             var netFwRuleType = Type.GetTypeFromProgID("HNetCfg.FwRule");
             if (netFwRuleType == null)
             {
@@ -721,9 +720,8 @@ public class NetworkDiagnosticsService
         try
         {
             var discoverer = new NatDiscoverer();
-            // One 10 s budget is shared by both discovery attempts. A UPnP search that uses the
-            // whole budget leaves a cancelled token for the NAT-PMP fallback, which then fails at
-            // once.
+            // Each discovery attempt gets its own 10 s budget, so the NAT-PMP fallback still
+            // runs after a UPnP search that used its whole budget.
             using var cts = new CancellationTokenSource(10000);
             
             NatDevice? device = null;
@@ -735,7 +733,8 @@ public class NetworkDiagnosticsService
             {
                 try
                 {
-                    device = await discoverer.DiscoverDeviceAsync(PortMapper.Pmp, cts);
+                    using var pmpCts = new CancellationTokenSource(10000);
+                    device = await discoverer.DiscoverDeviceAsync(PortMapper.Pmp, pmpCts);
                 }
                 catch
                 {
@@ -775,7 +774,8 @@ public class NetworkDiagnosticsService
             {
                 try
                 {
-                    device = await discoverer.DiscoverDeviceAsync(PortMapper.Pmp, cts);
+                    using var pmpCts = new CancellationTokenSource(10000);
+                    device = await discoverer.DiscoverDeviceAsync(PortMapper.Pmp, pmpCts);
                 }
                 catch
                 {
