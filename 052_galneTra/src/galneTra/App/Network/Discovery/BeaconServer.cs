@@ -74,8 +74,9 @@ public class BeaconServer(Factory factory, ISetting<galneTra.Platform.Standard.M
 
         var source = _machineSetting.Value.Name + "/" + _machineSetting.Value.UserName;
 
-        // Beacon announces the local HTTP URI on the resolved port
-        var announceUri = new Uri($"{Uri.UriSchemeHttp}://localhost:{port}");
+        // Beacon announces the local URI, with the configured scheme, on the resolved port
+        var announceScheme = firstUrl?.StartsWith("https://", StringComparison.OrdinalIgnoreCase) == true ? Uri.UriSchemeHttps : Uri.UriSchemeHttp;
+        var announceUri = new Uri($"{announceScheme}://localhost:{port}");
 
         try
         {
