@@ -295,10 +295,18 @@ public sealed partial class Discovered
         private static UdpClient CreateMulticastSender(IPAddress localAddress)
         {
             var client = new UdpClient(new IPEndPoint(localAddress, 0));
-            // A time-to-live of 1 keeps beacons on the local subnet; routers do not forward them.
-            client.Client.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.MulticastTimeToLive, _multicastTtl);
-            client.JoinMulticastGroup(_multicastGroup, localAddress);
-            return client;
+            try
+            {
+                // A time-to-live of 1 keeps beacons on the local subnet; routers do not forward them.
+                client.Client.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.MulticastTimeToLive, _multicastTtl);
+                client.JoinMulticastGroup(_multicastGroup, localAddress);
+                return client;
+            }
+            catch
+            {
+                client.Dispose();
+                throw;
+            }
         }
     }
 
