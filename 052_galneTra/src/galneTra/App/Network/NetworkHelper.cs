@@ -66,10 +66,21 @@ public static class NetworkHelper
                     ps.WindowStyle = ProcessWindowStyle.Hidden;
                     ps.UseShellExecute = true;
 
-                    // Success is returned after the wait without checking the exit code or whether
-                    // the 30 second wait timed out, so Error.Ok only means the process was
-                    // started.
-                    Process.Start(ps)?.WaitForExit(30_000);
+                    // Success is returned only when the process exits within 30 seconds with exit
+                    // code 0, which is the exit code of the last command run.
+                    using var process = Process.Start(ps);
+                    if (process == null)
+                    {
+                        return Error.Fail("The network configuration process could not be started.");
+                    }
+                    if (!process.WaitForExit(30_000))
+                    {
+                        return Error.Fail("The network configuration did not complete in time.");
+                    }
+                    if (process.ExitCode != 0)
+                    {
+                        return Error.Fail($"The network configuration failed with exit code {process.ExitCode}.");
+                    }
 
                     return Error.Ok;
                 }
