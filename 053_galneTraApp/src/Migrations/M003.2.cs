@@ -9,8 +9,6 @@ using Microsoft.EntityFrameworkCore.Migrations;
 namespace galneTra.App.Migrations
 {
     /// <inheritdoc />
-    [DbContext(typeof(Db))]
-    [Migration("20250925124839_M003")]
     public partial class M003 : Migration
     {
         /// <inheritdoc />
