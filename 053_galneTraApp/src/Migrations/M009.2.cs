@@ -6,8 +6,6 @@ using Microsoft.EntityFrameworkCore.Migrations;
 
 namespace galneTra.App.Migrations;
 
-[DbContext(typeof(galneTra.Data.Db))]
-[Migration("20260503105415_M009")]
 public partial class M009 : Migration
 {
 }
