@@ -72,9 +72,8 @@ namespace galneTra.Communication.SMS
 
 				var (_, country) = Parse(smsDelivery.SmsDetails.PhoneNumber);
 
-				// Picks the cheapest enabled profile for the country. Validate accepts a country
-				// covered by any profile, including disabled ones, so this can still come back
-				// null.
+				// Picks the cheapest enabled profile for the country. Settings can change after
+				// validation, so this can still come back null.
 				var profile = _smsSetting.Value.Profiles
 					.Where(e => e.IsEnabled && e.Countries.Contains(country)).OrderBy(e => e.UnitCost)
 					.FirstOrDefault();
@@ -184,7 +183,7 @@ namespace galneTra.Communication.SMS
 				deliveryItem.SmsDetails.Country = country;
 
 				// Check if we can send sms to that country
-				if (!_smsSetting.Value.Profiles.Any(e => e.Countries.Contains(deliveryItem.SmsDetails.Country)))
+				if (!_smsSetting.Value.Profiles.Any(e => e.IsEnabled && e.Countries.Contains(deliveryItem.SmsDetails.Country)))
 				{
 					return UnprocessableEntity(string.Format(Lang.Sending_sms_to__0__is_not_supported_by_for_your_account_, deliveryItem.SmsDetails.Country));
 				}
@@ -222,10 +221,12 @@ namespace galneTra.Communication.SMS
 
 				foreach (var deliveryItem in deliveries)
 				{
-					result = await Enqueue(deliveryItem.Id, cancellation);
+					var itemResult = await Enqueue(deliveryItem.Id, cancellation);
+					if (result == null || !result.IsFailure())
+						result = itemResult;
 				}
 
-				// Returns only the last item's result; with no pending items it returns Ok.
+				// Returns the first failure, or else the last item's result; with no pending items it returns Ok.
 				return result ?? Ok;
 			}
 			catch (Exception e)
