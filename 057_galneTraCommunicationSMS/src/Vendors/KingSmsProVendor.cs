@@ -126,9 +126,9 @@ public class KingSmsProVendor : BaseAPI<KingSmsProVendor>, ISmsVendor
                 Country = Country.USA
             };
 
-            // Only the thirteen statuses named here give Delivered. Every other status, including
+            // Only the nine statuses named here give Delivered. Every other status, including
             // any the enum gains later, falls through to the Failed branch.
-            if (response.Status is KingSmsProStatus.ABS or KingSmsProStatus.ACT or KingSmsProStatus.DLG or KingSmsProStatus.DLV or KingSmsProStatus.ERD or KingSmsProStatus.NRC or KingSmsProStatus.PACT or KingSmsProStatus.PAPP or KingSmsProStatus.PDLV or KingSmsProStatus.PQUD or KingSmsProStatus.PRED or KingSmsProStatus.REJ or KingSmsProStatus.USB)
+            if (response.Status is KingSmsProStatus.ACT or KingSmsProStatus.DLG or KingSmsProStatus.DLV or KingSmsProStatus.NRC or KingSmsProStatus.PACT or KingSmsProStatus.PAPP or KingSmsProStatus.PDLV or KingSmsProStatus.PQUD or KingSmsProStatus.PRED)
             {
                 return delivery with
                 {
