@@ -161,7 +161,7 @@ namespace galneTra.Security.Identity
                                 LastName = google.FamilyName,
                                 Email = google.Email?.ToLower(),
                                 UserName = google.Email?.ToLower(),
-                                Gender = google.Gender == "male" ? Gender.Male : Gender.Female,
+                                Gender = google.Gender == "male" ? Gender.Male : google.Gender == "female" ? Gender.Female : Gender.Default,
                                 EmailConfirmed = true,
                                 Preference = new Preference
                                 {
