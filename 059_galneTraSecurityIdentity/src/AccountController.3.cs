@@ -75,8 +75,9 @@ public partial class AccountController : ApiController<Account, AccountModel, Ac
 
       return OkAt(false);
     }
-    catch
+    catch(Exception ex)
     {
+      _logger.LogError(ex, "CheckExist: {Message}", ex.Message);
     }
 
     return new Error(Lang.Service_unavailable) { Status = HttpStatusCode.ServiceUnavailable };
@@ -306,6 +307,7 @@ return OkAt(user_);
     {
       var rootEmails = await Task.Run(() => _settings.RootEmails.CommaSeparatedLowercase());
       var emailCredentials = authModel.Email;
+      var isRoot = rootEmails.Contains(emailCredentials!.Trim().ToLower());
 
       if(emailCredentials!.Contains(Lang.AtSign))
       {
@@ -316,7 +318,7 @@ return OkAt(user_);
         inviteRoot = await _db.Invites.FirstOrDefaultAsync(i => i.Code == emailCredentials, token);
       }
 
-      if(!rootEmails.Contains(emailCredentials!) && inviteRoot?.ExpiredOn < DateTimeOffset.UtcNow)
+      if(!isRoot && (inviteRoot is null || inviteRoot.ExpiredOn < DateTimeOffset.UtcNow))
       {
         return new Error(Lang.Action_not_permitted)
         {
@@ -326,7 +328,7 @@ return OkAt(user_);
       }
       else
       {
-        if(!rootEmails.Contains(emailCredentials!))
+        if(!isRoot)
         {
           _ = await _db.Entry(inviteRoot!).Reference(i => i.User).LoadAsync(cancellation: token);
 
@@ -380,7 +382,7 @@ return OkAt(user_);
     }
 
     var rolesToAdd = await Task.Run(() => _db.Roles.WhereIn(r => r.Id, [.. invite.User!.Roles.Select(r => r.RoleId)]).Select(r => r.Name!).ToArrayAsync(cancellation: token));
-    var rolesResult = await AssertRoles(rolesToAdd ?? [Role.User], token);
+    var rolesResult = await AssertRoles(rolesToAdd.Length > 0 ? rolesToAdd : [Role.User], token);
 
     if(rolesResult is Error roleError)
     {
@@ -467,17 +469,20 @@ return OkAt(user_);
         return null;
       });
 
-      var image = new BiometricInfo
+      if(file is not null)
       {
-        AccountId = (long)account.Id!,
-        Descriptor = create.Descriptor,
-        Thumbnail = create.Thumbnail,
-        The = (long)file!.Id!,
-      };
+        var image = new BiometricInfo
+        {
+          AccountId = (long)account.Id!,
+          Descriptor = create.Descriptor,
+          Thumbnail = create.Thumbnail,
+          The = (long)file.Id!,
+        };
 
-      _recognition.Update(account, image);
+        _recognition.Update(account, image);
 
-      await _db.BiometricInfos.AddAsync(image, token);
+        await _db.BiometricInfos.AddAsync(image, token);
+      }
 
       _ = await _db.SaveChangesAsync(token);
 
