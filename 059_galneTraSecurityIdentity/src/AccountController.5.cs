@@ -63,12 +63,15 @@ namespace galneTra.Security.Identity
             try
             {
                 var account = await _accounts.GetByEmail(email, cancellation);
+                if (account == null)
+                    return NotFound;
                 var my = await _accounts.AccountInfo(account, cancet: cancellation);
                 return OkAt(my);
             }
-            catch
+            catch (Exception ex)
             {
-                return NotFound;
+                _logger.Error(ex);
+                throw;
             }
         }
 
