@@ -904,9 +904,7 @@ public class AccountService : BaseAPI, IAccountService
         {
             var account = await Get(accountId, cancellation);
 
-            await UnlockAsync(account, cancellation);
-
-            return Ok;
+            return await UnlockAsync(account, cancellation);
         }
         catch (Exception e)
         {
@@ -1094,6 +1092,8 @@ public class AccountService : BaseAPI, IAccountService
     public async Task<string> GenerateEmailConfirmationTokenAsync(long accountId, CancellationToken token)
     {
         var account = await Get(accountId, token);
+
+        ArgumentNullException.ThrowIfNull(account, nameof(account));
 
         if (string.IsNullOrEmpty(account.SecurityStamp))
             await _userManager.UpdateSecurityStampAsync(account);
