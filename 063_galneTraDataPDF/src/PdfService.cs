@@ -17,7 +17,7 @@ public partial class PdfService(Factory factory) : BaseAPI<DocumentDefinition, P
     {
         var stream = From(document);
         // Add throws if x-filename is already present, so this can run only once per response.
-        controller.HttpContext.Response.Headers.Add("x-filename", document.Name);
+        controller.HttpContext.Response.Headers.Add("x-filename", System.Text.Encoding.UTF8.GetByteCount(document.Name) == document.Name.Length ? document.Name : System.Uri.EscapeDataString(document.Name));
         controller.HttpContext.Response.Headers.Add("Access-Control-Expose-Headers", "x-filename");
         // UrlEncode turns spaces into plus signs, so "My Report.pdf" becomes My+Report.pdf.
         controller.Response.Headers["Content-Disposition"] = $"attachment; filename=\"{System.Net.WebUtility.UrlEncode(document.Name)}\"";
