@@ -211,9 +211,9 @@ public class AuditInterceptor : SaveChangesInterceptor
                     continue;
                 }
 
-                var fKeyProperty = entry.Property(foreignKeyProperty);
-                var initial = fKeyProperty.OriginalValue?.ToString();
-                var value = fKeyProperty.CurrentValue?.ToString();
+                var fKeyProperty = ((IReadOnlyNavigation)navigation).IsOnDependent ? entry.Property(foreignKeyProperty) : null;
+                var initial = fKeyProperty?.OriginalValue?.ToString();
+                var value = fKeyProperty?.CurrentValue?.ToString();
 
                 var propertyInfo = entry.Entity.GetType().GetProperty(navigation.Name);
                 var (_, kind, typeName, assemblyName) = propertyInfo.GetPropertyIdentity();
