@@ -12,7 +12,10 @@ public record class LocalServerCreateForm : LocalServerUpdateForm
     /// <summary>
     /// Chains the record copy to the update form's fields.
     /// </summary>
-    protected LocalServerCreateForm(LocalServerCreateForm original) : base(original) { }
+    protected LocalServerCreateForm(LocalServerCreateForm original) : base(original)
+    {
+        Architecture = original.Architecture;
+    }
 
     public LocalServerCreateForm() { }
 }
