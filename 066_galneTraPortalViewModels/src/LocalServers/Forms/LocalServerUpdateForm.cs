@@ -35,7 +35,10 @@ public record class LocalServerUpdateForm : Model
     /// <summary>
     /// Copies the inherited model state for `with` expressions.
     /// </summary>
-    protected LocalServerUpdateForm(LocalServerUpdateForm original) : base(original) { }
+    protected LocalServerUpdateForm(LocalServerUpdateForm original) : base(original)
+    {
+        Address = original.Address;
+    }
 
     public LocalServerUpdateForm() { }
 }
