@@ -21,7 +21,14 @@ public record class LocalServerModel : LocalServerCreateForm
     /// Chains to the base copy constructor so a `with` expression also copies the inherited form
     /// fields, not only the members declared here.
     /// </summary>
-    protected LocalServerModel(LocalServerModel original) : base(original) { }
+    protected LocalServerModel(LocalServerModel original) : base(original)
+    {
+        PricingId = original.PricingId;
+        PricingName = original.PricingName;
+        OwnerName = original.OwnerName;
+        Operation = original.Operation;
+        Sms = original.Sms;
+    }
 
     public LocalServerModel() { }
 }
