@@ -465,7 +465,8 @@ namespace galneTra.Platform.Telemetry
 			// A token that can be cancelled is passed through unchanged. The default token cannot
 			// be cancelled, so it is replaced by one that cancels after 5 seconds, which gives
 			// Flush() with no argument a 5-second limit.
-			await _telemetryClient.FlushAsync(cancellationToken.CanBeCanceled ? cancellationToken : new CancellationTokenSource(TimeSpan.FromSeconds(5)).Token);
+			using (var timeoutSource = cancellationToken.CanBeCanceled ? null : new CancellationTokenSource(TimeSpan.FromSeconds(5)))
+				await _telemetryClient.FlushAsync(timeoutSource?.Token ?? cancellationToken);
 		}
 
 		/// <summary>
