@@ -7,6 +7,7 @@ public sealed class ColorConsoleLogger : ILogger
 {
 	 readonly Func<ColorConsoleLoggerConfiguration> _getCurrentConfig;
 	 readonly string _name;
+	 static readonly object _consoleLock = new();
 
 	public ColorConsoleLogger(string name, Func<ColorConsoleLoggerConfiguration> getCurrentConfig)
 	{
@@ -34,9 +35,9 @@ public sealed class ColorConsoleLogger : ILogger
 		// only that id.
 		if (config.EventId == 0 || config.EventId == eventId.Id)
 		{
-			// Keeps this logger's color changes and lines together when it is called from several
-			// threads.
-			lock (_name)
+			// Keeps each logger's color changes and lines together when loggers are called from
+			// several threads.
+			lock (_consoleLock)
 			{
 				// Saved so the console color is restored after the header and again after the
 				// message.
