@@ -128,9 +128,9 @@ public static class Extensions
 
     public static void Info(this ILogger logger, params object[] args)
     {
-        // Needs at least one argument: the first serves as the message template and the whole
-        // array as its values.
-        logger.LogInformation(0, args[0]?.ToString(), args);
+        // Needs at least one argument: the first serves as the message template and the rest
+        // as its values.
+        logger.LogInformation(0, args[0]?.ToString(), args.Skip(1).ToArray());
     }
 
     public static void Warn(this ILogger logger, Exception e)
