@@ -119,7 +119,8 @@ public class LogsClient : Platform.Standard.Constructs.API.BaseAPI
         // and are written to the console.
         return typeof(T).ParsePrimitive<T>(value, onError: ex =>
         {
-            System.Diagnostics.Debugger.Break();
+            if (System.Diagnostics.Debugger.IsAttached)
+                System.Diagnostics.Debugger.Break();
             Console.WriteLine(
                 $"Failed to parse value '{value}' (actual type: {value.GetType().FullName ?? "null"}) to type {typeof(T)} (column: {columnName})");
             Console.WriteLine($"Error: {ex.Message}");
