@@ -68,7 +68,7 @@ public class ModelMapper : ModelMap
 			.ForMember(e => e.Max, e => e.MapFrom(v => v.Max))
 			.AfterMap((item, model) =>
 			{
-				if (item.Representation == GradeRepresentation.Letter)
+				if (item.Representation == GradeRepresentation.Letter && item.Scales.Any())
 				{
 					// Scales are sorted by value, and a missing value counts as zero.
 					var orderedScales = item.Scales.OrderBy(e => e.Value).Select(s => (s.Alpha, s.Value.GetValueOrDefault())).ToList();
