@@ -23,6 +23,6 @@ namespace galneTra.Platform.ViewModels.Campaigns.Campaigns
         /// The label is the name, then each date as an abbreviated month and a two-digit year; a
         /// null name or date gives an empty piece.
         /// </summary>
-        public override string ToString() =>  $"{Name} {StartOn:MMM\\\\ yy} - {EndsOn:MMM\\\\ yy}";
+        public override string ToString() =>  $"{Name} {StartOn:MMM\\ yy} - {EndsOn:MMM\\ yy}";
     }
 }
