@@ -18,7 +18,7 @@ public record EmailServiceProviderCreateFrom : EmailServiceProviderUpdateFrom
     /// <remarks>
     /// This property is <b><u>required</u></b>.
     /// </remarks>
-    [CustomValidation(NotNull = true, CanBeEmpty = false, CanBeWhiteSpace = false, RegularExpression = ValidationConstant.NumericRegexPattern, MaxLength = 3, ErrorMessageResourceType = typeof(_ValidationMessageResources_), ErrorMessageResourceName = nameof(_ValidationMessageResources_.Length))]
+    [CustomValidation(NotNull = true, CanBeEmpty = false, CanBeWhiteSpace = false, RegularExpression = ValidationConstant.NumericRegexPattern, MaxLength = 19, ErrorMessageResourceType = typeof(_ValidationMessageResources_), ErrorMessageResourceName = nameof(_ValidationMessageResources_.Length))]
     [SwaggerSchema("The unique identifier for the organization", Title = nameof(OrganizationId))]
     public long OrganizationId { get; set; }
 
