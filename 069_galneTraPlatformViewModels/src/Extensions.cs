@@ -136,16 +136,16 @@ public static partial class Extensions
 		return new DbObjectModel {
 			Value = TryConvert(dbObject.Value, v =>
 			{
-				// A DateTimeOffset is handed back as a local DateTime, so the offset is lost and
-				// the result depends on the server time zone.
+				// A DateTimeOffset is handed back as a DateTimeOffset, so the offset is kept and
+				// the result does not depend on the server time zone.
 				return DateTimeOffset.TryParse(v?.ToString(), out var dto)
-					? dto.LocalDateTime
+					? dto
 					: (object) null;
 			}),
 			Initial = TryConvert(dbObject.Initial, v =>
 			{
 				return DateTimeOffset.TryParse(v?.ToString(), out var dto)
-					? dto.LocalDateTime
+					? dto
 					: (object) null;
 			})
 		};
