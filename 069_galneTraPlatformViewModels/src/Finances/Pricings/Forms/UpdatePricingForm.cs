@@ -81,7 +81,7 @@ public record UpdatePricingForm() : Model
     /// </summary>
     public long? MaxUnit
     {
-        get => Get<int>(nameof(MaxUnit));
+        get => Get<long?>(nameof(MaxUnit));
         set => Set<long?>(value, nameof(MaxUnit));
     }
      
@@ -112,7 +112,7 @@ public record UpdatePricingForm() : Model
     /// </summary> 
     public int? ListingOrder
     {
-        get => Get<int>(nameof(ListingOrder));
+        get => Get<int?>(nameof(ListingOrder));
         set => Set<int?>(value, nameof(ListingOrder));
     }
 
