@@ -24,6 +24,6 @@ namespace galneTra.Platform.ViewModels.Organizations.Campaigns
         /// <summary>
         /// A null date renders as empty text, which leaves blanks around the dash.
         /// </summary>
-        public override string ToString() => $"{Name} {StartOn?.ToString("MMM\\\\ yy")} - {EndsOn?.ToString("MMM\\\\ yy")}";
+        public override string ToString() => $"{Name} {StartOn?.ToString("MMM\\ yy")} - {EndsOn?.ToString("MMM\\ yy")}";
     }
 }
