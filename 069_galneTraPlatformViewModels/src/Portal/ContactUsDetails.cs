@@ -25,8 +25,8 @@ namespace galneTra.Platform.ViewModels.Portal
         public override string ToString()
         {
             // Joins the name, message, company, city, country, zip and street in that order with "
-            // - " between them, and reads Address without checking it for null.
-            return $"{Name} - {Message} - {Address.Company} - {Address.City} - {Address.Country} - {Address.Zip} - {Address.Street}";
+            // - " between them, and leaves the address parts empty when Address is null.
+            return $"{Name} - {Message} - {Address?.Company} - {Address?.City} - {Address?.Country} - {Address?.Zip} - {Address?.Street}";
         }
 
         #endregion
