@@ -87,16 +87,16 @@ namespace galneTra.Platform.ViewModels.Security
                         model.Name = (attribute.GetName() ?? attribute.GetDescription()).Pluralize();
                         model.Description = attribute.GetDescription();
                         model.NoneDisplay = string.Format(Lang.Not_allowed_to_view__add__edit_or_delete__0_,
-                            model.Name?.Pluralize().ToLower());
+                            model.Name?.ToLower());
                         // An explicit Write or Read text on the attribute wins; otherwise a
                         // localized sentence with the lowercased plural name, e.g. "students", is
                         // used.
                         model.WriteDisplay = privilegeAttribute.Write ??
                                              string.Format(Lang.Allowed_to_view__add__edit_or_delete__0_,
-                                                 model.Name?.Pluralize().ToLower());
+                                                 model.Name?.ToLower());
                         model.ReadDisplay = privilegeAttribute.Read ??
                                             string.Format(Lang.Allowed_to_view__0_,
-                                                model.Name?.Pluralize().ToLower());
+                                                model.Name?.ToLower());
 
                       
                         // The ?? above only replaces null, so a Read or Write text that is present
@@ -104,12 +104,12 @@ namespace galneTra.Platform.ViewModels.Security
                         if (model.ReadDisplay.IsEmpty())
                         {
                             model.ReadDisplay = string.Format(Lang.Allowed_to_view__0_,
-                                model.Name?.Pluralize().ToLower());
+                                model.Name?.ToLower());
                         }
                         if (model.WriteDisplay.IsEmpty())
                         {
                             model.WriteDisplay = string.Format(Lang.Allowed_to_view__add__edit_or_delete__0_,
-                                model.Name?.Pluralize().ToLower());
+                                model.Name?.ToLower());
                         }
 
                         // When the privilege grants write, the model's read flag is cleared, so
