@@ -8,7 +8,6 @@ public record RuleSettingUpdateForm : Standard.Models.Model
 	/// The value is kept in the Model's store under the property's own name.
 	/// </summary>
 	[Display(Name        = "DisabledOn")]
-	[StringLength(100, MinimumLength = 2)]
 	public DateTimeOffset? DisabledOn
 	{
 		get => Get<DateTimeOffset?>(nameof(DisabledOn));
