@@ -126,12 +126,12 @@ public class ModelMapper : Standard.Models.ModelMap
                     e.MapFrom(v => v.Schedule.Discipline));
                 // The second lambda argument is the destination model, so GradeString is read from
                 // the model as it stands when this member is resolved. The remaining arguments are
-                // the mark's coefficient, the schedule start as a short date, StartOn again and
+                // the mark's coefficient, the schedule start as a short date, StartAt and
                 // EndsAt.
                 _ = map.ForMember(e => e.Description, e =>
                     e.MapFrom((v, s) => string.Format(QuantityUnit.Mark_Resume,
                         s.GradeString, v.Coefficient, v.Schedule.RRule.StartOn
-                        .ToShortDate(), v.Schedule.RRule.StartOn,
+                        .ToShortDate(), v.Schedule.RRule.StartAt,
                         v.Schedule.RRule.EndsAt)));
                 _ = map.ForMember(e => e.ActivityName, e =>
                     e.MapFrom(v => v.Schedule.Activity!.Name));
