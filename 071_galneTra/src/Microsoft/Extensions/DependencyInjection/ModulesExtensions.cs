@@ -42,7 +42,8 @@ public static class ModulesExtensions
         var resolvedAssemblies = new ConcurrentStack<Assembly>(assemblies ?? AssemblyLoadContext.Default.Assemblies);
         // Queues assemblies loaded during discovery, for example by building a module, so the
         // outer loop scans them in another round.
-        AppDomain.CurrentDomain.AssemblyLoad += (_, args) => { resolvedAssemblies.Push(args.LoadedAssembly); };
+        AssemblyLoadEventHandler onAssemblyLoad = (_, args) => { resolvedAssemblies.Push(args.LoadedAssembly); };
+        AppDomain.CurrentDomain.AssemblyLoad += onAssemblyLoad;
 
         IEnumerable<Type> ResolveModules(Assembly assembly)
         {
@@ -134,6 +135,8 @@ public static class ModulesExtensions
             }
         }
 
+        AppDomain.CurrentDomain.AssemblyLoad -= onAssemblyLoad;
+
         // Modules are in registration order: by priority within each round, with rounds in
         // sequence.
         services.AddSingleton(modules);
@@ -151,7 +154,7 @@ public static class ModulesExtensions
     /// Use modules in the application builder.
     /// </summary>
     /// <param name="app"> The application builder. </param>
-    public static async void UseModules(this IApplicationBuilder app)
+    public static void UseModules(this IApplicationBuilder app)
     {
         var logger = app.ApplicationServices.GetRequiredService<ILogger<AppModule>>();
 
@@ -190,7 +193,7 @@ public static class ModulesExtensions
             }
         }
 
-        async void AddRoutes(IEndpointRouteBuilder builder)
+        void AddRoutes(IEndpointRouteBuilder builder)
         {
             // All modules except the last are configured with the endpoint builder. For modules
             // A(0), B(5) and C(10), A and B get endpoints, and C is configured afterwards with
@@ -198,13 +201,13 @@ public static class ModulesExtensions
             // InvalidOperationException.
             foreach (var m in modules.Except([modules.Last()]))
             {
-                await Invoke(m, [builder]);
+                Invoke(m, [builder]).GetAwaiter().GetResult();
             }
         }
 
         app.UseRouting();
         app.UseEndpoints(AddRoutes);
 
-        await Invoke(modules.Last(), []);
+        Invoke(modules.Last(), []).GetAwaiter().GetResult();
     }
 }
