@@ -23,7 +23,7 @@ internal class ModulusHosted(
     AppModuleList modules,
     IHostLifetime hostLifetime,
     ILogger<AppModule> logger) 
-    : BackgroundService
+    : BackgroundService, IAsyncDisposable
 {
     private readonly ILogger<AppModule> _logger = logger;
     private readonly AppModuleList _modules = modules;
@@ -104,6 +104,7 @@ internal class ModulusHosted(
     {
         // The stop run also waits for host start and the delay, and it keeps going past failures
         // so every module gets its StopAsync call.
+        await base.StopAsync(stoppingToken);
         await ExecuteAsync("StopAsync", stoppingToken, throwOnFirstFailure: false);
     }
 
