@@ -79,6 +79,11 @@ public class ZoneService : BaseAPI<Zone, ZoneService>
         // Area is half of the absolute value of the shoelace sum
         area = Math.Abs(area) / 2.0;
 
+        // Converts square degrees to square metres on a mean-radius sphere, scaling longitude by the
+        // cosine of the polygon's mean latitude.
+        double metresPerDegree = 6371008.8 * Math.PI / 180.0;
+        area *= metresPerDegree * metresPerDegree * Math.Cos(coordinates.Average(c => c.Latitude) * Math.PI / 180.0);
+
         if (unit == MetricUnit.Hectare)
         {
             // 1 hectare is 10000 square metres, so 25000 m² becomes 2.5 ha.
