@@ -19,7 +19,7 @@ namespace galneTra.Data.Sqlite.Migrations
     /// </summary>
     [Microsoft.EntityFrameworkCore.Infrastructure.DbContext(typeof(SqliteDb))]
     [Migration("20230521200304_BackupPolicyX")]
-    public class BackupPolicyX : Migration
+    public partial class BackupPolicyX : Migration
     {
         protected override void Up(MigrationBuilder migrationBuilder)
         {
