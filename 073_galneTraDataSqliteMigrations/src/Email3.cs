@@ -15,7 +15,7 @@ namespace galneTra.Data.Sqlite.Migrations
 {
     [DbContext(typeof(SqliteDb))]
     [Migration("20221220230638_Email3")]
-    public class Email3 : Migration
+    public partial class Email3 : Migration
     {
         protected override void Up(MigrationBuilder migrationBuilder)
         {
