@@ -150,12 +150,15 @@ namespace galneTra.Data.Sqlite.Migrations
                 table: "NotificationPreference",
                 newName: "ShouldDeliverBySms");
 
-            // The same holds for these Notification renames. OperationId and PreferenceId then
-            // receive the new indexes and foreign keys created below.
+            // The same holds for these Notification renames, except that the old percentages left
+            // in OperationId are cleared. OperationId and PreferenceId then receive the new
+            // indexes and foreign keys created below.
             migrationBuilder.RenameColumn(
                 name: "Percent",
                 table: "Notification",
                 newName: "OperationId");
+
+            migrationBuilder.Sql("UPDATE \"Notification\" SET \"OperationId\" = NULL;");
 
             migrationBuilder.RenameColumn(
                 name: "NotifyOn",
