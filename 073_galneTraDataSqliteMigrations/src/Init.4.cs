@@ -16,8 +16,6 @@ using Microsoft.EntityFrameworkCore.Migrations;
 namespace galneTra.Data.Sqlite.Migrations;
 
 /// <inheritdoc />
-[DbContext(typeof(SqliteDb))]
-[Migration("20220724190100_Init")]
 public partial class Init : Migration
 {
     /// <inheritdoc />
