@@ -113,7 +113,7 @@ namespace galneTra.Data.Sqlite.Migrations
                 table: "Operation");
 
             migrationBuilder.DropColumn(
-                name: "JobEntryId",
+                name: "RetryCount",
                 table: "Operation");
 
             migrationBuilder.DropColumn(
@@ -173,10 +173,10 @@ namespace galneTra.Data.Sqlite.Migrations
                 table: "ParamItem",
                 newName: "Name");
 
-            // Operation.RetryCount becomes TaskEntryId, which is then indexed and linked to
+            // Operation.JobEntryId becomes TaskEntryId, which is then indexed and linked to
             // TaskEntry near the end.
             migrationBuilder.RenameColumn(
-                name: "RetryCount",
+                name: "JobEntryId",
                 table: "Operation",
                 newName: "TaskEntryId");
 

@@ -141,7 +141,7 @@ public partial class Jobs : Migration
         migrationBuilder.RenameColumn(
             name: "TaskEntryId",
             table: "Operation",
-            newName: "RetryCount");
+            newName: "JobEntryId");
 
         migrationBuilder.RenameColumn(
             name: "NotificationId",
@@ -202,8 +202,8 @@ public partial class Jobs : Migration
             table: "Payments",
             newName: "IX_Payments_CreatedBy");
 
-        // New link columns are nullable, so rows that already exist receive NULL and need no
-        // backfill.
+        // New link columns are nullable, so rows that already exist receive NULL; PreviousJobId
+        // then takes each row's PreviousTaskId link.
         migrationBuilder.AddColumn<long>(
             name: "EmailDeliveryId",
             table: "TaskEntry",
@@ -215,6 +215,8 @@ public partial class Jobs : Migration
             table: "TaskEntry",
             type: "INTEGER",
             nullable: true);
+
+        migrationBuilder.Sql("UPDATE TaskEntry SET PreviousJobId = PreviousTaskId");
 
         migrationBuilder.AddColumn<string>(
             name: "Description",
@@ -239,8 +241,8 @@ public partial class Jobs : Migration
             type: "TEXT",
             nullable: true);
 
-        migrationBuilder.AddColumn<long>(
-            name: "JobEntryId",
+        migrationBuilder.AddColumn<int>(
+            name: "RetryCount",
             table: "Operation",
             type: "INTEGER",
             nullable: true);
