@@ -17,7 +17,7 @@ namespace galneTra.Data.Sqlite.Migrations
     /// </summary>
     [DbContext(typeof(SqliteDb))]
     [Migration("20220917123935_Newslettering")]
-    public class Newslettering : Migration
+    public partial class Newslettering : Migration
     {
         protected override void Up(MigrationBuilder migrationBuilder)
         {
