@@ -16,7 +16,7 @@ namespace galneTra.Data.Sqlite.Migrations;
 /// </summary>
 [DbContext(typeof(SqliteDb))]
 [Migration("20221203084625_PricingCounties")]
-public class PricingCounties : Migration
+public partial class PricingCounties : Migration
 {
 	/// <summary>
 	/// The order of steps matters: constraints that depend on the primary key are removed before
