@@ -17,6 +17,19 @@ public class Priv : Migration
   /// <inheritdoc />
   protected override void Up (MigrationBuilder migrationBuilder)
   {
+    // CanWrite is added first and given to the rows that could add, update or delete, before
+    // those flags are dropped.
+    migrationBuilder.AddColumn<bool>
+    (
+      name         : "CanWrite",
+      table        : "Privilege",
+      type         : "INTEGER",
+      nullable     : false,
+      defaultValue : false
+    );
+
+    migrationBuilder.Sql ("UPDATE Privilege SET CanWrite = 1 WHERE CanAdd = 1 OR CanUpdate = 1 OR CanDelete = 1");
+
     // Dropping these columns discards their stored values, and Down cannot bring those values
     // back.
     migrationBuilder.DropColumn ("CanAdd", "Privilege");
@@ -38,16 +51,6 @@ public class Priv : Migration
       oldClrType   : typeof (bool),
       oldType      : "INTEGER",
       oldNullable  : true
-    );
-
-    // Defaulting to true gives every existing row write access once this column is added.
-    migrationBuilder.AddColumn<bool>
-    (
-      name         : "CanWrite",
-      table        : "Privilege",
-      type         : "INTEGER",
-      nullable     : false,
-      defaultValue : true
     );
   }
 
