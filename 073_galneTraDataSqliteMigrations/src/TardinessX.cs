@@ -8,8 +8,6 @@ using Microsoft.EntityFrameworkCore.Migrations;
 
 namespace galneTra.Data.Sqlite.Migrations
 {
-    [DbContext(typeof(SqliteDb))]
-    [Migration("20221225144413_TardinessX")]
     public partial class TardinessX : Migration
     {
         protected override void Up(MigrationBuilder migrationBuilder)
