@@ -1390,8 +1390,8 @@ public partial class XApproval_O2 : Microsoft.EntityFrameworkCore.Migrations.Mig
             });
 
         // ApprovalStaff holds pairs of ids, with ApproversId on one side and ApprovalId on the
-        // other. Both are required, so every row names both sides. The only index added for the
-        // table is the one on ApproversId created below.
+        // other. Both are required, so every row names both sides. Besides the primary key, the
+        // only index added for the table is the one on ApproversId created below.
         migrationBuilder.CreateTable(
             name: "ApprovalStaff",
             columns: table => new
@@ -1401,6 +1401,19 @@ public partial class XApproval_O2 : Microsoft.EntityFrameworkCore.Migrations.Mig
             },
             constraints: table =>
             {
+                table.PrimaryKey("PK_ApprovalStaff", x => new { x.ApprovalId, x.ApproversId });
+                table.ForeignKey(
+                    name: "FK_ApprovalStaff_Approvations_ApprovalId",
+                    column: x => x.ApprovalId,
+                    principalTable: "Approvations",
+                    principalColumn: "Id",
+                    onDelete: ReferentialAction.Cascade);
+                table.ForeignKey(
+                    name: "FK_ApprovalStaff_Staffs_ApproversId",
+                    column: x => x.ApproversId,
+                    principalTable: "Staffs",
+                    principalColumn: "Id",
+                    onDelete: ReferentialAction.Cascade);
             });
 
         // A unique index means that one approval can be referenced by at most one student. For
