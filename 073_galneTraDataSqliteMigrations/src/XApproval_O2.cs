@@ -118,17 +118,16 @@ namespace galneTra.Data.Sqlite.Migrations
                 table: "Staffs");
 
             // A rename keeps each row's stored value. For example, a Students row whose ApprovalId
-            // was 12 has ApprovedBy 12 afterwards, and that value is what the key to Accounts.Id
-            // added at the end refers to. SQLite performs this with ALTER TABLE RENAME COLUMN,
-            // without copying the table.
+            // was 12 has ApprovedBy 12 afterwards, until the renamed columns are cleared below.
+            // SQLite performs this with ALTER TABLE RENAME COLUMN, without copying the table.
             migrationBuilder.RenameColumn(
                 name: "ApprovalId",
                 table: "Students",
                 newName: "ApprovedBy");
 
             // The Enrollments column is renamed in place, and ApprovedOn is added separately
-            // further down. Afterwards, ApprovedBy keeps its old values while ApprovedOn is null
-            // on every existing Enrollments row.
+            // further down. Afterwards, ApprovedBy and ApprovedOn are both null on every existing
+            // Enrollments row.
             migrationBuilder.RenameColumn(
                 name: "ApprovalId",
                 table: "Enrollments",
@@ -155,8 +154,7 @@ namespace galneTra.Data.Sqlite.Migrations
                 table: "EduLang",
                 newName: "IX_EduLang_ApprovedBy");
 
-            // Education keeps its earlier approval numbers under the new column name, in the same
-            // way as the other renamed tables.
+            // Education's column takes the new name in the same way as the other renamed tables.
             migrationBuilder.RenameColumn(
                 name: "ApprovalId",
                 table: "Education",
@@ -197,6 +195,14 @@ namespace galneTra.Data.Sqlite.Migrations
                 name: "IX_Admissions_ApprovalId",
                 table: "Admissions",
                 newName: "IX_Admissions_ApprovedBy");
+
+            // The renamed columns still hold Approvations ids rather than account ids, so they are
+            // cleared before the keys to Accounts are added.
+            migrationBuilder.Sql(@"UPDATE Students SET ApprovedBy = NULL");
+            migrationBuilder.Sql(@"UPDATE Enrollments SET ApprovedBy = NULL");
+            migrationBuilder.Sql(@"UPDATE EduLang SET ApprovedBy = NULL");
+            migrationBuilder.Sql(@"UPDATE Education SET ApprovedBy = NULL");
+            migrationBuilder.Sql(@"UPDATE Admissions SET ApprovedBy = NULL");
 
             // Each record table receives two columns: ApprovedBy, an INTEGER account key, and
             // ApprovedOn, a BIGINT number. Both are nullable, since SQLite only adds a NOT NULL
@@ -264,7 +270,7 @@ namespace galneTra.Data.Sqlite.Migrations
                 nullable: true);
 
             // Students already has ApprovedBy from the rename, so only ApprovedOn is added. Its
-            // existing rows end up with their old numbers in ApprovedBy and null in ApprovedOn.
+            // existing rows end up with null in both ApprovedBy and ApprovedOn.
             migrationBuilder.AddColumn<long>(
                 name: "ApprovedOn",
                 table: "Students",
@@ -828,7 +834,7 @@ namespace galneTra.Data.Sqlite.Migrations
                 type: "BIGINT",
                 nullable: true);
 
-            // After this line, an Education row that had ApprovalId 3 has ApprovedBy 3 and
+            // After this line, an Education row that had ApprovalId 3 has ApprovedBy null and
             // ApprovedOn null.
             migrationBuilder.AddColumn<long>(
                 name: "ApprovedOn",
@@ -1176,8 +1182,7 @@ namespace galneTra.Data.Sqlite.Migrations
                 column: "ApprovedBy");
 
             // This is created again under the new name on the renamed column, replacing the
-            // Students index dropped earlier. It indexes the old numbers that the rename carried
-            // over.
+            // Students index dropped earlier. It indexes the renamed column, cleared above.
             migrationBuilder.CreateIndex(
                 name: "IX_Students_ApprovedBy",
                 table: "Students",
@@ -1789,7 +1794,7 @@ namespace galneTra.Data.Sqlite.Migrations
                 onDelete: ReferentialAction.SetNull);
 
             // Enrollments now points its renamed ApprovedBy at Accounts. An account delete clears
-            // it, and the earlier rename means no separate data step is involved.
+            // it, and the earlier rename and clearing leave no old values for it to check.
             migrationBuilder.AddForeignKey(
                 name: "FK_Enrollments_Accounts_ApprovedBy",
                 table: "Enrollments",
