@@ -13,13 +13,11 @@ using Microsoft.EntityFrameworkCore.Migrations;
 namespace galneTra.Data.Sqlite.Migrations
 {
     /// <summary>
-    /// These attributes bind the migration to the SqliteDb context and give the id that EF Core
-    /// records in its history table once Up succeeds. Pending migrations are applied in order of
-    /// this id.
+    /// The designer part of this partial class binds the migration to the SqliteDb context and
+    /// gives the id that EF Core records in its history table once Up succeeds. Pending
+    /// migrations are applied in order of this id.
     /// </summary>
-    [DbContext(typeof(SqliteDb))]
-    [Migration("20230924143245_X_Add_AccountingAccount")]
-    public class X_Add_AccountingAccount : Migration
+    public partial class X_Add_AccountingAccount : Migration
     {
         protected override void Up(MigrationBuilder migrationBuilder)
         {
