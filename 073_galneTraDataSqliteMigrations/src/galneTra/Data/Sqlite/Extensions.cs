@@ -25,6 +25,8 @@ public static class Extensions
 	/// </summary>
 	private static SqliteConnection? _connection;
 
+	private static readonly object _connectionLock = new();
+
 	public static IServiceCollection AddSqlite(this IServiceCollection services, DbLocation? store = null)
 	{
 		services.AddEntityFrameworkSqlite();
@@ -59,10 +61,13 @@ public static class Extensions
 			var by = serviceProvider.GetService<SqliteConnection>();
 
 			// The static connection is opened once and reused by every later context.
-			if (by is null && _connection is null)
+			lock (_connectionLock)
 			{
-				_connection = new SqliteConnection(connectionString.SqliteInMemory);
-				_connection.Open();
+				if (by is null && _connection is null)
+				{
+					_connection = new SqliteConnection(connectionString.SqliteInMemory);
+					_connection.Open();
+				}
 			}
 
 			return options.UseSqlite(
