@@ -234,8 +234,8 @@ public class SqliteBackupCreator(ConnectionStringsSetting connectionStrings, Fac
 				mssbSaveDb.Password = secureString.ToString() ?? string.Empty;
 			}
 
-			var currentDb = new SqliteConnection(mssbCurrentDb.ConnectionString);
-			var saveDb = new SqliteConnection(mssbSaveDb.ConnectionString);
+			await using var currentDb = new SqliteConnection(mssbCurrentDb.ConnectionString);
+			await using var saveDb = new SqliteConnection(mssbSaveDb.ConnectionString);
 			await currentDb.OpenAsync(token);
 			await saveDb.OpenAsync(token);
 			
