@@ -308,9 +308,9 @@ public abstract class BaseAPI
     protected virtual Error NotFoundAt<T>(Id? id) where T : IHaveId
     {
         // The cast holds because Result always returns an Error.
-        return (Error)Result(Lang.Not_Found,
+        return (Error)Result(
             string.Format(Lang.NotFound__0__with_id__1__not_found_, typeof(T).Name,
-                id), 404);
+                id), Lang.Not_Found, 404);
     }
 
     [NonAction]
@@ -335,9 +335,9 @@ public abstract class BaseAPI
     [NonAction]
     protected virtual IActionResult UnprocessableEntity(string detail, string? title = null)
     {
-        // Unlike its neighbours, this passes the title into the detail slot and the detail into
+        // Like its neighbours, this passes the detail into the detail slot and the title into
         // the title slot, and a missing title becomes the standard text.
-        return Result(title ?? Lang.Unprocessable_Entity, detail, 422);
+        return Result(detail, title ?? Lang.Unprocessable_Entity, 422);
     }
 
     [NonAction]
@@ -352,10 +352,10 @@ public abstract class BaseAPI
         // The exception is not used. The message has five placeholders but only two newlines are
         // supplied, so its format must not reference indexes 2 to 4 or string.Format throws.
         return Result(
-            Lang.Concurrency_Error,
             string.Format(
                 Lang.The_record_you_attempted_to_update__0__was_modified_by_another_user_after_you_got_the_original_value__1__2_The_update_of_your_record_was_rejected__3__4_,
-                Environment.NewLine, Environment.NewLine), 412);
+                Environment.NewLine, Environment.NewLine),
+            Lang.Concurrency_Error, 412);
     }
 
     [NonAction]
@@ -366,7 +366,7 @@ public abstract class BaseAPI
 
 
     protected virtual IActionResult NotImplemented =>
-        Result(Lang.Not_Implemented, Lang.This_feature_is_not_implemented_yet, 501);
+        Result(Lang.This_feature_is_not_implemented_yet, Lang.Not_Implemented, 501);
 
     [NonAction]
     protected virtual IActionResult NotImplementedBy(string? details = null, string? title = null)
@@ -477,9 +477,9 @@ public abstract class BaseAPI
     protected (DateTimeOffset StartOn, DateTimeOffset EndsOn) Normalize(DateTimeOffset startOn, DateTimeOffset endsOn,
         TimeSpan maxTimeSpan = default)
     {
-        // An open end arrives as MinValue, so a given start with no end throws here before any
-        // defaults are applied.
-        if (endsOn < startOn)
+        // An open end arrives as MinValue and is not compared here; defaults are applied
+        // below.
+        if (endsOn != DateTimeOffset.MinValue && endsOn < startOn)
         {
             throw new ArgumentException(Lang.GenericController_Normalize_The_end_date_must_be_greater_than_the_start_date,
                 nameof(endsOn));
@@ -498,7 +498,7 @@ public abstract class BaseAPI
         // January with a 30-day maximum and an end of 1 June gives an end of 31 January. The check
         // runs before open ends are filled in, so a given start with no end becomes start plus the
         // maximum first and never reaches the fill-in step below.
-        if (Math.Abs(span.TotalSeconds) > maxTimeSpan.TotalSeconds)
+        if (startOn != DateTimeOffset.MinValue && Math.Abs(span.TotalSeconds) > maxTimeSpan.TotalSeconds)
         {
             endsOn = startOn.Add(maxTimeSpan);
         }
@@ -637,7 +637,7 @@ public abstract class BaseAPI
 
                     property.SetValue(target, collection);
                 }
-                else if (!propertyType.IsPrimitive && propertyType != typeof(string))
+                else if (!propertyType.IsValueType && propertyType != typeof(string))
                 {
                     property.SetValue(target, MapObject(value, propertyType));
                 }
