@@ -76,23 +76,23 @@ public class Diff
     private IEnumerable<DiffItem> CompareProperties(object desired, object current, Type type)
     {
         // Avoid revisiting pairs and short-circuit cycles.
-        if (!_visitedCurrent.Add(current)) return [];
+        if (!_visitedCurrent.Add(current)) yield break;
         if (!_visitedDesired.Add(desired))
         {
             // When the desired side was already visited, drop the mark just added for current so
             // that a pair that was not walked leaves no trace.
             _visitedCurrent.Remove(current);
-            return [];
+            yield break;
         }
-        // CompareProperties is not an iterator, so this pair is marked visited as soon as the call
-        // is made. The marks are cleared only when the core enumeration ends or is disposed.
-        // Splitting the two methods is what makes the marking eager.
-        return ComparePropertiesCore(desired, current, type);
+        // CompareProperties is an iterator, so this pair is marked visited only when enumeration
+        // starts. The marks are cleared when the core enumeration ends or is disposed.
+        foreach (DiffItem d in ComparePropertiesCore(desired, current, type))
+            yield return d;
     }
     private IEnumerable<DiffItem> ComparePropertiesCore(object desired, object current, Type type)
     {
         PropertyInfo[] props = type.GetProperties(BindingFlags.Public | BindingFlags.Instance)
-            .Where(p => p.CanRead && p.CanWrite)
+            .Where(p => p.CanRead && p.CanWrite && p.GetIndexParameters().Length == 0)
             .OrderBy(p => p.MetadataToken) // stable order
             .ToArray();
 
@@ -154,7 +154,6 @@ public class Diff
         if (currentVal is null)
         {
             // New nested object added in desired
-            if (_visitedDesired.Contains(desiredVal)) yield break;
             DiffItem add = new()
             {
                 Target = parent,
@@ -169,7 +168,6 @@ public class Diff
         if (desiredVal is null)
         {
             // Removed nested object
-            if (_visitedCurrent.Contains(currentVal)) yield break;
             DiffItem remove = new()
             {
                 Target = parent,
