@@ -136,9 +136,8 @@ public class Differ<T>
 
             for (int i = 0; i < pathParts.Length; i++)
             {
-                // A failing segment is reported through the error callback and the walk goes on
-                // with whatever target and property were last resolved, so the final step can act
-                // on the wrong target.
+                // A failing segment is reported through the error callback and the walk stops with
+                // no target or property, so the operation is skipped.
                 try
                 {
                     var part = pathParts[i];
@@ -197,6 +196,9 @@ public class Differ<T>
                 catch (Exception e)
                 {
                     _onError?.Invoke(e);
+                    currentTarget = null;
+                    currentProp = null;
+                    break;
                 }
             }
 
@@ -281,6 +283,9 @@ public class Differ<T>
                 catch (Exception e)
                 {
                     _onError?.Invoke(e);
+                    currentTarget = null;
+                    currentProp = null;
+                    break;
                 }
             }
 
@@ -292,14 +297,21 @@ public class Differ<T>
                     {
                         var deserializedValue = _deserializeValue(op.value!, currentProp.PropertyType);
                         // A list value is appended item by item to the existing list, so an add or
-                        // replace of a list property merges rather than overwrites, and the target
-                        // list must already exist.
+                        // replace of a list property merges rather than overwrites; a missing target
+                        // list is set to the value.
                         if (deserializedValue is IList listValue)
                         {
                             var targetList = currentProp.GetValue(currentTarget);
-                            foreach (var item in listValue)
+                            if (targetList is null)
                             {
-                                ((IList)targetList!).Add(item);
+                                currentProp.SetValue(currentTarget, deserializedValue);
+                            }
+                            else
+                            {
+                                foreach (var item in listValue)
+                                {
+                                    ((IList)targetList).Add(item);
+                                }
                             }
                         }
                         else
@@ -335,6 +347,10 @@ public class Differ<T>
                             }
                         }
                     }
+                }
+                else if (op.OperationType == OperationType.Remove && currentProp != null)
+                {
+                    currentProp.SetValue(currentTarget, null);
                 }
             }
             catch (Exception e)
@@ -385,9 +401,8 @@ public class Differ<T>
                 ["path"] = _pathFormatter(e.path)
             };
 
-            // Null and blank-string values are left out of the output, so a replace to an empty
-            // string is written without a value.
-            if (e.value is not null && (e.value is not string valueStr || !string.IsNullOrWhiteSpace(valueStr)))
+            // Null values are left out of the output.
+            if (e.value is not null)
             {
                 rec["value"] = JsonValue.Create(_serializeValue(e.value));
             }
@@ -446,7 +461,7 @@ public class Differ<T>
                                  .OrderBy(e => e.Name);
             foreach (var prop in properties)
             {
-                var newPath = path + prop.Name;
+                var newPath = path + _pathFormatter(prop.Name);
                 var normalizedNewPath = _pathFormatter(newPath);
                 var value1 = prop.GetValue(obj1);
                 var value2 = prop.GetValue(obj2);
@@ -532,7 +547,7 @@ public class Differ<T>
             }
             else if (list1[i] != null && list2[i] == null)
             {
-                patch.Remove(normalizedNewPath);
+                patch.Replace(normalizedNewPath, _serializeValue(list2[i]));
             }
             // recurse
             else if (list1[i] != null && list2[i] != null)
