@@ -35,6 +35,9 @@ public sealed class HierarchicalTree
             if (_root.Id == node.Id)
                 throw new InvalidOperationException("Cannot reassign the root node.");
 
+            if (IsAncestor(node.Id, parentId))
+                throw new InvalidOperationException("Cannot move a node under itself or one of its descendants.");
+
             var oldParent = FindParent(_root, node.Id);
             if (oldParent != null)
             {
