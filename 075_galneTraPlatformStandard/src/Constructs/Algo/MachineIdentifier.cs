@@ -100,7 +100,8 @@ public static class MachineIdentifier
         try
         {
             using var cls = new ManagementClass(className);
-            foreach (ManagementBaseObject obj in cls.GetInstances())
+            using var instances = cls.GetInstances();
+            foreach (ManagementBaseObject obj in instances)
             {
                 using (obj)
                 {
