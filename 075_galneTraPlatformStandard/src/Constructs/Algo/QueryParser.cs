@@ -209,8 +209,12 @@ internal static class ProjectionCache
         var dict = new Dictionary<string, ProjectedProperty>(StringComparer.OrdinalIgnoreCase);
         var propLookup = type
             .GetProperties(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance)
-            .Where(p => p.CanRead)
-            .ToDictionary(p => p.Name, StringComparer.OrdinalIgnoreCase);
+            .Where(p => p.CanRead && p.GetIndexParameters().Length == 0)
+            .GroupBy(p => p.Name, StringComparer.OrdinalIgnoreCase)
+            .ToDictionary(
+                g => g.Key,
+                g => g.Aggregate((a, b) => b.DeclaringType!.IsSubclassOf(a.DeclaringType!) ? b : a),
+                StringComparer.OrdinalIgnoreCase);
 
         // Only properties the serializer can read are mapped, so write-only JSON properties never
         // project.
