@@ -85,6 +85,7 @@ public sealed class QueryProjectionOutputFormatter : TextOutputFormatter
 
       if (buffer.Length > maxBufferSize)
       {
+        http.Response.StatusCode = StatusCodes.Status400BadRequest;
         await WriteBadRequestAsync(stream, "Projection result exceeds maximum buffer size.", ct)
           .ConfigureAwait(false);
         return;
@@ -92,13 +93,15 @@ public sealed class QueryProjectionOutputFormatter : TextOutputFormatter
       buffer.Position = 0;
       await buffer.CopyToAsync(stream, ct).ConfigureAwait(false);
     }
-    catch (Exception ex)
+    catch (Exception ex) when (!ct.IsCancellationRequested)
     {
       // A problem report is written only when the response is already declared as JSON; otherwise
       // the whole object is sent unprojected.
       if (http.Response.Headers.TryGetValue("Content-Type", out var ctHeader)
           && ctHeader.ToString().Contains("json", StringComparison.OrdinalIgnoreCase) is true)
       {
+        if (!http.Response.HasStarted)
+          http.Response.StatusCode = StatusCodes.Status400BadRequest;
         await WriteBadRequestAsync(stream, ex.Message, ct).ConfigureAwait(false);
         logger.LogError(ex, "Projection failed for {Resource}", resourceType);
         return;
