@@ -1,6 +1,7 @@
 using Polly;
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
 using galneTra.Platform.Standard.Constructs.Types;
@@ -42,8 +43,21 @@ public class AsyncLock : IAsyncDisposable
     {
         // A new semaphore is built on every call, even when the key exists; only the stored one is
         // awaited.
-        var semaphore = _semaphoreDictionary.GetOrAdd(item, new SemaphoreSlim(1, 1));
-        await semaphore.WaitAsync(cancellationToken);
+        SemaphoreSlim semaphore;
+        lock (_keyUsers)
+        {
+            semaphore = _semaphoreDictionary.GetOrAdd(item, new SemaphoreSlim(1, 1));
+            _keyUsers[item] = _keyUsers.TryGetValue(item, out var users) ? users + 1 : 1;
+        }
+        try
+        {
+            await semaphore.WaitAsync(cancellationToken);
+        }
+        catch
+        {
+            ReleaseKeyUser(item);
+            throw;
+        }
         return new Disposable(() =>
         {
             try
@@ -57,9 +71,7 @@ public class AsyncLock : IAsyncDisposable
             finally
             {
                 // Dropping idle keys stops the dictionary growing with every key ever locked.
-                if (semaphore.CurrentCount == 1)
-                    // No one holds it, so it's safe to remove from the dictionary.
-                    _semaphoreDictionary.TryRemove(item, out _);
+                ReleaseKeyUser(item);
             }
         }
         , CancellationToken.None);
@@ -71,6 +83,23 @@ public class AsyncLock : IAsyncDisposable
     public async Task<Disposable> LockAsync(Guid item, CancellationToken cancellationToken) => await LockAsync(item.ToString(), cancellationToken);
     public async Task<Disposable> LockAsync(int item, CancellationToken cancellationToken) => await LockAsync(item.ToString(), cancellationToken);
 
+    private void ReleaseKeyUser(string item)
+    {
+        lock (_keyUsers)
+        {
+            if (!_keyUsers.TryGetValue(item, out var users))
+                return;
+            if (users > 1)
+            {
+                _keyUsers[item] = users - 1;
+                return;
+            }
+            _keyUsers.Remove(item);
+            // No one holds or waits for it, so it's safe to remove from the dictionary.
+            _semaphoreDictionary?.TryRemove(item, out _);
+        }
+    }
+
     #endregion
 
     #region  Disposable 
@@ -78,6 +107,8 @@ public class AsyncLock : IAsyncDisposable
     public ValueTask DisposeAsync()
     {
         _semaphore.Dispose();
+        if (_semaphoreDictionary == null)
+            return ValueTask.CompletedTask;
 
         foreach (var semaphore in _semaphoreDictionary.Values)
         {
@@ -96,6 +127,7 @@ public class AsyncLock : IAsyncDisposable
 
     private readonly SemaphoreSlim _semaphore = new(1, 1);
     private ConcurrentDictionary<string, SemaphoreSlim> _semaphoreDictionary = new();
+    private readonly Dictionary<string, int> _keyUsers = new();
 
     #endregion
 }
