@@ -31,6 +31,7 @@ public class Pool<T> : IAsyncDisposable
     private ILogger<Pool<T>>? _logger;
     private BlockingCollection<T>? _queue;
     private int _rented;
+    private CancellationTokenRegistration _registration;
 
     #endregion
 
@@ -56,7 +57,7 @@ public class Pool<T> : IAsyncDisposable
         // until DisposeAsync is called.
         if (_cancellation != default)
         {
-            _cancellation.Register(async () =>
+            _registration = _cancellation.Register(async () =>
                 {
                     await DisposeAsync();
                 }
@@ -95,7 +96,7 @@ public class Pool<T> : IAsyncDisposable
         catch (OutOfMemoryException e)
         {
             // GC.GetTotalMemory(true) forces a collection before the size is read and humanized.
-            _logger?.LogWarning("Out of Memory: " + e.Message + " " + GC.GetTotalMemory(true).Bits().Humanize());
+            _logger?.LogWarning("Out of Memory: " + e.Message + " " + GC.GetTotalMemory(true).Bytes().Humanize());
 
             GC.Collect();
             GC.WaitForPendingFinalizers();
@@ -116,33 +117,35 @@ public class Pool<T> : IAsyncDisposable
             if (_queue is null)
                 throw new ObjectDisposedException("Pool is disposed");
 
-            _logger?.LogInformation($"Renting {_queue.Count} {_rented}");
+            var queue = _queue;
+            _logger?.LogInformation($"Renting {queue.Count} {_rented}");
 
-            // We will wait if we are over capacity, but we will return an item right away if there is one
-            if (_rented >= _capacity || _queue.Count > 0)
-                try
+            // Counts outstanding items. Every Return call decrements it, and a failed rent takes
+            // its count back.
+            var rented = Interlocked.Increment(ref _rented);
+            try
+            {
+                // Idle items are always reused before new ones are generated.
+                if (queue.TryTake(out var idle))
+                    return idle;
+
+                // We will wait if we are over capacity
+                if (rented > _capacity)
                 {
-                    // Take blocks on a pool thread so the caller awaits rather than blocks. Idle
-                    // items are always reused before new ones are generated.
-                    var result = await Task.Run(() => _queue.Take(_cancellation), _cancellation);
-                    _logger?.LogInformation($"{nameof(RentAsync)} {_queue.Count} {_rented}");
+                    // Take blocks on a pool thread so the caller awaits rather than blocks.
+                    var result = await Task.Run(() => queue.Take(_cancellation), _cancellation);
+                    _logger?.LogInformation($"{nameof(RentAsync)} {queue.Count} {_rented}");
 
                     return result;
                 }
-                finally
-                {
-                    // Counts outstanding items. Every Return call decrements it.
-                    ++_rented;
-                }
 
-            // Create on the fly as necessary
-            try
-            {
+                // Create on the fly as necessary
                 return await AllocateAsync();
             }
-            finally
+            catch
             {
-                ++_rented;
+                Interlocked.Decrement(ref _rented);
+                throw;
             }
         }
         catch (Exception e)
@@ -187,12 +190,19 @@ public class Pool<T> : IAsyncDisposable
         catch (Exception e)
         {
             _logger?.LogError(e, e.Message);
-            await Dispose(entry);
+            try
+            {
+                await Dispose(entry);
+            }
+            catch (Exception ex)
+            {
+                _logger?.LogError(ex, ex.Message);
+            }
         }
         finally
         {
             // Runs on every path, dispose paths included, so each Return balances one Rent.
-            --_rented;
+            Interlocked.Decrement(ref _rented);
         }
     }
 
@@ -260,6 +270,8 @@ public class Pool<T> : IAsyncDisposable
 
         // A second call returns here because the queue is nulled below.
         if (_queue is null) return;
+
+        _registration.Dispose();
 
         // Enumerating leaves items in place. Items still rented are disposed later by Return,
         // since the queue is then null.
