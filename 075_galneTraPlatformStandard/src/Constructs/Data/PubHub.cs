@@ -46,14 +46,14 @@ namespace galneTra.Platform.Standard.Constructs.Data
             if (channel is null)
             {
                 foreach (var (s, hashSet) in _subscriptions)
-                    Parallel.ForEach(hashSet, subscriber => { subscriber?.Invoke(entry); });
+                    Parallel.ForEach(Snapshot(hashSet), subscriber => { subscriber?.Invoke(entry); });
 
                 return;
             }
 
             // Publishing to a channel nobody subscribed to does nothing.
             if (_subscriptions.TryGetValue(channel, out var subscribers))
-                Parallel.ForEach(subscribers, subscriber => { subscriber?.Invoke(entry); });
+                Parallel.ForEach(Snapshot(subscribers), subscriber => { subscriber?.Invoke(entry); });
         }
 
         /// <summary>
@@ -68,14 +68,14 @@ namespace galneTra.Platform.Standard.Constructs.Data
             {
                 // A HashSet keeps one entry when the same delegate subscribes twice, so either
                 // token's unsubscribe removes it.
-                subscribers.Add(action);
+                lock (subscribers) subscribers.Add(action);
             }
             else
             {
                 // A channel is created on first subscribe and stays after its last handler
                 // unsubscribes.
-                _subscriptions[channel] = new HashSet<Action<T>>();
-                _subscriptions[channel].Add(action);
+                var created = _subscriptions.GetOrAdd(channel, _ => new HashSet<Action<T>>());
+                lock (created) created.Add(action);
             }
 
             return new PubHubToken(this, channel, action);
@@ -91,12 +91,12 @@ namespace galneTra.Platform.Standard.Constructs.Data
 
             if (_subscriptions.TryGetValue(_defaultChannel, out var subscribers))
             {
-                subscribers.Add(action);
+                lock (subscribers) subscribers.Add(action);
             }
             else
             {
-                _subscriptions[_defaultChannel] = new HashSet<Action<T>>();
-                _subscriptions[_defaultChannel].Add(action);
+                var created = _subscriptions.GetOrAdd(_defaultChannel, _ => new HashSet<Action<T>>());
+                lock (created) created.Add(action);
             }
 
             return new PubHubToken(this, _defaultChannel, action);
@@ -111,12 +111,22 @@ namespace galneTra.Platform.Standard.Constructs.Data
             // Disposing a token after the hub is disposed throws from here.
             if (_subscriptions == null) throw new ObjectDisposedException("PubHub");
 
-            if (_subscriptions.TryGetValue(channel, out var subscribers)) subscribers.Remove(action);
+            if (_subscriptions.TryGetValue(channel, out var subscribers)) { lock (subscribers) subscribers.Remove(action); }
+        }
+
+        private static Action<T>[] Snapshot(HashSet<Action<T>> set)
+        {
+            lock (set)
+            {
+                var copy = new Action<T>[set.Count];
+                set.CopyTo(copy);
+                return copy;
+            }
         }
 
         public ValueTask DisposeAsync()
         {
-            _subscriptions.Clear();
+            _subscriptions?.Clear();
             // Null marks the hub disposed. Later calls throw ObjectDisposedException.
             _subscriptions = null;
             return ValueTask.CompletedTask;
