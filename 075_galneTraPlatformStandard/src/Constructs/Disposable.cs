@@ -49,6 +49,6 @@ namespace galneTra.Platform.Standard.Constructs
                 await _beforeDisposeTask.Invoke();
         }
 
-        public async void Dispose() => await DisposeAsync();
+        public void Dispose() => DisposeAsync().AsTask().GetAwaiter().GetResult();
     }
 }
