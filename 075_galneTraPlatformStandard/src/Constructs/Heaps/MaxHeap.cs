@@ -15,9 +15,9 @@ namespace galneTra.Platform.Standard.Constructs.Heaps
 
         public static Heap<T> Create<T>(Func<T, int> keySelector)
         {
-            // The sign of the key difference orders the items. For example, keys 3 and 7 give -4,
+            // The sign of the key comparison orders the items. For example, keys 3 and 7 give a negative value,
             // so 7 ranks above 3.
-            return new Heap<T>((x, y) => keySelector(x) - keySelector(y));
+            return new Heap<T>((x, y) => keySelector(x).CompareTo(keySelector(y)));
         }
 
         public static Heap<T> Create<T, TKey>(Func<T, TKey> keySelector, Comparer<TKey> keyComparer)
@@ -49,11 +49,11 @@ namespace galneTra.Platform.Standard.Constructs.Heaps
     public static class MaxIndexedHeap
     {
         /// <summary>
-        /// Same key-difference comparison for an IndexedHeap, so the greatest key is on top.
+        /// Same key comparison for an IndexedHeap, so the greatest key is on top.
         /// </summary>
         public static IndexedHeap<T> Create<T>(Func<T, int> keySelector)
         {
-            return new IndexedHeap<T>((x, y) => keySelector(x) - keySelector(y));
+            return new IndexedHeap<T>((x, y) => keySelector(x).CompareTo(keySelector(y)));
         }
     }
 }
