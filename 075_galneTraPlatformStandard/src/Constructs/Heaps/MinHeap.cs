@@ -16,8 +16,8 @@ namespace galneTra.Platform.Standard.Constructs.Heaps
 
         public static Heap<T> Create<T>(Func<T, int> keySelector)
         {
-            // Keys 3 and 7 give 4, so 3 ranks above 7.
-            return new Heap<T>((x, y) => keySelector(y) - keySelector(x));
+            // Keys 3 and 7 give a positive result, so 3 ranks above 7.
+            return new Heap<T>((x, y) => keySelector(y).CompareTo(keySelector(x)));
         }
 
         public static Heap<T> Create<T>(Comparison<T> comparison)
@@ -30,7 +30,7 @@ namespace galneTra.Platform.Standard.Constructs.Heaps
     {
         public static IndexedHeap<T> Create<T>(Func<T, int> keySelector)
         {
-            return new IndexedHeap<T>((x, y) => keySelector(y) - keySelector(x));
+            return new IndexedHeap<T>((x, y) => keySelector(y).CompareTo(keySelector(x)));
         }
     }
 }
