@@ -33,7 +33,7 @@ namespace galneTra.Platform.Standard.Constructs
 
             string id = (string)appId + GetProcessorId() + GetMotherboardId() + GetDiskVolumeSerialNumber();
             byte[] bytes = Encoding.UTF8.GetBytes(id);
-            MD5 md = MD5.Create();
+            using MD5 md = MD5.Create();
             byte[] hash = md.ComputeHash(bytes);
             // Offsets 0, 4, 8 and 12 split the 16 hash bytes into four uints in machine byte
             // order, so every byte of the hash feeds the result.
@@ -67,7 +67,8 @@ namespace galneTra.Platform.Standard.Constructs
                 using ManagementObjectSearcher managementObjectSearcher = new("Select SerialNumber From Win32_BaseBoard");
                 String? serial = String.Empty;
                 // Only the first baseboard instance is used.
-                foreach (ManagementBaseObject wmi in managementObjectSearcher.Get())
+                using ManagementObjectCollection results = managementObjectSearcher.Get();
+                foreach (ManagementBaseObject wmi in results)
                 {
                     serial = wmi["SerialNumber"].ToString();
                     break;
@@ -85,7 +86,7 @@ namespace galneTra.Platform.Standard.Constructs
             try
             {
                 using ManagementClass processorClass = new("win32_processor");
-                ManagementObjectCollection moc = processorClass.GetInstances();
+                using ManagementObjectCollection moc = processorClass.GetInstances();
                 string? id = String.Empty;
                 foreach (ManagementBaseObject? obj in moc)
                 {
