@@ -34,7 +34,7 @@ namespace galneTra.Platform.Standard.Constructs
             {
                 // With a non-default token the pool tears itself down once that token is
                 // cancelled; with the default token it lives until DisposeAsync is called.
-                _cancellation.Register(async () =>
+                _registration = _cancellation.Register(async () =>
                 {
                     await DisposeAsync();
                 });
@@ -42,13 +42,14 @@ namespace galneTra.Platform.Standard.Constructs
         }
 
         private readonly CancellationToken _cancellation;
+        private CancellationTokenRegistration _registration;
         private readonly Func<T> _generator;
         private int _capacity;
         private ILogger<Pool<T>> _logger;
         private BlockingCollection<T> _queue;
         /// <summary>
-        /// Counts objects handed out and not yet returned; Rent raises it and Return lowers it in
-        /// finally blocks, whatever the outcome.
+        /// Counts objects handed out and not yet returned; Rent raises it only when it hands an
+        /// object out, and Return lowers it in a finally block, whatever the outcome.
         /// </summary>
         private int _rented;
 
@@ -73,7 +74,7 @@ namespace galneTra.Platform.Standard.Constructs
             }
             catch (OutOfMemoryException e)
             {
-                _logger?.LogWarning("Out of Memory: " + e.Message + " " + GC.GetTotalMemory(true).Bits().Humanize());
+                _logger?.LogWarning("Out of Memory: " + e.Message + " " + GC.GetTotalMemory(true).Bytes().Humanize());
 
                 GC.Collect();
                 GC.WaitForPendingFinalizers();
@@ -105,39 +106,43 @@ namespace galneTra.Platform.Standard.Constructs
             {
                 _cancellation.ThrowIfCancellationRequested();
 
-                if (_queue == null)
+                var queue = _queue;
+
+                if (queue == null)
                 {
                     throw new ObjectDisposedException("Pool is disposed");
                 }
 
-                _logger?.LogInformation($"Renting {_queue.Count} {_rented}");
+                _logger?.LogInformation($"Renting {queue.Count} {_rented}");
+
+                var rented = Interlocked.Increment(ref _rented);
 
                 // Takes from the queue when the limit is reached or an idle object exists. With
                 // capacity 2, the first two calls build objects, and a third blocks in Take until
                 // one is returned or the token is cancelled.
-                if (_rented >= _capacity || _queue.Count > 0)
+                try
                 {
-                    try
+                    if (queue.TryTake(out var idle))
                     {
-                        var result = _queue.Take(_cancellation);
+                        return idle;
+                    }
 
-                        _logger?.LogInformation($"{nameof(Rent)} {_queue.Count} {_rented}");
+                    if (rented > _capacity)
+                    {
+                        var result = queue.Take(_cancellation);
+
+                        _logger?.LogInformation($"{nameof(Rent)} {queue.Count} {_rented}");
 
                         return result;
                     }
-                    finally
-                    {
-                        _rented++;
-                    }
-                }
 
-                try
-                {
                     return Allocate();
                 }
-                finally
+                catch
                 {
-                    _rented++;
+                    Interlocked.Decrement(ref _rented);
+
+                    throw;
                 }
             }
             catch (Exception e)
@@ -155,9 +160,11 @@ namespace galneTra.Platform.Standard.Constructs
                 // Disposes the entry instead of queueing it when the pool is cancelled or
                 // disposed, when the entry is null, or when idle objects already fill the
                 // capacity.
+                var queue = _queue;
+
                 if (_cancellation.IsCancellationRequested
-                    || _queue == null
-                    || _queue.Count >= _capacity
+                    || queue == null
+                    || queue.Count >= _capacity
                     || entry == null
                 )
                 {
@@ -180,9 +187,9 @@ namespace galneTra.Platform.Standard.Constructs
                     }
                 }
 
-                _queue.Add(entry, _cancellation);
+                queue.Add(entry, _cancellation);
 
-                _logger?.LogInformation($"{nameof(Return)} {_queue.Count} {_rented}");
+                _logger?.LogInformation($"{nameof(Return)} {queue.Count} {_rented}");
             }
             catch (Exception e)
             {
@@ -194,7 +201,7 @@ namespace galneTra.Platform.Standard.Constructs
             {
                 // The counter drops even when the entry was disposed, so a rejected return still
                 // frees a slot for Rent.
-                _rented--;
+                Interlocked.Decrement(ref _rented);
             }
         }
 
@@ -216,19 +223,23 @@ namespace galneTra.Platform.Standard.Constructs
         {
             _logger?.LogInformation($"Dispose Pool");
 
-            if (_queue == null)
+            var queue = Interlocked.Exchange(ref _queue, null);
+
+            if (queue == null)
             {
                 return;
             }
 
-            foreach (var entry in _queue)
+            _registration.Dispose();
+
+            queue.CompleteAdding();
+
+            while (queue.TryTake(out var entry))
             {
                 await entry.DisposeAsync();
             }
 
-            _queue?.CompleteAdding();
-            _queue?.Dispose();
-            _queue = null;
+            queue.Dispose();
 
             GC.Collect();
             GC.WaitForPendingFinalizers();
