@@ -31,7 +31,13 @@ namespace galneTra.Platform.Standard.Constructs
             {
                 foreach (var (_, subscribers) in _subscriptions)
                 {
-                    Parallel.ForEach(subscribers, (subscriber) =>
+                    List<Action<T>> snapshot;
+                    lock (subscribers)
+                    {
+                        snapshot = new List<Action<T>>(subscribers);
+                    }
+
+                    Parallel.ForEach(snapshot, (subscriber) =>
                     {
                         subscriber?.Invoke(entry);
                     });
@@ -43,7 +49,13 @@ namespace galneTra.Platform.Standard.Constructs
             // A channel with no subscribers is ignored silently.
             if (_subscriptions.TryGetValue(channel, out var targets))
             {
-                Parallel.ForEach(targets, (subscriber) =>
+                List<Action<T>> snapshot;
+                lock (targets)
+                {
+                    snapshot = new List<Action<T>>(targets);
+                }
+
+                Parallel.ForEach(snapshot, (subscriber) =>
                 {
                     subscriber?.Invoke(entry);
                 });
@@ -59,13 +71,10 @@ namespace galneTra.Platform.Standard.Constructs
 
             // Each channel keeps a set, so subscribing the same delegate twice on one channel
             // stores it once, and disposing either token removes it.
-            if (_subscriptions.TryGetValue(channel, out var subscribers))
+            var subscribers = _subscriptions.GetOrAdd(channel, _ => new HashSet<Action<T>>());
+            lock (subscribers)
             {
                 subscribers.Add(action);
-            }
-            else
-            {
-                _subscriptions[channel] = [action];
             }
 
             return new PubHubToken(this, channel, action);
@@ -79,13 +88,10 @@ namespace galneTra.Platform.Standard.Constructs
         /// </summary>
         public PubHubToken Subscribe(Action<T> action)
         {
-            if (_subscriptions.TryGetValue(_defaultChannel, out var subscribers))
+            var subscribers = _subscriptions.GetOrAdd(_defaultChannel, _ => new HashSet<Action<T>>());
+            lock (subscribers)
             {
                 subscribers.Add(action);
-            }
-            else
-            {
-                _subscriptions[_defaultChannel] = [action];
             }
 
             return new PubHubToken(this, _defaultChannel, action);
@@ -102,7 +108,10 @@ namespace galneTra.Platform.Standard.Constructs
             {
                 // The channel stays in the dictionary after its last callback is removed, holding
                 // an empty set.
-                subscribers.Remove(action);
+                lock (subscribers)
+                {
+                    subscribers.Remove(action);
+                }
             }
         }
 
@@ -110,7 +119,7 @@ namespace galneTra.Platform.Standard.Constructs
 
         public ValueTask DisposeAsync()
         {
-            _subscriptions.Clear();
+            _subscriptions?.Clear();
             _subscriptions = null;
 
             return ValueTask.CompletedTask;
