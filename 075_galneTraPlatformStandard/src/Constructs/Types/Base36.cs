@@ -104,7 +104,7 @@ public readonly struct Base36 : IEquatable<Base36>, IComparable, IComparable<Bas
                 if (indexOf == -1) return null;
 
                 // Each digit is weighted by its power of 36; "ZZ" gives 35*36 + 35 = 1295.
-                value += indexOf * Pow36[base36.Length - 1 - i];
+                value = checked(value + indexOf * Pow36[base36.Length - 1 - i]);
             }
 
             return value;
@@ -162,7 +162,7 @@ public readonly struct Base36 : IEquatable<Base36>, IComparable, IComparable<Bas
     }
 
     public override bool Equals(object? obj) => obj is Base36 b36 && Equals(b36);
-    public override int GetHashCode() => Value?.GetHashCode() ?? 0;
+    public override int GetHashCode() => Value.IsEmpty() ? 0 : Value.GetHashCode();
 
     public int CompareTo(object? obj)
     {
