@@ -95,7 +95,7 @@ namespace galneTra.Platform.Standard.Constructs.Types
                 dsp.Dispose();
         }
 
-        public async void Dispose() => await DisposeAsync();
+        public void Dispose() => DisposeAsync().AsTask().GetAwaiter().GetResult();
     }
 
     /// <summary>
@@ -143,6 +143,6 @@ namespace galneTra.Platform.Standard.Constructs.Types
                 dsp.Dispose();
         }
 
-        public async void Dispose() => await DisposeAsync();
+        public void Dispose() => DisposeAsync().AsTask().GetAwaiter().GetResult();
     }
 }
