@@ -122,6 +122,8 @@ internal sealed class QueryFilterConverter<TFilter> : JsonConverter<TFilter> whe
 
             var jsonKey = prop.Name.ToSnakeCase();
             result.TryAdd(jsonKey, (prop.Name, prop.PropertyType));
+            // Also accept the declared name, which Write emits when no naming policy is set.
+            result.TryAdd(prop.Name, (prop.Name, prop.PropertyType));
         }
 
         return result;
