@@ -338,7 +338,7 @@ public enum Country
     /// </summary>
     [Culture(name: "Congo Brazzaville", nativeName: "Republic of the Congo", hebrewName: "Congo Brazzaville",
     frenchName: "République du Congo", capital: "Brazzaville", countryCode: "178",
-    isoCode: "CG", isoAlpha3: "COG", macLanguage: "fr-CG", currency: Currency.CDF, cultureRegion: CultureRegion.Africa)]
+    isoCode: "CG", isoAlpha3: "COG", macLanguage: "fr-CG", currency: Currency.XAF, cultureRegion: CultureRegion.Africa)]
     COG = 40,
 
     /// <summary>
@@ -570,7 +570,7 @@ public enum Country
     /// </summary>
     [Culture(name: "Gibraltar", nativeName: "Gibraltar", hebrewName: "Gibraltar",
     frenchName: "Gibraltar", capital: "Gibraltar", countryCode: "292",
-    isoCode: "GI", isoAlpha3: "GIB", macLanguage: "en-GI", currency: Currency.GIP, cultureRegion: CultureRegion.LatinAmerica)]
+    isoCode: "GI", isoAlpha3: "GIB", macLanguage: "en-GI", currency: Currency.GIP, cultureRegion: CultureRegion.Europe)]
     GIB = 69,
 
     /// <summary>
@@ -1555,7 +1555,7 @@ public enum Country
     /// </summary>
     [Culture(name: "United States", nativeName: "United States of America", hebrewName: "États-Unis",
     frenchName: "Les états-unis d'Amérique", capital: "Washington D.C.", countryCode: "840",
-    isoCode: "US", isoAlpha3: "USA", macLanguage: "en-US", currency: Currency.USD, cultureRegion: CultureRegion.LatinAmerica)]
+    isoCode: "US", isoAlpha3: "USA", macLanguage: "en-US", currency: Currency.USD, cultureRegion: CultureRegion.NorthAmerica)]
     USA = 192,
 
     /// <summary>
