@@ -50,8 +50,9 @@ public class QueryHandler
     // All spaces are removed, so "number, account(id)" becomes "number,account(id)".
     filter.Select = filter.Select.RemoveAll(" ");
 
-    var simpleTokens = ExtractSimpleTokens<T>(filter.Select).ToArray();
-    var complexTokens = ExtractComplexTokens<T>(filter.Select).ToArray();
+    var topTokens = SplitTopLevel(filter.Select).ToArray();
+    var simpleTokens = topTokens.Where(t => !t.Contains('(')).ToArray();
+    var complexTokens = topTokens.Where(t => t.Contains('(')).ToArray();
 
     foreach (var item in query)
     {
@@ -69,7 +70,8 @@ public class QueryHandler
 
       foreach (var token in complexTokens)
       {
-        var property = item!.GetType().GetProperty(token, BindingFlags.IgnoreCase | BindingFlags.Public | BindingFlags.Instance);
+        var name = ExtractComplexTokens<T>(token).First();
+        var property = item!.GetType().GetProperty(name, BindingFlags.IgnoreCase | BindingFlags.Public | BindingFlags.Instance);
         var value = property?.GetValue(item);
         // A missing or null nested object leaves the key out of the result.
         if (value == null)
@@ -88,7 +90,7 @@ public class QueryHandler
           }
         }
 
-        expandoDict[token] = dynamic;
+        expandoDict[name] = dynamic;
       }
 
       yield return expando;
@@ -122,5 +124,29 @@ public class QueryHandler
     }
 
     return [token[..braceIndex]];
+  }
+
+  private static IEnumerable<string> SplitTopLevel(string select)
+  {
+    var depth = 0;
+    var start = 0;
+    for (var i = 0; i < select.Length; i++)
+    {
+      if (select[i] == '(')
+      {
+        depth++;
+      }
+      else if (select[i] == ')')
+      {
+        depth--;
+      }
+      else if (select[i] == ',' && depth == 0)
+      {
+        yield return select[start..i];
+        start = i + 1;
+      }
+    }
+
+    yield return select[start..];
   }
 }
