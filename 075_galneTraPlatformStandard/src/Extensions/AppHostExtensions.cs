@@ -30,7 +30,12 @@ public static class AppHostExtensions
             // start-up path is not blocked by what follows.
             await Task.Yield();
 
-            await hostLifetime.WaitForStartAsync(applicationLifetime.ApplicationStopping);
+            var started = new TaskCompletionSource(TaskCreationOptions.RunContinuationsAsynchronously);
+            using (applicationLifetime.ApplicationStarted.Register(() => started.TrySetResult()))
+            using (applicationLifetime.ApplicationStopping.Register(() => started.TrySetCanceled()))
+            {
+                await started.Task;
+            }
 
             // A null delay means no extra wait.
             await Task.Delay(afterStartupDelay ?? TimeSpan.Zero, applicationLifetime.ApplicationStopping);
