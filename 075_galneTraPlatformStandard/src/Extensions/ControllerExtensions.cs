@@ -277,8 +277,8 @@ public static class ControllerExtensions
                        httpRequest.RequestUrl()?.ToString();
 
         // The fallback takes the Origin-based URL when the Referer header is missing. A header
-        // value that is not an absolute URI makes the Uri constructor throw here.
-        return referrer != null && !referrer.IsEmpty() ? new Uri(referrer) : null;
+        // value that is not an absolute URI gives null.
+        return referrer != null && !referrer.IsEmpty() && Uri.TryCreate(referrer, UriKind.Absolute, out var referrerUri) ? referrerUri : null;
     }
 
     /// <summary>
