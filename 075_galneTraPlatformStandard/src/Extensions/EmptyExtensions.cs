@@ -13,7 +13,7 @@ public static class EmptyExtensions
         = false;
         #endif
     public static string GetName(this Uri url) => url.OriginalString.Substring(url.OriginalString.LastIndexOf('/') + 1);
-    public static string GetPath(this Uri url) => url.OriginalString.Replace(url.GetName(), string.Empty);
+    public static string GetPath(this Uri url) => url.OriginalString.Substring(0, url.OriginalString.LastIndexOf('/') + 1);
     
     public static bool IsZero(this long @long) => (decimal)@long == System.Decimal.Zero;
     public static bool IsZero(this long? @long) => @long is null || (decimal?)@long == System.Decimal.Zero;
