@@ -8,15 +8,23 @@ public static class IAsyncEnumerableExtensions
 	{
 		ArgumentNullException.ThrowIfNull(source);
 
+		return SubscribeOnEnumeration(source);
+	}
+
+	private static async IAsyncEnumerable<T> SubscribeOnEnumeration<T>(IObservable<T> source)
+	{
 		// Unbounded so OnNext never blocks or drops items; a slow consumer lets the buffer grow
 		// without limit.
 		var channel = Channel.CreateUnbounded<T>();
 
-		// Subscribing here starts delivery immediately, before enumeration begins; items are
-		// buffered meanwhile.
+		// Subscribing here starts delivery when enumeration begins, on the first read; items are
+		// buffered until consumed.
 		var subscription = source.Subscribe(new Observer<T>(channel.Writer));
 
-		return ToAsyncEnumerableCore(channel.Reader, subscription);
+		await foreach (var item in ToAsyncEnumerableCore(channel.Reader, subscription))
+		{
+			yield return item;
+		}
 	}
 
 	internal static async IAsyncEnumerable<T> ToAsyncEnumerableCore<T>(ChannelReader<T> reader, IDisposable subscription)
