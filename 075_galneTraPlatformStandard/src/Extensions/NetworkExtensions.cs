@@ -58,7 +58,7 @@ public static class NetworkExtensions
 
     public static Uri ToUri(this IPAddress ipAddress, int port)
     {
-        // Private-range and IPv6 local addresses get http; all others get https.
+        // Private-range, loopback and IPv6 local addresses get http; all others get https.
         var scheme = IsLocalNetwork(ipAddress) ? Uri.UriSchemeHttp : Uri.UriSchemeHttps;
         // This machine's own LAN address is written as 127.0.0.1.
         var host = ipAddress.IsLoopback() || Equals(ipAddress, GetLanIp())
@@ -80,6 +80,6 @@ public static class NetworkExtensions
         }
 
         byte[] bytes = ipAddress.GetAddressBytes();
-        return bytes[0] == 10 || (bytes[0] == 172 && (bytes[1] >= 16 && bytes[1] <= 31)) || (bytes[0] == 192 && bytes[1] == 168);
+        return bytes[0] == 127 || bytes[0] == 10 || (bytes[0] == 172 && (bytes[1] >= 16 && bytes[1] <= 31)) || (bytes[0] == 192 && bytes[1] == 168);
     }
 }
