@@ -241,7 +241,7 @@ public static class PrimitiveExtensions
                 null => null,
                 _ when propertyType.IsInstanceOfType(value) => value,
                 _ when underlyingPropertyType.IsInstanceOfType(value) => value,
-                Enum when Enum.IsDefined(propertyType, value) => value,
+                Enum when underlyingPropertyType.IsEnum => Enum.ToObject(underlyingPropertyType, value),
                 DateTimeOffset dto when underlyingPropertyType == typeof(DateTime) => dto.DateTime,
                 string stringValue => ParseFromString(stringValue),
                 _ => Convert.ChangeType(value, Nullable.GetUnderlyingType(propertyType) ?? propertyType, cultureInfo)
@@ -288,8 +288,9 @@ public static class PrimitiveExtensions
         if (equalsMethod == null)
             return object.Equals(val1, val2);
 
-        // For a value type, a null argument is passed as that type's default, so null and 0
-        // compare equal for int.
+        // A null on either side is compared directly, so null and 0 differ for int.
+        if (val1 == null || val2 == null)
+            return val1 == null && val2 == null;
         return (bool)equalsMethod.Invoke(defaultComparer, [val1, val2])!;
     }
 
