@@ -540,7 +540,7 @@ namespace galneTra.Platform.Standard.Extensions
             if (!methodInfo.IsAsync()) methodInfo.Invoke(instance, parameters);
             else
             {
-                var task = (Task)methodInfo.Invoke(instance, BindingFlags.DoNotWrapExceptions, null, parameters, null);
+                dynamic task = methodInfo.Invoke(instance, BindingFlags.DoNotWrapExceptions, null, parameters, null);
                 // A null task is skipped rather than awaited.
                 if (task != null) await task.ConfigureAwait(false);
             }
@@ -587,6 +587,7 @@ namespace galneTra.Platform.Standard.Extensions
             // The result is dynamic, so awaiting it works for any awaitable. The Result property
             // is then read by name; a plain Task has no generic result, so this returns default.
             await taskResult.ConfigureAwait(false);
+            if (!methodInfo.ReturnType.IsGenericType) return default;
             return (TReturn)taskResult.GetType().GetProperty("Result")?.GetValue(taskResult);
         }
 
@@ -632,7 +633,7 @@ namespace galneTra.Platform.Standard.Extensions
                 throw new InvalidOperationException($"Type '{type.FullName}' contains generic parameters. Please specify the generic type arguments.");
 
             // First of all we get the constructor of the class having most parameters
-            var constructorInfo = type.GetTypeInfo().DeclaredConstructors.OrderByDescending(e => e.GetParameters().Length).FirstOrDefault();
+            var constructorInfo = type.GetConstructors().OrderByDescending(e => e.GetParameters().Length).FirstOrDefault();
             // Constructors are only examined here; a type whose constructor list is empty gets
             // null back instead of an exception.
             if (constructorInfo == null) return null;
@@ -750,10 +751,10 @@ namespace galneTra.Platform.Standard.Extensions
                     if (!(Activator.CreateInstance(listType) is IList list) || list == null)
                         throw new ArgumentNullException(nameof(list));
 
-                    // The value is read as List<T> first. Each item is then turned back into text
-                    // with ToString and parsed again by MakeInstance, so the text format of each
-                    // element has to survive that round trip.
-                    var items = JsonSerializer.Deserialize(dbValue, listType, jsonSerializerOptions) as IEnumerable ?? new List<object>();
+                    // The value is read as a list of strings, as Serialize writes it. Each item is
+                    // then parsed by MakeInstance, so the text format of each element has to
+                    // survive that round trip.
+                    var items = JsonSerializer.Deserialize<List<string>>(dbValue, jsonSerializerOptions) as IEnumerable ?? new List<object>();
                     foreach (var item in items)
                     {
                         list.Add(MakeInstance(dbType, item.ToString()));
@@ -782,7 +783,7 @@ namespace galneTra.Platform.Standard.Extensions
 
                 return MakeInstance(dbType, dbValue);
             }
-            catch (Exception)
+            catch (Exception) when (dbObject?.AssemblyName == null)
             {
             }
 
@@ -804,19 +805,19 @@ namespace galneTra.Platform.Standard.Extensions
                     objType = objType.GetGenericArguments()[0];
                 }
 
+                // A collection is stored by its element type: the array element type, or the
+                // argument of the IEnumerable<T> it implements.
+                var elementType = isCollection ? objType.GetElementType() ?? objType.GetInterfaces().First(i => i.IsGenericType && i.GetGenericTypeDefinition() == typeof(IEnumerable<>)).GetGenericArguments()[0] : objType;
                 // The assembly's simple name is stored, and Type() loads it back by that name. The
                 // assembly has to be loadable at that point.
-                dbObject.AssemblyName = objType.Assembly.GetName().Name;
-                // Only arrays have an element type. For a List<T> or any other non-array
-                // collection, GetElementType returns null, so TypeName becomes null, and Type()
-                // later cannot load it.
-                dbObject.TypeName = isCollection ? objType.GetElementType()?.FullName : objType.FullName;
+                dbObject.AssemblyName = elementType.Assembly.GetName().Name;
+                dbObject.TypeName = elementType.FullName;
                 dbObject.IsArray = isCollection;
                 // The value is converted with the type left after the nullable unwrap. The same
                 // checks are repeated inside MakeValue for nested items.
                 dbObject.Value = MakeValue(obj, objType);
             }
-            catch (Exception)
+            catch (Exception) when (obj == null)
             {
             }
 
@@ -849,11 +850,11 @@ namespace galneTra.Platform.Standard.Extensions
                     return instanceValue.ToString();
                 }
 
-                if (instanceType.IsArray)
+                if (instanceType.IsArray || (ReferenceEquals(instanceValue, obj) && dbObject.IsArray))
                 {
                     // Each array item is converted on its own into a string, and the strings are
                     // stored as a JSON array of strings. A null item throws on GetType, and the
-                    // whole Serialize call then leaves Value unset.
+                    // exception leaves the Serialize call.
                     var list = new List<string>();
                     foreach (var item in (IEnumerable)instanceValue)
                     {
@@ -864,7 +865,7 @@ namespace galneTra.Platform.Standard.Extensions
                     return JsonSerializer.Serialize(list, jsonSerializerOptions);
                 }
 
-                // Every other type, including non-array collections, falls back to plain JSON
+                // Every other type, including nested non-array collections, falls back to plain JSON
                 // serialization with the caller's options.
                 return JsonSerializer.Serialize(instanceValue, jsonSerializerOptions);
             }
