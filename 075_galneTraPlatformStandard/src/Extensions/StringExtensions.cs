@@ -89,7 +89,7 @@ public static class StringExtensions
     /// Replaces all occurrences of a specified substring in the string with another substring,  repeating the
     /// replacement until no occurrences of the original substring remain.
     /// </summary>
-    /// <remarks>This method replaces <paramref name="oldValue"/> using invariant culture rules. The replacement
+    /// <remarks>This method replaces <paramref name="oldValue"/> using ordinal rules. The replacement
     /// process is repeated until no further occurrences of <paramref name="oldValue"/> are found in the string. When
     /// <paramref name="newValue"/> itself contains <paramref name="oldValue"/>, a single replacement is made.</remarks>
     /// <param name="string">The string to be modified.</param>
@@ -118,7 +118,7 @@ public static class StringExtensions
             @string = @string.Replace(
                     oldValue,
                     newValue,
-                    StringComparison.InvariantCulture
+                    StringComparison.Ordinal
                 );
         }
 
@@ -154,7 +154,7 @@ public static class StringExtensions
             @string = @string.Replace(
                     value,
                     string.Empty,
-                    StringComparison.InvariantCulture
+                    StringComparison.Ordinal
                 );
         }
 
@@ -190,7 +190,7 @@ public static class StringExtensions
     {
         while (@string.Contains(@char))
         {
-            @string = @string.Replace(@char.ToString(), string.Empty, StringComparison.InvariantCulture);
+            @string = @string.Replace(@char.ToString(), string.Empty, StringComparison.Ordinal);
         }
 
         return @string;
