@@ -285,12 +285,11 @@ public static class TaskExtensions
         {
             try
             {
-                // Only the first generic argument is checked. For T = List<string>, string
-                // implements IEnumerable, so a new empty List<string> is returned. For T =
-                // List<int>, int does not, so the result is null. A type without a parameterless
+                // A generic type that itself implements IEnumerable, such as List<string> or
+                // List<int>, gets a new empty instance. A type without a parameterless
                 // constructor falls through to default.
                 var returnType = typeof(T).GetGenericArguments().FirstOrDefault();
-                if (returnType != null && returnType.GetInterfaces().Any(x => x == typeof(IEnumerable)))
+                if (returnType != null && typeof(T).GetInterfaces().Any(x => x == typeof(IEnumerable)))
                     return (T)Activator.CreateInstance(typeof(T));
             }
             catch
@@ -338,10 +337,11 @@ public static class TaskExtensions
         }
         catch
         {   
-            // This copy has no inner try. If Activator.CreateInstance fails, that exception
-            // escapes from the catch block.
+            // This copy has no inner try, so an instance is only created for a concrete type
+            // with a public parameterless constructor.
             var returnType = typeof(T).GetGenericArguments().FirstOrDefault();
-            if (returnType != null && returnType.GetInterfaces().Any(x => x == typeof(IEnumerable)))
+            if (returnType != null && returnType.GetInterfaces().Any(x => x == typeof(IEnumerable))
+                && !typeof(T).IsAbstract && typeof(T).GetConstructor(Type.EmptyTypes) != null)
                 return Activator.CreateInstance(typeof(T)) as T;
             return default;
         }
@@ -541,7 +541,10 @@ public static class TaskExtensions
             // Unwrap yields the cancelled task, and awaiting it throws. That goes to onError and
             // returns default, while the original task keeps running.
             if (token != default && token != CancellationToken.None)
-                await Task.WhenAny(task, token.AsTask()).Unwrap();
+            {
+                using var linked = CancellationTokenSource.CreateLinkedTokenSource(token);
+                await Task.WhenAny(task, linked.Token.AsTask()).Unwrap();
+            }
             else await task;
             // task has completed by this point on every path that reaches here, so Result does not
             // block.
@@ -560,7 +563,10 @@ public static class TaskExtensions
         {
             // Same token handling as the synchronous overload.
             if (token != default && token != CancellationToken.None)
-                await Task.WhenAny(task, token.AsTask()).Unwrap();
+            {
+                using var linked = CancellationTokenSource.CreateLinkedTokenSource(token);
+                await Task.WhenAny(task, linked.Token.AsTask()).Unwrap();
+            }
             else await task;
             return await action(task.Result);
         }
