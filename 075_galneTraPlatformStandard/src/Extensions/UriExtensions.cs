@@ -12,12 +12,12 @@ public static class UriExtensions
   #region Methods
   public static Stream Write(this Uri uri)
   {
-    return File.Open(uri.LocalPath, FileMode.OpenOrCreate, FileAccess.Write, FileShare.Delete);
+    return File.Open(uri.LocalPath, FileMode.Create, FileAccess.Write, FileShare.Delete);
   }
 
   public static Stream Write(this FileInfo fileInfo)
   {
-    return File.Open(fileInfo.FullName, FileMode.OpenOrCreate, FileAccess.Write, FileShare.Delete);
+    return File.Open(fileInfo.FullName, FileMode.Create, FileAccess.Write, FileShare.Delete);
   }
 
   public static Stream Read(this Uri uri)
@@ -33,7 +33,7 @@ public static class UriExtensions
   public static Uri? DirectoryName(this Uri uri)
   {
     // Drops the last segment and resolves the rest against the uri, e.g. /a/b/c gives /a/b/.
-    return new Uri(uri, uri.Segments.Take(uri.Segments.Length - 1).Aggregate((a, b) => a + b));
+    return new Uri(uri, uri.Segments.Take(uri.Segments.Length - 1).Aggregate(string.Empty, (a, b) => a + b));
   }
 
   /// <summary>
@@ -106,7 +106,7 @@ public static class UriExtensions
     catch (Exception e)
     {
       // Every failure, including the null check, is rewrapped as IOException.
-      throw new IOException("Failed to create file directory " + directoryInfo.FullName, e);
+      throw new IOException("Failed to create file directory " + directoryInfo?.FullName, e);
     }
   }
 
@@ -224,7 +224,7 @@ public static class UriExtensions
     if (uri.IsFile)
     {
       // For a file uri the local path is started through the shell association.
-      System.Diagnostics.Process.Start(new Uri(uri, path ?? string.Empty).LocalPath);
+      System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(new Uri(uri, path ?? string.Empty).LocalPath) { UseShellExecute = true });
     }
     else
     {
@@ -325,7 +325,7 @@ public static class UriExtensions
       throw new ArgumentException("URI scheme is not 'file': " + uri.Scheme, nameof(uri));
     }
 
-    return Uri.UnescapeDataString(uri.LocalPath);
+    return uri.LocalPath;
   }
 
   public static bool Has(this IQueryCollection query, string key)
