@@ -73,7 +73,8 @@ public static class NetworkHelper
 
                 // The exit code is not read, so Error.Ok means the commands were launched and
                 // waited on for at most 30 seconds, not that each netsh call succeeded.
-                Process.Start(info)?.WaitForExit(30_000);
+                using var process = Process.Start(info);
+                process?.WaitForExit(30_000);
                 return Error.Ok;
             }
             catch (Exception e) { return Error.Fail(e.Message); }
@@ -304,7 +305,7 @@ public static class NetworkHelper
         return false;
     }
 
-    public static Uri ToUri(this IPAddress ipAddress, int port) => new UriBuilder(ipAddress.IsLocalNetwork() ? Uri.UriSchemeHttp : Uri.UriSchemeHttps, ipAddress.IsLoopback() || Equals(ipAddress, GetLanIp()) ? $"{IPAddress.Loopback}" : $"{ipAddress}") { Port = port }.Uri;
+    public static Uri ToUri(this IPAddress ipAddress, int port) => new UriBuilder(ipAddress.IsLoopback() || ipAddress.IsLocalNetwork() ? Uri.UriSchemeHttp : Uri.UriSchemeHttps, ipAddress.IsLoopback() || Equals(ipAddress, GetLanIp()) ? $"{IPAddress.Loopback}" : $"{ipAddress}") { Port = port }.Uri;
 
     public static Uri ToUri(this IPEndPoint ipEndPoint) => ToUri(ipEndPoint.Address, ipEndPoint.Port);
 
