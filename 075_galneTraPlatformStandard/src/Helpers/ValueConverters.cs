@@ -95,10 +95,11 @@ public static class ValueConverters
     /// </summary>
     public static ValueComparer<Dictionary<string, string[]>> DictionaryComparer
         => new(
-            (c1, c2) => c1!.SequenceEqual(c2!),
+            (c1, c2) => c1!.Count == c2!.Count && c1.Zip(c2, (a, b) => a.Key == b.Key
+                && (a.Value == b.Value || (a.Value != null && b.Value != null && a.Value.SequenceEqual(b.Value)))).All(x => x),
             e => e.Aggregate(0,
-                (a, v) => HashCode.Combine(a, v.GetHashCode())),
-            e => e.ToDictionary(k => k.Key, v => v.Value));
+                (a, v) => HashCode.Combine(a, v.Key.GetHashCode())),
+            e => e.ToDictionary(k => k.Key, v => v.Value == null ? v.Value! : v.Value.ToArray()));
 
     /// <summary>
     /// Converts dictionaries containing string keys and string array values
