@@ -117,6 +117,10 @@ public sealed class HttpCachingHandler : DelegatingHandler
         }
         finally
         {
+            if (!_cache.TryGetValue(cacheKey, out _))
+            {
+                _locks.TryRemove(new KeyValuePair<string, SemaphoreSlim>(cacheKey, gate));
+            }
             gate.Release();
         }
     }
@@ -204,7 +208,12 @@ public sealed class HttpCachingHandler : DelegatingHandler
         entry.ComputeExpiration(response);
 
         // Replace the stream so the caller can also read the body
+        var originalHeaders = response.Content.Headers;
         response.Content = new ByteArrayContent(body);
+        foreach (var header in originalHeaders)
+        {
+            response.Content.Headers.TryAddWithoutValidation(header.Key, header.Value);
+        }
         if (entry.ContentType is not null)
         {
             response.Content.Headers.ContentType = entry.ContentType;
@@ -220,7 +229,7 @@ public sealed class HttpCachingHandler : DelegatingHandler
             .RegisterPostEvictionCallback(
                 (object key, object? _, EvictionReason reason, object? _) =>
                 {
-                    if (key is string k)
+                    if (key is string k && reason != EvictionReason.Replaced)
                     {
                         // The lock goes with the entry, so InvalidateUri, which walks _locks, only
                         // sees keys whose entries were stored and not yet evicted.
@@ -238,6 +247,7 @@ public sealed class HttpCachingHandler : DelegatingHandler
         }
 
         _cache.Set(cacheKey, entry, opts);
+        _locks.GetOrAdd(cacheKey, _ => new SemaphoreSlim(1, 1));
     }
 
     private void InvalidateUri(Uri? uri)
