@@ -73,7 +73,7 @@ namespace galneTra.Platform.Standard.Http {
                 urlBuilder.Path = urlBuilder.Path.RemoveSuffix("/");
                 // Query values are joined as they were stored; any escaping has to happen before
                 // they reach _params.
-                urlBuilder.Query = baseUrl.Query + string.Join("&", _params.Select(e => e.Key + "=" + e.Value));
+                urlBuilder.Query = baseUrl.Query + (baseUrl.Query.Length > 1 && _params.Count > 0 ? "&" : string.Empty) + string.Join("&", _params.Select(e => e.Key + "=" + e.Value));
                 return urlBuilder.Uri;
             }
         }
@@ -311,7 +311,7 @@ namespace galneTra.Platform.Standard.Http {
         public async Task GetAsync([CallerMemberName] string? callerMemberName = null) {
             _actionName = callerMemberName;
             var token = CancellationToken;
-            await _httpClient.GetAsync(Uri, HttpCompletionOption.ResponseHeadersRead, token).EnsureSuccess(_jsonSerializerOptions, token, _throw).ConfigureAwait(false);
+            await _httpClient.SendAsync(ComposeMessage(HttpMethod.Get), HttpCompletionOption.ResponseHeadersRead, token).EnsureSuccess(_jsonSerializerOptions, token, _throw).ConfigureAwait(false);
         }
         /// <summary>
         /// Enumerate streamed <see cref="NewLineDelimitedJsonContent"/>.
@@ -383,7 +383,7 @@ namespace galneTra.Platform.Standard.Http {
         public async Task PostAsync([CallerMemberName] string? callerMemberName = null) {
             _actionName = callerMemberName;
             var token = CancellationToken;
-            await _httpClient.PostAsync(Uri, new StringContent(string.Empty), token).EnsureSuccess(_jsonSerializerOptions, token, _throw).ConfigureAwait(false);
+            await _httpClient.SendAsync(ComposeMessage(HttpMethod.Post), token).EnsureSuccess(_jsonSerializerOptions, token, _throw).ConfigureAwait(false);
         }
         public async Task PostAsync<T>(T entity, [CallerMemberName] string? callerMemberName = null) {
             _actionName = callerMemberName;
@@ -394,32 +394,32 @@ namespace galneTra.Platform.Standard.Http {
         public async Task<T?> PutAsync<T>(object entity, [CallerMemberName] string? callerMemberName = null) {
             _actionName = callerMemberName;
             var token = CancellationToken;
-            return await _httpClient.PutAsync(Uri, JsonContent.Create(entity, options: _jsonSerializerOptions), token).EnsureSuccess<T>(_jsonSerializerOptions, token, _throw).ConfigureAwait(false);
+            return await _httpClient.SendAsync(ComposeMessage(HttpMethod.Put, entity), token).EnsureSuccess<T>(_jsonSerializerOptions, token, _throw).ConfigureAwait(false);
         }
         public async Task PutAsync<T>(T entity, [CallerMemberName] string? callerMemberName = null) {
             _actionName = callerMemberName;
             var token = CancellationToken;
-            await _httpClient.PutAsync(Uri, JsonContent.Create(entity, options: _jsonSerializerOptions), token).EnsureSuccess(_jsonSerializerOptions, token, _throw).ConfigureAwait(false);
+            await _httpClient.SendAsync(ComposeMessage(HttpMethod.Put, entity), token).EnsureSuccess(_jsonSerializerOptions, token, _throw).ConfigureAwait(false);
         }
         public async Task<T?> PutAsync<T>([CallerMemberName] string? callerMemberName = null) {
             _actionName = callerMemberName;
             var token = CancellationToken;
-            return await _httpClient.PutAsync(Uri, new StringContent(string.Empty), token).EnsureSuccess<T>(_jsonSerializerOptions, token, _throw).ConfigureAwait(false);
+            return await _httpClient.SendAsync(ComposeMessage(HttpMethod.Put), token).EnsureSuccess<T>(_jsonSerializerOptions, token, _throw).ConfigureAwait(false);
         }
         public async Task PutAsync([CallerMemberName] string? callerMemberName = null) {
             _actionName = callerMemberName;
             var token = CancellationToken;
-            await _httpClient.PutAsync(Uri, new StringContent(string.Empty), token).EnsureSuccess(_jsonSerializerOptions, token, _throw).ConfigureAwait(false);
+            await _httpClient.SendAsync(ComposeMessage(HttpMethod.Put), token).EnsureSuccess(_jsonSerializerOptions, token, _throw).ConfigureAwait(false);
         }
         public async Task PatchAsync([CallerMemberName] string? callerMemberName = null) {
             _actionName = callerMemberName;
             var token = CancellationToken;
-            await _httpClient.PatchAsync(Uri, new StringContent(string.Empty), token).EnsureSuccess(_jsonSerializerOptions, token, _throw).ConfigureAwait(false);
+            await _httpClient.SendAsync(ComposeMessage(HttpMethod.Patch), token).EnsureSuccess(_jsonSerializerOptions, token, _throw).ConfigureAwait(false);
         }
         public async Task<T?> PatchAsync<T>([CallerMemberName] string? callerMemberName = null) {
             _actionName = callerMemberName;
             var token = CancellationToken;
-            return await _httpClient.PatchAsync(Uri, new StringContent(string.Empty), token).EnsureSuccess<T>(_jsonSerializerOptions, token, _throw).ConfigureAwait(false);
+            return await _httpClient.SendAsync(ComposeMessage(HttpMethod.Patch), token).EnsureSuccess<T>(_jsonSerializerOptions, token, _throw).ConfigureAwait(false);
         }
         public async Task<T?> PatchAsync<T>(IJsonPatchDocument jsonPatchDocument, [CallerMemberName] string? callerMemberName = null) {
             // An empty or null patch sends no request and returns default(T).
@@ -429,7 +429,9 @@ namespace galneTra.Platform.Standard.Http {
             // This overload serializes with the Newtonsoft settings, while the non-generic
             // overload below uses Differ with the System.Text.Json options.
             var serializedPatch = JsonConvert.SerializeObject(jsonPatchDocument, _serializer);
-            return await _httpClient.PatchAsync(Uri, new StringContent(serializedPatch, Encoding.UTF8, new MediaTypeHeaderValue(_jsonPatchMediaType)), token).EnsureSuccess<T>(_jsonSerializerOptions, token, _throw).ConfigureAwait(false);
+            var httpRequestMessage = ComposeMessage(HttpMethod.Patch);
+            httpRequestMessage.Content = new StringContent(serializedPatch, Encoding.UTF8, new MediaTypeHeaderValue(_jsonPatchMediaType));
+            return await _httpClient.SendAsync(httpRequestMessage, token).EnsureSuccess<T>(_jsonSerializerOptions, token, _throw).ConfigureAwait(false);
         }
         public async Task PatchAsync(IJsonPatchDocument jsonPatchDocument, [CallerMemberName] string? callerMemberName = null) {
             // An empty or null patch sends no request.
@@ -438,7 +440,9 @@ namespace galneTra.Platform.Standard.Http {
             _actionName = callerMemberName;
             var serializedPatch = new Differ<string>(_jsonSerializerOptions, Lang.Culture).Serialize(jsonPatchDocument);
             var token = CancellationToken;
-            await _httpClient.PatchAsync(Uri, new StringContent(serializedPatch, Encoding.UTF8, new MediaTypeHeaderValue(_jsonPatchMediaType)), token).EnsureSuccess(_jsonSerializerOptions, token, _throw).ConfigureAwait(false);
+            var httpRequestMessage = ComposeMessage(HttpMethod.Patch);
+            httpRequestMessage.Content = new StringContent(serializedPatch, Encoding.UTF8, new MediaTypeHeaderValue(_jsonPatchMediaType));
+            await _httpClient.SendAsync(httpRequestMessage, token).EnsureSuccess(_jsonSerializerOptions, token, _throw).ConfigureAwait(false);
         }
         public async Task<Stream> StreamAsync([CallerMemberName] string? callerMemberName = null) {
             _actionName = callerMemberName;
@@ -458,7 +462,9 @@ namespace galneTra.Platform.Standard.Http {
             await using var fileStream = File.OpenRead(fileUri.LocalPath);
             using var fileContent = new ProgressableStreamContent(fileStream, _progress);
             content.Add(fileContent, "file", Path.GetFileName(fileUri.LocalPath));
-            return await _httpClient.PostAsync(Uri, content, token).EnsureSuccess<Id>(_jsonSerializerOptions, token, _throw).ConfigureAwait(false);
+            var httpRequestMessage = ComposeMessage(HttpMethod.Post);
+            httpRequestMessage.Content = content;
+            return await _httpClient.SendAsync(httpRequestMessage, token).EnsureSuccess<Id>(_jsonSerializerOptions, token, _throw).ConfigureAwait(false);
         }
         public async Task<Id> UploadAsync(Stream fileStream, string? fileName, [CallerMemberName] string? callerMemberName = null) {
             _actionName = callerMemberName;
@@ -471,7 +477,9 @@ namespace galneTra.Platform.Standard.Http {
             using var fileContent = new ProgressableStreamContent(fileStream, _progress);
             // Without a name, the literal "fileName" is used as the part's file name.
             content.Add(fileContent, "file", fileName ?? nameof(fileName));
-            return await _httpClient.PostAsync(Uri, content, token).EnsureSuccess<Id>(_jsonSerializerOptions, token, _throw).ConfigureAwait(false);
+            var httpRequestMessage = ComposeMessage(HttpMethod.Post);
+            httpRequestMessage.Content = content;
+            return await _httpClient.SendAsync(httpRequestMessage, token).EnsureSuccess<Id>(_jsonSerializerOptions, token, _throw).ConfigureAwait(false);
         }
         public async Task<byte[]> DownloadAsync(Id? fileId) {
             // A null or empty Id returns an empty array without a request.
@@ -505,7 +513,7 @@ namespace galneTra.Platform.Standard.Http {
         public async Task DeleteAsync([CallerMemberName] string? callerMemberName = null) {
             _actionName = callerMemberName;
             var token = CancellationToken;
-            await _httpClient.DeleteAsync(Uri, token).EnsureSuccess(_jsonSerializerOptions, token, _throw).ConfigureAwait(false);
+            await _httpClient.SendAsync(ComposeMessage(HttpMethod.Delete), token).EnsureSuccess(_jsonSerializerOptions, token, _throw).ConfigureAwait(false);
         }
         /// <summary>
         /// Under a debugger the default budget grows to 30 minutes so a paused session does not
@@ -540,10 +548,16 @@ namespace galneTra.Platform.Standard.Http {
                 request.Content ??= new StringContent(string.Empty);
             }
 
-            // Headers are added in the order they were set; a header the request rejects throws
-            // instead of being dropped.
+            // Headers are added in the order they were set; Content-Type goes on the content and is
+            // dropped when there is none, and any other header the request rejects throws.
             foreach (var (name, value) in _headers) {
-                if (!request.Headers.TryAddWithoutValidation(name, value)) throw new InvalidOperationException("Failed to add header " + name + " with value " + value);
+                if (request.Headers.TryAddWithoutValidation(name, value)) continue;
+                if (string.Equals(name, "Content-Type", StringComparison.OrdinalIgnoreCase)) {
+                    if (request.Content == null) continue;
+                    request.Content.Headers.Remove(name);
+                    if (request.Content.Headers.TryAddWithoutValidation(name, value)) continue;
+                }
+                throw new InvalidOperationException("Failed to add header " + name + " with value " + value);
             }
             return request;
         }
@@ -563,7 +577,7 @@ namespace galneTra.Platform.Standard.Http {
         bool _throw = true;
         IProgress<UploadProgress>? _progress;
         readonly List<(string Name, string Value)> _headers = [];
-        readonly string[] _listPrefixes = ["all", "query", "get-all", "get-list", "list", "search"];
+        readonly string[] _listPrefixes = ["all", "query", "get_all", "get_list", "list", "search"];
         readonly List<(string Key, string Value)> _params = [];
         /// <summary>
         /// Paths are kept in order; Uri consumes an absolute first entry.
