@@ -87,9 +87,14 @@ public record MoneyModel : Model,
 
     public override int GetHashCode()
     {
-        // Value is left out of the hash directly; base.GetHashCode is used instead, so equal zero
-        // amounts with different currencies may still hash differently.
-        return HashCode.Combine(base.GetHashCode(), (int)Currency, (int)Country);
+        // All zero amounts share one hash, matching Equals, which treats them as equal whatever
+        // their currency or country.
+        if (Value == decimal.Zero)
+        {
+            return 0;
+        }
+
+        return HashCode.Combine(Value, (int)Currency, (int)Country);
     }
 
     public override string ToString()
@@ -266,13 +271,13 @@ public record MoneyModel : Model,
     {
         Validate(ref left, ref right);
 
-        // Result keeps left's currency and country; after Validate these match right unless one
-        // side is zero.
+        // Result keeps left's currency and country, or right's when left is zero; after Validate
+        // these match right unless one side is zero.
         return new MoneyModel
         {
             Value = left.Value + right.Value,
-            Currency = left.Currency,
-            Country = left.Country
+            Currency = left.Value == decimal.Zero ? right.Currency : left.Currency,
+            Country = left.Value == decimal.Zero ? right.Country : left.Country
         };
     }
 
@@ -283,8 +288,8 @@ public record MoneyModel : Model,
         return new MoneyModel
         {
             Value = left.Value - right.Value,
-            Currency = left.Currency,
-            Country = left.Country
+            Currency = left.Value == decimal.Zero ? right.Currency : left.Currency,
+            Country = left.Value == decimal.Zero ? right.Country : left.Country
         };
     }
 
