@@ -20,7 +20,7 @@ public record TaskOptions
     /// midnight.</remarks>
     internal string CronExpression { get; set; }
     /// <summary>
-    /// This tells the cron parser how many fields to expect. Only WithCron and EverySeconds assign
+    /// This tells the cron parser how many fields to expect. WithCron and the Every helpers assign
     /// it, and it defaults to the first enum member until one of them runs.
     /// </summary>
     internal CronFormat CronFormat { get; set; }
@@ -231,9 +231,10 @@ public record TaskOptions
     /// <returns>The current <see cref="TaskOptions"/> instance with the scheduling configuration applied.</returns>
     public TaskOptions EveryMinute(int interval = 1)
     {
-        // This leaves CronFormat unchanged and writes a five-field expression. EveryMinute(15)
+        // This sets CronFormat to Standard and writes a five-field expression. EveryMinute(15)
         // fires at minutes 0, 15, 30 and 45.
         CronExpression = $"*/{interval} * * * *";
+        CronFormat = CronFormat.Standard;
         return this;
     }
 
@@ -245,8 +246,9 @@ public record TaskOptions
     public TaskOptions EveryHour(int interval = 1)
     {
         // The minute is fixed at 0. EveryHour(6) fires at 00:00, 06:00, 12:00 and 18:00.
-        // CronFormat is left unchanged.
+        // CronFormat is set to Standard.
         CronExpression = $"0 */{interval} * * *";
+        CronFormat = CronFormat.Standard;
         return this;
     }
 
@@ -258,8 +260,9 @@ public record TaskOptions
     public TaskOptions EveryDay(int interval = 1)
     {
         // The day step restarts each month. EveryDay(10) fires on days 1, 11, 21 and 31.
-        // CronFormat is left unchanged.
+        // CronFormat is set to Standard.
         CronExpression = $"0 0 */{interval} * *";
+        CronFormat = CronFormat.Standard;
         return this;
     }
 
@@ -270,6 +273,7 @@ public record TaskOptions
     public TaskOptions EveryMonday()
     {
         CronExpression = "0 0 * * MON"; // Runs every Monday at midnight
+        CronFormat = CronFormat.Standard;
         return this;
     }
 
@@ -280,6 +284,7 @@ public record TaskOptions
     public TaskOptions EveryMonth()
     {
         CronExpression = "0 0 1 * *"; // Runs midnight day1 of every month  
+        CronFormat = CronFormat.Standard;
         return this;
     }
 
@@ -290,6 +295,7 @@ public record TaskOptions
     public TaskOptions EveryYear()
     {
         CronExpression = "0 0 1 1 *"; //Runs at midnight Jan 1
+        CronFormat = CronFormat.Standard;
         return this;
     }
 }
