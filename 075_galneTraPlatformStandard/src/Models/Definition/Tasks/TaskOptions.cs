@@ -87,18 +87,20 @@ public record TaskOptions
     }
 
     /// <summary>
-    /// This helper and the ones below write five-field expressions but leave CronFormat as the last
-    /// call set it, so the format must still be Standard when they are used.
+    /// This helper and the ones below write five-field expressions and set CronFormat to Standard
+    /// to match them.
     /// </summary>
     public TaskOptions EveryMinute(int interval = 1)
     {
         CronExpression = $"*/{interval} * * * *";
+        CronFormat = CronFormat.Standard;
         return this;
     }
 
     public TaskOptions EveryHour(int interval = 1)
     {
         CronExpression = $"0 */{interval} * * *";
+        CronFormat = CronFormat.Standard;
         return this;
     }
 
@@ -107,24 +109,28 @@ public record TaskOptions
         // The step counts days of the month from day 1, so EveryDay(2) runs at midnight on days 1,
         // 3, 5 and so on, and restarts each month.
         CronExpression = $"0 0 */{interval} * *";
+        CronFormat = CronFormat.Standard;
         return this;
     }
 
     public TaskOptions EveryMonday()
     {
         CronExpression = "0 0 * * MON";
+        CronFormat = CronFormat.Standard;
         return this;
     }
 
     public TaskOptions EveryMonth()
     {
         CronExpression = "0 0 1 * *";
+        CronFormat = CronFormat.Standard;
         return this;
     }
 
     public TaskOptions EveryYear()
     {
         CronExpression = "0 0 1 1 *";
+        CronFormat = CronFormat.Standard;
         return this;
     }
 }
