@@ -435,7 +435,8 @@ public class EntityDefinitionBuilder<TEntity>
         // IHaveName and IHaveDescription on the instance, then from the type's Display attribute.
         definition.Describe = async (entry, _, _) =>
         {
-            string name = string.Empty, description = string.Empty;
+            string? name = null;
+            string description = string.Empty;
 
             if (entry as IHaveName is IHaveName withName)
             {
@@ -447,9 +448,8 @@ public class EntityDefinitionBuilder<TEntity>
                 description = withDes.Description;
             }
 
-            // When the entry does not implement IHaveName, name stays empty rather than null and
-            // this returns the empty name; the Display attribute or type name is reached only if
-            // Name itself is null.
+            // When the entry does not implement IHaveName, or its Name is null, the Display
+            // attribute or type name is used instead.
             if (name != null)
             {
                 return (name, description);
@@ -475,7 +475,8 @@ public class EntityDefinitionBuilder<TEntity>
                 return (string.Empty, string.Empty);
             }
 
-            string name = string.Empty, description = string.Empty;
+            string? name = null;
+            string description = string.Empty;
 
             if (entity as IHaveName is IHaveName withName)
             {
