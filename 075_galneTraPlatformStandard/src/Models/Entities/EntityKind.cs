@@ -25,7 +25,7 @@ namespace galneTra.Platform.Standard.Models.Entities;
 [Newtonsoft.Json.JsonConverter(typeof(NewtonsoftEntityKindConverter))]
 [System.Text.Json.Serialization.JsonConverter(typeof(EntityKindSerializer))]
 [ModelBinder(BinderType = typeof(EntityKindBinder))]
-[DebuggerDisplay("_name")]
+[DebuggerDisplay("{_name}")]
 public class EntityKind : IComparisonOperators<EntityKind, EntityKind, bool>, IEqualityOperators<EntityKind, EntityKind, bool>, IComparable<EntityKind>, IComparable, IEquatable<EntityKind>, IEqualityComparer<EntityKind>, IParsable<EntityKind>
 {
     /// <summary>
@@ -40,24 +40,24 @@ public class EntityKind : IComparisonOperators<EntityKind, EntityKind, bool>, IE
         return !(left == right);
     }
     /// <summary>
-    /// The ordering operators all return inequality of names, so a &lt; b and a &gt; b are both
-    /// true whenever the names differ; use CompareTo for an actual order.
+    /// The ordering operators compare names ignoring case, consistent with equality; a null kind
+    /// sorts before any instance.
     /// </summary>
     public static bool operator <(EntityKind left, EntityKind right)
     {
-        return left != right;
+        return string.Compare(left, right, StringComparison.InvariantCultureIgnoreCase) < 0;
     }
     public static bool operator >(EntityKind left, EntityKind right)
     {
-        return left != right;
+        return string.Compare(left, right, StringComparison.InvariantCultureIgnoreCase) > 0;
     }
     public static bool operator <=(EntityKind left, EntityKind right)
     {
-        return left != right;
+        return string.Compare(left, right, StringComparison.InvariantCultureIgnoreCase) <= 0;
     }
     public static bool operator >=(EntityKind left, EntityKind right)
     {
-        return left != right;
+        return string.Compare(left, right, StringComparison.InvariantCultureIgnoreCase) >= 0;
     }
     public static bool operator false(EntityKind entityKind) => entityKind == null;
     /// <summary>
@@ -225,13 +225,16 @@ public class EntityKind : IComparisonOperators<EntityKind, EntityKind, bool>, IE
     }
     public static EntityDefinition? Get<TEntity>() => Get(typeof(TEntity));
     public static EntityDefinition? Get(IRootEntity rootEntity) => Get(rootEntity?.GetType());
-    public static EntityDefinition? Get(EntityKind entityKind) => _kindsIndex.GetValueOrDefault(entityKind);
+    public static EntityDefinition? Get(EntityKind entityKind)
+    {
+        _ = _types;
+        return _kindsIndex.GetValueOrDefault(entityKind);
+    }
 
     /// <summary>
-    /// Null when the kind has no definition indexed yet, which can happen before the type index has
-    /// been built.
+    /// Null when the kind has no definition; like Get, it builds the type index first.
     /// </summary>
-    public Type? Type() => _kindsIndex.GetValueOrDefault(this)?.Type;
+    public Type? Type() => Get(this)?.Type;
     public static EntityKind? Kind(Type type) => Get(type)?.Kind;
     public static EntityKind? Of<T>() => Get<T>()?.Kind;
 
