@@ -59,9 +59,11 @@ where T : IRootEntity
         }
     }
 
+    private string FieldName => fieldSelector.Body is MemberExpression me ? me.Member.Name : "Field";
+
     /// <summary>
-    /// Built from the formatted message, so the number changes with the display name and language
-    /// in use.
+    /// Built from the selected member name, so the number stays the same for every display name
+    /// and language.
     /// </summary>
-    public override string Number => $"{typeof(T).GetName()}-NotEmpty-{Name}".ToUpperInvariant();
+    public override string Number => $"{typeof(T).GetName()}-NotEmpty-{FieldName}".ToUpperInvariant();
 }
