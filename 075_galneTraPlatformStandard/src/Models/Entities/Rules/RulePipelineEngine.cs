@@ -59,7 +59,7 @@ public class RulePipelineEngine<T>(
                     ExecuteAsync(i + 1, entity, entryId, token),
                     token);
             }
-            catch (Exception ex)
+            catch (Exception ex) when (ex is not OperationCanceledException)
             {
                 _logger.LogError(ex, "Error during rule {RuleNumber} validation", rule.Number);
                 return new Error(Lang.An_error_occurred_during_rule_validation, ex.Message);
