@@ -405,8 +405,8 @@ public class Error : Exception, IActionResult, IHaveId
     protected bool Equals(Error other)
     {
         // When Status is set, errors compare by status alone, so two different 404s are equal.
-        // GetHashCode also mixes in the texts, so equal errors may hash differently.
-        if (Status != null)
+        // GetHashCode follows the same rule, so equal errors hash alike.
+        if (Status != null || other.Status != null)
         {
             return Status == other.Status;
         }
@@ -436,7 +436,7 @@ public class Error : Exception, IActionResult, IHaveId
 
     public override int GetHashCode()
     {
-        return HashCode.Combine(Title, _detail, Type, Status);
+        return Status != null ? Status.GetHashCode() : HashCode.Combine(Title, _detail, Type);
     }
 
     /// <summary>
