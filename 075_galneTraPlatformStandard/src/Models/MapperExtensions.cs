@@ -16,12 +16,11 @@ namespace galneTra.Platform.Standard.Models
 			var destinationType = typeof(TSource);
 			var sourceProperties = destinationType.GetProperties();
 
-			foreach (var sourceProperty in sourceProperties)
+			foreach (var destinationProperty in destinationProperties)
 			{
-				if (destinationProperties.FirstOrDefault(e => e.Name == sourceProperty.Name) == null)
+				if (sourceProperties.FirstOrDefault(e => e.Name == destinationProperty.Name) == null)
 				{
-					if(destinationProperties.Any(e => e.Name == sourceProperty.Name))
-						expression.ForMember(sourceProperty.Name, e => e.Ignore());
+					expression.ForMember(destinationProperty.Name, e => e.Ignore());
 				}
 			}
 
