@@ -290,13 +290,24 @@ namespace galneTra.Platform.Standard.Models
 		}
 
 		/// <summary>
-		/// A null other or one with an empty Id sorts after this record.
+		/// A null other sorts after this record; an empty Id sorts after a non-empty one, and two
+		/// empty Ids compare equal.
 		/// </summary>
 		public int CompareTo(Model other)
 		{
-			if (other == null || other.Id.IsEmpty)
+			if (other == null)
 			{
 				return -1;
+			}
+
+			if (other.Id.IsEmpty)
+			{
+				return Id.IsEmpty ? 0 : -1;
+			}
+
+			if (Id.IsEmpty)
+			{
+				return 1;
 			}
 
 			return Id.CompareTo(other.Id);
@@ -420,12 +431,12 @@ namespace galneTra.Platform.Standard.Models
 		#endregion
 
 		/// <summary>
-		/// The copy constructor shares the same _values dictionary, so a `with` copy and its source
-		/// see each other's Get/Set changes; only the audit fields are copied by value.
+		/// The copy constructor copies the _values dictionary, so a `with` copy and its source
+		/// keep separate Get/Set values; the audit fields are copied by value.
 		/// </summary>
 		protected Model(Model original)
 		{
-			_values = original._values;
+			_values = new ConcurrentDictionary<string, object>(original._values);
 			PropertyChanged = original.PropertyChanged;
 			_createdBy = original._createdBy;
 			_createdByName = original._createdByName;
