@@ -96,7 +96,7 @@ public class Money : RootEntity<Money>, IHaveValue, IEquatable<decimal>, ICompar
 
     public int CompareTo(decimal other)
     {
-        return other.CompareTo(Value);
+        return Value.CompareTo(other);
     }
 
     public bool Equals(decimal other)
@@ -121,7 +121,7 @@ public class Money : RootEntity<Money>, IHaveValue, IEquatable<decimal>, ICompar
 
     public static bool operator !=(Money left, decimal right)
     {
-        if (left is null) return false;
+        if (left is null) return true;
         return !left.Value.Equals(right);
     }
 
