@@ -38,21 +38,35 @@ namespace galneTra.Platform.Standard.Models.Processing
             };
             // Exited can fire before both streams have closed. .Result then blocks this event
             // thread until the stream tasks complete.
-            process.Exited += (_, _) => tcs.TrySetResult(new(process, stdOutRT.Task.Result, stdErrRT.Task.Result));
+            process.Exited += (_, _) =>
+            {
+                var result = new ProcessExecutionResult(process, stdOutRT.Task.Result, stdErrRT.Task.Result);
+                if (!tcs.TrySetResult(result)) result.Dispose();
+            };
 
-            // The registration is disposed when Run returns, so cancellation only takes effect
-            // while starting, not while the process runs afterwards.
-            using var ctReg = cToken.Register(() =>
+            // The registration is disposed when the task completes, so cancellation also takes
+            // effect while the process runs after Run returns.
+            var ctReg = cToken.Register(() =>
             {
                 tcs.TrySetCanceled();
                 try { if (!process.HasExited) process.Kill(); } catch (InvalidOperationException) { }
             });
+            tcs.Task.ContinueWith(_ => ctReg.Dispose(), TaskScheduler.Default);
 
-            // A token that is already cancelled throws here, before any process is started.
-            cToken.ThrowIfCancellationRequested();
+            try
+            {
+                // A token that is already cancelled throws here, before any process is started.
+                cToken.ThrowIfCancellationRequested();
 
-            if (!process.Start())
-                tcs.TrySetException(new InvalidOperationException("Failed to start the process."));
+                if (!process.Start())
+                    tcs.TrySetException(new InvalidOperationException("Failed to start the process."));
+            }
+            catch
+            {
+                ctReg.Dispose();
+                process.Dispose();
+                throw;
+            }
 
             // Reading must begin after Start. Without it, no data events fire and the stream tasks
             // never complete.
