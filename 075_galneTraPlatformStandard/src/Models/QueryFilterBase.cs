@@ -33,6 +33,34 @@ public record QueryFilterBase
     private readonly Dictionary<string, object> _filters = new();
 
     /// <summary>
+    /// Creates an empty filter.
+    /// </summary>
+    public QueryFilterBase()
+    {
+    }
+
+    /// <summary>
+    /// Copies another filter, giving the copy its own filter dictionary.
+    /// </summary>
+    protected QueryFilterBase(QueryFilterBase original)
+    {
+        _filters = new Dictionary<string, object>(original._filters);
+        _query = original._query;
+    }
+
+    /// <summary>
+    /// Compares by type, remembered query and filter contents.
+    /// </summary>
+    public virtual bool Equals(QueryFilterBase? other) =>
+        ReferenceEquals(this, other) ||
+        (other is not null && EqualityContract == other.EqualityContract &&
+         ReferenceEquals(_query, other._query) && _filters.Count == other._filters.Count &&
+         _filters.All(x => other._filters.TryGetValue(x.Key, out var v) && Equals(x.Value, v)));
+
+    /// <inheritdoc />
+    public override int GetHashCode() => HashCode.Combine(EqualityContract, _query, _filters.Count);
+
+    /// <summary>
     /// Kept so Get&lt;TItem&gt; can parse a query key later even when no mapped property matched it
     /// in Add.
     /// </summary>
