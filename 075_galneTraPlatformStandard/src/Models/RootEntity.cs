@@ -85,12 +85,11 @@ namespace galneTra.Platform.Standard.Models
 
 		public override int GetHashCode()
 		{
-			// A non-null Number or Name is XORed into the hash, so hashes change when those values
-			// change.
+			// The hash is keyed on Id alone, matching Equals, whether or not Number or Name is set.
 			if (this is IHaveNumber number && number.Number != null)
-				return Id.GetHashCode() ^ (number.Number ?? string.Empty).GetHashCode();
+				return Id.GetHashCode();
 			if (this is IHaveName name && name.Name != null)
-				return Id.GetHashCode() ^ (name.Name ?? string.Empty).GetHashCode();
+				return Id.GetHashCode();
 			return Id.GetHashCode();
 		}
 		public override bool Equals(object? obj)
