@@ -427,15 +427,14 @@ public record SearchFilter : PagingFilter,
 
         if (StartOn is not null && EndsOn is not null)
         {
-            // When both bounds fall on the same date, the end is moved forward by one day minus
-            // one tick and then passed through EndOfDay again by the setter.
+            // When both bounds fall on the same date, the end is set to the end of that day.
             if (StartOn.Value.Date == EndsOn.Value.Date)
-                EndsOn = EndsOn.Value.AddDays(1).AddTicks(-1);
+                EndsOn = EndsOn.EndOfDay();
             
             // The swap runs through the setters, so the former StartOn is stored via EndOfDay when
-            // it becomes the end.
+            // it becomes the end, and the new start is the start of the former end's day.
             if (EndsOn < StartOn)
-                (EndsOn, StartOn) = (StartOn, EndsOn);
+                (EndsOn, StartOn) = (StartOn, EndsOn.StartOfDay());
 
             // After the swap the difference is never negative. A range wider than maxTimeSpan
             // keeps its start and has its end moved to start + maxTimeSpan.
