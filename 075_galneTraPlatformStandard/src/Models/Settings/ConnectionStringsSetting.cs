@@ -153,7 +153,7 @@ public sealed record ConnectionStringsSetting : SettingBase
 	} // ToString
 
 	/// <summary>
-	/// Reading DbFile, SqlServer, Sqlite and NewBackup here can create directories and cache
+	/// Reading DbFile, SqlServer, Sqlite and BackupDir here can create directories and cache
 	/// values, so ToString has side effects.
 	/// </summary>
 	protected override bool PrintMembers(StringBuilder builder)
@@ -179,8 +179,8 @@ public sealed record ConnectionStringsSetting : SettingBase
 		builder.Append((object?)Sqlite);
 		builder.Append(@", SqliteInMemory = ");
 		builder.Append((object?)SqliteInMemory);
-		builder.Append(@", NewBackup = ");
-		builder.Append(NewBackup.ToString());
+		builder.Append(@", BackupDir = ");
+		builder.Append(BackupDir().FullName);
 
 		return true;
 	} // PrintMembers
