@@ -81,7 +81,7 @@ public class TaskExecutionContext<T>
            // Start the producer and consumer tasks
             await Task.WhenAll(
                 ProduceAsync(),
-                Task.WhenAll(blockingCollection.GetConsumingEnumerable().Select(async arg =>
+                Task.Run(() => Task.WhenAll(blockingCollection.GetConsumingEnumerable().Select(async arg =>
                 {
                     try
                     {
@@ -105,7 +105,7 @@ public class TaskExecutionContext<T>
                         arg.Lease.Dispose();
                         _onTaskCompleted?.Invoke(arg.Item);
                     }
-                }))
+                })))
             );
         }
         catch (Exception ex)
@@ -140,9 +140,13 @@ public class TaskExecutionContext<T>
             do
             {
                 var lease = await _rateLimiter.AcquireAsync(1, token);
-                // A lease taken for the item that ends the sequence is never disposed, so that
-                // permit stays held.
-                if (!lease.IsAcquired || !await enumerator.MoveNextAsync()) break;
+                // A lease taken when the sequence ends is disposed, so that permit is
+                // returned.
+                if (!lease.IsAcquired || !await enumerator.MoveNextAsync())
+                {
+                    lease.Dispose();
+                    break;
+                }
 
                 blockingCollection.Add((enumerator.Current, lease), token);
             } while (!token.IsCancellationRequested);
@@ -156,7 +160,11 @@ public class TaskExecutionContext<T>
             do
             {
                 var lease = await _rateLimiter.AcquireAsync(1, token);
-                if (!lease.IsAcquired || !enumerator.MoveNext()) return;
+                if (!lease.IsAcquired || !enumerator.MoveNext())
+                {
+                    lease.Dispose();
+                    return;
+                }
 
                 blockingCollection.Add((enumerator.Current, lease), token);
             } while (!token.IsCancellationRequested);
@@ -207,6 +215,7 @@ public class TaskExecutionContext<T>
     {
         // Call this before awaiting; the linked source replaces the earlier one, and RunAsync
         // reads the token only when it starts.
+        _tokenSource.Dispose();
         _tokenSource = CancellationTokenSource.CreateLinkedTokenSource(token);
 
         return this;
