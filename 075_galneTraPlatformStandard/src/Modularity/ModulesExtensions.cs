@@ -36,21 +36,29 @@ public static class ModulesExtensions
                 .Where(e => e.GetCustomAttribute<AppModuleAttribute>() is { } a && !e.IsAbstract && !a.Ignore && (!isDev || !a.SkipOnDev))
                 .ToList());
 
-        foreach (var moduleType in GetSortedModules())
+        try
         {
-            try
+            foreach (var moduleType in GetSortedModules())
             {
-                // If construction fails with InvalidOperationException, the provider is rebuilt so
-                // services added by earlier modules become resolvable, then the module is retried
-                // once; a second failure propagates.
-                ConfigureModule(moduleType);
+                try
+                {
+                    // If construction fails with InvalidOperationException, the provider is rebuilt so
+                    // services added by earlier modules become resolvable, then the module is retried
+                    // once; a second failure propagates.
+                    ConfigureModule(moduleType);
+                }
+                catch (InvalidOperationException)
+                {
+                    serviceProvider.Dispose();
+                    serviceProvider = services.BuildServiceProvider();
+                    ConfigureModule(moduleType);
+                }
             }
-            catch (InvalidOperationException)
-            {
-                serviceProvider.Dispose();
-                serviceProvider = services.BuildServiceProvider();
-                ConfigureModule(moduleType);
-            }
+        }
+        catch
+        {
+            serviceProvider.Dispose();
+            throw;
         }
 
         services.AddSingleton(modules);
@@ -101,7 +109,7 @@ public static class ModulesExtensions
     public static object[] GetActivatedServices(this IServiceCollection services)
         => [services, .. services.Where(e => !e.IsKeyedService && e.ImplementationInstance != null).Select(e => e.ImplementationInstance!)];
 
-    public static async void UseModules(this IApplicationBuilder app)
+    public static void UseModules(this IApplicationBuilder app)
     {
         var logger = app.ApplicationServices.GetRequiredService<ILogger<AppModule>>();
         var servicesModules = app.ApplicationServices.GetRequiredService<AppModuleList>();
@@ -111,17 +119,17 @@ public static class ModulesExtensions
         foreach (var appModule in modules.OfType<AppModule>()) appModule.ServiceProvider = app.ApplicationServices;
 
         // Configure endpoints for all modules (routes)
-        app.UseEndpoints(async builder =>
+        app.UseEndpoints(builder =>
         {
             // Every module except the last gets the endpoint builder as an extra argument; the
             // last is configured outside UseEndpoints with only the app builder.
             foreach (var module in modules.Except(new[] { modules.Last() }))
             {
-                await ConfigureModule(module, [builder]);
+                ConfigureModule(module, [builder]).GetAwaiter().GetResult();
             }
         });
 
-        await ConfigureModule(modules.Last());
+        ConfigureModule(modules.Last()).GetAwaiter().GetResult();
 
         async Task ConfigureModule(object module, params object[] objects)
         {
@@ -148,8 +156,8 @@ public static class ModulesExtensions
             }
             catch (Exception ex)
             {
-                // Logged here because, as async void, an exception thrown by UseModules is not
-                // observed by its caller.
+                // Logged here so a failing module is recorded before the exception reaches the
+                // caller.
                 logger.LogError(ex, ex.Message);
 
                 throw;
