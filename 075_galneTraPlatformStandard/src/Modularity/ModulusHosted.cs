@@ -18,7 +18,7 @@ internal class ModulusHosted(ITaskQueue taskQueue, ILogger<AppModule> logger, Ap
     // regular requests to avoid ObjectDisposedException in database contexts.
     private readonly Lazy<AsyncServiceScope> _scope = new(() =>
     {
-        var factory = ((AppModule)modules.First()).ServiceProvider.GetRequiredService<IServiceScopeFactory>();
+        var factory = modules.OfType<AppModule>().First().ServiceProvider.GetRequiredService<IServiceScopeFactory>();
         return factory.CreateAsyncScope();
     });
 
