@@ -31,9 +31,10 @@ public record MustValidator<TModel, TProperty> : IPropertyValidator<TModel, TPro
 
     public ValidationResult Validate(TModel model)
     {
+        string propName = null;
         try
         {
-            var propName = _propertyGetter.GetPropertyName();
+            propName = _propertyGetter.GetPropertyName();
             var value = model.GetPropertyValue<TProperty>(propName);
             // The predicate is compiled again on every call. An exception here becomes a failed
             // result.
@@ -44,12 +45,12 @@ public record MustValidator<TModel, TProperty> : IPropertyValidator<TModel, TPro
                 return ValidationResult.Success;
             }
 
-            // The member name comes from the predicate expression, not from the property getter.
-            return new ValidationResult(Message, [MustCondition.PropertyName()]);
+            // The member name comes from the property getter.
+            return new ValidationResult(Message, [propName]);
         }
         catch (Exception ex)
         {
-            return new ValidationResult(ex.Message, [MustCondition.PropertyName()]);
+            return new ValidationResult(ex.Message, [propName]);
         }
     }
 }
