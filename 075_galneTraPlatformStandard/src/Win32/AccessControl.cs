@@ -13,7 +13,7 @@ public static class AccessControl
     /// </summary>
     public static bool IsRunAsAdmin()
     {
-        var me = WindowsIdentity.GetCurrent();
+        using var me = WindowsIdentity.GetCurrent();
         var principal = new WindowsPrincipal(me);
         return principal.IsInRole(WindowsBuiltInRole.Administrator);
     }
