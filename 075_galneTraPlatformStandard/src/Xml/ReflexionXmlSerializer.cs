@@ -16,9 +16,13 @@ public class ReflexionXmlSerializer<T> : IXmlSerializer<T>
 {
     private object? DeserializeItem(XElement element, Type type)
     {
+        // Handle strings as the element text
+        if (type == typeof(string))
+            return element.Value;
+
         // Handle primitive types
         if (type.IsPrimitive)
-            return type.ParsePrimitive(element.Value, CultureInfo.CurrentCulture, 
+            return type.ParsePrimitive(element.Value, CultureInfo.InvariantCulture, 
                 e => OnError?.Invoke(this, e));
 
         // Needs a public parameterless constructor; only the properties whose child element is
@@ -37,7 +41,7 @@ public class ReflexionXmlSerializer<T> : IXmlSerializer<T>
             // Parse primitive types
             if (prop.PropertyType.IsPrimitive)
             {
-                prop.SetValue(item, prop.ParsePrimitive(childElement.Value, CultureInfo.CurrentCulture, e => OnError?.Invoke(this, e)));
+                prop.SetValue(item, prop.ParsePrimitive(childElement.Value, CultureInfo.InvariantCulture, e => OnError?.Invoke(this, e)));
             }
             // Handle lists
             else if (prop.PropertyType.IsGenericType &&
@@ -77,7 +81,7 @@ public class ReflexionXmlSerializer<T> : IXmlSerializer<T>
     {
         // A property qualifies when it is writable and carries XmlAttribute, or when it carries
         // XmlElement. The name comes from the attribute's name, then the element's name, then the
-        // property name. An empty ElementName still counts, because only null falls through.
+        // property name. An empty name falls through like a missing one.
         return type.GetProperties(BindingFlags.Public | BindingFlags.Instance)
             .Select(e => new
             {
@@ -88,7 +92,9 @@ public class ReflexionXmlSerializer<T> : IXmlSerializer<T>
             .Where(e => (e.Property.CanWrite && e.Attribute != null) || e.Element != null)
             .Select(e => (
                 e.Property,
-                Name: e.Attribute?.AttributeName ?? e.Element?.ElementName ?? e.Property.Name,
+                Name: !string.IsNullOrEmpty(e.Attribute?.AttributeName) ? e.Attribute!.AttributeName
+                    : !string.IsNullOrEmpty(e.Element?.ElementName) ? e.Element!.ElementName
+                    : e.Property.Name,
                 e.Attribute,
                 e.Element
             ));
@@ -115,9 +121,9 @@ public class ReflexionXmlSerializer<T> : IXmlSerializer<T>
                 // Parse primitive types
                 if (prop.PropertyType.IsPrimitive)
                 {
-                    // Values are parsed with the current culture, so a decimal separator such as
-                    // "1.5" against "1,5" depends on the machine's settings.
-                    prop.SetValue(instance, prop.ParsePrimitive(element.Value, CultureInfo.CurrentCulture, e => OnError?.Invoke(this, e)));
+                    // Values are parsed with the invariant culture, matching the number format
+                    // XML uses, so the result does not depend on the machine's settings.
+                    prop.SetValue(instance, prop.ParsePrimitive(element.Value, CultureInfo.InvariantCulture, e => OnError?.Invoke(this, e)));
                 }
                 // Handle lists
                 else if (prop.PropertyType.IsGenericType &&
