@@ -85,7 +85,7 @@ public class XmlParser<TElement>(
     {
         await using var xmlReader = Read(xmlDocument, elementName);
 
-        await using var xeItr = xmlReader.GetAsyncEnumerator();
+        await using var xeItr = xmlReader.GetAsyncEnumerator(token);
 
         while (await xeItr.MoveNextAsync())
         {
@@ -130,7 +130,12 @@ public class XmlParser<TElement>(
             _elementName = elementName;
             _onError = onError;
             _serializer = serializer ?? new ReflexionXmlSerializer<TElement>();
-            _serializer.OnError += (e, v) => onError?.Invoke(e, v);
+            _serializer.OnError += HandleSerializerError;
+        }
+
+        private void HandleSerializerError(object? sender, Exception ex)
+        {
+            _onError?.Invoke(sender, ex);
         }
 
         public async IAsyncEnumerator<TElement> GetAsyncEnumerator(CancellationToken token = default)
@@ -156,7 +161,6 @@ public class XmlParser<TElement>(
 
                     if (element is null)
                     {
-                        await _xmlReader.ReadAsync();
                         continue;
                     }
                 }
@@ -199,6 +203,7 @@ public class XmlParser<TElement>(
 
         public ValueTask DisposeAsync()
         {
+            _serializer.OnError -= HandleSerializerError;
             _xmlReader.Dispose();
             return ValueTask.CompletedTask;
         }
