@@ -18,7 +18,7 @@ public class ExcludeSdkControllersProvider : ControllerFeatureProvider
                                                                typeInfo.Assembly.GetCustomAttribute<PortalSdkAttribute>() == null;
 }
 
-[AttributeUsage(AttributeTargets.Class, AllowMultiple = false, Inherited = true)]
+[AttributeUsage(AttributeTargets.Class | AttributeTargets.Assembly, AllowMultiple = false, Inherited = true)]
 [SuppressMessage("ReSharper", "ClassNeverInstantiated.Global")]
 public class PortalSdkAttribute : Attribute
 {
