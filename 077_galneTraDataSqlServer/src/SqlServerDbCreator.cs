@@ -41,7 +41,7 @@ public class SqlServerDbCreator : BaseAPI, IDbCreator
             await using SqlCommand command = connection.CreateCommand( );
             command.CommandText = "SELECT COUNT(*) FROM sys.databases WHERE name = @name";
             // When the connection string has no initial catalog, the name "db" is checked.
-            command.Parameters.AddWithValue("@name" , connectionStringBuilder.InitialCatalog ?? "db");
+            command.Parameters.AddWithValue("@name" , string.IsNullOrEmpty(connectionStringBuilder.InitialCatalog) ? "db" : connectionStringBuilder.InitialCatalog);
 
             // Creation runs only when the count is exactly 0, so an existing database is never
             // recreated.
@@ -81,7 +81,7 @@ public class SqlServerDbCreator : BaseAPI, IDbCreator
                            """;
             await createDbCommand.ExecuteNonQueryAsync(token);
         }
-        catch ( SqlException ex ) when ( ex.Number == 1801 || ex.ErrorCode == -2146232060 )
+        catch ( SqlException ex ) when ( ex.Number == 1801 )
         {
             await using SqlCommand detachDbCommand = connection.CreateCommand( );
             detachDbCommand.CommandText = "EXEC sp_detach_db db";
