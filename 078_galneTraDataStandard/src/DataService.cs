@@ -44,7 +44,7 @@ public class DataService : BaseAPI
             if (!ownerOrganizationId.HasValue && !ownerAccountId.HasValue)
             {
                 var organization = await _repository.Of<Organization>(true).OrderBy(e => e.CreatedOn).Select(e => new { e.Id }).FirstAsync(cancellationToken);
-                return await GetOwner(organization.Id, token: cancellationToken);
+                return await GetOwner(organization.Id, null, cancellationToken);
             }
 
             // Both ids must match, so a null AccountId finds only the owner that has no account.
