@@ -73,9 +73,10 @@ public class DbOpsService : BaseAPI
             //ok to migrate the seed data, otherwise they are already seeded
             await MigrateData(token);
         }
-        catch
+        catch (Exception ex)
         {
-            //ignored
+            _logger.LogError(ex, $"Error creating tables {nameof(CreateTablesAsync)}");
+            throw;
         }
     }
 
@@ -109,6 +110,8 @@ public class DbOpsService : BaseAPI
 
                 var backupResult = await dbBackupService.Create(token);
                 result = backupResult;
+                if (result is Error)
+                    throw new InvalidOperationException($"{nameof(MigrateAsync)} backup failed, migration aborted");
             }
 
             // Schema migration runs before data migration so that migrators see the new schema.
