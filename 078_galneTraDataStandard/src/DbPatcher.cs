@@ -220,7 +220,10 @@ public sealed class DbPatcher
         var childEntry = db.Entry(child);
         if (childEntry.State == EntityState.Detached)
         {
-            db.Attach(child);
+            if (added)
+                db.Add(child);
+            else
+                db.Attach(child);
             childEntry = db.Entry(child);
         }
 
