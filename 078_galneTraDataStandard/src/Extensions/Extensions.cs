@@ -118,9 +118,9 @@ public static class Extensions
             },
 
             CreatedOn = moment,
-            CreatedBy = account.Id,
+            CreatedBy = account?.Id ?? 0,
             EditedOn = moment,
-            EditedBy = account.Id
+            EditedBy = account?.Id ?? 0
         };
 
         // organization is non-null only when it was the entity itself or when organizationId was
@@ -372,6 +372,7 @@ public static class Extensions
                     IHaveAccount e when e.AccountId.IsEmpty() => new Account { Id = 1 },
                     IHaveAccount e when e.AccountId.NotEmpty() => new Account { Id = e.AccountId },
                     IHaveOwner e when e.OwnerId.IsEmpty() => new Account { Id = 1 },
+                    IHaveOwner e when e.OwnerId.NotEmpty() => new Account { Id = e.OwnerId },
                     IHaveOwner<long?> e when e.OwnerId.NotEmpty() => new Account { Id = e.OwnerId.GetValueOrDefault() },
                     IHaveAccount<long?> e when e.AccountId.NotEmpty() =>
                         new Account { Id = e.AccountId ?? (long)Id.Empty },
@@ -527,8 +528,8 @@ public static class Extensions
         // null unless the name itself is null.
         if (description.IsEmpty() && rootEntity is IHaveDescription description1)
             description = description1.Description;
-        else if (description.IsEmpty() && rootEntity is IHaveNumber description3) description = description3.Number;
-        else if (description.IsEmpty()) description = name;
+        if (description.IsEmpty() && rootEntity is IHaveNumber description3) description = description3.Number;
+        if (description.IsEmpty()) description = name;
 
         // Approval operations replace the description with a sentence that depends on the approval
         // state. Accepted and declined approvals name the account in EditedBy, which must exist.
