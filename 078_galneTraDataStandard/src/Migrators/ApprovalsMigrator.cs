@@ -35,6 +35,8 @@ namespace galneTra.Data.Standard.Migrators
             using var context = _dbFactory.New();
 
             var studentsWithoutApproval = await context.Set<Student>()
+                .Include(e => e.Approval)
+                    .ThenInclude(a => a.Operation)
                 .Where(e => (e.Status != null) || (e.ApprovalId == null))
                 .ToListAsync(token);
 
