@@ -16,7 +16,21 @@ public class OpsTransaction(DbContext context)
         return this;
     }
 
-    public Task Complete() => _transaction!.CommitAsync();
+    public async Task Complete()
+    {
+        await _transaction!.CommitAsync();
+        await _transaction.DisposeAsync();
+    }
 
-    public Task Rollback() => _transaction!.RollbackAsync();
+    public async Task Rollback()
+    {
+        try
+        {
+            await _transaction!.RollbackAsync();
+        }
+        finally
+        {
+            await _transaction!.DisposeAsync();
+        }
+    }
 }
