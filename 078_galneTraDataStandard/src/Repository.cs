@@ -277,9 +277,10 @@ public class Repository<TEntity> : BaseAPI, IRepository<TEntity>, IAsyncEnumerab
                 return new Error(HttpStatusCode.BadRequest, $"{Lang.AddAsync__0__is_null.Replace("{0}", typeof(TEntity).Kind().GetName())}");
 
             await Add(entity, token);
-            // The save result is not checked. A failed save surfaces only if the reload below
-            // throws NotFound.
-            await SaveAsync(token);
+            // A failed save is returned before the reload below.
+            var saveResult = await SaveAsync(token);
+            if (saveResult.IsFailure())
+                return saveResult;
             var uri = (string)(Id)entity.Id;
             var model = await WithLazyLoading(false).FirstAsync<TModel>(entity.Id, token);
             return CreatedAt(uri, model);
@@ -457,9 +458,11 @@ public class Repository<TEntity> : BaseAPI, IRepository<TEntity>, IAsyncEnumerab
                     return result;
             }
 
-            // onSucceeded runs even when the update itself failed. Its failure overrides result2,
+            // onSucceeded runs only when the update succeeded. Its failure overrides result2,
             // but otherwise result2 is returned.
             var result2 = await UpdateAsync<TModel>(entry, token);
+            if (result2.IsFailure())
+                return result2;
             if (onSucceeded is not null)
             {
                 var succeededResult = await onSucceeded(entry);
@@ -493,15 +496,13 @@ public class Repository<TEntity> : BaseAPI, IRepository<TEntity>, IAsyncEnumerab
             _db.Attach(entity);
 
         var updateResult = await SaveAsync(token);
-        // On success this returns the reloaded model. The telemetry update below is recorded only
-        // on the failure path.
+        // On success the update is recorded in telemetry and the reloaded model is returned.
         if (updateResult.IsOk())
         {
+            _lazyTelemetry.Value.Updated(entity);
             var model = await WithLazyLoading(false).FirstAsync<TModel>(entity.Id, token);
             return OkAt(model);
         }
-
-        _lazyTelemetry.Value.Updated(entity);
 
         return updateResult;
     }
@@ -744,11 +745,13 @@ public class Repository<TEntity> : BaseAPI, IRepository<TEntity>, IAsyncEnumerab
     /// <inheritdoc />
     public async Task<IActionResult> HardDeleteAsync(IQueryable<TEntity> entities, CancellationToken token)
     {
-        // Each id is deleted through its own lookup and save. Per-item failures are ignored and Ok
-        // is always returned.
+        // Each id is deleted through its own lookup and save. The first per-item failure is
+        // returned.
         foreach (var entity in entities)
         {
-            await HardDeleteAsync(entity.Id, token);
+            var result = await HardDeleteAsync(entity.Id, token);
+            if (result.IsFailure())
+                return result;
         }
 
         return Ok;
@@ -1179,6 +1182,7 @@ public class Repository<TEntity> : BaseAPI, IRepository<TEntity>, IAsyncEnumerab
         var result = new TaskCompletionSource<TResult>();
         await strategy.ExecuteAsync(async () =>
         {
+            result = new TaskCompletionSource<TResult>();
             var transaction = default(IDbContextTransaction);
             // No explicit transaction is opened on SQLite. There the action runs with only the
             // implicit per-save transactions, so a partial failure is not rolled back as a unit.
@@ -1214,13 +1218,13 @@ public class Repository<TEntity> : BaseAPI, IRepository<TEntity>, IAsyncEnumerab
     /// <inheritdoc />
     public Task RollbackAsync(CancellationToken token)
     {
-        return _db.Database.CurrentTransaction?.RollbackAsync(token)!;
+        return _db.Database.CurrentTransaction?.RollbackAsync(token) ?? Task.CompletedTask;
     }
 
     /// <inheritdoc />
     public Task CommitAsync(CancellationToken token)
     {
-        return _db.Database.CurrentTransaction?.CommitAsync(token)!;
+        return _db.Database.CurrentTransaction?.CommitAsync(token) ?? Task.CompletedTask;
     }
     
     #region implementation of the IReadOnlyRepository<TEntity> 
