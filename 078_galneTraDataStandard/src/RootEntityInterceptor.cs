@@ -47,9 +47,12 @@ namespace galneTra.Data.Standard
                 // An entry already carrying EditedBy keeps it. Without a resolved account id, an
                 // entry with an empty EditedBy or CreatedBy aborts the whole save, and entries
                 // earlier in the loop stay stamped.
-                if (account?.Id != default && rootEntity.EditedBy.IsEmpty())
+                if (account?.Id != default)
                 {
-                    rootEntity.EditedBy = account.Id;
+                    if (rootEntity.EditedBy.IsEmpty())
+                    {
+                        rootEntity.EditedBy = account.Id;
+                    }
                 }
                 else if (account?.Id == default && (rootEntity.EditedBy.IsEmpty() || rootEntity.CreatedBy.IsEmpty()))
                 {
@@ -104,7 +107,7 @@ namespace galneTra.Data.Standard
         public override InterceptionResult<int> SavingChanges(DbContextEventData eventData, InterceptionResult<int> result)
         {
             // The synchronous save runs the async rules and blocks until they finish.
-            SavingChangesAsync(eventData, result).AsTask().Wait();
+            SavingChangesAsync(eventData, result).AsTask().GetAwaiter().GetResult();
             return result;
         }
         public override async void SaveChangesFailed(DbContextErrorEventData eventData)
