@@ -75,7 +75,7 @@ public partial class AccountController :
               LastName = userInfo.FamilyName,
               Email = userInfo.Email?.ToLower(),
               UserName = userInfo.Email?.ToLower(),
-              Gender = userInfo.Gender == "male" ? Gender.Male : Gender.Female,
+              Gender = userInfo.Gender == "male" ? Gender.Male : userInfo.Gender == "female" ? Gender.Female : Gender.Default,
               EmailConfirmed = true,
               Preference = new()
               {
