@@ -167,8 +167,8 @@ public partial class AccountController : ApiController<Account, AccountModel, Ac
 		/* handle other updates */
 		var form = new JsonPatchDocument<AccountUpdateForm>();
 		foreach (var op in patchDocument.Operations
-									.Where(x => !x.path.Equals("/email") &&
-												!x.path.Equals("/password"))) form.Operations.Add(op);
+									.Where(x => !x.path.ToLower().Equals("/email") &&
+												!x.path.ToLower().Equals("/password"))) form.Operations.Add(op);
 
 		if (form.Operations.IsEmpty()) return Ok;
 
