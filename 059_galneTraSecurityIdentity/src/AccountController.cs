@@ -241,13 +241,15 @@ public partial class AccountController : ApiController<Account, AccountModel, Ac
 	{
 		try
 		{
-			var response = await _accounts.AccountInfo(
-				await _accounts.GetByEmail(email, cancellation), cancellation: cancellation);
+			var account = await _accounts.GetByEmail(email, cancellation);
+			if (account == null)
+				return NotFound;
+			var response = await _accounts.AccountInfo(account, cancellation: cancellation);
 			return OkAt(response);
 		}
-		catch
+		catch (Exception ex)
 		{
-			return NotFound;
+			return Error(ex);
 		}
 	}
 
