@@ -17,6 +17,7 @@ using Microsoft.EntityFrameworkCore;
 using System.ComponentModel;
 using galneTra.Platform.API;
 using galneTra.Platform.Standard.Extensions;
+using galneTra.Platform.Standard.Http;
 using galneTra.Platform.Standard.Models;
 using galneTra.Platform.Standard.Models.Definition.Entities;
 using galneTra.Platform.Standard.Models.Definition.Shared;
@@ -215,10 +216,12 @@ public class EmailService : BaseAPI<DeliveryItem, EmailService>, IEmailService, 
 
             foreach (var delivery in deliveries)
             {
-                result = await Enqueue(delivery.Id, cancellation);
+                var deliveryResult = await Enqueue(delivery.Id, cancellation);
+                if (result == null || !result.IsFailure())
+                    result = deliveryResult;
             }
 
-            // The result reflects only the last delivery processed. An empty batch yields Ok.
+            // The result is the first failure, or else the last delivery's. An empty batch yields Ok.
             return result ?? Ok;
         }
         catch (Exception ex)
