@@ -138,7 +138,7 @@ public class KingSmsProVendor : BaseAPI<KingSmsProVendor>, ISmsVendor
             // title.
             return response.Status switch
             {
-                KingSmsProStatus.ABS or KingSmsProStatus.ACT or KingSmsProStatus.DLG or KingSmsProStatus.DLV or KingSmsProStatus.ERD or KingSmsProStatus.NRC or KingSmsProStatus.PACT or KingSmsProStatus.PAPP or KingSmsProStatus.PDLV or KingSmsProStatus.PQUD or KingSmsProStatus.PRED or KingSmsProStatus.REJ or KingSmsProStatus.USB => delivery with { State = ActionState.Delivered },
+                KingSmsProStatus.ACT or KingSmsProStatus.DLG or KingSmsProStatus.DLV or KingSmsProStatus.NRC or KingSmsProStatus.PACT or KingSmsProStatus.PAPP or KingSmsProStatus.PDLV or KingSmsProStatus.PQUD or KingSmsProStatus.PRED => delivery with { State = ActionState.Delivered },
                 _ => delivery with
                 {
                     State = ActionState.Failed,
