@@ -356,6 +356,38 @@ public class CommunicationTests(ServerFixture server, CommunicationTests.Gateway
         Assert.Equal((162, 2), sms.CalculateLength(new string('{', 81)));
     }
 
+    [Fact]
+    public async Task A_kingsmspro_send_the_gateway_rejects_is_a_failed_delivery()
+    {
+        var port = ServerFixture.FreePort();
+        using var gateway = new HttpListener { Prefixes = { $"http://127.0.0.1:{port}/" } };
+        gateway.Start();
+        var answer = Task.Run(async () =>
+        {
+            var context = await gateway.GetContextAsync();
+            context.Response.ContentType = "application/json";
+            await context.Response.OutputStream.WriteAsync("""{"messageId":1,"sms_count":1,"amount":0,"status":"REJ"}"""u8.ToArray());
+            context.Response.Close();
+        });
+        var sms = SmsSettings();
+        sms.KingSmsPro = new KingSmsProSetting { Uri = new Uri($"http://127.0.0.1:{port}/kingsmspro") };
+        using var services = Services(new EmailingSetting(), sms);
+
+        var delivery = await services.GetRequiredService<KingSmsProVendor>().Send(Uganda, "", "Rejected text", default);
+        await answer;
+        Assert.Equal(ActionState.Failed, delivery.State);
+    }
+
+    [Fact]
+    public async Task An_sms_to_a_country_only_a_disabled_profile_serves_is_refused()
+    {
+        var sms = SmsSettings();
+        sms.Profiles[0].Secret = ""; // no secret: the profile is disabled
+        using var services = Services(new EmailingSetting(), sms);
+        var item = new DeliveryItem { SmsDetails = new SmsDeliveryDetails { PhoneNumber = Uganda, Body = "Hello" } };
+        Assert.True((await services.GetRequiredService<SmsService>().Validate(item, default)).IsFailure());
+    }
+
     SmsSetting SmsSettings() => new()
     {
         InfoBip = new InfobipSetting { Uri = gateways.At("infobip") },

@@ -80,6 +80,18 @@ public class SecurityTests(ServerFixture server)
     }
 
     [Fact]
+    public async Task A_password_patched_under_a_capitalised_path_is_changed_and_the_patch_succeeds()
+    {
+        var email = Email("patched");
+        using var client = await server.SignedInClient(email);
+        var id = (await Login(email)).GetProperty("id").GetString();
+
+        var patch = new StringContent("""[{"op":"replace","path":"/Password","value":"N3wPassw0rd!x"}]""", System.Text.Encoding.UTF8, "application/json-patch+json");
+        Assert.Equal(HttpStatusCode.OK, (await client.PatchAsync($"api/account?id={id}", patch)).StatusCode);
+        await Login(email, "N3wPassw0rd!x");
+    }
+
+    [Fact]
     public async Task An_account_without_permissions_is_refused_account_writes_permissions_and_backups()
     {
         using var client = await server.SignedInClient(Email("nobody-special"));
