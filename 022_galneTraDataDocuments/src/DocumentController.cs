@@ -66,7 +66,7 @@ public class DocumentController : ApiController<DocumentDefinition, DocumentDefi
     {
         var memory = _pdf.FromHtml(html);
 
-        Response.HttpContext.Response.Headers.Add("x-filename", filename);
+        Response.HttpContext.Response.Headers.Add("x-filename", System.Text.Encoding.UTF8.GetByteCount(filename) == filename.Length ? filename : System.Uri.EscapeDataString(filename));
 
         Response.HttpContext.Response.Headers.Add("Access-Control-Expose-Headers", "x-filename");
 
