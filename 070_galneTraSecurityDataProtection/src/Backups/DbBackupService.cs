@@ -63,7 +63,8 @@ namespace galneTra.Security.DataProtection.Backups
                         new Error(Lang.The_database_is_being_backed_up, Lang.MaintenanceThe_system_is_in_read_only_mode__please_retry_later_),
                         token);
 
-                await _dbBackupCreator.Create(policy, token);
+                if (await _dbBackupCreator.Create(policy, token) is Error error)
+                    return error;
                 return Ok;
             }
             catch (Exception e)
