@@ -164,7 +164,8 @@ public class SecurityTests(ServerFixture server)
     static async Task Administer(ServerFixture own)
     {
         using var client = await own.SignedInClient(Email("admin"));
-        var organization = await client.PostAsJsonAsync("api/organization", new { name = $"Security {Guid.NewGuid():N}" });
+        var name = $"Security {Guid.NewGuid():N}";
+        var organization = await client.PostAsJsonAsync("api/organization", new { name });
         Assert.Equal(HttpStatusCode.Created, organization.StatusCode);
         var organizationId = (await organization.Content.ReadFromJsonAsync<JsonElement>()).GetProperty("id").GetString();
         var team = await client.PostAsJsonAsync($"api/team?organizationId={organizationId}", new { name = "Teachers", description = "Teachers" });
@@ -194,6 +195,8 @@ public class SecurityTests(ServerFixture server)
             .First(e => e.GetProperty("entity").GetString() == "Organization" && e.GetProperty("entity_id").GetString() == organizationId);
         var operation = await Pending();
         Assert.Equal("Pending", operation.GetProperty("state").GetString());
+        // An organization without a description of its own is described by its name in the trail.
+        Assert.Equal(name, operation.TryGetProperty("description", out var description) ? description.GetString() : null);
         var staffId = (await RootServer.Lines(client, $"api/staffs?organization_id={organizationId}"))[0].GetProperty("id").GetString();
         Assert.Equal(HttpStatusCode.OK, (await client.PatchAsync($"api/permission?staff_id={staffId}&entity=Organization&action=Approve", null)).StatusCode);
         Assert.Equal(HttpStatusCode.OK, (await client.PutAsync($"api/operation/approve/{operation.GetProperty("id").GetString()}", null)).StatusCode);
