@@ -53,7 +53,7 @@ public class ModelMapper : galneTra.Platform.Standard.Models.ModelMap
             .ForMember(e => e.Max, e => e.MapFrom(v => v.Max))
             .AfterMap((item, model) =>
             {
-                if (item.Representation == GradeRepresentation.Alpha)
+                if (item.Representation == GradeRepresentation.Alpha && item.Scales.Any())
                 {
                     var items = item.Scales.OrderBy(e => e.Max).Select(s => (s.Alpha, s.Value!.HasValue ? s.Value.Value : s.Max)).ToList();
                     // The span is split into one equal step per letter scale, rounded up to a
