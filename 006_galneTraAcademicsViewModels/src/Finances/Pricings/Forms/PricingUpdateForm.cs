@@ -36,7 +36,7 @@ public record PricingUpdateForm : Model
 
 	public long? MaxUnit
 	{
-		get => Get<int>();
+		get => Get<long?>();
 		set => Set(value);
 	}
 
@@ -54,7 +54,7 @@ public record PricingUpdateForm : Model
 
 	public int? ListingOrder
 	{
-		get => Get<int>();
+		get => Get<int?>();
 		set => Set(value);
 	}
 
