@@ -9,7 +9,7 @@ public record ContactUsDetails
     public Address Address { get; set; }
 
     /// <summary>
-    /// Throws if Address is null, since each address field is read without a null check.
+    /// Leaves the address parts empty when Address is null.
     /// </summary>
-    public override string ToString() => $"{Name} - {Message} - {Address.Company} - {Address.City} - {Address.Country} - {Address.Zip} - {Address.Street}";
+    public override string ToString() => $"{Name} - {Message} - {Address?.Company} - {Address?.City} - {Address?.Country} - {Address?.Zip} - {Address?.Street}";
 }
