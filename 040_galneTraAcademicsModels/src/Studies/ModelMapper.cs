@@ -111,7 +111,7 @@ namespace galneTra.Academics.Models.Studies
                     map.ForMember(e => e.Description, e => e.MapFrom((v, s) => string.Format(
                         R.Mark_Resume, s.ScoreString, v.Weight,
                         v.Schedule.RRule.StartOn.ToShortDate(),
-                        v.Schedule.RRule.StartOn, v.Schedule.RRule.EndsAt)));
+                        v.Schedule.RRule.StartAt, v.Schedule.RRule.EndsAt)));
                     map.ForMember(e => e.ExamDate, e => e.MapFrom(v => v.Schedule.RRule.StartOn));
                     map.AfterMap((item, model) =>
                     {
