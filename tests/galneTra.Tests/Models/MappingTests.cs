@@ -46,6 +46,13 @@ public class MappingTests
     }
 
     [Fact]
+    public void Academics_maps_a_letter_grading_system_that_has_no_scales_yet()
+    {
+        var system = new galneTra.Academics.Models.Groups.GradingSystem { Name = "Letters", Representation = galneTra.Academics.ViewModels.Studies.GradeRepresentation.Alpha, Max = 20 };
+        Assert.Equal("Letters", Mapper.Map<galneTra.Academics.ViewModels.Branches.GradingSystems.GradingSystemModel>(system).Name);
+    }
+
+    [Fact]
     public void Portal_maps_an_order_form_to_its_entity_and_back_to_its_model()
     {
         var order = Mapper.Map<Order>(new OrderCreateForm { ResellerId = 42 });
