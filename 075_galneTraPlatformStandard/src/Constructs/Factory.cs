@@ -68,13 +68,9 @@ namespace galneTra.Platform.Standard.Constructs
                 disposable.Dispose();
         }
 
-        /// <summary>
-        /// Async void returns at the first incomplete await, so callers of Dispose continue before
-        /// asynchronous disposal finishes.
-        /// </summary>
-        public async void Dispose()
+        public void Dispose()
         {
-            await DisposeAsync();
+            DisposeAsync().AsTask().GetAwaiter().GetResult();
         }
     }
 
@@ -114,9 +110,9 @@ namespace galneTra.Platform.Standard.Constructs
                 disposable.Dispose();
         }
 
-        public async void Dispose()
+        public void Dispose()
         {
-            await DisposeAsync();
+            DisposeAsync().AsTask().GetAwaiter().GetResult();
         }
     }
 }
