@@ -192,6 +192,11 @@ public class SdkTests(OwnServer own) : IClassFixture<OwnServer>
         await payments.DeleteByIdAsync(payment.Id);
         await invoices.PatchAsync((InvoiceUpdateForm)read);
         Assert.Equal(150, (await invoices.ByIdAsync(invoice.Id)).Amount.Value);
+
+        // Clearing a field sends a remove, which the server applies.
+        read.Description = null;
+        await invoices.PatchAsync((InvoiceUpdateForm)read);
+        Assert.Null((await invoices.ByIdAsync(invoice.Id)).Description);
     }
 
     [Fact]
