@@ -309,6 +309,9 @@ public class FinanceTests(ServerFixture _, FinanceServer own) : IClassFixture<Fi
 
         // The cashier's (staff) book takes payments, not invoices.
         var staffBook = (await Pay("Hfin staff book", 5)).GetProperty("account_book_id").GetString();
-        await Json(await _admin.PostAsJsonAsync("api/invoice", new { name = "Staff", amount = Money(10), due_on = "2026-10-01T00:00:00Z", account_book_id = staffBook }), HttpStatusCode.NotFound);
+        var notFound = await Json(await _admin.PostAsJsonAsync("api/invoice", new { name = "Staff", amount = Money(10), due_on = "2026-10-01T00:00:00Z", account_book_id = staffBook }), HttpStatusCode.NotFound);
+        // The short label is the title and the sentence naming the book is the detail.
+        Assert.Equal("Not Found", notFound.GetProperty("title").GetString());
+        Assert.Contains("AccountBook", notFound.GetProperty("detail").GetString());
     }
 }
