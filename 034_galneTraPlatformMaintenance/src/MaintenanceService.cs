@@ -114,7 +114,8 @@ internal class MaintenanceService : IMaintenanceService
 
             // Yield so the caller continues before the host start wait begins.
             await Task.Yield();
-            await _hostLifetime.WaitForStartAsync(token);
+            using (var started = CancellationTokenSource.CreateLinkedTokenSource(token, _appLifetime.ApplicationStarted))
+                await Task.Delay(Timeout.Infinite, started.Token).NoThrow();
 
             var stopWatch = Stopwatch.StartNew();
             while (IsBusy && !token.IsCancellationRequested)
