@@ -1,3 +1,4 @@
+using galneTra.Platform.Standard.Extensions;
 using galneTra.Platform.Standard.Models.Definition;
 using galneTra.Platform.Standard.Modularity;
 using Microsoft.Extensions.DependencyInjection;
@@ -21,6 +22,7 @@ public class ModulesTests
     [AppModule([typeof(First)])] public class Second : RecordingModule;
     [AppModule([typeof(LoopB)])] public class LoopA : RecordingModule;
     [AppModule([typeof(LoopA)])] public class LoopB : RecordingModule;
+    [AppModule] public class Initialized : RecordingModule { static Initialized() { } public Initialized() { } }
 
     private sealed class Environment : IHostEnvironment
     {
@@ -44,5 +46,12 @@ public class ModulesTests
         TypesRegistry.AddCategory("Modules", typeof(LoopA), typeof(LoopB));
         var error = Assert.Throws<InvalidOperationException>(() => Services().AddModules());
         Assert.Contains("Circular dependency", error.Message);
+    }
+
+    [Fact]
+    public void A_module_with_a_static_constructor_is_created_through_its_public_constructor()
+    {
+        using var provider = Services().BuildServiceProvider();
+        Assert.IsType<Initialized>(provider.CreateInstance(typeof(Initialized)));
     }
 }
