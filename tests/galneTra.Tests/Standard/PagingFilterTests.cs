@@ -19,4 +19,13 @@ public class PagingFilterTests
         filter.Skip = 60;
         Assert.Equal(60, filter.Skip);
     }
+
+    [Fact]
+    public void A_with_copy_changes_its_own_filters_and_leaves_the_source_alone()
+    {
+        var filter = new PagingFilter { Skip = 10 };
+        var copy = filter with { Skip = 20 };
+        Assert.Equal(10, filter.Skip);
+        Assert.Equal(20, copy.Skip);
+    }
 }
