@@ -144,4 +144,15 @@ public class JobsTests(ServerFixture server) : IClassFixture<Portal>
         // Refused before anything changed: the server still serves and accepts writes.
         Assert.Equal(HttpStatusCode.OK, (await server.Client.GetAsync("api/ready")).StatusCode);
     }
+
+    [Fact]
+    public async Task A_run_with_one_worker_runs_again_because_its_last_permit_is_given_back()
+    {
+        // The job and task runners run their entries through this context; one worker, two items, awaited twice.
+        var run = galneTra.Platform.Standard.Extensions.TaskExtensions.RunAsync(new[] { 1, 2 }, _ => Task.CompletedTask, maxThreadCount: 1);
+        await run;
+        var again = Task.Run(async () => await run);
+        Assert.Same(again, await Task.WhenAny(again, Task.Delay(TimeSpan.FromSeconds(10))));
+        Assert.Equal(4, (await again).TotalCompleted);
+    }
 }
