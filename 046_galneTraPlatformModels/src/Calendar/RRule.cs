@@ -190,7 +190,7 @@ public class RRule : RootEntity<RRule>, ITimeRange<TimeOnly?>,
                                 case "UNTIL":
                                     // UNTIL becomes the end date; COUNT is kept separately and
                                     // neither limits the other here.
-                                    EndsOn = DateTimeOffset.ParseExact(rruleValue, "yyyyMMddTHHmmssZ", System.Globalization.CultureInfo.InvariantCulture);
+                                    EndsOn = DateTimeOffset.ParseExact(rruleValue, "yyyyMMddTHHmmssZ", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.AssumeUniversal);
                                     break;
 
                             }
