@@ -58,5 +58,14 @@ public record JwtSetting
     /// </summary>
     public TimeSpan LifeSpan { get; set; }
 
+    /// <summary>
+    /// ToString shows the signing secret masked.
+    /// </summary>
+    protected virtual bool PrintMembers(System.Text.StringBuilder builder)
+    {
+        builder.Append($"Secret = ***, Issuer = {Issuer}, LifeSpan = {LifeSpan}");
+        return true;
+    }
+
     #endregion
 }
