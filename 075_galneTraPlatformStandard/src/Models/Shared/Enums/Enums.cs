@@ -92,7 +92,7 @@ namespace galneTra.Platform.Standard.Models.Shared.Enums
         [Display(Name = "Jpg_file", ShortName = "jpg", GroupName = "image_jpeg", ResourceType = typeof(Lang))]
         Jpg,
         /// <summary>
-        /// Jpg and Jpeg share image_jpeg, so mapping from a MIME type back to a format is not
+        /// Jpg, Jpeg and Jfif share image_jpeg, so mapping from a MIME type back to a format is not
         /// unique.
         /// </summary>
         [Display(Name = "Jpeg_file", ShortName = "jpeg", GroupName = "image_jpeg", ResourceType = typeof(Lang))]
@@ -100,10 +100,10 @@ namespace galneTra.Platform.Standard.Models.Shared.Enums
         [Display(Name = "Png_file", ShortName = "png", GroupName = "image_png", ResourceType = typeof(Lang))]
         Png,
         /// <summary>
-        /// The short name and group here are capitalised, unlike the other extensions, so case
-        /// matters when matching.
+        /// The short name here is capitalised, unlike the other extensions, so case matters when
+        /// matching. A JFIF file is a JPEG image and shares image_jpeg.
         /// </summary>
-        [Display(Name = "Jfif_file", ShortName = "Jfif", GroupName = "image_Jfif", ResourceType = typeof(Lang))]
+        [Display(Name = "Jfif_file", ShortName = "Jfif", GroupName = "image_jpeg", ResourceType = typeof(Lang))]
         Jfif,
         [Display(Name = "Webp_file", ShortName = "webp", GroupName = "image_webp", ResourceType = typeof(Lang))]
         Webp,
