@@ -44,6 +44,8 @@ public class FilesTests(OwnServer own) : IClassFixture<OwnServer>
         Assert.Equal(HttpStatusCode.Created, upload.StatusCode);
         var id = upload.Headers.Location!.OriginalString;
         Assert.Equal(bytes, await client.GetByteArrayAsync($"api/file?id={id}"));
+        // A file behind a read check is kept by the reader's own cache only, never by a shared one.
+        Assert.True((await client.GetAsync($"api/file?id={id}")).Headers.CacheControl!.Private);
         // The list, as the desktop asks for it: the entity's folder under its organization.
         Assert.Contains($"\"id\":\"{id}\"", await client.GetStringAsync($"api/files?entity=Organization&entity_id={organizationId}&organization_id={organizationId}"));
         Assert.Equal(HttpStatusCode.OK, (await client.DeleteAsync($"api/file?id={id}")).StatusCode);
@@ -81,6 +83,15 @@ public class FilesTests(OwnServer own) : IClassFixture<OwnServer>
         var big = await client.SendAsync(new HttpRequestMessage(HttpMethod.Post, url) { Content = File(new byte[10_100_000], "big.txt"), Headers = { ExpectContinue = true } });
         Assert.Equal(HttpStatusCode.BadRequest, big.StatusCode);
         Assert.Contains("too large", await big.Content.ReadAsStringAsync());
+    }
+
+    [Fact]
+    public async Task A_jfif_picture_is_served_as_a_jpeg_image()
+    {
+        var (client, organizationId) = await Root();
+        var upload = await client.PostAsync($"api/file?entity=Organization&entity_id={organizationId}", File([0xFF, 0xD8, 0xFF, 0xE0], "photo.jfif"));
+        Assert.Equal(HttpStatusCode.Created, upload.StatusCode);
+        Assert.Equal("image/jpeg", (await client.GetAsync($"api/file?id={upload.Headers.Location!.OriginalString}")).Content.Headers.ContentType!.MediaType);
     }
 
     static async Task<string[]> Search(HttpClient client, object query) =>
