@@ -3,6 +3,8 @@ using galneTra.Academics.Models.Campus;
 using galneTra.Academics.ViewModels.Campus.Rooms;
 using galneTra.Academics.ViewModels.Campus.Rooms.Forms;
 using galneTra.Platform.Models.Hr;
+using galneTra.Platform.Models.Security.Identity;
+using galneTra.Platform.ViewModels.Security.Accounts;
 using galneTra.Platform.ViewModels.Hr.Staffs;
 using galneTra.Portal.Models.Shared;
 using galneTra.Portal.ViewModels.Orders;
@@ -35,6 +37,13 @@ public class MappingTests
         team.Id = 7;
         var model = Mapper.Map<TeamModel>(team);
         Assert.Equal(("Teachers", new Id(7)), (model.Name, model.Id));
+    }
+
+    [Fact]
+    public void Security_maps_an_account_and_its_model_to_their_id()
+    {
+        Assert.Equal(new Id(7), Mapper.Map<Id>(new Account { Id = 7 }));
+        Assert.Equal(new Id(7), Mapper.Map<Id>(new AccountModel { Id = 7 }));
     }
 
     [Fact]
