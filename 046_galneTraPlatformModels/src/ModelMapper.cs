@@ -39,18 +39,17 @@ public partial class ModelMapper : ModelMap
                         model.Name = (n ?? e?.Name ?? e?.Description)?.Pluralize();
                         model.Description = d ?? e?.Description;
 
-                        // The name is already plural, and Pluralize runs again here, so both
-                        // display texts use the lower-cased plural form.
-                        model.WriteDisplay = string.Format(Lang.Allowed_to_view__add__edit_or_delete__0_, model.Name?.Pluralize().ToLower());
-                        model.ReadDisplay = string.Format(Lang.Allowed_to_view__0_, model.Name?.Pluralize().ToLower());
+                        // The name is already plural, so both display texts use its lower-cased form.
+                        model.WriteDisplay = string.Format(Lang.Allowed_to_view__add__edit_or_delete__0_, model.Name?.ToLower());
+                        model.ReadDisplay = string.Format(Lang.Allowed_to_view__0_, model.Name?.ToLower());
 
                         // This refills either text with the same format if the resource string
                         // gave an empty result.
                         if (model.ReadDisplay.IsEmpty())
-                            model.ReadDisplay = string.Format(Lang.Allowed_to_view__0_, model.Name?.Pluralize().ToLower());
+                            model.ReadDisplay = string.Format(Lang.Allowed_to_view__0_, model.Name?.ToLower());
 
                         if (model.WriteDisplay.IsEmpty())
-                            model.WriteDisplay = string.Format(Lang.Allowed_to_view__add__edit_or_delete__0_, model.Name?.Pluralize().ToLower());
+                            model.WriteDisplay = string.Format(Lang.Allowed_to_view__add__edit_or_delete__0_, model.Name?.ToLower());
 
                         // Membership is ignored by the member mapping, so only its Id is copied
                         // here, creating the target model when it is absent.
