@@ -71,10 +71,11 @@ public static class NetworkHelper
                     UseShellExecute = true,
                 };
 
-                // The exit code is not read, so Error.Ok means the commands were launched and
-                // waited on for at most 30 seconds, not that each netsh call succeeded.
+                // Error.Ok only when the commands end within 30 seconds with exit code 0, the exit
+                // code of the last command run.
                 using var process = Process.Start(info);
-                process?.WaitForExit(30_000);
+                if (process == null || !process.WaitForExit(30_000) || process.ExitCode != 0)
+                    return Error.Fail("The network configuration failed or did not complete in time.");
                 return Error.Ok;
             }
             catch (Exception e) { return Error.Fail(e.Message); }
