@@ -167,8 +167,8 @@ public partial class AccountController : ApiController<Account, AccountModel, Ac
 		/* handle other updates */
 		var form = new JsonPatchDocument<AccountUpdateForm>();
 		foreach (var op in patchDocument.Operations
-									.Where(x => !x.path.Equals("/email") &&
-												!x.path.Equals("/password"))) form.Operations.Add(op);
+									.Where(x => !x.path.ToLower().Equals("/email") &&
+												!x.path.ToLower().Equals("/password"))) form.Operations.Add(op);
 
 		if (form.Operations.IsEmpty()) return Ok;
 
@@ -241,13 +241,15 @@ public partial class AccountController : ApiController<Account, AccountModel, Ac
 	{
 		try
 		{
-			var response = await _accounts.AccountInfo(
-				await _accounts.GetByEmail(email, cancellation), cancellation: cancellation);
+			var account = await _accounts.GetByEmail(email, cancellation);
+			if (account == null)
+				return NotFound;
+			var response = await _accounts.AccountInfo(account, cancellation: cancellation);
 			return OkAt(response);
 		}
-		catch
+		catch (Exception ex)
 		{
-			return NotFound;
+			return Error(ex);
 		}
 	}
 

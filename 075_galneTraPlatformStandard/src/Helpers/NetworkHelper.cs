@@ -71,9 +71,11 @@ public static class NetworkHelper
                     UseShellExecute = true,
                 };
 
-                // The exit code is not read, so Error.Ok means the commands were launched and
-                // waited on for at most 30 seconds, not that each netsh call succeeded.
-                Process.Start(info)?.WaitForExit(30_000);
+                // Error.Ok only when the commands end within 30 seconds with exit code 0, the exit
+                // code of the last command run.
+                using var process = Process.Start(info);
+                if (process == null || !process.WaitForExit(30_000) || process.ExitCode != 0)
+                    return Error.Fail("The network configuration failed or did not complete in time.");
                 return Error.Ok;
             }
             catch (Exception e) { return Error.Fail(e.Message); }
@@ -304,7 +306,7 @@ public static class NetworkHelper
         return false;
     }
 
-    public static Uri ToUri(this IPAddress ipAddress, int port) => new UriBuilder(ipAddress.IsLocalNetwork() ? Uri.UriSchemeHttp : Uri.UriSchemeHttps, ipAddress.IsLoopback() || Equals(ipAddress, GetLanIp()) ? $"{IPAddress.Loopback}" : $"{ipAddress}") { Port = port }.Uri;
+    public static Uri ToUri(this IPAddress ipAddress, int port) => new UriBuilder(ipAddress.IsLoopback() || ipAddress.IsLocalNetwork() ? Uri.UriSchemeHttp : Uri.UriSchemeHttps, ipAddress.IsLoopback() || Equals(ipAddress, GetLanIp()) ? $"{IPAddress.Loopback}" : $"{ipAddress}") { Port = port }.Uri;
 
     public static Uri ToUri(this IPEndPoint ipEndPoint) => ToUri(ipEndPoint.Address, ipEndPoint.Port);
 
