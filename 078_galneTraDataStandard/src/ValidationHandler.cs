@@ -83,9 +83,9 @@ public class ValidationHandler<T> : RepositoryInterceptor<T>
                 {
                     if (haveNumber.Number.IsEmpty())
                     {
-                        // Builds the first letter of the referenced entity's kind name in upper
+                        // Builds the first letter of the added entity's kind name in upper
                         // case, then random parts of 2, 3 and 4 characters, joined by hyphens.
-                        haveNumber.Number = $"{char.ToUpper(entity.Kind().GetName().FirstOrDefault())}{GenerateNumber(2)}-{GenerateNumber(3)}-{GenerateNumber(4)}";
+                        haveNumber.Number = $"{char.ToUpper(typeof(T).Kind().GetName().FirstOrDefault())}{GenerateNumber(2)}-{GenerateNumber(3)}-{GenerateNumber(4)}";
                         return Ok;
                     }
 
