@@ -84,9 +84,9 @@ namespace galneTra.Platform.Jobs.Tasks
 					}
 					else
 					{
-						using var pullingCancellationTokenSource2 = CreatePullingCancellationTokenSource();
+						using var pullingCancellationTokenSource = CreatePullingCancellationTokenSource();
 
-						await pullingCancellationTokenSource2.Token;
+						await pullingCancellationTokenSource.Token;
 					}
 				}
 			}
