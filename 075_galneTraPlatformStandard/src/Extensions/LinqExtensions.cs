@@ -183,17 +183,17 @@ public static class LinqExtensions
 
         // The per-selector predicates are combined so that a row matches when any selected column
         // contains the pattern.
-        var outterBody = predicates.First();
+        var outerBody = predicates.First();
 
         if (predicates.Count > 1)
         {
             foreach (var predicate in predicates.Skip(1))
             {
-                outterBody = Or(outterBody, predicate);
+                outerBody = Or(outerBody, predicate);
             }
         }
         
-        source = source.Where(outterBody);
+        source = source.Where(outerBody);
 
         return source;
     }

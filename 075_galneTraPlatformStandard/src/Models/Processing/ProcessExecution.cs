@@ -20,15 +20,15 @@ namespace galneTra.Platform.Standard.Models.Processing
             var process = new Process { EnableRaisingEvents = true, StartInfo = processInfo };
 
             var tcs            = new TaskCompletionSource<ProcessExecutionResult>();
-            var standardOutup  = new List<string>();
+            var standardOutput = new List<string>();
             var standardError  = new List<string>();
             var stdOutRT       = new TaskCompletionSource<string[]>();
             // A null Data value marks the end of the stream. The collected lines are copied into
             // an array once, at that point.
             process.OutputDataReceived += (_, args) =>
             {
-                if (args.Data is not null) standardOutup.Add(args.Data);
-                else                       stdOutRT.SetResult([..standardOutup]);
+                if (args.Data is not null) standardOutput.Add(args.Data);
+                else                       stdOutRT.SetResult([..standardOutput]);
             };
             var stdErrRT = new TaskCompletionSource<string[]>();
             process.ErrorDataReceived += (_, args) =>
