@@ -41,9 +41,9 @@ public static class CultureExtensions
                           .Cast<Country>()
                           .FirstOrDefault(c =>
                           {
-                              var culture2 = c.Culture();
+                              var countryCulture = c.Culture();
 
-                              return string.Equals(culture2?.IetfLanguageTag, culture.Name, StringComparison.CurrentCultureIgnoreCase);
+                              return string.Equals(countryCulture?.IetfLanguageTag, culture.Name, StringComparison.CurrentCultureIgnoreCase);
                           });
 
         // Default is what FirstOrDefault gives when nothing matches, so an unlisted culture such as "de-DE"
