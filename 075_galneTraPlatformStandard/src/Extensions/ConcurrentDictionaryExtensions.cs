@@ -35,8 +35,7 @@ public static class ConcurrentDictionaryExtensions
         {
             if (dictionary!.TryGetValue(key, out var pending))
             {
-                var value = await pending;
-                return value;
+                return await pending;
             }
 
             // The placeholder task is stored before the factory runs, so concurrent callers all

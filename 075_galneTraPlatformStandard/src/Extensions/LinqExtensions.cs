@@ -104,8 +104,7 @@ public static class LinqExtensions
     public static async Task<TEntity> FirstAsync<TEntity>(this IQueryable<TEntity> source, long? id, CancellationToken token) where TEntity : IHaveId
     {        
         // Throws the platform's not-found error when no entity has the id.
-        var entity = await source.FirstOrDefaultAsync(e => e.Id == id, cancellationToken: token) ?? throw NotFound<TEntity>(id);
-        return entity;
+        return await source.FirstOrDefaultAsync(e => e.Id == id, cancellationToken: token) ?? throw NotFound<TEntity>(id);
     }
     
     public static TimeSpan Sum<TSource>(this IEnumerable<TSource> source, Func<TSource, TimeSpan> selector)

@@ -200,8 +200,7 @@ namespace galneTra.Platform.Standard.Extensions
             var parameterExpression = Expression.Parameter(typeof(T), "e");
             // The compiled delegate is embedded as a constant inside an Invoke node. The resulting
             // expression can run in memory, but a query provider cannot translate it.
-            var expression = Expression.Lambda<Func<T, bool>>(Expression.Invoke(Expression.Constant(predicate), parameterExpression), parameterExpression);
-            return expression;
+            return Expression.Lambda<Func<T, bool>>(Expression.Invoke(Expression.Constant(predicate), parameterExpression), parameterExpression);
         }
 
         /// <summary>
@@ -614,8 +613,7 @@ namespace galneTra.Platform.Standard.Extensions
         // Called, when we are sure, that the method is an async method and returns is asynchronous TReturn type
         public static async Task<TReturn> InvokeAsync<TReturn>(this IServiceProvider serviceProvider, MethodInfo methodInfo, object instance, params object[] objects)
         {
-            var result = await methodInfo.InvokeAsync<TReturn>(instance, serviceProvider.ResolveMethodParameters(methodInfo, objects));
-            return result;
+            return await methodInfo.InvokeAsync<TReturn>(instance, serviceProvider.ResolveMethodParameters(methodInfo, objects));
         }
 
         // Called, when we are sure, that method is an async (asynchronous void MethodAsync()) type, or synchronous method

@@ -278,8 +278,7 @@ public static class TaskExtensions
     {
         try
         {
-            var value =  await task;
-            return value;
+            return await task;
         }
         catch
         {
@@ -332,8 +331,7 @@ public static class TaskExtensions
     {
         try
         {
-            var value = await task;
-            return value;
+            return await task;
         }
         catch
         {   
@@ -483,8 +481,7 @@ public static class TaskExtensions
     {
         try
         {
-            var result = await task;
-            return result;
+            return await task;
         }
         catch (Exception e)
         {

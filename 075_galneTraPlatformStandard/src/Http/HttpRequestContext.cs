@@ -180,8 +180,7 @@ namespace galneTra.Platform.Standard.Http {
         }
         public HttpRequestContext With<TSearchFilter>(TSearchFilter searchFilter, Action<TSearchFilter> filterAction) where TSearchFilter : SearchFilter, new() {
             filterAction(searchFilter);
-            var result = With((SearchFilter) searchFilter);
-            return result;
+            return With((SearchFilter) searchFilter);
         }
         /// <summary>
         /// The query key is the caller's argument expression, so With(userId) sends "userId=...",

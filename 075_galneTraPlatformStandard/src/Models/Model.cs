@@ -112,8 +112,7 @@ namespace galneTra.Platform.Standard.Models
 			}
 
 			var differ = new Differ<Model>(options, Lang.Culture);
-			var ops = differ.Build(_initial, this);
-			return ops;
+			return differ.Build(_initial, this);
 		}
 
 		/// <summary>

@@ -77,8 +77,7 @@ public class EntityDefinition
                 // membership to return.
                 if (organization.GetOrganizationMembershipId is null) return null;
 
-                var membershipId = await organization.GetOrganizationMembershipId(organizationId, context, token);
-                return membershipId;
+                return await organization.GetOrganizationMembershipId(organizationId, context, token);
             };
     }
     
