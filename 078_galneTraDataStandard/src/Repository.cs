@@ -329,8 +329,7 @@ public class Repository<TEntity> : BaseAPI, IRepository<TEntity>, IAsyncEnumerab
         // The input is materialised once so a lazy sequence is not enumerated twice.
         var enumerable = entities as TEntity[] ?? entities.ToArray();
         await Add(enumerable, token);
-        var saveResult = await SaveAsync(token);
-        return saveResult;
+        return await SaveAsync(token);
     }
 
     /// <inheritdoc />
@@ -604,8 +603,7 @@ public class Repository<TEntity> : BaseAPI, IRepository<TEntity>, IAsyncEnumerab
     {
         try
         {
-            var updateResult = await func();
-            return updateResult;
+            return await func();
         }
         catch (Exception ex)
         {
@@ -651,8 +649,7 @@ public class Repository<TEntity> : BaseAPI, IRepository<TEntity>, IAsyncEnumerab
 
         // Telemetry is recorded before the save, so a delete is logged even when SaveAsync fails.
         _lazyTelemetry.Value.Deleted<TEntity>();
-        var result = await SaveAsync(token);
-        return result;
+        return await SaveAsync(token);
     }
 
 
@@ -718,8 +715,7 @@ public class Repository<TEntity> : BaseAPI, IRepository<TEntity>, IAsyncEnumerab
         // set for the delete to match a row.
         _db.Entry(entity).State = EntityState.Deleted;
         _lazyTelemetry.Value.Deleted(entity);
-        var result = await SaveAsync(token);
-        return result;
+        return await SaveAsync(token);
     }
 
     /// <inheritdoc />
@@ -733,8 +729,7 @@ public class Repository<TEntity> : BaseAPI, IRepository<TEntity>, IAsyncEnumerab
                 return Ok;
             _db.Remove(entity);
             _lazyTelemetry.Value.Deleted(entity);
-            var deleteResult = await SaveAsync(token);
-            return deleteResult;
+            return await SaveAsync(token);
         }
         catch (Exception ex)
         {
@@ -784,22 +779,19 @@ public class Repository<TEntity> : BaseAPI, IRepository<TEntity>, IAsyncEnumerab
     /// <inheritdoc />
     public async Task<int> CountAsync(Expression<Func<TEntity, bool>> expression, CancellationToken token)
     {
-        var count = await Set().CountAsync(expression, token);
-        return count;
+        return await Set().CountAsync(expression, token);
     }
 
     /// <inheritdoc />
     public async Task<int> CountAsync(CancellationToken token)
     {
         // The model's query filter already leaves out soft-deleted rows (an explicit DeletedOn test here was read as false).
-        var count = await Set().CountAsync(token);
-        return count;
+        return await Set().CountAsync(token);
     }
     /// <inheritdoc />
     public async Task<int> CountAsync(EntityKind entityKind, bool ignoreQueryFilters, CancellationToken token)
     {
-        var count = await _db.CountAsync(entityKind, ignoreQueryFilters, token);
-        return count;
+        return await _db.CountAsync(entityKind, ignoreQueryFilters, token);
     }
 
     /// <inheritdoc />
@@ -904,8 +896,7 @@ public class Repository<TEntity> : BaseAPI, IRepository<TEntity>, IAsyncEnumerab
     /// <inheritdoc />
     public async Task<TEntity?> FirstOrDefaultAsync(CancellationToken token)
     {
-        var potEntity = await Set().FirstOrDefaultAsync(token);
-        return potEntity;
+        return await Set().FirstOrDefaultAsync(token);
     }
 
     /// <inheritdoc />

@@ -55,7 +55,6 @@ public class NoopDbBackupCreator : IDbBackupCreator
     /// </summary>
     public IAsyncEnumerable<DateTimeOffset> Backups(CancellationToken token)
     {
-        var aec = AsyncEnumerable.Empty<DateTimeOffset>();
-        return aec;
+        return AsyncEnumerable.Empty<DateTimeOffset>();
     }
 }

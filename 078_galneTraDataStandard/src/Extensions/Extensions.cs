@@ -389,15 +389,13 @@ public static class Extensions
     public static async Task<IRootEntity?> GetEntity(this Operation rootEntity, DbContext context,
         CancellationToken token)
     {
-        IRootEntity? entity = await context.FirstOrDefaultAsync(rootEntity.Entity, rootEntity.EntityId, token);
-        return entity;
+        return await context.FirstOrDefaultAsync(rootEntity.Entity, rootEntity.EntityId, token);
     }
 
     public static async Task<IRootEntity?> GetEntity(this DbContext context, EntityKind entityKind, long? entityId,
         CancellationToken token)
     {
-        IRootEntity? entity = await context.FirstOrDefaultAsync(entityKind, entityId, token);
-        return entity;
+        return await context.FirstOrDefaultAsync(entityKind, entityId, token);
     }
 
     /// <summary>
