@@ -15,39 +15,39 @@ public class NoopDbBackupCreator : IDbBackupCreator
 {
     public Task<IActionResult> Create(BackupPolicy policy, CancellationToken token)
     {
-        var ar = new EmptyResult();
+        var emptyResult = new EmptyResult();
         // The cast makes FromResult produce Task<IActionResult> instead of Task<EmptyResult>,
         // which the interface signature requires.
-        var ior = ar as IActionResult;
-        return Task.FromResult(ior);
+        var actionResult = emptyResult as IActionResult;
+        return Task.FromResult(actionResult);
     }
 
     public Task<IActionResult> Restore(DateTimeOffset dateTime, CancellationToken token)
     {
-        var ar = new EmptyResult();
-        var ior = ar as IActionResult;
-        return Task.FromResult(ior);
+        var emptyResult = new EmptyResult();
+        var actionResult = emptyResult as IActionResult;
+        return Task.FromResult(actionResult);
     }
 
     public Task<IActionResult> Restore(DateTimeOffset dateTime, Stream fileStream, CancellationToken token)
     {
-        var ar = new EmptyResult();
-        var ior = ar as IActionResult;
-        return Task.FromResult(ior);
+        var emptyResult = new EmptyResult();
+        var actionResult = emptyResult as IActionResult;
+        return Task.FromResult(actionResult);
     }
 
     public Task<IActionResult> Delete(DateTimeOffset dateTime, CancellationToken token)
     {
-        var ar = new EmptyResult();
-        var ior = ar as IActionResult;
-        return Task.FromResult(ior);
+        var emptyResult = new EmptyResult();
+        var actionResult = emptyResult as IActionResult;
+        return Task.FromResult(actionResult);
     }
 
     public Task<IActionResult> Download(DateTimeOffset dateTime, CancellationToken token)
     {
-        var ar = new EmptyResult();
-        var ior = ar as IActionResult;
-        return Task.FromResult(ior);
+        var emptyResult = new EmptyResult();
+        var actionResult = emptyResult as IActionResult;
+        return Task.FromResult(actionResult);
     }
 
     /// <summary>
