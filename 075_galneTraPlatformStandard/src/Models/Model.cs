@@ -112,8 +112,7 @@ namespace galneTra.Platform.Standard.Models
 			}
 
 			var differ = new Differ<Model>(options, Lang.Culture);
-			var ops = differ.Build(_initial, this);
-			return ops;
+			return differ.Build(_initial, this);
 		}
 
 		/// <summary>
@@ -406,17 +405,17 @@ namespace galneTra.Platform.Standard.Models
 			builder.Append(", Id = ");
 			builder.Append(Id.ToString());
 			builder.Append(", Number = ");
-			builder.Append((object)Number);
+			builder.Append(Number);
 			builder.Append(", CreatedBy = ");
 			builder.Append(CreatedBy.ToString());
 			builder.Append(", CreatedByName = ");
-			builder.Append((object)CreatedByName);
+			builder.Append(CreatedByName);
 			builder.Append(", CreatedOn = ");
 			builder.Append(CreatedOn.ToString());
 			builder.Append(", EditedBy = ");
 			builder.Append(EditedBy.ToString());
 			builder.Append(", EditedByName = ");
-			builder.Append((object)EditedByName);
+			builder.Append(EditedByName);
 			builder.Append(", EditedOn = ");
 			builder.Append(EditedOn.ToString());
 			builder.Append(", DeletedOn = ");

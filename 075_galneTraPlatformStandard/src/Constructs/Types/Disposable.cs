@@ -1,26 +1,53 @@
-namespace galneTra.Platform.Standard.Constructs.Types;
+using System;
+using System.Runtime.CompilerServices;
+using System.Threading;
+using System.Threading.Tasks;
 
-/// <summary>
-/// Wraps an async-disposable value so a callback runs before it is disposed.
-/// </summary>
-public class Disposable<T> : IAsyncDisposable where T : IAsyncDisposable
+namespace galneTra.Platform.Standard.Constructs.Types
 {
-    readonly Action? _beforeDispose = default;
-
-    public Disposable(T instance, Action? beforeDispose)
+    /// <summary>
+    /// Runs an optional cleanup callback when disposed. It can be awaited directly, and an Action
+    /// or Func&lt;Task&gt; converts to it implicitly.
+    /// </summary>
+    public class Disposable : IAsyncDisposable, IDisposable
     {
-        Value = instance;
-        _beforeDispose = beforeDispose;
-    }
+        private readonly Action? _beforeDisposeAction;
+        private readonly Func<Task>? _beforeDisposeTask;
 
-    public T Value { get; }
+        public Disposable(Action? beforeDisposeAction = null, CancellationToken token = default)
+        {
+            _beforeDisposeAction = beforeDisposeAction;
+            // A default token can never be cancelled, so registration is skipped. With any other
+            // token, cancellation triggers disposal.
+            if (token != default)
+                token.Register(Dispose);
+        }
 
-    public async ValueTask DisposeAsync()
-    {
-        // The callback runs synchronously first; if it throws, the wrapped value is not disposed.
-        _beforeDispose?.Invoke();
+        public Disposable(Func<Task>? beforeDisposeTask, CancellationToken token = default)
+        {
+            _beforeDisposeTask = beforeDisposeTask;
+            if (token != default)
+                token.Register(Dispose);
+        }
 
-        if (Value is not null)
-            await Value.DisposeAsync();
+        public static Disposable Empty => new Disposable();
+
+        /// <summary>
+        /// Lets "await disposable;" run the cleanup.
+        /// </summary>
+        public ValueTaskAwaiter GetAwaiter() => DisposeAsync().GetAwaiter();
+
+        public static implicit operator Disposable(Action beforeDisposeAction) => new Disposable(beforeDisposeAction);
+        public static implicit operator Disposable(Func<Task> beforeDisposeTask) => new Disposable(beforeDisposeTask);
+
+        public async ValueTask DisposeAsync()
+        {
+            // The synchronous action runs before the task is awaited.
+            _beforeDisposeAction?.Invoke();
+            if (_beforeDisposeTask != null)
+                await _beforeDisposeTask();
+        }
+
+        public void Dispose() => DisposeAsync().AsTask().GetAwaiter().GetResult();
     }
 }
