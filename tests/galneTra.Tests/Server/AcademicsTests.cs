@@ -8,7 +8,7 @@ using Xunit;
 namespace galneTra.Tests.Server;
 
 /// <summary>
-/// Schools, students, sections, campaigns, terms, statistics and feedback through the real routes (issue 7).
+/// Schools, students, sections, campaigns, terms, statistics and feedback through the real routes.
 /// Organizations added after the first one go under it, and adding under an organization needs write access to it:
 /// so one principal (the first to add an organization on this server) adds every school of these tests.
 /// </summary>
@@ -21,7 +21,7 @@ public class AcademicsTests(OwnServer own) : IClassFixture<OwnServer>
     static readonly SemaphoreSlim Gate = new(1, 1);
     static HttpClient? _principal;
 
-    /// <summary>Signs up (its answer is not checked: sign-up is mended elsewhere), logs in and gives a client sending the token.</summary>
+    /// <summary>Signs up (its answer is not checked), logs in and gives a client sending the token.</summary>
     async Task<HttpClient> SignedIn()
     {
         var email = $"{Guid.NewGuid():N}@school.invalid";
@@ -69,7 +69,7 @@ public class AcademicsTests(OwnServer own) : IClassFixture<OwnServer>
     }
 
     /// <summary>The desktop opens a space by the UxSpace its workspace's module names (the record's kind and id stay
-    /// beside it) and shows what the workspace's rights allow (issue 18).</summary>
+    /// beside it) and shows what the workspace's rights allow.</summary>
     [Fact]
     public async Task The_workspace_of_a_school_names_the_admin_and_staff_spaces_and_carries_the_account_rights()
     {

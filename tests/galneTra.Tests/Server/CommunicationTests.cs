@@ -25,7 +25,7 @@ using Xunit;
 namespace galneTra.Tests.Server;
 
 /// <summary>
-/// Notifications, chats, e-mail, SMS and feedback (issue 12). The e-mail and SMS gateways are the stand-in server
+/// Notifications, chats, e-mail, SMS and feedback. The e-mail and SMS gateways are the stand-in server
 /// (stubs/galneTra.StandIns), started once for this class with a server of its own pointed at them (Emailing:Infobip,
 /// Sdk:Uri) in its own data folder, whose first account creates the first school and organization (the platform's owner); the SMS
 /// vendors, which no route reaches, are built the way the server's CommunicationModule registers them.

@@ -10,7 +10,7 @@ using Xunit;
 namespace galneTra.Tests.Server;
 
 /// <summary>
-/// Admissions and enrollments (issue 7) through the real routes: a school with a track, a group, a section, a
+/// Admissions and enrollments through the real routes: a school with a track, a group, a section, a
 /// campaign and a student, then an admission and an enrollment of that student. One principal (the first to add an
 /// organization on this server) adds every school of these tests.
 /// </summary>
@@ -32,7 +32,7 @@ public class EnrollmentTests(OwnServer own) : IClassFixture<OwnServer>
         {
             if (_principal is not null) return _principal;
             var email = $"{Guid.NewGuid():N}@enrollment.invalid";
-            // Sign-up's answer is not checked (mended elsewhere); logging in is what counts.
+            // Sign-up's answer is not checked; logging in is what counts.
             await server.Client.PostAsJsonAsync("api/account/signup", new { email, password = Password, firstName = "Test", lastName = "Enrollment" });
             var login = await Json(await server.Client.PostAsJsonAsync("api/account/login", new { email, password = Password }));
             var client = new HttpClient { BaseAddress = server.BaseAddress, Timeout = server.Client.Timeout };

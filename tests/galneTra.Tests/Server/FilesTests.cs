@@ -7,7 +7,7 @@ namespace galneTra.Tests.Server;
 
 /// <summary>
 /// Files (049) and data counts (053 DataController) need rights on an organization: the root organization's account
-/// of a server of the class's own runs them (issue 14).
+/// of a server of the class's own runs them.
 /// </summary>
 [Collection("server")]
 public class FilesTests(OwnServer own) : IClassFixture<OwnServer>

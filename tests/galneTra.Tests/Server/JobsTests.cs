@@ -9,7 +9,7 @@ namespace galneTra.Tests.Server;
 
 /// <summary>
 /// Background jobs, the task queue, dashboards, the request logger and maintenance rights on the started server
-/// (issue 14, and the background-work and maintenance jobs of issue 4).
+/// (with the background-work and maintenance jobs).
 /// </summary>
 [Collection("server")]
 public class JobsTests(ServerFixture server) : IClassFixture<Portal>
@@ -17,7 +17,7 @@ public class JobsTests(ServerFixture server) : IClassFixture<Portal>
     async Task<HttpClient> SignedIn(string name)
     {
         var email = $"{name}-{Guid.NewGuid():N}@jobs.invalid";
-        // Sign-up answers 400 although it creates the account (another issue); the login below is what counts.
+        // Sign-up answers 400 although it creates the account (a separate fault); the login below is what counts.
         await server.Client.PostAsJsonAsync("api/account/signup", new { email, password = "Passw0rd!x", firstName = "Job", lastName = "Tester" });
         var login = await server.Client.PostAsJsonAsync("api/account/login", new { email, password = "Passw0rd!x" });
         Assert.Equal(HttpStatusCode.OK, login.StatusCode);

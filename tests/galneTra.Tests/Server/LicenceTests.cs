@@ -7,7 +7,7 @@ namespace galneTra.Tests.Server;
 
 /// <summary>
 /// The licence check against a server of its own (the student limit counts every student on the server) and the
-/// stand-in vendor portal, which listens where SdkSetting.Uri points in Development (issue 13).
+/// stand-in vendor portal, which listens where SdkSetting.Uri points in Development.
 /// </summary>
 [Collection("server")]
 public class LicenceTests(OwnServer own) : IClassFixture<OwnServer>, IClassFixture<Portal>

@@ -38,7 +38,7 @@ public class StudiesTests(OwnServer own) : IClassFixture<OwnServer>
     {
         var email = $"studies-{Guid.NewGuid():N}@example.invalid";
         var client = new HttpClient { BaseAddress = server.BaseAddress, Timeout = TimeSpan.FromSeconds(60) };
-        // Sign-up answers 400 while it still creates the account (another issue); logging in is what counts.
+        // Sign-up answers 400 while it still creates the account (a separate fault); logging in is what counts.
         await client.PostAsJsonAsync("api/account/signup", new { email, password = "Passw0rd!x", firstName = "Stu", lastName = "Dies" });
         var login = await Json(await client.PostAsJsonAsync("api/account/login", new { email, password = "Passw0rd!x" }));
         client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", (string)login["token"]!);
