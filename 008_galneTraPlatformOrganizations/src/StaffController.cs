@@ -57,7 +57,7 @@ namespace galneTra.Platform.Organizations
                           }
                       }
 
-                      var list = await _repository.Where(e => e.Id == entry.Id).Select((e) => new
+                      var staff = await _repository.Where(e => e.Id == entry.Id).Select((e) => new
                       {
                           Account = new
                           {
@@ -68,9 +68,9 @@ namespace galneTra.Platform.Organizations
                           }
                       }).FirstOrDefaultAsync(token);
 
-                      if (list?.Account?.Biometric?.FaceId != null)
+                      if (staff?.Account?.Biometric?.FaceId != null)
                       {
-                          await _files.Move(list.Account.Biometric.FaceId, entry, token);
+                          await _files.Move(staff.Account.Biometric.FaceId, entry, token);
                       }
 
                       if (entry.Account.Email.NotEmpty() && _emails.IsEnabled)
