@@ -118,7 +118,7 @@ namespace galneTra.Platform.Organizations
                             // file). Asked by id, the entry carries only its id, so its type and
                             // parent are read from the database.
                             var folderId = await context.Set<FileEntry>().Where(e => e.Id == entry.Id)
-                                .Select(e => e.Type == Standard.Models.Shared.Enums.FileFormat.Folder ? (long?)e.Id : e.ParentId)
+                                .Select(e => e.Type == Standard.Models.Shared.Enums.FileFormat.Folder ? e.Id : e.ParentId)
                                 .FirstOrDefaultAsync(token);
 
                             // A file of a staff member's or a student's account folder belongs to

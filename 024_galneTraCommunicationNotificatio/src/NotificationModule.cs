@@ -66,7 +66,7 @@ public class NotificationModule : AppModule
     {
         var working = await repository.Of<Notification>(true).FirstAsync(4, token);
         var operation = await repository.FirstAsync(working.OperationId, token);
-        await repository.Update((long?)operation.Id)
+        await repository.Update(operation.Id)
             .Set(e => e.Step, 0)
             .Set(e => e.StepName, "Starting")
             .Set(e => e.MaxSteps, 100)
@@ -81,7 +81,7 @@ public class NotificationModule : AppModule
                 i = 0;
             }
 
-            await repository.Update((long?)operation.Id)
+            await repository.Update(operation.Id)
                 .Set(e => e.Step, i + 1)
                 .Set(e => e.StepName, $"Step {i + 1}")
                 .SaveAsync(token);

@@ -67,8 +67,8 @@ public class ChatController(Factory factory) : ApiController<Chat, ChatModel, Ch
             var permission = await _authz.Create(new()
             {
                 GrantorId = parentMembershipId,
-                EntityKind = ((IHaveId)parentEntity).Kind(),
-                EntityId = ((IHaveId)parentEntity).Id,
+                EntityKind = parentEntity.Kind(),
+                EntityId = parentEntity.Id,
                 Action = EntityAction.Read,
             }, token);
             await _memberships.AddSubGroup(entry.MembershipId, permission.MembershipId, token);
@@ -78,7 +78,7 @@ public class ChatController(Factory factory) : ApiController<Chat, ChatModel, Ch
                 GrantorId = parentMembershipId,
                 MembershipId = entry.MembershipId,
                 EntityId = entry.Id,
-                EntityKind = ((IHaveId)entry).Kind(),
+                EntityKind = entry.Kind(),
                 Action = EntityAction.Read,
             }, token).Throw();
             // The chat membership then receives WRITE on the chat (a second grant on the same record
@@ -89,7 +89,7 @@ public class ChatController(Factory factory) : ApiController<Chat, ChatModel, Ch
                 GrantorId = parentMembershipId,
                 MembershipId = entry.MembershipId,
                 EntityId = entry.Id,
-                EntityKind = ((IHaveId)entry).Kind(),
+                EntityKind = entry.Kind(),
                 Action = EntityAction.Write,
             }, token).Throw();
 

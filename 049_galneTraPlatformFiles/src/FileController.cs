@@ -92,7 +92,7 @@ public class FileController : ApiController<FileEntry, FileEntryModel, FileContr
             _httpContext.Response.Headers.LastModified = fileEntry.EditedOn.ToString("R");
             // The max-age is int.MaxValue seconds, so caches effectively keep the response
             // forever. Freshness relies on a changed tag, which needs a new EditedOn.
-            _httpContext.Response.Headers.CacheControl = (string)$"private, max-age={int.MaxValue}";
+            _httpContext.Response.Headers.CacheControl = $"private, max-age={int.MaxValue}";
         }
         var result = await _store.File(fileEntry, token);
         return result;

@@ -239,8 +239,8 @@ public class FilesService : BaseAPI<FileEntry, FilesService>
 
       var db = _repository.Db();
 
-      db.Entry((IHaveFolder)folderEntry).Property("FolderId").CurrentValue = folder.Id;
-      db.Entry((IHaveFolder)folderEntry).Property("FolderId").IsModified = true;
+      db.Entry(folderEntry).Property("FolderId").CurrentValue = folder.Id;
+      db.Entry(folderEntry).Property("FolderId").IsModified = true;
 
       await db.SaveChangesAsync(token);
 
