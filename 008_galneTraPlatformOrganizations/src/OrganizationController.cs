@@ -286,9 +286,7 @@ public partial class OrganizationController : ApiController<Organization, Organi
             await _repository.SaveAsync(token);
         }
 
-        var result = await _repository.Of<DocumentHeader>(true).UpdateAsync<DocumentHeaderUpdateForm, DocumentHeaderModel>(setting.DocumentHeader.Id, patchDocument, token);
-
-        return result;
+        return await _repository.Of<DocumentHeader>(true).UpdateAsync<DocumentHeaderUpdateForm, DocumentHeaderModel>(setting.DocumentHeader.Id, patchDocument, token);
     }
 
     public Task<IActionResult> Delete(Id id)
@@ -389,9 +387,7 @@ public partial class OrganizationController : ApiController<Organization, Organi
         // it.
         await _faker.DeleteData(organizationId, token, keepOrganization: true);
 
-        var result = await _faker.Create(organizationId, token);
-
-        return result;
+        return await _faker.Create(organizationId, token);
     }
 
     [HttpDelete("[action]/{organizationId}")]
@@ -402,8 +398,6 @@ public partial class OrganizationController : ApiController<Organization, Organi
 
         await EnsureCanWrite(entry);
 
-        var result = await _faker.DeleteData(organizationId, token, keepOrganization: true);
-
-        return result;
+        return await _faker.DeleteData(organizationId, token, keepOrganization: true);
     }
 }

@@ -56,8 +56,7 @@ public abstract class ProgramController : ApiController<
     
     public async Task<IActionResult> Delete(Id id)
     {
-        var result = await base.DeleteAsync(id);
-        return result;
+        return await base.DeleteAsync(id);
     }
     
     public Task<ProgramModel> Get(Id id)

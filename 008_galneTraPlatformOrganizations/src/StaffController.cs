@@ -149,9 +149,7 @@ namespace galneTra.Platform.Organizations
 
         public async Task<IActionResult> Delete(Id id)
         {
-            var result = await DeleteAsync((long?)id, null, null);
-
-            return result;
+            return await DeleteAsync((long?)id, null, null);
         }
 
         public Task<Standard.Models.Definition.Shared.IHaveNumber> ByNumber(string number)

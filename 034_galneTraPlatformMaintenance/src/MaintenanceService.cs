@@ -186,8 +186,7 @@ internal class MaintenanceService : IMaintenanceService
     {
         // Uses the same static error as the constructor, so it returns the startup entry while
         // that entry is still active.
-        var disposable = await EnterBusy(_dbMigrationError, token);
-        return disposable;
+        return await EnterBusy(_dbMigrationError, token);
     }
     
 }

@@ -94,8 +94,7 @@ public class FileController : ApiController<FileEntry, FileEntryModel, FileContr
             // forever. Freshness relies on a changed tag, which needs a new EditedOn.
             _httpContext.Response.Headers.CacheControl = $"private, max-age={int.MaxValue}";
         }
-        var result = await _store.File(fileEntry, token);
-        return result;
+        return await _store.File(fileEntry, token);
     }
 
     public async IAsyncEnumerable<FileEntryModel> All(

@@ -45,18 +45,14 @@ public interface IFilesService
     {
         var folder = await GetFolder(entity, token);
 
-        var result = await Save(folder.Id, stream, name, token);
-
-        return result;
+        return await Save(folder.Id, stream, name, token);
     }
 
     public async Task<FileEntry> Save(IRootEntity entity, Uri url, string name, CancellationToken token)
     {
         var folder = await GetFolder(entity, token);
 
-        var result = await Save(folder.Id, url, name, token);
-
-        return result;
+        return await Save(folder.Id, url, name, token);
     }
 
     /// <summary>

@@ -77,8 +77,7 @@ public class AzureFilesStorage : BaseAPI, IFilesStorage
     public async Task<Stream> Get (string partition, string number, CancellationToken cancellationToken)
     {
         var bloblClient = _containerClient!.GetBlobClient (blobName: BlobName (partition, number));
-        var blobStream = await bloblClient.OpenReadAsync (position: 0, default, null, cancellationToken);
-        return blobStream;
+        return await bloblClient.OpenReadAsync (position: 0, default, null, cancellationToken);
     }
 
     /// <summary>

@@ -33,9 +33,7 @@ public abstract class PolygonController(
     public async Task<IActionResult> Delete(
         Id id)
     {
-        var okObjectResult = await DeleteAsync(id);
-        
-        return okObjectResult;
+        return await DeleteAsync(id);
     }
 
     /// <summary>
@@ -46,9 +44,7 @@ public abstract class PolygonController(
     {
         // Returns the mapped model itself rather than an action result, so any not-found handling
         // rests with GetAsync.
-        var okObjectResult = await GetAsync<PolygonModel>(id);
-
-        return okObjectResult;
+        return await GetAsync<PolygonModel>(id);
     }
 
     /// <summary>
