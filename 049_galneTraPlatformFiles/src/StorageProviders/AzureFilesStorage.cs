@@ -49,13 +49,13 @@ public class AzureFilesStorage : BaseAPI, IFilesStorage
     /// </summary>
     public async Task<(Uri Uri, DateTimeOffset ExpiresOn)> GenerateSasToken (string partition, string number, CancellationToken cancellationToken)
     {
-        var bloblClient = _containerClient!.GetBlobClient (blobName: BlobName (partition, number));
+        var blobClient = _containerClient!.GetBlobClient (blobName: BlobName (partition, number));
         var expiresOn = DateTimeOffset.UtcNow.Add (_azureSetting.SasLifeTime ?? TimeSpan.FromDays (7));
 
         BlobSasBuilder sasBuilder = new BlobSasBuilder
         {
             BlobContainerName = _containerClient.Name,
-            BlobName = bloblClient.Name,
+            BlobName = blobClient.Name,
             Resource = "b",
             ExpiresOn = expiresOn,
             CacheControl = $"public, max-age={checked (expiresOn.ToUnixTimeSeconds () - DateTimeOffset.UtcNow.ToUnixTimeSeconds ())}"
@@ -63,7 +63,7 @@ public class AzureFilesStorage : BaseAPI, IFilesStorage
 
         sasBuilder.SetPermissions (BlobSasPermissions.Read);
         var sasToken = sasBuilder.ToSasQueryParameters (_storageSharedKeyCredential);
-        var uriBuilder = new UriBuilder (bloblClient.Uri)
+        var uriBuilder = new UriBuilder (blobClient.Uri)
         {
             Query = sasToken.ToString ()
         };
@@ -76,8 +76,8 @@ public class AzureFilesStorage : BaseAPI, IFilesStorage
 
     public async Task<Stream> Get (string partition, string number, CancellationToken cancellationToken)
     {
-        var bloblClient = _containerClient!.GetBlobClient (blobName: BlobName (partition, number));
-        return await bloblClient.OpenReadAsync (position: 0, default, null, cancellationToken);
+        var blobClient = _containerClient!.GetBlobClient (blobName: BlobName (partition, number));
+        return await blobClient.OpenReadAsync (position: 0, default, null, cancellationToken);
     }
 
     /// <summary>
@@ -113,16 +113,16 @@ public class AzureFilesStorage : BaseAPI, IFilesStorage
 
     public async Task <FileEntry> Info (string partition, string number)
     {
-        var bloblClient = _containerClient!.GetBlobClient (blobName: BlobName (partition, number));
-        var properties = await bloblClient.GetPropertiesAsync ();
+        var blobClient = _containerClient!.GetBlobClient (blobName: BlobName (partition, number));
+        var properties = await blobClient.GetPropertiesAsync ();
         // The number doubles as the display name because blobs are stored under generated names.
         return new FileEntry {Name = number, Partition = partition, Number = number, EditedOn = properties.Value.LastModified.UtcDateTime, Size = properties.Value.ContentLength };
     }
     
     public async Task<bool> Exists (string partition, string number, CancellationToken cancellationToken)
     {
-        var bloblClient = _containerClient!.GetBlobClient (blobName: BlobName (partition, number));
-        return await bloblClient.ExistsAsync (cancellationToken);
+        var blobClient = _containerClient!.GetBlobClient (blobName: BlobName (partition, number));
+        return await blobClient.ExistsAsync (cancellationToken);
     }
 
     /// <summary>
@@ -134,11 +134,11 @@ public class AzureFilesStorage : BaseAPI, IFilesStorage
         var number = Guid.NewGuid ().ToString ("N");
         var display = fileFormat.GetDisplay ();
         // The blob is stored at the container root under the number alone.
-        var bloblClient = _containerClient!.GetBlobClient (blobName: number);
+        var blobClient = _containerClient!.GetBlobClient (blobName: number);
         var disposition = new Microsoft.Net.Http.Headers.ContentDispositionHeaderValue ("attachment");
         disposition.SetHttpFileName (fileName);
         
-        await bloblClient.UploadAsync (stream, new BlobUploadOptions
+        await blobClient.UploadAsync (stream, new BlobUploadOptions
         {
             HttpHeaders = new BlobHttpHeaders
             {
@@ -154,9 +154,9 @@ public class AzureFilesStorage : BaseAPI, IFilesStorage
     
     public async Task<IActionResult> Delete (string partition, string number, CancellationToken cancellationToken)
     {
-        var bloblClient = _containerClient!.GetBlobClient (blobName: BlobName (partition, number));
+        var blobClient = _containerClient!.GetBlobClient (blobName: BlobName (partition, number));
         // Deleting a missing blob is not an error and still returns Ok.
-        await bloblClient.DeleteIfExistsAsync (DeleteSnapshotsOption.None, null, cancellationToken);
+        await blobClient.DeleteIfExistsAsync (DeleteSnapshotsOption.None, null, cancellationToken);
         return Ok;
     }
     
@@ -170,9 +170,9 @@ public class AzureFilesStorage : BaseAPI, IFilesStorage
     
     public IFileInfo GetFileInfo (string subpath)
     {
-        var bloblClient = _containerClient!.GetBlobClient (subpath);
+        var blobClient = _containerClient!.GetBlobClient (subpath);
         // Existence is checked with one request and properties are fetched with another.
-        return bloblClient.Exists () ? new AzureBlobFileInfo (blobClient: bloblClient, bloblClient.GetProperties ()) : new NotFoundFileInfo (subpath);
+        return blobClient.Exists () ? new AzureBlobFileInfo (blobClient: blobClient, blobClient.GetProperties ()) : new NotFoundFileInfo (subpath);
     }
     
     public IChangeToken Watch (string filter)
