@@ -45,16 +45,16 @@ public Task<IActionResult> Add( ZoneCreateForm form , CancellationToken token )
         {
             // The division is copied only from a sibling under the same parent at the requested
             // level, and this runs before the level is overwritten below.
-            var z = await this._repository.Where( e => e.ZoneId == entry.ZoneId && e.Level == entry.Level  ).FirstOrDefaultAsync(token);
-            if ( z != null )
+            var sibling = await this._repository.Where( e => e.ZoneId == entry.ZoneId && e.Level == entry.Level  ).FirstOrDefaultAsync(token);
+            if ( sibling != null )
             {
-                entry.AdministrativeDivision = z.AdministrativeDivision;
+                entry.AdministrativeDivision = sibling.AdministrativeDivision;
             }
             
             // FirstAsync requires the parent to exist. A child is always one level below its
             // parent, e.g. parent level 2 gives 3, whatever level the form asked for.
-            var p = await this._repository.Of<Zone>().FirstAsync(entry.ZoneId , token);
-            entry.Level = p.Level + 1;
+            var parent = await this._repository.Of<Zone>().FirstAsync(entry.ZoneId , token);
+            entry.Level = parent.Level + 1;
             
         }
 
