@@ -30,8 +30,8 @@ public class DashboardController : ApiController<Dashboard, DashboardModel, Dash
     
     public async Task<IActionResult> Create([FromBody] Widget entry, [FromRoute] Id? dashboardId = null, CancellationToken token = default)
     {
-        var temp    = await _dashboards.FirstOrDefaultAsync(dashboardId, token);
-        var dashboard = temp ?? await _dashboards.FirstOrDefaultAsync(d => d.Name == null, token);
+        var requested = await _dashboards.FirstOrDefaultAsync(dashboardId, token);
+        var dashboard = requested ?? await _dashboards.FirstOrDefaultAsync(d => d.Name == null, token);
 
         if (dashboard == null)
         {
@@ -169,8 +169,8 @@ public class DashboardController : ApiController<Dashboard, DashboardModel, Dash
 
     public async IAsyncEnumerable<WidgetModel> Get(Id? dashboardId, [EnumeratorCancellation] CancellationToken token)
     {
-        var temp      = await _dashboards.FirstOrDefaultAsync(dashboardId, token);
-        var dashboard = temp ?? await _dashboards.FirstOrDefaultAsync(d => d.Name == null, token);
+        var requested = await _dashboards.FirstOrDefaultAsync(dashboardId, token);
+        var dashboard = requested ?? await _dashboards.FirstOrDefaultAsync(d => d.Name == null, token);
 
         if (dashboard == null)
         {
