@@ -65,14 +65,14 @@ public sealed class ColorConsoleLogger : ILogger
 				{
 					Console.ForegroundColor = ConsoleColor.Red;
 
-					var w = Console.Error;
+					var error = Console.Error;
 
-					w.WriteLine();
-					w.WriteLine();
-					w.WriteLine(exception.InnerMost().Message);
-					w.WriteLine();
-					w.WriteLine();
-					w.WriteLine(exception.StackTrace);
+					error.WriteLine();
+					error.WriteLine();
+					error.WriteLine(exception.InnerMost().Message);
+					error.WriteLine();
+					error.WriteLine();
+					error.WriteLine(exception.StackTrace);
 				}
 
 				Console.ForegroundColor = foregroundColor;
