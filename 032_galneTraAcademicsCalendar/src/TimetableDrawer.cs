@@ -130,11 +130,11 @@ public class TimetableDrawer(IList<DaySchedule> days)
 
             foreach (var ev in evs)
             {
-                var startRow1 = (uint)(ev.StartAt.TotalMinutes * rowsPerMinute - startRow + 1);
-                var endRow1 = (uint)(ev.EndsAt.TotalMinutes * rowsPerMinute - startRow + 1);
-                var rowSpan = endRow1 - startRow1;
+                var eventStartRow = (uint)(ev.StartAt.TotalMinutes * rowsPerMinute - startRow + 1);
+                var eventEndRow = (uint)(ev.EndsAt.TotalMinutes * rowsPerMinute - startRow + 1);
+                var rowSpan = eventEndRow - eventStartRow;
 
-                onDrawEvent?.Invoke((ev, colIdx, (int)startRow1, (int)rowSpan));
+                onDrawEvent?.Invoke((ev, colIdx, (int)eventStartRow, (int)rowSpan));
             }
         }
     }

@@ -99,12 +99,12 @@ public class TimetablePlanner
 			var dic = GetDicFor(discipline.Id, discipline.ActivityId, currentDate);
 			// One gap is counted per recorded day. For example, two days of 4h each with a 15 min
 			// gap give 8h30.
-			var base1 = dic.Values.Sum(
+			var recordedTime = dic.Values.Sum(
 				e => e + (discipline.Options.TimeBetweenSlots ?? _timeBetweenSlots)
 			);
 			// MaxSessionDuration is nullable, so when it is unset the planner's default session
 			// length is used.
-			var total = base1 + (discipline.Options.MaxSessionDuration ?? _maxSessionDuration);
+			var total = recordedTime + (discipline.Options.MaxSessionDuration ?? _maxSessionDuration);
 			return total > discipline.Options.MaxNumberOfHourPerWeek;
 		}
 
@@ -325,20 +325,20 @@ public class TimetablePlanner
 						// A session is never scheduled past the end of the day.
 						if (sessionEndsAt > _endOfDay)
 							break;
-						var candidateSlot1 = await GetCandidateSlotAsync(startTime, sessionEndsAt);
-						if (candidateSlot1 is null)
+						var foundSlot = await GetCandidateSlotAsync(startTime, sessionEndsAt);
+						if (foundSlot is null)
 							break;
 						// The search may return a different time than the one asked for, so the
 						// found range replaces the local bounds.
-						startTime = candidateSlot1.StartAt;
-						sessionEndsAt = candidateSlot1.EndsAt;
-						AddToScheduledSlots((discipline, teacher.Id, candidateSlot1.RoomId, currentDate, candidateSlot1.StartAt.Add(-(discipline.Options.TimeBetweenSlots ?? _timeBetweenSlots)), candidateSlot1.EndsAt));
+						startTime = foundSlot.StartAt;
+						sessionEndsAt = foundSlot.EndsAt;
+						AddToScheduledSlots((discipline, teacher.Id, foundSlot.RoomId, currentDate, foundSlot.StartAt.Add(-(discipline.Options.TimeBetweenSlots ?? _timeBetweenSlots)), foundSlot.EndsAt));
 
 						// A new session merges into the pending one when it is in the same room
 						// and the ends line up. With a zero gap, 8:00–12:00 and 12:00–16:00 in one
 						// room become a single 8:00–16:00 entry.
 						if (candidateSlot != default &&
-							(candidateSlot.RoomId == candidateSlot1.RoomId && candidateSlot.EndsAt == candidateSlot1.StartAt.Add(discipline.Options.TimeBetweenSlots ?? _timeBetweenSlots)))
+							(candidateSlot.RoomId == foundSlot.RoomId && candidateSlot.EndsAt == foundSlot.StartAt.Add(discipline.Options.TimeBetweenSlots ?? _timeBetweenSlots)))
 						{
 							candidateSlot = (candidateSlot.DisciplineId, candidateSlot.TeacherId, candidateSlot.ActivityId, candidateSlot.RoomId, candidateSlot.Date, candidateSlot.StartAt, sessionEndsAt);
 							continue;
@@ -352,7 +352,7 @@ public class TimetablePlanner
 							discipline.Id,
 							teacher.Id,
 							discipline.ActivityId,
-							candidateSlot1.RoomId,
+							foundSlot.RoomId,
 							currentDate,
 							startTime,
 							sessionEndsAt);
@@ -647,8 +647,8 @@ public class TimetablePlanner
 
 				// The stored duration is clamped by the weekly, daily and total caps. For example,
 				// 6h with a 4h daily cap reads back as 4h.
-				var base1 = Math.Min(MaxNumberOfHourPerWeek.Ticks, Math.Min(_maxSessionDuration.GetValueOrDefault().Ticks, MaxNumberOfHourPerDay.Ticks));
-				return new TimeSpan(Math.Min(base1, (TotalNumberOfHour ?? TimeSpan.MaxValue).Ticks));
+				var cappedTicks = Math.Min(MaxNumberOfHourPerWeek.Ticks, Math.Min(_maxSessionDuration.GetValueOrDefault().Ticks, MaxNumberOfHourPerDay.Ticks));
+				return new TimeSpan(Math.Min(cappedTicks, (TotalNumberOfHour ?? TimeSpan.MaxValue).Ticks));
 			}
 			set => _maxSessionDuration = value;
 		}
