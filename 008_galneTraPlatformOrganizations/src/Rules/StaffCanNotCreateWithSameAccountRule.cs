@@ -79,14 +79,14 @@ public class StaffCanNotCreateWithSameAccountRule : BaseRule<Staff>
             // directly.
             if (item.DeletedOn.HasValue)
             {
-                var _statusOps = await this._approvals.Add(entity, ActionState.None
+                var approval = await this._approvals.Add(entity, ActionState.None
                         | ActionState.Add
                         | ActionState.Update
                         | ActionState.Submit, token);
 
                 // If the approval call fails, control falls through to the duplicate error, so the
                 // caller sees "already a staff" even for a deleted entry.
-                if (_statusOps.IsOk())
+                if (approval.IsOk())
                 {
                     return new CreatedResult();
                 }
