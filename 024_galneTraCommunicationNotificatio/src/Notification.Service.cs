@@ -184,13 +184,13 @@ public class NotificationService : BaseAPI<Platform.Models.Communication.Notific
         {
             // With no explicit step, the stored step advances by one. A null or zero step becomes
             // 1, and a stored 3 becomes 4.
-            var stepN = step ?? await repository.Where(e => e.Id == operationId)
+            var nextStep = step ?? await repository.Where(e => e.Id == operationId)
                                                 .Select(e => e.Step == default ? 1 : e.Step + 1)
                                                 .FirstAsync(cancellationToken);
             await repository.Of<Operation>(true)
                             .Update(operationId)
                             .Set(e => e.StepName, stepName)
-                            .Set(e => e.Step, stepN)
+                            .Set(e => e.Step, nextStep)
                             .SaveAsync(cancellationToken);
         });
     }
