@@ -108,13 +108,13 @@ public async IAsyncEnumerable<ZoneModel> Query( Id organizationId , [FromQuery] 
         // When zoneId is given, only the direct children of that zone are returned.
         zones = zones.Where( e => e.ZoneId == zoneId );
     }
-    var params_ = new PagingParams
+    var paging = new PagingParams
     (
         p => p.Where( val => val.OrganizationId == organizationId).Where( val => canRead || val.PolicyFlags == Policy.VisibleToGroupMembers )
             .Include( v => v.Zones ).OrderByDescending( v => v.Name ),
         ( values , innerToken ) => Map<Zone,ZoneModel>( values , innerToken )
     );
-    await foreach ( var value in params_.CheckedQueryAsync( zones , pagingFilter , token ) )
+    await foreach ( var value in paging.CheckedQueryAsync( zones , pagingFilter , token ) )
     {
             yield return value;
     }
