@@ -42,7 +42,7 @@ public class SettingsModule : AppModule
             {
                 // Resolving Settings here forces its own activation callback to run first, if it
                 // has not already.
-                var bs = provider.GetRequiredService<Settings>();
+                var settings = provider.GetRequiredService<Settings>();
                 jobs.PullInterval = SettingBase.IsDev ? TimeSpan.FromSeconds(5) : jobs.PullInterval;
                 jobs.Timeout = SettingBase.IsDev ? TimeSpan.FromMinutes(1) : jobs.Timeout;
             }
