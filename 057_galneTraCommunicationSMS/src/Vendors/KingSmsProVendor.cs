@@ -36,7 +36,7 @@ public class KingSmsProVendor : BaseAPI<KingSmsProVendor>, ISmsVendor
     /// Read on every call to Countries and Send, so profile changes in the setting are seen by the
     /// next send.
     /// </summary>
-    private readonly ISetting<SmsSetting> _smSetting;
+    private readonly ISetting<SmsSetting> _smsSetting;
     /// <summary>
     /// Lazy, so the SmsService is only created by the factory on the first Send, not when the
     /// vendor is constructed.
@@ -50,9 +50,9 @@ public class KingSmsProVendor : BaseAPI<KingSmsProVendor>, ISmsVendor
     /// </summary>
     public int Rating { get; } = 1;
 
-    public KingSmsProVendor(ISetting<SmsSetting> smSetting, ResilientHttpClient httpClient, Factory factory) : base(factory)
+    public KingSmsProVendor(ISetting<SmsSetting> smsSetting, ResilientHttpClient httpClient, Factory factory) : base(factory)
     {
-        _smSetting = smSetting;
+        _smsSetting = smsSetting;
         _httpClient = httpClient;
         _smsService = new Lazy<SmsService>(() => factory.New<SmsService>());
     }
@@ -65,7 +65,7 @@ public class KingSmsProVendor : BaseAPI<KingSmsProVendor>, ISmsVendor
     {
         get
         {
-            return _smSetting.Value.KingSmsPro.Profiles.SelectMany(e => e.Countries)
+            return _smsSetting.Value.KingSmsPro.Profiles.SelectMany(e => e.Countries)
                 .Distinct()
                 .ToArray();
         }
@@ -95,13 +95,13 @@ public class KingSmsProVendor : BaseAPI<KingSmsProVendor>, ISmsVendor
             // First throws when no profile lists the country; the catch below turns that into a
             // Failed delivery. When several profiles list the same country, the earliest one in
             // configuration order wins.
-            var setting = _smSetting.Value.KingSmsPro.Profiles.First(e => e.Countries.Contains(country));
+            var setting = _smsSetting.Value.KingSmsPro.Profiles.First(e => e.Countries.Contains(country));
 
             // Credentials travel as headers, and the message as form fields. The sender and
             // recipient are passed through the same chain, which strips a leading "+", then a
             // leading "00", then all spaces. The sender is also lower-cased, but the recipient is
             // not. The type and dlr fields are sent as the fixed values "0" and "1".
-            var response = await _httpClient.To(_smSetting.Value.KingSmsPro.Uri, "/api/v1/sms/send")
+            var response = await _httpClient.To(_smsSetting.Value.KingSmsPro.Uri, "/api/v1/sms/send")
                 .WithHeader("CLIENTID", setting.Key)
                 .WithHeader("APIKEY", setting.Secret)
                     .WithFormFields(
