@@ -45,16 +45,16 @@ public Task<IActionResult> Add( ZoneCreateForm form , CancellationToken token )
         {
             // The division is copied only from a sibling under the same parent at the requested
             // level, and this runs before the level is overwritten below.
-            var z = await this._repository.Where( e => e.ZoneId == entry.ZoneId && e.Level == entry.Level  ).FirstOrDefaultAsync(token);
-            if ( z != null )
+            var sibling = await this._repository.Where( e => e.ZoneId == entry.ZoneId && e.Level == entry.Level  ).FirstOrDefaultAsync(token);
+            if ( sibling != null )
             {
-                entry.AdministrativeDivision = z.AdministrativeDivision;
+                entry.AdministrativeDivision = sibling.AdministrativeDivision;
             }
             
             // FirstAsync requires the parent to exist. A child is always one level below its
             // parent, e.g. parent level 2 gives 3, whatever level the form asked for.
-            var p = await this._repository.Of<Zone>().FirstAsync(entry.ZoneId , token);
-            entry.Level = p.Level + 1;
+            var parent = await this._repository.Of<Zone>().FirstAsync(entry.ZoneId , token);
+            entry.Level = parent.Level + 1;
             
         }
 
@@ -108,13 +108,13 @@ public async IAsyncEnumerable<ZoneModel> Query( Id organizationId , [FromQuery] 
         // When zoneId is given, only the direct children of that zone are returned.
         zones = zones.Where( e => e.ZoneId == zoneId );
     }
-    var params_ = new PagingParams
+    var paging = new PagingParams
     (
         p => p.Where( val => val.OrganizationId == organizationId).Where( val => canRead || val.PolicyFlags == Policy.VisibleToGroupMembers )
             .Include( v => v.Zones ).OrderByDescending( v => v.Name ),
         ( values , innerToken ) => Map<Zone,ZoneModel>( values , innerToken )
     );
-    await foreach ( var value in params_.CheckedQueryAsync( zones , pagingFilter , token ) )
+    await foreach ( var value in paging.CheckedQueryAsync( zones , pagingFilter , token ) )
     {
             yield return value;
     }
