@@ -1,92 +1,75 @@
-using System;
-using galneTra.Platform.Standard.Models;
-using galneTra.Platform.Standard.Models.Currencies;
-using galneTra.Platform.Standard.Models.Definition.Shared;
-using galneTra.Platform.Standard.Models.Identifier;
+using galneTra.Platform.ViewModels.Finance;
+using System.Collections.ObjectModel;
 
 namespace galneTra.Academics.ViewModels.Finances;
 
 /// <summary>
-/// Fields an update may change; all are kept through Model's Get and Set storage.
+/// Represents a view model for an invoice entity.
 /// </summary>
-public record InvoiceUpdateForm : Model, IHaveDescription, IHaveName
+public record InvoiceModel : InvoiceCreateForm, Students.IHaveAcademicDetails
 {
-	// ---------------------------------------------------------------- Name
-	public string Name
-	{
-		get => Get<string>();
-		set => Set(value);
-	}
+    /// <summary>
+    /// Gets or sets the name of the account book.
+    /// </summary>
+    public string? AccountBookName { get; set; }
 
-	// ---------------------------------------------------------------- Description
-	public string Description
-	{
-		get => Get<string>();
-		set => Set(value);
-	}
+    /// <summary>
+    /// Gets or sets the name of the payment plan.
+    /// </summary>
+    public string? PaymentPlanName { get; set; }
 
-	// ---------------------------------------------------------------- Footer
-	public string Footer
-	{
-		get => Get<string>();
-		set => Set(value);
-	}
+    /// <summary>
+    /// Gets or sets the entity number.
+    /// </summary>
+    public string? EntityNumber { get; set; }
 
-	// ---------------------------------------------------------------- Amount
-	public MoneyModel Amount
-	{
-		get => Get<MoneyModel>();
-		set => Set(value);
-	}
+    /// <summary>
+    /// Gets or sets the phone number.
+    /// </summary>
+    public string? PhoneNumber { get; set; }
 
-	// ---------------------------------------------------------------- DueOn
-	public DateTime? DueOn
-	{
-		get => Get<DateTime?>();
-		set => Set(value);
-	}
-}
-public record InvoiceCreateForm : InvoiceUpdateForm
-{
-	private Id _AccountBookId;
-	private Id? _PaymentPlanId;
-	/// <summary>
-	/// AmountDue counts the full Amount only once DueOn is null or past. Amount 100, paid 30, due
-	/// date past gives 70. The same with a future due date gives -30, as nothing is due yet. A null
-	/// Amount or AmountPaid counts as Zero.
-	/// </summary>
-	private MoneyModel _AmountPaid;
+    /// <summary>
+    /// Gets or sets the email address.
+    /// </summary>
+    public string? Email { get; set; }
 
-	// ---------------------------------------------------------------- AccountBook
-	public Id AccountBookId
-	{
-		get => _AccountBookId;
-		set => _AccountBookId = value;
-	}
+    /// <summary>
+    /// Gets or sets the address.
+    /// </summary>
+    public string? Address { get; set; }
 
-	// ---------------------------------------------------------------- PaymentPlanId
-	public Id? PaymentPlanId
-	{
-		get => _PaymentPlanId;
-		set => _PaymentPlanId = value;
-	}
+    /// <summary>
+    /// Gets or sets the amount as a string.
+    /// </summary>
+    public string? AmountString { get; set; }
 
-	// ---------------------------------------------------------------- AmountPaid
-	/// <summary>
-	///		Amount that has been paid,
-	///		or being added to the payment.
-	/// </summary>
-	public MoneyModel AmountPaid
-	{
-		get => _AmountPaid;
-		set => _AmountPaid = value;
-	}
+    /// <summary>
+    /// Gets or sets the amount due as a string.
+    /// </summary>
+    public string? AmountDueString { get; set; }
 
-	// ---------------------------------------------------------------- AmountDue
-	/// <summary>
-	///		Amount expected to be paid
-	///		when duedate is reached.
-	/// </summary>
-	public MoneyModel AmountDue => (DueOn is not null && DueOn >= DateTimeOffset.UtcNow ? MoneyModel.Zero : 
-									Amount ?? MoneyModel.Zero) - (AmountPaid ?? MoneyModel.Zero);
+    /// <summary>
+    /// Gets or sets the advancement.
+    /// </summary>
+    public double? Advancement { get; set; }
+
+    /// <summary>
+    /// Gets or sets the academic details.
+    /// </summary>
+    public Students.AcademicDetails? Academics { get; set; }
+
+    /// <summary>
+    /// Gets or sets the children.
+    /// </summary>
+    public ObservableCollection<InvoiceModel>? Children { get; set; } = [];
+
+    /// <summary>
+    /// Gets or sets the installments.
+    /// </summary>
+    public ObservableCollection<PaymentModel>? Installments { get; set; } = [];
+
+    /// <summary>
+    /// Gets or sets the lines.
+    /// </summary>
+    public ObservableCollection<InvoiceLineModel>? Lines { get; set; } = [];
 }
