@@ -11,10 +11,10 @@ public record ApprovalCreateForm : ApprovalUpdateForm
 {
 	// поля
 
-	private Id _operation;
-	private Id _approver;
-	private OperationCreateForm _op;
-	private OwnerCreateForm _user;
+	private Id _operationId;
+	private Id _approverId;
+	private OperationCreateForm _operation;
+	private OwnerCreateForm _approver;
 
 	// конструкторы
 
@@ -25,8 +25,8 @@ public record ApprovalCreateForm : ApprovalUpdateForm
 	{
 		// The nested forms start non-null so callers can fill them without checks; the base copy
 		// constructor does not run this code, so copies keep the original's instances.
-		_op = new();
-		_user = new();
+		_operation = new();
+		_approver = new();
 	}
 
 	/// <summary>
@@ -37,10 +37,10 @@ public record ApprovalCreateForm : ApprovalUpdateForm
 	{
 		// The nested forms are copied by reference, so changing Operation or Approver on a copy
 		// also changes the original.
+		_operationId = original._operationId;
+		_approverId = original._approverId;
 		_operation = original._operation;
 		_approver = original._approver;
-		_op = original._op;
-		_user = original._user;
 	}
 
 	// свойства
@@ -48,20 +48,20 @@ public record ApprovalCreateForm : ApprovalUpdateForm
 	/// <summary>
 	/// Возвращает или задаёт код (идентификатор объекта API) процедуры
 	/// </summary>
-	public Id OperationId { get => _operation; set => _operation = value; }
+	public Id OperationId { get => _operationId; set => _operationId = value; }
 
 	/// <summary>
 	/// Возвращает или задаёт код (идентификатор объекта API) согласующего лица
 	/// </summary>
-	public Id ApproverId { get => _approver; set => _approver = value; }
+	public Id ApproverId { get => _approverId; set => _approverId = value; }
 
 	/// <summary>
 	/// Возвращает или задаёт данные процедуры
 	/// </summary>
-	public virtual OperationCreateForm Operation { get => _op; set => _op = value; }
+	public virtual OperationCreateForm Operation { get => _operation; set => _operation = value; }
 
 	/// <summary>
 	/// Возвращает или задаёт данные согласующего лица
 	/// </summary>
-	public virtual OwnerCreateForm Approver { get => _user; set => _user = value; }
+	public virtual OwnerCreateForm Approver { get => _approver; set => _approver = value; }
 }

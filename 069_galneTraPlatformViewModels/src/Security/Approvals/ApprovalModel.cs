@@ -11,7 +11,7 @@ public record ApprovalModel : ApprovalCreateForm
 {
 	// поля
 
-	private DateTimeOffset? _approved;
+	private DateTimeOffset? _approvedOn;
 	/// <summary>
 	/// ApprovedOn and ApprovedBy are null while the approval is still pending.
 	/// </summary>
@@ -21,7 +21,7 @@ public record ApprovalModel : ApprovalCreateForm
 	/// own fields; the base form fields still exist, so reading through a base reference returns
 	/// different objects.
 	/// </summary>
-	private OperationModel? _t;
+	private OperationModel? _operation;
 	private OwnerModel? _approver;
 
 	// конструкторы
@@ -42,9 +42,9 @@ public record ApprovalModel : ApprovalCreateForm
 	{
 		// Only the derived fields are copied here; the hidden base form fields are copied by the
 		// base constructor and also stay shared by reference.
-		_approved = original._approved;
+		_approvedOn = original._approvedOn;
 		_approvedBy = original._approvedBy;
-		_t = original._t;
+		_operation = original._operation;
 		_approver = original._approver;
 	}
 
@@ -53,7 +53,7 @@ public record ApprovalModel : ApprovalCreateForm
 	/// <summary>
 	/// Возвращает или задаёт новые дату и время согласования
 	/// </summary>
-	public DateTimeOffset? ApprovedOn { get => _approved; set { _approved = value; } }
+	public DateTimeOffset? ApprovedOn { get => _approvedOn; set { _approvedOn = value; } }
 
 	/// <summary>
 	/// Возвращает или задаёт код (идентификатор объекта API) согласовавшего лица
@@ -63,7 +63,7 @@ public record ApprovalModel : ApprovalCreateForm
 	/// <summary>
 	/// Возвращает или задаёт модель согласуемой процедуры
 	/// </summary>
-	public OperationModel? Operation { get => _t; set { _t = value; } }
+	public OperationModel? Operation { get => _operation; set { _operation = value; } }
 
 	/// <summary>
 	/// Возвращает или задаёт модель согласующего
