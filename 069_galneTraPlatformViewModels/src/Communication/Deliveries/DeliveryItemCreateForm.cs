@@ -46,7 +46,7 @@ public record DeliveryItemCreateForm : DeliveryItemUpdateForm
         builder.Append("AccountId = ");
         builder.Append(this.AccountId.ToString());
         builder.Append(", Name = ");
-        builder.Append((object?) this.Name);
+        builder.Append(this.Name);
         builder.Append(", Handler = ");
         builder.Append(this.Handler.ToString());
         builder.Append(", SmsDetails = ");

@@ -54,7 +54,7 @@ public record DeliveryItemModel : DeliveryItemCreateForm
         builder.Append(", StockId = ");
         builder.Append(this.StockId.ToString());
         builder.Append(", State = ");
-        builder.Append((object?) this.State);
+        builder.Append(this.State);
         builder.Append(", Error = ");
         builder.Append((object?) this.Error);
         builder.Append(", Amount = ");

@@ -69,17 +69,17 @@ public record FeedBackCreateForm  : FeedBackUpdateForm
         builder.Append("AccountId = ");
         builder.Append(this.AccountId.ToString());
         builder.Append(", GeneralSatisfaction = ");
-        builder.Append((object?) this.GeneralSatisfaction);
+        builder.Append(this.GeneralSatisfaction);
         builder.Append(", UsefulFeatures = ");
-        builder.Append((object?) this.UsefulFeatures);
+        builder.Append(this.UsefulFeatures);
         builder.Append(", Problems = ");
-        builder.Append((object?) this.Problems);
+        builder.Append(this.Problems);
         builder.Append(", MissingFeatures = ");
-        builder.Append((object?) this.MissingFeatures);
+        builder.Append(this.MissingFeatures);
         builder.Append(", RatingOver5 = ");
         builder.Append(this.RatingOver5.ToString());
         builder.Append(", Email = ");
-        builder.Append((object?) this.Email);
+        builder.Append(this.Email);
         builder.Append(", CanContact = ");
         builder.Append(this.CanContact.ToString());
         // A byte array prints as its type name, never as its contents.
