@@ -100,13 +100,13 @@ public record NewsletterModel
         // runaway recursion if printing ever nests deeply.
         System.Runtime.CompilerServices.RuntimeHelpers.EnsureSufficientExecutionStack();
         builder.Append("Email = ");
-        builder.Append((object)Email);
+        builder.Append(Email);
         builder.Append(", FirstName = ");
-        builder.Append((object)FirstName);
+        builder.Append(FirstName);
         builder.Append(", LastName = ");
-        builder.Append((object)LastName);
+        builder.Append(LastName);
         builder.Append(", Language = ");
-        builder.Append((object)Language);
+        builder.Append(Language);
         return true;
     }
 
