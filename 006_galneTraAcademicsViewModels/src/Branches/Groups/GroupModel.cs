@@ -57,9 +57,9 @@ public record GroupModel : GroupCreateForm, IHaveFullName, IHaveName
         }
 
         builder.Append("FullName = ");
-        builder.Append((object?)FullName);
+        builder.Append(FullName);
         builder.Append(", LevelName = ");
-        builder.Append((object?)LevelName);
+        builder.Append(LevelName);
         builder.Append(", StudentsCount = ");
         builder.Append(StudentsCount.ToString());
         builder.Append(", DisciplinesCount = ");
@@ -69,7 +69,7 @@ public record GroupModel : GroupCreateForm, IHaveFullName, IHaveName
         builder.Append(", Track = ");
         builder.Append((object?)Track);
         builder.Append(", Schedules = ");
-        builder.Append((object?)Schedules);
+        builder.Append(Schedules);
         return true;
     }
 }

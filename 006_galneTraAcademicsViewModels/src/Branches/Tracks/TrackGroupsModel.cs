@@ -43,11 +43,11 @@ public record TrackGroupsModel : Model
         }
 
         builder.Append("Name = ");
-        builder.Append((object?)Name);
+        builder.Append(Name);
         builder.Append(", EducationSystem = ");
         builder.Append((object?)EducationSystem);
         builder.Append(", Groups = ");
-        builder.Append((object?)Groups);
+        builder.Append(Groups);
         return true;
     }
 }

@@ -67,9 +67,9 @@ public record TrackModel : TrackCreateForm
         builder.Append(", EducationSystem = ");
         builder.Append((object?)EducationSystem);
         builder.Append(", Groups = ");
-        builder.Append((object?)Groups);
+        builder.Append(Groups);
         builder.Append(", Rules = ");
-        builder.Append((object?)Rules);
+        builder.Append(Rules);
         return true;
     }
 }

@@ -52,13 +52,13 @@ public record TrackSchedules : Model
         builder.Append("TrackId = ");
         builder.Append(TrackId.ToString());
         builder.Append(", Name = ");
-        builder.Append((object?)Name);
+        builder.Append(Name);
         builder.Append(", Cycle = ");
-        builder.Append((object?)Cycle);
+        builder.Append(Cycle);
         builder.Append(", ScheduleSystem = ");
         builder.Append(ScheduleSystem.ToString());
         builder.Append(", GroupModels = ");
-        builder.Append((object?)GroupModels);
+        builder.Append(GroupModels);
         return true;
     }
 }

@@ -45,9 +45,9 @@ public record DisciplineModel
         }
 
         builder.Append("Category = ");
-        builder.Append((object?)Category);
+        builder.Append(Category);
         builder.Append(", Courses = ");
-        builder.Append((object?)Courses);
+        builder.Append(Courses);
         return true;
     }
 

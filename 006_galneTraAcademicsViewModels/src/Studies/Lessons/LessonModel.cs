@@ -44,9 +44,9 @@ public record LessonModel
         }
 
         builder.Append("Color = ");
-        builder.Append((object?)Color);
+        builder.Append(Color);
         builder.Append(", Chapters = ");
-        builder.Append((object?)Chapters);
+        builder.Append(Chapters);
         return true;
     }
 

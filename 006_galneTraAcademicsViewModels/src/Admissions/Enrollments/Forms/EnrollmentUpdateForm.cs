@@ -36,11 +36,11 @@ public record EnrollmentUpdateForm : Model
         builder.Append("PlanId = ");
         builder.Append(PlanId.ToString());
         builder.Append(", GroupDescription = ");
-        builder.Append((object?)GroupDescription);
+        builder.Append(GroupDescription);
         builder.Append(", Status = ");
         builder.Append(Status.ToString());
         builder.Append(", Description = ");
-        builder.Append((object?)Description);
+        builder.Append(Description);
         return true;
     }
 

@@ -56,7 +56,7 @@ public record TrackCreateForm : TrackUpdateForm
         builder.Append(", EducationSystem = ");
         builder.Append((object?)EducationSystem);
         builder.Append(", Groups = ");
-        builder.Append((object?)Groups);
+        builder.Append(Groups);
         return true;
     }
 

@@ -42,7 +42,7 @@ public record TrackUpdateForm : Model
         }
 
         builder.Append("Name = ");
-        builder.Append((object?)Name);
+        builder.Append(Name);
         builder.Append(", EducationSystem = ");
         builder.Append((object?)EducationSystem);
         return true;

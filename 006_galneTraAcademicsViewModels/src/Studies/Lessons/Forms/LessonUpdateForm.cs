@@ -68,9 +68,9 @@ public record LessonUpdateForm
         }
 
         builder.Append("Name = ");
-        builder.Append((object?)Name);
+        builder.Append(Name);
         builder.Append(", Description = ");
-        builder.Append((object?)Description);
+        builder.Append(Description);
         builder.Append(", IsDone = ");
         builder.Append(IsDone);
         builder.Append(", StartOn = ");
