@@ -39,8 +39,7 @@ public record QueryFilter<T> : QueryFilter, IQueryFilter<T>
 
     public override string ToString()
     {
-        StringBuilder stringBuilder;
-        stringBuilder = new StringBuilder();
+        StringBuilder stringBuilder = new StringBuilder();
         stringBuilder.Append("QueryFilter");
         stringBuilder.Append(" { ");
         if (PrintMembers(stringBuilder))

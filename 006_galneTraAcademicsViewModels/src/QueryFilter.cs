@@ -234,8 +234,7 @@ public record QueryFilter : SearchFilter
 
   public override string ToString()
   {
-      StringBuilder stringBuilder;
-      stringBuilder = new StringBuilder();
+      StringBuilder stringBuilder = new StringBuilder();
       stringBuilder.Append("QueryFilter");
       stringBuilder.Append(" { ");
       if (PrintMembers(stringBuilder))

@@ -24,8 +24,7 @@ public record DisciplineModel
 
     public override string ToString()
     {
-        StringBuilder stringBuilder;
-        stringBuilder = new StringBuilder();
+        StringBuilder stringBuilder = new StringBuilder();
         stringBuilder.Append("DisciplineModel");
         stringBuilder.Append(" { ");
         if (PrintMembers(stringBuilder))

@@ -13,8 +13,7 @@ public record ChapterModel
 {
     public override string ToString()
     {
-        StringBuilder stringBuilder;
-        stringBuilder = new StringBuilder();
+        StringBuilder stringBuilder = new StringBuilder();
         stringBuilder.Append("ChapterModel");
         stringBuilder.Append(" { ");
         if (PrintMembers(stringBuilder))

@@ -23,8 +23,7 @@ public record LessonModel
 
     public override string ToString()
     {
-        StringBuilder stringBuilder;
-        stringBuilder = new StringBuilder();
+        StringBuilder stringBuilder = new StringBuilder();
         stringBuilder.Append("LessonModel");
         stringBuilder.Append(" { ");
         if (PrintMembers(stringBuilder))

@@ -23,8 +23,7 @@ public record LessonCreateForm : LessonUpdateForm, IEquatable<LessonCreateForm>
 
     public override string ToString()
     {
-        StringBuilder stringBuilder;
-        stringBuilder = new StringBuilder();
+        StringBuilder stringBuilder = new StringBuilder();
         stringBuilder.Append("LessonCreateForm");
         stringBuilder.Append(" { ");
         if (PrintMembers(stringBuilder))
