@@ -23,7 +23,7 @@ public record PermissionCreateForm : PermissionUpdateForm
 		// check runs after NotEmpty, so a missing description is reported by the first rule.
 		this.For(e => e.Description)
 			.NotEmpty()
-            .Must(e => e.Length <= 255);
+            .Must(e => e.Length <= ValidationConstant.MaxSummaryTextLength);
     }
 
 	/// <summary>
