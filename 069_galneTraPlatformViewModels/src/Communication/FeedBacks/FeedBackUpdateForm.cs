@@ -4,7 +4,7 @@ using galneTra.Platform.Standard.Models;
 
 using Swashbuckle.AspNetCore.Annotations;
 
-using _ValidationMessageResources_ = galneTra.Platform.ViewModels.Resources.ValidationMessages;
+using ValidationMessageResources = galneTra.Platform.ViewModels.Resources.ValidationMessages;
 
 namespace galneTra.Platform.ViewModels.Communication.FeedBacks;
 

@@ -2,7 +2,7 @@ using galneTra.Platform.ViewModels.Communication.Shared;
 
 using Swashbuckle.AspNetCore.Annotations;
 
-using _ValidationMessageResources_ = galneTra.Platform.ViewModels.Resources.ValidationMessages;
+using ValidationMessageResources = galneTra.Platform.ViewModels.Resources.ValidationMessages;
 
 namespace galneTra.Platform.ViewModels.Communication.ServiceProviders;
 
@@ -18,7 +18,7 @@ public record EmailServiceProviderCreateFrom : EmailServiceProviderUpdateFrom
     /// <remarks>
     /// This property is <b><u>required</u></b>.
     /// </remarks>
-    [CustomValidation(NotNull = true, CanBeEmpty = false, CanBeWhiteSpace = false, RegularExpression = ValidationConstant.NumericRegexPattern, MaxLength = 19, ErrorMessageResourceType = typeof(_ValidationMessageResources_), ErrorMessageResourceName = nameof(_ValidationMessageResources_.Length))]
+    [CustomValidation(NotNull = true, CanBeEmpty = false, CanBeWhiteSpace = false, RegularExpression = ValidationConstant.NumericRegexPattern, MaxLength = 19, ErrorMessageResourceType = typeof(ValidationMessageResources), ErrorMessageResourceName = nameof(ValidationMessageResources.Length))]
     [SwaggerSchema("The unique identifier for the organization", Title = nameof(OrganizationId))]
     public long OrganizationId { get; set; }
 
@@ -56,7 +56,7 @@ public record EmailServiceProviderCreateFrom : EmailServiceProviderUpdateFrom
     /// </li>
     /// </ul>
     /// </remarks>
-    [CustomValidation(NotNull = true, CanBeEmpty = false, CanBeWhiteSpace = false, RegularExpression = ValidationConstant.DefaultRegexPattern, MaxLength = 50, ErrorMessageResourceType = typeof(_ValidationMessageResources_), ErrorMessageResourceName = nameof(_ValidationMessageResources_.Length))]
+    [CustomValidation(NotNull = true, CanBeEmpty = false, CanBeWhiteSpace = false, RegularExpression = ValidationConstant.DefaultRegexPattern, MaxLength = 50, ErrorMessageResourceType = typeof(ValidationMessageResources), ErrorMessageResourceName = nameof(ValidationMessageResources.Length))]
     [SwaggerSchema("The email provider", Title = nameof(EmailProvider))]
     public KnownEmailProvider EmailProvider { get; set; }
 }

@@ -4,7 +4,7 @@ using Swashbuckle.AspNetCore.Annotations;
 
 using System.ComponentModel.DataAnnotations.Schema;
 
-using _ValidationMessageResources_ = galneTra.Platform.ViewModels.Resources.ValidationMessages;
+using ValidationMessageResources = galneTra.Platform.ViewModels.Resources.ValidationMessages;
 
 namespace galneTra.Platform.ViewModels.Communication.ServiceProviders;
 
@@ -20,7 +20,7 @@ public record EmailServiceProviderUpdateFrom : Model
     /// <remarks>
     /// This property is <b><u>required</u></b>.
     /// </remarks>
-    [CustomValidation(NotNull = false, CanBeEmpty = false, CanBeWhiteSpace = false, MaxLength = 30, RegularExpression = ValidationConstant.DefaultRegexPattern, ErrorMessageResourceType = typeof(_ValidationMessageResources_), ErrorMessageResourceName = nameof(_ValidationMessageResources_.Length))]
+    [CustomValidation(NotNull = false, CanBeEmpty = false, CanBeWhiteSpace = false, MaxLength = 30, RegularExpression = ValidationConstant.DefaultRegexPattern, ErrorMessageResourceType = typeof(ValidationMessageResources), ErrorMessageResourceName = nameof(ValidationMessageResources.Length))]
     [SwaggerSchema("The new email service provider's name", Title = nameof(Name))]
     public string? Name { get; set; }
 
@@ -33,7 +33,7 @@ public record EmailServiceProviderUpdateFrom : Model
     /// <summary>
     /// Gets or sets the rating of the email service provider.
     /// </summary>
-    [CustomValidation(NotNull = true, CanBeEmpty = false, CanBeWhiteSpace = false, RegularExpression = ValidationConstant.NumericRegexPattern, ErrorMessageResourceType = typeof(_ValidationMessageResources_), ErrorMessageResourceName = nameof(_ValidationMessageResources_.Length))]
+    [CustomValidation(NotNull = true, CanBeEmpty = false, CanBeWhiteSpace = false, RegularExpression = ValidationConstant.NumericRegexPattern, ErrorMessageResourceType = typeof(ValidationMessageResources), ErrorMessageResourceName = nameof(ValidationMessageResources.Length))]
     [SwaggerSchema("The email service provider's rating", Title = nameof(Rating))]
     public int Rating { get; set; }
 
@@ -43,7 +43,7 @@ public record EmailServiceProviderUpdateFrom : Model
     /// <remarks>
     /// This property is <b><u>required</u></b>.
     /// </remarks>
-    [CustomValidation(NotNull = false, CanBeEmpty = false, CanBeWhiteSpace = false, RegularExpression = ValidationConstant.AlphabetRegexPattern, MaxLength = 50, ErrorMessageResourceType = typeof(_ValidationMessageResources_), ErrorMessageResourceName = nameof(_ValidationMessageResources_.Length))]
+    [CustomValidation(NotNull = false, CanBeEmpty = false, CanBeWhiteSpace = false, RegularExpression = ValidationConstant.AlphabetRegexPattern, MaxLength = 50, ErrorMessageResourceType = typeof(ValidationMessageResources), ErrorMessageResourceName = nameof(ValidationMessageResources.Length))]
     [SwaggerSchema("The server name", Title = nameof(Server))]
     public string? Server { get; set; }
 
@@ -53,7 +53,7 @@ public record EmailServiceProviderUpdateFrom : Model
     /// <remarks>
     /// A valid port number range from <c>0-65535</c>.
     /// </remarks>
-    [CustomValidation(NotNull = false, CanBeEmpty = false, CanBeWhiteSpace = false, RegularExpression = ValidationConstant.AlphaNumericRegexPattern, MaxLength = 5, ErrorMessageResourceType = typeof(_ValidationMessageResources_), ErrorMessageResourceName = nameof(_ValidationMessageResources_.Length))]
+    [CustomValidation(NotNull = false, CanBeEmpty = false, CanBeWhiteSpace = false, RegularExpression = ValidationConstant.AlphaNumericRegexPattern, MaxLength = 5, ErrorMessageResourceType = typeof(ValidationMessageResources), ErrorMessageResourceName = nameof(ValidationMessageResources.Length))]
     [SwaggerSchema("The port number of the host SMTP", Title = nameof(Port))]
     public int Port { get; set; }
 
@@ -69,7 +69,7 @@ public record EmailServiceProviderUpdateFrom : Model
     /// <remarks>
     /// This property is <b><u>required</u></b>.
     /// </remarks>
-    [CustomValidation(NotNull = false, CanBeEmpty = false, CanBeWhiteSpace = false, RegularExpression = ValidationConstant.DefaultRegexPattern, MaxLength = 50, ErrorMessageResourceType = typeof(_ValidationMessageResources_), ErrorMessageResourceName = nameof(_ValidationMessageResources_.Length))]
+    [CustomValidation(NotNull = false, CanBeEmpty = false, CanBeWhiteSpace = false, RegularExpression = ValidationConstant.DefaultRegexPattern, MaxLength = 50, ErrorMessageResourceType = typeof(ValidationMessageResources), ErrorMessageResourceName = nameof(ValidationMessageResources.Length))]
     [SwaggerSchema("The email login", Title = nameof(Login))]
     public string? Login { get; set; }
 
@@ -79,7 +79,7 @@ public record EmailServiceProviderUpdateFrom : Model
     /// <remarks>
     /// This property is <b><u>required</u></b>.
     /// </remarks>
-    [CustomValidation(NotNull = false, CanBeEmpty = false, CanBeWhiteSpace = false, RegularExpression = ValidationConstant.DefaultRegexPattern, MaxLength = ValidationConstant.MaxBCryptLength, ErrorMessageResourceType = typeof(_ValidationMessageResources_), ErrorMessageResourceName = nameof(_ValidationMessageResources_.Length))]
+    [CustomValidation(NotNull = false, CanBeEmpty = false, CanBeWhiteSpace = false, RegularExpression = ValidationConstant.DefaultRegexPattern, MaxLength = ValidationConstant.MaxBCryptLength, ErrorMessageResourceType = typeof(ValidationMessageResources), ErrorMessageResourceName = nameof(ValidationMessageResources.Length))]
     [SwaggerSchema("The email password", Title = nameof(Password))]
     public string? Password { get; set; }
 
@@ -87,7 +87,7 @@ public record EmailServiceProviderUpdateFrom : Model
     /// Gets or sets a description associated with the email service.
     /// </summary>
     [NotMapped]
-    [CustomValidation(NotNull = false, CanBeEmpty = false, CanBeWhiteSpace = false, RegularExpression = ValidationConstant.DefaultRegexPattern, MaxLength = ValidationConstant.MaxSummaryTextLength, ErrorMessageResourceType = typeof(_ValidationMessageResources_), ErrorMessageResourceName = nameof(_ValidationMessageResources_.Length))]
+    [CustomValidation(NotNull = false, CanBeEmpty = false, CanBeWhiteSpace = false, RegularExpression = ValidationConstant.DefaultRegexPattern, MaxLength = ValidationConstant.MaxSummaryTextLength, ErrorMessageResourceType = typeof(ValidationMessageResources), ErrorMessageResourceName = nameof(ValidationMessageResources.Length))]
     [SwaggerSchema("A description associated with the email", Title = nameof(Description))]
     public string? Description { get; set; }
 }
