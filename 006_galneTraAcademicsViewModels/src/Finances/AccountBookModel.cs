@@ -133,13 +133,13 @@ public record AccountBookModel : AccountBookCreateForm
 	/// </summary>
 	public override int GetHashCode()
 	{
-		int i0 = EqualityComparer<bool?>.Default.GetHashCode(acceptsPayments!);
-		int i1 = EqualityComparer<bool?>.Default.GetHashCode(acceptsInvoices!);
-		int i2 = EqualityComparer<bool?>.Default.GetHashCode(allowsTransfersIn!);
-		int i3 = EqualityComparer<bool?>.Default.GetHashCode(allowsTransfersOut!);
-		int i4 = EqualityComparer<DateTime?>.Default.GetHashCode(disabledOn!);
-		int i5 = EqualityComparer<bool?>.Default.GetHashCode(isMine!);
-		return ((((((base.GetHashCode() * -1521134295 + i0) * -1521134295 + i1) * -1521134295 + i2) * -1521134295 + i3) * -1521134295 + i4) * -1521134295 + i5);
+		int acceptsPaymentsHash = EqualityComparer<bool?>.Default.GetHashCode(acceptsPayments!);
+		int acceptsInvoicesHash = EqualityComparer<bool?>.Default.GetHashCode(acceptsInvoices!);
+		int allowsTransfersInHash = EqualityComparer<bool?>.Default.GetHashCode(allowsTransfersIn!);
+		int allowsTransfersOutHash = EqualityComparer<bool?>.Default.GetHashCode(allowsTransfersOut!);
+		int disabledOnHash = EqualityComparer<DateTime?>.Default.GetHashCode(disabledOn!);
+		int isMineHash = EqualityComparer<bool?>.Default.GetHashCode(isMine!);
+		return ((((((base.GetHashCode() * -1521134295 + acceptsPaymentsHash) * -1521134295 + acceptsInvoicesHash) * -1521134295 + allowsTransfersInHash) * -1521134295 + allowsTransfersOutHash) * -1521134295 + disabledOnHash) * -1521134295 + isMineHash);
 	}
 
 	public virtual bool Equals(AccountBookModel? other)

@@ -74,9 +74,9 @@ public record SalaryUpdateForm : Model, IHaveDescription
 	/// </summary>
 	public override int GetHashCode()
 	{
-		int i0 = EqualityComparer<string?>.Default.GetHashCode(name!);
-		int i1 = EqualityComparer<string?>.Default.GetHashCode(description!);
-		return ((base.GetHashCode() * -1521134295 + i0) * -1521134295 + i1);
+		int nameHash = EqualityComparer<string?>.Default.GetHashCode(name!);
+		int descriptionHash = EqualityComparer<string?>.Default.GetHashCode(description!);
+		return ((base.GetHashCode() * -1521134295 + nameHash) * -1521134295 + descriptionHash);
 	}
 
 	public virtual bool Equals(SalaryUpdateForm? other)

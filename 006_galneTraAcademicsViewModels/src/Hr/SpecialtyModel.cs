@@ -151,14 +151,14 @@ public record SpecialtyModel : Model
 	/// </summary>
 	public override int GetHashCode()
 	{
-		int i0 = disciplineId!.GetHashCode();
-		int i1 = EqualityComparer<string?>.Default.GetHashCode(fullName!);
-		int i2 = EqualityComparer<int>.Default.GetHashCode(weight!);
-		int i3 = EqualityComparer<string?>.Default.GetHashCode(color!);
-		int i4 = EqualityComparer<string?>.Default.GetHashCode(description!);
-		int i5 = EqualityComparer<string?>.Default.GetHashCode(module!);
-		int i6 = EqualityComparer<bool>.Default.GetHashCode(isSpecialty!);
-		return ((((((base.GetHashCode() * -1521134295 + i0) * -1521134295 + i1) * -1521134295 + i2) * -1521134295 + i3) * -1521134295 + i4) * -1521134295 + i5) * -1521134295 + i6;
+		int disciplineIdHash = disciplineId!.GetHashCode();
+		int fullNameHash = EqualityComparer<string?>.Default.GetHashCode(fullName!);
+		int weightHash = EqualityComparer<int>.Default.GetHashCode(weight!);
+		int colorHash = EqualityComparer<string?>.Default.GetHashCode(color!);
+		int descriptionHash = EqualityComparer<string?>.Default.GetHashCode(description!);
+		int moduleHash = EqualityComparer<string?>.Default.GetHashCode(module!);
+		int isSpecialtyHash = EqualityComparer<bool>.Default.GetHashCode(isSpecialty!);
+		return ((((((base.GetHashCode() * -1521134295 + disciplineIdHash) * -1521134295 + fullNameHash) * -1521134295 + weightHash) * -1521134295 + colorHash) * -1521134295 + descriptionHash) * -1521134295 + moduleHash) * -1521134295 + isSpecialtyHash;
 	}
 
 	public virtual bool Equals(SpecialtyModel? other)

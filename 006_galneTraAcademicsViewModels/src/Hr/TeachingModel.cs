@@ -158,14 +158,14 @@ public record TeachingModel : Model, IHaveDescription, IAsyncDisposable
 	/// </summary>
 	public override int GetHashCode()
 	{
-		int i0 = disciplineId!.GetHashCode();
-		int i1 = EqualityComparer<string?>.Default.GetHashCode(name!);
-		int i2 = EqualityComparer<string?>.Default.GetHashCode(color!);
-		int i3 = EqualityComparer<string?>.Default.GetHashCode(hours!);
-		int i4 = EqualityComparer<MoneyModel?>.Default.GetHashCode(amount!);
-		int i5 = EqualityComparer<string?>.Default.GetHashCode(percentage!);
-		int i6 = EqualityComparer<string?>.Default.GetHashCode(description!);
-		return ((((((base.GetHashCode() * -1521134295 + i0) * -1521134295 + i1) * -1521134295 + i2) * -1521134295 + i3) * -1521134295 + i4) * -1521134295 + i5) * -1521134295 + i6;
+		int disciplineIdHash = disciplineId!.GetHashCode();
+		int nameHash = EqualityComparer<string?>.Default.GetHashCode(name!);
+		int colorHash = EqualityComparer<string?>.Default.GetHashCode(color!);
+		int hoursHash = EqualityComparer<string?>.Default.GetHashCode(hours!);
+		int amountHash = EqualityComparer<MoneyModel?>.Default.GetHashCode(amount!);
+		int percentageHash = EqualityComparer<string?>.Default.GetHashCode(percentage!);
+		int descriptionHash = EqualityComparer<string?>.Default.GetHashCode(description!);
+		return ((((((base.GetHashCode() * -1521134295 + disciplineIdHash) * -1521134295 + nameHash) * -1521134295 + colorHash) * -1521134295 + hoursHash) * -1521134295 + amountHash) * -1521134295 + percentageHash) * -1521134295 + descriptionHash;
 	}
 
 	public virtual bool Equals(TeachingModel? other)
