@@ -24,8 +24,7 @@ public record DisciplineModel
 
     public override string ToString()
     {
-        StringBuilder stringBuilder;
-        stringBuilder = new StringBuilder();
+        StringBuilder stringBuilder = new StringBuilder();
         stringBuilder.Append("DisciplineModel");
         stringBuilder.Append(" { ");
         if (PrintMembers(stringBuilder))
@@ -45,9 +44,9 @@ public record DisciplineModel
         }
 
         builder.Append("Category = ");
-        builder.Append((object?)Category);
+        builder.Append(Category);
         builder.Append(", Courses = ");
-        builder.Append((object?)Courses);
+        builder.Append(Courses);
         return true;
     }
 

@@ -23,8 +23,7 @@ public record LessonModel
 
     public override string ToString()
     {
-        StringBuilder stringBuilder;
-        stringBuilder = new StringBuilder();
+        StringBuilder stringBuilder = new StringBuilder();
         stringBuilder.Append("LessonModel");
         stringBuilder.Append(" { ");
         if (PrintMembers(stringBuilder))
@@ -44,9 +43,9 @@ public record LessonModel
         }
 
         builder.Append("Color = ");
-        builder.Append((object?)Color);
+        builder.Append(Color);
         builder.Append(", Chapters = ");
-        builder.Append((object?)Chapters);
+        builder.Append(Chapters);
         return true;
     }
 
