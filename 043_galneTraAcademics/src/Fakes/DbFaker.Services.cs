@@ -1,6 +1,6 @@
 /*
  * The services and fields of DbFaker, taken from DbFaker.cs (an older version of the generator, left out
- * of the build): the current members are in DbFaker.2 (Create), DbFaker.3 (DeleteData) and DbFaker.4.
+ * of the build): the current members are in DbFaker.Create, DbFaker.DeleteData and DbFaker.RandomActivities.
  */
 using AutoMapper;
 using galneTra.Academics.Finance.Fakes;
