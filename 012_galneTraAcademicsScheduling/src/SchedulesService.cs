@@ -543,7 +543,7 @@ namespace galneTra.Academics.Scheduling
 		/// <param name="token">A cancellation token to monitor for requests to abort the operation.</param>
 		/// <returns>An asynchronous stream of schedule events.</returns>
 		public IAsyncEnumerable<ScheduleEvent> ByDaily(long ownerId, DateTimeOffset scheduleDate, EntityKind scheduleOwner, CancellationToken token) =>
-			// One day's events per owner kind are built by DailySchedules (SchedulesService.6).
+			// One day's events per owner kind are built by DailySchedules (SchedulesService.DailySchedules.cs).
 			DailySchedules(ownerId, scheduleOwner, scheduleDate, token);
 
 		/// <summary>
