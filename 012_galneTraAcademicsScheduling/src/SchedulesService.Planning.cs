@@ -107,101 +107,101 @@ public partial class SchedulesService
             .Where(e => e.Building!.SchoolId == group.Track!.SchoolId)
             .ToArrayAsync(token);
 
-        var oClasses = new HashSet<Class>();
+        var plannedClasses = new HashSet<Class>();
         // Selected classes are loaded one by one; FirstAsync fails if a key does not exist.
         foreach (var (classKey, _, _, _) in form.Classes)
         {
             var @class = await _repository.Of<Class>(true)
                 .FirstAsync(classKey, token);
             
-            oClasses.Add(@class);
+            plannedClasses.Add(@class);
         }
 
         // With no classes selected, every class of the group is planned.
-        if(oClasses.IsEmpty())
+        if(plannedClasses.IsEmpty())
         {
             var classes = await _repository.Of<Class>(true)
                 .Where(e => e.GroupId == group.Id)
                 .ToListAsync(token);
             
-            oClasses = [.. classes];
+            plannedClasses = [.. classes];
         }
 
-        foreach (var c in oClasses)
+        foreach (var plannedClass in plannedClasses)
         {
             // Each class contributes one discipline and activity pair, with its own session
             // length, daily and weekly hour limits, time preference and priority.
             scheduler.AddDiscipline([(
-                    c.DisciplineId,
-                    c.ActivityId, 
+                    plannedClass.DisciplineId,
+                    plannedClass.ActivityId, 
                     option =>
                     {
                         // An empty session length (the desktop sends 0 for an empty field, the demo data none) takes
                         // the planner's default: a zero-length session never filled the day and the preview never ended.
-                        option.MaxSessionDuration = c.SessionDuration > TimeSpan.Zero ? c.SessionDuration : null;
-                        option.MaxNumberOfHourPerDay = c.MaxDaily;
-                        option.MaxNumberOfHourPerWeek = c.TotalTime;
-                        option.TimePreference = c.TimePreference;
-                        option.Priority = c.Priority;
+                        option.MaxSessionDuration = plannedClass.SessionDuration > TimeSpan.Zero ? plannedClass.SessionDuration : null;
+                        option.MaxNumberOfHourPerDay = plannedClass.MaxDaily;
+                        option.MaxNumberOfHourPerWeek = plannedClass.TotalTime;
+                        option.TimePreference = plannedClass.TimePreference;
+                        option.Priority = plannedClass.Priority;
                     })]);
         }
 
-        var oRooms = new HashSet<Room>();
+        var plannedRooms = new HashSet<Room>();
         foreach (var (roomKey, _, _, _) in form.Rooms)
         {
             var room = await _repository.Of<Room>(true)
                 .Include(e => e.Activities)
                 .FirstAsync(roomKey, token);
             
-            oRooms.Add(room);
+            plannedRooms.Add(room);
         }
 
         // With no rooms selected, at most 100 rooms of the school's buildings are offered to the
         // planner.
-        if(oRooms.IsEmpty())
+        if(plannedRooms.IsEmpty())
         {
-            var rms = await _repository.Of<Room>(true)
+            var schoolRooms = await _repository.Of<Room>(true)
                 .Include(e => e.Activities)
                 .Where(e => e.Building!.SchoolId == group.Track!.SchoolId)
                 .Take(100).ToListAsync(token);
 
-            oRooms = [.. rms];
+            plannedRooms = [.. schoolRooms];
         }
 
-        foreach (var room in oRooms)
+        foreach (var room in plannedRooms)
         {
-            var roomActivtyIds = room.Activities.Select(e => e.Id).ToArray();
+            var roomActivityIds = room.Activities.Select(e => e.Id).ToArray();
             // A room with no listed activities is treated as able to host every activity of the
             // school.
             scheduler.AddRoom([(
-                    room.Id, roomActivtyIds.IsEmpty() 
+                    room.Id, roomActivityIds.IsEmpty() 
                     ? [.. activities.Select(e => e.Id)] 
-                    : roomActivtyIds, null)]);
+                    : roomActivityIds, null)]);
         }
 
-        var oTeachers = new HashSet<Platform.Models.Hr.Staff>();
+        var plannedTeachers = new HashSet<Platform.Models.Hr.Staff>();
         foreach (var (teacherKey, _, _, _) in form.Teachers)
         {
             var teacher = await _repository.Of<Platform.Models.Hr.Staff>(true)
                 .FirstAsync(teacherKey, token);
             
-            oTeachers.Add(teacher);
+            plannedTeachers.Add(teacher);
         }
 
         // With no teachers selected, at most 100 staff of the school's organisation are offered.
-        if(oTeachers.IsEmpty())
+        if(plannedTeachers.IsEmpty())
         {
-            var ts = await _repository
+            var organizationStaff = await _repository
                 .Of<Platform.Models.Hr.Staff>(true)
                 .Where(e => e.OrganizationId == group
                     .Track!.School!.OrganizationId)
                 .Take(100)
                 .ToListAsync(token);
 
-            oTeachers = [.. ts];
+            plannedTeachers = [.. organizationStaff];
         }
 
-        foreach (var teacher in oTeachers)
+        foreach (var teacher in plannedTeachers)
         {
             // One query per teacher finds the disciplines they are a specialist for.
             var teacherDisciplineIds = await _repository
