@@ -54,16 +54,16 @@ public partial class ScheduleController
 
         var idList = ids.Select(e => e.Value).ToList();
 
-        var e = await _repository.Of<Staff>(true).Where(e => idList.Contains(e.Id) && e.OrganizationId == organizationId).ToListAsync(token);
-        foreach (var staff in e)
+        var staffs = await _repository.Of<Staff>(true).Where(e => idList.Contains(e.Id) && e.OrganizationId == organizationId).ToListAsync(token);
+        foreach (var staff in staffs)
         {
-            var x = schedule.Graders.First(e => e.Id == staff.Id);
-            repository.Db().Entry(x).State = EntityState.Unchanged;
+            var grader = schedule.Graders.First(e => e.Id == staff.Id);
+            repository.Db().Entry(grader).State = EntityState.Unchanged;
             schedule.Graders.Remove(staff);
         }
 
-        foreach (var e1 in schedule.Supervisors)
-            repository.Db().Entry(e1).State = EntityState.Unchanged;
+        foreach (var supervisor in schedule.Supervisors)
+            repository.Db().Entry(supervisor).State = EntityState.Unchanged;
 
         repository.Db().Entry(schedule).Collection(e => e.Graders).IsModified = true;
 

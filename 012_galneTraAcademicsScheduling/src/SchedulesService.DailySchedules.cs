@@ -64,14 +64,14 @@ namespace galneTra.Academics.Scheduling
             {
                 // Projecting the organisation id in the same query avoids loading Track and School
                 // separately; FirstAsync throws if no group has this id.
-                var g = await _repository.Of<Group>()
+                var groupEntry = await _repository.Of<Group>()
                     .Where(e => e.Id == ownerId)
                     .Select(e => new { e, e.Track.School.OrganizationId })
                     .FirstAsync(token);
 
                 // Only group events pass through ResolvePermissions, keyed by the organisation of
                 // the group's school; staff and student events are yielded as returned.
-                await foreach (var e in ResolvePermissions(Events(g.e, scheduleDate, token), g.OrganizationId, token))
+                await foreach (var e in ResolvePermissions(Events(groupEntry.e, scheduleDate, token), groupEntry.OrganizationId, token))
                 {
                     yield return e;
                 }
