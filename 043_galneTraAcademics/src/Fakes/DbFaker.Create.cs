@@ -349,7 +349,7 @@ public partial class DbFaker : Fake, IDbFaker
                 // This query reads back the enrollments just saved for the track that have a plan.
                 // It projects each one's student account book and the plan's campaign window,
                 // which are used both for the subscriptions and for billing below.
-                var y = await _repository.Of<Enrollment>()
+                var plannedEnrollments = await _repository.Of<Enrollment>()
                 .Where(e => e.Group.TrackId == track.Id && e.PlanId != null)
                 .Select(e => new
                 {
@@ -358,7 +358,7 @@ public partial class DbFaker : Fake, IDbFaker
                     e.Plan.PaymentPlan.Campaign.EndsOn
                 }).ToListAsync(token);
 
-                foreach (var item in y)
+                foreach (var item in plannedEnrollments)
                 {
                     await _accountBooks.Subscribe(item.AccountBookId!, item.PaymentPlanId, item.StartOn, item.EndsOn, token)
                     .Throw();
@@ -369,7 +369,7 @@ public partial class DbFaker : Fake, IDbFaker
                 var invoices = new List<Invoice>();
                 var payments = new List<Payment>();
 
-                foreach (var enroll in y)
+                foreach (var enroll in plannedEnrollments)
                 {
                     // Only parent invoices of the plan that are already past due get a per-student
                     // copy and a payment. Invoices due later stay unbilled for the student.
@@ -455,11 +455,11 @@ public partial class DbFaker : Fake, IDbFaker
                 {
                     // Only enrollments in academic years that have not ended yet get attendance
                     // and marks.
-                    var enrollments_ = await _repository.Of<Enrollment>().Where(e =>
+                    var ongoingEnrollments = await _repository.Of<Enrollment>().Where(e =>
                         e.GroupId == group.Id && e.Campaign.EndsOn > utcNow)
                         .ToListAsync(token);
 
-                    foreach (var student in enrollments_.Select(e => e.Student).ToList())
+                    foreach (var student in ongoingEnrollments.Select(e => e.Student).ToList())
                     {
                         // Int(0, 1) > 0 acts as a coin flip for presence. Only present students
                         // get a tardiness, of 1 to 30 minutes.

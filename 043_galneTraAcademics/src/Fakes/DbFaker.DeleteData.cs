@@ -22,11 +22,11 @@ public partial class DbFaker : galneTra.Platform.Models.Shared.Definition.Fake, 
     {
         try
         {
-            var ra = _repository.WithLazyLoading(true);
+            var lazyRepository = _repository.WithLazyLoading(true);
 
             // IgnoreQueryFilters lets a school hidden by global query filters still be found and
             // wiped.
-            School? school = await ra
+            School? school = await lazyRepository
                 .IgnoreQueryFilters()
                 .Where(e => (keepOrganization ? e.OrganizationId : e.Id) == id)
                 .FirstOrDefaultAsync(token);
@@ -61,7 +61,7 @@ public partial class DbFaker : galneTra.Platform.Models.Shared.Definition.Fake, 
 
             // School-Disciples structure
             // Collect discipline IDs from school's courses
-            var courses = ra.Of<Course>(true);
+            var courses = lazyRepository.Of<Course>(true);
             // Discipline ids must be read while the courses still exist, because deleting the
             // courses removes the only link back to them.
             var schoolDisciplineIds = await courses
