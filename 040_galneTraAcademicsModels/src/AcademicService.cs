@@ -51,11 +51,9 @@ public class AcademicService(Factory factory) : BaseAPI<Account, AcademicService
         // No id set in the filter, so the result is null and no query runs.
         if (kind is null || id is null) return default;
 
-        var k = kind!;
-
         // Each kind's definition must supply GetOrganizationById; the null-forgiving operator
         // means a kind without one throws here.
-        return await Definition(k).GetOrganizationById!.Invoke(id, _repository.Db(), token);
+        return await Definition(kind!).GetOrganizationById!.Invoke(id, _repository.Db(), token);
     }
 
     /// <summary>
@@ -88,12 +86,10 @@ public class AcademicService(Factory factory) : BaseAPI<Account, AcademicService
             .FirstOrDefaultAsync(token);
 
         // Account is loaded with the staff row so callers can read it without another query.
-        var staffM = await _repository.Of<Staff>()
+        return await _repository.Of<Staff>()
             .Include(e => e.Account)
             .Where(e => e.AccountId == accountId && e.OrganizationId == organizationId)
             .FirstOrDefaultAsync(token);
-
-        return staffM;
     }
 
     /// <summary>
