@@ -35,8 +35,8 @@ public class ClassController(Factory factory) : ApiController<Class, ClassModel,
         var entry = await _repository.FirstAsync(e => e.DisciplineId == disciplineId && e.ActivityId == activityId, token);
         // The entity is mapped to ClassModel so the response carries the view model rather than
         // the stored entity.
-        var mdl = Map<ClassModel>(entry!);
+        var model = Map<ClassModel>(entry!);
 
-        return OkAt(mdl);
+        return OkAt(model);
     }
 }

@@ -84,9 +84,9 @@ public class PaycheckController : ApiController<Paycheck, PaycheckModel, Paychec
                     })){
                    }
                     // The resolved entities are attached only after the paycheck has been added.
-                    foreach (var dr in salaries)
+                    foreach (var salary in salaries)
                     {
-                        entry.Salaries.Add(dr);
+                        entry.Salaries.Add(salary);
                     }
                     // DetectChanges makes the repository see the new entries in entry.Salaries
                     // before SaveAsync writes them.

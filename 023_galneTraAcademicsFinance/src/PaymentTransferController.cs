@@ -83,7 +83,7 @@ public partial class PaymentTransferController : ApiController<PaymentTransfer, 
 
 			// A target book that belongs to no staff member is treated as an organization book,
 			// and its principal is notified instead.
-			var id2 = await _repository.Of<Staff>().Where(e => e.AccountBookId == entry.TargetId).Select(e => (long?)e.AccountId).FirstOrDefaultAsync(token)
+			var targetAccountId = await _repository.Of<Staff>().Where(e => e.AccountBookId == entry.TargetId).Select(e => (long?)e.AccountId).FirstOrDefaultAsync(token)
 					  ?? await _repository.Of<Organization>().Where(e => e.Id == entry.Target.OrganizationId).Select(e => e.Principal.AccountId).FirstAsync(token);
 
 			var operation = new Operation
@@ -96,7 +96,7 @@ public partial class PaymentTransferController : ApiController<PaymentTransfer, 
 				Notifications =
 				[
 					new() { AccountId = source.AccountId },
-					new() { AccountId = id2 }
+					new() { AccountId = targetAccountId }
 				]
 			};
 
