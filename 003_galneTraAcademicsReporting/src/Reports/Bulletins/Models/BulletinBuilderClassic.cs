@@ -85,7 +85,7 @@ internal class BulletinBuilderClassic
     {
         // Every header line is optional; a null setting or a blank line simply leaves that line
         // out.
-        var dh = School?.Organization?.Setting?.DocumentHeader;
+        var documentHeader = School?.Organization?.Setting?.DocumentHeader;
         container.PaddingBottom(2)
                  .Row(row =>
                  {
@@ -93,30 +93,30 @@ internal class BulletinBuilderClassic
                      row.RelativeItem()
                         .Column(left =>
                         {
-                            if (!string.IsNullOrWhiteSpace(dh?.LeftLine1))
+                            if (!string.IsNullOrWhiteSpace(documentHeader?.LeftLine1))
                                 left.Item()
-                                    .Text(dh.LeftLine1)
+                                    .Text(documentHeader.LeftLine1)
                                     .FontSize(8)
                                     .Bold()
                                     .FontFamilyFallback();
 
-                            if (!string.IsNullOrWhiteSpace(dh?.LeftLine2))
+                            if (!string.IsNullOrWhiteSpace(documentHeader?.LeftLine2))
                                 left.Item()
-                                    .Text(dh.LeftLine2)
+                                    .Text(documentHeader.LeftLine2)
                                     .FontSize(7)
                                     .SemiBold()
                                     .FontFamilyFallback();
 
-                            if (!string.IsNullOrWhiteSpace(dh?.LeftLine3))
+                            if (!string.IsNullOrWhiteSpace(documentHeader?.LeftLine3))
                                 left.Item()
-                                    .Text(dh.LeftLine3)
+                                    .Text(documentHeader.LeftLine3)
                                     .FontSize(7)
                                     .SemiBold()
                                     .FontFamilyFallback();
 
-                            if (!string.IsNullOrWhiteSpace(dh?.LeftLine4))
+                            if (!string.IsNullOrWhiteSpace(documentHeader?.LeftLine4))
                                 left.Item()
-                                    .Text(dh.LeftLine4)
+                                    .Text(documentHeader.LeftLine4)
                                     .FontSize(7)
                                     .FontFamilyFallback();
                         });
@@ -149,31 +149,31 @@ internal class BulletinBuilderClassic
                         .AlignMiddle()
                         .Column(right =>
                         {
-                            if (!string.IsNullOrWhiteSpace(dh?.RightLine1))
+                            if (!string.IsNullOrWhiteSpace(documentHeader?.RightLine1))
                                 right.Item()
                                      .AlignRight()
-                                     .Text(dh.RightLine1)
+                                     .Text(documentHeader.RightLine1)
                                      .FontSize(8)
                                      .FontFamilyFallback();
 
-                            if (!string.IsNullOrWhiteSpace(dh?.RightLine2))
+                            if (!string.IsNullOrWhiteSpace(documentHeader?.RightLine2))
                                 right.Item()
                                      .AlignRight()
-                                     .Text(dh.RightLine2)
+                                     .Text(documentHeader.RightLine2)
                                      .FontSize(7)
                                      .FontFamilyFallback();
 
-                            if (!string.IsNullOrWhiteSpace(dh?.RightLine3))
+                            if (!string.IsNullOrWhiteSpace(documentHeader?.RightLine3))
                                 right.Item()
                                      .AlignRight()
-                                     .Text(dh.RightLine3)
+                                     .Text(documentHeader.RightLine3)
                                      .FontSize(7)
                                      .FontFamilyFallback();
 
-                            if (!string.IsNullOrWhiteSpace(dh?.RightLine4))
+                            if (!string.IsNullOrWhiteSpace(documentHeader?.RightLine4))
                                 right.Item()
                                      .AlignRight()
-                                     .Text(dh.RightLine4)
+                                     .Text(documentHeader.RightLine4)
                                      .FontSize(7)
                                      .FontFamilyFallback();
 
