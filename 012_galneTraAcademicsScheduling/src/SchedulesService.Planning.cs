@@ -59,28 +59,28 @@ public partial class SchedulesService
             ).During(form.StartOn, form.EndsOn);
 
         // with things to exclude; teacher, and rooms
-        var scheduler = timetable.IsRoomFree(async k =>
+        var scheduler = timetable.IsRoomFree(async session =>
         {
-            var appointementExists = await _repository
+            var appointmentExists = await _repository
                 .Of<Models.Schedules.Schedule>(true)
-                .Between(k.Date, k.Date)
-                .AnyAsync(e => e.RoomId == k.RoomId && e.RRule!.ByDay!.Any(d => d == k.Date.DayOfWeek)
-                    && e.RRule.StartAt < k.EndsAt && e.RRule.EndsAt > k.StartAt, token);
+                .Between(session.Date, session.Date)
+                .AnyAsync(e => e.RoomId == session.RoomId && e.RRule!.ByDay!.Any(d => d == session.Date.DayOfWeek)
+                    && e.RRule.StartAt < session.EndsAt && e.RRule.EndsAt > session.StartAt, token);
 
             // The room is free (true) unless an existing appointment is found and the room id is
             // present and non-zero.
-            return !(appointementExists && k.RoomId.HasValue && k.RoomId != 0);
+            return !(appointmentExists && session.RoomId.HasValue && session.RoomId != 0);
         });
-        scheduler = scheduler.IsTeacherFree(async k =>
+        scheduler = scheduler.IsTeacherFree(async session =>
         {
-            var appointementExists = await _repository
+            var appointmentExists = await _repository
                 .Of<Models.Schedules.Schedule>(true)
-                .Between(k.Date, k.Date)
-                .AnyAsync(e => e.TeacherId == k.TeacherId && e.RRule!.ByDay!.Any(d => d == k.Date.DayOfWeek)
-                    && e.RRule.StartAt < k.EndsAt && e.RRule.EndsAt > k.StartAt, token);
+                .Between(session.Date, session.Date)
+                .AnyAsync(e => e.TeacherId == session.TeacherId && e.RRule!.ByDay!.Any(d => d == session.Date.DayOfWeek)
+                    && e.RRule.StartAt < session.EndsAt && e.RRule.EndsAt > session.StartAt, token);
 
             // Same rule as for rooms, applied to the teacher id.
-            return !(appointementExists && k.TeacherId.HasValue && k.TeacherId != 0);
+            return !(appointmentExists && session.TeacherId.HasValue && session.TeacherId != 0);
         });
         
         // These four lookups cover the whole school or organisation and are used only to resolve
