@@ -233,22 +233,22 @@ public static class Extensions
       if (score is null)
       {
          return gradingSystem.AverageMethod == GradeAverageMethod.Avg && isAvg
-                      ? $"{Strinize(avg)} /{gradingSystem.Max}"
-                      : Strinize(avg);
+                      ? $"{Stringify(avg)} /{gradingSystem.Max}"
+                      : Stringify(avg);
       }
 
       if (gradingSystem.AverageMethod == GradeAverageMethod.Avg)
       {
          return isAvg
-                   ? $"{Strinize(avg)} /{gradingSystem.Max}"
-                   : $"{Strinize(avg)}" + (gradingSystem.Representation == GradeRepresentation.Alpha && string.IsNullOrEmpty(score.Alpha) == false ? " (" + score.Alpha + ")" : "");
+                   ? $"{Stringify(avg)} /{gradingSystem.Max}"
+                   : $"{Stringify(avg)}" + (gradingSystem.Representation == GradeRepresentation.Alpha && string.IsNullOrEmpty(score.Alpha) == false ? " (" + score.Alpha + ")" : "");
       }
 
       // For averages the scale's Value is shown, or avg if Value is absent. For single marks the
       // scale's Alpha is shown, and avg is used when Alpha is null.
-      return (isAvg ? Strinize(score.Value.GetValueOrDefault(avg)) : score.Alpha) ?? Strinize(avg);
+      return (isAvg ? Stringify(score.Value.GetValueOrDefault(avg)) : score.Alpha) ?? Stringify(avg);
 
-      string Strinize(double? number)
+      string Stringify(double? number)
       {
          return isDecimal ? $"{number:F2}" : $"{number:0}";
       }

@@ -56,8 +56,8 @@ public class CampaignController(Factory factory) : ApiController<Campaign, Campa
             }
             // Unlike Add, this ignores dates: any other period in the same section with this name
             // is rejected. Excluding entry.Id keeps the period from matching itself.
-            bool isSimilare = await _repository.AnyAsync(e => e.Id != entry.Id && e.SectionId == entry.SectionId && e.Name == entry.Name, token);
-            if (isSimilare)
+            bool isSimilar = await _repository.AnyAsync(e => e.Id != entry.Id && e.SectionId == entry.SectionId && e.Name == entry.Name, token);
+            if (isSimilar)
             {
                 return Error(Lang.Campaign_with_same_name_exist_);
             }
