@@ -11,7 +11,7 @@ using Xunit;
 namespace galneTra.Tests.Server;
 
 /// <summary>
-/// The PDF reports through api/reporting (issue 11), on a server of their own: one principal adds a school, a student
+/// The PDF reports through api/reporting, on a server of their own: one principal adds a school, a student
 /// and the student's enrollment (section, campaign, track, group and payment plan) once; each report is then generated for it.
 /// </summary>
 [Collection("server")]

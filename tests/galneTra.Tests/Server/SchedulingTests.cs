@@ -5,7 +5,7 @@ using Xunit;
 
 namespace galneTra.Tests.Server;
 
-/// <summary>Schedules through the real server routes (issue 9).</summary>
+/// <summary>Schedules through the real server routes.</summary>
 [Collection("server")]
 public class SchedulingTests(ServerFixture server, OwnServer own) : IClassFixture<OwnServer>
 {
