@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel.DataAnnotations;
 using System.Threading;
 using System.Threading.Tasks;
+using galneTra.Academics.ViewModels.Studies.Enums;
 using galneTra.Academics.Models.Groups;
 using galneTra.Academics.Models.Schools;
 using galneTra.Academics.ViewModels.Resources;
@@ -73,13 +74,13 @@ public class GroupCapacityNotExceededRule : DbRule<Enrollment>
 
         var utcNow = DateTimeOffset.UtcNow;
 
-        // Counts only enrollments with status 1, not deleted, whose campaign has not ended yet;
+        // Counts only enrollments with status Accepted, not deleted, whose campaign has not ended yet;
         // the entity being validated is not counted.
         var activeEnrollmentsCount = await _repository
             .Where(e =>
                 e.GroupId == entity.GroupId &&
                 (e.Campaign.EndsOn == null || e.Campaign.EndsOn >= utcNow) &&
-                (int)e.Status == 1 &&
+                (int)e.Status == (int)EnrollmentStatus.Accepted &&
                 e.DeletedOn == null)
             .CountAsync(token);
 

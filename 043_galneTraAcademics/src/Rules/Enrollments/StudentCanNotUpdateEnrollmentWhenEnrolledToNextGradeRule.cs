@@ -1,3 +1,4 @@
+using galneTra.Academics.ViewModels.Studies.Enums;
 using galneTra.Academics.Models.Groups;
 using galneTra.Platform.Standard.Models;
 using galneTra.Platform.Standard.Models.Definition.Shared;
@@ -64,12 +65,12 @@ namespace galneTra.Academics.Rules.Enrollments
             if (!nextGroups.Any())
                 return Error.Ok;
 
-            // Status 1 counts as an active enrollment here; enrollments in any other status do not
+            // Status Accepted counts as an active enrollment here; enrollments in any other status do not
             // block.
             var hasStudentInNextGroup = await _repository.AnyAsync(e =>
                 e.StudentId == currentEnrollment.StudentId &&
                 nextGroups.Contains(e.GroupId) &&
-                (int)e.Status == 1, token);
+                (int)e.Status == (int)EnrollmentStatus.Accepted, token);
 
             if (hasStudentInNextGroup)
                 return new Error(string.Format(ViewModels.Resources.R._0__is_enrolled_to_another_group_,
