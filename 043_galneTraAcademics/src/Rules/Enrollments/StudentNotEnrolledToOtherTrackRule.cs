@@ -15,6 +15,7 @@ using System.ComponentModel.DataAnnotations;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using galneTra.Platform.Standard.Models.Shared.Enums;
 
 namespace galneTra.Academics.Rules.Enrollments
 {
@@ -117,7 +118,7 @@ namespace galneTra.Academics.Rules.Enrollments
 				{
 					// the student must have finished all the required groups of the other track
 					var count = await _repository.Of<Group>()
-						.Where(g => g.TrackId == trackInfo.TrackId && (int)g.Requirement != 2)
+						.Where(g => g.TrackId == trackInfo.TrackId && (int)g.Requirement != (int)Requirement.Optional)
 						.CountAsync(token);
 
 					var enrolments = await _repository
@@ -126,7 +127,7 @@ namespace galneTra.Academics.Rules.Enrollments
 
 					// A track counts as completed when the student's active enrollments there
 					// whose campaign has ended are at least as many as the track's groups with
-					// Requirement other than 2. For example, with 3 such groups, 3 ended
+					// Requirement other than Optional. For example, with 3 such groups, 3 ended
 					// enrollments pass and 2 fail.
 					add = enrolments >= count;
 				}

@@ -15,6 +15,7 @@ using galneTra.Platform.Standard.Models;
 using galneTra.Platform.Standard.Models.Definition.Shared;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.EntityFrameworkCore;
+using galneTra.Platform.Standard.Models.Shared.Enums;
 
 namespace galneTra.Academics.Rules.Enrollments;
 
@@ -129,7 +130,7 @@ public class StudentNotOnParallelSectionRule
             else
             {
                 var enrollmentCount = await _repository.Of<Group>(true)
-                    .Where(g => g.TrackId == enrollment.TrackId && (int)g.Requirement != 2)
+                    .Where(g => g.TrackId == enrollment.TrackId && (int)g.Requirement != (int)Requirement.Optional)
                     .CountAsync(token);
 
                 // Counts every active enrollment of the student in this track whose campaign has
