@@ -71,13 +71,13 @@ public class TermController : ApiController<Term, TermModel, TermController>
     {
         // The campaign dates are read before any check runs; a term whose CampaignId matches no
         // campaign returns an error result.
-        var t = await _repository
+        var campaign = await _repository
                     .Of<Campaign>(true)
                     .Where(e => e.Id == entry.CampaignId)
                     .Select(e => new { e.StartOn, e.EndsOn })
                     .FirstOrDefaultAsync(token);
 
-        if (t == null)
+        if (campaign == null)
             return Error(R.Academic_campaign_not_found);
 
         if (entry.Name.IsEmpty())
@@ -90,7 +90,7 @@ public class TermController : ApiController<Term, TermModel, TermController>
         // Both bounds are inclusive, so a term may start on the campaign's first day and end on
         // its last; a term that is valid on its own but spills past either campaign date is
         // rejected.
-        if (entry.StartOn < t.StartOn || entry.EndsOn > t.EndsOn)
+        if (entry.StartOn < campaign.StartOn || entry.EndsOn > campaign.EndsOn)
             return Error(Lang.term_dates_should_be_in_campaign_year);
 
         return Ok;
