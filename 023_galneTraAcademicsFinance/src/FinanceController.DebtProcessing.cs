@@ -22,7 +22,7 @@ public sealed partial class FinanceController
         var accountBookIds = await _finances.Students(queryFilter)
             .Where(e => e.Fees.Any(v => v.DeletedOn == null) ||
                 e.Enrollments.Any(v => v.DeletedOn == null && v.Plan!.PaymentPlan!.Invoices.Any()))
-            .Select(e => new AccountBookRef2<long?>(e.AccountBookId))
+            .Select(e => new AccountBookRef<long?>(e.AccountBookId))
             .ToListAsync(token);
 
         int bucket0To30 = 0, bucket30To60 = 0, bucket60Plus = 0;
