@@ -26,9 +26,9 @@ public sealed partial class FinanceController
             .ToListAsync(token);
 
         int bucket0To30 = 0, bucket30To60 = 0, bucket60Plus = 0;
-        foreach (var s in accountBookIds)
+        foreach (var bookRef in accountBookIds)
         {
-            var unpaidInvoices = await _finances.Invoices(new QueryFilter { AccountBookId = s.AccountBookId })
+            var unpaidInvoices = await _finances.Invoices(new QueryFilter { AccountBookId = bookRef.AccountBookId })
                 .Where(e => e.DueOn <= utcNow)
                 .Select(e => new DatedAmount<Money, DateTimeOffset?>(e.Amount, e.DueOn))
                 .ToListAsync(token);
@@ -37,7 +37,7 @@ public sealed partial class FinanceController
                 continue;
 
             // Null from SumAsync over no payments becomes zero.
-            var totalPayments = (await _finances.Payments(new QueryFilter { AccountBookId = s.AccountBookId }, staffContext.Item2)
+            var totalPayments = (await _finances.Payments(new QueryFilter { AccountBookId = bookRef.AccountBookId }, staffContext.Item2)
                 .SumAsync(e => (decimal?)e.Amount.Value, token)).GetValueOrDefault();
 
             var unpaidTotal = unpaidInvoices.Sum(e => e.Amount.Value);
