@@ -31,10 +31,8 @@ public class StudentModule : AppModule<StudentModule>
 
         // Each entry carries the student record's Id, not the organisation's, tagged with the
         // Student entity kind.
-        var organizations = queryResults
+        return queryResults
             .Select(e => new SpaceDefinition(e.Name, e.Description, e.OrganizationId, EntityKind.Of<Student>(), e.Id))
             .ToArray();
-
-        return organizations;
     }
 }
