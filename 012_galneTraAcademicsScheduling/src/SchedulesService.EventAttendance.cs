@@ -52,8 +52,8 @@ public partial class SchedulesService : BaseAPI<Models.Schedules.Schedule,  Sche
                 // With several courses the label lists every group number, each followed by a
                 // space, then is cut to 25 characters.
                 value.Owner = ViewModels.Resources.R.Common_courses_;
-                foreach(var v in schedule.Discipline?.Courses ?? [])
-                    value.Owner += v.Group.Number + " ";
+                foreach(var course in schedule.Discipline?.Courses ?? [])
+                    value.Owner += course.Group.Number + " ";
             }
 
             value.Owner = value.Owner.Truncate(25);

@@ -210,17 +210,17 @@ namespace galneTra.Academics.Studies
             // room is returned.
             var activity = await _repository.Of<Activity>().Include(a => a.Rooms).FirstAsync(a => a.Id == activityId, token);
 
-            foreach (var ar in activity.Rooms)
+            foreach (var room in activity.Rooms)
             {
-                yield return _mapper.Map<RoomModel>(ar);
+                yield return _mapper.Map<RoomModel>(room);
             }
         }
 
         public async IAsyncEnumerable<ActivityModel> Seed(Id schoolId, [EnumeratorCancellation] CancellationToken token)
         {
-            foreach (var a in _factory.New<StudyFaker>().RandomActivities(schoolId))
+            foreach (var activity in _factory.New<StudyFaker>().RandomActivities(schoolId))
             {
-                yield return _mapper.Map<ActivityModel>(a);
+                yield return _mapper.Map<ActivityModel>(activity);
             }
 
             // Gives the iterator an await so it can be declared async. The activities are

@@ -191,10 +191,10 @@ public sealed partial class FinanceController : ApiController<Payment, PaymentMo
                        g.Key.Number,
                        Total = g.Count()
                     };
-        var club = await query.ToListAsync(token);
+        var groupTotals = await query.ToListAsync(token);
         
-        foreach(var c in club)
-           yield return new KeyValue<string, int>(c.Name ?? c.Number??string.Empty, c.Total);
+        foreach(var groupTotal in groupTotals)
+           yield return new KeyValue<string, int>(groupTotal.Name ?? groupTotal.Number??string.Empty, groupTotal.Total);
     }
     public async IAsyncEnumerable<KeyValue<string, int>> EnrollsPerGroup(Id schoolId, [EnumeratorCancellation] CancellationToken token)
     {
@@ -207,7 +207,7 @@ public sealed partial class FinanceController : ApiController<Payment, PaymentMo
         // Staff of the school counted by the year they joined, the latest years first.
         // The dates are grouped here: stored as ticks, their year cannot be read in SQL.
         var joined = await _repository.Of<Platform.Models.Hr.Staff>(true).Where(v=> v.SchoolId== (long)schoolId).Select(v => v.CreatedOn).ToListAsync(token);
-        var club = from v in joined
+        var yearTotals = from v in joined
                     group v by v.Year into g
                     orderby g.Key descending
                     select new
@@ -216,8 +216,8 @@ public sealed partial class FinanceController : ApiController<Payment, PaymentMo
                         Total=g.Count(),
                     };
 
-        foreach (var c in club.Take(numberOfYear))
-            yield return new KeyValue<string, int>(c.Year.ToString(), c.Total);
+        foreach (var yearTotal in yearTotals.Take(numberOfYear))
+            yield return new KeyValue<string, int>(yearTotal.Year.ToString(), yearTotal.Total);
     }
 
     public async IAsyncEnumerable<KeyValue<string, BalanceModel>> Statements([FromQuery] QueryFilter queryFilter, [EnumeratorCancellation] CancellationToken token)

@@ -58,12 +58,12 @@ public partial class PaymentTransferController : ApiController<PaymentTransfer, 
 			response.CreatedBy = Map<AccountModel>(await _repository.Of<Account>().FirstAsync(item.CreatedBy, token));
 			response.CreatedByName = await Cached("AccountModel", item.CreatedBy, async () => await _repository.Of<Account>().Where(e => e.Id == item.CreatedBy).Select(e => e.FirstName + " " + e.LastName).FirstAsync(token));
 
-			foreach (var x in response.Items)
+			foreach (var itemModel in response.Items)
 			{
 				// Each mapped item is matched back by id to its entity to reach CreatedBy; First
 				// throws if the mapping leaves out or changes an id.
-				var paymentItem = item.Items.First(i => i.Id == x.Id);
-				x.CreatedByName = await Cached("AccountModel", paymentItem.CreatedBy, async () => await _repository.Of<Account>().Where(e => e.Id == paymentItem.CreatedBy).Select(e => e.FirstName + " " + e.LastName).FirstAsync(token));
+				var paymentItem = item.Items.First(i => i.Id == itemModel.Id);
+				itemModel.CreatedByName = await Cached("AccountModel", paymentItem.CreatedBy, async () => await _repository.Of<Account>().Where(e => e.Id == paymentItem.CreatedBy).Select(e => e.FirstName + " " + e.LastName).FirstAsync(token));
 			}
 
 			// IsMine marks which side of the transfer is the caller's own book, so the client can
