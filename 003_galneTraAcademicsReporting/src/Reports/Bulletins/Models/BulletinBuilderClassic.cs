@@ -720,14 +720,14 @@ internal class BulletinBuilderClassic
                       int    totalCoefficient = 0;
                       double totalWeighted    = 0d;
 
-                      foreach (var d in disciplines)
+                      foreach (var discipline in disciplines)
                       {
                           // A discipline with no marks averages 0 instead of throwing, since
                           // Average on an empty sequence throws.
-                          var avg = d.Marks.Count > 0
-                                        ? d.Marks.Average(e => e.Score)
+                          var avg = discipline.Marks.Count > 0
+                                        ? discipline.Marks.Average(e => e.Score)
                                         : 0d;
-                          var coefficient = d.Weight;
+                          var coefficient = discipline.Weight;
                           // The weighted mark is the plain average times the coefficient; for
                           // example an average of 12.50 with coefficient 3 gives 37.50.
                           var weighted    = avg * coefficient;
@@ -742,7 +742,7 @@ internal class BulletinBuilderClassic
                           // Discipline name
                           table.Cell()
                                .Element(DataCellStyle)
-                               .Text(d.DisciplineName)
+                               .Text(discipline.DisciplineName)
                                .SemiBold();
                           // Moy./20
                           table.Cell()
@@ -765,7 +765,7 @@ internal class BulletinBuilderClassic
                                .Element(DataCellStyle)
                                .AlignCenter()
                                .Text(GetOption("show_rank", true)
-                                     && disciplineRanks.TryGetValue(d.DisciplineId, out var rank)
+                                     && disciplineRanks.TryGetValue(discipline.DisciplineId, out var rank)
                                      && rank > 0
                                          ? $"{rank}/{totalStudents}"
                                          : "—")
@@ -780,7 +780,7 @@ internal class BulletinBuilderClassic
                           // NOMS & PRENOMS — teacher name
                           table.Cell()
                                .Element(DataCellStyle)
-                               .Text(d.Teacher ?? string.Empty)
+                               .Text(discipline.Teacher ?? string.Empty)
                                .Italic();
 
                           // APPRECIATIONS — grading system appreciation

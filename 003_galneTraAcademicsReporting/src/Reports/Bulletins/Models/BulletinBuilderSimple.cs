@@ -74,16 +74,16 @@ public class BulletinBuilderSimple(ExportSettings settings)
             .Column(column =>
             {
                 column.Spacing(2);
-                foreach (var b in _contexts)
+                foreach (var context in _contexts)
                 {
-                    var student = b.Student;
-                    var studentMarks = b.Marks?.ToList() ??
+                    var student = context.Student;
+                    var studentMarks = context.Marks?.ToList() ??
                                        [];
 
                     // The overall term rank is the entry that has a term and no discipline.
                     // Per-discipline entries are ignored here, and when none matches the averages
                     // table is skipped.
-                    var term = b.Ranks?.FirstOrDefault(r =>
+                    var term = context.Ranks?.FirstOrDefault(r =>
                         r is { TermId: not null, DisciplineId: null });
                     var rank = term?.Rank;
 
@@ -127,7 +127,7 @@ public class BulletinBuilderSimple(ExportSettings settings)
                         // A page break goes between students but not after the last one, so the
                         // document ends without a blank page. This compares against whatever entry
                         // the set enumerates last.
-                        if (b != _contexts.Last())
+                        if (context != _contexts.Last())
                             column.Item()
                                 .PageBreak();
                     }
