@@ -116,18 +116,18 @@ public class ModelMapper : ModelMap
 					// The CulturePreference constructor yields a consistent Name, Country and
 					// Currency, so all three are copied together rather than trusting the form's
 					// separate fields.
-					var o = new CulturePreference(entity.Name);
-					entity.Name = o.Name;
-					entity.Country = o.Country;
-					entity.Currency = o.Currency;
+					var culture = new CulturePreference(entity.Name);
+					entity.Name = culture.Name;
+					entity.Country = culture.Country;
+					entity.Currency = culture.Currency;
 				} else if (entity.Country != galneTra.Platform.Standard.Culture.Country.Default) {
 					// Reached only when Name is empty and a Country is chosen, so Name and
 					// Currency are derived from that Country. With neither set, the form's values
 					// stay as mapped.
-					var o = new CulturePreference(entity.Country);
-					entity.Name = o.Name;
-					entity.Country = o.Country;
-					entity.Currency = o.Currency;
+					var culture = new CulturePreference(entity.Country);
+					entity.Name = culture.Name;
+					entity.Country = culture.Country;
+					entity.Currency = culture.Currency;
 				}
 			});
 
