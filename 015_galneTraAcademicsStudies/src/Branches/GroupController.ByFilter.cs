@@ -44,7 +44,7 @@ public partial class GroupController : ApiController<Group, GroupModel, GroupCre
             Enrollments = e.Enrollments.Select(x => new { x.Id, x.Status, x.CampaignId, Campaign = new { x.Campaign.Id, x.Campaign.Name, x.Campaign.StartOn, x.Campaign.EndsOn } }).ToList()
         }).OrderBy(v => v.Level).ThenBy(v => v.Name).ToListAsync(token);
 
-        foreach (var v in groups)
+        foreach (var row in groups)
         {
             // Cancellation after the load stops the remaining groups from being returned without
             // throwing.
@@ -55,22 +55,22 @@ public partial class GroupController : ApiController<Group, GroupModel, GroupCre
             // Navigations and properties not projected keep their defaults.
             var group = new Group()
             {
-                Id = v.Id,
-                Name = v.Name,
-                Number = v.Number,
-                Description = v.Description,
-                Level = v.Level,
-                TrackId = v.TrackId,
-                IsOpenForAdmission = v.IsOpenForAdmission,
-                CreatedOn = v.CreatedOn,
+                Id = row.Id,
+                Name = row.Name,
+                Number = row.Number,
+                Description = row.Description,
+                Level = row.Level,
+                TrackId = row.TrackId,
+                IsOpenForAdmission = row.IsOpenForAdmission,
+                CreatedOn = row.CreatedOn,
                 Track = new Track()
                 {
-                    Id = v.Track.Id,
-                    Name = v.Track.Name,
-                    SchoolId = v.Track.SchoolId,
-                    EducationSystem = new EducationSystem() { StudySystem = v.Track.EducationSystem.StudySystem }
+                    Id = row.Track.Id,
+                    Name = row.Track.Name,
+                    SchoolId = row.Track.SchoolId,
+                    EducationSystem = new EducationSystem() { StudySystem = row.Track.EducationSystem.StudySystem }
                 },
-                Enrollments = v.Enrollments.Select(x => new Enrollment { Id = x.Id, Status = x.Status, CampaignId = x.CampaignId, Campaign = new() { Id = x.Campaign.Id, Name = x.Campaign.Name, StartOn = x.Campaign.StartOn, EndsOn = x.Campaign.EndsOn } }).ToObservableHashSet()
+                Enrollments = row.Enrollments.Select(x => new Enrollment { Id = x.Id, Status = x.Status, CampaignId = x.CampaignId, Campaign = new() { Id = x.Campaign.Id, Name = x.Campaign.Name, StartOn = x.Campaign.StartOn, EndsOn = x.Campaign.EndsOn } }).ToObservableHashSet()
             };
 
             // Mapping happens one group at a time, as the caller enumerates.

@@ -169,11 +169,11 @@ public class TrackController : ApiController<Track, TrackModel, TrackCreateForm,
                 var eduSys = v.EducationSystem!;
                 // A track counts as the education system's own course when its name equals the
                 // name rebuilt from that system's acronym.
-                var car = v.Name == eduSys.Name;
+                var isOwnCourse = v.Name == eduSys.Name;
                 // Vocational own-course tracks get only the system name plus a trailing space;
                 // every other track gets "{system name} en {track name}", so a track "Y" under
                 // system "X" gives "X en Y".
-                return $"{(eduSys.Name!)} {(car && eduSys.Category == EducationCategory.VocationalTraining ? "" : $"en {v.Name}")}";
+                return $"{(eduSys.Name!)} {(isOwnCourse && eduSys.Category == EducationCategory.VocationalTraining ? "" : $"en {v.Name}")}";
             })];
 
         foreach (var title in diplomaTitles)

@@ -79,12 +79,12 @@ public class IdentityCardBuilderClassic
         {
             for (int i = 0; i < _students.Count; i++)
             {
-                var std = _students[i];
+                var student = _students[i];
                 // Photos are matched to students by index, so both lists must be in the same
                 // order. A student past the end of the photo list gets an empty array, which draws
                 // the grey placeholder instead of an image.
                 var photo = i < _studentPhotos.Count ? _studentPhotos[i] : Array.Empty<byte>();
-                ComposeCardPages(container, std, photo);
+                ComposeCardPages(container, student, photo);
             }
         }
         else
