@@ -88,7 +88,7 @@ public partial class GroupController(Factory factory) : ApiController<Group, Gro
         [EnumeratorCancellation] CancellationToken token)
     {
         // The track is included so filters that reach into the track can be translated.
-        static IQueryable<Group> groups(IQueryable<Group> q) => q.Include(v => v.Track);
+        static IQueryable<Group> IncludeTrack(IQueryable<Group> q) => q.Include(v => v.Track);
 
         #region "Configure Filters"
         // The scope comes from the query's school and term.
@@ -100,7 +100,7 @@ public partial class GroupController(Factory factory) : ApiController<Group, Gro
             && (campaignId == null || s.Enrollments.Any(t => t.CampaignId == campaignId));
         #endregion
 
-        await foreach (var entry in _repository.Of<Group>().Query(queryFilter, scope, groups)
+        await foreach (var entry in _repository.Of<Group>().Query(queryFilter, scope, IncludeTrack)
             .Select(s => new GroupModel
             {
                 Id = s.Id,

@@ -21,17 +21,17 @@ public static class Extensions
             || gradingSystem.Scales.Any(e => e.Value % 1 > 0) : gradingSystem.Precision % 1 > 0;
 
         if (gradingSystem.AverageMethod == GradeAverageMethod.Avg || gradeScale is null)
-            return X(avg);
+            return Stringify(avg);
         else if (isAvg)
         {
-            return X(gradeScale.Value ?? avg);
+            return Stringify(gradeScale.Value ?? avg);
         }
         else if (gradeScale.Alpha is null)
-            return X(avg);
+            return Stringify(avg);
 
         return gradeScale.Alpha;
 
-        string X(double? number) => $"{((isDecimal ? $"{number:F2}" : $"{number:0}"))}" + (gradingSystem.AverageMethod == GradeAverageMethod.Avg
+        string Stringify(double? number) => $"{((isDecimal ? $"{number:F2}" : $"{number:0}"))}" + (gradingSystem.AverageMethod == GradeAverageMethod.Avg
             ? isAvg ? ($" /{gradingSystem.Max}") : "" : "");
     }
 
