@@ -285,7 +285,7 @@ public abstract class PaymentController : galneTra.Platform.API.ApiController<
 
         await _authz.EnsureCanRead<Payment>(organizationId, token: token);
 
-        var array = await _finances.Payments(e => e.OrganizationId = organizationId,
+        var payments = await _finances.Payments(e => e.OrganizationId = organizationId,
                     e => e.StartOn = startOn, e => e.EndsOn = endsOn)
             .OrderBy(e => e.CreatedOn)
             .Select(e => new
@@ -297,13 +297,13 @@ public abstract class PaymentController : galneTra.Platform.API.ApiController<
 
         var result = freq switch
         {
-            TimeInterval.Monthly => array.GroupBy(e => (e.CreatedOn.Year, e.CreatedOn.Month, 1))
+            TimeInterval.Monthly => payments.GroupBy(e => (e.CreatedOn.Year, e.CreatedOn.Month, 1))
                 .Select(g =>
                 {
                     var createdOn = new DateTimeOffset(g.Key.Item1, g.Key.Item2, g.Key.Item3, default, default, default, default);
                     return new NamedValue<DateTimeOffset, decimal>(createdOn.ToString("MMM yy"), createdOn, g.Sum(v => v.Value));
                 }),
-            TimeInterval.Daily => array.GroupBy(e => (e.CreatedOn.Year, e.CreatedOn.Month, e.CreatedOn.Day))
+            TimeInterval.Daily => payments.GroupBy(e => (e.CreatedOn.Year, e.CreatedOn.Month, e.CreatedOn.Day))
                 .Select(g =>
                 {
                     var createdOn = new DateTimeOffset(g.Key.Item1, g.Key.Item2, g.Key.Item3, default, default, default, default);
@@ -326,7 +326,7 @@ public abstract class PaymentController : galneTra.Platform.API.ApiController<
         var endsOn = queryFilter.EndsOn ?? DateTimeOffset.UtcNow;
 
         await _authz.EnsureCanRead<Payment>(organizationId, token: token);
-        var array = (await _finances.Payments(e => e.OrganizationId = organizationId,
+        var payments = (await _finances.Payments(e => e.OrganizationId = organizationId,
             e => e.StartOn = startOn, e => e.EndsOn = endsOn)
             .Select(e => (new
             {
@@ -339,12 +339,12 @@ public abstract class PaymentController : galneTra.Platform.API.ApiController<
                 e.Value,
             });
 
-        var result = array.GroupBy(e => e.Key)
+        var result = payments.GroupBy(e => e.Key)
             .Select(e => new
             {
                 e.Key,
-                Collected = array.Where(v => v.Key == e.Key && (v.Value > default(decimal))).Sum(v => v.Value),
-                Uncollected = array.Where(v => v.Key == e.Key && (v.Value < default(decimal))).Sum(v => v.Value)
+                Collected = payments.Where(v => v.Key == e.Key && (v.Value > default(decimal))).Sum(v => v.Value),
+                Uncollected = payments.Where(v => v.Key == e.Key && (v.Value < default(decimal))).Sum(v => v.Value)
             });
 
         foreach (var item in result)
