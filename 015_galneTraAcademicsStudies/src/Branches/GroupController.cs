@@ -193,11 +193,11 @@ public partial class GroupController(Factory factory) : ApiController<Group, Gro
 
     public async Task<Dictionary<string, Id>> GroupsDictionary(Id trackId, CancellationToken token)
     {
-        var tenancy = _repository.Of<Group>().AsQueryable();
+        var groups = _repository.Of<Group>().AsQueryable();
 
         // Keys are group names, so two groups on the same track with the same name make
         // ToDictionaryAsync throw on the duplicate key. Passing a null trackId matches no groups.
-        return await tenancy.Where(s => (long?)trackId == s.TrackId).AsNoTracking()
+        return await groups.Where(s => (long?)trackId == s.TrackId).AsNoTracking()
             .ToDictionaryAsync(s => s.Name, s => new Id(s.Id), token);
     }
 
