@@ -66,7 +66,7 @@ public sealed partial class FinanceController : ApiController<Payment, PaymentMo
                     // Share paid is clamped to 0..1, so an overpayment of 150 on 100 reports 1.0,
                     // and 30 on 120 reports 0.25. It is 0 when nothing positive was billed, which
                     // avoids dividing by zero.
-                    model.Advancement = model.Amount > MoneyModel.Zero ? (double)decimal.Clamp((decimal)model.AmountPaid!.Value / model.Amount!.Value, 0, 1) : (double)0;
+                    model.Advancement = model.Amount > MoneyModel.Zero ? (double)decimal.Clamp(model.AmountPaid!.Value / model.Amount!.Value, 0, 1) : (double)0;
                     // && binds tighter than ||, so a student is skipped either when they still owe
                     // and excludeInsolvents is set, or when they owe nothing and excludeSolvents
                     // is set.
