@@ -58,12 +58,12 @@ public partial class PaymentTransferController : ApiController<PaymentTransfer, 
 			response.CreatedBy = Map<AccountModel>(await _repository.Of<Account>().FirstAsync(item.CreatedBy, token));
 			response.CreatedByName = await Cached("AccountModel", item.CreatedBy, async () => await _repository.Of<Account>().Where(e => e.Id == item.CreatedBy).Select(e => e.FirstName + " " + e.LastName).FirstAsync(token));
 
-			foreach (var x in response.Items)
+			foreach (var itemModel in response.Items)
 			{
 				// Each mapped item is matched back by id to its entity to reach CreatedBy; First
 				// throws if the mapping leaves out or changes an id.
-				var paymentItem = item.Items.First(i => i.Id == x.Id);
-				x.CreatedByName = await Cached("AccountModel", paymentItem.CreatedBy, async () => await _repository.Of<Account>().Where(e => e.Id == paymentItem.CreatedBy).Select(e => e.FirstName + " " + e.LastName).FirstAsync(token));
+				var paymentItem = item.Items.First(i => i.Id == itemModel.Id);
+				itemModel.CreatedByName = await Cached("AccountModel", paymentItem.CreatedBy, async () => await _repository.Of<Account>().Where(e => e.Id == paymentItem.CreatedBy).Select(e => e.FirstName + " " + e.LastName).FirstAsync(token));
 			}
 
 			// IsMine marks which side of the transfer is the caller's own book, so the client can
@@ -83,7 +83,7 @@ public partial class PaymentTransferController : ApiController<PaymentTransfer, 
 
 			// A target book that belongs to no staff member is treated as an organization book,
 			// and its principal is notified instead.
-			var id2 = await _repository.Of<Staff>().Where(e => e.AccountBookId == entry.TargetId).Select(e => (long?)e.AccountId).FirstOrDefaultAsync(token)
+			var targetAccountId = await _repository.Of<Staff>().Where(e => e.AccountBookId == entry.TargetId).Select(e => (long?)e.AccountId).FirstOrDefaultAsync(token)
 					  ?? await _repository.Of<Organization>().Where(e => e.Id == entry.Target.OrganizationId).Select(e => e.Principal.AccountId).FirstAsync(token);
 
 			var operation = new Operation
@@ -96,7 +96,7 @@ public partial class PaymentTransferController : ApiController<PaymentTransfer, 
 				Notifications =
 				[
 					new() { AccountId = source.AccountId },
-					new() { AccountId = id2 }
+					new() { AccountId = targetAccountId }
 				]
 			};
 

@@ -85,7 +85,7 @@ internal class BulletinBuilderClassic
     {
         // Every header line is optional; a null setting or a blank line simply leaves that line
         // out.
-        var dh = School?.Organization?.Setting?.DocumentHeader;
+        var documentHeader = School?.Organization?.Setting?.DocumentHeader;
         container.PaddingBottom(2)
                  .Row(row =>
                  {
@@ -93,30 +93,30 @@ internal class BulletinBuilderClassic
                      row.RelativeItem()
                         .Column(left =>
                         {
-                            if (!string.IsNullOrWhiteSpace(dh?.LeftLine1))
+                            if (!string.IsNullOrWhiteSpace(documentHeader?.LeftLine1))
                                 left.Item()
-                                    .Text(dh.LeftLine1)
+                                    .Text(documentHeader.LeftLine1)
                                     .FontSize(8)
                                     .Bold()
                                     .FontFamilyFallback();
 
-                            if (!string.IsNullOrWhiteSpace(dh?.LeftLine2))
+                            if (!string.IsNullOrWhiteSpace(documentHeader?.LeftLine2))
                                 left.Item()
-                                    .Text(dh.LeftLine2)
+                                    .Text(documentHeader.LeftLine2)
                                     .FontSize(7)
                                     .SemiBold()
                                     .FontFamilyFallback();
 
-                            if (!string.IsNullOrWhiteSpace(dh?.LeftLine3))
+                            if (!string.IsNullOrWhiteSpace(documentHeader?.LeftLine3))
                                 left.Item()
-                                    .Text(dh.LeftLine3)
+                                    .Text(documentHeader.LeftLine3)
                                     .FontSize(7)
                                     .SemiBold()
                                     .FontFamilyFallback();
 
-                            if (!string.IsNullOrWhiteSpace(dh?.LeftLine4))
+                            if (!string.IsNullOrWhiteSpace(documentHeader?.LeftLine4))
                                 left.Item()
-                                    .Text(dh.LeftLine4)
+                                    .Text(documentHeader.LeftLine4)
                                     .FontSize(7)
                                     .FontFamilyFallback();
                         });
@@ -149,31 +149,31 @@ internal class BulletinBuilderClassic
                         .AlignMiddle()
                         .Column(right =>
                         {
-                            if (!string.IsNullOrWhiteSpace(dh?.RightLine1))
+                            if (!string.IsNullOrWhiteSpace(documentHeader?.RightLine1))
                                 right.Item()
                                      .AlignRight()
-                                     .Text(dh.RightLine1)
+                                     .Text(documentHeader.RightLine1)
                                      .FontSize(8)
                                      .FontFamilyFallback();
 
-                            if (!string.IsNullOrWhiteSpace(dh?.RightLine2))
+                            if (!string.IsNullOrWhiteSpace(documentHeader?.RightLine2))
                                 right.Item()
                                      .AlignRight()
-                                     .Text(dh.RightLine2)
+                                     .Text(documentHeader.RightLine2)
                                      .FontSize(7)
                                      .FontFamilyFallback();
 
-                            if (!string.IsNullOrWhiteSpace(dh?.RightLine3))
+                            if (!string.IsNullOrWhiteSpace(documentHeader?.RightLine3))
                                 right.Item()
                                      .AlignRight()
-                                     .Text(dh.RightLine3)
+                                     .Text(documentHeader.RightLine3)
                                      .FontSize(7)
                                      .FontFamilyFallback();
 
-                            if (!string.IsNullOrWhiteSpace(dh?.RightLine4))
+                            if (!string.IsNullOrWhiteSpace(documentHeader?.RightLine4))
                                 right.Item()
                                      .AlignRight()
-                                     .Text(dh.RightLine4)
+                                     .Text(documentHeader.RightLine4)
                                      .FontSize(7)
                                      .FontFamilyFallback();
 
@@ -720,14 +720,14 @@ internal class BulletinBuilderClassic
                       int    totalCoefficient = 0;
                       double totalWeighted    = 0d;
 
-                      foreach (var d in disciplines)
+                      foreach (var discipline in disciplines)
                       {
                           // A discipline with no marks averages 0 instead of throwing, since
                           // Average on an empty sequence throws.
-                          var avg = d.Marks.Count > 0
-                                        ? d.Marks.Average(e => e.Score)
+                          var avg = discipline.Marks.Count > 0
+                                        ? discipline.Marks.Average(e => e.Score)
                                         : 0d;
-                          var coefficient = d.Weight;
+                          var coefficient = discipline.Weight;
                           // The weighted mark is the plain average times the coefficient; for
                           // example an average of 12.50 with coefficient 3 gives 37.50.
                           var weighted    = avg * coefficient;
@@ -742,7 +742,7 @@ internal class BulletinBuilderClassic
                           // Discipline name
                           table.Cell()
                                .Element(DataCellStyle)
-                               .Text(d.DisciplineName)
+                               .Text(discipline.DisciplineName)
                                .SemiBold();
                           // Moy./20
                           table.Cell()
@@ -765,7 +765,7 @@ internal class BulletinBuilderClassic
                                .Element(DataCellStyle)
                                .AlignCenter()
                                .Text(GetOption("show_rank", true)
-                                     && disciplineRanks.TryGetValue(d.DisciplineId, out var rank)
+                                     && disciplineRanks.TryGetValue(discipline.DisciplineId, out var rank)
                                      && rank > 0
                                          ? $"{rank}/{totalStudents}"
                                          : "—")
@@ -780,7 +780,7 @@ internal class BulletinBuilderClassic
                           // NOMS & PRENOMS — teacher name
                           table.Cell()
                                .Element(DataCellStyle)
-                               .Text(d.Teacher ?? string.Empty)
+                               .Text(discipline.Teacher ?? string.Empty)
                                .Italic();
 
                           // APPRECIATIONS — grading system appreciation
