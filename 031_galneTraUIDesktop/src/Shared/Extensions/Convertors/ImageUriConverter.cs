@@ -143,27 +143,26 @@ public class ImageUriConverter : MarkupExtension, IMultiValueConverter, IValueCo
 	/// </summary>
 	private static (char? First, char? Second) NameInitials(string name)
 	{
-		string[] array = (name ?? string.Empty).Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
-		if (array.Length == 0)
+		string[] words = (name ?? string.Empty).Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		if (words.Length == 0)
 		{
 			return (First: null, Second: null);
 		}
-		if (array.Length == 1)
+		if (words.Length == 1)
 		{
-			char c = array[0][0];
+			char first = words[0][0];
 			char? second;
-			if (array[0].Length <= 1)
+			if (words[0].Length <= 1)
 			{
 				second = null;
 			}
 			else
 			{
-				char c2 = array[0][1];
-				second = c2;
+				second = words[0][1];
 			}
-			return (First: c, Second: second);
+			return (First: first, Second: second);
 		}
-		return (First: array[0][0], Second: array[1][0]);
+		return (First: words[0][0], Second: words[1][0]);
 	}
 
 	/// <summary>
@@ -339,13 +338,13 @@ public class ImageUriConverter : MarkupExtension, IMultiValueConverter, IValueCo
 		bitmapImage.BeginInit();
 		bitmapImage.CacheOption = BitmapCacheOption.Default;
 		bitmapImage.CreateOptions = BitmapCreateOptions.None;
-		string text = $"{firstLetter}{secondLetter}".ToUpperInvariant();
-		byte[] bytes = Encoding.UTF8.GetBytes(text);
-		byte[] array = SHA256.HashData(bytes);
+		string initials = $"{firstLetter}{secondLetter}".ToUpperInvariant();
+		byte[] bytes = Encoding.UTF8.GetBytes(initials);
+		byte[] hash = SHA256.HashData(bytes);
 		// Masking the sign bit keeps the index non-negative before the modulo, so it always falls
 		// within the palette.
-		int num = (BitConverter.ToInt32(array, 0) & 0x7FFFFFFF) % _backgroundColours.Length;
-		string text2 = _backgroundColours[num];
+		int colourIndex = (BitConverter.ToInt32(hash, 0) & 0x7FFFFFFF) % _backgroundColours.Length;
+		string colour = _backgroundColours[colourIndex];
 		using Bitmap bitmap = new Bitmap(192, 192);
 		using StringFormat stringFormat = new StringFormat
 		{
@@ -354,11 +353,11 @@ public class ImageUriConverter : MarkupExtension, IMultiValueConverter, IValueCo
 		};
 		using Font font = new Font("Arial", 60f, FontStyle.Bold, GraphicsUnit.Pixel);
 		using Graphics graphics = System.Drawing.Graphics.FromImage(bitmap);
-		graphics.Clear((System.Drawing.Color)new System.Drawing.ColorConverter().ConvertFromString("#" + text2));
+		graphics.Clear((System.Drawing.Color)new System.Drawing.ColorConverter().ConvertFromString("#" + colour));
 		graphics.SmoothingMode = SmoothingMode.AntiAlias;
 		graphics.TextRenderingHint = System.Drawing.Text.TextRenderingHint.ClearTypeGridFit;
 		using SolidBrush brush = new SolidBrush(System.Drawing.Color.WhiteSmoke);
-		graphics.DrawString(text, font, brush, new RectangleF(0f, 0f, 192f, 192f), stringFormat);
+		graphics.DrawString(initials, font, brush, new RectangleF(0f, 0f, 192f, 192f), stringFormat);
 		graphics.Flush();
 		// The stream is not disposed here. With the default cache option the BitmapImage may still
 		// read from it after EndInit.

@@ -12,15 +12,15 @@ internal class InversePercentageConverter : IValueConverter
 	public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
 	{
 		// A null value counts as 0. A non-double value throws on the cast.
-		double num = (double)(value ?? ((object)0.0));
-		string s = parameter?.ToString() ?? 0.ToString();
-		double num2 = double.Parse(s);
-		double num3 = num2 - num2 / 100.0 * num;
-		if (!(num3 < num2))
+		double percent = (double)(value ?? 0.0);
+		string parameterText = parameter?.ToString() ?? 0.ToString();
+		double full = double.Parse(parameterText);
+		double reduced = full - full / 100.0 * percent;
+		if (!(reduced < full))
 		{
-			return num2;
+			return full;
 		}
-		return num3;
+		return reduced;
 	}
 
 	public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
