@@ -19,17 +19,16 @@ public class AdmissionNumValidator : ValidationRule
         }
 
         //load the person, if the person exist then return false
-        var insMan = Task.Run(async () =>
+        var owner = Task.Run(async () =>
         {
-            var insMan = await App.Get<galneTra.App.Sdk.Schools.StudentClient>().ByNumberAsync(id);
-            return insMan;
+            return await App.Get<galneTra.App.Sdk.Schools.StudentClient>().ByNumberAsync(id);
         }).Result;
 
         // Any existing student with this number makes it invalid, including the student being
         // edited.
-        if (insMan != null)
+        if (owner != null)
         {
-            return new ValidationResult(false, string.Format(R._0__own_this_ID, insMan.Account.FullName));
+            return new ValidationResult(false, string.Format(R._0__own_this_ID, owner.Account.FullName));
         }
 
         return new ValidationResult(true, null);
