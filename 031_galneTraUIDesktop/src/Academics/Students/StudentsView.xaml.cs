@@ -128,9 +128,8 @@ public partial class StudentsView : IViewFor<StudentsViewModel>, IRefresh
 
     private async void Students_MouseDoubleClick(object sender, MouseButtonEventArgs e)
     {
-        object obj = _students.SelectedItem;
         // A double-click on empty space, or with no student selected, does nothing.
-        if (obj is not StudentModel student)
+        if (_students.SelectedItem is not StudentModel student)
         {
             return;
         }

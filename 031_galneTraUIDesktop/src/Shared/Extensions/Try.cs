@@ -85,8 +85,7 @@ public static class Try
         {
             // The delegate runs synchronously on the calling thread; Task.FromResult is already
             // complete, so no thread switch happens here.
-            var result = await Task.FromResult(task.Invoke()).ConfigureAwait(false);
-            return result;
+            return await Task.FromResult(task.Invoke()).ConfigureAwait(false);
         }
         catch(Exception ex)
         {
@@ -101,8 +100,7 @@ public static class Try
     {
         try
         {
-            var result = await task.Invoke().ConfigureAwait(false);
-            return result;
+            return await task.Invoke().ConfigureAwait(false);
         }
         catch(Exception ex)
         {
