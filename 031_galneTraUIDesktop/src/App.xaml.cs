@@ -215,7 +215,7 @@ public partial class App : Application
     {
         var page = content switch
         {
-            ModuleSpace module => (object)SpaceOf(module),
+            ModuleSpace module => SpaceOf(module),
             null => new Workspaces.Default.DefaultSpace(),
             _ => content
         };

@@ -366,11 +366,11 @@ public static class WpfLogger
         {
             // The first-run marker is written only when absent, so it keeps the first launch day
             // on this machine. It uses the UTC date, formatted as day-month-two-digit-year.
-            string? firstRun = WindowsRegistry.Read(_firstRunKey, (object?)null);
+            string? firstRun = WindowsRegistry.Read(_firstRunKey, null);
             if (firstRun is null)
             {
                 firstRun = DateTimeOffset.UtcNow.Date.ToString("dd-MM-yy");
-                WindowsRegistry.Write(_firstRunKey, (object)firstRun);
+                WindowsRegistry.Write(_firstRunKey, firstRun);
             }
             telemetry.SetGlobalProperty(_firstRunKey, firstRun);
 
