@@ -28,26 +28,26 @@ public sealed class AuditCardViewModel : ReactiveModelView
         {
             // The end date is moved forward one day so the whole last day counts, e.g. EndsOn 3
             // March queries up to 4 March.
-            var a1 = await App.GetOrDefault<AuditClient>().Count(e => e.StaffId = Staff?.Id, e => e.StartOn = _startOn,
+            var activitiesCount = await App.GetOrDefault<AuditClient>().Count(e => e.StaffId = Staff?.Id, e => e.StartOn = _startOn,
                 e => e.EndsOn = _endsOn.AddDays(1));
-            ActivitiesCount = a1.ToString();
+            ActivitiesCount = activitiesCount.ToString();
 
             // Each count is a separate request; the four run one after another, so an earlier
             // total can show while later ones are still loading.
-            var a2 = await App.GetOrDefault<AuditClient>().Count(e => e.StaffId = Staff?.Id,
+            var addsCount = await App.GetOrDefault<AuditClient>().Count(e => e.StaffId = Staff?.Id,
                 e => e.Action = EntityAction.Added, e => e.StartOn = _startOn,
                 e => e.EndsOn = _endsOn.AddDays(1));
-            AddsCount = a2.ToString();
+            AddsCount = addsCount.ToString();
 
-            var a3 = await App.GetOrDefault<AuditClient>().Count(e => e.StaffId = Staff?.Id,
+            var editsCount = await App.GetOrDefault<AuditClient>().Count(e => e.StaffId = Staff?.Id,
                 e => e.Action = EntityAction.Update, e => e.StartOn = _startOn,
                 e => e.EndsOn = _endsOn.AddDays(1));
-            EditsCount = a3.ToString();
+            EditsCount = editsCount.ToString();
 
-            var a4 = await App.GetOrDefault<AuditClient>().Count(e => e.StaffId = Staff?.Id,
+            var deletesCount = await App.GetOrDefault<AuditClient>().Count(e => e.StaffId = Staff?.Id,
                 e => e.Action = EntityAction.Delete, e => e.StartOn = _startOn,
                 e => e.EndsOn = _endsOn.AddDays(1));
-            DeletesCount = a4.ToString();
+            DeletesCount = deletesCount.ToString();
         });
 
         // Any failing count stops the remaining requests and shows the exception message in the

@@ -93,9 +93,9 @@ public sealed class StaffDisciplineAttendanceViewModel : ReactiveModelView
                 // shows as "87.50 %", or "87,50 %" under a culture that uses a decimal comma.
                 StaffAttendanceRate = $"{staffAttendanceRate:F2} %";
 
-                var rTimesLabel = galneTra.Academics.ViewModels.Resources.R.Model__0__times;
+                var staffTardinessLabel = galneTra.Academics.ViewModels.Resources.R.Model__0__times;
 
-                var rStaffCount = await service.StaffDisciplineTardinessCount(new Action<QueryFilter>[]
+                var staffTardinessCount = await service.StaffDisciplineTardinessCount(new Action<QueryFilter>[]
                     {
                         queryFilter => queryFilter.StaffId = _staffId,
                         queryFilter => queryFilter.DisciplineId = _disciplineId,
@@ -103,7 +103,7 @@ public sealed class StaffDisciplineAttendanceViewModel : ReactiveModelView
                         queryFilter => queryFilter.EndsOn = _endsOn
                     });
 
-                StaffTardiness = string.Format(rTimesLabel, rStaffCount);
+                StaffTardiness = string.Format(staffTardinessLabel, staffTardinessCount);
 
                 var staffTardinessRate = await service.StaffDisciplineTardinessRate(new Action<QueryFilter>[]
                     {
@@ -115,7 +115,7 @@ public sealed class StaffDisciplineAttendanceViewModel : ReactiveModelView
 
                 StaffTardinessRate = $"{staffTardinessRate:F2} %";
 
-                var aStudentCount = await service.DisciplineAbsentCount(new Action<QueryFilter>[]
+                var studentsAbsentCount = await service.DisciplineAbsentCount(new Action<QueryFilter>[]
                     {
                         queryFilter => queryFilter.StaffId = _staffId,
                         queryFilter => queryFilter.DisciplineId = _disciplineId,
@@ -123,9 +123,9 @@ public sealed class StaffDisciplineAttendanceViewModel : ReactiveModelView
                         queryFilter => queryFilter.EndsOn = _endsOn
                     });
 
-                var aTimesLabel = galneTra.Academics.ViewModels.Resources.R.Model__0__times;
+                var studentsAbsentLabel = galneTra.Academics.ViewModels.Resources.R.Model__0__times;
 
-                StudentsAbsents = string.Format(aTimesLabel, aStudentCount);
+                StudentsAbsents = string.Format(studentsAbsentLabel, studentsAbsentCount);
 
                 var studentsAttendanceRate = await service.StaffDisciplineAttendanceRate(new Action<QueryFilter>[]
                     {
@@ -137,9 +137,9 @@ public sealed class StaffDisciplineAttendanceViewModel : ReactiveModelView
 
                 StudentsAttendanceRate = $"{studentsAttendanceRate:F2} %";
 
-                var tmwTimesLabel = galneTra.Academics.ViewModels.Resources.R.Model__0__times;
+                var studentsTardinessLabel = galneTra.Academics.ViewModels.Resources.R.Model__0__times;
 
-                var tmwTimesCount = await service.StaffDisciplineTardinessCount(new Action<QueryFilter>[]
+                var studentsTardinessCount = await service.StaffDisciplineTardinessCount(new Action<QueryFilter>[]
                     {
                         queryFilter => queryFilter.StaffId = _staffId,
                         queryFilter => queryFilter.DisciplineId = _disciplineId,
@@ -147,7 +147,7 @@ public sealed class StaffDisciplineAttendanceViewModel : ReactiveModelView
                         queryFilter => queryFilter.EndsOn = _endsOn
                     });
 
-                StudentsTardiness = string.Format(tmwTimesLabel, tmwTimesCount);
+                StudentsTardiness = string.Format(studentsTardinessLabel, studentsTardinessCount);
 
                 var studentsTardinessRate = await service.StaffDisciplineTardinessRate(new Action<QueryFilter>[]
                     {

@@ -34,15 +34,15 @@ public partial class GroupAttendance : UserControl, IViewFor<GroupAttendanceView
     /// </summary>
     private async void _LIST_SELECTOR_OnOnSelectionChanged(object sender, EventArgs e)
     {
-        var localVal = await App.Get<TermClient>().ByIdAsync(new Id(_terms.SelectedValue.ToString()));
+        var term = await App.Get<TermClient>().ByIdAsync(new Id(_terms.SelectedValue.ToString()));
 
-        if (localVal is not null)
+        if (term is not null)
         {
             // Each bound is capped at now, so a future term yields a range ending today and a term
             // that starts later collapses to now on both ends.
-            ViewModel.StartOn = localVal.StartOn.LocalDateTime() > DateTime.Now ? DateTime.Now :localVal
+            ViewModel.StartOn = term.StartOn.LocalDateTime() > DateTime.Now ? DateTime.Now :term
                 .StartOn.LocalDateTime();
-            ViewModel.EndsOn = localVal.EndsOn.LocalDateTime() > DateTime.Now ? DateTime.Now : localVal
+            ViewModel.EndsOn = term.EndsOn.LocalDateTime() > DateTime.Now ? DateTime.Now : term
                 .EndsOn.LocalDateTime();
 
             return;

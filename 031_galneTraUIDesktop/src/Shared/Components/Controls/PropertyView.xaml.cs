@@ -109,10 +109,10 @@ namespace galneTra.UI.Desktop.Shared.Components.Controls
             {
                 // The materialized values are preferred; any exception falls back to the raw
                 // values on the item.
-                var item_mat = item.Materialize();
-                view.PropertyName = item_mat.Name;
-                view.Value = item_mat.Value;
-                view.Initial = item_mat.Initial;
+                var materialized = item.Materialize();
+                view.PropertyName = materialized.Name;
+                view.Value = materialized.Value;
+                view.Initial = materialized.Initial;
             }
             catch (Exception)
             {
