@@ -81,17 +81,17 @@ public class ProvidersSettingsViewModel : ReactiveModelView
 
     public string EmailsTitle
     {
-        get => bft;
-        set => this.RaiseAndSetIfChanged(ref bft, value);
+        get => _emailsTitle;
+        set => this.RaiseAndSetIfChanged(ref _emailsTitle, value);
     }
-    private string bft;
+    private string _emailsTitle;
 
     public string SmsTitle
     {
-        get => bfu;
-        set => this.RaiseAndSetIfChanged(ref bfu, value);
+        get => _smsTitle;
+        set => this.RaiseAndSetIfChanged(ref _smsTitle, value);
     }
-    private string bfu;
+    private string _smsTitle;
 
     public ReactiveCommand<Unit, EmailServiceProviderModel> Command { get; }
 }
