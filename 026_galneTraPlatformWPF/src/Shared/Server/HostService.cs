@@ -26,12 +26,12 @@ public class HostService(ServerHost serverHost) : IHostService
         {
             do
             {
-                ActionState x = await State();
+                ActionState current = await State();
                 // Any state for which IsCompleted is true also ends the wait, returning that state
                 // rather than polling until cancellation.
-                if (x == state || x.IsCompleted())
+                if (current == state || current.IsCompleted())
                 {
-                    return x;
+                    return current;
                 }
                 // The delay takes the token, so cancellation interrupts the wait and lands in the
                 // catch below.
