@@ -63,8 +63,8 @@ public partial class PaychecksView : UserControl, IViewFor<PaychecksViewModel>, 
         WpfLogger.TrackClick(this);
         // Expects the menu to be opened from a Grid row; any other placement target throws an
         // invalid cast here.
-        var r = (Grid)((ContextMenu)((MenuItem)sender).Parent).PlacementTarget!;
-        if (r.DataContext is not PaycheckModel record)
+        var row = (Grid)((ContextMenu)((MenuItem)sender).Parent).PlacementTarget!;
+        if (row.DataContext is not PaycheckModel record)
             return;
 
         var message = R.PaychecksView_Are_you_sure_to_delete_ + record.Name + " " + R._QuestionMarq;

@@ -59,8 +59,8 @@ public partial class SalariesView : UserControl, IViewFor<SalariesViewModel>, IR
     {
         WpfLogger.TrackClick(this);
         // The context menu must be placed on a Border; any other element throws an invalid cast.
-        var r = (Border)((ContextMenu)((MenuItem)sender).Parent).PlacementTarget!;
-        if (r.DataContext is not SalaryModel salary) return;
+        var row = (Border)((ContextMenu)((MenuItem)sender).Parent).PlacementTarget!;
+        if (row.DataContext is not SalaryModel salary) return;
         // The delete runs only after confirmation, and the list is refreshed only if it succeeds;
         // failures are shown as an error instead.
         App.Ask(string.Format(R.Are_you_are_sure_to_remove__0___, salary.Name), null, Lang.Delete.ToUpper(), async () =>

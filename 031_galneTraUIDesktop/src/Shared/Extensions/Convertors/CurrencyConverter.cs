@@ -15,9 +15,9 @@ public class CurrencyConverter : MarkupExtension, IMultiValueConverter
     /// </summary>
     public object? Convert(object?[] values, Type targetType, object? parameter, CultureInfo culture)
     {
-        var s = values[1]?.ToString();
-        if (s.IsEmpty()) s = "en-US";
-        return string.Format(new CultureInfo(s), "{0:C2}", values[0]);
+        var cultureName = values[1]?.ToString();
+        if (cultureName.IsEmpty()) cultureName = "en-US";
+        return string.Format(new CultureInfo(cultureName), "{0:C2}", values[0]);
     }
 
     public object?[] ConvertBack(object? value, Type[] targetTypes, object? parameter, CultureInfo culture)
