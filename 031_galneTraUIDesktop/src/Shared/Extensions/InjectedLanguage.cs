@@ -1,5 +1,5 @@
 #region Header
-// CommConfig project - InjectedRuage.cs
+// CommConfig project - InjectedLanguage.cs
 // 
 // 
 // 
@@ -8,7 +8,7 @@
 namespace galneTra.UI.Desktop.Shared.Extensions;
 
 /// <summary>Represents the Language added to HTML String.</summary>
-public enum InjectedRuage {
+public enum InjectedLanguage {
     ///<inheritdoc/>
     CSS,
 
