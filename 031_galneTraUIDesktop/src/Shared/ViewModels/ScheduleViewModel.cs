@@ -131,8 +131,8 @@ public partial class ScheduleViewModel : ReactiveModelView
 					// The command can run only when both dates are set past DateTime.MinValue and
 					// the owner id is neither default nor empty. Evaluating this also recomputes
 					// UxState from the current Days whenever a date or the owner changes.
-					return e is { Item1: {} aNotAny, Item2: {} anotb, Item3: var ownerId }
-					       && (aNotAny != DateTime.MinValue && anotb != DateTime.MinValue)
+					return e is { Item1: {} startOn, Item2: {} endsOn, Item3: var ownerId }
+					       && (startOn != DateTime.MinValue && endsOn != DateTime.MinValue)
 					       && (ownerId != default && !ownerId.IsEmpty);
 				}));
 

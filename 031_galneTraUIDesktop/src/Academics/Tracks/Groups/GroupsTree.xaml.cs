@@ -88,8 +88,8 @@ namespace galneTra.UI.Desktop.Academics.Tracks.Groups
 
             // The menu is shared as a resource; the clicked row is found through the ContextMenu's
             // PlacementTarget, and anything that is not a group is ignored.
-            var data = ((MenuItem)sender).Parent is ContextMenu { PlacementTarget: FrameworkElement ffl }
-                ? ffl.DataContext
+            var data = ((MenuItem)sender).Parent is ContextMenu { PlacementTarget: FrameworkElement target }
+                ? target.DataContext
                 : null;
 
             if (data is not GroupModel group) return;
