@@ -12,27 +12,27 @@ public class QuantityFormatConverter : IValueConverter
     {
         // The parameter holds the noun to quantify; without one the converter returns an empty
         // string whatever the value.
-        var str = parameter?.ToString();
+        var noun = parameter?.ToString();
 
-        if (str.IsEmpty())
+        if (noun.IsEmpty())
             return string.Empty;
 
-        if (value is int num)
+        if (value is int count)
         {
             // Zero is written as the localised "none" plus the noun instead of a pluralised count;
             // other ints and doubles go through Humanizer's ToQuantity.
-            return num == 0
-                       ? $"{Lang.None} {str}"
-                       : str!.ToQuantity(num);
+            return count == 0
+                       ? $"{Lang.None} {noun}"
+                       : noun!.ToQuantity(count);
         }
 
         if (value is double d)
         {
-            return Math.Abs(d - 0) <= 0 ? $"{Lang.None} {str}" : str!.ToQuantity(d);
+            return Math.Abs(d - 0) <= 0 ? $"{Lang.None} {noun}" : noun!.ToQuantity(d);
         }
 
         // Types other than int and double show just the noun.
-        return str;
+        return noun;
     }
 
     public virtual object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
