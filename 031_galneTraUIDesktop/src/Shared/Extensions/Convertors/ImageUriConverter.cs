@@ -62,7 +62,7 @@ public class ImageUriConverter : MarkupExtension, IMultiValueConverter, IValueCo
 	/// A non-empty id always wins over the letters. Letters are drawn only when no id is set. Any
 	/// exception, or having neither an id nor letters, yields DefaultImage.
 	/// </summary>
-	private BitmapImage RenderInitials(object modelValue, Id? id, char? firstLetter = null, char? secondLetter = null)
+	private BitmapImage LoadImage(object modelValue, Id? id, char? firstLetter = null, char? secondLetter = null)
 	{
 		try
 		{
@@ -180,7 +180,7 @@ public class ImageUriConverter : MarkupExtension, IMultiValueConverter, IValueCo
 			{
 				if (id.HasValue && !id.GetValueOrDefault().IsEmpty)
 				{
-					return RenderInitials(modelValue, id);
+					return LoadImage(modelValue, id);
 				}
 				return DefaultImage;
 			}
@@ -188,25 +188,25 @@ public class ImageUriConverter : MarkupExtension, IMultiValueConverter, IValueCo
 			// optional-photo case below.
 			if (modelValue is IHavePhoto havePhoto && !havePhoto.PhotoId.IsEmpty)
 			{
-				return RenderInitials(modelValue, havePhoto.PhotoId);
+				return LoadImage(modelValue, havePhoto.PhotoId);
 			}
 			if (modelValue is IHaveOptionalPhoto haveOptionalPhoto && galneTra.Platform.Standard.Extensions.EmptyExtensions.NotEmpty(haveOptionalPhoto.PhotoId))
 			{
-				return RenderInitials(modelValue, haveOptionalPhoto.PhotoId);
+				return LoadImage(modelValue, haveOptionalPhoto.PhotoId);
 			}
 			if (modelValue is IHaveLogo haveLogo && galneTra.Platform.Standard.Extensions.EmptyExtensions.NotEmpty(haveLogo.LogoId))
 			{
-				return RenderInitials(modelValue, haveLogo.LogoId);
+				return LoadImage(modelValue, haveLogo.LogoId);
 			}
 			if (modelValue is IHaveAccountModel haveAccountModel)
 			{
 				if (haveAccountModel.Account.Biometric?.FaceId.NotEmpty() == true)
 				{
-					return RenderInitials(modelValue, haveAccountModel.Account.Biometric?.FaceId);
+					return LoadImage(modelValue, haveAccountModel.Account.Biometric?.FaceId);
 				}
 				if (haveAccountModel.Account?.FirstName != null || haveAccountModel.Account?.LastName != null)
 				{
-					return RenderInitials(modelValue, haveAccountModel.Account?.Biometric?.FaceId, haveAccountModel.Account?.FirstName?.FirstOrDefault(), haveAccountModel.Account?.LastName?.FirstOrDefault());
+					return LoadImage(modelValue, haveAccountModel.Account?.Biometric?.FaceId, haveAccountModel.Account?.FirstName?.FirstOrDefault(), haveAccountModel.Account?.LastName?.FirstOrDefault());
 				}
 			}
 			// A create form with no Biometric returns null, so no image is shown at all rather
@@ -219,16 +219,16 @@ public class ImageUriConverter : MarkupExtension, IMultiValueConverter, IValueCo
 				}
 				if (accountCreateForm.Biometric?.FaceId.NotEmpty() == true)
 				{
-					return RenderInitials(modelValue, accountCreateForm.Biometric?.FaceId);
+					return LoadImage(modelValue, accountCreateForm.Biometric?.FaceId);
 				}
 				if (accountCreateForm.FirstName != null || accountCreateForm.LastName != null)
 				{
-					return RenderInitials(modelValue, accountCreateForm.Biometric?.FaceId, accountCreateForm.FirstName?.FirstOrDefault(), accountCreateForm.LastName?.FirstOrDefault());
+					return LoadImage(modelValue, accountCreateForm.Biometric?.FaceId, accountCreateForm.FirstName?.FirstOrDefault(), accountCreateForm.LastName?.FirstOrDefault());
 				}
 			}
 			if (modelValue is AccountUpdateForm accountUpdateForm && (accountUpdateForm.FirstName != null || accountUpdateForm.LastName != null))
 			{
-				return RenderInitials(modelValue, accountUpdateForm.Biometric?.FaceId, accountUpdateForm.FirstName?.FirstOrDefault(), accountUpdateForm.LastName?.FirstOrDefault());
+				return LoadImage(modelValue, accountUpdateForm.Biometric?.FaceId, accountUpdateForm.FirstName?.FirstOrDefault(), accountUpdateForm.LastName?.FirstOrDefault());
 			}
 			if (modelValue is SearchModel searchModel)
 			{
@@ -236,16 +236,16 @@ public class ImageUriConverter : MarkupExtension, IMultiValueConverter, IValueCo
 				if (!iconId.HasValue || iconId.GetValueOrDefault().IsEmpty)
 				{
 					(char? First, char? Second) titleInitials = NameInitials(searchModel.Title);
-					return RenderInitials(modelValue, null, titleInitials.First, titleInitials.Second);
+					return LoadImage(modelValue, null, titleInitials.First, titleInitials.Second);
 				}
-				return RenderInitials(modelValue, searchModel.IconId);
+				return LoadImage(modelValue, searchModel.IconId);
 			}
 			if (modelValue is IHaveFullName haveFullName)
 			{
 				(char? First, char? Second) nameInitials = NameInitials(haveFullName.FullName);
 				// The id from values[0] is passed on, so a bound id still takes precedence over
 				// the name initials.
-				return RenderInitials(modelValue, id, nameInitials.First, nameInitials.Second);
+				return LoadImage(modelValue, id, nameInitials.First, nameInitials.Second);
 			}
 			if (modelValue is FileEntryModel fileEntryModel)
 			{
@@ -253,23 +253,23 @@ public class ImageUriConverter : MarkupExtension, IMultiValueConverter, IValueCo
 				// types get the default icon.
 				if (FileHelper.CanDisplay(fileEntryModel.Type))
 				{
-					return RenderInitials(modelValue, fileEntryModel.Id);
+					return LoadImage(modelValue, fileEntryModel.Id);
 				}
 				return DefaultImage;
 			}
 			if (modelValue is SchoolModel schoolModel && schoolModel.Organization.LogoId.NotEmpty())
 			{
-				return RenderInitials(modelValue, schoolModel.Organization.LogoId);
+				return LoadImage(modelValue, schoolModel.Organization.LogoId);
 			}
 			if (modelValue is SchoolCreateForm schoolCreateForm && schoolCreateForm.Organization.LogoId.NotEmpty())
 			{
-				return RenderInitials(modelValue, schoolCreateForm.Organization.LogoId);
+				return LoadImage(modelValue, schoolCreateForm.Organization.LogoId);
 			}
 			if (modelValue is SchoolUpdateForm schoolUpdateForm)
 			{
 				if (schoolUpdateForm.Organization.LogoId.NotEmpty())
 				{
-					return RenderInitials(modelValue, schoolUpdateForm.Organization.LogoId);
+					return LoadImage(modelValue, schoolUpdateForm.Organization.LogoId);
 				}
 				return DefaultImage;
 			}
@@ -277,12 +277,12 @@ public class ImageUriConverter : MarkupExtension, IMultiValueConverter, IValueCo
 			{
 				if (galneTra.Platform.Standard.Extensions.EmptyExtensions.NotEmpty(organizationSpace.LogoId))
 				{
-					return RenderInitials(modelValue, organizationSpace.LogoId);
+					return LoadImage(modelValue, organizationSpace.LogoId);
 				}
 				if (galneTra.Platform.Standard.Extensions.EmptyExtensions.NotEmpty(organizationSpace.Name))
 				{
 					(char? First, char? Second) organizationInitials = NameInitials(organizationSpace.Name);
-					return RenderInitials(modelValue, null, organizationInitials.First, organizationInitials.Second);
+					return LoadImage(modelValue, null, organizationInitials.First, organizationInitials.Second);
 				}
 			}
 			return DefaultImage;
