@@ -10,9 +10,9 @@ internal class AcademicNameValidator : ValidationRule
     public override ValidationResult Validate(object value, CultureInfo cultureInfo)
     {
         // Surrounding whitespace does not count toward the two-character minimum.
-        string? theString = ((string?)value)?.Trim();
+        string? name = ((string?)value)?.Trim();
 
-        if (theString.IsEmpty() || theString!.Length < 2)
+        if (name.IsEmpty() || name!.Length < 2)
         {
             return new ValidationResult(false, R.Enter_a_valid_name);
         }

@@ -13,13 +13,13 @@ internal class ClasseNameValidator : ValidationRule
 
     public override ValidationResult Validate(object value, CultureInfo cultureInfo)
     {
-        string? theString = ((string?)value)?.Trim();
+        string? name = ((string?)value)?.Trim();
 
         // Editing skips validation entirely, so an empty name passes when IsAdd is false.
         if (!IsAdd) return new ValidationResult(true, null);
 
         // Names must be at least three characters after trimming.
-        if (!theString.IsEmpty() && theString!.Length >= 3)
+        if (!name.IsEmpty() && name!.Length >= 3)
         {
             return new ValidationResult(true, null);
         }

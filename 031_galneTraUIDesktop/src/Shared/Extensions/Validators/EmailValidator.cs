@@ -11,18 +11,18 @@ internal class EmailValidator : ValidationRule
 
     public override ValidationResult Validate(object value, CultureInfo cultureInfo)
     {
-        string? theString = ((string?)value)?.Trim();
+        string? email = ((string?)value)?.Trim();
 
         // With AllowNull, empty or whitespace-only input is accepted before any format check.
-        if (theString.IsEmpty() && AllowNull)
+        if (email.IsEmpty() && AllowNull)
         {
             return new ValidationResult(true, null);
         }
 
-        if (theString.IsEmpty())
+        if (email.IsEmpty())
             return new ValidationResult(false, R.Enter_an_email);
 
-        if (!InputHelper.IsEmail(theString))
+        if (!InputHelper.IsEmail(email))
         {
             return new ValidationResult(false, R.Email_not_valid);
         }

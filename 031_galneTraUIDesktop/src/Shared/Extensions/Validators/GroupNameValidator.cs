@@ -13,13 +13,13 @@ public class GroupNameValidator : ValidationRule
 
     public override ValidationResult Validate(object value, CultureInfo cultureInfo)
     {
-        string? theString = ((string?)value)?.Trim();
+        string? name = ((string?)value)?.Trim();
 
         // When not adding, any value passes, including empty.
         if (!IsAdd) return new ValidationResult(true, null);
 
         // At least three characters after trimming.
-        if (!theString.IsEmpty() && theString!.Length >= 3)
+        if (!name.IsEmpty() && name!.Length >= 3)
         {
             return new ValidationResult(true, null);
         }

@@ -13,12 +13,12 @@ internal class GroupNumberValidator : ValidationRule
 
     public override ValidationResult Validate(object value, CultureInfo cultureInfo)
     {
-        string? theString = ((string?)value)?.Trim();
+        string? number = ((string?)value)?.Trim();
 
         // Codes are only checked when adding.
         if (!IsAdd) return new ValidationResult(true, null);
 
-        if (theString.IsEmpty() || theString?.Length < 3) // arbitrary minimum length
+        if (number.IsEmpty() || number?.Length < 3) // arbitrary minimum length
         {
             return new ValidationResult(false, R.GroupNumberValidator_enter_a_valid_code);
         }

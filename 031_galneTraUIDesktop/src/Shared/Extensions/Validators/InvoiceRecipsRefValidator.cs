@@ -11,10 +11,10 @@ internal class InvoiceRecipsRefValidator : ValidationRule
 {
     public override ValidationResult Validate(object value, CultureInfo cultureInfo)
     {
-        string? theString = ((string?)value)?.Trim();
+        string? reference = ((string?)value)?.Trim();
 
         // References shorter than three trimmed characters are rejected without a server call.
-        if (theString.IsEmpty() || theString?.Length < 3) // arbitrary minimum length
+        if (reference.IsEmpty() || reference?.Length < 3) // arbitrary minimum length
         {
             return new ValidationResult(false, R.FeeRecipsRefValidator_at_least_3_characters);
         }
@@ -26,7 +26,7 @@ internal class InvoiceRecipsRefValidator : ValidationRule
         {
             Task.Run(async () =>
             {
-                exist = await App.Get<galneTra.App.Sdk.Finances.InvoiceClient>().NumberExistAsync((Id)theString);
+                exist = await App.Get<galneTra.App.Sdk.Finances.InvoiceClient>().NumberExistAsync((Id)reference);
             }).Wait();
         }
         catch (AggregateException)

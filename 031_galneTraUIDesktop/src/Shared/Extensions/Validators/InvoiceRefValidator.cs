@@ -11,10 +11,10 @@ public class InvoiceRefValidator : ValidationRule
 {
     public override ValidationResult Validate(object value, CultureInfo cultureInfo)
     {
-        string? theString = ((string?)value)?.Trim();
+        string? reference = ((string?)value)?.Trim();
 
         // Three trimmed characters minimum before checking for duplicates.
-        if (theString.IsEmpty() || theString?.Length < 3) // arbitrary minimum length
+        if (reference.IsEmpty() || reference?.Length < 3) // arbitrary minimum length
         {
             return new ValidationResult(false, string.Format(R.The_minimum_is__0_, 3));
         }
@@ -26,7 +26,7 @@ public class InvoiceRefValidator : ValidationRule
         Task.Run(async () =>
         {
             exist = await
-        App.Get<galneTra.App.Sdk.Finances.PaymentClient>().NumberExistAsync((Id)theString);
+        App.Get<galneTra.App.Sdk.Finances.PaymentClient>().NumberExistAsync((Id)reference);
         }).Wait();
 
         if (!exist)
