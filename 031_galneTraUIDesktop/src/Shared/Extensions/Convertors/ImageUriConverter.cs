@@ -62,7 +62,7 @@ public class ImageUriConverter : MarkupExtension, IMultiValueConverter, IValueCo
 	/// A non-empty id always wins over the letters. Letters are drawn only when no id is set. Any
 	/// exception, or having neither an id nor letters, yields DefaultImage.
 	/// </summary>
-	private BitmapImage RenderInitials(object modelValue, Id? id, char? firstLetter = null, char? secondLetter = null)
+	private BitmapImage LoadImage(object modelValue, Id? id, char? firstLetter = null, char? secondLetter = null)
 	{
 		try
 		{
@@ -143,27 +143,26 @@ public class ImageUriConverter : MarkupExtension, IMultiValueConverter, IValueCo
 	/// </summary>
 	private static (char? First, char? Second) NameInitials(string name)
 	{
-		string[] array = (name ?? string.Empty).Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
-		if (array.Length == 0)
+		string[] words = (name ?? string.Empty).Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		if (words.Length == 0)
 		{
 			return (First: null, Second: null);
 		}
-		if (array.Length == 1)
+		if (words.Length == 1)
 		{
-			char c = array[0][0];
+			char first = words[0][0];
 			char? second;
-			if (array[0].Length <= 1)
+			if (words[0].Length <= 1)
 			{
 				second = null;
 			}
 			else
 			{
-				char c2 = array[0][1];
-				second = c2;
+				second = words[0][1];
 			}
-			return (First: c, Second: second);
+			return (First: first, Second: second);
 		}
-		return (First: array[0][0], Second: array[1][0]);
+		return (First: words[0][0], Second: words[1][0]);
 	}
 
 	/// <summary>
@@ -181,7 +180,7 @@ public class ImageUriConverter : MarkupExtension, IMultiValueConverter, IValueCo
 			{
 				if (id.HasValue && !id.GetValueOrDefault().IsEmpty)
 				{
-					return RenderInitials(modelValue, id);
+					return LoadImage(modelValue, id);
 				}
 				return DefaultImage;
 			}
@@ -189,25 +188,25 @@ public class ImageUriConverter : MarkupExtension, IMultiValueConverter, IValueCo
 			// optional-photo case below.
 			if (modelValue is IHavePhoto havePhoto && !havePhoto.PhotoId.IsEmpty)
 			{
-				return RenderInitials(modelValue, havePhoto.PhotoId);
+				return LoadImage(modelValue, havePhoto.PhotoId);
 			}
 			if (modelValue is IHaveOptionalPhoto haveOptionalPhoto && galneTra.Platform.Standard.Extensions.EmptyExtensions.NotEmpty(haveOptionalPhoto.PhotoId))
 			{
-				return RenderInitials(modelValue, haveOptionalPhoto.PhotoId);
+				return LoadImage(modelValue, haveOptionalPhoto.PhotoId);
 			}
 			if (modelValue is IHaveLogo haveLogo && galneTra.Platform.Standard.Extensions.EmptyExtensions.NotEmpty(haveLogo.LogoId))
 			{
-				return RenderInitials(modelValue, haveLogo.LogoId);
+				return LoadImage(modelValue, haveLogo.LogoId);
 			}
 			if (modelValue is IHaveAccountModel haveAccountModel)
 			{
 				if (haveAccountModel.Account.Biometric?.FaceId.NotEmpty() == true)
 				{
-					return RenderInitials(modelValue, haveAccountModel.Account.Biometric?.FaceId);
+					return LoadImage(modelValue, haveAccountModel.Account.Biometric?.FaceId);
 				}
 				if (haveAccountModel.Account?.FirstName != null || haveAccountModel.Account?.LastName != null)
 				{
-					return RenderInitials(modelValue, haveAccountModel.Account?.Biometric?.FaceId, haveAccountModel.Account?.FirstName?.FirstOrDefault(), haveAccountModel.Account?.LastName?.FirstOrDefault());
+					return LoadImage(modelValue, haveAccountModel.Account?.Biometric?.FaceId, haveAccountModel.Account?.FirstName?.FirstOrDefault(), haveAccountModel.Account?.LastName?.FirstOrDefault());
 				}
 			}
 			// A create form with no Biometric returns null, so no image is shown at all rather
@@ -220,16 +219,16 @@ public class ImageUriConverter : MarkupExtension, IMultiValueConverter, IValueCo
 				}
 				if (accountCreateForm.Biometric?.FaceId.NotEmpty() == true)
 				{
-					return RenderInitials(modelValue, accountCreateForm.Biometric?.FaceId);
+					return LoadImage(modelValue, accountCreateForm.Biometric?.FaceId);
 				}
 				if (accountCreateForm.FirstName != null || accountCreateForm.LastName != null)
 				{
-					return RenderInitials(modelValue, accountCreateForm.Biometric?.FaceId, accountCreateForm.FirstName?.FirstOrDefault(), accountCreateForm.LastName?.FirstOrDefault());
+					return LoadImage(modelValue, accountCreateForm.Biometric?.FaceId, accountCreateForm.FirstName?.FirstOrDefault(), accountCreateForm.LastName?.FirstOrDefault());
 				}
 			}
 			if (modelValue is AccountUpdateForm accountUpdateForm && (accountUpdateForm.FirstName != null || accountUpdateForm.LastName != null))
 			{
-				return RenderInitials(modelValue, accountUpdateForm.Biometric?.FaceId, accountUpdateForm.FirstName?.FirstOrDefault(), accountUpdateForm.LastName?.FirstOrDefault());
+				return LoadImage(modelValue, accountUpdateForm.Biometric?.FaceId, accountUpdateForm.FirstName?.FirstOrDefault(), accountUpdateForm.LastName?.FirstOrDefault());
 			}
 			if (modelValue is SearchModel searchModel)
 			{
@@ -237,16 +236,16 @@ public class ImageUriConverter : MarkupExtension, IMultiValueConverter, IValueCo
 				if (!iconId.HasValue || iconId.GetValueOrDefault().IsEmpty)
 				{
 					(char? First, char? Second) titleInitials = NameInitials(searchModel.Title);
-					return RenderInitials(modelValue, null, titleInitials.First, titleInitials.Second);
+					return LoadImage(modelValue, null, titleInitials.First, titleInitials.Second);
 				}
-				return RenderInitials(modelValue, searchModel.IconId);
+				return LoadImage(modelValue, searchModel.IconId);
 			}
 			if (modelValue is IHaveFullName haveFullName)
 			{
 				(char? First, char? Second) nameInitials = NameInitials(haveFullName.FullName);
 				// The id from values[0] is passed on, so a bound id still takes precedence over
 				// the name initials.
-				return RenderInitials(modelValue, id, nameInitials.First, nameInitials.Second);
+				return LoadImage(modelValue, id, nameInitials.First, nameInitials.Second);
 			}
 			if (modelValue is FileEntryModel fileEntryModel)
 			{
@@ -254,23 +253,23 @@ public class ImageUriConverter : MarkupExtension, IMultiValueConverter, IValueCo
 				// types get the default icon.
 				if (FileHelper.CanDisplay(fileEntryModel.Type))
 				{
-					return RenderInitials(modelValue, fileEntryModel.Id);
+					return LoadImage(modelValue, fileEntryModel.Id);
 				}
 				return DefaultImage;
 			}
 			if (modelValue is SchoolModel schoolModel && schoolModel.Organization.LogoId.NotEmpty())
 			{
-				return RenderInitials(modelValue, schoolModel.Organization.LogoId);
+				return LoadImage(modelValue, schoolModel.Organization.LogoId);
 			}
 			if (modelValue is SchoolCreateForm schoolCreateForm && schoolCreateForm.Organization.LogoId.NotEmpty())
 			{
-				return RenderInitials(modelValue, schoolCreateForm.Organization.LogoId);
+				return LoadImage(modelValue, schoolCreateForm.Organization.LogoId);
 			}
 			if (modelValue is SchoolUpdateForm schoolUpdateForm)
 			{
 				if (schoolUpdateForm.Organization.LogoId.NotEmpty())
 				{
-					return RenderInitials(modelValue, schoolUpdateForm.Organization.LogoId);
+					return LoadImage(modelValue, schoolUpdateForm.Organization.LogoId);
 				}
 				return DefaultImage;
 			}
@@ -278,12 +277,12 @@ public class ImageUriConverter : MarkupExtension, IMultiValueConverter, IValueCo
 			{
 				if (galneTra.Platform.Standard.Extensions.EmptyExtensions.NotEmpty(organizationSpace.LogoId))
 				{
-					return RenderInitials(modelValue, organizationSpace.LogoId);
+					return LoadImage(modelValue, organizationSpace.LogoId);
 				}
 				if (galneTra.Platform.Standard.Extensions.EmptyExtensions.NotEmpty(organizationSpace.Name))
 				{
 					(char? First, char? Second) organizationInitials = NameInitials(organizationSpace.Name);
-					return RenderInitials(modelValue, null, organizationInitials.First, organizationInitials.Second);
+					return LoadImage(modelValue, null, organizationInitials.First, organizationInitials.Second);
 				}
 			}
 			return DefaultImage;
@@ -339,13 +338,13 @@ public class ImageUriConverter : MarkupExtension, IMultiValueConverter, IValueCo
 		bitmapImage.BeginInit();
 		bitmapImage.CacheOption = BitmapCacheOption.Default;
 		bitmapImage.CreateOptions = BitmapCreateOptions.None;
-		string text = $"{firstLetter}{secondLetter}".ToUpperInvariant();
-		byte[] bytes = Encoding.UTF8.GetBytes(text);
-		byte[] array = SHA256.HashData(bytes);
+		string initials = $"{firstLetter}{secondLetter}".ToUpperInvariant();
+		byte[] bytes = Encoding.UTF8.GetBytes(initials);
+		byte[] hash = SHA256.HashData(bytes);
 		// Masking the sign bit keeps the index non-negative before the modulo, so it always falls
 		// within the palette.
-		int num = (BitConverter.ToInt32(array, 0) & 0x7FFFFFFF) % _backgroundColours.Length;
-		string text2 = _backgroundColours[num];
+		int colourIndex = (BitConverter.ToInt32(hash, 0) & 0x7FFFFFFF) % _backgroundColours.Length;
+		string colour = _backgroundColours[colourIndex];
 		using Bitmap bitmap = new Bitmap(192, 192);
 		using StringFormat stringFormat = new StringFormat
 		{
@@ -354,11 +353,11 @@ public class ImageUriConverter : MarkupExtension, IMultiValueConverter, IValueCo
 		};
 		using Font font = new Font("Arial", 60f, FontStyle.Bold, GraphicsUnit.Pixel);
 		using Graphics graphics = System.Drawing.Graphics.FromImage(bitmap);
-		graphics.Clear((System.Drawing.Color)new System.Drawing.ColorConverter().ConvertFromString("#" + text2));
+		graphics.Clear((System.Drawing.Color)new System.Drawing.ColorConverter().ConvertFromString("#" + colour));
 		graphics.SmoothingMode = SmoothingMode.AntiAlias;
 		graphics.TextRenderingHint = System.Drawing.Text.TextRenderingHint.ClearTypeGridFit;
 		using SolidBrush brush = new SolidBrush(System.Drawing.Color.WhiteSmoke);
-		graphics.DrawString(text, font, brush, new RectangleF(0f, 0f, 192f, 192f), stringFormat);
+		graphics.DrawString(initials, font, brush, new RectangleF(0f, 0f, 192f, 192f), stringFormat);
 		graphics.Flush();
 		// The stream is not disposed here. With the default cache option the BitmapImage may still
 		// read from it after EndInit.
