@@ -116,8 +116,7 @@ public abstract class ApiController<T, TModel, TController> : ApiController<TCon
                 var validationResult = await EnsureCanWrite(entity);
                 if (validationResult.IsFailure()) return validationResult;
 
-                var result2 = await _rules.ValidateAsync(entity, entryId: null, cancellationToken: _httpContext.RequestAborted);
-                return result2;
+                return await _rules.ValidateAsync(entity, entryId: null, cancellationToken: _httpContext.RequestAborted);
             },
             async ((IActionResult result, T model) result) =>
             {
@@ -164,8 +163,7 @@ public abstract class ApiController<T, TModel, TController> : ApiController<TCon
 
                 // The entity id is passed so the rules treat this as an edit of an existing record
                 // rather than a new one.
-                var result2 = await _rules.ValidateAsync(entity, entity.Id, _httpContext.RequestAborted);
-                return result2;
+                return await _rules.ValidateAsync(entity, entity.Id, _httpContext.RequestAborted);
             },
             async entity =>
             {
@@ -198,8 +196,7 @@ public abstract class ApiController<T, TModel, TController> : ApiController<TCon
                 var validationResult = await EnsureCanWrite(entity);
                 if (validationResult.IsFailure()) return validationResult;
 
-                var result2 = await _rules.ValidateAsync(entity, entity.Id, _httpContext.RequestAborted);
-                return result2;
+                return await _rules.ValidateAsync(entity, entity.Id, _httpContext.RequestAborted);
             },
             async entity =>
             {
