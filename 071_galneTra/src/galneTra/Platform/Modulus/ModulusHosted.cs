@@ -36,7 +36,7 @@ internal class ModulusHosted(
 
     private async Task ExecuteAsync(string methodName, CancellationToken stoppingToken, bool throwOnFirstFailure)
     {
-        // We yield the thread (#48713) and make sure that no unexpected synchronous behavior 
+        // We yield the thread and make sure that no unexpected synchronous behavior 
         // delays the host from starting.
         await Task.Yield();
 
