@@ -275,14 +275,14 @@ public static class NetworkHelper
         try
         {
             using var httpClient = new HttpClient();
-            using var cts_timeout = new CancellationTokenSource(TimeSpan.FromSeconds(5));
+            using var timeoutCts = new CancellationTokenSource(TimeSpan.FromSeconds(5));
             // A caller token replaces the 5-second timeout instead of combining with it, so a
             // supplied token without its own deadline can wait until HttpClient's default timeout.
-            var cts = token == default ? cts_timeout.Token : token;
+            var requestToken = token == default ? timeoutCts.Token : token;
             var response = await httpClient.SendAsync(
                 new HttpRequestMessage(HttpMethod.Head, new Uri(new Uri(url.AbsoluteUri), "/api/live")),
                 HttpCompletionOption.ResponseHeadersRead,
-                cts);
+                requestToken);
             // Any exception, including cancellation and timeouts, yields false.
             return response.IsSuccessStatusCode;
         }
@@ -307,12 +307,12 @@ public static class NetworkHelper
         try
         {
             using var httpClient = new HttpClient();
-            using var cts_timeout = new CancellationTokenSource(TimeSpan.FromSeconds(5));
-            var cts = token == default ? cts_timeout.Token : token;
+            using var timeoutCts = new CancellationTokenSource(TimeSpan.FromSeconds(5));
+            var requestToken = token == default ? timeoutCts.Token : token;
             var response = await httpClient.SendAsync(
                 new HttpRequestMessage(HttpMethod.Get, new Uri(new Uri(url.AbsoluteUri), "/api/ready")),
                 HttpCompletionOption.ResponseHeadersRead,
-                cts);
+                requestToken);
             return response.IsSuccessStatusCode;
         }
         catch { }
