@@ -21,13 +21,13 @@ public class BeaconClient(Factory factory)
     {
         // Calling Start again replaces the token source without cancelling the previous listener.
         _cts = new CancellationTokenSource();
-        var discoverd = new Discovered.Discovered();
+        var discovered = new Discovered.Discovered();
 
         _listenTask = Task.Run(async () =>
         {
             try
             {
-                await foreach (var beacon in discoverd.ListenAsync(_cts.Token))
+                await foreach (var beacon in discovered.ListenAsync(_cts.Token))
                 {
                     // A repeated name overwrites the earlier entry, so two servers with the same
                     // name appear as one.
