@@ -82,7 +82,7 @@ public abstract class BaseAPI<T, TService> : BaseAPI<TService>
         var organizationId = entity switch
         {
             Organization org => org.Id,
-            IHaveOrganization alum => alum.OrganizationId,
+            IHaveOrganization owned => owned.OrganizationId,
             IHaveOrganization<long?> nullable => nullable.OrganizationId,
             _ => default(long?)
         };
