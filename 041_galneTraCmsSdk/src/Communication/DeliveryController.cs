@@ -207,7 +207,7 @@ public class DeliveryController : ApiController<Delivery, DeliveryModel, CreateD
                                             // incoming form supplies only the ids and the body
                                             // text, and the body is copied unchanged for students,
                                             // staff, groups and tracks.
-                                            var ceatedDeliveryUnit = new CreateDeliveryForm()
+                                            var createdDeliveryUnit = new CreateDeliveryForm()
                                             {
                                                 StaffId = staff.Id,
                                                 ProductNumber = entry.ProductNumber,
@@ -222,7 +222,7 @@ public class DeliveryController : ApiController<Delivery, DeliveryModel, CreateD
                                                 // tracks, schedules. A form with two students and
                                                 // one group ends up named after the group.
                                                 entry.Name = unit.Account.FullName;
-                                                ceatedDeliveryUnit.Items.Add(new CreateDeliveryItemForm()
+                                                createdDeliveryUnit.Items.Add(new CreateDeliveryItemForm()
                                                 {
                                                     SmsDetails = new SmsDeliveryDetails()
                                                         { Body = form.SmsDetails?.Body, PhoneNumber = unit.Account.Address.Phone }
@@ -232,7 +232,7 @@ public class DeliveryController : ApiController<Delivery, DeliveryModel, CreateD
                                             foreach (var unit in staffs)
                                             {
                                                 entry.Name = unit.Account.FullName;
-                                                ceatedDeliveryUnit.Items.Add(new CreateDeliveryItemForm()
+                                                createdDeliveryUnit.Items.Add(new CreateDeliveryItemForm()
                                                 {
                                                     SmsDetails = new SmsDeliveryDetails(){ Body = form.SmsDetails?.Body, PhoneNumber = unit.Account.Address.Phone }
                                                 });
@@ -254,7 +254,7 @@ public class DeliveryController : ApiController<Delivery, DeliveryModel, CreateD
                                                     ).ToListAsync(token);
                                                 foreach (var enrollment in enrollments)
                                                 {
-                                                    ceatedDeliveryUnit.Items.Add(new CreateDeliveryItemForm()
+                                                    createdDeliveryUnit.Items.Add(new CreateDeliveryItemForm()
                                                     {
                                                         SmsDetails = new SmsDeliveryDetails(){ Body = form.SmsDetails?.Body, PhoneNumber = enrollment.Student.Account.Address.Phone }
                                                     });
@@ -279,7 +279,7 @@ public class DeliveryController : ApiController<Delivery, DeliveryModel, CreateD
                                                     ).ToListAsync(token);
                                                 foreach (var enrollment in enrollments)
                                                 {
-                                                    ceatedDeliveryUnit.Items.Add(new CreateDeliveryItemForm()
+                                                    createdDeliveryUnit.Items.Add(new CreateDeliveryItemForm()
                                                     {
                                                         SmsDetails = new SmsDeliveryDetails(){ Body = form.SmsDetails?.Body, PhoneNumber = enrollment.Student.Account.Address.Phone }
                                                     });
@@ -314,7 +314,7 @@ public class DeliveryController : ApiController<Delivery, DeliveryModel, CreateD
                                                 // template.
                                                 foreach (var mark in scheduleMarks)
                                                 {
-                                                    ceatedDeliveryUnit.Items.Add(new CreateDeliveryItemForm()
+                                                    createdDeliveryUnit.Items.Add(new CreateDeliveryItemForm()
                                                     {
                                                         SmsDetails = new SmsDeliveryDetails()
                                                         {
@@ -335,12 +335,12 @@ public class DeliveryController : ApiController<Delivery, DeliveryModel, CreateD
 
                                             // The request carries the same final name as the
                                             // entry.
-                                            ceatedDeliveryUnit.Name = entry.Name;
+                                            createdDeliveryUnit.Name = entry.Name;
 
                                             // Stops before calling the gateway when every id
                                             // resolved to nobody, or when every schedule mark was
                                             // already notified.
-                                            if (!ceatedDeliveryUnit.Items.Any())
+                                            if (!createdDeliveryUnit.Items.Any())
                                             {
                                                 return Error(CmsLang.No_recipient_found); 
                                             }
@@ -350,13 +350,13 @@ public class DeliveryController : ApiController<Delivery, DeliveryModel, CreateD
                                                 // UnitCount records how many messages were
                                                 // requested, whether or not the gateway call
                                                 // succeeds.
-                                                entry.UnitCount = ceatedDeliveryUnit.Items.Count;
-                                                if (ceatedDeliveryUnit.Items.Count > 0)
+                                                entry.UnitCount = createdDeliveryUnit.Items.Count;
+                                                if (createdDeliveryUnit.Items.Count > 0)
                                                 {
                                                     // The gateway's returned id is stored as a long
                                                     // correlation id linking the entry to the gateway
                                                     // delivery.
-                                                    entry.CorrelationId = (long)await _deliveryClient.Add(ceatedDeliveryUnit,
+                                                    entry.CorrelationId = (long)await _deliveryClient.Add(createdDeliveryUnit,
                                                         token);
                                                 } 
                                             }
@@ -366,7 +366,7 @@ public class DeliveryController : ApiController<Delivery, DeliveryModel, CreateD
                                                 // counts every item as failed. A rejected request of
                                                 // 12 items gives OrderFailed = 12.
                                                 entry.Error = ex;
-                                                entry.OrderFailed = ceatedDeliveryUnit.Items.Count;
+                                                entry.OrderFailed = createdDeliveryUnit.Items.Count;
                                                 // Unauthorized means no gateway connection for this
                                                 // caller. The reply points to the gateway's
                                                 // "/portal" path and asks the user to connect the
