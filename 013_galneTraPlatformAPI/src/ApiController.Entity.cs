@@ -801,8 +801,7 @@ public abstract class ApiController<T, TModel, TController> : ApiController<TCon
             Action = action
         };
 
-        var result = await permissions.Has(resource, _httpContext.RequestAborted);
-        return result;
+        return await permissions.Has(resource, _httpContext.RequestAborted);
     }
 
     private Task<bool> Has<TSearchFilter>(long accountId, TSearchFilter searchFilter, EntityAction action)

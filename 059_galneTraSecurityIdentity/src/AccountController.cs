@@ -172,8 +172,7 @@ public partial class AccountController : ApiController<Account, AccountModel, Ac
 
 		if (form.Operations.IsEmpty()) return Ok;
 
-		var reply = await base.UpdateAsync(id, form);
-		return reply;
+		return await base.UpdateAsync(id, form);
 	}
 
 

@@ -241,8 +241,7 @@ public partial class AuthzService(AppModuleList _modules, Factory _factory) : Ba
             if (membership is null)
                 return Error(Lang.Membership_not_found_);
 
-            var result = await _memberships.Value.Add(membership.Id, accountId, token);
-            return result;
+            return await _memberships.Value.Add(membership.Id, accountId, token);
         }
         catch (Exception e)
         {

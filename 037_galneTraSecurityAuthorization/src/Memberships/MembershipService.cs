@@ -112,8 +112,7 @@ public class MembershipService(Factory factory) : BaseAPI(factory), IMembershipS
 
     public async Task<Membership?> Get(long? membershipId, CancellationToken token)
     {
-        Membership membership = await _repository.Value.FirstOrDefaultAsync(membershipId, token);
-        return membership;
+        return await _repository.Value.FirstOrDefaultAsync(membershipId, token);
     }
 
     /// <summary>
