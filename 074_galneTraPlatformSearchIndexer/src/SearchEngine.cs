@@ -16,6 +16,6 @@ public class SearchEngine
     /// </summary>
     public async Task Index(IEnumerable<object> items)
     {
-        foreach (var h in items) await Index(h);
+        foreach (var item in items) await Index(item);
     }
 }
