@@ -886,13 +886,13 @@ WHERE NOT EXISTS (
             while (depth < _maxDepth)
             {
                 Id id = currentId;
-                var r = await _repository.Value.Of<Membership>()
+                var organizationMembership = await _repository.Value.Of<Membership>()
                     .Where(e => e.Id == id &&
                                 e.Entity == EntityKind.Organization && e.EntityId.HasValue)
                     .Select(e => new { OrgId = e.EntityId}).FirstOrDefaultAsync(token);
 
-                if (r?.OrgId is not null)
-                    return r.OrgId;
+                if (organizationMembership?.OrgId is not null)
+                    return organizationMembership.OrgId;
 
                 long[] parentGroupIds = await _repository.Value
                     .Where(e => e.Id == currentId)
