@@ -163,12 +163,12 @@ public class PermissionController(Factory factory) : GenericController(factory) 
 	private async Task<PermissionModel?> MakeModel(List<Permission> privileges, long organizationId, string organizationName, long membershipId, EntityKind entity,
 		long? entityId, CancellationToken token) {
 		if (await Cached("MakeModel", membershipId, async () => {
-			    var v = await _repository.Of<Team>(true).Where(e => e.MembershipId == membershipId).Select(e => new { e.Id, e.Name, e.Description })
+			    var teamRow = await _repository.Of<Team>(true).Where(e => e.MembershipId == membershipId).Select(e => new { e.Id, e.Name, e.Description })
 				    .FirstOrDefaultAsync(token);
-			    return v == null ? null : new {
-				    Id = (long)v.Id,
-				    v.Name,
-				    v.Description
+			    return teamRow == null ? null : new {
+				    Id = (long)teamRow.Id,
+				    teamRow.Name,
+				    teamRow.Description
 			    };
 		    }) is { } team) {
 			privileges = [.. privileges.OrderByDescending(e => e.Action)];
