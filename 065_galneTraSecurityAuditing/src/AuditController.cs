@@ -45,7 +45,7 @@ public class AuditController : Platform.Standard.Constructs.API.GenericControlle
         // name, e.g. one group for every trail whose entity is the same kind. The inner grouping
         // uses the same key, so each outer entry holds exactly one kind with its records newest
         // first.
-        var dictionary = values.GroupBy(lst => lst.Operation.Entity).SelectMany(e =>
+        var dictionary = values.GroupBy(action => action.Operation.Entity).SelectMany(e =>
             new
                 Dictionary<string, Dictionary<EntityKind, List<Platform.ViewModels.Communication.Notifications.ActionModel>>> {
                     {
