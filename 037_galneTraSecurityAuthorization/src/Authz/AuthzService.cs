@@ -956,17 +956,17 @@ public partial class AuthzService(AppModuleList _modules, Factory _factory) : Ba
             var resetGrantorMembershipId = await _memberships.Value.MembershipId<Organization>(organizationId, token);
             var allPermissions = await Permissions(resetGrantorMembershipId)
                 .ToListAsync(cancellationToken: token);
-            foreach (var p in allPermissions)
+            foreach (var permission in allPermissions)
             foreach (var granteeId in await _repository.Value.Db().Set<Membership>()
-                         .Where(e => e.MemberOf.Any(g => g.Id == p.MembershipId)).Select(e => e.Id).ToListAsync(token))
+                         .Where(e => e.MemberOf.Any(g => g.Id == permission.MembershipId)).Select(e => e.Id).ToListAsync(token))
             {
                 // Each grantee (a sub-group of the permission's membership) has the grant removed.
                 await Grant(new MembershipContext
                 {
                     MembershipId = granteeId,
                     GrantorId = resetGrantorMembershipId,
-                    EntityKind = p.Entity,
-                    EntityId = p.EntityId,
+                    EntityKind = permission.Entity,
+                    EntityId = permission.EntityId,
                     Action = EntityAction.Self
                 }, token);
             }

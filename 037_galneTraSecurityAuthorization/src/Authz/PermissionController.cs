@@ -35,11 +35,11 @@ public class PermissionController(Factory factory) : GenericController(factory) 
 		var memberships = await _accounts.Memberships(teamId, staffId, token);
 		var grantor = await _memberships.MembershipId<Organization>((await OrganizationOf(teamId, staffId, token))?.Id, token);
 
-		foreach (var v in memberships) {
+		foreach (var membership in memberships) {
 			try {
 				await _authz.Grant(new MembershipContext {
 					GrantorId = grantor,
-					MembershipId = v.Id,
+					MembershipId = membership.Id,
 					EntityKind = (EntityKind)entity,
 					EntityId = entityId,
 					Action = action
@@ -100,14 +100,14 @@ public class PermissionController(Factory factory) : GenericController(factory) 
 			                                 && (isRootOrganization || e.Entity != (EntityKind)"PlatformModule"))
 				.OrderByDescending(e => e.Action).ToList();
 
-			foreach (var v in list) {
-				var permission = Map<PermissionModel>(v);
+			foreach (var privilege in list) {
+				var permission = Map<PermissionModel>(privilege);
 				permission.OrganizationId = organization?.Id;
 				permission.Membership = permission.Membership with {
 					TeamId = teamId
 				};
 
-				yield return new ModuleSpace { Entity = v.Entity, Permissions = [permission] };
+				yield return new ModuleSpace { Entity = privilege.Entity, Permissions = [permission] };
 			}
 		}
 	}
