@@ -67,10 +67,10 @@ public static class Extensions
                                                                .Services
                                                                .BuildServiceProvider();
 
-            var builder = serviceProvider.GetRequiredService<IOptions<MvcOptions>>();
+            var mvcOptions = serviceProvider.GetRequiredService<IOptions<MvcOptions>>();
 
             // First throws if AddNewtonsoftJson registered no patch formatter.
-            return builder.Value
+            return mvcOptions.Value
                           .InputFormatters.OfType<NewtonsoftJsonPatchInputFormatter>()
                           .First();
         }
