@@ -341,13 +341,13 @@ public static class NetworkHelper
 
     public static string Test()
     {
-        var ip = NetworkHelper.GetLanIp();
+        var lanIp = NetworkHelper.GetLanIp();
         // .Result blocks the calling thread until the HTTP request finishes, for up to 3 seconds.
-        var pubip = NetworkHelper.GetPublicIp().Result;
-        var externalip = NetworkHelper.GetLanIp();
+        var publicIp = NetworkHelper.GetPublicIp().Result;
+        var secondLanIp = NetworkHelper.GetLanIp();
         var online = NetworkHelper.IsOnline();
 
         // Values are concatenated with no separator; a null address contributes an empty string.
-        return ip?.ToString() + pubip + externalip?.ToString() + online.ToString();
+        return lanIp?.ToString() + publicIp + secondLanIp?.ToString() + online.ToString();
     }
 }
