@@ -23,8 +23,8 @@ namespace galneTra.Security.DataProtection
         {
             // The protected text is UTF-8 encoded and then Base64 wrapped; Decrypt must undo these
             // steps in exactly the reverse order.
-            string encodedString = _cryptography.Protect(dataToEncrypt);
-            byte[] bytes = Encoding.UTF8.GetBytes(encodedString);
+            string protectedText = _cryptography.Protect(dataToEncrypt);
+            byte[] bytes = Encoding.UTF8.GetBytes(protectedText);
             return Convert.ToBase64String(bytes);
         }
 
@@ -33,8 +33,8 @@ namespace galneTra.Security.DataProtection
             // Throws FormatException when the stored value is not valid Base64, such as a plain
             // value written before encryption was applied.
             byte[] dataBytes = Convert.FromBase64String(dataToDecrypt);
-            string encodedString = Encoding.UTF8.GetString(dataBytes);
-            return _cryptography.Unprotect(encodedString);
+            string protectedText = Encoding.UTF8.GetString(dataBytes);
+            return _cryptography.Unprotect(protectedText);
         }
 
         public byte[] Encrypt(byte[] input)
