@@ -83,8 +83,8 @@ namespace galneTra.Security
                         {
                             if (context.Token == null)
                             {
-                                if (context.Request.Query.TryGetValue("a", out var q)) context.Token = q.FirstOrDefault();
-                                else if (context.Request.Cookies.TryGetValue("a", out var v)) context.Token = v;
+                                if (context.Request.Query.TryGetValue("a", out var queryToken)) context.Token = queryToken.FirstOrDefault();
+                                else if (context.Request.Cookies.TryGetValue("a", out var cookieToken)) context.Token = cookieToken;
                             }
                             return Task.CompletedTask;
                         },
