@@ -392,9 +392,7 @@ public class AccountService : BaseAPI, IAccountService
         if (accountId == null)
             return false;
 
-        var any = await _repository.AnyAsync(e => e.Id == accountId.Value && e.PasswordHash != null, token);
-
-        return any;
+        return await _repository.AnyAsync(e => e.Id == accountId.Value && e.PasswordHash != null, token);
     }
 
     public async Task<Account?> Get(CancellationToken token)
@@ -1049,9 +1047,7 @@ public class AccountService : BaseAPI, IAccountService
 
     public async Task<AccountModel?> AccountInfo(Account? account, CancellationToken token)
     {
-        var model = await AccountInfo(account, null, token);
-
-        return model;
+        return await AccountInfo(account, null, token);
     }
 
     public async Task<IActionResult> ConfirmEmailAsync(Account           account, string token
@@ -1059,9 +1055,7 @@ public class AccountService : BaseAPI, IAccountService
     {
         var result = await _userManager.ConfirmEmailAsync(account, token);
 
-        var actionResult = await result.AsActionResult();
-
-        return actionResult;
+        return await result.AsActionResult();
     }
 
     public async Task<IActionResult> SendEmailConfirmationAsync(Account           account
@@ -1098,9 +1092,7 @@ public class AccountService : BaseAPI, IAccountService
         if (string.IsNullOrEmpty(account.SecurityStamp))
             await _userManager.UpdateSecurityStampAsync(account);
 
-        var renderedToken = await _userManager.GenerateEmailConfirmationTokenAsync(account);
-
-        return renderedToken;
+        return await _userManager.GenerateEmailConfirmationTokenAsync(account);
     }
 
     public async Task<string> GeneratePasswordResetTokenAsync(long accountId, CancellationToken token)
@@ -1110,8 +1102,6 @@ public class AccountService : BaseAPI, IAccountService
         if (string.IsNullOrEmpty(account.SecurityStamp))
             await _userManager.UpdateSecurityStampAsync(account);
 
-        var renderedToken = await _userManager.GeneratePasswordResetTokenAsync(account);
-
-        return renderedToken;
+        return await _userManager.GeneratePasswordResetTokenAsync(account);
     }
 }
