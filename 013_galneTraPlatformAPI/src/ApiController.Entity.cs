@@ -655,9 +655,7 @@ public abstract class ApiController<T, TModel, TController> : ApiController<TCon
         var lastId = await _repository.MaxAsync(e => e.Id, _httpContext.RequestAborted).NoThrow();
         // The number is the first letter of the type name and the next id padded to four digits:
         // after id 41 on Student it reads "S0042"; ids past 9999 just get longer.
-        var nextNumber = Text($"{typeof(T).Name[0]}{lastId + 1:D4}");
-
-        return nextNumber;
+        return Text($"{typeof(T).Name[0]}{lastId + 1:D4}");
     }
 
     protected async Task<IActionResult> NumberExistAsync(string number)

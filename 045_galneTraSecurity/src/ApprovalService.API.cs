@@ -221,9 +221,7 @@ namespace galneTra.Security
                 }
 
                 await           _repository.Of<Operation>(true).DeleteAsync(approval.OperationId, token);
-                var result =    await _repository.Of<Approval>(true).DeleteAsync(id, token);
-
-                return result;
+                return await _repository.Of<Approval>(true).DeleteAsync(id, token);
             }
             catch (Exception e)
             {
