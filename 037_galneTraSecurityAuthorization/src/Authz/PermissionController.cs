@@ -35,11 +35,11 @@ public class PermissionController(Factory factory) : GenericController(factory) 
 		var memberships = await _accounts.Memberships(teamId, staffId, token);
 		var grantor = await _memberships.MembershipId<Organization>((await OrganizationOf(teamId, staffId, token))?.Id, token);
 
-		foreach (var v in memberships) {
+		foreach (var membership in memberships) {
 			try {
 				await _authz.Grant(new MembershipContext {
 					GrantorId = grantor,
-					MembershipId = v.Id,
+					MembershipId = membership.Id,
 					EntityKind = (EntityKind)entity,
 					EntityId = entityId,
 					Action = action
@@ -100,14 +100,14 @@ public class PermissionController(Factory factory) : GenericController(factory) 
 			                                 && (isRootOrganization || e.Entity != (EntityKind)"PlatformModule"))
 				.OrderByDescending(e => e.Action).ToList();
 
-			foreach (var v in list) {
-				var permission = Map<PermissionModel>(v);
+			foreach (var privilege in list) {
+				var permission = Map<PermissionModel>(privilege);
 				permission.OrganizationId = organization?.Id;
 				permission.Membership = permission.Membership with {
 					TeamId = teamId
 				};
 
-				yield return new ModuleSpace { Entity = v.Entity, Permissions = [permission] };
+				yield return new ModuleSpace { Entity = privilege.Entity, Permissions = [permission] };
 			}
 		}
 	}
@@ -163,12 +163,12 @@ public class PermissionController(Factory factory) : GenericController(factory) 
 	private async Task<PermissionModel?> MakeModel(List<Permission> privileges, long organizationId, string organizationName, long membershipId, EntityKind entity,
 		long? entityId, CancellationToken token) {
 		if (await Cached("MakeModel", membershipId, async () => {
-			    var v = await _repository.Of<Team>(true).Where(e => e.MembershipId == membershipId).Select(e => new { e.Id, e.Name, e.Description })
+			    var teamRow = await _repository.Of<Team>(true).Where(e => e.MembershipId == membershipId).Select(e => new { e.Id, e.Name, e.Description })
 				    .FirstOrDefaultAsync(token);
-			    return v == null ? null : new {
-				    Id = (long)v.Id,
-				    v.Name,
-				    v.Description
+			    return teamRow == null ? null : new {
+				    Id = (long)teamRow.Id,
+				    teamRow.Name,
+				    teamRow.Description
 			    };
 		    }) is { } team) {
 			privileges = [.. privileges.OrderByDescending(e => e.Action)];

@@ -116,8 +116,7 @@ public abstract class ApiController<T, TModel, TController> : ApiController<TCon
                 var validationResult = await EnsureCanWrite(entity);
                 if (validationResult.IsFailure()) return validationResult;
 
-                var result2 = await _rules.ValidateAsync(entity, entryId: null, cancellationToken: _httpContext.RequestAborted);
-                return result2;
+                return await _rules.ValidateAsync(entity, entryId: null, cancellationToken: _httpContext.RequestAborted);
             },
             async ((IActionResult result, T model) result) =>
             {
@@ -164,8 +163,7 @@ public abstract class ApiController<T, TModel, TController> : ApiController<TCon
 
                 // The entity id is passed so the rules treat this as an edit of an existing record
                 // rather than a new one.
-                var result2 = await _rules.ValidateAsync(entity, entity.Id, _httpContext.RequestAborted);
-                return result2;
+                return await _rules.ValidateAsync(entity, entity.Id, _httpContext.RequestAborted);
             },
             async entity =>
             {
@@ -198,8 +196,7 @@ public abstract class ApiController<T, TModel, TController> : ApiController<TCon
                 var validationResult = await EnsureCanWrite(entity);
                 if (validationResult.IsFailure()) return validationResult;
 
-                var result2 = await _rules.ValidateAsync(entity, entity.Id, _httpContext.RequestAborted);
-                return result2;
+                return await _rules.ValidateAsync(entity, entity.Id, _httpContext.RequestAborted);
             },
             async entity =>
             {
@@ -658,9 +655,7 @@ public abstract class ApiController<T, TModel, TController> : ApiController<TCon
         var lastId = await _repository.MaxAsync(e => e.Id, _httpContext.RequestAborted).NoThrow();
         // The number is the first letter of the type name and the next id padded to four digits:
         // after id 41 on Student it reads "S0042"; ids past 9999 just get longer.
-        var nextNumber = Text($"{typeof(T).Name[0]}{lastId + 1:D4}");
-
-        return nextNumber;
+        return Text($"{typeof(T).Name[0]}{lastId + 1:D4}");
     }
 
     protected async Task<IActionResult> NumberExistAsync(string number)
@@ -804,8 +799,7 @@ public abstract class ApiController<T, TModel, TController> : ApiController<TCon
             Action = action
         };
 
-        var result = await permissions.Has(resource, _httpContext.RequestAborted);
-        return result;
+        return await permissions.Has(resource, _httpContext.RequestAborted);
     }
 
     private Task<bool> Has<TSearchFilter>(long accountId, TSearchFilter searchFilter, EntityAction action)
