@@ -75,9 +75,9 @@ public partial class TopDebtorsList:IRefresh
 			Dispatcher.Invoke(()=>
 			{
 				Items.Clear();
-				foreach(NamedValue<Currencies.MoneyModel> deciated in debtors)
+				foreach(NamedValue<Currencies.MoneyModel> debtor in debtors)
 				{
-					Items.Add(deciated);
+					Items.Add(debtor);
 				}
 
 				UxState=Items.Count>0?UxState.Visible:UxState.Empty;
