@@ -137,13 +137,13 @@ public static class Try
     {
         try
         {
-            using var cancelation = new CancellationTokenSource(TimeSpan.FromSeconds(timeout));
+            using var cancellation = new CancellationTokenSource(TimeSpan.FromSeconds(timeout));
             T? result = default;
 
             // Task.Run's token only stops a delegate that has not started; WithCancellation makes
             // the await throw after timeout seconds, so the caller gets default and onError, while
             // a running delegate is not stopped.
-            await Task.Run(() => result = task.Invoke(), cancelation.Token).WithCancellation(cancelation.Token).ConfigureAwait(false);
+            await Task.Run(() => result = task.Invoke(), cancellation.Token).WithCancellation(cancellation.Token).ConfigureAwait(false);
 
             return result;
         }
@@ -161,14 +161,14 @@ public static class Try
     {
         try
         {
-            using var cancelation = new CancellationTokenSource(TimeSpan.FromSeconds(timeout));
-            var       response    = Task.Run(task, cancelation.Token);
+            using var cancellation = new CancellationTokenSource(TimeSpan.FromSeconds(timeout));
+            var       response     = Task.Run(task, cancellation.Token);
 
             // A delegate still running after timeout seconds yields default without logging.
             if(!response.Wait(TimeSpan.FromSeconds(timeout)))
                 return default;
 
-            cancelation.Token.ThrowIfCancellationRequested();
+            cancellation.Token.ThrowIfCancellationRequested();
             // Result wraps a failure of the delegate in AggregateException, which is logged below.
             return response.Result;
         }
