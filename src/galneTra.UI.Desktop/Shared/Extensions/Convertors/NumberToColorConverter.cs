@@ -23,11 +23,11 @@ public class NumberToColorConverter : MarkupExtension, IValueConverter
             var min = 0;
             var max = (decimal)parameter;
 
-            var perc = (sum - min) / (max - min);
-            // Scales the ratio to 0..120, so half the maximum (perc 0.5) gives 60, i.e. RGB(60,
+            var ratio = (sum - min) / (max - min);
+            // Scales the ratio to 0..120, so half the maximum (ratio 0.5) gives 60, i.e. RGB(60,
             // 195, 0).
-            var newNum = Math.Clamp(perc * 120, 0, 255);
-            return new SolidColorBrush(Color.FromRgb((byte)newNum, (byte)(255 - newNum), 0));
+            var red = Math.Clamp(ratio * 120, 0, 255);
+            return new SolidColorBrush(Color.FromRgb((byte)red, (byte)(255 - red), 0));
         }
 
         // Without a maximum only the sign matters: zero or more is dark green, negative or null is
