@@ -14,8 +14,8 @@ public class TabSizeConverter : IMultiValueConverter
 
         // Example: width 500 with 4 tabs gives 125, minus 5 is 120, returned as 119; a result of 1
         // or less gives 0.
-        var actualWidthDivide = control?.ActualWidth / control?.Items.Count;
-        var tabWidth =  actualWidthDivide - 5;
+        var widthPerTab = control?.ActualWidth / control?.Items.Count;
+        var tabWidth =  widthPerTab - 5;
         return tabWidth <= 1 ? 0 : tabWidth - 1;
     }
 
