@@ -31,7 +31,7 @@ namespace galneTra.UI.Desktop.Shared.ViewModels;
 public partial class ScheduleViewModel : ReactiveModelView
 {
 	internal ScheduleViewModel(
-		ScheduleClient client, StudentClient students, StaffClient hrs, GroupClient groups,
+		ScheduleClient client, StudentClient students, StaffClient staffs, GroupClient groups,
 		ScheduleOwner owner, GenerateScheduleForm? generateScheduleForm = default)
 	{
 	   Title        = R.Schedule;
@@ -178,7 +178,7 @@ public partial class ScheduleViewModel : ReactiveModelView
 							case ScheduleOwner.Staff:
 							{
 								var staff =
-									await hrs.ByIdAsync(_ownerId,
+									await staffs.ByIdAsync(_ownerId,
 										default);
 								Title = string.Format(
 									R._0__Schedules,
