@@ -38,24 +38,24 @@ public static class MonitorTracking
         if(window.WindowState is WindowState.Minimized or WindowState.Maximized) return;
         try
         {
-            var wa = GetScreen().WorkingArea;
+            var workingArea = GetScreen().WorkingArea;
             var dpi = GetDpiScale(window);
 
             // Screen.WorkingArea is in device pixels while Window.Left and Top are
             // device-independent units; at scale 1.5 a 1920-pixel-wide area becomes 1280 units.
-            double mx = wa.Left / dpi, my = wa.Top / dpi, mw = wa.Width / dpi, mh = wa.Height / dpi;
-            double w = window.ActualWidth > 0 ? window.ActualWidth : window.Width;
-            double h = window.ActualHeight > 0 ? window.ActualHeight : window.Height;
+            double areaLeft = workingArea.Left / dpi, areaTop = workingArea.Top / dpi, areaWidth = workingArea.Width / dpi, areaHeight = workingArea.Height / dpi;
+            double width = window.ActualWidth > 0 ? window.ActualWidth : window.Width;
+            double height = window.ActualHeight > 0 ? window.ActualHeight : window.Height;
 
-            double nl = mx + ((mw - w) / 2);
-            double nt = my + ((mh - h) / 2);
+            double left = areaLeft + ((areaWidth - width) / 2);
+            double top = areaTop + ((areaHeight - height) / 2);
             // The clamp keeps the top-left corner inside the work area; for a window wider than
             // the area, Max wins and the left edges align.
-            nl = Math.Max(mx, Math.Min(nl, mx + mw - w));
-            nt = Math.Max(my, Math.Min(nt, my + mh - h));
+            left = Math.Max(areaLeft, Math.Min(left, areaLeft + areaWidth - width));
+            top = Math.Max(areaTop, Math.Min(top, areaTop + areaHeight - height));
 
-            window.Left = nl;
-            window.Top = nt;
+            window.Left = left;
+            window.Top = top;
         }
         catch
         {
@@ -67,11 +67,11 @@ public static class MonitorTracking
     {
         try
         {
-            var ps = PresentationSource.FromVisual(window);
-            if(ps?.CompositionTarget != null)
+            var source = PresentationSource.FromVisual(window);
+            if(source?.CompositionTarget != null)
             {
-                var m = ps.CompositionTarget.TransformToDevice;
-                return m.M11;
+                var transform = source.CompositionTarget.TransformToDevice;
+                return transform.M11;
             }
         }
         catch
