@@ -23,8 +23,7 @@ public partial class SpecialtyTree : UserControl, IViewFor<SpecialtyTreeViewMode
 			{
 				// The handler stays on each view model ever assigned, so a replaced one can still
 				// open the first item.
-				var tmpViewModel = ViewModel;
-				tmpViewModel.OnLoaded += (_, _) => {
+				ViewModel.OnLoaded += (_, _) => {
 					_main_three.OpenFirstItem();
 				};
 			}
