@@ -70,10 +70,10 @@ namespace galneTra.UI.Desktop.Platform.Finances
                 var count = await App.Get<PaymentTransferClient>().Count(App.Settings.Workspace.Account.OrganizationId).NoThrow();
                 // Zero or a negative count becomes null, so the view sees no pending transfers
                 // rather than a zero.
-                var model = count <= 0 ? (int?)null : count;
-                QueuePaymentTransferCount = model;
+                var pendingCount = count <= 0 ? (int?)null : count;
+                QueuePaymentTransferCount = pendingCount;
 
-                return model;
+                return pendingCount;
             });
 
             #endregion
