@@ -73,7 +73,7 @@ public class AddScheduleViewModel : ReactiveModelView
         IsGroupFree = ReactiveCommand.CreateFromTask(async () =>
             {
                 var client = App.GetOrDefault<ScheduleClient>();
-                return await client.IsGroupFree(Course?.Requirement, _dayOfWeeks.ToArray(), schedule.Id,
+                return await client.IsGroupFree(Course?.Requirement, _daysOfWeek.ToArray(), schedule.Id,
                     filter =>
                     {
                         filter.GroupId = GroupId;
@@ -100,7 +100,7 @@ public class AddScheduleViewModel : ReactiveModelView
                 if (_staff?.Id.IsEmpty is not false)
                     return Error.BadRequest;
                 var client = App.GetOrDefault<ScheduleClient>();
-                return await client.IsStaffFree(_dayOfWeeks.ToArray(), schedule.Id,
+                return await client.IsStaffFree(_daysOfWeek.ToArray(), schedule.Id,
                     filter =>
                     {
                         filter.StaffId = _staff.Id;
@@ -122,7 +122,7 @@ public class AddScheduleViewModel : ReactiveModelView
             if (_room?.Id.IsEmpty is not false)
                 return _activity is { IsRoomRequired: true } ? Error.BadRequest : Error.Ok;
             var client = App.GetOrDefault<ScheduleClient>();
-            return await client.IsRoomFree(_dayOfWeeks.ToArray(), schedule.Id,
+            return await client.IsRoomFree(_daysOfWeek.ToArray(), schedule.Id,
                 filter =>
                 {
                     filter.RoomId = Room.Id;
@@ -320,8 +320,8 @@ public class AddScheduleViewModel : ReactiveModelView
                     if (isEvaluationsOnly)
                     {
                         EndsOn = StartOn;
-                        _dayOfWeeks.Clear();
-                        _dayOfWeeks.Add(StartOn.Date.DayOfWeek);
+                        _daysOfWeek.Clear();
+                        _daysOfWeek.Add(StartOn.Date.DayOfWeek);
                     }
                 })
                 .Select(_ => Unit.Default),
@@ -518,10 +518,10 @@ public class AddScheduleViewModel : ReactiveModelView
         get => _onMonday;
         set
         {
-            // The flag is mirrored into _dayOfWeeks before the change is raised. The availability
+            // The flag is mirrored into _daysOfWeek before the change is raised. The availability
             // checks and CanExecute read that list rather than the flags.
-            if (value) { if (!_dayOfWeeks.Contains(DayOfWeek.Monday)) _dayOfWeeks.Add(DayOfWeek.Monday); }
-            else _dayOfWeeks.Remove(DayOfWeek.Monday);
+            if (value) { if (!_daysOfWeek.Contains(DayOfWeek.Monday)) _daysOfWeek.Add(DayOfWeek.Monday); }
+            else _daysOfWeek.Remove(DayOfWeek.Monday);
             this.RaiseAndSetIfChanged(ref _onMonday, value);
         }
     }
@@ -531,8 +531,8 @@ public class AddScheduleViewModel : ReactiveModelView
         get => _onTuesday;
         set
         {
-            if (value) { if (!_dayOfWeeks.Contains(DayOfWeek.Tuesday)) _dayOfWeeks.Add(DayOfWeek.Tuesday); }
-            else _dayOfWeeks.Remove(DayOfWeek.Tuesday);
+            if (value) { if (!_daysOfWeek.Contains(DayOfWeek.Tuesday)) _daysOfWeek.Add(DayOfWeek.Tuesday); }
+            else _daysOfWeek.Remove(DayOfWeek.Tuesday);
             this.RaiseAndSetIfChanged(ref _onTuesday, value);
         }
     }
@@ -542,8 +542,8 @@ public class AddScheduleViewModel : ReactiveModelView
         get => _onWednesday;
         set
         {
-            if (value) { if (!_dayOfWeeks.Contains(DayOfWeek.Wednesday)) _dayOfWeeks.Add(DayOfWeek.Wednesday); }
-            else _dayOfWeeks.Remove(DayOfWeek.Wednesday);
+            if (value) { if (!_daysOfWeek.Contains(DayOfWeek.Wednesday)) _daysOfWeek.Add(DayOfWeek.Wednesday); }
+            else _daysOfWeek.Remove(DayOfWeek.Wednesday);
             this.RaiseAndSetIfChanged(ref _onWednesday, value);
         }
     }
@@ -553,8 +553,8 @@ public class AddScheduleViewModel : ReactiveModelView
         get => _onThursday;
         set
         {
-            if (value) { if (!_dayOfWeeks.Contains(DayOfWeek.Thursday)) _dayOfWeeks.Add(DayOfWeek.Thursday); }
-            else _dayOfWeeks.Remove(DayOfWeek.Thursday);
+            if (value) { if (!_daysOfWeek.Contains(DayOfWeek.Thursday)) _daysOfWeek.Add(DayOfWeek.Thursday); }
+            else _daysOfWeek.Remove(DayOfWeek.Thursday);
             this.RaiseAndSetIfChanged(ref _onThursday, value);
         }
     }
@@ -564,8 +564,8 @@ public class AddScheduleViewModel : ReactiveModelView
         get => _onFriday;
         set
         {
-            if (value) { if (!_dayOfWeeks.Contains(DayOfWeek.Friday)) _dayOfWeeks.Add(DayOfWeek.Friday); }
-            else _dayOfWeeks.Remove(DayOfWeek.Friday);
+            if (value) { if (!_daysOfWeek.Contains(DayOfWeek.Friday)) _daysOfWeek.Add(DayOfWeek.Friday); }
+            else _daysOfWeek.Remove(DayOfWeek.Friday);
             this.RaiseAndSetIfChanged(ref _onFriday, value);
         }
     }
@@ -575,8 +575,8 @@ public class AddScheduleViewModel : ReactiveModelView
         get => _onSaturday;
         set
         {
-            if (value) { if (!_dayOfWeeks.Contains(DayOfWeek.Saturday)) _dayOfWeeks.Add(DayOfWeek.Saturday); }
-            else _dayOfWeeks.Remove(DayOfWeek.Saturday);
+            if (value) { if (!_daysOfWeek.Contains(DayOfWeek.Saturday)) _daysOfWeek.Add(DayOfWeek.Saturday); }
+            else _daysOfWeek.Remove(DayOfWeek.Saturday);
             this.RaiseAndSetIfChanged(ref _onSaturday, value);
         }
     }
@@ -586,8 +586,8 @@ public class AddScheduleViewModel : ReactiveModelView
         get => _onSunday;
         set
         {
-            if (value) { if (!_dayOfWeeks.Contains(DayOfWeek.Sunday)) _dayOfWeeks.Add(DayOfWeek.Sunday); }
-            else _dayOfWeeks.Remove(DayOfWeek.Sunday);
+            if (value) { if (!_daysOfWeek.Contains(DayOfWeek.Sunday)) _daysOfWeek.Add(DayOfWeek.Sunday); }
+            else _daysOfWeek.Remove(DayOfWeek.Sunday);
             this.RaiseAndSetIfChanged(ref _onSunday, value);
         }
     }
@@ -620,7 +620,7 @@ public class AddScheduleViewModel : ReactiveModelView
         set => this.RaiseAndSetIfChanged(ref _endTime, value.TimeOfDay);
     }
 
-    private readonly ObservableCollection<DayOfWeek> _dayOfWeeks = [];
+    private readonly ObservableCollection<DayOfWeek> _daysOfWeek = [];
     private ScheduleModel _schedule = null!;
     private bool _onMonday;
     private bool _onTuesday;
@@ -662,7 +662,7 @@ public class AddScheduleViewModel : ReactiveModelView
             return false;
         }
 
-        if (_dayOfWeeks.Count == 0)
+        if (_daysOfWeek.Count == 0)
         {
             ErrorText = R.Select_at_least_one_day;
             return false;
@@ -671,7 +671,7 @@ public class AddScheduleViewModel : ReactiveModelView
         // Counts the actual session dates in the range. For example, Mon 3rd to Sun 9th with only
         // Tuesday picked gives one date. Picking a weekday that never falls in the range gives
         // zero.
-        var picked = StartOn.Date.EachDay(EndsOn.Date).Where(d => _dayOfWeeks.Contains(d.DayOfWeek)).ToList();
+        var picked = StartOn.Date.EachDay(EndsOn.Date).Where(d => _daysOfWeek.Contains(d.DayOfWeek)).ToList();
         if (picked.Count == 0)
         {
             ErrorText = R.The_schedule_does_not_have_any_occurrence;
