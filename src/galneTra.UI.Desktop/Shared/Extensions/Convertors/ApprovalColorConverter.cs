@@ -16,17 +16,17 @@ public class ApprovalColorConverter : MarkupExtension, IValueConverter
 
     public object Convert(object value, Type targetType, object? parameter, CultureInfo culture)
     {
-        if (value is IApproval obj)
+        if (value is IApproval item)
         {
-            var model = obj.Approval;
+            var approval = item.Approval;
             Brush? returnValue = ApprovedColor;
 
             // A null approval keeps ApprovedColor. Otherwise an unapproved item is red while
             // pending, gray when declined, and yellow for any other or missing operation state.
-            if (model is not null)
+            if (approval is not null)
             {
-                returnValue = model.ApprovedOn.HasValue ? ApprovedColor
-                                : model.Operation?.State switch
+                returnValue = approval.ApprovedOn.HasValue ? ApprovedColor
+                                : approval.Operation?.State switch
                                 {
                                     ActionState.Pending => new SolidColorBrush(Colors.Red),
                                     ActionState.Declined => new SolidColorBrush(Colors.Gray),

@@ -15,17 +15,17 @@ public static class MarkupExtensions
     /// </summary>
     internal static object ApprovalBrush(object o)
     {
-        if (o is IApproval obj)
+        if (o is IApproval item)
         {
-            var model = obj.Approval;
+            var approval = item.Approval;
             Brush? returnValue = ApprovedColor;
 
-            if (model is not null)
+            if (approval is not null)
             {
                 // ApprovedOn alone decides approval; the operation state is read only when it is
                 // empty, and a null operation yields yellow.
-                returnValue = model.ApprovedOn.HasValue ? ApprovedColor
-                                : model.Operation?.State switch
+                returnValue = approval.ApprovedOn.HasValue ? ApprovedColor
+                                : approval.Operation?.State switch
                                 {
                                     ActionState.Pending => new SolidColorBrush(Colors.Red),
                                     ActionState.Declined => new SolidColorBrush(Colors.Gray),
