@@ -52,8 +52,8 @@ public class AttendantsViewModel : ReactiveListView<AssiduityModel, AssiduityCli
                         .NoThrow()) switch
                 {
                     null => R.Attendance_taking,
-                    var f => string.Format(R.ViewModel__0__of__1__on__2_,
-                        f.Activity.Name, f.Discipline.Name,
+                    var schedule => string.Format(R.ViewModel__0__of__1__on__2_,
+                        schedule.Activity.Name, schedule.Discipline.Name,
                         _eventDate.Date.ToShortDateString())
                 };
             })
