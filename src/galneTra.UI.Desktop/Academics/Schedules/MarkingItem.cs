@@ -274,9 +274,9 @@ public partial class MarkingItem : UserControl, IViewFor
             var sender = (MarkingItem)o;
 
             // A null value is ignored, so the control keeps showing the previous mark.
-            if (args.NewValue is MarkModel v)
+            if (args.NewValue is MarkModel mark)
             {
-                sender.Mark = v;
+                sender.Mark = mark;
             }
         }));
 
@@ -298,9 +298,9 @@ public partial class MarkingItem : UserControl, IViewFor
             var sender = (MarkingItem)o;
 
             // A null grading system is ignored, just as a null Value is.
-            if (args.NewValue is GradingSystemModel v)
+            if (args.NewValue is GradingSystemModel grading)
             {
-                sender.Grading = v;
+                sender.Grading = grading;
             }
         }));
 
