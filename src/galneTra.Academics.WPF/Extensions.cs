@@ -69,9 +69,9 @@ public static class Extensions
     {
         using var outStream = new MemoryStream();
         // BMP is used as an uncompressed intermediate that System.Drawing can read.
-        var enc = new BmpBitmapEncoder();
-        enc.Frames.Add(BitmapFrame.Create(bitmapImage));
-        enc.Save(outStream);
+        var encoder = new BmpBitmapEncoder();
+        encoder.Frames.Add(BitmapFrame.Create(bitmapImage));
+        encoder.Save(outStream);
         using var streamBitmap = new Bitmap(outStream);
         return new Bitmap(streamBitmap);
     }
@@ -112,18 +112,18 @@ public static class Extensions
         newImage.SetResolution(600, 600); // Set high DPI
 
         // Use high-quality graphics for resizing
-        using var g = Graphics.FromImage(newImage);
+        using var graphics = Graphics.FromImage(newImage);
         
         // SourceCopy overwrites destination pixels, including alpha, instead of blending them with
         // the empty bitmap.
-        g.CompositingMode = CompositingMode.SourceCopy;
-        g.CompositingQuality = CompositingQuality.HighQuality;
-        g.PixelOffsetMode = PixelOffsetMode.HighQuality;
-        g.InterpolationMode = InterpolationMode.HighQualityBicubic; // Best interpolation for scaling
-        g.SmoothingMode = SmoothingMode.AntiAlias;
-        g.PixelOffsetMode = PixelOffsetMode.HighQuality;
+        graphics.CompositingMode = CompositingMode.SourceCopy;
+        graphics.CompositingQuality = CompositingQuality.HighQuality;
+        graphics.PixelOffsetMode = PixelOffsetMode.HighQuality;
+        graphics.InterpolationMode = InterpolationMode.HighQualityBicubic; // Best interpolation for scaling
+        graphics.SmoothingMode = SmoothingMode.AntiAlias;
+        graphics.PixelOffsetMode = PixelOffsetMode.HighQuality;
         
-        g.DrawImage(img, 0, 0, newWidth, newHeight);
+        graphics.DrawImage(img, 0, 0, newWidth, newHeight);
 
         return newImage;
     }
