@@ -141,14 +141,14 @@ public partial class AddRoom : FormBase<AddRoom, RoomClient, RoomModel, RoomCrea
     {
         // Only a new room takes its building name and activity list from the controls. An existing
         // room's links were already saved by each click.
-        if (_form.DataContext is RoomCreateForm cf)
+        if (_form.DataContext is RoomCreateForm room)
         {
-            if (cf.Id.IsEmpty)
+            if (room.Id.IsEmpty)
             {
-                cf.Building.Name = _buildings.Text ?? _buildings.SelectedValue?.ToString();
-                cf.Activities = _activities.Select(v => new ActivityCreateForm
+                room.Building.Name = _buildings.Text ?? _buildings.SelectedValue?.ToString();
+                room.Activities = _activities.Select(activityId => new ActivityCreateForm
                 {
-                    Id = v
+                    Id = activityId
                 }).ToObservableCollection();
             }
         }
