@@ -369,8 +369,8 @@ public sealed class VirtualizingWrapPanel : VirtualizingPanel, IScrollInfo
             var items = itemsControl.Items;
             if (items != null && items.Count > 0)
             {
-                var gen = ItemContainerGenerator;
-                if (gen == null)
+                var generator = ItemContainerGenerator;
+                if (generator == null)
                 {
                     // Returns without setting the cached flag, so sampling is tried again on the
                     // next pass.
@@ -380,10 +380,10 @@ public sealed class VirtualizingWrapPanel : VirtualizingPanel, IScrollInfo
                 int sampleIndex = 0;
                 try
                 {
-                    var posSample = gen.GeneratorPositionFromIndex(sampleIndex);
-                    using (gen.StartAt(posSample, GeneratorDirection.Forward, true))
+                    var posSample = generator.GeneratorPositionFromIndex(sampleIndex);
+                    using (generator.StartAt(posSample, GeneratorDirection.Forward, true))
                     {
-                        if (gen.GenerateNext(out bool isNew) is UIElement testContainer)
+                        if (generator.GenerateNext(out bool isNew) is UIElement testContainer)
                         {
                             bool tempAdded = false;
                             try
@@ -391,7 +391,7 @@ public sealed class VirtualizingWrapPanel : VirtualizingPanel, IScrollInfo
                                 if (isNew)
                                 {
                                     AddInternalChild(testContainer);
-                                    gen.PrepareItemContainer(testContainer);
+                                    generator.PrepareItemContainer(testContainer);
                                     tempAdded = true;
                                 }
                                 else if (testContainer is FrameworkElement existingFe)
@@ -404,8 +404,8 @@ public sealed class VirtualizingWrapPanel : VirtualizingPanel, IScrollInfo
                                 // Include the container margin in sampled sizes
                                 if (testContainer is FrameworkElement measuredFe)
                                 {
-                                    var m = measuredFe.Margin;
-                                    measured = new Size(measured.Width + m.Left + m.Right, measured.Height + m.Top + m.Bottom);
+                                    var margin = measuredFe.Margin;
+                                    measured = new Size(measured.Width + margin.Left + margin.Right, measured.Height + margin.Top + margin.Bottom);
                                 }
                                 if (!double.IsNaN(measured.Width) && !double.IsInfinity(measured.Width) && measured.Width > 0)
                                     itemWidth = measured.Width;
@@ -419,8 +419,8 @@ public sealed class VirtualizingWrapPanel : VirtualizingPanel, IScrollInfo
                                 // realized child.
                                 if (isNew && tempAdded)
                                 {
-                                    var removePos = gen.GeneratorPositionFromIndex(sampleIndex);
-                                    try { gen.Remove(removePos, 1); } catch { }
+                                    var removePos = generator.GeneratorPositionFromIndex(sampleIndex);
+                                    try { generator.Remove(removePos, 1); } catch { }
                                     if (InternalChildren.Count > 0) RemoveInternalChildRange(InternalChildren.Count - 1, 1);
                                 }
                             }
