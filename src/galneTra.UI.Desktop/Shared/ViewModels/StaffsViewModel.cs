@@ -45,7 +45,7 @@ public class StaffsViewModel : ReactiveListView<StaffModel, StaffModel, StaffCli
         Items = SelectedDepartment?.Value == null ? base.Items : new ObservableCollection<StaffModel>(_items.Where(e => e.JobPosition?.Department == SelectedDepartment.Value));
         // Blank departments are skipped, and a department already listed is not added again, so
         // reloading never duplicates entries. The list is sorted in descending order.
-        foreach (var n in _items.Select(e => e.JobPosition!.Department).Distinct().Where(e => !e.IsEmpty()).OrderDescending().Select(e => new NamedValue<string>(e!, e!)).Where(n => Departments.All(e => e.Value != n.Value))) Departments.Add(n);
+        foreach (var department in _items.Select(e => e.JobPosition!.Department).Distinct().Where(e => !e.IsEmpty()).OrderDescending().Select(e => new NamedValue<string>(e!, e!)).Where(department => Departments.All(e => e.Value != department.Value))) Departments.Add(department);
         OnLoaded?.Invoke(this, EventArgs.Empty);
     }
 }
