@@ -199,7 +199,7 @@ namespace galneTra.UI.Desktop.Shared.Components.Controls
             // animates the rows back.
             if (targetIndex < 0 || items is null || targetIndex == _sourceIndex) { ResetItemTransforms(); return; }
 
-            int oldIdx = _sourceIndex;
+            int oldIndex = _sourceIndex;
             // Offsets are cleared at once, before the move, so no row shows a stale shift at its
             // new position.
             ResetItemTransforms(instant: true);
@@ -208,19 +208,19 @@ namespace galneTra.UI.Desktop.Shared.Components.Controls
             // Insert at the same target index, which leaves the item at targetIndex in both cases.
             if (HasMoveMethod(items))
             {
-                dynamic dyn = items;
-                dyn.Move(oldIdx, targetIndex);
+                dynamic collection = items;
+                collection.Move(oldIndex, targetIndex);
             }
             else
             {
-                var item = items[oldIdx];
-                items.RemoveAt(oldIdx);
+                var item = items[oldIndex];
+                items.RemoveAt(oldIndex);
                 items.Insert(targetIndex, item);
             }
 
             // Raised only after the list has changed, with the indices from before and after the
             // move.
-            OnMoved?.Invoke(this, new OrderChangedEventArgs(oldIdx, targetIndex));
+            OnMoved?.Invoke(this, new OrderChangedEventArgs(oldIndex, targetIndex));
         }
 
         private void Items_GiveFeedback(object sender, GiveFeedbackEventArgs e) { e.UseDefaultCursors = true; e.Handled = true; }
