@@ -117,9 +117,9 @@ public partial class StaffsView : Page, IViewFor<StaffsViewModel>, IActivatableV
 
         // Context-menu items get their row through the menu's placement target; any other source
         // is ignored.
-        if (e.Source is not MenuItem mi ||
-            mi.Parent is not ContextMenu cm ||
-            ((FrameworkElement)cm.PlacementTarget).DataContext is not StaffModel context
+        if (e.Source is not MenuItem menuItem ||
+            menuItem.Parent is not ContextMenu contextMenu ||
+            ((FrameworkElement)contextMenu.PlacementTarget).DataContext is not StaffModel context
            ) return;
 
         await App.ShowForm(new AddStaff(context.Id), args =>
@@ -133,9 +133,9 @@ public partial class StaffsView : Page, IViewFor<StaffsViewModel>, IActivatableV
     {
         WpfLogger.TrackClick(this);
 
-        if (e.Source is not MenuItem mi ||
-            mi.Parent is not ContextMenu cm ||
-            ((FrameworkElement)cm.PlacementTarget).DataContext is not StaffModel context
+        if (e.Source is not MenuItem menuItem ||
+            menuItem.Parent is not ContextMenu contextMenu ||
+            ((FrameworkElement)contextMenu.PlacementTarget).DataContext is not StaffModel context
            ) return;
 
         // Deletion only happens after confirmation; a failed delete shows the error and leaves the
