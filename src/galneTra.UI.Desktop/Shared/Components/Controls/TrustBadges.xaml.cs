@@ -24,8 +24,8 @@ namespace galneTra.UI.Desktop.Shared.Components.Controls
         private static void OnBadgeColorChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             // Null or a non-Brush value is ignored, and the icon keeps its previous brush.
-            if (d is not TrustBadges tb || e.NewValue is not Brush brush) return;
-            tb._ssl_icon.Foreground = brush;
+            if (d is not TrustBadges badges || e.NewValue is not Brush brush) return;
+            badges._ssl_icon.Foreground = brush;
         }
     }
 }
