@@ -163,9 +163,9 @@ public partial class DocumentsView : UserControl, IViewFor, IActivatableView, IR
                 FileHelper.OpenFolderWithFile(new Uri(fileName));
             }
         }
-        catch (Exception exc)
+        catch (Exception ex)
         {
-            exc.Log();
+            ex.Log();
             await App.ShowError();
         }
         finally
