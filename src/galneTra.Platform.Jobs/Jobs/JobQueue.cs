@@ -293,12 +293,12 @@ internal class JobQueue : BaseAPI, IJobQueue
                     // starting within one PullInterval is claimed on this poll rather than waiting
                     // for the following one. Example: a poll at 10:00 with a one-minute interval
                     // picks up jobs starting before 10:01.
-                    var task1 = await dbContext.Set<BackgroundJob>().Where(e => e.StartOn < nextPull && (e.EndsOn == null || e.EndsOn >= utcNow))
+                    var dueJobs = await dbContext.Set<BackgroundJob>().Where(e => e.StartOn < nextPull && (e.EndsOn == null || e.EndsOn >= utcNow))
                         // A run the runner recorded as Succeeded or Failed ends the job; an interrupted one is taken again after its timeout.
                         .Where(e => !e.History.Where(v => v.StartOn > e.StartOn).Any(v => v.State == ActionState.Succeeded || v.State == ActionState.Failed))
                         .OrderBy(e => e.Priority).ThenBy(e => e.StartOn).Select(e => new { Entry = e, Operation = e.History.OrderByDescending(v => v.StartOn).FirstOrDefault() }).ToListAsync(cancellationToken);
 
-                    task = task1.Select(v => (v.Entry, v.Operation))
+                    task = dueJobs.Select(v => (v.Entry, v.Operation))
                         .Where(v => v.Entry.Tags.IsEmpty() || (v.Entry.Tags ?? new List<string>()).All(tag => _jobsSetting.Tags.Contains(tag)))
                         .FirstOrDefault(v => v.Operation is null || utcNow - v.Operation.StartOn > (v.Entry.Timeout ?? _jobsSetting.Timeout));
                     if (task.Item1 is not null)
