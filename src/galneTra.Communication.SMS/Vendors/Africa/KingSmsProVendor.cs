@@ -87,7 +87,7 @@ public class KingSmsProVendor : BaseAPI<KingSmsProVendor>, ISmsVendor
     /// Every outcome, including exceptions, comes back as an ActionDelivery instead of being
     /// thrown.
     /// </summary>
-    public async Task<ActionDelivery> Send(string number, string e, string body, CancellationToken cancellation)
+    public async Task<ActionDelivery> Send(string number, string from, string body, CancellationToken cancellation)
     {
         // Built before the try, so the catch block can return the same SentOn time with a Failed
         // state.
