@@ -186,7 +186,7 @@ namespace galneTra.Platform.Configs
         }
 
 
-        public IConfigurationProvider Build(IConfigurationBuilder e)
+        public IConfigurationProvider Build(IConfigurationBuilder builder)
         {
             // The container is built on the first Build call and then reused, so every call
             // returns the same singleton provider.
