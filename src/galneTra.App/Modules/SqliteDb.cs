@@ -10,5 +10,5 @@ namespace galneTra.App.Modules;
 /// </summary>
 public class SqliteDb : Db
 {
-    public SqliteDb(DbContextOptions o, Factory factory) : base(o, factory) { }
+    public SqliteDb(DbContextOptions options, Factory factory) : base(options, factory) { }
 }
