@@ -245,7 +245,7 @@ internal class JobQueue : BaseAPI, IJobQueue
                     var type when type == typeof(IServiceProvider) => null,
                     _ => Expression.Lambda(exp).Compile().DynamicInvoke()
                 }))
-                .Select(reduce)
+                .Select(ToDbObject)
                 .ToList()),
             MethodGenericArguments = new(task.Method.GetGenericArguments().Select((exp, index) =>
                 new DbObject
@@ -376,7 +376,7 @@ internal class JobQueue : BaseAPI, IJobQueue
     /// Values must survive a JSON round trip, so out, by-ref and delegate or expression parameters
     /// are rejected when the job is saved.
     /// </summary>
-    private DbObject reduce((ParameterInfo Parameter, object? Value) tuple, int i)
+    private DbObject ToDbObject((ParameterInfo Parameter, object? Value) tuple, int i)
     {
         var (parameter, value) = tuple;
         if (parameter.IsOut)
