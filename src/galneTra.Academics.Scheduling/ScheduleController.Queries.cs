@@ -164,26 +164,26 @@ public partial class ScheduleController
 
     public async Task<string> ScheduleTitle(Id groupId, CancellationToken token)
     {
-        var e = await _repository.Of<Group>(true).FirstOrDefaultAsync(groupId.Value, token);
-        return string.Format(R.Plan_a_schedule_for__0_____1_, e?.Number, e?.Track?.Number);
+        var group = await _repository.Of<Group>(true).FirstOrDefaultAsync(groupId.Value, token);
+        return string.Format(R.Plan_a_schedule_for__0_____1_, group?.Number, group?.Track?.Number);
     }
 
     public async Task<string> EvaluationTitle(Id groupId, CancellationToken token)
     {
-        var e = await _repository.Of<Group>(true).FirstOrDefaultAsync(groupId.Value, token);
-        return string.Format(R.Plan_an_evaluation_for__0_____1_, e?.Number, e?.Track?.Number);
+        var group = await _repository.Of<Group>(true).FirstOrDefaultAsync(groupId.Value, token);
+        return string.Format(R.Plan_an_evaluation_for__0_____1_, group?.Number, group?.Track?.Number);
     }
 
     public async Task<string> AttendanceTitle(Id ownerId, CancellationToken token)
     {
-        var e = await _repository.Of<Group>(true).FirstOrDefaultAsync(ownerId.Value, token);
-        return string.Format(R.Schedules__0_____1_, e?.Name, e?.Track?.Number);
+        var group = await _repository.Of<Group>(true).FirstOrDefaultAsync(ownerId.Value, token);
+        return string.Format(R.Schedules__0_____1_, group?.Name, group?.Track?.Number);
     }
 
     public async Task<string> CorrectionTitle(Id ownerId, CancellationToken token)
     {
-        var e = await _repository.Of<Group>(true).FirstOrDefaultAsync(ownerId.Value, token);
-        return string.Format(R.Schedules__0_____1_, e?.Name, e?.Track?.Number);
+        var group = await _repository.Of<Group>(true).FirstOrDefaultAsync(ownerId.Value, token);
+        return string.Format(R.Schedules__0_____1_, group?.Name, group?.Track?.Number);
     }
 
     public async IAsyncEnumerable<TeachingModel> DisciplinesTeaching(
