@@ -95,8 +95,8 @@ namespace galneTra.Academics.Studies
         {
             var db = _repository.Of<GradingSystem>(true).WithLazyLoading(true);
             // A missing EntityId falls back to Id.Empty.
-            var e = await db.FirstAsync(queryFilter.EntityId ?? Id.Empty, token);
-            return Map<ViewModels.Branches.GradingSystems.GradingSystemModel>(e!);
+            var gradingSystem = await db.FirstAsync(queryFilter.EntityId ?? Id.Empty, token);
+            return Map<ViewModels.Branches.GradingSystems.GradingSystemModel>(gradingSystem!);
         }
 
         /// <summary>
@@ -104,12 +104,12 @@ namespace galneTra.Academics.Studies
         /// </summary>
         public async Task<ViewModels.Branches.GradingSystems.GradingSystemModel> FindBySchoolAsync(Id schoolId, CancellationToken token)
         {
-            var e = await _repository.Of<Track>(true)
+            var gradingSystem = await _repository.Of<Track>(true)
                 .Where(t => t.SchoolId == (long)schoolId && t.EducationSystem != null)
                 .OrderBy(t => t.Id)
                 .Select(t => t.EducationSystem.GradingSystem)
                 .FirstAsync(token);
-            return Map<ViewModels.Branches.GradingSystems.GradingSystemModel>(e!);
+            return Map<ViewModels.Branches.GradingSystems.GradingSystemModel>(gradingSystem!);
         }
 
         public async Task<ViewModels.Branches.GradingSystems.GradingSystemModel> GetGradingSystemByEvent(Id eventId, CancellationToken token)
@@ -117,8 +117,8 @@ namespace galneTra.Academics.Studies
             var db = _repository.Of<GradingSystem>(true).WithLazyLoading(true);
             // The event id is passed to the same id lookup as GetGradingSystem, with Id.Empty used
             // when it is null.
-            var e = await db.FirstAsync(eventId, token);
-            return Map<ViewModels.Branches.GradingSystems.GradingSystemModel>(e!);
+            var gradingSystem = await db.FirstAsync(eventId, token);
+            return Map<ViewModels.Branches.GradingSystems.GradingSystemModel>(gradingSystem!);
         }
 
         public async Task<KeyValue<double, double>> Average(ViewModels.QueryFilter queryFilter, CancellationToken token)
