@@ -203,10 +203,10 @@ public static class NetworkHelper
         {
             using HttpClient client = new();
             client.Timeout = TimeSpan.FromSeconds(3);
-            var str = await client.GetStringAsync("http://checkip.amazonaws.com");
+            var answer = await client.GetStringAsync("http://checkip.amazonaws.com");
 
             // The service answers with the address followed by a newline, which is stripped here.
-            return str.Replace("\n", string.Empty);
+            return answer.Replace("\n", string.Empty);
         }
         catch { }
 
