@@ -96,11 +96,11 @@ namespace galneTra.Platform.Configs
                     while (await reader.ReadAsync(token))
                     {
                         var key = reader.GetString(0);
-                        var val = reader.GetString(1);
+                        var value = reader.GetString(1);
 
                         // A repeated key does not throw here, because the indexer overwrites it.
                         // The last row read wins.
-                        data[key] = val;
+                        data[key] = value;
                     }
 
                     return data;
@@ -137,9 +137,9 @@ namespace galneTra.Platform.Configs
                 while (await reader.ReadAsync(token))
                 {
                     var key = reader.GetString(0);
-                    var val = reader.GetString(1);
+                    var value = reader.GetString(1);
 
-                    data[key] = val;
+                    data[key] = value;
                 }
 
                 return data;
