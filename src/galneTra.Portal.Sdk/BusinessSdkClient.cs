@@ -28,12 +28,10 @@ namespace galneTra.Portal.Sdk
         /// </summary>
         public Task FeedBack(FeedBackCreateForm entity, CancellationToken cancellation)
         {
-            var res = Http.To(SdkSetting.Uri ?? throw new System.ArgumentNullException(nameof(_portalSetting)))
+            return Http.To(SdkSetting.Uri ?? throw new System.ArgumentNullException(nameof(_portalSetting)))
                 .WithControllerName("business")
                 .With(cancellation)
                 .PostAsync(entity, nameof(FeedBack));
-
-            return res;
         }
     }
 }
