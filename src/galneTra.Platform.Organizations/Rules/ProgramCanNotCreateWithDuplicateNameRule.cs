@@ -65,7 +65,7 @@ public class ProgramCanNotCreateWithDuplicateNameRule : BaseRule<Program>
 
         // The organization name is fetched only after a clash is found, so the lookup cost is paid
         // only on the error path; it may be null if no organization matches.
-        var org = await _repository.Of<Organization>(true)
+        var organizationName = await _repository.Of<Organization>(true)
                     .Where(e => e.Id == entity.OrganizationId)
                     .Select(e => e.Name)
                     .FirstOrDefaultAsync(token);
@@ -74,7 +74,7 @@ public class ProgramCanNotCreateWithDuplicateNameRule : BaseRule<Program>
         // must hold a "Program" key.
         var msg = string.Format(Lang.Add__0__with_same_name_exist_for__1_, 
             Lang.ResourceManager.GetString(nameof(Program)), 
-            org);
+            organizationName);
 
         return new Error(msg);
     }
