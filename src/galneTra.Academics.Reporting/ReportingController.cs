@@ -75,8 +75,7 @@ public class ReportingController(Factory factory) : GenericController(factory)
         }
 
         // Passes null for the second argument and forwards the request's cancellation token.
-        var result = await report.GenerateAsync(query, null, cancellationToken);
-        return result;
+        return await report.GenerateAsync(query, null, cancellationToken);
     }
 
     /// <summary>

@@ -63,8 +63,7 @@ namespace galneTra.Academics
 
         // The campaign row is queried by id. FirstOrDefaultAsync yields the default when the row
         // does not exist.
-        var organizationId = await context.Set<Campaign>().Where(v => v.Id == entry.Id).Select(v => v.OrganizationId).FirstOrDefaultAsync(token);
-        return organizationId;
+        return await context.Set<Campaign>().Where(v => v.Id == entry.Id).Select(v => v.OrganizationId).FirstOrDefaultAsync(token);
       })
       .Add<Student>(PermissionScope.Organization, null, null, async (entry, context, token) =>
       {
@@ -98,8 +97,7 @@ namespace galneTra.Academics
           if (entry != null && entry.TrackId.NotEmpty())
             return entry.TrackId;
 
-          var data = await context.Set<Group>().Where(e => e.Id == entry.Id).Select(e => e.TrackId).FirstOrDefaultAsync(token);
-          return data;
+          return await context.Set<Group>().Where(e => e.Id == entry.Id).Select(e => e.TrackId).FirstOrDefaultAsync(token);
         })
         .Add<Course>(PermissionScope.Organization, null, null, null, async (entry, context, token) =>
         {
@@ -107,8 +105,7 @@ namespace galneTra.Academics
           if (entry?.Group != null && entry.Group.TrackId.NotEmpty())
             return entry.Group.TrackId;
 
-          var data = await context.Set<Course>().Where(e => e.Id == entry.Id).Select(e => e.Group.TrackId).FirstOrDefaultAsync(token);
-          return data;
+          return await context.Set<Course>().Where(e => e.Id == entry.Id).Select(e => e.Group.TrackId).FirstOrDefaultAsync(token);
         })
       , null, async (entry, context, token) =>
       {
@@ -120,8 +117,7 @@ namespace galneTra.Academics
         if (entry.SchoolId.NotEmpty())
           return await EntityKind.Get<School>().GetOrganizationById(entry.SchoolId, context, token);
 
-        var organizationId = await context.Set<Track>().Where(v => v.Id == entry.Id).Select(v => v.School.OrganizationId).FirstOrDefaultAsync(token);
-        return organizationId;
+        return await context.Set<Track>().Where(v => v.Id == entry.Id).Select(v => v.School.OrganizationId).FirstOrDefaultAsync(token);
       })
       .Add<Enrollment>(PermissionScope.Organization, null, null, async (entry, context, token) =>
       {
@@ -133,8 +129,7 @@ namespace galneTra.Academics
         if (entry.GroupId.NotEmpty())
           return await EntityKind.Get<Group>().GetOrganizationById(entry.GroupId, context, token);
 
-        var data = await context.Set<Enrollment>().Where(v => v.Id == entry.Id).Select(v => v.Group.Track.School.OrganizationId).FirstOrDefaultAsync(token);
-        return data;
+        return await context.Set<Enrollment>().Where(v => v.Id == entry.Id).Select(v => v.Group.Track.School.OrganizationId).FirstOrDefaultAsync(token);
       })
       .Add<School>(PermissionScope.Organization, null, null, async (entry, context, token) => 
         entry?.OrganizationId.NotEmpty() == true ? entry.OrganizationId : (entry.Id.IsEmpty() ? 0 : await context.Set<School>().Where(o => o.Id == entry.Id).Select(o => o.OrganizationId).FirstOrDefaultAsync(token)),
@@ -155,8 +150,7 @@ namespace galneTra.Academics
         // A mark reaches its organization through schedule, discipline, then its first course's
         // group, track and school. If the discipline has no course, the result is the default
         // value.
-        var organizationId = await context.Set<Mark>().Where(e => e.Id == entry.Id).Select(e => e.Schedule.Discipline.Courses.Select(c => c.Group.Track.School.OrganizationId).FirstOrDefault()).FirstOrDefaultAsync(token);
-        return organizationId;
+        return await context.Set<Mark>().Where(e => e.Id == entry.Id).Select(e => e.Schedule.Discipline.Courses.Select(c => c.Group.Track.School.OrganizationId).FirstOrDefault()).FirstOrDefaultAsync(token);
       })
       .Add<Room>(PermissionScope.Organization, null, null, async (entry, context, token) =>
         await context.Set<Room>().Where(e => e.Id == entry.Id).Select(e => e.Building.School.OrganizationId).FirstOrDefaultAsync(token)
@@ -168,16 +162,14 @@ namespace galneTra.Academics
         if (entry.SchoolId.NotEmpty())
           return await EntityKind.Get<School>().GetOrganizationById(entry.SchoolId, context, token);
 
-        var organizationId = await context.Set<Building>().Where(e => e.Id == entry.Id).Select(e => e.School.OrganizationId).FirstOrDefaultAsync(token);
-        return organizationId;
+        return await context.Set<Building>().Where(e => e.Id == entry.Id).Select(e => e.School.OrganizationId).FirstOrDefaultAsync(token);
       })
       .Add<Activity>(PermissionScope.Organization, null, null, async (entry, context, token) =>
       {
         if (entry.SchoolId.NotEmpty())
           return await EntityKind.Get<School>().GetOrganizationById(entry.SchoolId, context, token);
 
-        var organizationId = await context.Set<Activity>().Where(e => e.Id == entry.Id).Select(e => e.School.OrganizationId).FirstOrDefaultAsync(token);
-        return organizationId;
+        return await context.Set<Activity>().Where(e => e.Id == entry.Id).Select(e => e.School.OrganizationId).FirstOrDefaultAsync(token);
       })
       .Add<Schedule>(PermissionScope.Organization, null, null, async (entry, context, token) =>
       {
@@ -189,16 +181,14 @@ namespace galneTra.Academics
         if (entry.ActivityId.NotEmpty())
           return await EntityKind.Get<Activity>().GetOrganizationById(entry.ActivityId, context, token);
 
-        var organizationId = await context.Set<Schedule>().Where(e => e.Id == entry.Id).Select(e => e.Discipline.Courses.Select(c => c.Group.Track.School.OrganizationId).FirstOrDefault()).FirstOrDefaultAsync(token);
-        return organizationId;
+        return await context.Set<Schedule>().Where(e => e.Id == entry.Id).Select(e => e.Discipline.Courses.Select(c => c.Group.Track.School.OrganizationId).FirstOrDefault()).FirstOrDefaultAsync(token);
       })
       .Add<Assiduity>(PermissionScope.Organization, null, null, async (entry, context, token) =>
       {
         if (entry.ScheduleId.NotEmpty())
           return await EntityKind.Get<Schedule>().GetOrganizationById(entry.ScheduleId, context, token);
 
-        var organizationId = await context.Set<Assiduity>().Where(e => e.Id == entry.Id).Select(e => e.Schedule.Discipline.Courses.Select(c => c.Group.Track.School.OrganizationId).FirstOrDefault()).FirstOrDefaultAsync(token);
-        return organizationId;
+        return await context.Set<Assiduity>().Where(e => e.Id == entry.Id).Select(e => e.Schedule.Discipline.Courses.Select(c => c.Group.Track.School.OrganizationId).FirstOrDefault()).FirstOrDefaultAsync(token);
       })
       .Add<Invoice>(PermissionScope.Organization, v => v.Add<InvoiceLine>(PermissionScope.Organization, null, null, null, (entry, _, _) =>
           Task.FromResult((long?)entry.InvoiceId)), 

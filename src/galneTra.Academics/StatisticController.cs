@@ -122,27 +122,23 @@ public class StatisticController : ApiController<StatisticController>
     private static async Task<List<StatisticValue>> CountStats<T>(IQueryable<T> query, CancellationToken token) where T : class
     {
 
-        var stats = new List<StatisticValue>(1)
+        return new List<StatisticValue>(1)
         {
             new(Lang.Total, await query.CountAsync(token))
         };
-
-        return stats;
 
     }
     
     private static async Task<List<StatisticValue>> ApprovalStats<T>(IQueryable<T> query, CancellationToken token) where T : class, IHaveApproval<long?>
     {
 
-        var stats = new List<StatisticValue>(3)
+        return new List<StatisticValue>(3)
         {
             new(Lang.Total, await query.CountAsync(token)),
             new(Lang.Pending, await query.CountAsync(e => e.ApprovalId == null || e.Approval!.Operation.State == ActionState.Pending, token), "#d97706"),
             new(Lang.Approved, await query.CountAsync(e => e.ApprovalId != null && e.Approval!.Operation.State == ActionState.Approved, token), "#16a34a")
 
         };
-
-        return stats;
 
     }
 

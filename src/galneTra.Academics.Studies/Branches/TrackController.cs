@@ -93,9 +93,8 @@ public class TrackController : ApiController<Track, TrackModel, TrackCreateForm,
 
     public async Task<int> Count(Id schoolId, CancellationToken token)
     {
-        var result = await _repository.AsQueryable()
+        return await _repository.AsQueryable()
             .Where(v => v.SchoolId == schoolId).CountAsync(token);
-        return result;
     }
 
     /// <summary>
@@ -150,8 +149,7 @@ public class TrackController : ApiController<Track, TrackModel, TrackCreateForm,
     public async Task<int> GroupsCount(Id id, CancellationToken token)
     {
         // Counts the groups attached to this track, whatever their school.
-        var count = await _repository.Of<Group>().CountAsync(v => v.TrackId == id, token);
-        return count;
+        return await _repository.Of<Group>().CountAsync(v => v.TrackId == id, token);
     }
 
     public async IAsyncEnumerable<string> Diplomas(Id schoolId, [EnumeratorCancellation] CancellationToken token)
@@ -187,12 +185,11 @@ public class TrackController : ApiController<Track, TrackModel, TrackCreateForm,
         var levels = await _repository.Of<Group>().AsQueryable().Where(v => v.Track.EducationSystemId == track!.EducationSystemId).Select(v => v.Level).Distinct()
             .ToDictionaryAsync(v => v.ToString(), v => v, token);
         // The result lists level names ordered by their level order.
-        var result = levels.OrderBy(v => v.Value).Select((v, i) => new
+        return levels.OrderBy(v => v.Value).Select((v, i) => new
         {
             v.Key,
             v.Value
         }).ToDictionary(v => v.Key, v => v.Value);
-        return result;
     }
 
     public Task<IActionResult> NumberExist(Id number, CancellationToken token) => NumberExistAsync(number!);

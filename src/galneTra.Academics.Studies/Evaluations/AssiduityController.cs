@@ -331,12 +331,11 @@ public class AssiduityController : ApiController<Assiduity, AssiduityModel, Assi
 
     public async Task<int> SupervisedCount([FromQuery] QueryFilter queryFilter, CancellationToken token)
     {
-        var data = await _repository.Of<Assiduity>(true)
+        return await _repository.Of<Assiduity>(true)
             .Where(e => e.AccountId == queryFilter.AccountId
                         && e.Schedule.Supervisors.Any(v => v.Id == queryFilter.StaffId)
                         && (queryFilter.StartOn == null || e.EventDate >= queryFilter.StartOn)
                         && (queryFilter.EndsOn == null || e.EventDate <= queryFilter.EndsOn)).CountAsync(token);
-        return data;
     }
 
     public async Task<TimeSpan> StaffScheduleLoad([FromQuery] QueryFilter queryFilter, CancellationToken token)
@@ -680,9 +679,7 @@ public class AssiduityController : ApiController<Assiduity, AssiduityModel, Assi
     {
         WithLazyLoading(true);
 
-        var data = await _schedules.Schedules(queryFilter).ToListAsync(token);
-
-        return data;
+        return await _schedules.Schedules(queryFilter).ToListAsync(token);
     }
 
     private async Task<(long accountId, long? organizationId)> GetAccountAndOrganization(QueryFilter queryFilter,
