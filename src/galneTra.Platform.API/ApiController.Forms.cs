@@ -189,9 +189,8 @@ public abstract class ApiController<T, TModel, TCreateForm, TUpdateForm, TContro
         }
         // The resolver receives the raw database context and the request token, so it can query by
         // id without loading the entity.
-        var organizationId = await definition.GetOrganizationById(
+        return await definition.GetOrganizationById(
             entityId, _repository.Db(), _httpContext.RequestAborted);
-        return organizationId;
     }
 
     /// <summary>
@@ -213,9 +212,8 @@ public abstract class ApiController<T, TModel, TCreateForm, TUpdateForm, TContro
         }
         // The resolver works on the loaded entity, for kinds whose organization is reached through
         // related data.
-        var organizationId = await definition.GetOrganization(entity,
+        return await definition.GetOrganization(entity,
             _repository.Db(), _httpContext.RequestAborted);
-        return organizationId;
     }
 
     /// <summary>

@@ -10,9 +10,8 @@ namespace galneTra.Platform.Configs
     {
         private readonly Func<TSetting> _lazySettings = () =>
         {
-            var configuration = serviceProvider.GetService<TSetting>() ??
+            return serviceProvider.GetService<TSetting>() ??
                 serviceProvider.GetService<IConfiguration>()!.GetSetting<TSetting>();
-            return configuration;
         };
         public TSetting Value => _lazySettings.Invoke();
     }//class	

@@ -51,7 +51,7 @@ public class FilesService : BaseAPI<FileEntry, FilesService>
 
     var membership = await _memberships.Create(permission.Membership, token);
 
-    var result = await _authz.Grant(new MembershipContext
+    return await _authz.Grant(new MembershipContext
     {
       MembershipId = membership.Id,
       GrantorId = await _memberships.MembershipId<Organization>((long?)permission.OrganizationId, token),
@@ -59,8 +59,6 @@ public class FilesService : BaseAPI<FileEntry, FilesService>
       EntityId = permission.EntityId,
       Action = EntityAction.View
     }, token);
-
-    return result;
   }
 
   public async Task<IActionResult> GrantPermission(MembershipCreateForm membershipForm
@@ -78,7 +76,7 @@ public class FilesService : BaseAPI<FileEntry, FilesService>
 
     ArgumentNullException.ThrowIfNull(membership, nameof(membership));
 
-    var result = await _authz.Grant(new MembershipContext
+    return await _authz.Grant(new MembershipContext
     {
       GrantorId = await _memberships.MembershipId<Organization>(organizationId, token),
       MembershipId = membership.Id,
@@ -86,8 +84,6 @@ public class FilesService : BaseAPI<FileEntry, FilesService>
       EntityId = fileEntryId,
       Action = EntityAction.View
     }, token);
-
-    return result;
   }
 
   /// <summary>
@@ -273,11 +269,9 @@ public class FilesService : BaseAPI<FileEntry, FilesService>
 
       fileEntry.ParentId = folderId;
 
-      var result = await _repository
+      return await _repository
         .Of<FileEntry>(true)
         .UpdateAsync(fileEntry, token);
-
-      return result;
     }
     catch (Exception e)
     {

@@ -47,15 +47,13 @@ namespace galneTra.Platform.Organizations
                             // FirstOrDefaultAsync yields the default id when no organization
                             // refers to it. The same query is used for both the organization and
                             // the parent slot.
-                            var id = await context.Set<Organization>().Where(o => o.LegalProfileId == entry.Id)
+                            return await context.Set<Organization>().Where(o => o.LegalProfileId == entry.Id)
                             .Select(e => e.Id).FirstOrDefaultAsync(token);
-                            return id;
                         },
                         static async (entry, context, token) =>
                         {
-                            var id = await context.Set<Organization>().Where(o => o.LegalProfileId == entry.Id)
+                            return await context.Set<Organization>().Where(o => o.LegalProfileId == entry.Id)
                             .Select(e => e.Id).FirstOrDefaultAsync(token);
-                            return id;
                         },
                         null, null, null
                          ).Add<OrganizationSetting>(
@@ -63,15 +61,13 @@ namespace galneTra.Platform.Organizations
                          null, null,
                          static async (entry, context, token) =>
                          {
-                             var id = await context.Set<Organization>().Where(o => o.Setting.Id == entry.Id)
+                             return await context.Set<Organization>().Where(o => o.Setting.Id == entry.Id)
                              .Select(e => e.Id).FirstOrDefaultAsync(token);
-                             return id;
                          },
                          static async (entry, context, token) =>
                          {
-                             var id = await context.Set<Organization>().Where(o => o.Setting.Id == entry.Id)
+                             return await context.Set<Organization>().Where(o => o.Setting.Id == entry.Id)
                              .Select(e => e.Id).FirstOrDefaultAsync(token);
-                             return id;
                          },
                          null, null, null)
                          .Add<DocumentHeader>(
@@ -79,15 +75,13 @@ namespace galneTra.Platform.Organizations
                          null, null,
                          static async (entry, context, token) =>
                          {
-                             var id = await context.Set<Organization>().Where(o => o.Setting.DocumentHeaderId == entry.Id)
+                             return await context.Set<Organization>().Where(o => o.Setting.DocumentHeaderId == entry.Id)
                              .Select(e => e.Id).FirstOrDefaultAsync(token);
-                             return id;
                          },
                          static async (entry, context, token) =>
                          {
-                             var id = await context.Set<Organization>().Where(o => o.Setting.DocumentHeaderId == entry.Id)
+                             return await context.Set<Organization>().Where(o => o.Setting.DocumentHeaderId == entry.Id)
                              .Select(e => e.Id).FirstOrDefaultAsync(token);
-                             return id;
                          },
                          null, null, null),
                         null,
@@ -100,10 +94,8 @@ namespace galneTra.Platform.Organizations
                             if (entry.MembershipId.HasValue)
                                 return entry.MembershipId!.Value;
 
-                            var membershipId = await context.Set<Organization>().Where(o => o.Id == entry.Id)
+                            return await context.Set<Organization>().Where(o => o.Id == entry.Id)
                                 .Select(o => o.MembershipId).FirstOrDefaultAsync(token);
-
-                            return membershipId;
                         }
                     )
                     .Add<Program>()
@@ -302,10 +294,8 @@ namespace galneTra.Platform.Organizations
                             if (entry.Source is not null && entry.Source.OrganizationId.NotEmpty())
                                 return entry.Source.OrganizationId;
 
-                            var organizationId = await context.Set<PaymentTransfer>().Where(e => e.Id == entry.Id)
+                            return await context.Set<PaymentTransfer>().Where(e => e.Id == entry.Id)
                                 .Select(e => e.Source.OrganizationId).FirstOrDefaultAsync(token);
-
-                            return organizationId;
                         },
                         static async (entry, _, _) => await Task.FromResult(entry.SourceId),
                            null, null, null)
@@ -316,9 +306,8 @@ namespace galneTra.Platform.Organizations
                         {
                             // A payment's organization always comes from the stored payment's
                             // account book, so an unsaved payment yields the default value.
-                            var organizationId = await context.Set<Payment>().Where(e => e.Id == entry.Id)
+                            return await context.Set<Payment>().Where(e => e.Id == entry.Id)
                             .Select(e => e.AccountBook.OrganizationId).FirstOrDefaultAsync(token);
-                            return organizationId;
                         },
                         static async (entry, context, token) =>
                         {
@@ -329,10 +318,8 @@ namespace galneTra.Platform.Organizations
 
                             if (entry.InvoiceId.NotEmpty())
                             {
-                                var accountBookId = await context.Set<Invoice>().Where(e => e.Id == entry.InvoiceId)
+                                return await context.Set<Invoice>().Where(e => e.Id == entry.InvoiceId)
                                 .Select(e => e.AccountBookId).FirstOrDefaultAsync(token);
-
-                                return accountBookId;
                             }
 
                             return null;
@@ -344,17 +331,13 @@ namespace galneTra.Platform.Organizations
                     {
                         // A bank account belongs to the organization of the first account book
                         // using it.
-                        var organizationId = await context.Set<AccountBook>().Where(o => o.BankId == entry.Id)
+                        return await context.Set<AccountBook>().Where(o => o.BankId == entry.Id)
                             .Select(e => e.OrganizationId).FirstOrDefaultAsync(token);
-
-                        return organizationId;
                     },
                     static async (entry, context, token) =>
                     {
-                        var organizationId = await context.Set<AccountBook>().Where(o => o.BankId == entry.Id)
+                        return await context.Set<AccountBook>().Where(o => o.BankId == entry.Id)
                             .Select(e => e.OrganizationId).FirstOrDefaultAsync(token);
-
-                        return organizationId;
                     },
                     null, null, null),
                     null,
@@ -365,10 +348,8 @@ namespace galneTra.Platform.Organizations
                         if (entry.OrganizationId.NotEmpty())
                             return entry.OrganizationId;
 
-                        var organizationId = await context.Set<AccountBook>().Where(e => e.Id == entry.Id)
+                        return await context.Set<AccountBook>().Where(e => e.Id == entry.Id)
                             .Select(e => e.OrganizationId).FirstOrDefaultAsync(token);
-
-                        return organizationId;
                     },
                     null, null, null, null)
             )

@@ -395,14 +395,13 @@ internal class JobQueue : BaseAPI, IJobQueue
             throw new NotSupportedException("Anonymous functions, delegates and lambda expressions aren't supported.");
         }
 
-        var item = new DbObject
+        return new DbObject
         {
             AssemblyName = parameter.ParameterType.Assembly.GetName().Name,
             TypeName = parameter.ParameterType.FullName,
             Value = JsonSerializer.Serialize(value, this._settings.JsonSetting),
             ListingOrder = i
         };
-        return item;
     }
 
     internal async Task ExecuteAsync(BackgroundJob backgroundJob, CancellationToken token)

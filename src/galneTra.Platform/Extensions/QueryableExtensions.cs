@@ -268,11 +268,9 @@ public static class QueryableExtensions
                 throw new Exception();
             }
 
-            var count = await countMethodInfo
+            return await countMethodInfo
                 .MakeGenericMethod(entityKind.Type())
                 .InvokeAsync<int>(null, queryable, token);
-
-            return count;
         }
         catch (Exception ex)
         {
@@ -298,11 +296,9 @@ public static class QueryableExtensions
                     return false;
                 }
 
-                var actionOk = entityAction == EntityAction.Security
+                return entityAction == EntityAction.Security
                     ? e.Action is EntityAction.Read or EntityAction.Security
                     : e.Action == entityAction;
-
-                return actionOk;
             });
     }
 
