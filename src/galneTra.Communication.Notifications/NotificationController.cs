@@ -49,13 +49,11 @@ namespace galneTra.Communication.Notifications
 
             // Counts only notices edited by someone else that were never read or were read before
             // the latest edit, so an edit after reading makes a notice unread again.
-            var count = await _repository.Where(e => e.AccountId == accountId
+            return await _repository.Where(e => e.AccountId == accountId
                                                      && e.Operation.EditedBy != accountId && (e.ReadOn == null
                                                      || e.ReadOn                   < e.Operation.EditedOn))
                                          .Distinct()
                                          .CountAsync(token);
-
-            return count;
         }
 
         /// <summary>

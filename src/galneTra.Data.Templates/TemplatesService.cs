@@ -297,11 +297,9 @@ public class TemplatesService : BaseAPI<DeliveryItem, TemplatesService>
         if (template.IsEmpty())
             return string.Empty;
 
-        var text = values
+        return values
             .Aggregate(template, (current, item) =>
                 current.Replace(Lang.DoubleOpenBrakets + item.Key + Lang.DoubleClosedBrakets, item.Value));
-
-        return text;
     }
 
     /// <summary>
@@ -392,7 +390,7 @@ public class TemplatesService : BaseAPI<DeliveryItem, TemplatesService>
         var url = (deliveryItem.EmailDetails.Host ?? _business.AppLink).Combine($"/reset-password?token={_accounts.GenerateToken(deliveryItem.AccountId, TimeSpan.FromDays(7), token)}")
             ?.ToString();
 
-        var html = MailBody.CreateBlock()
+        return MailBody.CreateBlock()
             .LineBreak()
             .Paragraph(MailBody.CreateBlock()
                 .Paragraph(string.Format(AccountResource.Hello___0__, account.FullName))
@@ -410,8 +408,6 @@ public class TemplatesService : BaseAPI<DeliveryItem, TemplatesService>
                 .Paragraph("— " + _business.Product)
             )
             .GenerateHtml();
-
-        return html;
     }
 
     /// <summary>
@@ -419,7 +415,7 @@ public class TemplatesService : BaseAPI<DeliveryItem, TemplatesService>
     /// </summary>
     public MailBlockFluent Footer()
     {
-        var html = MailBody.CreateBlock()
+        return MailBody.CreateBlock()
             .LineBreak()
 
             .Button(_business.AppLink.Combine(_business.LoginPath)?.AbsoluteUri, string.Format(Lang.Login_to__0_, _business.Product))
@@ -427,7 +423,6 @@ public class TemplatesService : BaseAPI<DeliveryItem, TemplatesService>
             .Paragraph(string.Format(Lang.Thanks_you_for_using__0__, _business.Product))
 
             .Paragraph("— " + _sales.Team);
-        return html;
     }
 
     /// <summary>

@@ -24,7 +24,7 @@ public record SmsSetting : ICanBeEnabled
         var isEnabled = e.IsEnabled;
         // Unknown vendors fall to false; provider settings left null would throw here once a
         // profile names that vendor.
-        var isProviderEnabled = isEnabled && e.Vendor switch
+        return isEnabled && e.Vendor switch
         {
             SmsProvider.Twilio => Twilio.IsEnabled,
             SmsProvider.AfricasTalking => AfricasTalking.IsEnabled,
@@ -33,8 +33,6 @@ public record SmsSetting : ICanBeEnabled
             SmsProvider.InfoBip => InfoBip.IsEnabled,
             _ => false
         };
-
-        return isProviderEnabled;
     });
 
     /// <summary>
