@@ -132,7 +132,7 @@ public class AccountService : BaseAPI, IAccountService
     {
         var now = DateTimeOffset.UtcNow;
 
-        var any = await _repository.AnyAsync(
+        return await _repository.AnyAsync(
             e => e.Id == accountId
               && e.Email != null
               && (e.LockoutEnd == null || e.LockoutEnd < now)
@@ -140,8 +140,6 @@ public class AccountService : BaseAPI, IAccountService
               && (e.PasswordHash != null
                 || e.Preference.Auth.GoogleId != null
                 || e.Preference.Auth.FacebookId != null), token);
-
-        return any;
     }
 
     public async Task<IActionResult> Active(long? staffId, CancellationToken token)
@@ -244,7 +242,7 @@ public class AccountService : BaseAPI, IAccountService
             if (email == null || email.IsEmpty())
                 return null;
 
-            var account = await _repository.Where(e => e.NormalizedEmail == email.ToUpperInvariant()
+            return await _repository.Where(e => e.NormalizedEmail == email.ToUpperInvariant()
                                                     || e.Email.ToLower() == email)
                                            .Include(e => e.Address)
                                            .Include(e => e.Preference)
@@ -261,8 +259,6 @@ public class AccountService : BaseAPI, IAccountService
 
                                            .Include(e => e.Biometric)
                                            .FirstOrDefaultAsync(token);
-
-            return account;
         }
         catch (Exception ex)
         {
@@ -367,7 +363,7 @@ public class AccountService : BaseAPI, IAccountService
 
         // Lazy loading is switched on here, so navigations not listed in Include can still load
         // when first read.
-        var account = await _repository.WithLazyLoading(true)
+        return await _repository.WithLazyLoading(true)
                                        .Include(e => e.Address)
                                        .Include(e => e.Preference)
                                        .ThenInclude(e => e.Culture)
@@ -383,8 +379,6 @@ public class AccountService : BaseAPI, IAccountService
 
                                        .Include(e => e.Biometric)
                                        .FirstOrDefaultAsync(accountId.Value, token);
-
-        return account;
     }
 
     public async Task<bool> HasPassword(long? accountId, CancellationToken token)
@@ -400,7 +394,7 @@ public class AccountService : BaseAPI, IAccountService
         // Reads the account of the current caller.
         var accountId = _account.Id;
 
-        var account = await _repository.Include(e => e.Address)
+        return await _repository.Include(e => e.Address)
                                        .Include(e => e.Preference)
                                        .ThenInclude(e => e.Culture)
 
@@ -415,8 +409,6 @@ public class AccountService : BaseAPI, IAccountService
 
                                        .Include(e => e.Biometric)
                                        .FirstOrDefaultAsync(accountId, token);
-
-        return account;
     }
 
     public Task<IActionResult> AddAsync(Account account, CancellationToken token)
@@ -881,15 +873,13 @@ public class AccountService : BaseAPI, IAccountService
 
         // The user name follows the e-mail, and normalized values are upper-case invariant. The
         // new address starts out unconfirmed.
-        var result = await _repository.Update(account)
+        return await _repository.Update(account)
                                       .Set(e => e.Email, newEmail)
                                       .Set(e => e.NormalizedEmail, newEmail.ToUpperInvariant())
                                       .Set(e => e.UserName, newEmail)
                                       .Set(e => e.NormalizedUserName, newEmail.ToUpperInvariant())
                                       .Set(e => e.EmailConfirmed, false)
                                       .SaveAsync(cancellation);
-
-        return result;
     }
 
     /// <summary>

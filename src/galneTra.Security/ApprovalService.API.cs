@@ -240,10 +240,8 @@ namespace galneTra.Security
 
             if (!approvalId.HasValue) return false;
 
-            var result = await _repository.AnyAsync(e => e.Id == approvalId && 
+            return await _repository.AnyAsync(e => e.Id == approvalId && 
                                                          e.Operation.State == ActionState.Approved, token);
-
-            return result;
         }
 
 
