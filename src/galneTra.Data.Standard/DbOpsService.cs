@@ -225,18 +225,18 @@ public class DbOpsService : BaseAPI
         /// </summary>
         public int GetHashCode(object obj)
         {
-            if (obj is IHaveNumber obj1)
+            if (obj is IHaveNumber withNumber)
             {
-                string? dds = obj1.Number;
-                if (dds != null &&
-                    !string.IsNullOrWhiteSpace(dds))
-                    return StringComparer.Ordinal.GetHashCode(dds);
+                string? number = withNumber.Number;
+                if (number != null &&
+                    !string.IsNullOrWhiteSpace(number))
+                    return StringComparer.Ordinal.GetHashCode(number);
             }
 
-            if (obj is IHaveId obj2)
+            if (obj is IHaveId withId)
             {
-                if (obj2.Id > 0)
-                    return obj2.Id.GetHashCode();
+                if (withId.Id > 0)
+                    return withId.Id.GetHashCode();
             }
 
             return EqualityComparer<object>.Default.GetHashCode(obj);
