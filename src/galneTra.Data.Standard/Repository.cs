@@ -457,11 +457,11 @@ public class Repository<TEntity> : BaseAPI, IRepository<TEntity>, IAsyncEnumerab
                     return result;
             }
 
-            // onSucceeded runs only when the update succeeded. Its failure overrides result2,
-            // but otherwise result2 is returned.
-            var result2 = await UpdateAsync<TModel>(entry, token);
-            if (result2.IsFailure())
-                return result2;
+            // onSucceeded runs only when the update succeeded. Its failure overrides updateResult,
+            // but otherwise updateResult is returned.
+            var updateResult = await UpdateAsync<TModel>(entry, token);
+            if (updateResult.IsFailure())
+                return updateResult;
             if (onSucceeded is not null)
             {
                 var succeededResult = await onSucceeded(entry);
@@ -469,7 +469,7 @@ public class Repository<TEntity> : BaseAPI, IRepository<TEntity>, IAsyncEnumerab
                     return succeededResult;
             }
 
-            return result2;
+            return updateResult;
         });
     }
 
@@ -1150,9 +1150,9 @@ public class Repository<TEntity> : BaseAPI, IRepository<TEntity>, IAsyncEnumerab
             // message, drops "<NULL>" entries, and reports them in a Conflict result. The message
             // must contain a "(...)" part or indexing [1] throws, and that exception is not caught
             // here.
-            var temp = e.InnerMost().Message.Split("(", StringSplitOptions.RemoveEmptyEntries)[1].Split(")")[0].Split(",").Select(v => v.Trim()).Except(["<NULL>"]).ToArray();
+            var duplicateValues = e.InnerMost().Message.Split("(", StringSplitOptions.RemoveEmptyEntries)[1].Split(")")[0].Split(",").Select(v => v.Trim()).Except(["<NULL>"]).ToArray();
             return ConflictAt(
-                $"{Lang.SaveAsync__0__with_values___1___already_exists_.Replace("{0}", typeof(TEntity).Kind().GetName())?.Replace("{1}", $"{string.Join(", ", temp)}")}", null);
+                $"{Lang.SaveAsync__0__with_values___1___already_exists_.Replace("{0}", typeof(TEntity).Kind().GetName())?.Replace("{1}", $"{string.Join(", ", duplicateValues)}")}", null);
         }
         catch (DbUpdateException ex) when(ex.InnerMost() is SqliteException { SqliteErrorCode: 6 })
         {
