@@ -215,13 +215,13 @@ public class DateTimeOffsetSecondsConverter : ValueConverter<DateTimeOffset, str
         if (!DateTimeOffset.TryParseExact(v, _format, null, System.Globalization.DateTimeStyles.None, out var result))
         {
             // The fallback passes the number to the DateTimeOffset ticks constructor, so the value
-            // is read as ticks at UTC, not as seconds, despite the variable name.
-            if (!long.TryParse(v, out var seconds))
+            // is read as ticks at UTC, not as seconds.
+            if (!long.TryParse(v, out var ticks))
             {
                 throw new InvalidOperationException($"Invalid DateTimeOffset value: {v}");
             }
 
-            return new DateTimeOffset(seconds, TimeSpan.Zero);
+            return new DateTimeOffset(ticks, TimeSpan.Zero);
         }
 
         return result;
@@ -248,12 +248,12 @@ public class NullableDateTimeOffsetSecondsConverter : ValueConverter<DateTimeOff
     {
         if (!DateTimeOffset.TryParseExact(v, _format, null, System.Globalization.DateTimeStyles.None, out var result))
         {
-            if (!long.TryParse(v, out var seconds))
+            if (!long.TryParse(v, out var ticks))
             {
                 throw new InvalidOperationException($"Invalid DateTimeOffset value: {v}");
             }
 
-            return new DateTimeOffset(seconds, TimeSpan.Zero);
+            return new DateTimeOffset(ticks, TimeSpan.Zero);
         }
 
         return result;
