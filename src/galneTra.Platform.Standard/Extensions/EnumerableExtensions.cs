@@ -18,8 +18,8 @@ public static class EnumerableExtensions
 
         await source.RunAsync(async e =>
                                   {
-                                      bool b = await predicate(e);
-                                      if (b) list.Add(e);
+                                      bool matches = await predicate(e);
+                                      if (matches) list.Add(e);
                                   }, token: token)
                     .Throw();
 

@@ -281,7 +281,7 @@ public abstract class BaseAPI
     {
         var type = EntityKind.Get(entityKind)?.Type;
         var title = Lang.Not_authorized;
-        var s = Lang.You_are_not_authorized_to__0__;
+        var messageFormat = Lang.You_are_not_authorized_to__0__;
         // Only Read, Delete and Write are handled; null or any other action throws instead of
         // building an error.
         string effect = entityAction switch
@@ -291,7 +291,7 @@ public abstract class BaseAPI
             EntityAction.Write => string.Format(Lang.Add__Update_or_Delete__0_, type?.GetName().Pluralize()),
             _ => throw new ArgumentOutOfRangeException(nameof(entityAction), entityAction, null)
         };
-        var detail = string.Format(s, effect).Sentencize();
+        var detail = string.Format(messageFormat, effect).Sentencize();
         return new Error(title, detail)
         {
             Status = HttpStatusCode.Forbidden,

@@ -16,9 +16,9 @@ namespace galneTra.Platform.Standard.Constructs.Types
         public ScopedProvider(IServiceScopeFactory scopeFactory, Action<IServiceCollection> configureServices)
         {
             _innerProvider = scopeFactory.CreateAsyncScope();
-            var sc = new ServiceCollection();
-            configureServices(sc);
-            _scopedServices = sc.BuildServiceProvider();
+            var services = new ServiceCollection();
+            configureServices(services);
+            _scopedServices = services.BuildServiceProvider();
         }
 
         public object GetService(Type serviceType)
