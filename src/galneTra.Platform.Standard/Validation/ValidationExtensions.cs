@@ -17,10 +17,10 @@ public static class ValidationExtensions
     /// </summary>
     public static IPropertyValidator<TModel, TProperty> For<TModel, TProperty>(this TModel model, Expression<Func<TModel, TProperty>> propertyExpression) where TModel : Model
     {
-        ((Model)model).Validator ??= new ModelValidator<TModel>();
+        model.Validator ??= new ModelValidator<TModel>();
         // The cast fails if Validator was already set to some other validator type.
-        var mv = (ModelValidator<TModel>)model.Validator;
-        return mv.For(model, propertyExpression);
+        var validator = (ModelValidator<TModel>)model.Validator;
+        return validator.For(model, propertyExpression);
     }
 
     public static IPropertyValidator<TModel, TProperty> NotEmpty<TModel, TProperty>(this IPropertyValidator<TModel, TProperty> propertyValidator, string? message = null) where TModel : Model
