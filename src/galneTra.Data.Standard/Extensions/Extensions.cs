@@ -328,20 +328,20 @@ public static class Extensions
 
         long? id = rootEntity switch
         {
-            IHaveAccount process when process.AccountId.NotEmpty() => process.AccountId,
-            IHaveAccount<long?> process when process.AccountId.NotEmpty() => process.AccountId,
-            IHaveOwner process when process.OwnerId.NotEmpty() => process.OwnerId,
-            IHaveOwner<long?> process when process.OwnerId.NotEmpty() => process.OwnerId,
+            IHaveAccount withAccount when withAccount.AccountId.NotEmpty() => withAccount.AccountId,
+            IHaveAccount<long?> withOptionalAccount when withOptionalAccount.AccountId.NotEmpty() => withOptionalAccount.AccountId,
+            IHaveOwner withOwner when withOwner.OwnerId.NotEmpty() => withOwner.OwnerId,
+            IHaveOwner<long?> withOptionalOwner when withOptionalOwner.OwnerId.NotEmpty() => withOptionalOwner.OwnerId,
             IHaveStaff iHaveStaff when iHaveStaff.StaffId.NotEmpty() => await context
                 .Set<Staff>()
                 .IgnoreQueryFilters()
                 .Where(e => e.Id == iHaveStaff.StaffId)
                 .Select(e => e.AccountId)
                 .FirstAsync(token),
-            IHaveStaff<long?> process when process.StaffId.NotEmpty() => await context
+            IHaveStaff<long?> withOptionalStaff when withOptionalStaff.StaffId.NotEmpty() => await context
                 .Set<Staff>()
                 .IgnoreQueryFilters()
-                .Where(e => e.Id == process.StaffId)
+                .Where(e => e.Id == withOptionalStaff.StaffId)
                 .Select(e => e.AccountId)
                 .FirstAsync(token),
             _ => default
@@ -414,119 +414,119 @@ public static class Extensions
         string name = "";
         string? description = null;
 
-        if (rootEntity is IHaveFullName process1 && process1.FullName.NotEmpty())
-            name = process1.FullName!;
+        if (rootEntity is IHaveFullName withFullName && withFullName.FullName.NotEmpty())
+            name = withFullName.FullName!;
 
         // ReSharper disable once InvertIf
-        if (name.IsEmpty() && rootEntity is IHaveName process) name = process.Name;
+        if (name.IsEmpty() && rootEntity is IHaveName withName) name = withName.Name;
 
-        if (name.IsEmpty() && rootEntity is IHaveAccount process8 && process8.AccountId.NotEmpty())
+        if (name.IsEmpty() && rootEntity is IHaveAccount withAccount && withAccount.AccountId.NotEmpty())
         {
             // NoThrow is applied only to this account lookup; the other lookups in this method let
             // FirstAsync throw. An account saved with the entity is not stored yet: its navigation names it.
-            Account account = await context.Set<Account>().FirstAsync(process8.AccountId, token).NoThrow()
-                              ?? process8.GetPropertyValue<Account>("Account");
+            Account account = await context.Set<Account>().FirstAsync(withAccount.AccountId, token).NoThrow()
+                              ?? withAccount.GetPropertyValue<Account>("Account");
             name = account.FullName;
         }
 
-        if (name.IsEmpty() && rootEntity is IHaveAccount<long?> process3)
+        if (name.IsEmpty() && rootEntity is IHaveAccount<long?> withOptionalAccount)
         {
-            if (process3.AccountId.IsEmpty())
+            if (withOptionalAccount.AccountId.IsEmpty())
             {
-                Account? account = process3.GetPropertyValue<Account>("Account");
+                Account? account = withOptionalAccount.GetPropertyValue<Account>("Account");
                 if (account.NotEmpty())
                     name = account.FullName;
             }
-            else if (process3.AccountId.NotEmpty())
+            else if (withOptionalAccount.AccountId.NotEmpty())
             {
-                Account account = await context.Set<Account>().FirstAsync(process3.AccountId, token);
+                Account account = await context.Set<Account>().FirstAsync(withOptionalAccount.AccountId, token);
                 name = account.FullName;
             }
         }
 
-        if (name.IsEmpty() && rootEntity is IUserEntity<Account> process4)
+        if (name.IsEmpty() && rootEntity is IUserEntity<Account> userEntity)
         {
-            if (process4.AccountId.IsEmpty())
+            if (userEntity.AccountId.IsEmpty())
             {
-                Account? account = process4.GetPropertyValue<Account>("Account");
+                Account? account = userEntity.GetPropertyValue<Account>("Account");
                 if (account.NotEmpty())
                     name = account.FullName;
             }
-            else if (process4.AccountId.NotEmpty())
+            else if (userEntity.AccountId.NotEmpty())
             {
-                Account account = await context.Set<Account>().FirstAsync(process4.AccountId, token);
+                Account account = await context.Set<Account>().FirstAsync(userEntity.AccountId, token);
                 name = account.FullName;
             }
         }
 
-        if (name.IsEmpty() && rootEntity is IHaveOwner process6)
+        if (name.IsEmpty() && rootEntity is IHaveOwner withOwner)
         {
-            Account account = await context.Set<Account>().FirstAsync(process6.OwnerId, token);
+            Account account = await context.Set<Account>().FirstAsync(withOwner.OwnerId, token);
             name = account.FullName;
         }
 
-        if (name.IsEmpty() && rootEntity is IHaveOwner<long?> process7)
+        if (name.IsEmpty() && rootEntity is IHaveOwner<long?> withOptionalOwner)
         {
-            if (process7.OwnerId.IsEmpty())
+            if (withOptionalOwner.OwnerId.IsEmpty())
             {
-                Account? account = process7.GetPropertyValue<Account>("Account");
+                Account? account = withOptionalOwner.GetPropertyValue<Account>("Account");
                 if (account.NotEmpty())
                     name = account.FullName;
             }
             else
             {
-                Account account = await context.Set<Account>().FirstAsync(process7.OwnerId, token);
+                Account account = await context.Set<Account>().FirstAsync(withOptionalOwner.OwnerId, token);
                 name = account.FullName;
             }
         }
 
-        if (name.IsEmpty() && rootEntity is IHaveStaff process2)
+        if (name.IsEmpty() && rootEntity is IHaveStaff withStaff)
         {
-            Staff staff = await context.Set<Staff>().FirstAsync(process2.StaffId, token);
+            Staff staff = await context.Set<Staff>().FirstAsync(withStaff.StaffId, token);
             name = staff.FullName;
         }
 
-        if (name.IsEmpty() && rootEntity is IHaveStaff<long?> process9)
+        if (name.IsEmpty() && rootEntity is IHaveStaff<long?> withOptionalStaff)
         {
-            if (process9.StaffId.IsEmpty())
+            if (withOptionalStaff.StaffId.IsEmpty())
             {
-                Staff? staff = process9.GetPropertyValue<Staff>("Staff");
+                Staff? staff = withOptionalStaff.GetPropertyValue<Staff>("Staff");
                 if (staff.NotEmpty())
                     name = staff.FullName;
             }
             else
             {
-                Staff staff = await context.Set<Staff>().FirstAsync(process9.StaffId, token);
+                Staff staff = await context.Set<Staff>().FirstAsync(withOptionalStaff.StaffId, token);
                 name = staff.FullName;
             }
         }
 
-        if (name.IsEmpty() && rootEntity is IHaveDelivery process5)
+        if (name.IsEmpty() && rootEntity is IHaveDelivery withDelivery)
         {
-            DeliveryBatch batch = await context.Set<DeliveryBatch>().FirstAsync(process5.BatchId, token);
+            DeliveryBatch batch = await context.Set<DeliveryBatch>().FirstAsync(withDelivery.BatchId, token);
             name = batch.Name;
         }
 
-        if (name.IsEmpty() && rootEntity is IHaveDelivery<long?> process10)
+        if (name.IsEmpty() && rootEntity is IHaveDelivery<long?> withOptionalDelivery)
         {
-            if (process10.BatchId.IsEmpty())
+            if (withOptionalDelivery.BatchId.IsEmpty())
             {
-                DeliveryBatch? batch = process10.GetPropertyValue<DeliveryBatch>("DeliveryBatch");
+                DeliveryBatch? batch = withOptionalDelivery.GetPropertyValue<DeliveryBatch>("DeliveryBatch");
                 if (batch.NotEmpty())
                     name = batch.Name;
             }
             else
             {
-                DeliveryBatch batch = await context.Set<DeliveryBatch>().FirstAsync(process10.BatchId, token);
+                DeliveryBatch batch = await context.Set<DeliveryBatch>().FirstAsync(withOptionalDelivery.BatchId, token);
                 name = batch.Name;
             }
         }
 
         // The description is Description if available, else Number, else the name. It is never
         // null unless the name itself is null.
-        if (description.IsEmpty() && rootEntity is IHaveDescription description1)
-            description = description1.Description;
-        if (description.IsEmpty() && rootEntity is IHaveNumber description3) description = description3.Number;
+        if (description.IsEmpty() && rootEntity is IHaveDescription withDescription)
+            description = withDescription.Description;
+        if (description.IsEmpty() && rootEntity is IHaveNumber withNumber) description = withNumber.Number;
         if (description.IsEmpty()) description = name;
 
         // Approval operations replace the description with a sentence that depends on the approval
