@@ -326,7 +326,7 @@ public static class Extensions
         if (getOwner is not null)
             return await getOwner(rootEntity, context, token);
 
-        long? id = rootEntity switch
+        return rootEntity switch
         {
             IHaveAccount withAccount when withAccount.AccountId.NotEmpty() => withAccount.AccountId,
             IHaveAccount<long?> withOptionalAccount when withOptionalAccount.AccountId.NotEmpty() => withOptionalAccount.AccountId,
@@ -346,8 +346,6 @@ public static class Extensions
                 .FirstAsync(token),
             _ => default
         };
-
-        return id;
     }
 
     /// <summary>
