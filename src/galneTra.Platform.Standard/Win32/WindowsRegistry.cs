@@ -74,23 +74,23 @@ public static class WindowsRegistry
         try
         {
             var isDev = string.Empty;
-            RegistryKey rk = BaseRegistryKey;
-            using RegistryKey sk1 = rk.CreateSubKey(@"SOFTWARE\Classes\" + Lang.AppName + isDev);
+            RegistryKey baseKey = BaseRegistryKey;
+            using RegistryKey protocolKey = baseKey.CreateSubKey(@"SOFTWARE\Classes\" + Lang.AppName + isDev);
             // The "URL Protocol" value, even when empty, is what marks this class as a URL scheme.
-            sk1?.SetValue(null, AssemblyHelper.AssemblyTitle);
-            sk1?.SetValue("URL Protocol", "");
+            protocolKey?.SetValue(null, AssemblyHelper.AssemblyTitle);
+            protocolKey?.SetValue("URL Protocol", "");
 
-            using (RegistryKey sk2 = sk1?.CreateSubKey(@"DefaultIcon"))
+            using (RegistryKey iconKey = protocolKey?.CreateSubKey(@"DefaultIcon"))
             {
                 // ",1" selects the icon at index 1 in the executable.
-                sk2?.SetValue(string.Empty, $"{processPath.LocalPath},1");
+                iconKey?.SetValue(string.Empty, $"{processPath.LocalPath},1");
             }
 
-            using (RegistryKey sk2 = sk1?.CreateSubKey(@"shell\open\command"))
+            using (RegistryKey commandKey = protocolKey?.CreateSubKey(@"shell\open\command"))
             {
                 // Quoting the path keeps spaces intact. Windows puts the full invoked URL in place
                 // of %1.
-                sk2?.SetValue(string.Empty, "\"" + processPath.LocalPath + "\" %1");
+                commandKey?.SetValue(string.Empty, "\"" + processPath.LocalPath + "\" %1");
             }
             return true;
         }
@@ -106,8 +106,8 @@ public static class WindowsRegistry
     {
         try
         {
-            RegistryKey rk = BaseRegistryKey;
-            rk.DeleteSubKeyTree(@"SOFTWARE\Classes\" + Lang.AppName);
+            RegistryKey baseKey = BaseRegistryKey;
+            baseKey.DeleteSubKeyTree(@"SOFTWARE\Classes\" + Lang.AppName);
             return true;
         }
         catch
