@@ -56,7 +56,7 @@ public static class PrimitiveExtensions
     /// </summary>
     public static object? ParsePrimitive(this Type propertyType, object? value, CultureInfo? cultureInfo = null, Action<Exception>? onError = null)
     {
-        object? TryParseDateTime(string stringValue, CultureInfo? id)
+        object? TryParseDateTime(string stringValue, CultureInfo? culture)
         {
             // Fast-path offset detection
             int lastSpace = stringValue.LastIndexOf(' ');
@@ -107,14 +107,14 @@ public static class PrimitiveExtensions
             }
 
             // ---- Normal DateTime formats ----
-            if (DateTime.TryParse(stringValue, id, DateTimeStyles.None, out var dt))
+            if (DateTime.TryParse(stringValue, culture, DateTimeStyles.None, out var dt))
                 return dt;
 
             // Retries after URL decoding, for values taken from a query string.
-            if (DateTime.TryParse(WebUtility.UrlDecode(stringValue), id, DateTimeStyles.None, out dt))
+            if (DateTime.TryParse(WebUtility.UrlDecode(stringValue), culture, DateTimeStyles.None, out dt))
                 return dt;
 
-            if (DateTime.TryParseExact(stringValue, "d/M/yyyy h:mm:ss tt", id, DateTimeStyles.None, out dt))
+            if (DateTime.TryParseExact(stringValue, "d/M/yyyy h:mm:ss tt", culture, DateTimeStyles.None, out dt))
                 return dt;
 
             // ---- Exact formats ----
@@ -157,8 +157,8 @@ public static class PrimitiveExtensions
                     case var t when t == typeof(DateOnly) && DateOnly.TryParse(stringValue, cultureInfo, out var d):
                         return d;
 
-                    case var t when t == typeof(TimeOnly) && TimeOnly.TryParse(stringValue, cultureInfo, out var t1):
-                        return t1;
+                    case var t when t == typeof(TimeOnly) && TimeOnly.TryParse(stringValue, cultureInfo, out var time):
+                        return time;
 
                     case var t when t == typeof(char):
                         // Only the first character is kept: "abc" gives 'a'.
@@ -213,12 +213,12 @@ public static class PrimitiveExtensions
                         return dto2;
 
                     // ISO-like
-                    case var t when t == typeof(DateTimeOffset) && DateTimeOffset.TryParseExact(stringValue, "dd-MMM-yy HH:mm:ss zzz", CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal, out var dt2):
-                        return dt2;
+                    case var t when t == typeof(DateTimeOffset) && DateTimeOffset.TryParseExact(stringValue, "dd-MMM-yy HH:mm:ss zzz", CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal, out var exactOffset):
+                        return exactOffset;
 
                     // Alternate format with +05:00 offset
-                    case var t when t == typeof(DateTimeOffset) && DateTimeOffset.TryParseExact(stringValue, "dd-MMM-yy HH:mm:ss K", CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal, out var dt3):
-                        return dt3;
+                    case var t when t == typeof(DateTimeOffset) && DateTimeOffset.TryParseExact(stringValue, "dd-MMM-yy HH:mm:ss K", CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal, out var alternateOffset):
+                        return alternateOffset;
 
                     case var t when t == typeof(Guid):
                         // Throws on malformed text; the catch below reports it and returns null.
