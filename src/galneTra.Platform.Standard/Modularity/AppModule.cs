@@ -126,10 +126,10 @@ public abstract class AppModule<TModule> : AppModule
     {
         if (entityList != null)
         {
-            var cfg = new ModuleEntityBuilder();
-            entityList(cfg);
+            var builder = new ModuleEntityBuilder();
+            entityList(builder);
             // Only the kinds are kept; the definitions themselves stay in the builder.
-            Entities = cfg.Entities.Select(e => e.Kind).ToArray();
+            Entities = builder.Entities.Select(e => e.Kind).ToArray();
         }
         Entity = typeof(TModule).Kind();
     }

@@ -25,10 +25,10 @@ public record ModelValidator<TModel> : IModelValidator where TModel : Model
 
         foreach (var rule in Rules)
         {
-            var res = rule.Validate((TModel)model);
-            if (res != ValidationResult.Success)
+            var result = rule.Validate((TModel)model);
+            if (result != ValidationResult.Success)
             {
-                yield return res;
+                yield return result;
             }
         }
     }
