@@ -55,9 +55,9 @@ public static class ArrayExtensions
 
         // Trims the unused tail, e.g. 40000 bytes read into a 65536-byte buffer returns 40000
         // bytes.
-        var ret = new byte[read];
-        Array.Copy(buffer, ret, read);
-        return ret;
+        var trimmed = new byte[read];
+        Array.Copy(buffer, trimmed, read);
+        return trimmed;
     }
 
     public static MemoryStream AsMemoryStream(this byte[] array)
