@@ -393,21 +393,21 @@ public class Differ<T>
     {
         var operations = patch.GetOperations();
         var array = new JsonArray();
-        foreach (var e in operations)
+        foreach (var operation in operations)
         {
-            var rec = new JsonObject
+            var operationNode = new JsonObject
             {
-                ["op"] = e.op,
-                ["path"] = _pathFormatter(e.path)
+                ["op"] = operation.op,
+                ["path"] = _pathFormatter(operation.path)
             };
 
             // Null values are left out of the output.
-            if (e.value is not null)
+            if (operation.value is not null)
             {
-                rec["value"] = JsonValue.Create(_serializeValue(e.value));
+                operationNode["value"] = JsonValue.Create(_serializeValue(operation.value));
             }
 
-            array.Add(rec);
+            array.Add(operationNode);
         }
         return array.ToJsonString(_jsonSerializerOptions);
     }
