@@ -66,10 +66,10 @@ public class DisciplineController(Platform.Standard.Constructs.Types.Factory fac
 				Course course = await _repository.Of<Course>(true).Include(e => e.Group)
 					.ThenInclude(e => e.Track).ThenInclude(e => e.School)
 					.FirstAsync(courseForm.Id, token);
+				await EnsureCanWrite(course.Group?.Track?.School?.OrganizationId);
 				if (await _repository.Of<Mark>(true).AnyAsync(e =>
 					e.Schedule.DisciplineId == entry.Id && e.Score > 0, token) == false)
 				{
-					await EnsureCanWrite(course.Group?.Track?.School?.OrganizationId);
 					course.Weight = courseForm.Weight;
 					course.Requirement = courseForm.Requirement;
 				}
@@ -100,6 +100,7 @@ public class DisciplineController(Platform.Standard.Constructs.Types.Factory fac
 	{
 		Discipline discipline = await _repository.Of<Discipline>(true).WithTracking()
 			.Include(d => d.Specialists).FirstAsync(disciplineId, token);
+		await EnsureCanWrite(discipline);
 		Staff staff = await _repository.Of<Staff>(true).FirstAsync(staffId, token);
 		bool contains = (discipline.Specialists?.Any(s => s.Id == staffId)).GetValueOrDefault();
 		if (specialty == true && contains == false)
