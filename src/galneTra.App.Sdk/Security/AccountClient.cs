@@ -41,9 +41,7 @@ public sealed class AccountClient : ResilientHttpClient<AccountModel, AccountCre
 
  public Task<bool> ChangePassword(string userName, string oldPass, string newPass)
  => Http.To(userName)
- .With(oldPass, nameof(oldPass))
- .With(newPass, nameof(newPass))
- .GetAsync<bool>("ChangePassword");
+ .PostAsync<bool>(new { oldPass, newPass }, "ChangePassword");
 
  public Task<AccountModel> Get(Action<QueryFilter> queryFilterAction = null, System.Threading.CancellationToken token = default)
  {
