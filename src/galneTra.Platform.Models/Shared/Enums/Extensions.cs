@@ -21,7 +21,7 @@ using galneTra.Platform.Standard.Models.Shared.Enums;
                     .GetType()
                     .GetMember(fileFormat.ToString())
                     .First()
-                    .GetCustomAttribute<DisplayAttribute>()?.ShortName?.Substring(1).ToLower();
+                    .GetCustomAttribute<DisplayAttribute>()?.ShortName?.ToLower();
 
         }
 
