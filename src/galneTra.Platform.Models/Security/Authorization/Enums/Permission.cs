@@ -1,7 +1,7 @@
 /*
  * Defines permission codes and the UI spaces a user can enter. Permission sorts rights into
- * numbered blocks: students from 10, staff from 20 and school-wide actions from 30, each with
- * Display text written inline. UxSpace instead takes its labels from Lang keys.
+ * numbered blocks: students from 10, staff from 20, school-wide actions from 30 and privileges
+ * from 40, each with Display text written inline. UxSpace instead takes its labels from Lang keys.
  */
 using System.ComponentModel.DataAnnotations;
 
@@ -39,8 +39,7 @@ public enum Permission : short
     [Display(GroupName = "Student", Name = "List", Description = "Can search and see list of all students.")]
     StudentList,
     /// <summary>
-    /// Staff restarts the count at 20, so StaffAdd is 21 and StaffList is 25. The privilege members
-    /// then continue from there without an anchor of their own.
+    /// Staff restarts the count at 20, so StaffAdd is 21 and StaffList is 25.
     /// </summary>
     [Display(GroupName = "Staff", Name = "Is a staff", Description = "Is a staff/teach at this school.")]
     Staff = 20,
@@ -54,8 +53,11 @@ public enum Permission : short
     StaffDelete,
     [Display(GroupName = "Staff", Name = "List", Description = "Can search and see list of all staffs.")]
     StaffList,
+    /// <summary>
+    /// PrivilegeAdd is pinned to 40, so PrivilegeList (44) stays apart from SchoolSeed.
+    /// </summary>
     [Display(GroupName = "Privilege", Name = "Add", Description = "Can add new privileges.")]
-    PrivilegeAdd,
+    PrivilegeAdd = 40,
     [Display(GroupName = "Privilege", Name = "Read", Description = "Can read privileges.")]
     PrivilegeRead,
     [Display(GroupName = "Privilege", Name = "Edit", Description = "Can edit privileges.")]
