@@ -30,7 +30,7 @@ public class JobPosition : RootEntity<JobPosition>,
 	public string? EmployerName { get; set; }
 
 	/// <summary>
-	/// Gets or sets the current approval status of the job position.
+	/// Gets or sets the kind of contract of the job position, as a JobContractType value.
 	/// </summary>
 	public JobContractType Status { get; set; }
 
