@@ -165,6 +165,11 @@ public class StudiesTests(OwnServer own) : IClassFixture<OwnServer>
         Assert.Equal(groupId, (string)Assert.Single(await Lines(s.Client, $"api/courses?group_id={groupId}"))["group_id"]!);
         Assert.Contains("Ewe", (await Lines(s.Client, "api/discipline/study_languages")).Select(e => (string)e!));
 
+        // Only an account that may write the discipline sets its specialists.
+        var staffId = (string)(await Json(await s.Client.PostAsJsonAsync("api/staff", new { organization_id = s.OrganizationId, account = new { email = $"spec-{Guid.NewGuid():N}@example.invalid", first_name = "Spe", last_name = "Cialist" } })))["id"]!;
+        Assert.Equal(HttpStatusCode.Forbidden, (await (await SignUp()).PatchAsync($"api/discipline/specialty/{staffId}/{disciplineId}?specialty=true", null)).StatusCode);
+        Assert.True((await s.Client.PatchAsync($"api/discipline/specialty/{staffId}/{disciplineId}?specialty=true", null)).IsSuccessStatusCode);
+
         Assert.True((await s.Client.DeleteAsync($"api/course/{groupId}/{disciplineId}")).IsSuccessStatusCode);
         Assert.DoesNotContain(await Lines(s.Client, $"api/courses?organization_id={s.OrganizationId}&group_id={groupId}"), e => (string)e["group_id"]! == groupId);
     }
