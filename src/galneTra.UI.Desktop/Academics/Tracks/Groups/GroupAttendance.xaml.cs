@@ -34,6 +34,9 @@ public partial class GroupAttendance : UserControl, IViewFor<GroupAttendanceView
     /// </summary>
     private async void _LIST_SELECTOR_OnOnSelectionChanged(object sender, EventArgs e)
     {
+        if (_terms.SelectedValue is null)
+            return;
+
         var term = await App.Get<TermClient>().ByIdAsync(new Id(_terms.SelectedValue.ToString()));
 
         if (term is not null)

@@ -47,6 +47,9 @@ namespace galneTra.UI.Desktop.Views.Pedagogy.Groups
         
         private async void _LIST_SELECTOR_OnOnSelectionChanged(object sender, EventArgs e)
         {
+            if (_terms.SelectedValue == null)
+                return;
+
             // The selected key is the term Id stored when CampaignId filled the selector, turned
             // back into an Id from its string form.
             var term = await App.Get<TermClient>().ByIdAsync(new Id(_terms.SelectedValue.ToString()));
