@@ -23,7 +23,7 @@ public class OperationToColorConverter : MarkupExtension, IValueConverter
             ActionState.Waiting => new SolidColorBrush(Colors.DarkOrange),
             ActionState.Suspended => new SolidColorBrush(Colors.Green),
             ActionState.Succeeded => new SolidColorBrush(Colors.DarkGreen),
-            ActionState.Rejected => new SolidColorBrush(Colors.DarkGreen),
+            ActionState.Rejected => new SolidColorBrush(Colors.DarkRed),
             ActionState.Consublated => new SolidColorBrush(Colors.Gray),
             ActionState.Failed => new SolidColorBrush(Colors.DarkGray),
             ActionState.Conflict => new SolidColorBrush(Colors.DarkGray),
