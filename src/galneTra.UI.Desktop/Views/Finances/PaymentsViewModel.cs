@@ -12,6 +12,7 @@ using galneTra.Platform.Standard.Models.Indentifier;
 using galneTra.Platform.Standard.Models.Processing;
 using galneTra.Platform.ViewModels.Finances.InvoiceItems;
 using galneTra.Platform.ViewModels.Finances.Invoices;
+using galneTra.Platform.ViewModels.Finances.Payments;
 using galneTra.UI.Desktop.ViewModels;
 
 using ReactiveUI;
@@ -45,7 +46,7 @@ public class PaymentsViewModel:ReactiveListView<InvoiceItemModel, BillingPlanMod
 
 			item => 
 			{
-				item.CanWrite = App.Has(EntityKind.Behaviours, EntityAction.Pay);
+				item.CanWrite = App.Has<PaymentModel>(EntityAction.Pay);
 				
 				Items.Add(item);
 			});
