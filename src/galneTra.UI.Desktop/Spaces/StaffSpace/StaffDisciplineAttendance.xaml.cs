@@ -35,6 +35,9 @@ public partial class StaffDisciplineAttendance : IViewFor<StaffDisciplineAttenda
 
     private async void _LIST_SELECTOR_OnOnSelectionChanged(object sender, EventArgs e)
     {
+        if (_terms.SelectedValue is null)
+            return;
+
         // The selector's keys are term Ids, so the selected value is turned back into an Id
         // through its string form.
         var a = await App.Get<TermClient>().ByIdAsync(new Id(_terms.SelectedValue.ToString()));

@@ -36,6 +36,9 @@ public partial class AssiduityCard :
 
     private async void _LIST_SELECTOR_OnOnSelectionChanged(object sender, EventArgs e)
     {
+        if (_terms.SelectedValue is null)
+            return;
+
         // The term's end is capped at now: a term ending next month gives the range start-of-term
         // to today, while a finished term keeps its own end; a null term falls back to the last
         // three months.

@@ -32,8 +32,10 @@ namespace galneTra.UI.Desktop.Workspaces.Staff
 
         private async void _LIST_SELECTOR_OnOnSelectionChanged(object sender, EventArgs e)
         {
-            // The selected term is fetched again by id to read its dates; a selection that is null
-            // would throw here.
+            if (_terms.SelectedValue is null)
+                return;
+
+            // The selected term is fetched again by id to read its dates.
             var term = await App.Get<TermClient>().ByIdAsync(new Id(_terms.SelectedValue.ToString()));
 
             if (term != null)

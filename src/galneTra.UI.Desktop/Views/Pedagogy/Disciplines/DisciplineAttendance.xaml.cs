@@ -43,6 +43,9 @@ public partial class DisciplineAttendance : UserControl, IViewFor<DisciplineAtte
 
     private async void _LIST_SELECTOR_OnOnSelectionChanged(object? sender, EventArgs e)
     {
+        if (_terms.SelectedValue is null)
+            return;
+
         // SelectedValue is the term id, because the term list is keyed by id with the name shown.
         var term = await App.Get<TermClient>().ByIdAsync(new Id(_terms.SelectedValue.ToString()));
 

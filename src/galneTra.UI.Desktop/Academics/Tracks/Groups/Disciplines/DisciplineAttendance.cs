@@ -59,7 +59,9 @@ public partial class DisciplineAttendance : IViewFor<DisciplineAttendanceViewMod
     private async void _LIST_SELECTOR_OnOnSelectionChanged(object sender, EventArgs e)
     {
        
-        // Assumes a term is selected; a null SelectedValue would throw here.
+        if (_terms.SelectedValue is null)
+            return;
+
         var term = await App.Get<TermClient>().ByIdAsync(new (_terms.SelectedValue.ToString()));
         if (term is not null)
         {
