@@ -37,7 +37,7 @@ public class HostService(ServerHost serverHost) : IHostService
                 // catch below.
                 await Task.Delay(TimeSpan.FromSeconds(1), cancellationToken);
             }
-            while (await State() != state && !cancellationToken.IsCancellationRequested);
+            while (!cancellationToken.IsCancellationRequested);
         }
         catch (OperationCanceledException)
         {
