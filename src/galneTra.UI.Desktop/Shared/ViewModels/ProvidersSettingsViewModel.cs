@@ -42,10 +42,16 @@ public class ProvidersSettingsViewModel : ReactiveModelView
 
         Command = command;
 
-        command.Subscribe(async items =>
+        // The command yields one provider at a time, so the lists are emptied once when a read
+        // starts and each provider is added as it arrives. All of them are email servers.
+        command.IsExecuting.Where(e => e).Subscribe(_ =>
         {
             EmailsItems.Clear();
             SmsItems.Clear();
+        });
+        command.Subscribe(async items =>
+        {
+            EmailsItems.Add(items);
 
             UxState = EmailsItems.Count + SmsItems.Count == 0 ? UxState.Empty : UxState.View;
         });
