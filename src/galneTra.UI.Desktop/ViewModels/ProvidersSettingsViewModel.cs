@@ -53,10 +53,16 @@ public class ProvidersSettingsViewModel : ReactiveModelView
 
         Command = command;
 
-        command.Subscribe(async items =>
+        // The command yields one provider at a time, so the lists are emptied once when a fetch
+        // starts and each provider is added as it arrives. All of them are email servers.
+        command.IsExecuting.Where(e => e).Subscribe(_ =>
         {
             EmailsItems.Clear();
             SmsItems.Clear();
+        });
+        command.Subscribe(async items =>
+        {
+            EmailsItems.Add(items);
             // The state is Empty when neither list holds an item and Finished otherwise.
             UxState = EmailsItems.Count + SmsItems.Count == 0 ? UxState.Empty : UxState.Finished;
         });
