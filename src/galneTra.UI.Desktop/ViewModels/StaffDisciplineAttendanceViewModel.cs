@@ -98,8 +98,7 @@ public sealed class StaffDisciplineAttendanceViewModel : ReactiveModelView
             StudentsTardinessRate = $"{await service.StaffDisciplineTardinessRate(_staffId, _disciplineId,
                 e => { ((SearchFilter)e).StartOn = _startOn; }, e => { ((SearchFilter)e).EndsOn = _endsOn; }):F2} %";
 
-            // The state is set explicitly once all queries finish; the IsExecuting subscription
-            // also moves it to Ready when execution ends.
+            // The state is set explicitly once all queries finish.
             UxState = UxState.Ready;
         },
         this.WhenAnyValue(e => e.DisciplineId, l => l.StaffId, e => e.StartOn, e => e.EndsOn)
@@ -130,8 +129,9 @@ public sealed class StaffDisciplineAttendanceViewModel : ReactiveModelView
                 Loggy.Log(exception);
             });
 
-        // This shows Busy while the command runs and Ready as soon as it stops.
-        Command.IsExecuting.Subscribe(isExecuting => { UxState = isExecuting ? UxState.Busy : UxState.Ready; });
+        // This shows Busy while the command runs; the end state comes from the command body (Ready)
+        // or the exception handler (Error).
+        Command.IsExecuting.Subscribe(isExecuting => { if (isExecuting) UxState = UxState.Busy; });
 
         // Throttling on the main thread waits for 500 ms without changes, so edits at 0, 200 and
         // 400 ms trigger a single run near 900 ms with the last values. DistinctUntilChanged then

@@ -202,13 +202,13 @@ public sealed class StaffDisciplineAttendanceViewModel : ReactiveModelView
                 galneTra.Academics.WPF.Shared.Logging.WpfLogger.Log(exception);
             });
 
-        // IsExecuting drives the busy indicator: OnGoing while the command runs, and Loaded again
-        // when it stops.
+        // IsExecuting drives the busy indicator: OnGoing while the command runs. The end state
+        // comes from the command body (Loaded) or the exception handler (Exception).
         Command
             .IsExecuting
             .Subscribe(isExecuting =>
             {
-                UxState = isExecuting ? UxState.OnGoing : UxState.Loaded;
+                if (isExecuting) UxState = UxState.OnGoing;
             });
 
         // Reloads once the four selection values have stayed unchanged for 500 ms, so a user
