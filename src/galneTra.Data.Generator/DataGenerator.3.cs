@@ -40,7 +40,7 @@ namespace galneTra.Data.Generator
                 .ExecuteDeleteAsync(token);
 
             await _repository.Of<Enrollment>(true)
-                .Where(v => v.Group.TrackId == null || v.Group.Track!.SchoolId == schoolId)
+                .Where(v => v.Group.Track!.SchoolId == schoolId)
                 .ExecuteDeleteAsync(token);
             // An optional navigation marked with ! becomes a left join in SQL, and a null anywhere
             // on the chain makes the comparison false. Rows whose group has no course are
