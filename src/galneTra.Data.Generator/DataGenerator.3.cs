@@ -141,7 +141,7 @@ namespace galneTra.Data.Generator
                 .ExecuteDeleteAsync(token);
 
             await _repository.Of<Group>(true)
-                .Where(v => v.Track == null || v.Track.SchoolId == schoolId)
+                .Where(v => v.Track!.SchoolId == schoolId)
                 .ExecuteDeleteAsync(token);
 
             // Tracks are removed after groups, because groups reference them through Track.
