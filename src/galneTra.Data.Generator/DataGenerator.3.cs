@@ -71,7 +71,7 @@ namespace galneTra.Data.Generator
             .ExecuteDeleteAsync(token);
 
             await _repository.Of<Presence>(true)
-                .Where(v => v.Class.Course == null || v.Class.Course.Discipline.Room!.Building.SchoolId == schoolId)
+                .Where(v => v.Class.Course!.Discipline.Room!.Building.SchoolId == schoolId)
                 .ExecuteDeleteAsync(token);
             await _repository.Of<Presence>(true)
                 .Where(v => v.Class.Group.Course!.Discipline.Room!.Building.SchoolId == schoolId)
