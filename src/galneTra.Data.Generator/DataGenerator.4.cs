@@ -81,8 +81,8 @@ namespace galneTra.Data.Generator
                 // Report takes the message, the total and the current position. The student stage
                 // starts at position 1.
                 _notifications.Report(schoolNotificationId, string.Format(Lang.Adding__0__students____, studentsCount), maximum, 1, token);
-                // Each iteration creates an account, gives it a portrait photo and adds a Staff
-                // record built by StaffFaker, the same as the loop that follows.
+                // Each iteration creates an account, gives it a portrait photo and adds a Student
+                // record built by StudentFaker, as the staff loop that follows does with StaffFaker.
                 await Enumerable.Range(0, studentsCount).RunAsync(
                         async _ =>
                         {
@@ -100,7 +100,7 @@ namespace galneTra.Data.Generator
                             // This update saves right away, linking the stored file to the account
                             // as its photo.
                             await _repository.Of<Account>().Update(account.Id).Set(e => e.PhotoId, file.Id).SaveAsync(token).Throw();
-                            await _repository.Of<Staff>().AddAsync(new StaffFaker(account.Id, school!.Id).Generate(), token);
+                            await _repository.Of<Student>().AddAsync(new StudentFaker(account.Id, school!.Id).Generate(), token);
                         },
                         1,
                         null,
@@ -112,8 +112,8 @@ namespace galneTra.Data.Generator
                     Account account = _accountFaker.Generate();
                     await _repository.Of<Account>().AddAsync(account, token);
 
-                    // Does the same as the first loop but looks up the resource with the invariant
-                    // culture, and throws when the cast yields null.
+                    // Does the same as the first loop but adds a Staff record, looks up the resource
+                    // with the invariant culture, and throws when the cast yields null.
                     var portrait = (Image?)Lang.ResourceManager.GetObject($"portrait{_faker.Random.Int(1, 22)}", CultureInfo.InvariantCulture);
                     byte[] bytes = portrait?.AsByteArray() ?? throw new ArgumentException();
                     await using var stream = new MemoryStream(bytes);
