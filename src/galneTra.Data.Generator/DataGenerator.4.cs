@@ -315,7 +315,7 @@ namespace galneTra.Data.Generator
                 List<Track> tracks = await _repository.Of<Track>().Where(e => e.SchoolId == schoolId).ToListAsync(token);
                 // Students are ordered by id, so the split below always assigns the same students
                 // to the same tracks.
-                List<Student> students = await _repository.Of<Student>(true).Set().OrderBy(e => e.Id).ToListAsync(token);
+                List<Student> students = await _repository.Of<Student>(true).Set().Where(e => e.SchoolId == schoolId).OrderBy(e => e.Id).ToListAsync(token);
                 // The first ten students are skipped and the rest are split into tracks.Count
                 // parts. Each part is picked by its track's position in the tracks list.
                 List<Student[]> batch = students.Skip(10).Div(tracks.Count).ToList();
