@@ -322,9 +322,9 @@ namespace galneTra.Data.Generator
                 foreach (Track track in tracks)
                 {
                     _notifications.Report(schoolNotificationId, Lang.Generating_enrollments_to_ + track.Name, maximum, 1 + studentsCount + staffsCount + academicsCount + tracksCount + groups.Count + 11, token);
-                    // Enrollments for this track are built from the non-null groups, this track's
-                    // share of students, all campaigns and the generating account.
-                    List<Enrollment> enrollments = _studyFaker.Enrolls(track, groups.Where(_ => _ is not null).ToList(), batch[tracks.IndexOf(track)].ToList(), academics, accountId.Value)
+                    // Enrollments for this track are built from this track's groups, its share of
+                    // students, all campaigns and the generating account.
+                    List<Enrollment> enrollments = _studyFaker.Enrolls(track, groups.Where(e => e.TrackId == track.Id).ToList(), batch[tracks.IndexOf(track)].ToList(), academics, accountId.Value)
             .ToList();
                     // A separate enrollment repository takes this track's enrollments and
                     // payments. It is disposed at the end of each track iteration.
