@@ -183,11 +183,11 @@ namespace galneTra.Data.Generator
                     token
                     );
 
-                // Buildings are built from every activity in the set, not filtered by school.
+                // Buildings are built from the school's activities.
                 _notifications.Report(schoolNotificationId, Lang.Adding_rooms____, maximum, 1 + studentsCount + staffsCount + academicsCount + tracksCount + groups.Count + 1, token);
                 await _repository.Of<Building>().AddAsync
                     (
-                    _studyFaker.RandomBuildings(school, await _repository.Of<Activity>().Set().ToListAsync(token), token),
+                    _studyFaker.RandomBuildings(school, await _repository.Of<Activity>().Where(e => e.SchoolId == schoolId).ToListAsync(token), token),
                     token
                     );
 
