@@ -276,9 +276,9 @@ namespace galneTra.Data.Generator
                 foreach (Campaign ac in academics)
                 {
                     _notifications.Report(schoolNotificationId, Lang.Adding_bills____, maximum, 1 + studentsCount + staffsCount + academicsCount + tracksCount + groups.Count + 7, token);
-                    // Billing plans are built for every group in the set, 1 to 3 per group and
+                    // Billing plans are built for every group of the school, 1 to 3 per group and
                     // campaign, and added one at a time.
-                    foreach (Group group in await _repository.Of<Group>().Set().ToListAsync(token))
+                    foreach (Group group in await _repository.Of<Group>().Where(e => e.Track!.SchoolId == schoolId).ToListAsync(token))
                         foreach (BillingPlan billing in _studyFaker.Invoices(group, ac, Randomizer.Random(1, 3), token))
                             await _repository.Of<BillingPlan>().AddAsync
                                 (
