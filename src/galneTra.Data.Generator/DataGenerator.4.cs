@@ -287,9 +287,8 @@ namespace galneTra.Data.Generator
                                 );
 
                     _notifications.Report(schoolNotificationId, Lang.Adding_lessons____, maximum, 1 + studentsCount + staffsCount + academicsCount + tracksCount + groups.Count + 8, token);
-                    // Lessons are generated for every discipline in the set, not only this
-                    // school's.
-                    foreach (Discipline discipline in await _repository.Of<Discipline>().Set().ToListAsync(token))
+                    // Lessons are generated for every discipline of the school's courses.
+                    foreach (Discipline discipline in await _repository.Of<Discipline>().Where(e => e.Courses.Any(c => c.Group.Track.SchoolId == schoolId)).ToListAsync(token))
                         await _repository.Of<Lesson>().AddAsync
                         (
                         _studyFaker.RandomLessons(discipline, ac, Randomizer.Random(1, 3), token),
