@@ -297,11 +297,11 @@ namespace galneTra.Data.Generator
 
                     _notifications.Report(schoolNotificationId, Lang.Adding_classes____, maximum, 1 + studentsCount + staffsCount + academicsCount + tracksCount + groups.Count + 9, token);
                     // Classes come from the disciplines under the school's activities. Each call
-                    // receives the full activity list re-read from the repository.
+                    // receives the school's activity list re-read from the repository.
                     foreach (Discipline discipline in school!.Activities.SelectMany(e => e.Disciplines).ToList())
                         await _repository.Of<Platform.Models.Studies.Class>().AddAsync
                         (
-                        _studyFaker.RandomClasses(discipline, ac, await _repository.Of<Activity>().ToListAsync(token), Randomizer.Random(1, 3)),
+                        _studyFaker.RandomClasses(discipline, ac, await _repository.Of<Activity>().Where(e => e.SchoolId == schoolId).ToListAsync(token), Randomizer.Random(1, 3)),
                         token
                         );
                 }
