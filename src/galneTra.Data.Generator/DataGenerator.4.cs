@@ -81,8 +81,8 @@ namespace galneTra.Data.Generator
                 // Report takes the message, the total and the current position. The student stage
                 // starts at position 1.
                 _notifications.Report(schoolNotificationId, string.Format(Lang.Adding__0__students____, studentsCount), maximum, 1, token);
-                // Each iteration creates an account, gives it a portrait photo and adds a Staff
-                // record built by StaffFaker, the same as the loop that follows.
+                // Each iteration creates an account, gives it a portrait photo and adds a Student
+                // record built by StudentFaker, as the staff loop that follows does with StaffFaker.
                 await Enumerable.Range(0, studentsCount).RunAsync(
                         async _ =>
                         {
@@ -100,7 +100,7 @@ namespace galneTra.Data.Generator
                             // This update saves right away, linking the stored file to the account
                             // as its photo.
                             await _repository.Of<Account>().Update(account.Id).Set(e => e.PhotoId, file.Id).SaveAsync(token).Throw();
-                            await _repository.Of<Staff>().AddAsync(new StaffFaker(account.Id, school!.Id).Generate(), token);
+                            await _repository.Of<Student>().AddAsync(new StudentFaker(account.Id, school!.Id).Generate(), token);
                         },
                         1,
                         null,
@@ -112,8 +112,8 @@ namespace galneTra.Data.Generator
                     Account account = _accountFaker.Generate();
                     await _repository.Of<Account>().AddAsync(account, token);
 
-                    // Does the same as the first loop but looks up the resource with the invariant
-                    // culture, and throws when the cast yields null.
+                    // Does the same as the first loop but adds a Staff record, looks up the resource
+                    // with the invariant culture, and throws when the cast yields null.
                     var portrait = (Image?)Lang.ResourceManager.GetObject($"portrait{_faker.Random.Int(1, 22)}", CultureInfo.InvariantCulture);
                     byte[] bytes = portrait?.AsByteArray() ?? throw new ArgumentException();
                     await using var stream = new MemoryStream(bytes);
@@ -183,11 +183,11 @@ namespace galneTra.Data.Generator
                     token
                     );
 
-                // Buildings are built from every activity in the set, not filtered by school.
+                // Buildings are built from the school's activities.
                 _notifications.Report(schoolNotificationId, Lang.Adding_rooms____, maximum, 1 + studentsCount + staffsCount + academicsCount + tracksCount + groups.Count + 1, token);
                 await _repository.Of<Building>().AddAsync
                     (
-                    _studyFaker.RandomBuildings(school, await _repository.Of<Activity>().Set().ToListAsync(token), token),
+                    _studyFaker.RandomBuildings(school, await _repository.Of<Activity>().Where(e => e.SchoolId == schoolId).ToListAsync(token), token),
                     token
                     );
 
@@ -276,9 +276,9 @@ namespace galneTra.Data.Generator
                 foreach (Campaign ac in academics)
                 {
                     _notifications.Report(schoolNotificationId, Lang.Adding_bills____, maximum, 1 + studentsCount + staffsCount + academicsCount + tracksCount + groups.Count + 7, token);
-                    // Billing plans are built for every group in the set, 1 to 3 per group and
+                    // Billing plans are built for every group of the school, 1 to 3 per group and
                     // campaign, and added one at a time.
-                    foreach (Group group in await _repository.Of<Group>().Set().ToListAsync(token))
+                    foreach (Group group in await _repository.Of<Group>().Where(e => e.Track!.SchoolId == schoolId).ToListAsync(token))
                         foreach (BillingPlan billing in _studyFaker.Invoices(group, ac, Randomizer.Random(1, 3), token))
                             await _repository.Of<BillingPlan>().AddAsync
                                 (
@@ -287,9 +287,8 @@ namespace galneTra.Data.Generator
                                 );
 
                     _notifications.Report(schoolNotificationId, Lang.Adding_lessons____, maximum, 1 + studentsCount + staffsCount + academicsCount + tracksCount + groups.Count + 8, token);
-                    // Lessons are generated for every discipline in the set, not only this
-                    // school's.
-                    foreach (Discipline discipline in await _repository.Of<Discipline>().Set().ToListAsync(token))
+                    // Lessons are generated for every discipline of the school's courses.
+                    foreach (Discipline discipline in await _repository.Of<Discipline>().Where(e => e.Courses.Any(c => c.Group.Track.SchoolId == schoolId)).ToListAsync(token))
                         await _repository.Of<Lesson>().AddAsync
                         (
                         _studyFaker.RandomLessons(discipline, ac, Randomizer.Random(1, 3), token),
@@ -298,11 +297,11 @@ namespace galneTra.Data.Generator
 
                     _notifications.Report(schoolNotificationId, Lang.Adding_classes____, maximum, 1 + studentsCount + staffsCount + academicsCount + tracksCount + groups.Count + 9, token);
                     // Classes come from the disciplines under the school's activities. Each call
-                    // receives the full activity list re-read from the repository.
+                    // receives the school's activity list re-read from the repository.
                     foreach (Discipline discipline in school!.Activities.SelectMany(e => e.Disciplines).ToList())
                         await _repository.Of<Platform.Models.Studies.Class>().AddAsync
                         (
-                        _studyFaker.RandomClasses(discipline, ac, await _repository.Of<Activity>().ToListAsync(token), Randomizer.Random(1, 3)),
+                        _studyFaker.RandomClasses(discipline, ac, await _repository.Of<Activity>().Where(e => e.SchoolId == schoolId).ToListAsync(token), Randomizer.Random(1, 3)),
                         token
                         );
                 }
@@ -315,16 +314,16 @@ namespace galneTra.Data.Generator
                 List<Track> tracks = await _repository.Of<Track>().Where(e => e.SchoolId == schoolId).ToListAsync(token);
                 // Students are ordered by id, so the split below always assigns the same students
                 // to the same tracks.
-                List<Student> students = await _repository.Of<Student>(true).Set().OrderBy(e => e.Id).ToListAsync(token);
+                List<Student> students = await _repository.Of<Student>(true).Set().Where(e => e.SchoolId == schoolId).OrderBy(e => e.Id).ToListAsync(token);
                 // The first ten students are skipped and the rest are split into tracks.Count
                 // parts. Each part is picked by its track's position in the tracks list.
                 List<Student[]> batch = students.Skip(10).Div(tracks.Count).ToList();
                 foreach (Track track in tracks)
                 {
                     _notifications.Report(schoolNotificationId, Lang.Generating_enrollments_to_ + track.Name, maximum, 1 + studentsCount + staffsCount + academicsCount + tracksCount + groups.Count + 11, token);
-                    // Enrollments for this track are built from the non-null groups, this track's
-                    // share of students, all campaigns and the generating account.
-                    List<Enrollment> enrollments = _studyFaker.Enrolls(track, groups.Where(_ => _ is not null).ToList(), batch[tracks.IndexOf(track)].ToList(), academics, accountId.Value)
+                    // Enrollments for this track are built from this track's groups, its share of
+                    // students, all campaigns and the generating account.
+                    List<Enrollment> enrollments = _studyFaker.Enrolls(track, groups.Where(e => e.TrackId == track.Id).ToList(), batch[tracks.IndexOf(track)].ToList(), academics, accountId.Value)
             .ToList();
                     // A separate enrollment repository takes this track's enrollments and
                     // payments. It is disposed at the end of each track iteration.
