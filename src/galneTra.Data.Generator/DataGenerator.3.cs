@@ -40,7 +40,7 @@ namespace galneTra.Data.Generator
                 .ExecuteDeleteAsync(token);
 
             await _repository.Of<Enrollment>(true)
-                .Where(v => v.Group.TrackId == null || v.Group.Track!.SchoolId == schoolId)
+                .Where(v => v.Group.Track!.SchoolId == schoolId)
                 .ExecuteDeleteAsync(token);
             // An optional navigation marked with ! becomes a left join in SQL, and a null anywhere
             // on the chain makes the comparison false. Rows whose group has no course are
@@ -71,7 +71,7 @@ namespace galneTra.Data.Generator
             .ExecuteDeleteAsync(token);
 
             await _repository.Of<Presence>(true)
-                .Where(v => v.Class.Course == null || v.Class.Course.Discipline.Room!.Building.SchoolId == schoolId)
+                .Where(v => v.Class.Course!.Discipline.Room!.Building.SchoolId == schoolId)
                 .ExecuteDeleteAsync(token);
             await _repository.Of<Presence>(true)
                 .Where(v => v.Class.Group.Course!.Discipline.Room!.Building.SchoolId == schoolId)
@@ -131,7 +131,7 @@ namespace galneTra.Data.Generator
                 .ExecuteDeleteAsync(token);
 
             await _repository.Of<GroupStaffRole>(true)
-                .Where(v => v.Group.Status == GroupStatuses.Completed)
+                .Where(v => v.Group.Track!.SchoolId == schoolId && v.Group.Status == GroupStatuses.Completed)
                 .ExecuteDeleteAsync(token);
 
             // A course is matched only through its discipline's room and building, so courses
@@ -141,7 +141,7 @@ namespace galneTra.Data.Generator
                 .ExecuteDeleteAsync(token);
 
             await _repository.Of<Group>(true)
-                .Where(v => v.Track == null || v.Track.SchoolId == schoolId)
+                .Where(v => v.Track!.SchoolId == schoolId)
                 .ExecuteDeleteAsync(token);
 
             // Tracks are removed after groups, because groups reference them through Track.
