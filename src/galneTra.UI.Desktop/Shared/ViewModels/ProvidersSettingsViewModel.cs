@@ -14,8 +14,8 @@ using System.Reactive.Linq;
 namespace galneTra.UI.Desktop.Shared.ViewModels;
 
 /// <summary>
-/// Shows the email and SMS providers of a school's organization and loads them only after a school
-/// id is set.
+/// Shows an organization's email and SMS providers and loads them only after an organization id is
+/// set.
 /// </summary>
 public class ProvidersSettingsViewModel : ReactiveModelView
 {
@@ -29,9 +29,9 @@ public class ProvidersSettingsViewModel : ReactiveModelView
         SmsTitle = R.Sms_Providers;
         ErrorText = R.ErrorSmile;
 
-        // The command can run only while SchoolId is non-default. A default id switches the
+        // The command can run only while OrganizationId is non-default. A default id switches the
         // view to Empty during this check instead of reading.
-        var command = Of(ReadFunc, this.WhenAnyValue(e => e.SchoolId)
+        var command = Of(ReadFunc, this.WhenAnyValue(e => e.OrganizationId)
               .Select(e =>
               {
                   if (e != default) { return true; }
@@ -68,22 +68,22 @@ public class ProvidersSettingsViewModel : ReactiveModelView
                 SmsItems.Clear();
             });
 
-        // SchoolId is read when the command runs, not when the function is created.
-        IAsyncEnumerable<EmailServiceProviderModel> ReadFunc() => client.AllProviders(SchoolId);
+        // OrganizationId is read when the command runs, not when the function is created.
+        IAsyncEnumerable<EmailServiceProviderModel> ReadFunc() => client.AllProviders(OrganizationId);
 
-        // SchoolId changes are throttled for one second on the main thread, so rapid
+        // OrganizationId changes are throttled for one second on the main thread, so rapid
         // selection changes cause a single read of the latest id.
-        this.WhenAnyValue(a => a.SchoolId).Throttle(TimeSpan.FromMilliseconds(1000), RxSchedulers.MainThreadScheduler)
+        this.WhenAnyValue(a => a.OrganizationId).Throttle(TimeSpan.FromMilliseconds(1000), RxSchedulers.MainThreadScheduler)
            .Select(_ => Unit.Default)
            .InvokeCommand(command);
     }
 
-    public Id SchoolId
+    public Id OrganizationId
     {
-        get => _schoolId;
-        set => this.RaiseAndSetIfChanged(ref _schoolId, value);
+        get => _organizationId;
+        set => this.RaiseAndSetIfChanged(ref _organizationId, value);
     }
-    private Id _schoolId;
+    private Id _organizationId;
 
     public string EmailsTitle
     {
