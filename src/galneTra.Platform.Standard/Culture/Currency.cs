@@ -232,13 +232,9 @@ public enum Currency
     MWK = 454,
     [Currency("Mexican Peso", "$")]
     MXN = 484,
-    /// <summary>
-    /// MXV and MYR carry each other's names here, so display text for these two does not match the
-    /// code name.
-    /// </summary>
-    [Currency("Malaysian Ringgit", "RM")]
-    MXV = 979,
     [Currency("Mexican Unidad de Inversion (UDI)", "UDI")]
+    MXV = 979,
+    [Currency("Malaysian Ringgit", "RM")]
     MYR = 458,
     [Currency("Metical", "MTn")]
     MZN = 943,
