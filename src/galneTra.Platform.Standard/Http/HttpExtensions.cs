@@ -236,9 +236,10 @@ public static class HttpExtensions
     {
         return actionResult switch
         {
-            CreatedResult createdResult when typeof(T) == typeof(Id) || typeof(T) == typeof(Id?) ||
-                                             typeof(T) == typeof(long) || typeof(T) == typeof(long?) =>
+            CreatedResult createdResult when typeof(T) == typeof(Id) || typeof(T) == typeof(Id?) =>
                 (T)(object)(Id)createdResult.Location!,
+            CreatedResult createdResult when typeof(T) == typeof(long) || typeof(T) == typeof(long?) =>
+                (T)(object)((Id)createdResult.Location!).Value,
             { } objectResult and ObjectResult { Value: T tValue } => tValue,
             _ => default
         };
