@@ -29,13 +29,12 @@ public class AppModuleList : IEnumerable<object>
         where TAppModule : AppModule
     {
 
-        // A module goes to the app set only when at least one of its entities has a scope greater
-        // than zero; modules with no entities or only zero-scope entities go to the plain set.
+        // A module goes to the app set too only when at least one of its entities has a scope
+        // greater than zero; every module goes to the list in the order it is added.
         if (module.Entities != null &&
             module.Entities.Any(e => e.Define().Scope > 0))
         {
             _appModules.Add(module);
-            return this;
         }
         _modules.Add(module);
 
@@ -45,9 +44,8 @@ public class AppModuleList : IEnumerable<object>
 
     public IEnumerator<object> GetEnumerator()
     {
-        // Plain modules are enumerated before app modules; order within each set follows HashSet
-        // iteration.
-        return _modules.Concat(_appModules).GetEnumerator();
+        // Modules are enumerated in the order they were added, which is their dependency order.
+        return _modules.GetEnumerator();
     }
 
     IEnumerator IEnumerable.GetEnumerator()
