@@ -79,7 +79,7 @@ public sealed class QueryProjectionOutputFormatter : TextOutputFormatter
     try
     {
       await projector.WriteProjectedAsync(jsonWriter, context.Object,
-        context.ObjectType ?? resourceType, http.Request.GetDisplayUrl(),
+        context.ObjectType ?? resourceType, http.Request.Query["$select"].ToString(),
         _options, ct).ConfigureAwait(false);
       await jsonWriter.FlushAsync(ct).ConfigureAwait(false);
 
