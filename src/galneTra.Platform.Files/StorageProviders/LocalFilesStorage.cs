@@ -26,7 +26,8 @@ public class LocalFilesStorage : Standard.Constructs.API.BaseAPI,
 
 	private IFileInfo File(string partition, string number)
 	{
-		return _fileProvider.GetFileInfo(number);
+		// The partition is the root itself, as Save stores it, or a folder under it.
+		return _fileProvider.GetFileInfo(Path.GetRelativePath(Partition, Path.Combine(Partition, partition ?? string.Empty, number ?? string.Empty)));
 	}
 	public IFileProvider Provider()
 	{
@@ -34,14 +35,14 @@ public class LocalFilesStorage : Standard.Constructs.API.BaseAPI,
 	}
 	public Stream Create(string partition, string number, CancellationToken cancellationToken = default)
 	{
-		// The lookup resolves the number against the provider root, so the existence check covers
-		// files directly under the root.
+		// The lookup resolves the number inside the partition, so the existence check covers the
+		// file that is created.
 		var file = File(partition, number);
 		try
 		{
 			if(!file.Exists)
 			{
-				return System.IO.File.Create(Path.Combine(partition, number));
+				return System.IO.File.Create(Path.Combine(Partition, partition, number));
 			}
 			else
 			{
@@ -159,7 +160,7 @@ public class LocalFilesStorage : Standard.Constructs.API.BaseAPI,
 			return Task.FromResult(default(FileEntry));
 		return Task.FromResult<FileEntry?>(new FileEntry
 		{
-			Partition = Partition,
+			Partition = partition,
 			Number = number.ToString(),
 			EditedOn = file.LastModified.UtcDateTime,
 			Size = file.Length
