@@ -191,10 +191,9 @@ public class AdmissionsService : BaseAPI<Admission, AdmissionsService>
             return false;
         }
 
-        // Counts only this student's own enrollments that are active, not deleted, and whose
-        // campaign has not ended, so with capacity 3 a student holding 3 such enrollments is
-        // refused.
-        return studentEnrollments.Count(e => e.Campaign.EndsOn >= date && e.Status == EnrollmentStatus.Accepted && !e.DeletedOn.HasValue) >= group.Capacity;
+        // Counts the group's enrollments that are active, not deleted, and whose campaign has not
+        // ended, so with capacity 3 a group holding 3 such enrollments refuses the next student.
+        return group.Enrollments.Count(e => e.Campaign.EndsOn >= date && e.Status == EnrollmentStatus.Accepted && !e.DeletedOn.HasValue) >= group.Capacity;
     }
 
     private IActionResult IsCurrentlyEnrolledToGroupWithSameLevelAndTrack(Student student, Group group,
@@ -376,13 +375,14 @@ public class AdmissionsService : BaseAPI<Admission, AdmissionsService>
         }
         else
         {
-            // Elsewhere, finished enrollments are counted against non-optional groups; for example
-            // 4 finished enrollments against 4 required groups is graduation, and a track with no
-            // required groups always counts as graduated.
-            int enrolled = studentEnrollments.Count(e =>
+            // Elsewhere, the distinct non-optional groups finished are counted against the
+            // non-optional groups; for example 4 of 4 required groups finished is graduation, and
+            // a track with no required groups always counts as graduated.
+            int enrolled = studentEnrollments.Where(e =>
                 e.Group.TrackId == track.Id &&
+                e.Group.Requirement != Platform.Standard.Models.Shared.Enums.Requirement.Optional &&
                 e.Status == EnrollmentStatus.Accepted &&
-                e.Campaign.EndsOn != null && e.Campaign.EndsOn < now);
+                e.Campaign.EndsOn != null && e.Campaign.EndsOn < now).Select(e => e.GroupId).Distinct().Count();
 
             int required = track.Groups.Count(e => e.Requirement != Platform.Standard.Models.Shared.Enums.Requirement.Optional);
 

@@ -122,13 +122,13 @@ namespace galneTra.Academics.Rules.Enrollments
 						.CountAsync(token);
 
 					var enrolments = await _repository
-						.Where(e => e.StudentId == entity.StudentId && e.Group.TrackId == trackInfo.TrackId && e.Status == EnrollmentStatus.Accepted && e.Campaign.EndsOn < utcNow)
-						.CountAsync(token);
+						.Where(e => e.StudentId == entity.StudentId && e.Group.TrackId == trackInfo.TrackId && (int)e.Group.Requirement != (int)Requirement.Optional && e.Status == EnrollmentStatus.Accepted && e.Campaign.EndsOn < utcNow)
+						.Select(e => e.GroupId).Distinct().CountAsync(token);
 
-					// A track counts as completed when the student's active enrollments there
-					// whose campaign has ended are at least as many as the track's groups with
-					// Requirement other than Optional. For example, with 3 such groups, 3 ended
-					// enrollments pass and 2 fail.
+					// A track counts as completed when the distinct groups with Requirement other
+					// than Optional in which the student's active enrollment has ended are at least
+					// as many as the track's such groups. For example, with 3 such groups, 3 ended
+					// pass and 2 fail.
 					add = enrolments >= count;
 				}
 

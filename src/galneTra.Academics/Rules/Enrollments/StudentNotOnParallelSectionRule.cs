@@ -133,17 +133,18 @@ public class StudentNotOnParallelSectionRule
                     .Where(g => g.TrackId == enrollment.TrackId && (int)g.Requirement != (int)Requirement.Optional)
                     .CountAsync(token);
 
-                // Counts every active enrollment of the student in this track whose campaign has
-                // already ended, not distinct groups; duplicates in one group each add one.
+                // Counts the distinct non-optional groups of this track in which the student has
+                // an active enrollment whose campaign has already ended; a retaken group counts once.
                 var completedCount = await _repository.Where(
                     e => e.StudentId == entity.StudentId &&
                          e.Group.TrackId == enrollment.TrackId &&
+                         (int)e.Group.Requirement != (int)Requirement.Optional &&
                          (int)e.Status == (int)EnrollmentStatus.Accepted &&
                          e.Campaign.EndsOn < utcNow)
-                    .CountAsync(token);
+                    .Select(e => e.GroupId).Distinct().CountAsync(token);
 
-                // Both counts refer to the same track, so e.g. 4 required groups and 3 ended
-                // enrollments blocks the new enrollment, while 4 or more lets this track pass.
+                // Both counts refer to the same track, so e.g. 4 required groups and 3 of them
+                // ended blocks the new enrollment, while all 4 lets this track pass.
                 if (completedCount < enrollmentCount)
                     return new Error(
                         string.Format(
