@@ -149,9 +149,9 @@ public abstract class PaymentController : galneTra.Platform.API.ApiController<
 
         var query = _repository.Of<PaymentTransfer>(true)
             .Include(e => e.Target)
-            .Where(e => e.SourceId == entry.AccountBookId && e.Operation.State == ActionState.Queued
+            .Where(e => e.SourceId == entry.AccountBookId && e.Operation.State == ActionState.Pending
                         && (e.Operation.StartOn == default || e.Operation.StartOn > utcNow)
-                        && (e.Operation.EndsOn == default || e.Operation.EndsOn < utcNow));
+                        && (e.Operation.EndsOn == default || e.Operation.EndsOn > utcNow));
 
         var transfer = await query.Where(e => e.Items.Any(e => e.Id == entry.Id))
             .OrderByDescending(e => e.CreatedOn)
