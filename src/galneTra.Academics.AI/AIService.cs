@@ -17,8 +17,8 @@ using System.Text;
 namespace galneTra.Academics.AI
 {
     /// <summary>
-    /// Turns per-group schedule constraints into a single prompt and streams back one result per
-    /// chat message that the client returns.
+    /// Turns the group, staff and discipline schedule constraints into a single prompt and
+    /// streams back one result per chat message that the client returns.
     /// </summary>
     public class AIService : BaseAPI
     {
@@ -111,6 +111,48 @@ namespace galneTra.Academics.AI
                 // bare 4 shown in the example.
                 stringBuilder.AppendLine($"                        \"durationPerDay\" : {group.DurationPerDay},");
                 stringBuilder.AppendLine($"                        \"durationPerWeek\" : {group.DurationPerWeek}");
+                stringBuilder.AppendLine("                    }");
+            }
+            stringBuilder.AppendLine("    ],");
+            stringBuilder.AppendLine("    \"staffs\" : [");
+            var firstStaff = true;
+            foreach (var staff in staffs)
+            {
+                stringBuilder.AppendLine(firstStaff ? "                    {" : "                    ,{");
+                firstStaff = false;
+                stringBuilder.AppendLine($"                        \"name\" : \"{staff.Item.FullName}\",");
+                stringBuilder.AppendLine($"                        \"time\" : \"{staff.Time}\",");
+                stringBuilder.AppendLine("                        \"days\" : [");
+                var firstDay = true;
+                foreach (var day in staff.Days)
+                {
+                    stringBuilder.AppendLine($"                                    {(firstDay ? "" : ",")}\"{day}\"");
+                    firstDay = false;
+                }
+                stringBuilder.AppendLine("                                 ],");
+                stringBuilder.AppendLine($"                        \"durationPerDay\" : {staff.DurationPerDay},");
+                stringBuilder.AppendLine($"                        \"durationPerWeek\" : {staff.DurationPerWeek}");
+                stringBuilder.AppendLine("                    }");
+            }
+            stringBuilder.AppendLine("    ],");
+            stringBuilder.AppendLine("    \"disciplines\" : [");
+            var firstDiscipline = true;
+            foreach (var discipline in disciplines)
+            {
+                stringBuilder.AppendLine(firstDiscipline ? "                    {" : "                    ,{");
+                firstDiscipline = false;
+                stringBuilder.AppendLine($"                        \"name\" : \"{discipline.Item.Name}\",");
+                stringBuilder.AppendLine($"                        \"time\" : \"{discipline.Time}\",");
+                stringBuilder.AppendLine("                        \"days\" : [");
+                var firstDay = true;
+                foreach (var day in discipline.Days)
+                {
+                    stringBuilder.AppendLine($"                                    {(firstDay ? "" : ",")}\"{day}\"");
+                    firstDay = false;
+                }
+                stringBuilder.AppendLine("                                 ],");
+                stringBuilder.AppendLine($"                        \"durationPerDay\" : {discipline.DurationPerDay},");
+                stringBuilder.AppendLine($"                        \"durationPerWeek\" : {discipline.DurationPerWeek}");
                 stringBuilder.AppendLine("                    }");
             }
             stringBuilder.AppendLine("    ]");
