@@ -97,11 +97,12 @@ public class MtnSmsVendor(ISetting<BusinessSetting> businessSetting,
             if (vendorResult.StatusCode.IsOk())
             {
                 // Reference is set on the original before the copy is made, so the copy keeps it.
-                // State stays as first set, Undefined, and only DeliveredOn marks the success.
+                // The copy marks the success with the Delivered state and DeliveredOn.
                 result.Reference = vendorResult.TransactionId;
 
                 return result with
                        {
+                           State = ActionState.Delivered,
                            DeliveredOn = DateTimeOffset.UtcNow
                        };
             }

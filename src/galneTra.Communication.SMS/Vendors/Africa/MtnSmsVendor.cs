@@ -63,9 +63,10 @@ public class MtnSmsVendor(ISetting<BusinessSetting> businessSetting, ISetting<Sm
       {
         dispatchDelivery.Reference = response.TransactionId;
         // Reference is set on the original before the copy, so both instances carry it; the copy
-        // adds only the delivery time.
+        // adds the Delivered state and the delivery time.
         return dispatchDelivery with
         {
+          State = ActionState.Delivered,
           DeliveredOn = DateTimeOffset.UtcNow
         };
       }
