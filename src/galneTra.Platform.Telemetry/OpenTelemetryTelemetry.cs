@@ -309,7 +309,7 @@ public sealed class OpenTelemetryTelemetry : ITelemetry, IDisposable
             using EventLog log = new EventLog(logName: "Application");
             // Entries are walked newest first, and TakeWhile stops at the first one older than the
             // cutoff. Only the recent tail is examined, not the whole log. Cancellation ends the
-            // walk quietly instead of throwing.
+            // walk, and the stored cutoff is then left as it was.
             IEnumerable<EventLogEntry> entries = log.Entries
                                                     .Cast<EventLogEntry>()
                                                     .Reverse()
@@ -336,7 +336,8 @@ public sealed class OpenTelemetryTelemetry : ITelemetry, IDisposable
 
             // The new cutoff is stored only after every matching entry has been queued. If
             // anything throws earlier, the stored time stays as it was and the next run scans the
-            // same window again.
+            // same window again. A walk cut short by cancellation throws here for the same reason.
+            cancellationToken.ThrowIfCancellationRequested();
             WindowsRegistry.Write(keyName: nameof(PushEventLogCrash), value: ldTimeNow.ToString(format: "O", provider: CultureInfo.InvariantCulture));
         }
         catch
@@ -396,16 +397,16 @@ public sealed class OpenTelemetryTelemetry : ITelemetry, IDisposable
                     switch (item)
                     {
                         case CustomEventItem eventItem:
-                            ProcessEvent(item: eventItem);
+                            ProcessEvent(item: eventItem).GetAwaiter().GetResult();
                             break;
                         case MetricItem metricItem:
-                            ProcessMetric(item: metricItem);
+                            ProcessMetric(item: metricItem).GetAwaiter().GetResult();
                             break;
                         case ExceptionItem exceptionItem:
-                            ProcessException(item: exceptionItem);
+                            ProcessException(item: exceptionItem).GetAwaiter().GetResult();
                             break;
                         case TraceItem traceItem:
-                            ProcessTrace(item: traceItem);
+                            ProcessTrace(item: traceItem).GetAwaiter().GetResult();
                             break;
                         case SetPropertyItem propertyItem:
                             ProcessSetProperty(item: propertyItem);
@@ -429,7 +430,7 @@ public sealed class OpenTelemetryTelemetry : ITelemetry, IDisposable
     }
 
     [MethodImpl(MethodImplOptions.AggressiveInlining)]
-    private async void ProcessEvent(CustomEventItem item)
+    private async Task ProcessEvent(CustomEventItem item)
     {
         Dictionary<string, object> scope = await _dictionaryPool.RentAsync();
 
@@ -459,7 +460,7 @@ public sealed class OpenTelemetryTelemetry : ITelemetry, IDisposable
     }
 
     [MethodImpl(MethodImplOptions.AggressiveInlining)]
-    private async void ProcessMetric(MetricItem item)
+    private async Task ProcessMetric(MetricItem item)
     {
         Dictionary<string, object> scope = await _dictionaryPool.RentAsync();
 
@@ -502,7 +503,7 @@ public sealed class OpenTelemetryTelemetry : ITelemetry, IDisposable
     }
 
     [MethodImpl(MethodImplOptions.AggressiveInlining)]
-    private async void ProcessException(ExceptionItem item)
+    private async Task ProcessException(ExceptionItem item)
     {
         Dictionary<string, object> scope = await _dictionaryPool.RentAsync();
 
@@ -528,7 +529,7 @@ public sealed class OpenTelemetryTelemetry : ITelemetry, IDisposable
     }
 
     [MethodImpl(MethodImplOptions.AggressiveInlining)]
-    private async void ProcessTrace(TraceItem item)
+    private async Task ProcessTrace(TraceItem item)
     {
         Dictionary<string, object> scope = await _dictionaryPool.RentAsync();
 
