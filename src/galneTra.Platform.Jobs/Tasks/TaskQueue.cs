@@ -48,9 +48,10 @@ namespace galneTra.Platform.Jobs.Tasks
 			// The priority is the start time plus Delay. With startOn null and a 5 minute Delay,
 			// the item is due 5 minutes from now. This overload does not cancel the pulling
 			// source, so a waiting Dequeue does not see the item until its current wait ends.
-			_queue.Enqueue(taskContext,
-				(startOn ?? DateTimeOffset.UtcNow)
-				.Add(taskContext.Options.Delay ?? TimeSpan.Zero));
+			lock (_queue)
+				_queue.Enqueue(taskContext,
+					(startOn ?? DateTimeOffset.UtcNow)
+					.Add(taskContext.Options.Delay ?? TimeSpan.Zero));
 			return taskContext;
 		}
 
@@ -63,18 +64,24 @@ namespace galneTra.Platform.Jobs.Tasks
 			try
 			{
 				// The lock is held for the whole wait, so only one caller at a time can be waiting
-				// on or taking from the queue.
+				// on or taking from the queue. Enqueue does not take it, so each touch of the
+				// queue itself is made under the queue's monitor.
 				await using var @lock = await _asyncLock.LockAsync(cancellationToken);
 				while (!cancellationToken.IsCancellationRequested)
 				{
-					if (_queue.TryPeek(out _, out var taskStartOn))
+					bool peeked;
+					DateTimeOffset taskStartOn;
+					lock (_queue)
+						peeked = _queue.TryPeek(out _, out taskStartOn);
+					if (peeked)
 					{
 						var utcNow = DateTimeOffset.UtcNow;
 						// This is a strict comparison. An item whose start time equals now is
 						// taken on the next pass, after WaitUntil returns.
 						if (taskStartOn < utcNow)
 						{
-							task = _queue.Dequeue();
+							lock (_queue)
+								task = _queue.Dequeue();
 							break;
 						}
 
@@ -283,7 +290,8 @@ namespace galneTra.Platform.Jobs.Tasks
 		{
 			// MakeOptions always sets StartOnValue, so the queue is ordered by the computed start
 			// time.
-			_queue.Enqueue(context, taskOptions.StartOnValue ?? default);
+			lock (_queue)
+				_queue.Enqueue(context, taskOptions.StartOnValue ?? default);
 			// Cancelling the shared source wakes a Dequeue that is sleeping until a later start
 			// time or on an empty queue. It can then peek again and see this item, which may be
 			// due sooner.
