@@ -108,8 +108,8 @@ public class RRule : RootEntity<RRule>, ITimeRange<TimeOnly?>,
     /// </summary>
     public void Parse(string rrule)
     {
-        // Any malformed part ends parsing silently. Fields set before the failure are kept, and
-        // the ones after it are left unchanged.
+        // Any malformed or unsupported part ends parsing with a FormatException that names the
+        // rule text, so a half-read rule is never taken for a whole one.
         try
         {
             // Lines are separated either by the two characters backslash and r, or by real line
@@ -147,9 +147,9 @@ public class RRule : RootEntity<RRule>, ITimeRange<TimeOnly?>,
                                     StartOn = DateTimeOffset.ParseExact(rruleValue, "yyyyMMddTHHmmssZ", System.Globalization.CultureInfo.InvariantCulture);
                                     break;
                                 case "FREQ":
-                                    // Enum.Parse is case-sensitive, so the value must match a
-                                    // TimeInterval member name exactly.
-                                    Freq = (TimeInterval)Enum.Parse(typeof(TimeInterval), rruleValue);
+                                    // The name is matched to a TimeInterval member ignoring
+                                    // case, so WEEKLY and Weekly both read as Weekly.
+                                    Freq = (TimeInterval)Enum.Parse(typeof(TimeInterval), rruleValue, true);
                                     break;
                                 case "INTERVAL":
                                     Interval = int.Parse(rruleValue);
@@ -199,7 +199,7 @@ public class RRule : RootEntity<RRule>, ITimeRange<TimeOnly?>,
                 }
             }
         }
-        catch { }
+        catch (Exception e) { throw new FormatException($"The recurrence rule '{rrule}' could not be read.", e); }
     }
     private static DayOfWeek ParseDay(string x)
     {

@@ -113,9 +113,9 @@ public class RRule : RootEntity<RRule>, ITimeRange<TimeOnly?>, IDateRange, IHave
                                 break;
                             case "FREQ":
                                 {
-                                    // The match is case-sensitive, so the text must be a
-                                    // TimeInterval member name exactly or a number.
-                                    Freq = (TimeInterval)Enum.Parse(typeof(TimeInterval), value2);
+                                    // The text is a TimeInterval member name, matched ignoring
+                                    // case (WEEKLY reads as Weekly), or a number.
+                                    Freq = (TimeInterval)Enum.Parse(typeof(TimeInterval), value2, true);
                                 }
                                 break;
                             case "INTERVAL":
