@@ -41,14 +41,13 @@ namespace galneTra.Platform.Models.Shared.Rules {
                     var zoneId = definition.GetZone is not null ?
                         await definition.GetZone?.Invoke(entity, _repository.Db(), token) : default;
 
-                    // When the entity yields no campaign or zone, that filter is dropped and any
-                    // row for the organization, kind and number may match. FirstOrDefaultAsync
-                    // then takes one of them.
+                    // When the entity yields no campaign or zone, only the row without one (the
+                    // organization-wide setting) matches, so the pick never rests on row order.
                     var setting = await _repository.Of<RuleSetting>().WithoutTracking().FirstOrDefaultAsync(
                            e => e.OrganizationId == organizationId
                                 && e.EntityKind == entityKind && e.Number == Number
-                                && (campaignId == default || e.CampaignId == campaignId)
-                                && (zoneId == default || e.ZoneId == zoneId)
+                                && (campaignId == default ? e.CampaignId == null : e.CampaignId == campaignId)
+                                && (zoneId == default ? e.ZoneId == null : e.ZoneId == zoneId)
 
                            , token);
                     // A row with DisabledOn set turns the rule off without deleting the setting.
