@@ -63,7 +63,7 @@ public class HostService(ServerHost serverHost) : IHostService
         // disposed when the method ends.
         using var source = new CancellationTokenSource(timeout);
         await _serverHost.Start(source.Token);
-        await WaitForServerAsync(ActionState.Cancelling, source.Token);
+        await WaitForServerAsync(ActionState.Running, source.Token);
     }
 
     public async Task<ActionState> StopServer()
