@@ -331,6 +331,8 @@ public class CommunicationTests(ServerFixture server, CommunicationTests.Gateway
             sms.Profiles[0].Vendor = vendor;
             var delivery = await send();
             Assert.True(delivery.State != ActionState.Failed, $"{vendor}: {delivery.Error?.Detail}");
+            // The MTN gateway's OK answer is a delivered message.
+            if (vendor == SmsProvider.Mtn) Assert.Equal(ActionState.Delivered, delivery.State);
         }
 
         var kept = (await gateways.Read("sms")).Where(e => e.GetProperty("to").GetString()!.EndsWith(number[4..])).ToList();

@@ -229,6 +229,8 @@ public class EnrollmentTests(OwnServer own) : IClassFixture<OwnServer>
         var refused = await Enroll(s, other);
         Assert.Equal(HttpStatusCode.BadRequest, refused.StatusCode);
         Assert.Contains("Capacity of 1", await refused.Content.ReadAsStringAsync());
+        // Nor does the full group list the other student as eligible.
+        Assert.DoesNotContain(other, (await Lines(s.Client, $"api/enrollment/eligible/{s.GroupId}/{s.CampaignId}")).Select(e => Id(e)));
 
         await Json(await s.Client.PatchAsync(Switch(false), null));
         await Json(await Enroll(s, other));

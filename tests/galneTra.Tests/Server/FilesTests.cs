@@ -1,6 +1,10 @@
 using System.Net;
 using System.Net.Http.Json;
 using System.Text.Json;
+using galneTra.Platform.Files.StorageProviders;
+using galneTra.Platform.Standard.Constructs.Types;
+using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.FileProviders;
 using Xunit;
 
 namespace galneTra.Tests.Server;
@@ -50,6 +54,30 @@ public class FilesTests(OwnServer own) : IClassFixture<OwnServer>
         Assert.Contains($"\"id\":\"{id}\"", await client.GetStringAsync($"api/files?entity=Organization&entity_id={organizationId}&organization_id={organizationId}"));
         Assert.Equal(HttpStatusCode.OK, (await client.DeleteAsync($"api/file?id={id}")).StatusCode);
         Assert.Equal(HttpStatusCode.NotFound, (await client.GetAsync($"api/file?id={id}")).StatusCode);
+    }
+
+    [Fact]
+    public async Task The_local_storage_reads_and_makes_a_file_in_its_partition_folder()
+    {
+        var root = Directory.CreateTempSubdirectory().FullName;
+        try
+        {
+            await System.IO.File.WriteAllTextAsync(Path.Combine(root, "a"), "root");
+            Directory.CreateDirectory(Path.Combine(root, "sub"));
+            await System.IO.File.WriteAllTextAsync(Path.Combine(root, "sub", "a"), "sub");
+            await System.IO.File.WriteAllTextAsync(Path.Combine(root, "b"), "root");
+            using var services = new ServiceCollection().AddLogging().AddMemoryCache().AddTransient(e => new Factory(e)).BuildServiceProvider();
+            var storage = new LocalFilesStorage(new PhysicalFileProvider(root), services.GetRequiredService<Factory>());
+            var sub = Path.Combine(root, "sub");
+
+            using (var reader = new StreamReader((await storage.Get(sub, "a"))!))
+                Assert.Equal("sub", await reader.ReadToEndAsync());
+            Assert.False(await storage.Exists(sub, "b"));
+            // A partition folder that is not there yet is made, and the file goes into it.
+            storage.Create(Path.Combine(root, "new"), "x").Dispose();
+            Assert.True(System.IO.File.Exists(Path.Combine(root, "new", "x")));
+        }
+        finally { Directory.Delete(root, true); }
     }
 
     [Fact]

@@ -148,6 +148,19 @@ public class FinanceTests(ServerFixture _, FinanceServer own) : IClassFixture<Fi
     }
 
     [Fact]
+    public async Task A_payment_in_a_transfer_that_waits_for_approval_cannot_be_deleted()
+    {
+        // A cashier who may not write the organization's book: the transfer to it waits for approval.
+        var email = $"{Guid.NewGuid():N}@cashier.invalid";
+        using var cashier = await own.Server.SignedInClient(email);
+        await Json(await _admin.PostAsJsonAsync("api/staff", new { organization_id = _organization, account = new { first_name = "Cas", last_name = "Hier", email } }), HttpStatusCode.Created);
+        var payment = await Json(await cashier.PostAsJsonAsync("api/payment", new { name = "Hfin held", method = "Cash", account_book_id = _book, amount = Money(40) }), HttpStatusCode.Created);
+        await Json(await cashier.PostAsJsonAsync("api/payment_transfer", new { source_id = payment.GetProperty("account_book_id").GetString(), target_id = _book, items = new[] { Id(payment) } }), HttpStatusCode.Created);
+
+        await Json(await cashier.DeleteAsync($"api/payment?id={Id(payment)}"), HttpStatusCode.BadRequest);
+    }
+
+    [Fact]
     public async Task Account_books_are_read_by_id_by_entity_listed_and_set()
     {
         var book = await Json(await _admin.GetAsync($"api/account_book?id={_book}"), HttpStatusCode.OK);

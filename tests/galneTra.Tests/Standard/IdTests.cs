@@ -1,6 +1,8 @@
 using System.ComponentModel;
 using System.Text.Json;
+using galneTra.Platform.Standard.Http;
 using galneTra.Platform.Standard.Models.Identifier;
+using Microsoft.AspNetCore.Mvc;
 using Xunit;
 
 namespace galneTra.Tests.Standard;
@@ -46,5 +48,13 @@ public class IdTests
         Assert.Equal(new Id(35), converter.ConvertFrom("Z"));
         Assert.Equal("Z", converter.ConvertTo(new Id(35), typeof(string)));
         Assert.Null(converter.ConvertFrom(string.Empty));
+    }
+
+    [Fact]
+    public void A_created_result_gives_its_id_as_an_id_or_a_long()
+    {
+        IActionResult created = new CreatedResult((string)new Id(42), null);
+        Assert.Equal(new Id(42), created.As<Id>());
+        Assert.Equal(42L, created.As<long>());
     }
 }
