@@ -249,6 +249,32 @@ public class EnrollmentTests(OwnServer own) : IClassFixture<OwnServer>
     }
 
     [Fact]
+    public async Task A_student_who_finished_an_optional_group_but_not_each_required_one_is_not_eligible_in_another_section()
+    {
+        var s = await NewSetup();
+        async Task<string> Post(string uri, object body) => Id(await Json(await s.Client.PostAsJsonAsync(uri, body)));
+        Task<string> Section() => Post("api/section", new { name = $"Section {Guid.NewGuid():N}"[..20], description = "d", organization_id = s.OrganizationId });
+        Task<string> Track(string name) => Post("api/track", new
+        {
+            name, school_id = s.SchoolId,
+            education_system = new { name = "System", level_name = "Form", duration = 7, level = "CycleTwo", study_system = "PerModule", grading_system_id = "6" },
+        });
+        var (finished, other, done, next) = (await Section(), await Section(), await Track("Done"), await Track("Next"));
+        Task<string> Group(string name, int level, string track, string section, string requirement) =>
+            Post("api/group", new { name, level, capacity = 30, track_id = track, section_id = section, requirement });
+        var (first, optional) = (await Group("D1", 1, done, finished, "Compulsory"), await Group("D3", 3, done, finished, "Optional"));
+        await Group("D2", 2, done, finished, "Compulsory");
+        var newGroup = await Group("N1", 1, next, other, "Compulsory");
+        var ended = await Post("api/campaign", new { name = "2025-2026", section_id = finished, organization_id = s.OrganizationId, start_on = "2025-09-01T00:00:00Z", ends_on = "2026-06-30T00:00:00Z" });
+        var current = await Post("api/campaign", new { name = "2026-2027", section_id = other, organization_id = s.OrganizationId, start_on = "2026-09-01T00:00:00Z", ends_on = "2027-06-30T00:00:00Z" });
+        foreach (var group in new[] { first, optional })
+            await Post("api/enrollment", new { student_id = s.StudentId, group_id = group, campaign_id = ended, status = "Accepted" });
+
+        // One of two required groups is finished: the optional one does not stand in for the other.
+        Assert.DoesNotContain(s.StudentId, (await Lines(s.Client, $"api/enrollment/eligible/{newGroup}/{current}")).Select(e => Id(e)));
+    }
+
+    [Fact]
     public async Task A_second_enrollment_of_a_student_in_the_same_group_is_refused()
     {
         var s = await NewSetup();
