@@ -131,7 +131,7 @@ namespace galneTra.Data.Generator
                 .ExecuteDeleteAsync(token);
 
             await _repository.Of<GroupStaffRole>(true)
-                .Where(v => v.Group.Track!.SchoolId == schoolId && v.Group.Status == GroupStatuses.Completed)
+                .Where(v => v.Group.Track!.SchoolId == schoolId)
                 .ExecuteDeleteAsync(token);
 
             // A course is matched only through its discipline's room and building, so courses

@@ -4,7 +4,8 @@
  * renaming them, and adds name, description and file link columns. It then ties approvals to
  * schools and operations through new indexes and foreign keys, and moves approvers into a join
  * table. Down undoes each step in reverse order, but it restores only the shape of the schema.
- * Dropped columns come back holding defaults, not their former values.
+ * Dropped columns come back holding defaults, and IsApproved (cleared by Up) null, not their
+ * former values.
  */
 using Microsoft.EntityFrameworkCore.Infrastructure;
 using Microsoft.EntityFrameworkCore.Migrations;
@@ -68,8 +69,8 @@ namespace galneTra.Data.Sqlite.Migrations
                 table: "Admissions");
 
             // A rename keeps each row's existing value under the new name. Rows already present
-            // therefore carry their old IsPermanent, IsApproved and Comment values into SchoolId,
-            // OperationId and Number.
+            // therefore carry their old IsPermanent and Comment values into SchoolId and Number;
+            // OperationId is cleared just after its rename.
             migrationBuilder.RenameColumn(
                 name: "IsPermanent",
                 table: "Approvations",
@@ -79,6 +80,10 @@ namespace galneTra.Data.Sqlite.Migrations
                 name: "IsApproved",
                 table: "Approvations",
                 newName: "OperationId");
+
+            // The old approved flag is no operation id, and approvals sharing it would fail the
+            // unique OperationId index below, so existing approvals start with no operation.
+            migrationBuilder.Sql("UPDATE Approvations SET OperationId = NULL");
 
             migrationBuilder.RenameColumn(
                 name: "Comment",

@@ -96,7 +96,12 @@ public partial class Jobs : Migration
             name: "PK_Payment",
             table: "Payment");
 
-        // Dropping a column discards its stored values; nothing in Up copies them elsewhere first.
+        // IsEnabled (ServiceProviderId until its rename below) takes each row's IsUsed flag, not
+        // its provider id.
+        migrationBuilder.Sql("UPDATE Providers SET ServiceProviderId = IsUsed");
+
+        // Dropping a column discards its stored values; apart from IsUsed, copied just above,
+        // nothing in Up copies them elsewhere first.
         migrationBuilder.DropColumn(
             name: "IsUsed",
             table: "Providers");
