@@ -146,7 +146,7 @@ public class DbOpsService : BaseAPI
                 (EntityKind, int)[] logs = await Policy
                     .Handle<Exception>()
                     .WaitAndRetryAsync(
-                        retryCount: 10,
+                        retryCount: 3,
                         sleepDurationProvider: retryAttempt => TimeSpan.FromSeconds(Math.Pow(5, retryAttempt)),
                         onRetry: (exception, _, retries, _) =>
                         {

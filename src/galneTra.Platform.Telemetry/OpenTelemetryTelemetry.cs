@@ -167,7 +167,7 @@ public sealed class OpenTelemetryTelemetry : ITelemetry, IDisposable
     /// <param name="name">Name of the property to set</param>
     /// <param name="value">Value to set the property to</param>
     [MethodImpl(MethodImplOptions.AggressiveInlining)]
-    public void SetGlobalProperty(string name, string value) => _queue.Add(item: new SetPropertyItem(name: name, value: value));
+    public void SetGlobalProperty(string name, string value) => Add(item: new SetPropertyItem(name: name, value: value));
 
 
     /// <summary>
@@ -191,7 +191,7 @@ public sealed class OpenTelemetryTelemetry : ITelemetry, IDisposable
 
     [MethodImpl(MethodImplOptions.AggressiveInlining)]
     public void Set(string propertyName, string propertyValue) =>
-        _queue.Add(item: new SetPropertyItem(name: propertyName, value: propertyValue));
+        Add(item: new SetPropertyItem(name: propertyName, value: propertyValue));
 
     [MethodImpl(MethodImplOptions.AggressiveInlining)]
     public void Completed(string eventName, params (string, string)[] properties) => Event(name: eventName, value: nameof(Completed), properties: properties);
@@ -353,24 +353,41 @@ public sealed class OpenTelemetryTelemetry : ITelemetry, IDisposable
     #region ITelemetryClient Implementation
 
     [MethodImpl(MethodImplOptions.AggressiveInlining)]
-    public void Event(string name, string value, (string, string)[] properties) => _queue.Add(item: new CustomEventItem(name: name, value: value, props: properties));
+    public void Event(string name, string value, (string, string)[] properties) => Add(item: new CustomEventItem(name: name, value: value, props: properties));
 
     [MethodImpl(MethodImplOptions.AggressiveInlining)]
-    public void Metric(string name, double value, (string, string)[] properties) => _queue.Add(item: new MetricItem(name: name, value: value, props: properties));
+    public void Metric(string name, double value, (string, string)[] properties) => Add(item: new MetricItem(name: name, value: value, props: properties));
 
     [MethodImpl(MethodImplOptions.AggressiveInlining)]
-    public void PageView(string value, (string, string)[] properties) => _queue.Add(item: new CustomEventItem(name: nameof(PageView), value: value, props: properties));
+    public void PageView(string value, (string, string)[] properties) => Add(item: new CustomEventItem(name: nameof(PageView), value: value, props: properties));
 
     [MethodImpl(MethodImplOptions.AggressiveInlining)]
-    public void Click(string pageName, string methodName) => _queue.Add(item: new CustomEventItem(name: nameof(Click), value: methodName, props: [(key: "PageName", value: pageName)]));
+    public void Click(string pageName, string methodName) => Add(item: new CustomEventItem(name: nameof(Click), value: methodName, props: [(key: "PageName", value: pageName)]));
 
     [MethodImpl(MethodImplOptions.AggressiveInlining)]
     public void Exception(Exception exception, (string, string)[] properties) =>
-        _queue.Add(item: new ExceptionItem(ex: exception, message: null, props: properties));
+        Add(item: new ExceptionItem(ex: exception, message: null, props: properties));
 
     [MethodImpl(MethodImplOptions.AggressiveInlining)]
     public void Trace(string message, LogLevel level, string source, (string, string)[] properties) =>
-        _queue.Add(item: new TraceItem(message: message, level: level, source: source, props: properties));
+        Add(item: new TraceItem(message: message, level: level, source: source, props: properties));
+
+    /// <summary>
+    /// Telemetry sent after dispose is dropped, as the class promises: the flag is checked first,
+    /// and an add that races with Dispose and meets the completed or disposed queue is ignored.
+    /// </summary>
+    private void Add(TelemetryItem item)
+    {
+        if (_isDisposed) return;
+        try
+        {
+            _queue.Add(item: item);
+        }
+        catch (InvalidOperationException)
+        {
+            // ignored; ObjectDisposedException is an InvalidOperationException too
+        }
+    }
 
     #endregion ITelemetryClient Implementation
 

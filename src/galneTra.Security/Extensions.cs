@@ -47,7 +47,7 @@ namespace galneTra.Security
             });
             if (dataProtectionSetting.KeyVault.IsEnabled)
             {
-                if (dataProtectionSetting.KeyVault.KeyIdentifier.NotEmpty()) protection.ProtectKeysWithAzureKeyVault(dataProtectionSetting.KeyVault.KeyIdentifier, new DefaultAzureCredential());
+                if (dataProtectionSetting.KeyVault.TenantId.IsEmpty() || dataProtectionSetting.KeyVault.Key.IsEmpty() || dataProtectionSetting.KeyVault.Secret.IsEmpty()) protection.ProtectKeysWithAzureKeyVault(dataProtectionSetting.KeyVault.KeyIdentifier, new DefaultAzureCredential());
                 else protection.ProtectKeysWithAzureKeyVault(dataProtectionSetting.KeyVault.KeyIdentifier, new ClientSecretCredential(dataProtectionSetting.KeyVault.TenantId, dataProtectionSetting.KeyVault.Key, dataProtectionSetting.KeyVault.Secret));
             }
             if (dataProtectionSetting.Azure.IsEnabled) protection.PersistKeysToAzureBlobStorage(dataProtectionSetting.Azure.ConnectionString, dataProtectionSetting.Azure.ContainerName, dataProtectionSetting.Azure.BlobName);

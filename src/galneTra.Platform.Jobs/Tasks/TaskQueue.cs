@@ -69,6 +69,9 @@ namespace galneTra.Platform.Jobs.Tasks
 				await using var @lock = await _asyncLock.LockAsync(cancellationToken);
 				while (!cancellationToken.IsCancellationRequested)
 				{
+					// The source is reset before the peek, so an enqueue made after the peek still
+					// ends the wait below.
+					using var pullingCancellationTokenSource = CreatePullingCancellationTokenSource();
 					bool peeked;
 					DateTimeOffset taskStartOn;
 					lock (_queue)
@@ -85,14 +88,10 @@ namespace galneTra.Platform.Jobs.Tasks
 							break;
 						}
 
-						using var pullingCancellationTokenSource = CreatePullingCancellationTokenSource();
-
 						await TaskExtensions.WaitUntil(taskStartOn, pullingCancellationTokenSource.Token);
 					}
 					else
 					{
-						using var pullingCancellationTokenSource = CreatePullingCancellationTokenSource();
-
 						await pullingCancellationTokenSource.Token;
 					}
 				}
@@ -109,13 +108,15 @@ namespace galneTra.Platform.Jobs.Tasks
 				{
 					// A cancelled source would end every later wait at once. It is reset, or
 					// replaced when TryReset fails, so the next wait sleeps until a due time or
-					// new work.
-					if (_pullingCancellationTokenSource.Token.IsCancellationRequested
-						&& !_pullingCancellationTokenSource.TryReset())
-					{
-						_pullingCancellationTokenSource.Dispose();
-						_pullingCancellationTokenSource = new CancellationTokenSource();
-					}
+					// new work. Enqueue cancels it under the same lock, so it never cancels a
+					// disposed one.
+					lock (_queue)
+						if (_pullingCancellationTokenSource.Token.IsCancellationRequested
+							&& !_pullingCancellationTokenSource.TryReset())
+						{
+							_pullingCancellationTokenSource.Dispose();
+							_pullingCancellationTokenSource = new CancellationTokenSource();
+						}
 				}
 				catch
 				{
@@ -290,12 +291,15 @@ namespace galneTra.Platform.Jobs.Tasks
 		{
 			// MakeOptions always sets StartOnValue, so the queue is ordered by the computed start
 			// time.
-			lock (_queue)
-				_queue.Enqueue(context, taskOptions.StartOnValue ?? default);
 			// Cancelling the shared source wakes a Dequeue that is sleeping until a later start
 			// time or on an empty queue. It can then peek again and see this item, which may be
-			// due sooner.
-			_pullingCancellationTokenSource.Cancel();
+			// due sooner. It is cancelled under the lock Dequeue resets it under; its callbacks,
+			// and so the woken Dequeue, run off this thread, outside the lock.
+			lock (_queue)
+			{
+				_queue.Enqueue(context, taskOptions.StartOnValue ?? default);
+				_ = _pullingCancellationTokenSource.CancelAsync();
+			}
 			return context;
 		}
 

@@ -14,6 +14,7 @@ namespace galneTra.Platform.Standard.Constructs
         private readonly Action? _beforeDisposeAction;
 
         private readonly Func<Task>? _beforeDisposeTask;
+        private readonly CancellationTokenRegistration _registration;
 
         public Disposable(Action? beforeDisposeAction = null, CancellationToken token = default)
         {
@@ -21,14 +22,14 @@ namespace galneTra.Platform.Standard.Constructs
             // A default token can never be cancelled, so registration is skipped; a token that is
             // already cancelled runs Dispose at once.
             if (token != default(CancellationToken))
-                token.Register(Dispose);
+                _registration = token.Register(Dispose);
         }
 
         public Disposable(Func<Task>? beforeDisposeTask, CancellationToken token = default)
         {
             _beforeDisposeTask = beforeDisposeTask;
             if (token != default(CancellationToken))
-                token.Register(Dispose);
+                _registration = token.Register(Dispose);
         }
 
         public static Disposable Empty => new();
@@ -40,10 +41,12 @@ namespace galneTra.Platform.Standard.Constructs
         public static implicit operator Disposable(Func<Task> beforeDisposeTask) => new(beforeDisposeTask);
 
         /// <summary>
-        /// The action runs before the task is awaited, and each call runs them again.
+        /// The action runs before the task is awaited, and each call runs them again; the token
+        /// registration is dropped first, so a later cancellation does not.
         /// </summary>
         public async ValueTask DisposeAsync()
         {
+            _registration.Dispose();
             _beforeDisposeAction?.Invoke();
             if (_beforeDisposeTask is not null)
                 await _beforeDisposeTask.Invoke();

@@ -93,6 +93,7 @@ namespace galneTra.Platform.Standard.Http
                             // Id, or with an empty one, are ignored entirely, and a changed field
                             // inside an item present on both sides produces no operation.
                             var propertyIds = jArray.Union(updatedArray).Select(e => e["Id"]?.ToString()).Where(e => !e.IsEmpty()).Distinct();
+                            var removed = 0;
                             foreach (var propertyId in propertyIds)
                             {
                                 var item = jArray.FirstOrDefault(e => e["Id"]?.ToString() == propertyId);
@@ -108,11 +109,11 @@ namespace galneTra.Platform.Standard.Http
                                     }
                                     else if (updatedItem == null)
                                     {
-                                        // The index comes from the original array. Several
-                                        // removals in one document each use their original index,
-                                        // e.g. removing Ids at positions 1 and 3 emits "/items/1"
-                                        // and "/items/3".
-                                        jsonPatchDocument.Remove($"{path}{prop.Name}/{jArray.IndexOf(item)}".ToSnakeCase());
+                                        // The index comes from the original array, less the
+                                        // removals already emitted before it, since each one
+                                        // shifts the later items; e.g. removing Ids at positions 1
+                                        // and 3 emits "/items/1" and "/items/2".
+                                        jsonPatchDocument.Remove($"{path}{prop.Name}/{jArray.IndexOf(item) - removed++}".ToSnakeCase());
                                     }
                                     else
                                     {

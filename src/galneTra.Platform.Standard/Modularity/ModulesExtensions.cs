@@ -118,18 +118,22 @@ public static class ModulesExtensions
         var modules = TopologicalSort(servicesModules.Select(e => e.GetType()).ToList()).Select(t => app.ApplicationServices.GetRequiredService(t)).ToList();
         foreach (var appModule in modules.OfType<AppModule>()) appModule.ServiceProvider = app.ApplicationServices;
 
+        IEndpointRouteBuilder endpoints = null!;
+
         // Configure endpoints for all modules (routes)
         app.UseEndpoints(builder =>
         {
-            // Every module except the last gets the endpoint builder as an extra argument; the
-            // last is configured outside UseEndpoints with only the app builder.
-            foreach (var module in modules.Except(new[] { modules.Last() }))
+            // Every module except the last gets the endpoint builder as an extra argument here;
+            // the last is configured outside UseEndpoints, so its middleware comes after the
+            // endpoints, and gets the same builder.
+            endpoints = builder;
+            foreach (var module in modules.SkipLast(1))
             {
                 ConfigureModule(module, [builder]).GetAwaiter().GetResult();
             }
         });
 
-        ConfigureModule(modules.Last()).GetAwaiter().GetResult();
+        if (modules.Count > 0) ConfigureModule(modules[^1], endpoints).GetAwaiter().GetResult();
 
         async Task ConfigureModule(object module, params object[] objects)
         {

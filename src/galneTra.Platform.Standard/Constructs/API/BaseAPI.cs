@@ -349,12 +349,13 @@ public abstract class BaseAPI
     [NonAction]
     protected virtual IActionResult PreconditionFailed(DbUpdateConcurrencyException exception)
     {
-        // The exception is not used. The message has five placeholders but only two newlines are
-        // supplied, so its format must not reference indexes 2 to 4 or string.Format throws.
+        // The message has five placeholders: the record, named by the kind of the exception's
+        // first entry (empty when it has none), then four line breaks.
         return Result(
             string.Format(
                 Lang.The_record_you_attempted_to_update__0__was_modified_by_another_user_after_you_got_the_original_value__1__2_The_update_of_your_record_was_rejected__3__4_,
-                Environment.NewLine, Environment.NewLine),
+                exception.Entries.FirstOrDefault()?.Entity.GetType().Kind().GetName(),
+                Environment.NewLine, Environment.NewLine, Environment.NewLine, Environment.NewLine),
             Lang.Concurrency_Error, 412);
     }
 

@@ -13,6 +13,7 @@ namespace galneTra.Platform.Standard.Constructs.Types
     {
         private readonly Action? _beforeDisposeAction;
         private readonly Func<Task>? _beforeDisposeTask;
+        private readonly CancellationTokenRegistration _registration;
 
         public Disposable(Action? beforeDisposeAction = null, CancellationToken token = default)
         {
@@ -20,14 +21,14 @@ namespace galneTra.Platform.Standard.Constructs.Types
             // A default token can never be cancelled, so registration is skipped. With any other
             // token, cancellation triggers disposal.
             if (token != default)
-                token.Register(Dispose);
+                _registration = token.Register(Dispose);
         }
 
         public Disposable(Func<Task>? beforeDisposeTask, CancellationToken token = default)
         {
             _beforeDisposeTask = beforeDisposeTask;
             if (token != default)
-                token.Register(Dispose);
+                _registration = token.Register(Dispose);
         }
 
         public static Disposable Empty => new Disposable();
@@ -42,7 +43,9 @@ namespace galneTra.Platform.Standard.Constructs.Types
 
         public async ValueTask DisposeAsync()
         {
-            // The synchronous action runs before the task is awaited.
+            // Unregistered first, so a later cancellation does not run the cleanup again. The
+            // synchronous action runs before the task is awaited.
+            _registration.Dispose();
             _beforeDisposeAction?.Invoke();
             if (_beforeDisposeTask != null)
                 await _beforeDisposeTask();

@@ -193,13 +193,16 @@ public static class ModulesExtensions
             }
         }
 
+        IEndpointRouteBuilder endpoints = null;
+
         void AddRoutes(IEndpointRouteBuilder builder)
         {
-            // All modules except the last are configured with the endpoint builder. For modules
-            // A(0), B(5) and C(10), A and B get endpoints, and C is configured afterwards with
-            // only the application builder. With an empty list, Last throws
-            // InvalidOperationException.
-            foreach (var m in modules.Except([modules.Last()]))
+            // All modules except the last are configured inside UseEndpoints. For modules A(0),
+            // B(5) and C(10), A and B are configured here, and C afterwards, so its middleware
+            // comes after the endpoints; it still gets the same endpoint builder. With an empty
+            // list, nothing is configured.
+            endpoints = builder;
+            foreach (var m in modules.SkipLast(1))
             {
                 Invoke(m, [builder]).GetAwaiter().GetResult();
             }
@@ -208,6 +211,6 @@ public static class ModulesExtensions
         app.UseRouting();
         app.UseEndpoints(AddRoutes);
 
-        Invoke(modules.Last(), []).GetAwaiter().GetResult();
+        if (modules.Count > 0) Invoke(modules[^1], [endpoints]).GetAwaiter().GetResult();
     }
 }
