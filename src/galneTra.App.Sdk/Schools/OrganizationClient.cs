@@ -46,8 +46,8 @@ public class OrganizationClient(ResilientHttpClient resilientHttpClient, System.
     public IAsyncEnumerable<OrganizationModel> All(params Action<QueryFilter>[] queryFilterFuncs)
     => Http.With(queryFilterFuncs).EnumerateAsync<OrganizationModel>();
 
-    public Task Update(Id organizationId, JsonPatchDocument<OrganizationSettingUpdateForm> form, Action<OrganizationSettingUpdateForm> updatedEntityAction)
-    => Http.To(organizationId).PatchAsync(form);
+    public async Task Update(Id organizationId, JsonPatchDocument<OrganizationSettingUpdateForm> form, Action<OrganizationSettingUpdateForm> updatedEntityAction)
+    => updatedEntityAction(await Http.To(organizationId).PatchAsync<OrganizationSettingUpdateForm>(form, "Setting"));
     public Task UpdateDocumentHeader(Id organizationId, JsonPatchDocument<DocumentHeaderUpdateForm> patchDocument) => DocumentHeader(organizationId, patchDocument);
     public Task DocumentHeader(Id organizationId, JsonPatchDocument<DocumentHeaderUpdateForm> patchDocument)
     => Http.To(organizationId).PatchAsync(patchDocument);
