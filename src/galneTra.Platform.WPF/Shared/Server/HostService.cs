@@ -69,6 +69,6 @@ public class HostService(ServerHost serverHost) : IHostService
     public async Task<ActionState> StopServer()
     {
         await _serverHost.StopAsync(CancellationToken.None);
-        return ActionState.Running;
+        return ServerHost.State;
     }
 }
