@@ -99,16 +99,13 @@ public class PrivilegesViewModel : ReactiveListView<SpaceModel, PrivilegeModel>
                 return;
             }
 
-            // Example: for an answer whose Entity is X, every area before the one named X gets the
-            // answer's Id copied onto its X records. The area named X gets CanRead set, and the
-            // loop stops there, so later areas stay unchanged. Any exception is swallowed.
+            // Example: for an answer whose Entity is X, every area gets the answer's Id copied onto
+            // its X records, and the area named X also gets CanRead set. Any exception is swallowed.
             foreach (SpaceModel model in Items)
             {
                 if (string.Equals(model.Space.ToString(), privilege.Entity.ToString(), StringComparison.Ordinal))
                 {
                     model.CanRead = privilege.CanRead;
-
-                    break;
                 }
 
                 foreach (PrivilegeModel privilege1 in model.Privileges)

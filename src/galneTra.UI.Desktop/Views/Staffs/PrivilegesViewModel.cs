@@ -2,7 +2,7 @@
  * Loads the areas and privileges granted to the selected staff member into the list and checks
  * whether their account is active, then runs both again each time a non-null staff member is set.
  * Refresh repeats the activation check and then the base refresh. Update copies an edited
- * privilege's read flag or id back onto the loaded items.
+ * privilege's read flag and id back onto the loaded items.
  */
 using System;
 using System.Reactive;
@@ -76,13 +76,11 @@ public class PrivilegesViewModel : ReactiveListView<SpaceModel, PrivilegeModel>
 
             foreach (var item in Items)
             {
-                // A match at the area level sets only the read flag and then stops the whole loop,
-                // so no sub-privileges are scanned after it. Otherwise, every sub-privilege with
-                // the same entity, across all earlier areas, receives the privilege's id.
+                // A match at the area level also sets the read flag. Every sub-privilege with the
+                // same entity, across all areas, receives the privilege's id.
                 if (string.Equals(item.Space.ToString(), privilege.Entity.ToString(), StringComparison.Ordinal))
                 {
                     item.CanRead = privilege.CanRead;
-                    break;
                 }
 
                 foreach (var subItem in item.Privileges)
