@@ -7,6 +7,7 @@ using galneTra.Platform.ViewModels.Security.Accounts.Forms;
 using galneTra.UI.Desktop.Shared.Components.Controls.Base;
 using galneTra.Platform.Standard.Models.Entities;
 using galneTra.Platform.Standard.Models.Shared.Enums;
+using galneTra.Platform.ViewModels.Organizations;
 
 namespace galneTra.UI.Desktop.Academics.Schools;
 
@@ -23,11 +24,11 @@ public partial class SchoolView : FormBase<SchoolView, AccountClient, AccountMod
 
     protected override async void Upload_File_OnClick(object sender, RoutedEventArgs e)
     {
-        base.Upload_File_OnClick(sender, e);
-
-        // Waits a second after the base upload handler so the upload can settle before the form is
-        // saved.
-        await Task.Delay(1000);
+        // The base handler is async void and cannot be awaited, so the upload it makes for a school
+        // row (filed under the school's organization) is awaited here before the form is saved.
+        var school = (SchoolModel)((FrameworkElement)sender).DataContext;
+        await UploadFile(fileId => SetImageId(school, fileId),
+                         queryFilter => queryFilter.With(school.Organization.Id, EntityKind.Of<OrganizationModel>()));
         Executed(null, null);
     }
 

@@ -1,7 +1,7 @@
 /*
  * Lists every school with an empty or error state control. Create and edit open AddSchool and
- * reload the list when it reports a change. A file upload is followed, after a one-second wait, by
- * a save of the bound form through Executed.
+ * reload the list when it reports a change. A file upload is followed, once it has finished, by a
+ * save of the bound form through Executed.
  */
 using System.CodeDom.Compiler;
 using System.Threading.Tasks;
@@ -30,10 +30,9 @@ public partial class SchoolView
 
     protected override async void Upload_File_OnClick(object sender, RoutedEventArgs e)
     {
-        base.Upload_File_OnClick(sender, e);
-        // The base handler is async void and cannot be awaited, so the save only follows it after
-        // a fixed one-second delay.
-        await Task.Delay(1000);
+        // The base handler is async void and cannot be awaited, so the upload it makes is awaited
+        // here, and the save follows it once the file's id is on the form.
+        await UploadFile(fileId => ((UpdateSchoolForm)((FrameworkElement)sender).DataContext).LogoId = fileId);
         // Executed does not read its arguments, so nulls are passed.
         Executed(null, null);
     }

@@ -241,7 +241,7 @@ public abstract class FormBase<TCodeBehind, TClient, TEntity, TCreateForm, TUpda
 	/// <summary>
 	/// Ignores a null model or an empty file id; an unrecognised model type throws.
 	/// </summary>
-	static void SetImageId(Model? model, Id? fileId)
+	protected static void SetImageId(Model? model, Id? fileId)
 	{
 		if (model is null || !fileId.HasValue || fileId.IsEmpty()) return;
 
