@@ -51,11 +51,11 @@ public sealed class TransactionCardViewModel : ReactiveListView<BankAccountModel
 	private DateTime _endsOn = DateTime.Today.AddDays(1).AddTicks(-1);
 
 	/// <summary>
-	/// Each inner command's output is the Task itself, so execution finishes before the figures
-	/// arrive; the properties are set later, as each awaited request returns.
+	/// Each inner command runs until its request returns and sets its property then, so a failed
+	/// request surfaces through the commands' ThrownExceptions.
 	/// </summary>
-	private readonly CombinedReactiveCommand<Unit, Task<MoneyModel>> _statisticsCmd;
-	private readonly ReactiveCommand<Unit, Task<int?>> _queueBankTransferCountCmd;
+	private readonly CombinedReactiveCommand<Unit, MoneyModel> _statisticsCmd;
+	private readonly ReactiveCommand<Unit, int?> _queueBankTransferCountCmd;
 
 	public TransactionCardViewModel()
 	{
@@ -83,7 +83,7 @@ public sealed class TransactionCardViewModel : ReactiveListView<BankAccountModel
 				// first account is chosen, or null when the list is empty.
 				BankAccount = Items.Any(e => e.Id == _bankAccount?.Id) ? _bankAccount : Items.FirstOrDefault();
 			});
-		_queueBankTransferCountCmd = ReactiveCommand.Create(async () =>
+		_queueBankTransferCountCmd = ReactiveCommand.CreateFromTask(async () =>
 		{
 			var queued =  await App.Get<BankTransferClient>().Count(((CreateAccountForm)App.Settings.Account).SchoolId);
 			// A count of 0 becomes null, and a count of 4 stays 4.
@@ -92,7 +92,7 @@ public sealed class TransactionCardViewModel : ReactiveListView<BankAccountModel
 		});
 		_statisticsCmd = ReactiveCommand.CreateCombined(new[]
 		{
-			ReactiveCommand.Create(async () =>
+			ReactiveCommand.CreateFromTask(async () =>
 			{
 				var version = Volatile.Read(ref _refreshVersion);
 				var stats = await finances.Income(e =>
@@ -106,7 +106,7 @@ public sealed class TransactionCardViewModel : ReactiveListView<BankAccountModel
 				});
 				return IsLatest(version) ? (PeriodIncome = stats) : stats;
 			}),
-			ReactiveCommand.Create(async () =>
+			ReactiveCommand.CreateFromTask(async () =>
 			{
 				var version = Volatile.Read(ref _refreshVersion);
 				var stats = await finances.Expense(e =>
@@ -117,7 +117,7 @@ public sealed class TransactionCardViewModel : ReactiveListView<BankAccountModel
 				return IsLatest(version) ? (PeriodExpenses = stats) : stats;
 			}),
 			
-			ReactiveCommand.Create(async () =>
+			ReactiveCommand.CreateFromTask(async () =>
 			{
 				var version = Volatile.Read(ref _refreshVersion);
 				var stats = await finances.PaidSchoolFee(e =>
@@ -128,7 +128,7 @@ public sealed class TransactionCardViewModel : ReactiveListView<BankAccountModel
 				return IsLatest(version) ? (PeriodSchoolFee = stats) : stats;
 			}),
 			
-			ReactiveCommand.Create(async () =>
+			ReactiveCommand.CreateFromTask(async () =>
 			{
 				var version = Volatile.Read(ref _refreshVersion);
 				var stats = await finances.PaidSalaries(e =>
@@ -139,7 +139,7 @@ public sealed class TransactionCardViewModel : ReactiveListView<BankAccountModel
 				return IsLatest(version) ? (PeriodSalaries = stats) : stats;
 			}),
 			
-			ReactiveCommand.Create(async () =>
+			ReactiveCommand.CreateFromTask(async () =>
 			{
 				var version = Volatile.Read(ref _refreshVersion);
 				var stats = await finances.Balance(e =>
@@ -150,7 +150,7 @@ public sealed class TransactionCardViewModel : ReactiveListView<BankAccountModel
 				return IsLatest(version) ? (PeriodBalance = stats) : stats;
 			}),
 			
-			ReactiveCommand.Create(async () =>
+			ReactiveCommand.CreateFromTask(async () =>
 			{
 				// No dates are set here, unlike the period balance above.
 				var version = Volatile.Read(ref _refreshVersion);
@@ -161,6 +161,9 @@ public sealed class TransactionCardViewModel : ReactiveListView<BankAccountModel
 				return IsLatest(version) ? (TotalBalance = stats) : stats;
 			}),
 		});
+
+		// A failed request, or a refresh with no account selected, shows the error on the card.
+		_statisticsCmd.ThrownExceptions.Merge(_queueBankTransferCountCmd.ThrownExceptions).Subscribe(e => (UxState, ErrorText) = (UxState.Error, e.Message));
 
 		// DistinctUntilChanged compares the whole tuple, so reassigning identical values does not
 		// refetch. A null account is skipped.
