@@ -426,8 +426,12 @@ namespace galneTra.Platform.Standard.Http {
             _actionName = callerMemberName;
             var token = CancellationToken;
             // This overload serializes with the Newtonsoft settings, while the non-generic
-            // overload below uses Differ with the System.Text.Json options.
-            var serializedPatch = JsonConvert.SerializeObject(jsonPatchDocument, _serializer);
+            // overload below uses Differ with the System.Text.Json options. Both format the paths
+            // with the System.Text.Json naming policy, so a document built from the form's
+            // property names reaches the server's names.
+            var patch = Newtonsoft.Json.Linq.JArray.Parse(JsonConvert.SerializeObject(jsonPatchDocument, _serializer));
+            foreach (var operation in patch) operation["path"] = _jsonSerializerOptions.PropertyNamingPolicy?.ConvertName((string)operation["path"]!) ?? operation["path"];
+            var serializedPatch = patch.ToString(Formatting.None);
             var httpRequestMessage = ComposeMessage(HttpMethod.Patch);
             httpRequestMessage.Content = new StringContent(serializedPatch, Encoding.UTF8, new MediaTypeHeaderValue(_jsonPatchMediaType));
             return await _httpClient.SendAsync(httpRequestMessage, token).EnsureSuccess<T>(_jsonSerializerOptions, token, _throw).ConfigureAwait(false);

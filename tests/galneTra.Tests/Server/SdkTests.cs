@@ -21,6 +21,8 @@ using galneTra.Platform.ViewModels.Finance;
 using galneTra.Platform.ViewModels.Hr.Jobs.Forms;
 using galneTra.Platform.ViewModels.Hr.Staffs;
 using galneTra.Platform.ViewModels.Organizations;
+using galneTra.Platform.ViewModels.Organizations.Settings.Forms;
+using Microsoft.AspNetCore.JsonPatch;
 using galneTra.Platform.ViewModels.Security.Accounts.Forms;
 using System.Net.Http.Json;
 using galneTra.Academics.ViewModels.Admissions.Enrollments.Forms;
@@ -127,6 +129,11 @@ public class SdkTests(OwnServer own) : IClassFixture<OwnServer>
         var read = await Client<SchoolClient>().ByIdAsync(school.Id);
         Assert.Equal(school.OrganizationId, read.OrganizationId);
         Assert.StartsWith("Sdk school", read.Organization!.Name);
+
+        // The settings patch answers with the updated settings, handed to the caller's callback.
+        OrganizationSettingUpdateForm? updated = null;
+        await Client<OrganizationClient>().Update(school.OrganizationId, new JsonPatchDocument<OrganizationSettingUpdateForm>().Replace(e => e.DocumentHeader!.RightLine1, "Tel 01"), e => updated = e);
+        Assert.Equal("Tel 01", updated?.DocumentHeader?.RightLine1);
     }
 
     [Fact]

@@ -1,6 +1,8 @@
 using galneTra.Platform.Standard.Extensions;
 using galneTra.Platform.Standard.Models.Definition;
 using galneTra.Platform.Standard.Modularity;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Routing;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.FileProviders;
 using Microsoft.Extensions.Hosting;
@@ -46,6 +48,26 @@ public class ModulesTests
         TypesRegistry.AddCategory("Modules", typeof(LoopA), typeof(LoopB));
         var error = Assert.Throws<InvalidOperationException>(() => Services().AddModules());
         Assert.Contains("Circular dependency", error.Message);
+    }
+
+    public class Routed : AppModule
+    {
+        public IEndpointRouteBuilder? Endpoints;
+        public override void Configure(IApplicationBuilder app, IEndpointRouteBuilder endpoints) => Endpoints = endpoints;
+    }
+
+    [Fact]
+    public void The_last_module_is_configured_with_the_endpoints_too()
+    {
+        var routed = new Routed();
+        var builder = WebApplication.CreateBuilder();
+        builder.Services.AddSingleton(new AppModuleList().Add(new First()).Add(routed)).AddSingleton(new First()).AddSingleton(routed);
+        var app = builder.Build();
+
+        app.UseRouting();
+        app.UseModules();
+
+        Assert.NotNull(routed.Endpoints);
     }
 
     [Fact]
