@@ -59,10 +59,10 @@ public class ModulesTests
     [Fact]
     public void The_last_module_is_configured_with_the_endpoints_too()
     {
+        // The server's web host hands UseModules a plain application builder.
         var routed = new Routed();
-        var builder = WebApplication.CreateBuilder();
-        builder.Services.AddSingleton(new AppModuleList().Add(new First()).Add(routed)).AddSingleton(new First()).AddSingleton(routed);
-        var app = builder.Build();
+        var app = new ApplicationBuilder(Services().AddRouting()
+            .AddSingleton(new AppModuleList().Add(new First()).Add(routed)).AddSingleton(new First()).AddSingleton(routed).BuildServiceProvider());
 
         app.UseRouting();
         app.UseModules();
