@@ -114,47 +114,10 @@ namespace galneTra.Academics.AI
                 stringBuilder.AppendLine("                    }");
             }
             stringBuilder.AppendLine("    ],");
-            stringBuilder.AppendLine("    \"staffs\" : [");
-            var firstStaff = true;
-            foreach (var staff in staffs)
-            {
-                stringBuilder.AppendLine(firstStaff ? "                    {" : "                    ,{");
-                firstStaff = false;
-                stringBuilder.AppendLine($"                        \"name\" : \"{staff.Item.FullName}\",");
-                stringBuilder.AppendLine($"                        \"time\" : \"{staff.Time}\",");
-                stringBuilder.AppendLine("                        \"days\" : [");
-                var firstDay = true;
-                foreach (var day in staff.Days)
-                {
-                    stringBuilder.AppendLine($"                                    {(firstDay ? "" : ",")}\"{day}\"");
-                    firstDay = false;
-                }
-                stringBuilder.AppendLine("                                 ],");
-                stringBuilder.AppendLine($"                        \"durationPerDay\" : {staff.DurationPerDay},");
-                stringBuilder.AppendLine($"                        \"durationPerWeek\" : {staff.DurationPerWeek}");
-                stringBuilder.AppendLine("                    }");
-            }
+            // Staffs and disciplines are written as the groups are, under their own keys.
+            AppendConstraints("staffs", staffs, e => e.FullName);
             stringBuilder.AppendLine("    ],");
-            stringBuilder.AppendLine("    \"disciplines\" : [");
-            var firstDiscipline = true;
-            foreach (var discipline in disciplines)
-            {
-                stringBuilder.AppendLine(firstDiscipline ? "                    {" : "                    ,{");
-                firstDiscipline = false;
-                stringBuilder.AppendLine($"                        \"name\" : \"{discipline.Item.Name}\",");
-                stringBuilder.AppendLine($"                        \"time\" : \"{discipline.Time}\",");
-                stringBuilder.AppendLine("                        \"days\" : [");
-                var firstDay = true;
-                foreach (var day in discipline.Days)
-                {
-                    stringBuilder.AppendLine($"                                    {(firstDay ? "" : ",")}\"{day}\"");
-                    firstDay = false;
-                }
-                stringBuilder.AppendLine("                                 ],");
-                stringBuilder.AppendLine($"                        \"durationPerDay\" : {discipline.DurationPerDay},");
-                stringBuilder.AppendLine($"                        \"durationPerWeek\" : {discipline.DurationPerWeek}");
-                stringBuilder.AppendLine("                    }");
-            }
+            AppendConstraints("disciplines", disciplines, e => e.Name);
             stringBuilder.AppendLine("    ]");
             stringBuilder.AppendLine("}");
 
@@ -166,6 +129,30 @@ namespace galneTra.Academics.AI
             await foreach (var chatMessage in _chatGptClient.Ask(role, question))
             {
                 yield return null;
+            }
+
+            void AppendConstraints<T>(string key, List<ScheduleConstraint<T>> constraints, Func<T, string> name)
+            {
+                stringBuilder.AppendLine($"    \"{key}\" : [");
+                var first = true;
+                foreach (var constraint in constraints)
+                {
+                    stringBuilder.AppendLine(first ? "                    {" : "                    ,{");
+                    first = false;
+                    stringBuilder.AppendLine($"                        \"name\" : \"{name(constraint.Item)}\",");
+                    stringBuilder.AppendLine($"                        \"time\" : \"{constraint.Time}\",");
+                    stringBuilder.AppendLine("                        \"days\" : [");
+                    var firstDay = true;
+                    foreach (var day in constraint.Days)
+                    {
+                        stringBuilder.AppendLine($"                                    {(firstDay ? "" : ",")}\"{day}\"");
+                        firstDay = false;
+                    }
+                    stringBuilder.AppendLine("                                 ],");
+                    stringBuilder.AppendLine($"                        \"durationPerDay\" : {constraint.DurationPerDay},");
+                    stringBuilder.AppendLine($"                        \"durationPerWeek\" : {constraint.DurationPerWeek}");
+                    stringBuilder.AppendLine("                    }");
+                }
             }
         }
     }
